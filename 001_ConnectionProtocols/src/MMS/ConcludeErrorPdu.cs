@@ -1,0 +1,35 @@
+using Connection.Protocols.ASN_1;
+using System.Collections.Generic;
+
+namespace Connection.Protocols.MMS
+{
+    /// <summary>
+    /// The Type getter reports concludeErrorPDU, while GetBytes and the field below encode the
+    /// concludeRequestPDU tag.
+    /// </summary>
+    public class ConcludeErrorPdu:MmsPdu
+    {
+        public override MmsPduType Type
+        {
+            get
+            {
+                return MmsPduType.concludeErrorPDU;
+            }
+        }
+
+        /// <summary>
+        /// Produces a context-specific primitive record with an empty body, that is, only a tag and
+        /// a zero length.
+        /// </summary>
+        public List<byte> GetBytes()
+        {
+            BER ber = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (int)MmsPduType.concludeRequestPDU, new List<byte>());
+            return ber.GetBytes();
+        }
+
+        /// <summary>
+        /// Built once per instance; GetBytes builds its own record and does not read this field.
+        /// </summary>
+        private BER BerConcludeRequestPdu = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (int)MmsPduType.concludeRequestPDU, new List<byte>());
+    }
+}

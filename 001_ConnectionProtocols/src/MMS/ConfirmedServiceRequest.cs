@@ -1,0 +1,34 @@
+using Connection.Protocols.ASN_1;
+using Connection.Properties;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Connection.Protocols.MMS
+{
+    /// <summary>
+    /// Base for service requests. Subclasses without their own code encode empty and parse by
+    /// skipping one BER element.
+    /// </summary>
+    public class ConfirmedServiceRequest
+    {
+        public virtual ConfirmedServiceRequestType Type { get; set; }
+
+        public virtual List<byte> GetBytes()
+        {
+            return new List<byte>();
+        }
+
+        public virtual bool Parse(ref string message, ref List<byte> data)
+        {
+            BER ber = new BER(data);
+            if (ber.InvalidStructure)
+            {
+                message = string.Format("{0}: {1}", message, Localization.Asn1ParseError);
+                return false;
+            }
+
+            data = data.Skip(ber.Length).ToList();
+            return true;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Connection.Protocols.MMS
+{
+    /// <summary>
+    /// Encodes to nothing and parses by skipping one element.
+    /// </summary>
+    public class GetAlarmSummaryRequest : ConfirmedServiceRequest
+    {
+        public override ConfirmedServiceRequestType Type { get { return ConfirmedServiceRequestType.getAlarmSummary; } }
+    }
+}

@@ -1,0 +1,124 @@
+using Connection.Properties;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace Connection.Protocols.MMS
+{
+    /// <summary>
+    /// Строковая переменная
+    /// </summary>
+    public class MmsVisibleString
+    {
+        public string Value { get; set; } // Данные
+
+        public MmsVisibleString() { }
+
+        public MmsVisibleString(string value)
+        {
+            Value = value;
+        }
+
+        public MmsVisibleString(List<byte> value)
+        {
+            // Decoded as UTF-8, not restricted to the visible ASCII range.
+            Value = Encoding.UTF8.GetString(value.ToArray(), 0, value.Count);
+        }
+
+        /// <summary>
+        /// Записываем данные в бинарный вид
+        /// </summary>
+        public List<byte> GetBytes()
+        {
+            // A null Value is not handled here; the encoded length is the UTF-8 byte count, which
+            // exceeds the character count for non-ASCII text.
+            return Encoding.UTF8.GetBytes(Value).ToList();
+        }
+
+        /// <summary>
+        /// Записываем данные в бинарный вид с типом VisibleString
+        /// </summary>
+        public List<byte> UniversalGetBytes()
+        {
+            // Tag 26 is the universal VisibleString tag.
+            ASN_1.BER berVisibleString = new ASN_1.BER(ASN_1.Asn1BerClassOfTag.Universal, ASN_1.Asn1BerType.Primitive, 26, GetBytes());
+
+            return berVisibleString.GetBytes();
+        }
+
+        /// <summary>
+        /// Парсим данные из бинарного вида
+        /// </summary>
+        public bool Parse(ref string message, ref List<byte> data)
+        {
+            // An empty string is rejected, so zero-length content never parses, though GetBytes
+            // can write it.
+            if (data.Count < 1)
+            {
+                message = string.Format("{0}: размер VisibleString меньше допустимого значения {1}", 
+                                        message, 
+                                        1);
+                return false;
+            }
+            else if (data.Count > 255)
+            {
+                message = string.Format("{0}: размер VisibleString превышает допустимое значений - {1}",
+                                        message,
+                                        255);
+                return false;
+            }
+
+            Value = Encoding.UTF8.GetString(data.ToArray(), 0, data.Count);
+
+            // Marks the whole payload as consumed, leaving the list empty.
+            data = data.Skip(data.Count).ToList();
+
+            return true;
+        }
+
+        /// <summary>
+        /// Парсим данные из бинарного вида с типом VisibleString
+        /// </summary>
+        public bool UniversalParse(ref string message, ref List<byte> data)
+        {
+            message = string.Format("{0}->VisibleString", message);
+
+            ASN_1.BER berStringBer = new ASN_1.BER(data);
+
+            if (berStringBer.InvalidStructure)
+            {
+                bool result = false;
+
+                message = string.Format("{0}: {1}", message, Localization.Asn1ParseError);
+
+                return result;
+            }
+
+            string msg = ASN_1.BER.CompareIdentifier(ASN_1.Asn1BerClassOfTag.Universal,
+                                                        ASN_1.Asn1BerType.Primitive,
+                                                        26,
+                                                        berStringBer.Identifier.Class,
+                                                        berStringBer.Identifier.Type,
+                                                        berStringBer.Identifier.TagNumber);
+            if (msg == string.Empty)
+            {
+                List<byte> subData = berStringBer.Data;
+
+                if (!Parse(ref message, ref subData))
+                {
+                    return false;
+                }
+            }
+            else
+            {
+                message = string.Format("{0}: {1}", message, msg);
+                return false;
+            }
+
+            data = data.Skip(berStringBer.Length).ToList();
+
+            return true;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using Connection.Properties;
+using Connection.Protocols.ASN_1;
+
+namespace Connection.Protocols.MMS
+{
+    /// <summary>
+    /// Reply to requestDomainUpload; only the Type tag distinguishes it from the other
+    /// confirmed-service replies.
+    /// </summary>
+    public class RequestDomainUploadResponse : ConfirmedServiceResponse
+    {
+        public override ConfirmedServiceResponseType Type
+        {
+            get { return ConfirmedServiceResponseType.requestDomainUpload; }
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using PeldeZa.Devices.Bkv.Model;
+using PeldeZa.Devices.Bkv.Report;
+using ESDiagnostic.Configurator.DevicesManager.Packages;
+
+namespace PeldeZa.Devices.Bkv
+{
+    /// <summary>
+    /// V02 driver: every factory here returns a V02 component, so the whole chain uses the same
+    /// 684-byte layout.
+    /// </summary>
+    public class BkvV02Driver : BkvV01Driver
+    {
+        public override BkvVersion Version => BkvVersion.V02;
+
+        /// <summary>
+        /// Byte size of the V02 settings image. Derived drivers override this whenever their layout
+        /// grows.
+        /// </summary>
+        public override int ConfigurationLength => 684;
+
+        /// <summary>
+        /// Derived drivers that do not override this method inherit this initializer as well.
+        /// </summary>
+        public override BkvInitializer CreateSettingsInitializer()
+        {
+            return new BkvV2Initializer();
+        }
+        public override BkvBinarySerializer CreateSettingsSerializer()
+        {
+            return new BkvV02Serializer();
+        }
+        public override BkvParser CreateSettingsParser()
+        {
+            return new BkvV02Parser();
+        }
+        public override BkvDefaultSetting CreateDefaultSetting()
+        {
+            return new BkvV02DefaultSetting();
+        }
+        public override BkvReport CreateSettingsReport()
+        {
+            return new BkvV02Report();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.ObjectModel;
+
+namespace PeldeZa.Devices.Bkv.ViewModel
+{
+    /// <summary>
+    /// Holds the NTP settings and the list of LAN entries for a Bkv unit.
+    /// </summary>
+    public class BkvNetworkSettings
+    {
+        public BkvNtpSettings NtpSettings { get; set; }
+
+        public ObservableCollection<BkvNetWorkLan> NetWorkLans { get; set; }
+
+        public BkvNetworkSettings()
+        {
+            // Created here so bindings and callers can add LAN entries at once; NtpSettings starts
+            // null until it is assigned.
+            NetWorkLans = new ObservableCollection<BkvNetWorkLan>();
+        }
+    }
+}

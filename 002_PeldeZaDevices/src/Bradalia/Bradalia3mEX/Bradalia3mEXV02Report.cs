@@ -1,0 +1,80 @@
+using System.Windows.Controls;
+using PeldeZa.Devices.Bradalia.Bradalia3mEX.Model;
+using PeldeZa.Properties;
+using BradaliaReport;
+using BradaliaReport.UnsignedIntervalsExceptType;
+
+namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
+{
+    /// <summary>
+    /// Every region is empty, so this class inherits everything from the V01 report. It is kept as
+    /// a level in the chain so that V03 and later can override on top of it.
+    /// </summary>
+    public class Bradalia3mEXV02Report : Bradalia3mEXV01Report
+    {
+        #region -- Information about device --
+
+
+
+        #endregion
+
+        #region -- Common --
+
+
+
+
+        #endregion
+
+        #region -- Network --
+
+
+
+        #endregion
+
+        #region -- Routing --
+
+
+
+
+        #endregion
+
+        #region -- RSTP --
+
+
+
+
+        #endregion
+
+        #region -- Async ports (COM ports) --
+
+
+       
+
+
+
+        #endregion
+
+        #region -- Devices --
+
+
+
+
+        #endregion
+
+        #region -- Channels --
+
+
+
+
+
+
+        #endregion
+
+        #region -- Addressing --
+
+
+
+
+        #endregion
+    }
+}

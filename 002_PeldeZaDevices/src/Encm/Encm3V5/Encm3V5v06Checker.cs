@@ -1,0 +1,15 @@
+using PeldeZa.Devices.Encm.Encm3V5.ViewModel;
+using PeldeZa.Properties;
+using PeldeZa.ViewModel;
+using static PeldeZa.ViewModel.DateViewModel;
+
+namespace PeldeZa.Devices.Encm.Encm3V5
+{
+    /// <summary>
+    /// Adds nothing to the v05 checks.
+    /// </summary>
+    public class Encm3V5v06Checker : Encm3V5v05Checker
+    {
+
+    }
+}

@@ -1,0 +1,12 @@
+using PeldeZa.Properties;
+
+namespace PeldeZa.Devices.Encm.Encm3V5
+{
+    /// <summary>
+    /// Отчет для ЭНЦМ3.5-09
+    /// </summary>
+    public class Encm3V5v09Report : Encm3V5v08Report
+    {
+        
+    }
+}

@@ -1,0 +1,22 @@
+using Es.Devices.Common.Protocols.Iec61850.Scl2007;
+using System.Collections.Generic;
+
+namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850 {
+    /// <summary>
+    /// Health enumeration; Ok, Warning and Alarm carry values 1 to 3 while their indexes run 0 to
+    /// 2.
+    /// </summary>
+    public class DA_ENS_Health : DA_ENUMERATED {
+        public DA_ENS_Health(ModelNode parentNode, TypeFunctionalConstrain fc, string name)
+          : this(parentNode, fc, name, false) {
+        }
+        public DA_ENS_Health(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory)
+          : base(parentNode, fc, name, mandatory) {
+            ListValues = new List<EnumDescriptor>() {
+                new EnumDescriptor(0, 1, 1, "Ok", "Ok"),
+                new EnumDescriptor(1, 2, 2, "Warning", "Warning"),
+                new EnumDescriptor(2, 3, 3, "Alarm", "Alarm")
+            };
+        }
+    }
+}

@@ -1,0 +1,30 @@
+#region Using Directives
+
+
+using Es.Devices.Common.Protocols.Iec61850.Scl2007;
+
+#endregion
+
+namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
+{
+    /// <summary>
+    /// 24-bit signed integer attribute, with both the basic type and the mapping type set to INT24.
+    /// </summary>
+    public class DA_INT24 : Iec61850DataAttribute
+    {
+        public override tBasicTypeEnum bType => tBasicTypeEnum.Int24;
+
+        public override MappingDataTypeEnum DataType => MappingDataTypeEnum.INT24;
+
+        public DA_INT24(ModelNode parentNode, TypeFunctionalConstrain fc, string name)
+            : this(parentNode, fc, name, false)
+        {
+        }
+        public DA_INT24(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory)
+            : base(parentNode, fc, name, mandatory)
+        {
+        }
+
+
+    }
+}

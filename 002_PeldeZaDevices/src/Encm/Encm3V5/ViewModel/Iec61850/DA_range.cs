@@ -1,0 +1,25 @@
+using Es.Devices.Common.Protocols.Iec61850.Scl2007;
+using System.Collections.Generic;
+
+namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850 {
+    /// <summary>
+    /// Range enumeration with values 0 to 4. Normal is 0, and each high level comes directly before
+    /// its low counterpart.
+    /// </summary>
+    public class DA_range : DA_ENUMERATED {
+        public DA_range(ModelNode parentNode, TypeFunctionalConstrain fc, string name)
+          : this(parentNode, fc, name, false) {
+        }
+
+        public DA_range(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory)
+          : base(parentNode, fc, name, mandatory) {
+            ListValues = new List<EnumDescriptor> {
+        new EnumDescriptor(0, 0, 0, "normal", "normal"),
+        new EnumDescriptor(1, 1, 1, "high", "high"),
+        new EnumDescriptor(2, 2, 2, "low", "low"),
+        new EnumDescriptor(3, 3, 3, "high-high", "high-high"),
+        new EnumDescriptor(4, 4, 4, "low-low", "low-low")
+      };
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace PeldeZa.Devices.Encs.Diagnostic.Encs3m.Encs3mV2
+{
+    /// <summary>
+    /// TCP is 0 and the default; same values as the Encs3mEX NatType.
+    /// </summary>
+    public enum NatType
+    {
+        TCP = 0,
+        UDP = 1,
+    }
+}

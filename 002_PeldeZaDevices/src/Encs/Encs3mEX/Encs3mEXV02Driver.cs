@@ -1,0 +1,42 @@
+using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
+
+namespace PeldeZa.Devices.Encs.Encs3mEX
+{
+    public class Encs3mEXV02Driver : Encs3mEXV01Driver
+    {
+        /// <summary>
+        /// Tied to the V02 enum value that CreateDriver maps to this class.
+        /// </summary>
+        public override Encs3mEXVersion Version { get => Encs3mEXVersion.V02; }
+
+        /// <summary>
+        /// Same size as V01; only the factories below differ.
+        /// </summary>
+        public override int ConfigurationLength { get => 692444; }
+
+        public override Encs3mEXSerializer CreateSettingsSerializer()
+        {
+            return new Encs3mEXV02Serializer();
+        }
+
+        public override Encs3mEXParser CreateSettingsParser()
+        {
+            return new Encs3mEXV02Parser();
+        }
+
+        public override Encs3mEXDefaultSetting CreateDefaultSetting()
+        {
+            return new Encs3mEXV02DefaultSetting();
+        }
+
+        public override Encs3mEXChecker CreateSettingsChecker()
+        {
+            return new Encs3mEXV02Checker();
+        }
+
+        public override Encs3mEXReport CreateSettingsReport()
+        {
+            return new Encs3mEXV02Report();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
+using ReportRow = PeldeZa.Devices.Encs.Encs3mEX.Reports.Model.ReportRow;
+
+namespace PeldeZa.Devices.Encs.Encs3mEX;
+
+/// <summary>
+/// Version 9 reports use the version 8 generator unchanged.
+/// </summary>
+public class Encs3mEXV09Report : Encs3mEXV08Report{}

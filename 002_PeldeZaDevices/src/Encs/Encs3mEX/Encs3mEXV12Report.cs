@@ -1,0 +1,10 @@
+using PeldeZa.Devices.Encs.Encs3mEX.Reports.Model;
+using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
+using ReportRow = PeldeZa.Devices.Encs.Encs3mEX.Reports.Model.ReportRow;
+
+namespace PeldeZa.Devices.Encs.Encs3mEX;
+
+/// <summary>
+/// Version 12 reports use the version 11 generator unchanged.
+/// </summary>
+public class Encs3mEXV12Report : Encs3mEXV11Report{}

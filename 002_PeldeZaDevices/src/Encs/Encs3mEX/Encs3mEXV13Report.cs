@@ -1,0 +1,9 @@
+using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
+using ReportRow = PeldeZa.Devices.Encs.Encs3mEX.Reports.Model.ReportRow;
+
+namespace PeldeZa.Devices.Encs.Encs3mEX;
+
+/// <summary>
+/// Version 13 reports are identical to the version 12 ones.
+/// </summary>
+public class Encs3mEXV13Report : Encs3mEXV12Report{}

@@ -1,0 +1,74 @@
+using System.Runtime.Serialization;
+using PeldeZa.Model;
+using PeldeZa.Devices.Encs.Encs3mEX;
+using PeldeZa.Common;
+using static PeldeZa.Devices.Encs.Encs3mEX.Model.Settings;
+
+namespace PeldeZa.Devices.Encs.Encs3mEX.Model
+{
+    /// <summary>
+    /// Metering node with seven BCR counters, exposed in the same order regardless of edition.
+    /// </summary>
+    [DataContract]
+    public class TIec61850ModelLN_MMTR_Settings : TIec61850ModelCDC_NodeLN
+    {
+        public TIec61850ModelCDC_BCR_Settings TotVAh { get; set; }
+        
+        public TIec61850ModelCDC_BCR_Settings TotWh { get; set; }
+        
+        public TIec61850ModelCDC_BCR_Settings TotVArh { get; set; }
+        
+        public TIec61850ModelCDC_BCR_Settings SupWh { get; set; }
+        
+        public TIec61850ModelCDC_BCR_Settings SupVArh { get; set; }
+        
+        public TIec61850ModelCDC_BCR_Settings DmdWh { get; set; }
+        
+        public TIec61850ModelCDC_BCR_Settings DmdVArh { get; set; }
+
+        public TIec61850ModelLN_MMTR_Settings(Encs3mEXModel model) : base(model)
+        {
+            Common = new TIec61850ModelLN_Common_Settings(model)
+            {
+                Name = "Common"
+            };
+            TotVAh = new TIec61850ModelCDC_BCR_Settings(model)
+            {
+                Name = "TotVAh"
+            };
+            TotWh = new TIec61850ModelCDC_BCR_Settings(model)
+            {
+                Name = "TotWh"
+            };
+            TotVArh = new TIec61850ModelCDC_BCR_Settings(model)
+            {
+                Name = "TotVArh"
+            };
+            SupWh = new TIec61850ModelCDC_BCR_Settings(model)
+            {
+                Name = "SupWh"
+            };
+            SupVArh = new TIec61850ModelCDC_BCR_Settings(model)
+            {
+                Name = "SupVArh"
+            };
+            DmdWh = new TIec61850ModelCDC_BCR_Settings(model)
+            {
+                Name = "DmdWh"
+            };
+            DmdVArh = new TIec61850ModelCDC_BCR_Settings(model)
+            {
+                Name = "DmdVArh"
+            };
+            // Order here is the display and export order of the counters; keep new counters in
+            // line with it.
+            Nodes.Add(TotVAh);
+            Nodes.Add(TotWh);
+            Nodes.Add(TotVArh);
+            Nodes.Add(SupWh);
+            Nodes.Add(SupVArh);
+            Nodes.Add(DmdWh);
+            Nodes.Add(DmdVArh);
+        }
+    }
+}

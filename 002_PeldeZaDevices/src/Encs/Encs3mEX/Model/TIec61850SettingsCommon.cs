@@ -1,0 +1,24 @@
+using System.Runtime.Serialization;
+using PeldeZa.DataSources.DataWrapper;
+using PeldeZa.Enums;
+using PeldeZa.Infrastructure;
+using PeldeZa.ValueTypes;
+
+namespace PeldeZa.Devices.Encs.Encs3mEX.Model
+{
+    /// <summary>
+    /// Common server identity: IED name, access point name and a byte mode code.
+    /// </summary>
+    [DataContract]
+    public class TIec61850SettingsCommon
+    {
+        [DataMember]
+        public string IedName { get; set; }
+
+        [DataMember]
+        public string ApName { get; set; }
+
+        [DataMember]
+        public byte Mode { get; set; }
+    }
+}

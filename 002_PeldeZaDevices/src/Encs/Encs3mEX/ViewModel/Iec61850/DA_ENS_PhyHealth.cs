@@ -1,0 +1,26 @@
+namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
+{
+    /// <summary>
+    /// Physical health: Ok, Warning and Alarm.
+    /// </summary>
+    public class DA_ENS_PhyHealth : DA_ENUMERATED
+    {
+        #region Constructors
+
+        public DA_ENS_PhyHealth(ModelNode parentNode, TypeFunctionalConstrain fc, string name) : this(parentNode, fc, name, false)
+        {
+        }
+
+        public DA_ENS_PhyHealth(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory) : base(parentNode, fc, name, mandatory)
+        {
+            // The second and third numbers run from 1 to 3, and the first from 0 to 2.
+            ListValues = new System.Collections.Generic.List<EnumDescriptor>{
+                new EnumDescriptor(0, 1, 1, "Ok", "Ok" ),
+                new EnumDescriptor(1, 2, 2, "Warning", "Warning" ),
+                new EnumDescriptor(2, 3, 3, "Alarm", "Alarm" ),
+            };
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,11 @@
+using PeldeZa.Properties;
+
+namespace PeldeZa.Devices.Encs.Encs3mV2
+{
+    /// <summary>
+    /// Prints the same report as Encs3mV2V10Report; it adds nothing.
+    /// </summary>
+    public class Encs3mV2V11Report : Encs3mV2V10Report
+    {
+    }
+}

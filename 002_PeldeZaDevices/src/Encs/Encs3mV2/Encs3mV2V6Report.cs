@@ -1,0 +1,12 @@
+using PeldeZa.Devices.Configuration;
+using PeldeZa.Properties;
+
+namespace PeldeZa.Devices.Encs.Encs3mV2
+{
+    /// <summary>
+    /// Prints the same report as Encs3mV2V5Report; it adds nothing.
+    /// </summary>
+    public class Encs3mV2V6Report : Encs3mV2V5Report
+    {
+    }
+}

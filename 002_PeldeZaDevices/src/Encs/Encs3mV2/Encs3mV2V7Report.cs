@@ -1,0 +1,9 @@
+namespace PeldeZa.Devices.Encs.Encs3mV2
+{
+    /// <summary>
+    /// Prints the same report as Encs3mV2V6Report; it adds nothing.
+    /// </summary>
+    public class Encs3mV2V7Report : Encs3mV2V6Report
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
+using PeldeZa.Devices.Encs.Encs3mV2.Model;
+using PeldeZa.Properties;
+
+namespace PeldeZa.Devices.Encs.Encs3mV2
+{
+    /// <summary>
+    /// + logicDO
+    /// </summary>
+    public class Encs3mV3V25Checker : Encs3mV3V24Checker
+    {
+
+    }
+}

@@ -1,0 +1,47 @@
+using PeldeZa.Devices.Encs.Encs3mV2.Checker;
+using PeldeZa.Devices.Encs.Encs3mV2.Model;
+
+namespace PeldeZa.Devices.Encs.Encs3mV2.Model
+{
+    /// <summary>
+    /// V11 driver of the V2 line, derived from V10, with every factory replaced.
+    /// </summary>
+    public class Encs3mV2V11Driver : Encs3mV2V10Driver
+    {
+        public override Encs3mV2Version Version
+        {
+            get { return Encs3mV2Version.V11; }
+        }
+
+        public override int ConfigurationLength
+        {
+            // Same 144412 bytes as V07 to V12.
+            get { return 144412; }
+        }
+
+        public override Encs3mV2BinarySerializer CreateSettingsSerializer()
+        {
+            return new Encs3mV2V11Serializer();
+        }
+
+        public override Encs3mV2Parser CreateSettingsParser()
+        {
+            return new Encs3mV2V11Parser();
+        }
+
+        public override Encs3mV2DefaultSetting CreateDefaultSetting()
+        {
+            return new Encs3mV2V11DefaultSetting();
+        }
+
+        public override Encs3mV2Checker CreateSettingsChecker()
+        {
+            return new Encs3mV2V11Checker();
+        }
+
+        public override Encs3mV2Report CreateSettingsReport()
+        {
+            return new Encs3mV2V11Report();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Es.Devices.Common.Protocols.Iec61850.Scl2007;
+
+namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
+{
+    /// <summary>
+    /// Sets only the CODED_ENUM mapping type. The SCL basic type is left to subclasses such as
+    /// DA_Dbpos.
+    /// </summary>
+    public class DA_CODED_ENUM : Iec61850DataAttribute
+    {
+        public override MappingDataTypeEnum DataType => MappingDataTypeEnum.CODED_ENUM;
+
+        public DA_CODED_ENUM(ModelNode parentNode, TypeFunctionalConstrain fc, string name) : this(parentNode, fc, name, false) { }
+        public DA_CODED_ENUM(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory) : base(parentNode, fc, name, mandatory) { }
+    }
+}

@@ -1,0 +1,28 @@
+using Belvovex.Common.ExtensionMethods;
+using Es.Devices.Common.Protocols.Iec61850.Scl2007;
+using System.Collections.Generic;
+
+namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
+{
+    /// <summary>
+    /// Occurrence type of a calendar time, coded from 0 for Time to 4 for DayOfYear.
+    /// </summary>
+    public class DA_CalendarTime_occType : DA_ENUMERATED
+    {
+        public DA_CalendarTime_occType(ModelNode parentNode, TypeFunctionalConstrain fc, string name) : this(parentNode, fc, name, false) { }
+        public DA_CalendarTime_occType(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory) :
+            base(parentNode, fc, name, mandatory)
+        {
+            // All three numbers match, so the list position, the code and the third value agree
+            // for every choice.
+            ListValues =   new List<EnumDescriptor>()      
+                {
+                    new EnumDescriptor(0, 0, 0, "Time","Time"),
+                    new EnumDescriptor(1, 1, 1, "WeekDay","WeekDay"),
+                    new EnumDescriptor(2, 2, 2, "WeekOfYear","WeekOfYear"),
+                    new EnumDescriptor(3, 3, 3, "DayOfMonth","DayOfMonth"),
+                    new EnumDescriptor(4, 4, 4, "DayOfYear","DayOfYear"),
+                };
+        }
+    }
+ }

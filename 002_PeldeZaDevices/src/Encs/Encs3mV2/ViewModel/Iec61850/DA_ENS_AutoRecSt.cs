@@ -1,0 +1,35 @@
+using Belvovex.Common.ExtensionMethods;
+using Es.Devices.Common.Protocols.Iec61850.Scl2007;
+using System.Collections.Generic;
+
+namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
+{
+    /// <summary>
+    /// Auto-reclose state with eleven entries. The list positions run from 0 to 10 and the other
+    /// two values are one higher.
+    /// </summary>
+    public class DA_ENS_AutoRecSt : DA_ENUMERATED
+    {
+        public DA_ENS_AutoRecSt(ModelNode parentNode, TypeFunctionalConstrain fc, string name) : this(parentNode, fc, name, false) { }
+        public DA_ENS_AutoRecSt(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory) :
+            base(parentNode, fc, name, mandatory)
+        {
+            // "Ready" has index 0 and codes 1 and 1, and "Aborted" has index 10 and codes 11 and
+            // 11. Reordering would change the code of every later entry.
+            ListValues = new List<EnumDescriptor>()
+                {
+                    new EnumDescriptor(0, 1, 1, "Ready","Ready"),
+                    new EnumDescriptor(1, 2, 2, "In progress","In progress"),
+                    new EnumDescriptor(2, 3, 3, "Successful","Successful"),
+                    new EnumDescriptor(3, 4, 4, "Waiting for trip","Waiting for trip"),
+                    new EnumDescriptor(4, 5, 5, "Trip issued by protection","Trip issued by protection"),
+                    new EnumDescriptor(5, 6, 6, "Fault disappeared","Fault disappeared"),
+                    new EnumDescriptor(6, 7, 7, "Wait to complete","Wait to complete"),
+                    new EnumDescriptor(7, 8, 8, "Circuit breaker closed","Circuit breaker closed"),
+                    new EnumDescriptor(8, 9, 9, "Cycle unsuccessful","Cycle unsuccessful"),
+                    new EnumDescriptor(9, 10, 10, "Unsuccessful","Unsuccessful"),
+                    new EnumDescriptor(10, 11, 11, "Aborted","Aborted"),
+                };
+        }
+    }
+ }

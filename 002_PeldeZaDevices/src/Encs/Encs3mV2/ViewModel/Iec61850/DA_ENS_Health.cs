@@ -1,0 +1,25 @@
+using Belvovex.Common.ExtensionMethods;
+using Es.Devices.Common.Protocols.Iec61850.Scl2007;
+using System.Collections.Generic;
+
+namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
+{
+    /// <summary>
+    /// Health choice: Ok, Warning and Alarm.
+    /// </summary>
+    public class DA_ENS_Health : DA_ENUMERATED
+    {
+        public DA_ENS_Health(ModelNode parentNode, TypeFunctionalConstrain fc, string name) : this(parentNode, fc, name, false) { }
+        public DA_ENS_Health(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory) :
+            base(parentNode, fc, name, mandatory)
+        {
+            // Ok is coded 1, not 0, and each code is the index plus one.
+            ListValues = new List<EnumDescriptor>()
+                {
+                    new EnumDescriptor(0, 1, 1, "Ok","Ok"),
+                    new EnumDescriptor(1, 2, 2, "Warning","Warning"),
+                    new EnumDescriptor(2, 3, 3, "Alarm","Alarm"),
+                };
+        }
+    }
+ }

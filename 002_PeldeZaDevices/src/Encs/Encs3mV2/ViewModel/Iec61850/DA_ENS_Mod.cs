@@ -1,0 +1,27 @@
+using Belvovex.Common.ExtensionMethods;
+using Es.Devices.Common.Protocols.Iec61850.Scl2007;
+using System.Collections.Generic;
+
+namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
+{
+    /// <summary>
+    /// Mode choice with the same five modes as DA_ENS_Beh.
+    /// </summary>
+    public class DA_ENS_Mod : DA_ENUMERATED
+    {
+        public DA_ENS_Mod(ModelNode parentNode, TypeFunctionalConstrain fc, string name) : this(parentNode, fc, name, false) { }
+        public DA_ENS_Mod(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory) :
+            base(parentNode, fc, name, mandatory)
+        {
+            // The codes start at 1, so "off" is coded 5 at index 4.
+            ListValues = new List<EnumDescriptor>()
+                {
+                    new EnumDescriptor(0, 1, 1, "on","on"),
+                    new EnumDescriptor(1, 2, 2, "blocked","blocked"),
+                    new EnumDescriptor(2, 3, 3, "test","test"),
+                    new EnumDescriptor(3, 4, 4, "test/blocked","test/blocked"),
+                    new EnumDescriptor(4, 5, 5, "off","off"),
+                };
+        }
+    }
+ }

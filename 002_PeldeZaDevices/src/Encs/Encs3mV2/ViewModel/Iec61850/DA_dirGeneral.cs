@@ -1,0 +1,25 @@
+using Belvovex.Common.ExtensionMethods;
+using Es.Devices.Common.Protocols.Iec61850.Scl2007;
+using System.Collections.Generic;
+
+namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
+{
+    /// <summary>
+    /// General direction. Unlike the per-phase list it also has "both", coded 3.
+    /// </summary>
+    public class DA_dirGeneral : DA_ENUMERATED
+    {
+        public DA_dirGeneral(ModelNode parentNode, TypeFunctionalConstrain fc, string name) : this(parentNode, fc, name, false) { }
+        public DA_dirGeneral(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory) :
+            base(parentNode, fc, name, mandatory)
+        {
+            ListValues =   new List<EnumDescriptor>()      
+                {
+                    new EnumDescriptor(0, 0, 0, "unknown","unknown"),
+                    new EnumDescriptor(1, 1, 1, "forward","forward"),
+                    new EnumDescriptor(2, 2, 2, "backward","backward"),
+                    new EnumDescriptor(3, 3, 3, "both","both"),
+                };
+        }
+    }
+ }

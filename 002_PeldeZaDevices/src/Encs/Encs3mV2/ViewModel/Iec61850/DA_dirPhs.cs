@@ -1,0 +1,24 @@
+using Belvovex.Common.ExtensionMethods;
+using Es.Devices.Common.Protocols.Iec61850.Scl2007;
+using System.Collections.Generic;
+
+namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
+{
+    /// <summary>
+    /// Per-phase direction with only unknown, forward and backward, coded 0 to 2.
+    /// </summary>
+    public class DA_dirPhs : DA_ENUMERATED
+    {
+        public DA_dirPhs(ModelNode parentNode, TypeFunctionalConstrain fc, string name) : this(parentNode, fc, name, false) { }
+        public DA_dirPhs(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory) :
+            base(parentNode, fc, name, mandatory)
+        {
+            ListValues =   new List<EnumDescriptor>()      
+                {
+                    new EnumDescriptor(0, 0, 0, "unknown","unknown"),
+                    new EnumDescriptor(1, 1, 1, "forward","forward"),
+                    new EnumDescriptor(2, 2, 2, "backward","backward"),
+                };
+        }
+    }
+ }

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
+{
+    /// <summary>
+    /// Value list for the seqT attribute, with two entries whose three numbers are equal (0 and 1).
+    /// </summary>
+    public class DA_seqT : DA_ENUMERATED
+    {
+        public DA_seqT(ModelNode parentNode, TypeFunctionalConstrain fc, string name)
+           : this(parentNode, fc, name, false)
+        {
+
+        }
+
+        public DA_seqT(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory) : base(parentNode, fc, name, mandatory)
+        {
+           ListValues = new List<EnumDescriptor>
+           {
+              new EnumDescriptor(0, 0, 0, "pos-neg-zero", "pos-neg-zero"),
+              new EnumDescriptor(1, 1, 1, "dir-quad-zero", "dir-quad-zero")
+           };          
+        }
+    }
+}   

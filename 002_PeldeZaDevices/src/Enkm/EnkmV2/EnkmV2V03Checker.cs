@@ -1,0 +1,20 @@
+using PeldeZa.Devices.Enkm.EnkmV2.ViewModel;
+using PeldeZa.Devices.Interfaces;
+using PeldeZa.Protocols.IEC104;
+using PeldeZa.Protocols.IEC104.SlaveObjects;
+
+namespace PeldeZa.Devices.Enkm.EnkmV2
+{
+    /// <summary>
+    /// Same limits as V02.
+    /// </summary>
+    public class EnkmV2V03Checker : EnkmV2V02Checker
+    {
+        #region Public methods
+
+        public EnkmV2V03Checker()
+            : base()
+        { }
+        #endregion
+    }
+}

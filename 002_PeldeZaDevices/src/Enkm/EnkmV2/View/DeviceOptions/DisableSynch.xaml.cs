@@ -1,0 +1,26 @@
+using System.Windows.Controls;
+using PeldeZa.Devices.Enkm.EnkmV2.Core;
+using PeldeZa.Devices.Enkm.EnkmV2.Plc;
+using PeldeZa.Devices.Enkv.V500.Core;
+using PeldeZa.Devices.Enkv.V500.Plc;
+using PeldeZa.Core;
+
+namespace PeldeZa.Devices.Enkm.EnkmV2.View.DeviceOptions
+{
+    /// <summary>
+    /// Interaction logic for DisableSynch.xaml
+    /// </summary>
+    public partial class DisableSynch : UserControl
+    {
+        
+        /// <summary>
+        /// The constructor only loads the XAML layout. The panel declares no content or logic of
+        /// its own.
+        /// </summary>
+        public DisableSynch()
+        {
+            InitializeComponent();
+        }
+
+    }
+}

@@ -1,0 +1,18 @@
+using Es.Devices.Common.Protocols.Iec61850.Scl2007;
+
+namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
+{
+    /// <summary>
+    /// Coded-enum attribute. It sets only the mapping type and no SCL basic type, and it defines no
+    /// value list.
+    /// </summary>
+    public class DA_CODED_ENUM : Iec61850DataAttribute
+    {
+        public override MappingDataTypeEnum DataType => MappingDataTypeEnum.CODED_ENUM;
+        public DA_CODED_ENUM(ModelNode parentNode, TypeFunctionalConstrain fc, string name) : this(parentNode, fc, name, false) { }
+        public DA_CODED_ENUM(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory) : base(parentNode, fc, name, mandatory)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+
+namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
+{
+    /// <summary>
+    /// Enumerated attribute giving the SI unit of a value.
+    /// </summary>
+    public class DA_Unit_SIUnit : DA_ENUMERATED
+    {
+        public DA_Unit_SIUnit(ModelNode parentNode, TypeFunctionalConstrain fc, string name) : this(parentNode, fc, name, false)
+        {
+        }
+
+        /// <summary>
+        /// The second argument is the unit code. Codes 12 to 20 and 40 are skipped, so the code
+        /// does not follow the list position.
+        /// </summary>
+        public DA_Unit_SIUnit(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory)
+            : base(parentNode, fc, name, mandatory)
+        {
+            // Codes 1 to 11 sit at ordinals 1 to 11, and from code 21 onward the ordinal is the
+            // code minus 9, for example volt is code 29 at ordinal 20. From ordinal 41 on, the
+            // first argument equals the ordinal, not the position. Ordinal 40 is followed by an
+            // entry whose first argument is 41, and the Amps squared time entry has a first
+            // argument of 50, which repeats the value used by Specific heat. The labels "Plane
+            // angle", "Time" and "Magnetic flux" each appear more than once, so a lookup by label
+            // alone can match the wrong unit.
+            ListValues = new List<EnumDescriptor>()
+            {
+                        new EnumDescriptor(0, 1, (int)1, "None", "dimensionless") ,
+                new EnumDescriptor(1, 2, (int)2, "Length", "metre: Length (m)") ,
+                        new EnumDescriptor(2, 3, (int)3, "Mass", "kilogram: Mass (kg)") ,
+                new EnumDescriptor(3, 4, (int)4, "Time", "second: Time (s)") ,
+                        new EnumDescriptor(4, 5, (int)5, "Current", "ampere: Current (A)") ,
+                new EnumDescriptor(5, 6, (int)6, "Temperature", "kelvin: Temperature (K)") ,
+                        new EnumDescriptor(6, 7, (int)7, "Amount of substance", "mole: Amount of substance (mol)") ,
+                new EnumDescriptor(7, 8, (int)8, "Luminous intensity", "candela: Luminous intensity (cd)") ,
+                        new EnumDescriptor(8, 9, (int)9, "Plane angle", "degrees: Plane angle (deg)") ,
+                 new EnumDescriptor(9, 10, (int)10, "Plane angle", "radian: Plane angle (rad)") ,
+                         new EnumDescriptor(10, 11, (int)11, "Solid angle", "steradian: Solid angle (sr)") ,
+                 new EnumDescriptor(11, 21, (int)12, "Absorbed dose", "Gray (J/kg): Absorbed dose (Gy)") ,
+                        new EnumDescriptor(12, 22, (int)13, "Activity", "becquerel (1/s): Activity (Bq)") ,
+                new EnumDescriptor(13, 23, (int)14, "Relative temperature", "degrees Celsius: Relative temperature (°C)") ,
+                        new EnumDescriptor(14, 24, (int)15, "Dose equivalent", "sievert (J/kg): Dose equivalent (Sv)") ,
+                new EnumDescriptor(15, 25, (int)16, "Electric capacitance", "farad: Electric capacitance (F)") ,
+                        new EnumDescriptor(16, 26, (int)17, "Electric charge", "coulomb (A S): Electric charge (C)") ,
+                new EnumDescriptor(17, 27, (int)18, "Electric conductance", "siemens (A/V): Electric conductance (S)") ,
+                        new EnumDescriptor(18, 28, (int)19, "Electric inductance", "henry (Wb/A): Electric inductance (H)") ,
+                new EnumDescriptor(19, 29, (int)20, "Electric potential", "volt (W/A): Electric potential (V)") ,
+                        new EnumDescriptor(20, 30, (int)21, "Electric resistance", "ohm (V/A): Electric resistance (ohm)") ,
+                new EnumDescriptor(21, 31, (int)22, "Energy", "joule (N m): Energy (J)") ,
+                        new EnumDescriptor(22, 32, (int)23, "Force", "newton (kg m / s²): Force (N)") ,
+                new EnumDescriptor(23, 33, (int)24, "Frequency", "hertz (1/s): Frequency (Hz)") ,
+                        new EnumDescriptor(24, 34, (int)25, "Illuminance", "lux (Lm/m²): Illuminance (lx)") ,
+                new EnumDescriptor(25, 35, (int)26, "Luminous flux", "lumen (cd sr): Luminous flux (Lm)") ,
+                        new EnumDescriptor(26, 36, (int)27, "Magnetic flux", "weber (V s): Magnetic flux (Wb)") ,
+                new EnumDescriptor(27, 37, (int)28, "Magnetic flux density", "tesla (Wb / m²): Magnetic flux density (T)") ,
+                        new EnumDescriptor(28, 38, (int)29, "Power", "watt (J/s): Power (W), watt (I² R): Real power (W)") ,
+                new EnumDescriptor(29, 39, (int)30, "Pressure", "pascal (N / m²): Pressure (Pa)") ,
+                        new EnumDescriptor(30, 41, (int)31, "Area", "square metre (m²): Area (m²)") ,
+                new EnumDescriptor(31, 42, (int)32, "Volume", "cubic metre (m³): Volume (m³)") ,
+                        new EnumDescriptor(32, 43, (int)33, "Velocity", "metres per second (m/s): Velocity (m/s)") ,
+                new EnumDescriptor(33, 44, (int)34, "Acceleration", "metres per second² (m/s²): Acceleration (m/s²)") ,
+                        new EnumDescriptor(34, 45, (int)35, "Volumetric flow rate", "cubic metres per second (m³/s): Volumetric flow rate (m³/s)") ,
+                new EnumDescriptor(35, 46, (int)36, "Fuel efficiency", "metres/cubic metrr (m/m³): Fuel efficiency (m/m³)") ,
+                        new EnumDescriptor(36, 47, (int)37, "Moment of mass", "kilogram metre (kg m): Moment of mass (M)") ,
+                new EnumDescriptor(37, 48, (int)38, "Density", "kilogram/cubic metre (kg/m³): Density (kg/m³)") ,
+                        new EnumDescriptor(38, 49, (int)39, "Viscosity", "metre square/second (m²/s): Viscosity (m²/s)") ,
+                new EnumDescriptor(39, 50, (int)40, "Thermal conductivity", "watt per metre kelvin (W/m K): Thermal conductivity (W/m K)") ,
+                        new EnumDescriptor(41, 51, (int)41, "Heat capacity", "joule per kelvin (J/K): Heat capacity (J/K)") ,
+                new EnumDescriptor(42, 52, (int)42, "Concentration", "parts per million: Concentration (ppm)") ,
+                        new EnumDescriptor(43, 53, (int)43, "Rotational speed", "rotations per second (1/s): Rotational speed (1/s)") ,
+                new EnumDescriptor(44, 54, (int)44, "Angular velocity", "radian per second (rad/s): Angular velocity (rad/s)") ,
+                        new EnumDescriptor(45, 55, (int)45, "Insolation", "watt per square metre: Insolation (W/m²)") ,
+                new EnumDescriptor(46, 56, (int)46, "Insolation energy", "watt seconds per square metre: Insolation energy (J/m²)") ,
+                        new EnumDescriptor(47, 57, (int)47, "Electric conductivity", "siemens per metre: Electric conductivity (S/m)") ,
+                new EnumDescriptor(48, 58, (int)48, "Temperature change rate", "kelvin per second: Temperature change rate (K/s)") ,
+                        new EnumDescriptor(49, 59, (int)49, "Pressure change rate", "pascal per second: Pressure change rate (Pa/s)") ,
+                new EnumDescriptor(50, 60, (int)50, "Specific heat", "joule per kilogram per kelvin: Specific heat (J/kg K)") ,
+                        new EnumDescriptor(51, 61, (int)51, "Apparent power", "volt ampere (VA): Apparent power (VA)") ,
+                new EnumDescriptor(52, 62, (int)52, "Real power", "watts (I² R): Real power (W)") ,
+                        new EnumDescriptor(53, 63, (int)53, "Reactive power", "volt ampere reactive (V I sin(theta)): Reactive power (VAr)") ,
+                new EnumDescriptor(54, 64, (int)54, "Phase angle", "degrees: Phase angle (phi)") ,
+                        new EnumDescriptor(55, 65, (int)55, "Power factor", "dimensionless: Power factor (cos(phi))") ,
+                new EnumDescriptor(56, 66, (int)56, "Volt seconds", "volt seconds (Ws/A): Volt second (Vs)") ,
+                        new EnumDescriptor(57, 67, (int)57, "Volts squared", "volt squared (W²/A²): Volt squared (V²)") ,
+                new EnumDescriptor(58, 68, (int)58, "Amp seconds", "amp second (As): Amp second (As)") ,
+                        new EnumDescriptor(59, 69, (int)59, "Amps squared", "amp square (A²): Amp squared (A²)") ,
+                new EnumDescriptor(50, 70, (int)60, "Amps squared time", "amp squared time (A²t): Amps squared time (A²t)") ,
+                        new EnumDescriptor(61, 71, (int)61, "Apparent energy", "volt ampere hours: Apparent energy (VAh)") ,
+                new EnumDescriptor(62, 72, (int)62, "Real energy", "watt hours: Real energy (Wh)") ,
+                        new EnumDescriptor(63, 73, (int)63, "Reactive energy", "volt ampere reactive hours: Reactive energy (VArh)") ,
+                new EnumDescriptor(64, 74, (int)64, "Magnetic flux", "volts per hertz: Magnetic flux (V/Hz)") ,
+                        new EnumDescriptor(65, 75, (int)65, "Rate of change of frequency", "hertz per second: Rate of change of frequency (Hz/s)") ,
+                new EnumDescriptor(66, 76, (int)66, "Number of characters", "characters: Number of characters (char)") ,
+                        new EnumDescriptor(67, 77, (int)67, "Baud", "characters per second: Baud (char/s)") ,
+                new EnumDescriptor(68, 78, (int)68, "Turbine inertia", "kg square metre: Turbine inertia (kgm²)") ,
+                        new EnumDescriptor(69, 79, (int)69, "Sound pressure level", "decibel: Sound pressure level (dB)") ,
+                new EnumDescriptor(70, 80, (int)70, "Heat rate", "joule per watt-hour: Heat rate (J/Wh)") ,
+                        new EnumDescriptor(71, 81, (int)71, "Ramp rate", "watt per second: Ramp rate (W/s)") ,
+                new EnumDescriptor(72, 82, (int)72, "Flow rate", "litres per second: Flow rate (l/s)") ,
+                        new EnumDescriptor(73, 83, (int)73, "Power level", "power measurement relative to 1 mW: Power level (dBm)") ,
+                new EnumDescriptor(74, 84, (int)74, "Time", "hour: Time (h)") ,
+                        new EnumDescriptor(75, 85, (int)75, "Time", "minute: Time (min)") ,
+                new EnumDescriptor(76, 86, (int)76, "Electric resistance per length", "Ohm per metre: Electric resistance per length (Ohm/m)") ,
+                        new EnumDescriptor(77, 87, (int)77, "Percentage per second", "Percentage per second (percent/s)") ,
+
+            };
+        }
+
+
+    }
+}

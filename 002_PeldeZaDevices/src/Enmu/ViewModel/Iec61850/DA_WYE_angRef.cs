@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+
+namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
+{
+    /// <summary>
+    /// Enumerated attribute choosing the angle reference of a wye measurement.
+    /// </summary>
+    public class DA_WYE_angRef : DA_ENUMERATED
+    {
+        public DA_WYE_angRef(ModelNode parentNode, TypeFunctionalConstrain fc, string name) : this(parentNode, fc, name, false)
+        {
+        }
+
+        public DA_WYE_angRef(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory)
+            : base(parentNode, fc, name, mandatory)
+        {
+            // Values 0 to 2 are the phase voltages, 3 to 5 the phase currents, 6 to 8 the
+            // phase-to-phase voltages, 9 an other voltage and 10 an other current.
+            ListValues = new List<EnumDescriptor>()
+            {
+                        new EnumDescriptor(0, 0, (int)0, "Va", "Va") ,
+                new EnumDescriptor(1, 1, (int)1, "Vb", "Vb") ,
+                        new EnumDescriptor(2, 2, (int)2, "Vc", "Vc") ,
+                new EnumDescriptor(3, 3, (int)3, "Aa", "Aa") ,
+                        new EnumDescriptor(4, 4, (int)4, "Ab", "Ab") ,
+                new EnumDescriptor(5, 5, (int)5, "Ac", "Ac") ,
+                        new EnumDescriptor(6, 6, (int)6, "Vab", "Vab") ,
+                new EnumDescriptor(7, 7, (int)7, "Vbc", "Vbc") ,
+                        new EnumDescriptor(8, 8, (int)8, "Vca", "Vca") ,
+                 new EnumDescriptor(9, 9, (int)9, "Vother", "Vother") ,
+                         new EnumDescriptor(10, 10, (int)10, "Aother", "Aother") ,
+            };
+        }
+
+
+    }
+}

@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace PeldeZa.Encs.Common
+{
+    /// <summary>
+    /// Логика взаимодействия для Iec61850AssignPageView.xaml
+    /// </summary>
+    public partial class Iec61850AssignPageView : UserControl
+    {
+        public Iec61850AssignPage assignPage { get; set; }
+
+        public Iec61850AssignPageView()
+        {
+            InitializeComponent();
+            // The view is its own DataContext, so bindings in the XAML resolve against this class,
+            // including assignPage.
+            DataContext = this;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Windows.Controls;
+using System.Windows.Interactivity;
+
+namespace PeldeZa.Extensions
+{
+    public static class ComboBoxExtensions
+    {
+        /// <summary>
+        /// The property is named by a string, so a misspelling is not caught by the compiler.
+        /// </summary>
+        private const string BindingPropertyName = "SelectedValue";
+    }
+}
