@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using System.Windows.Input;
 
 namespace Belvovex.Common.ViewModel
@@ -10,7 +11,7 @@ namespace Belvovex.Common.ViewModel
         /// <summary>
         /// The value is the changed property's name.
         /// </summary>
-        protected virtual void OnPropertyChanged(string value)
+        protected virtual void OnPropertyChanged([CallerMemberName] string value = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(value));
         }
