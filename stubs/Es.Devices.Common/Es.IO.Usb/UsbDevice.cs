@@ -1,0 +1,77 @@
+// Stand-in for Es.IO.Usb.UsbDevice of the maker's shared library (not shipped). No USB stack here:
+// it opens the path it is given (a HID device node such as /dev/hidraw0, or any file) and reads and
+// writes that path as a stream.
+using System;
+using System.IO;
+
+namespace Es.IO.Usb
+{
+    public class UsbDevice : IDisposable
+    {
+        private const int ReportSize = 4096;
+        private FileStream _stream;
+
+        /// <summary>Path of the device node (or file) to open.</summary>
+        public string Path { get; set; }
+
+        public bool IsOpen => _stream != null;
+
+        public void Open()
+        {
+            if (_stream != null)
+                return;
+            _stream = new FileStream(Path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
+        }
+
+        public void Close()
+        {
+            var stream = _stream;
+            _stream = null;
+            stream?.Dispose();
+        }
+
+        public void Dispose()
+        {
+            Close();
+        }
+
+        /// <summary>Reads count bytes, fewer if the device ends first.</summary>
+        public byte[] Read(int count)
+        {
+            var stream = Stream();
+            var buffer = new byte[count];
+            int done = 0;
+            while (done < count)
+            {
+                int n = stream.Read(buffer, done, count - done);
+                if (n <= 0)
+                    break;
+                done += n;
+            }
+            if (done < count)
+                Array.Resize(ref buffer, done);
+            return buffer;
+        }
+
+        /// <summary>Reads what one read of the device gives (one report of a HID node); empty at the end of a file.</summary>
+        public byte[] ReadAll()
+        {
+            var buffer = new byte[ReportSize];
+            int n = Stream().Read(buffer, 0, buffer.Length);
+            Array.Resize(ref buffer, Math.Max(n, 0));
+            return buffer;
+        }
+
+        public void Write(byte[] bytes)
+        {
+            var stream = Stream();
+            stream.Write(bytes, 0, bytes.Length);
+            stream.Flush();
+        }
+
+        private FileStream Stream()
+        {
+            return _stream ?? throw new InvalidOperationException("The device is not open: " + Path);
+        }
+    }
+}
