@@ -60,26 +60,28 @@ namespace Connection.Protocols.ASN_1
 
             b += (byte)(((byte)Class & 0x03) << 6);
             b += (byte)(((byte)Type & 0x01) << 5);
-            b += (byte)((byte)TagNumber & 0x1F);
-
-            result.Add(b);
-
-            // Tags above 30 need following octets; note this loop shifts TagNumber itself, so the
-            // property changes after the call.
-            if (TagNumber > 0x1F)
+            // Tags of 31 and above put 31 in the low bits and follow with 7-bit groups, most
+            // significant first, bit 8 set on all but the last.
+            if (TagNumber < 0x1F)
             {
-                List<byte> subsequentOctet = new List<byte>();
+                b += (byte)TagNumber;
+                result.Add(b);
+            }
+            else
+            {
+                b += 0x1F;
+                result.Add(b);
 
-                while (TagNumber > 0x1F)
+                List<byte> subsequentOctet = new List<byte>();
+                int tagNumber = TagNumber;
+                bool last = true;
+                do
                 {
-                    IdentifierSubsequentOctet identifierSubsequentOctet = new IdentifierSubsequentOctet
-                        (false, (byte)((TagNumber >> 7) & 0x7F));
-                    TagNumber >>= 7;
-                    subsequentOctet.Add(identifierSubsequentOctet.GetByte());
+                    subsequentOctet.Insert(0, new IdentifierSubsequentOctet(last, (byte)(tagNumber & 0x7F)).GetByte());
+                    tagNumber >>= 7;
+                    last = false;
                 }
-                IdentifierSubsequentOctet finishIdentifierSubsequentOctet = new IdentifierSubsequentOctet
-                    (true, (byte)((TagNumber >> 7) & 0x7F));
-                subsequentOctet.Add(finishIdentifierSubsequentOctet.GetByte());
+                while (tagNumber > 0);
                 result.AddRange(subsequentOctet);
             }
 

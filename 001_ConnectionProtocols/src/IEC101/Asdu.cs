@@ -294,6 +294,7 @@ namespace Connection.Protocols.IEC101
             /// Неопределено
             /// </summary>
             BrameNiaCommand = 160,
+            EnergoServiceCommand = BrameNiaCommand,
         }
 
         /// <summary>

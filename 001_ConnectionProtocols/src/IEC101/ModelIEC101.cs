@@ -22,6 +22,7 @@ namespace Connection.Protocols.IEC101
 		MeaseredValues,
 		TuCommand,
 		SpCommand,
-		Unknown
+		Unknown,
+		BrameNiaData = EnergoServiceData
 	}
 }

@@ -34,6 +34,7 @@ namespace Connection.Protocols.IEC104
         private bool needStart = true;
 
         public event EventHandler<IEC101.IEC101PacketEventArgs> EnergoServiceCommandReceivedEvent;
+        public event EventHandler<IEC101.IEC101PacketEventArgs> BrameNiaCommandReceivedEvent { add => EnergoServiceCommandReceivedEvent += value; remove => EnergoServiceCommandReceivedEvent -= value; }
         public event EventHandler<IEC101.IEC101PacketEventArgs> MeasuredReceivedEvent;
         public event EventHandler<IEC101.IEC101PacketEventArgs> TuCommandReceivedEvent;
         public event EventHandler<IEC101.IEC101PacketEventArgs> SpCommandReceivedEvent;

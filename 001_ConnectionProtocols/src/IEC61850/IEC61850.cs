@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Connection.Protocols.MMS;
 
 namespace Connection.Protocols.IEC61850
 {
@@ -301,9 +302,9 @@ namespace Connection.Protocols.IEC61850
         #endregion
 
         #region Private methods
-        private MMS.MmsTypeEnum GetMmsType(Connection.Protocols.IEC61850.Iec61850Edition edition)
+        private MMS.MmsTypeEnum GetMmsType(global::Connection.Protocols.IEC61850.Iec61850Edition edition)
         {
-            if (edition == Connection.Protocols.IEC61850.Iec61850Edition.Edition2)
+            if (edition == global::Connection.Protocols.IEC61850.Iec61850Edition.Edition2)
                 return MMS.MmsTypeEnum.iec61850ed2;
             else
                 return MMS.MmsTypeEnum.iec61850ed1;
@@ -311,16 +312,16 @@ namespace Connection.Protocols.IEC61850
         #endregion
 
         #region Constructors
-        public IEC61850() : this(Connection.Protocols.IEC61850.Iec61850Edition.Edition1) { }
+        public IEC61850() : this(global::Connection.Protocols.IEC61850.Iec61850Edition.Edition1) { }
 
-        public IEC61850(Connection.Protocols.IEC61850.Iec61850Edition edition)
+        public IEC61850(global::Connection.Protocols.IEC61850.Iec61850Edition edition)
         {
             this.MmsType = GetMmsType(edition);
             ReceivedDataList = new List<byte>();
             cotpSourceReference = 50;
             srcTSAP = new List<byte> { 0x00, 0x01 };
             dstTSAP = new List<byte> { 0x00, 0x01 };
-            cotpTpduSize = Connection.Protocols.OSI.Transport.TpduSize.max8192;
+            cotpTpduSize = global::Connection.Protocols.OSI.Transport.TpduSize.max8192;
             callingSessionSelector = new List<byte> { 0x00, 0x01 };
             calledSessionSelector = new List<byte> { 0x00, 0x01 };
             callingPresentationSelector = new List<byte> { 0x00, 0x00, 0x00, 0x01 };
@@ -348,7 +349,7 @@ namespace Connection.Protocols.IEC61850
             return OSI.Transport.Tpkt.AnalyzeStartPacket(data, index);
         }
 
-        public override Connection.PacketResult AnalyzePacket(byte[] data)
+        public override global::Connection.PacketResult AnalyzePacket(byte[] data)
         {
             if (data == null)
                 return new PacketResult(AnalyzePacketResult.None);
@@ -443,17 +444,17 @@ namespace Connection.Protocols.IEC61850
             if (pack.DestinationRefference != this.cotpSourceReference)
             {
                 LogEvent(ProtocolEventArgs.LogMessageStatus.BothLogAndStatus, ProtocolEventArgs.LogMessageType.Error, string.Format("Ошибка протокола - COTP Connect Confirm: Destination Refference не совпадает с запрошенным Source Reference"));
-                CotpConnectConfirmErrorEvent?.Invoke(null, new Connection.Protocols.OSI.Transport.ConnectConfirmEventArgs(pack));
+                CotpConnectConfirmErrorEvent?.Invoke(null, new global::Connection.Protocols.OSI.Transport.ConnectConfirmEventArgs(pack));
                 return;
             }
 
             var variablePart = pack.VariablePart.Where(v => v.ParameterCode == OSI.Transport.CotpVariableParameterCode.TPDUsize).ToList();
             if (variablePart.Count > 0)
             {
-                cotpTpduSize = ((Connection.Protocols.OSI.Transport.TPDUsize)variablePart.First()).Value;
+                cotpTpduSize = ((global::Connection.Protocols.OSI.Transport.TPDUsize)variablePart.First()).Value;
             }
 
-            CotpConnectConfirmEvent?.Invoke(null, new Connection.Protocols.OSI.Transport.ConnectConfirmEventArgs(pack));
+            CotpConnectConfirmEvent?.Invoke(null, new global::Connection.Protocols.OSI.Transport.ConnectConfirmEventArgs(pack));
         }
 
         /// <summary>
@@ -470,7 +471,7 @@ namespace Connection.Protocols.IEC61850
                 return;
             }
 
-            CotpErrorPduEvent?.Invoke(null, new Connection.Protocols.OSI.Transport.ErrorPduEventArgs(pack));
+            CotpErrorPduEvent?.Invoke(null, new global::Connection.Protocols.OSI.Transport.ErrorPduEventArgs(pack));
         }
 
         /// <summary>
@@ -488,9 +489,9 @@ namespace Connection.Protocols.IEC61850
             }
 
             if (pack.DestinationRefference == this.cotpSourceReference)
-                CotpDisconnectedRequestEvent?.Invoke(null, new Connection.Protocols.OSI.Transport.DisconnectRequestEventArgs(pack));
+                CotpDisconnectedRequestEvent?.Invoke(null, new global::Connection.Protocols.OSI.Transport.DisconnectRequestEventArgs(pack));
             else
-                CotpDisconnectedRequestErrorEvent?.Invoke(null, new Connection.Protocols.OSI.Transport.DisconnectRequestEventArgs(pack));
+                CotpDisconnectedRequestErrorEvent?.Invoke(null, new global::Connection.Protocols.OSI.Transport.DisconnectRequestEventArgs(pack));
         }
 
         /// <summary>
@@ -529,12 +530,12 @@ namespace Connection.Protocols.IEC61850
         protected void SessionDataReceived(List<byte> data)
         {
             string errors = string.Empty;
-            Connection.Protocols.OSI.Session.SpduType type = OSI.Session.Spdu.GetType(ref errors, data);
+            global::Connection.Protocols.OSI.Session.SpduType type = OSI.Session.Spdu.GetType(ref errors, data);
 
             switch (type)
             {
                 case OSI.Session.SpduType.ACCEPT:
-                    Connection.Protocols.OSI.Session.SpduAccept accept = new OSI.Session.SpduAccept();
+                    global::Connection.Protocols.OSI.Session.SpduAccept accept = new OSI.Session.SpduAccept();
                     if (!accept.Parse(ref errors, ref data))
                     {
                         LogEvent(ProtocolEventArgs.LogMessageStatus.BothLogAndStatus, ProtocolEventArgs.LogMessageType.Error, string.Format("Ошибка разбора пакета - Session ACCEPT: {0}", errors));
@@ -674,7 +675,7 @@ namespace Connection.Protocols.IEC61850
         protected void AcseDataReceived(List<byte> data)
         {
             string errors = string.Empty;
-            Connection.Protocols.OSI.ACSE.ApduAcseType type = OSI.ACSE.ApduAcse.GetType(ref errors, ref data);
+            global::Connection.Protocols.OSI.ACSE.ApduAcseType type = OSI.ACSE.ApduAcse.GetType(ref errors, ref data);
             if (errors != string.Empty)
             {
                 LogEvent(ProtocolEventArgs.LogMessageStatus.BothLogAndStatus, ProtocolEventArgs.LogMessageType.Error, string.Format("Ошибка разбора пакета - ACSE: {0}", errors));
@@ -717,7 +718,7 @@ namespace Connection.Protocols.IEC61850
         protected void MmsDataReceived(List<byte> data)
         {
             string errors = string.Empty;
-            Connection.Protocols.MMS.MmsPduType type = MmsPdu.GetType(ref errors, ref data);
+            global::Connection.Protocols.MMS.MmsPduType type = MmsPdu.GetType(ref errors, ref data);
 
             switch (type)
             {
@@ -772,28 +773,28 @@ namespace Connection.Protocols.IEC61850
 
             if (pack.invokeID == this.LastRequest.InvokeID)
             {
-                ConfirmedResponseEvent?.Invoke(null, new Connection.Protocols.IEC61850.ConfirmedResponseEventArgs(pack));
+                ConfirmedResponseEvent?.Invoke(null, new global::Connection.Protocols.IEC61850.ConfirmedResponseEventArgs(pack));
 
                 switch (pack.service.Type)
                 {
                     case Protocols.MMS.ConfirmedServiceResponseType.status:
                     case Protocols.MMS.ConfirmedServiceResponseType.getNameList:
                         if (this.LastRequest.Type == Iec61850RequestType.GetServerDirectory)
-                            GetServerDirectoryResponseEvent?.Invoke(null, new GetNameListResponseEventArgs((Connection.Protocols.MMS.GetNameListResponse)pack.service));
+                            GetServerDirectoryResponseEvent?.Invoke(null, new GetNameListResponseEventArgs((global::Connection.Protocols.MMS.GetNameListResponse)pack.service));
                         else if (this.LastRequest.Type == Iec61850RequestType.GetLogicalDeviceDirectory)
-                            GetLogicalDeviceDirectoryResponseEvent?.Invoke(null, new GetNameListResponseEventArgs((Connection.Protocols.MMS.GetNameListResponse)pack.service));
+                            GetLogicalDeviceDirectoryResponseEvent?.Invoke(null, new GetNameListResponseEventArgs((global::Connection.Protocols.MMS.GetNameListResponse)pack.service));
                         else if (this.LastRequest.Type == Iec61850RequestType.GetLogicalNodeDirectory)
-                            GetLogicalNodeDirectoryResponseEvent?.Invoke(null, new GetNameListResponseEventArgs((Connection.Protocols.MMS.GetNameListResponse)pack.service));
+                            GetLogicalNodeDirectoryResponseEvent?.Invoke(null, new GetNameListResponseEventArgs((global::Connection.Protocols.MMS.GetNameListResponse)pack.service));
                         break;
                     case Protocols.MMS.ConfirmedServiceResponseType.identify:
                     case Protocols.MMS.ConfirmedServiceResponseType.rename:
                     case Protocols.MMS.ConfirmedServiceResponseType.read:
                         if (this.LastRequest.Type == Iec61850RequestType.GetDataValues)
-                            GetDataValuesResponseEvent?.Invoke(null, new ReadResponseEventArgs((Connection.Protocols.MMS.ReadResponse)pack.service));
+                            GetDataValuesResponseEvent?.Invoke(null, new ReadResponseEventArgs((global::Connection.Protocols.MMS.ReadResponse)pack.service));
                         break;
                     case Protocols.MMS.ConfirmedServiceResponseType.getVariableAccessAttributes:
                         if (this.LastRequest.Type == Iec61850RequestType.GetDataDirectory)
-                            GetDataDirectoryResponseEvent?.Invoke(null, new GetVariableAccessAttributesResponseEventArgs((Connection.Protocols.MMS.GetVariableAccessAttributesResponse)pack.service));
+                            GetDataDirectoryResponseEvent?.Invoke(null, new GetVariableAccessAttributesResponseEventArgs((global::Connection.Protocols.MMS.GetVariableAccessAttributesResponse)pack.service));
                         break;
                     default:
                         break;
@@ -836,7 +837,7 @@ namespace Connection.Protocols.IEC61850
         public byte[] ConnectRequest()
         {
             this.cotpSourceReference = (ushort)(cotpSourceReference + 1);
-            var cr = Connection.Protocols.OSI.Transport.Cotp.GetConnectRequest(cotpSourceReference, cotpTpduSize, srcTSAP, dstTSAP);
+            var cr = global::Connection.Protocols.OSI.Transport.Cotp.GetConnectRequest(cotpSourceReference, cotpTpduSize, srcTSAP, dstTSAP);
             var tpdu = OSI.Transport.Tpkt.TpktPacket(cr.GetBytes());
             return tpdu.GetBytes();
         }
@@ -846,8 +847,8 @@ namespace Connection.Protocols.IEC61850
             List<IPacket> result = new List<IPacket>();
             var initiateRequestPdu = this.PackInitiateRequest();
 
-            var apduAarq = Connection.Protocols.OSI.ACSE.ACSE.PackApduAarq(
-                Connection.Protocols.OSI.ACSE.ApTitleAeQualifierForm.Form2, this.calledApTitle, this.calledAeQualifier,
+            var apduAarq = global::Connection.Protocols.OSI.ACSE.ACSE.PackApduAarq(
+                global::Connection.Protocols.OSI.ACSE.ApTitleAeQualifierForm.Form2, this.calledApTitle, this.calledAeQualifier,
                 this.callingApTitle, this.callingAeQualifier, initiateRequestPdu.GetBytes());
 
             var ppdu = Protocols.OSI.Presentation.Presentation.PackPpduCpType(this.callingPresentationSelector,
@@ -965,7 +966,7 @@ namespace Connection.Protocols.IEC61850
         public List<IPacket> ConcludeRequest()
         {
             List<IPacket> result = new List<IPacket>();
-            var concludeRequestPdu = new Connection.Protocols.MMS.ConcludeRequestPdu();
+            var concludeRequestPdu = new global::Connection.Protocols.MMS.ConcludeRequestPdu();
 
             var ppdu = Protocols.OSI.Presentation.Presentation.PackPpduCpcType(
                 Protocols.OSI.Presentation.PresentationContextIdentifierType.mms, concludeRequestPdu.GetBytes());

@@ -59,8 +59,7 @@ namespace Connection.Protocols.MMS
         }
 
         /// <summary>
-        /// Encodes moreFollows as primitive context tag 1 holding the single byte from
-        /// Convert.ToByte, so the flag must be set before GetBytes is called.
+        /// Encodes moreFollows as primitive context tag 1 holding one byte, 0 or 1.
         /// </summary>
         private List<byte> MoreFollowsGetBytes()
         {
@@ -68,8 +67,8 @@ namespace Connection.Protocols.MMS
                 ASN_1.Asn1BerClassOfTag.ContextSpecific,
                 ASN_1.Asn1BerType.Primitive,
                 1,
-                Convert.ToByte(moreFollows),
-                ASN_1.Asn1ParseLength.BLOCKED);
+                Convert.ToByte(moreFollows.Value),
+                1);
 
             return tag.GetBytes();
         }

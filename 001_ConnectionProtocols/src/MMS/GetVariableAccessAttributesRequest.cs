@@ -103,7 +103,7 @@ namespace Connection.Protocols.MMS
 
             if (ber.InvalidStructure)
             {
-                message = string.Format("{0}: {1}", message, Connection.Properties.Localization.Asn1ParseError);
+                message = string.Format("{0}: {1}", message, global::Connection.Properties.Localization.Asn1ParseError);
                 return false;
             }
 

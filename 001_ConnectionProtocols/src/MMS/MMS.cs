@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Connection;
-using Connection.Interfaces;
 using Connection.ConnectionServices;
 
 namespace Connection.Protocols.MMS

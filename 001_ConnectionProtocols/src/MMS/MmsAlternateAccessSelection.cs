@@ -1,6 +1,5 @@
 using Connection.Properties;
 using Connection.Protocols.ASN_1;
-using Connection.Protocols.MMS.StaticData;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -116,7 +115,7 @@ namespace Connection.Protocols.MMS
             }
 
             // Only class and constructed form are checked here; the tag number is not compared.
-            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, (byte)selectAlternateAccess.Identifier.Class,
+            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, selectAlternateAccess.Identifier.Class,
                                selectAlternateAccess.Identifier.Type);
 
             if (strValid == string.Empty)
@@ -182,7 +181,7 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            string strValidSelectAlternateAccess = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, (byte)oItem.Identifier.Class,
+            string strValidSelectAlternateAccess = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, oItem.Identifier.Class,
                                oItem.Identifier.Type);
 
             if (strValidSelectAlternateAccess == string.Empty)

@@ -1,6 +1,5 @@
 using Connection.Properties;
 using Connection.Protocols.ASN_1;
-using Connection.Protocols.MMS.StaticData;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -160,7 +159,7 @@ namespace Connection.Protocols.MMS
 
             // Only class and form are compared here; the tag number was already used to choose
             // this branch.
-            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (byte)component.Identifier.Class,
+            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, component.Identifier.Class,
                                component.Identifier.Type);
 
             if (strValid == string.Empty)
@@ -201,7 +200,7 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (byte)index.Identifier.Class,
+            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, index.Identifier.Class,
                                index.Identifier.Type);
 
             if (strValid == string.Empty)
@@ -240,7 +239,7 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, (byte)indexRange.Identifier.Class,
+            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, indexRange.Identifier.Class,
                                indexRange.Identifier.Type);
 
             if (strValid == string.Empty)
@@ -281,7 +280,7 @@ namespace Connection.Protocols.MMS
 
             // An all-elements element needs only a matching class and primitive form; its content
             // is not read.
-            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (byte)allElements.Identifier.Class,
+            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, allElements.Identifier.Class,
                                allElements.Identifier.Type);
             if (strValid == string.Empty)
             {

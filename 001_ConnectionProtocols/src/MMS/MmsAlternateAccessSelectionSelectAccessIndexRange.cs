@@ -96,7 +96,7 @@ namespace Connection.Protocols.MMS
 
             // Unlike the selection parsers, this check also compares the tag number, so an element
             // with tag 1 in this position is rejected.
-            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 0, (byte)lowIndex.Identifier.Class,
+            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 0, lowIndex.Identifier.Class,
                                lowIndex.Identifier.Type, lowIndex.Identifier.TagNumber);
 
             if (strValid == string.Empty)
@@ -136,7 +136,7 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 1, (byte)numberOfElements.Identifier.Class,
+            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 1, numberOfElements.Identifier.Class,
                                numberOfElements.Identifier.Type, numberOfElements.Identifier.TagNumber);
 
             if (strValid == string.Empty)

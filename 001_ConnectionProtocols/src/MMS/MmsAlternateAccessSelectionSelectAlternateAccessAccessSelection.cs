@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Connection.Properties;
 using Connection.Protocols.ASN_1;
-using Connection.Protocols.MMS.StaticData;
 
 namespace Connection.Protocols.MMS
 {
@@ -162,7 +161,7 @@ namespace Connection.Protocols.MMS
 
             // The form is checked as primitive, but the tag number is not checked again after the
             // dispatch.
-            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (byte)component.Identifier.Class,
+            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, component.Identifier.Class,
                                component.Identifier.Type);
 
             if (strValid == string.Empty)
@@ -204,7 +203,7 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (byte)index.Identifier.Class,
+            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, index.Identifier.Class,
                                index.Identifier.Type);
 
             if (strValid == string.Empty)
@@ -243,7 +242,7 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, (byte)indexRange.Identifier.Class,
+            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, indexRange.Identifier.Class,
                                indexRange.Identifier.Type);
 
             if (strValid == string.Empty)
@@ -283,7 +282,7 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (byte)allElements.Identifier.Class,
+            string strValid = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, allElements.Identifier.Class,
                                allElements.Identifier.Type);
             // A matching class and form is enough; any content inside the element is ignored.
             if (strValid == string.Empty)

@@ -1,4 +1,3 @@
-using Connection.Protocols.SNMP;
 
 namespace Connection.Protocols.NTP
 {

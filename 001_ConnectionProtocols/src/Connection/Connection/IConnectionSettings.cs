@@ -1,14 +1,5 @@
 namespace Connection.Connection
 {
-	public enum ConnectionType
-	{
-		Serial,
-		TcpIPClient,
-		TcpIPServer,
-		Usb
-	}
-
-
 	/// <summary>
 	/// Settings for one link. ConnectionType names its kind and IsValid reports whether it can be
 	/// used.

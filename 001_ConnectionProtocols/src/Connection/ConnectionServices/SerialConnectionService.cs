@@ -3,9 +3,9 @@ namespace Connection.ConnectionServices
     using System;
     using System.IO.Ports;
 
-    using Connection.Connection;
-    using Connection.Properties;
-    using Connection.Protocols.ProtocolEventArgs;
+    using global::Connection.Connection;
+    using global::Connection.Properties;
+    using global::Connection.Protocols.ProtocolEventArgs;
 
     /// <summary>
     /// Serial link to a field device; settings are copied into the port only when it is opened, so

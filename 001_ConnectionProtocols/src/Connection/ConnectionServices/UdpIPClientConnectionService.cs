@@ -5,9 +5,9 @@ namespace Connection.ConnectionServices
     using System.Net;
     using System.Net.Sockets;
 
-    using Connection.Connection;
-    using Connection.Properties;
-    using Connection.Protocols.ProtocolEventArgs;
+    using global::Connection.Connection;
+    using global::Connection.Properties;
+    using global::Connection.Protocols.ProtocolEventArgs;
 
     /// <summary>
     /// UDP variant of the TCP client; Connect on a datagram socket only fixes the default remote

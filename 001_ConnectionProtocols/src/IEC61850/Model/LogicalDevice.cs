@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Connection.Protocols.EnCommon;
 using Connection.Protocols.MMS;
 
 namespace Connection.Protocols.IEC61850.Model

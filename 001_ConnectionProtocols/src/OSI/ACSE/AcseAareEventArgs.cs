@@ -1,4 +1,3 @@
-using Connection.Protocols.UserData;
 using System;
 
 namespace Connection.Protocols.OSI.ACSE

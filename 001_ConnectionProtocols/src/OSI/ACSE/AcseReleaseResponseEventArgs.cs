@@ -1,5 +1,3 @@
-using Connection.Protocols.Security;
-using Connection.Protocols.UserData;
 using System;
 
 namespace Connection.Protocols.OSI.ACSE

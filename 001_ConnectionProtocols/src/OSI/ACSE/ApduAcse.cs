@@ -1,6 +1,4 @@
 using Connection.Protocols.ASN_1;
-using Connection.Protocols.SASL;
-using Connection.Protocols.X509;
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;

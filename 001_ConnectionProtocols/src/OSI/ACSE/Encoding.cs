@@ -5,8 +5,6 @@ using System.Linq;
 using System.Text;
 using Connection;
 using System.Diagnostics.Eventing.Reader;
-using Connection.Protocols.UserData;
-using Connection.DataExchange;
 
 namespace Connection.Protocols.OSI.ACSE
 {

@@ -1,5 +1,4 @@
 using Connection.Protocols.ASN_1;
-using Connection.Protocols.DLMS;
 using System;
 using System.Collections.Generic;
 using System.Linq;

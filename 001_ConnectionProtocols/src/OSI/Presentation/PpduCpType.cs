@@ -57,7 +57,7 @@ namespace Connection.Protocols.OSI.Presentation
             cpTypeData.AddRange(normalModeParameters.GetBytes());
             var cpTypeAsn = new BER(Asn1BerClassOfTag.Universal,
                 Asn1BerType.Constructed,
-                (int)Asn1BerUniversalClassTagNumber.Set,
+                (int)Asn1BerUniversalTag.SetAndSetOf,
                 cpTypeData);
             return cpTypeAsn.GetBytes();
         }

@@ -84,7 +84,7 @@ namespace Connection.Protocols.OSI.Presentation
             // The CPA body is a universal SET holding mode selector then normal-mode parameters.
             var cpaTypeAsn = new BER(Asn1BerClassOfTag.Universal,
                 Asn1BerType.Constructed,
-                (int)Asn1BerUniversalClassTagNumber.Set,
+                (int)Asn1BerUniversalTag.SetAndSetOf,
                 data);
             return cpaTypeAsn.GetBytes();
         }
@@ -229,7 +229,7 @@ namespace Connection.Protocols.OSI.Presentation
                 return false;
             }
 
-            string code = BER.CompareIdentifier(Asn1BerClassOfTag.Universal, Asn1BerType.Constructed, (int)Asn1BerUniversalClassTagNumber.Set,
+            string code = BER.CompareIdentifier(Asn1BerClassOfTag.Universal, Asn1BerType.Constructed, (int)Asn1BerUniversalTag.SetAndSetOf,
                         ppduCpa.Identifier.Class, ppduCpa.Identifier.Type, ppduCpa.Identifier.TagNumber);
             if (code == string.Empty)
             {

@@ -45,7 +45,7 @@ namespace Connection.Protocols.OSI.Presentation
             var ppduCprTypeAsn = new BER(
                     Asn1BerClassOfTag.Universal,
                     Asn1BerType.Constructed,
-                    (int)Asn1BerUniversalClassTagNumber.Sequence,
+                    (int)Asn1BerUniversalTag.SequenceAndSequenceOf,
                     normalModeParameters.GetBytes());
             return ppduCprTypeAsn.GetBytes();
         }
@@ -91,7 +91,7 @@ namespace Connection.Protocols.OSI.Presentation
                 return false;
             }
 
-            string code = BER.CompareIdentifier(Asn1BerClassOfTag.Universal, Asn1BerType.Constructed, (int)Asn1BerUniversalClassTagNumber.Sequence,
+            string code = BER.CompareIdentifier(Asn1BerClassOfTag.Universal, Asn1BerType.Constructed, (int)Asn1BerUniversalTag.SequenceAndSequenceOf,
                         ppduCpr.Identifier.Class, ppduCpr.Identifier.Type, ppduCpr.Identifier.TagNumber);
             if (code == string.Empty)
             {

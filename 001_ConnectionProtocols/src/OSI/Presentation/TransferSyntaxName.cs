@@ -42,7 +42,7 @@ namespace Connection.Protocols.OSI.Presentation
             var transferSyntaxNameOid = new BER(
                     Asn1BerClassOfTag.Universal,
                     Asn1BerType.Primitive,
-                    (int)Asn1BerUniversalClassTagNumber.ObjIdentifier,
+                    (int)Asn1BerUniversalTag.ObjectIdentifier,
                     transferSyntaxName);
             return transferSyntaxNameOid.GetBytes();
         }
@@ -71,7 +71,7 @@ namespace Connection.Protocols.OSI.Presentation
 
             // An empty string from CompareIdentifier means class, type and tag all matched; any
             // other value is the mismatch text appended to the trail.
-            string code = BER.CompareIdentifier(Asn1BerClassOfTag.Universal, Asn1BerType.Primitive, (int)Asn1BerUniversalClassTagNumber.ObjIdentifier,
+            string code = BER.CompareIdentifier(Asn1BerClassOfTag.Universal, Asn1BerType.Primitive, (int)Asn1BerUniversalTag.ObjectIdentifier,
                 berOid.Identifier.Class, berOid.Identifier.Type, berOid.Identifier.TagNumber);
             if (code == string.Empty)
             {

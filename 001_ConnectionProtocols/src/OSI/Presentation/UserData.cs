@@ -91,7 +91,7 @@ namespace Connection.Protocols.OSI.Presentation
                 var pdvList = new BER(
                         Asn1BerClassOfTag.Universal,
                         Asn1BerType.Constructed,
-                        (int)Asn1BerUniversalClassTagNumber.Sequence,
+                        (int)Asn1BerUniversalTag.SequenceAndSequenceOf,
                         presentationDataValueList.GetBytes());
                 data.AddRange(pdvList.GetBytes());
             }
@@ -151,7 +151,7 @@ namespace Connection.Protocols.OSI.Presentation
                     return false;
                 }
 
-                string code = BER.CompareIdentifier(Asn1BerClassOfTag.Universal, Asn1BerType.Constructed, (int)Asn1BerUniversalClassTagNumber.Sequence,
+                string code = BER.CompareIdentifier(Asn1BerClassOfTag.Universal, Asn1BerType.Constructed, (int)Asn1BerUniversalTag.SequenceAndSequenceOf,
                     berPdvList.Identifier.Class, berPdvList.Identifier.Type, berPdvList.Identifier.TagNumber);
                 if (code == string.Empty)
                 {

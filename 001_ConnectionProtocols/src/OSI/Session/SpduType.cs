@@ -21,5 +21,9 @@ namespace Connection.Protocols.OSI.Session {
         DATA_TRANSFER = 0x01, // 0001
         PLEASE_TOKENS = 0x02, // 0010
         GIVE_TOKENS_ACK = 0x16, // 10110
+        /// <summary>
+        /// No SPDU has code 0; GetType gives it for empty data.
+        /// </summary>
+        invalid = 0,
     }
 }
