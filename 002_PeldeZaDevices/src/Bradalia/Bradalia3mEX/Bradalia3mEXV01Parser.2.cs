@@ -1,15 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.Model;
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel;
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850;
+using PeldeZa.Devices.Encs.Encs3mEX.Model;
+using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
+using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850;
 using PeldeZa.Properties;
 
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
+namespace PeldeZa.Devices.Encs.Encs3mEX
 {
-    public partial class Bradalia3mEXV01Parser : Bradalia3mEXParser
+    public partial class Encs3mEXV01Parser : Encs3mEXParser
     {
         #region -- IEC 61850 --
 

@@ -1,16 +1,16 @@
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.Model;
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850;
+using PeldeZa.Devices.Encs.Encs3mEX.Model;
+using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850;
 using System.Collections.Generic;
 using System;
 using System.Linq;
 
 #region using Model
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel;
+using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 #endregion
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
+namespace PeldeZa.Devices.Encs.Encs3mEX
 {
-    public partial class Bradalia3mEXV01Parser : Bradalia3mEXParser
+    public partial class Encs3mEXV01Parser : Encs3mEXParser
     {
         /// <summary>
         /// Returns a new settings record for the node's logical node type, or null when this
@@ -23,7 +23,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
             #region 02.LogicalNodes
             // The first matching branch returns. The order of the blocks matters only if two
             // branches could match the same LnType.
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_LPHD(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_LPHD(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.LPHD)
                 {
@@ -31,7 +31,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_LLN0(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_LLN0(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.LLN0)
                 {
@@ -39,87 +39,87 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PDIF(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PDIF(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PDIR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PDIR(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PDIS(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PDIS(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PDOP(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PDOP(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PDUP(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PDUP(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PFRC(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PFRC(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PHAR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PHAR(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PHIZ(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PHIZ(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PIOC(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PIOC(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PMRI(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PMRI(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PMSS(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PMSS(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_POPF(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_POPF(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PPAM(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PPAM(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PSCH(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PSCH(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PSDE(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PSDE(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTEF(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTEF(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTOC(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTOC(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.PTOC)
                 {
@@ -127,17 +127,17 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTOF(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTOF(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTOV(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTOV(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTRC(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTRC(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.PTRC)
                 {
@@ -145,67 +145,67 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTTR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTTR(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTUC(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTUC(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTUV(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTUV(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PUPF(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PUPF(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTUF(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PTUF(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PVOC(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PVOC(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PVPH(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PVPH(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PZSU(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_PZSU(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RDRE(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RDRE(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RADR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RADR(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RBDR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RBDR(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RDRS(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RDRS(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RBRF(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RBRF(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.RBRF)
                 {
@@ -213,42 +213,42 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RDIR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RDIR(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RFLO(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RFLO(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RPSB(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RPSB(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RREC(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RREC(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RSYN(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_RSYN(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_CALH(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_CALH(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_CCGR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_CCGR(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_CILO(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_CILO(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.CILO)
                 {
@@ -256,12 +256,12 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_CPOW(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_CPOW(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_CSWI(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_CSWI(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.CSWI)
                 {
@@ -269,12 +269,12 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_GAPC(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_GAPC(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_GGIO(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_GGIO(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.GGIO)
                 {
@@ -282,67 +282,67 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_GSAL(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_GSAL(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_IARC(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_IARC(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_IHMI(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_IHMI(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ITCI(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ITCI(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ITMI(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ITMI(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ANCR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ANCR(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ARCO(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ARCO(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ATCC(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ATCC(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_AVCO(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_AVCO(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MDIF(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MDIF(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MHAI(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MHAI(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MHAN(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MHAN(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MMTR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MMTR(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.MMTR)
                 {
@@ -350,7 +350,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MMXN(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MMXN(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.MMXN)
                 {
@@ -358,7 +358,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MMXU(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MMXU(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.MMXU)
                 {
@@ -366,7 +366,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MSQI(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MSQI(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.MSQI)
                 {
@@ -374,32 +374,32 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MSTA(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MSTA(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_SARC(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_SARC(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_SIMG(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_SIMG(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_SIML(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_SIML(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_SPDC(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_SPDC(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_XCBR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_XCBR(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.TCTR)
                 {
@@ -407,7 +407,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_XSWI(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_XSWI(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.TVTR)
                 {
@@ -415,7 +415,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_TCTR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_TCTR(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.XCBR)
                 {
@@ -423,7 +423,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_TVTR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_TVTR(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.XSWI)
                 {
@@ -431,27 +431,27 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_YEFN(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_YEFN(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_YLTC(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_YLTC(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_YPSH(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_YPSH(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_YPTR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_YPTR(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZAXN(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZAXN(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.ZAXN)
                 {
@@ -459,7 +459,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZBAT(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZBAT(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.ZBAT)
                 {
@@ -467,67 +467,67 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
                 }
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZBSH(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZBSH(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZCAB(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZCAB(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZCAP(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZCAP(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZCON(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZCON(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZGEN(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZGEN(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZGIL(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZGIL(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZLIN(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZLIN(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZMOT(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZMOT(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZREA(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZREA(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZRRC(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZRRC(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZSAR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZSAR(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZTCF(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZTCF(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }
 
-            if (Bradalia3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZTCR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_ZTCR(this._viewModel.SettingsVersion))
             {
                 new Exception();
             }

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.Model;
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel;
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
+using PeldeZa.Devices.Encs.Encs3mEX.Model;
+using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
+namespace PeldeZa.Devices.Encs.Encs3mEX
 {
-    public partial class Bradalia3mEXV01Parser : Bradalia3mEXParser
+    public partial class Encs3mEXV01Parser : Encs3mEXParser
     {
         public virtual void ModelToVModelDevicePort(Device device, Theading_device heading_device)
         {
@@ -188,7 +188,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
         }
         public virtual void ModelToVModelDeviceGooseSubscriberExternalParameter(GooseSubscriberParameterAddress ExtParameter, TExternalParameter ExternalParameter)
         {
-            ExtParameter.Id = Bradalia3mEXFeatures.GetGooseSubscriberIdExternalParameter(ExternalParameter.Id);
+            ExtParameter.Id = Encs3mEXFeatures.GetGooseSubscriberIdExternalParameter(ExternalParameter.Id);
             ExtParameter.ObjectPath = ExternalParameter.ObjectPath;
             // 0xFF in a *_DataSetParameterIndex marks "no data set index". The Enable flag is
             // derived from it, and the raw value is still copied so it survives a save.
@@ -382,7 +382,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
             // When reCreate is set, the Devices container is rebuilt. Otherwise both lists are
             // emptied in place to keep existing bindings.
             if (reCreate)
-                _viewModel.Devices = new Bradalia3mEX.ViewModel.Devices(_viewModel);
+                _viewModel.Devices = new Encs3mEX.ViewModel.Devices(_viewModel);
             else
             {
                 _viewModel.Devices.ListDevices.Clear();
@@ -393,7 +393,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
             {
                 // type_device is cast straight to the enum. CreateDevice picks the concrete device
                 // class from that value.
-                Bradalia3mEX.ViewModel.Device item = Bradalia3mEXFeatures.CreateDevice((TypePollingDeviceEnum)_model.heading_devices[i].type_device, _viewModel);
+                Encs3mEX.ViewModel.Device item = Encs3mEXFeatures.CreateDevice((TypePollingDeviceEnum)_model.heading_devices[i].type_device, _viewModel);
                 ModelToVModelDeviceMain(item, _model.heading_devices[i]);
                 if (item.IsReserving)
                 {

@@ -1,16 +1,14 @@
 using System.Windows.Controls;
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.Model;
+using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Properties;
-using BradaliaReport;
-using BradaliaReport.UnsignedIntervalsExceptType;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
+namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
     /// Every region is empty, so this class inherits everything from the V01 report. It is kept as
     /// a level in the chain so that V03 and later can override on top of it.
     /// </summary>
-    public class Bradalia3mEXV02Report : Bradalia3mEXV01Report
+    public class Encs3mEXV02Report : Encs3mEXV01Report
     {
         #region -- Information about device --
 

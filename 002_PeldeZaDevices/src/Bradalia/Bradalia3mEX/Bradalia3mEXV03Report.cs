@@ -1,13 +1,11 @@
 using System.Windows;
 using System.Windows.Documents;
 using PeldeZa.Properties;
-using BradaliaReport;
-using BradaliaReport.UnsignedIntervalsExceptType;
 
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
+namespace PeldeZa.Devices.Encs.Encs3mEX
 {
-    public class Bradalia3mEXV03Report : Bradalia3mEXV02Report
+    public class Encs3mEXV03Report : Encs3mEXV02Report
     {
 
         #region -- Information about device --

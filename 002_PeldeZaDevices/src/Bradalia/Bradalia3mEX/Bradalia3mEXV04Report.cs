@@ -1,19 +1,16 @@
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel;
-using EnsCommon.Report;
+using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
 using PeldeZa.Properties;
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850;
-using BradaliaReport;
-using BradaliaReport.UnsignedIntervalsExceptType;
+using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850;
 
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
+namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
     /// Every region here is empty, so the V03 report behaviour is used unchanged.
     /// </summary>
-    public class Bradalia3mEXV04Report : Bradalia3mEXV03Report
+    public class Encs3mEXV04Report : Encs3mEXV03Report
     {
 
         #region -- Information about device --

@@ -1,24 +1,20 @@
 using System;
 using System.Linq;
 using System.Windows.Documents;
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel;
-using EnsCommon.Report;
+using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.Model.RSTP;
 using PeldeZa.Properties;
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850;
-using BradaliaReport;
-using BradaliaReport.UnsignedIntervalsExceptType;
+using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850;
 
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
+namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
     /// Lists the report tables in print order. Each call adds its tables to the document in that
     /// sequence.
     /// </summary>
-    public class Bradalia3mEXV05Report : Bradalia3mEXV04Report
+    public class Encs3mEXV05Report : Encs3mEXV04Report
     {
 
         #region -- Information about device --

@@ -1,20 +1,18 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.Model.RSTP;
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel;
-using PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850;
+using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
+using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850;
 using PeldeZa.Properties;
 using EnsCommon;
-using EnsCommon.Report;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX
+namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
     /// Adds rows to the UART ports table: stop bits, data bits, intersymbol timing and the TCP port
     /// used for RS-TCP.
     /// </summary>
-    public class Bradalia3mEXV07Report : Bradalia3mEXV06Report
+    public class Encs3mEXV07Report : Encs3mEXV06Report
     {
 
         #region -- Uart ports --

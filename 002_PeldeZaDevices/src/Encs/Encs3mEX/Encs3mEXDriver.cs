@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Json;
 
-namespace PeldeZa.Devices.Encs.Encs3mEX
+namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {
     /// <summary>
     /// Each firmware version has its own subclass, chained V01 to V17. A version overrides only the

@@ -13,7 +13,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 	/// polled-signal group's algorithm masks, and the base and reserve address tables. Each table
 	/// is sized and pre-filled before device parameters are written into it by index.
 	/// </summary>
-	public class Encs3mEXV01Parser : Encs3mEXParser
+	public partial class Encs3mEXV01Parser : Encs3mEXParser
 	{
 		/// <summary>
 		/// Needs at least one group marked IsTsOprosa; First throws InvalidOperationException when

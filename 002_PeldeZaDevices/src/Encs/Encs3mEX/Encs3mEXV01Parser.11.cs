@@ -20,7 +20,7 @@ using System.Collections.ObjectModel;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {
-    public class Encs3mEXV01Parser : Encs3mEXParser
+    public partial class Encs3mEXV01Parser : Encs3mEXParser
     {
 
         #region Модель в байтовый поток

@@ -11,7 +11,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
     /// <summary>
     /// Класс для преобразования модели конфигурации в модель представления
     /// </summary>
-    public class Encs3mEXV01Parser : Encs3mEXParser
+    public partial class Encs3mEXV01Parser : Encs3mEXParser
     {
         /// <summary>
         /// Выбор подходящего ТУ из доступных, в зависимости от устройства и ТУ

@@ -11,7 +11,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
     /// tree of the view model from the stored settings model. Its methods are virtual, so later
     /// versions can override single steps.
     /// </summary>
-    public class Encs3mEXV01Parser : Encs3mEXParser
+    public partial class Encs3mEXV01Parser : Encs3mEXParser
     {
         /// <summary>
         /// Copies one stored logical node into its view model. Base data comes first, then common

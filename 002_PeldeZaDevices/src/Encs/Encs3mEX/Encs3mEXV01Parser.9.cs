@@ -6,7 +6,7 @@ using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {
-    public class Encs3mEXV01Parser: Encs3mEXParser
+    public partial class Encs3mEXV01Parser: Encs3mEXParser
     {
         public virtual void VModelToModelDeviceNumParameters(Theading_device heading_device, Device device, Device mainDevice)
         {

@@ -8,7 +8,7 @@ using PeldeZa.Properties;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {
-    public class Encs3mEXV01Parser : Encs3mEXParser
+    public partial class Encs3mEXV01Parser : Encs3mEXParser
     {
         public override void ModelToVModel(Encs3mEXViewModel viewModel)
         {

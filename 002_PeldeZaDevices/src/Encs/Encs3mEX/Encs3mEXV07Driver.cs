@@ -1,6 +1,6 @@
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 
-namespace PeldeZa.Devices.Encs.Encs3mEX
+namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {
     public class Encs3mEXV07Driver : Encs3mEXV06Driver
     {

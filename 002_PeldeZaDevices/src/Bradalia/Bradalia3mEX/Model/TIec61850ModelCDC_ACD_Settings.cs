@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.Model
+namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {
     /// <summary>
     /// Settings for directional protection activation. It has no edition check, so every model gets
@@ -60,7 +60,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.Model
         public TIec61850ModelCDC_NodeDA dataNs
         { get; set; }
 
-        public TIec61850ModelCDC_ACD_Settings(Bradalia3mEXModel model)
+        public TIec61850ModelCDC_ACD_Settings(Encs3mEXModel model)
         {
             // Each BOOLEAN activation flag is paired with an ENUMERATED direction attribute, and
             // the flags are added directly before their direction attributes: general/dirGeneral,

@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.Model
+namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {
     /// <summary>
     /// Settings for a complex measured value data object. All attributes are created up front, but
@@ -90,7 +90,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.Model
         public TIec61850ModelCDC_NodeDA dataNs
         { get; set; }
 
-        public TIec61850ModelCDC_CMV_Settings(Bradalia3mEXModel model)
+        public TIec61850ModelCDC_CMV_Settings(Encs3mEXModel model)
         {
             // Вектор
             instCVal = new TIec61850ModelCDC_Vector_Settings(model) { Name = "instCVal" };

@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.Model
+namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {
     /// <summary>
     /// Settings for double-point status. stVal and subVal get no DataType; as in the other classes,
@@ -48,7 +48,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.Model
         public TIec61850ModelCDC_NodeDA dataNs
         { get; set; }
 
-        public TIec61850ModelCDC_DPS_Settings(Bradalia3mEXModel model)
+        public TIec61850ModelCDC_DPS_Settings(Encs3mEXModel model)
         {
             stVal = new TIec61850ModelCDC_NodeDA() { Name = "stVal" };
             Quality = new TIec61850ModelCDC_NodeDA() { Name = "q" };

@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.Model
+namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {
     /// <summary>
     /// Settings for a measured value data object. It has the same edition split as the CMV
@@ -73,7 +73,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.Model
         public TIec61850ModelCDC_NodeDA dataNs
         { get; set; }
 
-        public TIec61850ModelCDC_MV_Settings(Bradalia3mEXModel model)
+        public TIec61850ModelCDC_MV_Settings(Encs3mEXModel model)
         {
             instMag = new TIec61850ModelCDC_AnalogueValue_Settings(model) { Name = "instMag" };
             Magnitude = new TIec61850ModelCDC_AnalogueValue_Settings(model) { Name = "mag" };

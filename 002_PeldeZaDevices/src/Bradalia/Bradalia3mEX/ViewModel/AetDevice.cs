@@ -1,4 +1,4 @@
-using PeldeZa.Bradalia.Common;
+using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
 using System;
 using System.Collections.Generic;
@@ -6,7 +6,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
+namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 {
     /// <summary>
     /// Meter device polled over MODBUS whose model, type code and two coefficients live in the
@@ -144,7 +144,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
         /// The base constructor runs first, so the Password block exists before the AetModel setter
         /// writes byte 0 and builds Parameters.
         /// </summary>
-        public AetDevice(Bradalia3mEXViewModel viewModel, AetModel type) : base(viewModel)
+        public AetDevice(Encs3mEXViewModel viewModel, AetModel type) : base(viewModel)
         {
             AetModels = new List<AetModel>()
             {

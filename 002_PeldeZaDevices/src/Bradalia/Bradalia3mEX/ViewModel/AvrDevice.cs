@@ -1,10 +1,10 @@
-using PeldeZa.Bradalia.Common;
+using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
+namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 {
     /// <summary>
     /// Automatic transfer switch device with no polling protocol; its settings come from the shared
@@ -26,7 +26,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
         /// </summary>
         public virtual AvrSettings AvrSettings { get => _viewModel.AvrSettings; }
 
-        public AvrDevice(Bradalia3mEXViewModel viewModel) : base(viewModel)
+        public AvrDevice(Encs3mEXViewModel viewModel) : base(viewModel)
         {
             // The order of entries defines the signal order: the polling-state signal first, then
             // sixteen status signals, then one double control command last.

@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Windows;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
+namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 {
     /// <summary>
     /// Relay protection device polled over MODBUS, with no reservation, no groups and the
@@ -18,7 +18,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
         public override Visibility TimeoutAfterReceiveVisibility => Visibility.Collapsed;
         public override bool IsHasGroups => false;
 
-        public BmrzDevice(Bradalia3mEXViewModel viewModel) : base(viewModel)
+        public BmrzDevice(Encs3mEXViewModel viewModel) : base(viewModel)
         {
             // Starts with no signals, so Init runs over an empty list.
             Parameters = new ObservableCollection<ParameterAddress>()

@@ -1,9 +1,7 @@
-using PeldeZa.Connection.Constants;
-using PeldeZa.Devices.Common.Constants;
 using PeldeZa.Properties;
 using System.Collections.ObjectModel;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
+namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 {
     /// <summary>
     /// Configuration for the BuuCheaz device type, polled over MODBUS. It has a poll state point
@@ -26,7 +24,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
             get { return false; }
         }
 
-        public BuuCheazDevice(Bradalia3mEXViewModel viewModel)
+        public BuuCheazDevice(Encs3mEXViewModel viewModel)
             : base(viewModel)
         {
             // The order of the list is the point order: the poll state point first, then TU 01 and

@@ -1,9 +1,7 @@
-using PeldeZa.Connection.Constants;
-using PeldeZa.Devices.Common.Constants;
 using PeldeZa.Properties;
 using System.Collections.ObjectModel;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
+namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 {
     /// <summary>
     /// Configuration for the KeyDO device type. It has a poll state point, 16 status channels, one
@@ -21,7 +19,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
             get { return TypePollingProtocolEnum.None; }
         }
 
-        public KeyDODevice(Bradalia3mEXViewModel viewModel)
+        public KeyDODevice(Encs3mEXViewModel viewModel)
             : base(viewModel)
         {
             // The order of this list sets the order of the points shown for the device. The poll

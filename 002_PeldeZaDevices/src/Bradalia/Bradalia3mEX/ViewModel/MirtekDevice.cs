@@ -1,9 +1,7 @@
-using PeldeZa.Connection.Constants;
-using PeldeZa.Devices.Common.Constants;
 using PeldeZa.Properties;
 using System.Collections.ObjectModel;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
+namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 {
     /// <summary>
     /// Configuration for the Mirtek device type polled over the Mirtek protocol. The poll state
@@ -21,7 +19,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
             get { return TypePollingProtocolEnum.Mirtek; }
         }
 
-        public MirtekDevice(Bradalia3mEXViewModel viewModel)
+        public MirtekDevice(Encs3mEXViewModel viewModel)
             : base(viewModel)
         {
             // The list position of each point is its order in the device's point table. Inserting

@@ -1,5 +1,3 @@
-using PeldeZa.Connection.Constants;
-using PeldeZa.Devices.Common.Constants;
 using PeldeZa.Properties;
 using System;
 using System.Collections.ObjectModel;
@@ -7,7 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
+namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 {
     /// <summary>
     /// ViewModel для устрйства Set.3
@@ -76,7 +74,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
         /// <summary>
         /// Конструктор класса
         /// </summary>
-        public Set3Device(Bradalia3mEXViewModel viewModel)
+        public Set3Device(Encs3mEXViewModel viewModel)
             : base(viewModel)
         {
             // Points are added one by one so the time point can be appended only when the feature
@@ -133,7 +131,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
 
             // The time point is added last. Its presence depends on the feature check at
             // construction time, so the point count differs between the two cases.
-            if (Bradalia3mEXFeatures.DeviceSetDevice_TimeParameterAvailabilityForDevice(viewModel))
+            if (Encs3mEXFeatures.DeviceSetDevice_TimeParameterAvailabilityForDevice(viewModel))
             {
                 Parameters.Add(new ParameterAddress(Localization.Time + ", " + Localization.UnitSec, ParameterTypeEnum.Ti, this, viewModel));
             }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
+namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 {
     /// <summary>
     /// One term of an internal summed measurement: a point plus the arithmetic operation applied to
@@ -9,7 +9,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
     /// </summary>
     public class SumInternalDeviceParameterAddressTiElement
     {
-        Bradalia3mEXViewModel _viewModel;
+        Encs3mEXViewModel _viewModel;
 
         public ParameterAddress Parameter { get; set; }
 
@@ -17,7 +17,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
         /// Checked again on each read, so a feature change in the view model shows up here.
         /// ListOperationType is built only once, in the constructor.
         /// </summary>
-        public bool OperationTypeIsAvailable => Bradalia3mEXFeatures.Device_SumInternal_OperationTypeIsAvailable(_viewModel);
+        public bool OperationTypeIsAvailable => Encs3mEXFeatures.Device_SumInternal_OperationTypeIsAvailable(_viewModel);
 
         public string OperationTypeDescription => "Тип операции";
 
@@ -36,7 +36,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
             OperationType = ListOperationType.Where(x => x.Index == type).FirstOrDefault() ?? ListOperationType.FirstOrDefault();
         }
 
-        public SumInternalDeviceParameterAddressTiElement(Bradalia3mEXViewModel viewModel, ParameterAddress parameter)
+        public SumInternalDeviceParameterAddressTiElement(Encs3mEXViewModel viewModel, ParameterAddress parameter)
         {
             this._viewModel = viewModel;
             Parameter = parameter;
@@ -47,7 +47,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel
             ListOperationType.Add(new ItemDescriptor(0, "+x", "+x"));
             // The other operations are offered only when the feature check passes at construction
             // time. The indexes 0 to 6 are the values stored through SetOperationType.
-            if (Bradalia3mEXFeatures.Device_SumInternal_OperationTypeIsAvailable(_viewModel))
+            if (Encs3mEXFeatures.Device_SumInternal_OperationTypeIsAvailable(_viewModel))
             {
                 ListOperationType.Add(new ItemDescriptor(1, "+x²", "+x²"));
                 ListOperationType.Add(new ItemDescriptor(2, "-x", "-x"));

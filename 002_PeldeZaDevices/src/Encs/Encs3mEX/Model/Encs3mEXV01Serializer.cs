@@ -6,7 +6,7 @@ using PeldeZa.Extensions;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {
-    public class Encs3mEXV01Serializer : Encs3mEXSerializer
+    public partial class Encs3mEXV01Serializer : Encs3mEXSerializer
     {
 
         protected int _heapOffset;

@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using EnsCommon;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
+namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 {
   /// <summary>
   /// Class represents client.
@@ -11,7 +11,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
     /// <summary>
     /// Reference to model.
     /// </summary>
-    protected Bradalia3mEXViewModel _viewModel;
+    protected Encs3mEXViewModel _viewModel;
 
     /// <summary>
     /// Mms settings.
@@ -34,7 +34,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
     /// Constructor.
     /// </summary>
     /// <param name="viewModel">Refrernce to model.</param>
-    public ClientClass(Bradalia3mEXViewModel viewModel)
+    public ClientClass(Encs3mEXViewModel viewModel)
     {
       // The view model is kept so that reports created in Copy are tied to this client's view
       // model, not the source's.

@@ -1,8 +1,7 @@
 using EnsCommon;
-using Es.Wpf.Framework.Core;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
+namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 {
   /// <summary>
   /// Class represents report enabled at client.
@@ -12,7 +11,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
     /// <summary>
     /// Refrence to view model.
     /// </summary>
-    protected Bradalia3mEXViewModel _viewModel;
+    protected Encs3mEXViewModel _viewModel;
     /// <summary>
     /// Logical device.
     /// </summary>
@@ -70,7 +69,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
         // Ld, Name and DataSet pass through the object-reference validator, and RptID passes
         // through the visible-string one. The stored text is the validator's result and may differ
         // from what was assigned.
-        _ld = Bradalia3mEXFeatures.Iec61850_Validation_ObjectRefference(value);
+        _ld = Encs3mEXFeatures.Iec61850_Validation_ObjectRefference(value);
         this.OnPropertyChanged("Ld");
       }
     }
@@ -86,7 +85,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
       }
       set
       {
-        _name = Bradalia3mEXFeatures.Iec61850_Validation_ObjectRefference(value);
+        _name = Encs3mEXFeatures.Iec61850_Validation_ObjectRefference(value);
         this.OnPropertyChanged("Name");
       }
     }
@@ -102,7 +101,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
       }
       set
       {
-        _rptID = Bradalia3mEXFeatures.Iec61850_Validation_VisibleString(value);
+        _rptID = Encs3mEXFeatures.Iec61850_Validation_VisibleString(value);
         this.OnPropertyChanged("RptID");
       }
     }
@@ -118,7 +117,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
       }
       set
       {
-        _dataSet = Bradalia3mEXFeatures.Iec61850_Validation_ObjectRefference(value);
+        _dataSet = Encs3mEXFeatures.Iec61850_Validation_ObjectRefference(value);
         this.OnPropertyChanged("DataSet");
       }
     }
@@ -167,7 +166,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
       {
         // The current ConfRev is passed along with the text. The result still goes through the
         // ConfRev setter, so the minimum of 1 applies to typed input too.
-        ConfRev = PeldeZa.Bradalia.Common.InputValueValidator.ConvertToUint32Valid(value, ConfRev);
+        ConfRev = PeldeZa.Encs.Common.InputValueValidator.ConvertToUint32Valid(value, ConfRev);
         OnPropertyChanged("ConfRevString");
       }
     }
@@ -222,7 +221,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
       }
       set
       {
-        BufTm = PeldeZa.Bradalia.Common.InputValueValidator.ConvertToUint32Valid(value, BufTm);
+        BufTm = PeldeZa.Encs.Common.InputValueValidator.ConvertToUint32Valid(value, BufTm);
         OnPropertyChanged("BufTmString");
       }
     }
@@ -255,7 +254,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
       }
       set
       {
-        IntgPd = PeldeZa.Bradalia.Common.InputValueValidator.ConvertToUint32Valid(value, IntgPd);
+        IntgPd = PeldeZa.Encs.Common.InputValueValidator.ConvertToUint32Valid(value, IntgPd);
         OnPropertyChanged("IntgPdString");
       }
     }
@@ -269,7 +268,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
     /// Constructor.
     /// </summary>
     /// <param name="viewModel">Refrernce to model.</param>
-    public ClientReportClass(Bradalia3mEXViewModel viewModel)
+    public ClientReportClass(Encs3mEXViewModel viewModel)
     {
       _viewModel = viewModel;
       // Setting RptID through its property sends the empty string through the validator and raises

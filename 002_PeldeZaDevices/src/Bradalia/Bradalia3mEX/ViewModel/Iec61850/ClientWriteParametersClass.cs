@@ -1,6 +1,6 @@
 using System;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
+namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 {
   /// <summary>
   /// Parameteres writen by client to server.

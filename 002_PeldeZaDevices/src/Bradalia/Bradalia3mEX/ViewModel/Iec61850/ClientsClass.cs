@@ -2,10 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
 using System.Collections.ObjectModel;
-using PeldeZa.Devices.Bradalia.Bradalia3m.ViewModel;
 using EnsCommon;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
+namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 {
   /// <summary>
   /// List of clients.

@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
-using Es.Wpf.Framework.Core;
 using System.Linq;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mEX.ViewModel.Iec61850
+namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 {
 	/// <summary>
 	/// class to ACD CDC

@@ -1,0 +1,12 @@
+using PeldeZa.Devices.Encs.Encs3mEX.Model;
+
+namespace PeldeZa.Devices.Encs.Encs3mEX
+{
+    /// <summary>
+    /// Default configuration of V02: the blank V02 image (see Encs3mEXDefaultSetting).
+    /// </summary>
+    public class Encs3mEXV02DefaultSetting : Encs3mEXV01DefaultSetting
+    {
+        protected override Encs3mEXVersion Version => Encs3mEXVersion.V02;
+    }
+}

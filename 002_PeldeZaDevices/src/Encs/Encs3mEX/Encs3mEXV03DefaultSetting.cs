@@ -1,0 +1,12 @@
+using PeldeZa.Devices.Encs.Encs3mEX.Model;
+
+namespace PeldeZa.Devices.Encs.Encs3mEX
+{
+    /// <summary>
+    /// Default configuration of V03: the blank V03 image (see Encs3mEXDefaultSetting).
+    /// </summary>
+    public class Encs3mEXV03DefaultSetting : Encs3mEXV02DefaultSetting
+    {
+        protected override Encs3mEXVersion Version => Encs3mEXVersion.V03;
+    }
+}

@@ -1,0 +1,12 @@
+using PeldeZa.Devices.Encs.Encs3mEX.Model;
+
+namespace PeldeZa.Devices.Encs.Encs3mEX
+{
+    /// <summary>
+    /// Default configuration of V16: the blank V16 image (see Encs3mEXDefaultSetting).
+    /// </summary>
+    public class Encs3mEXV16DefaultSetting : Encs3mEXV15DefaultSetting
+    {
+        protected override Encs3mEXVersion Version => Encs3mEXVersion.V16;
+    }
+}

@@ -1,0 +1,18 @@
+namespace PeldeZa.Devices.Encs.Encs3mEX.Model
+{
+    /// <summary>
+    /// Driver for V08 images: the chain link that CreateDriver names; it keeps the V07 image length.
+    /// </summary>
+    public class Encs3mEXV08Driver : Encs3mEXV07Driver
+    {
+        public override Encs3mEXVersion Version => Encs3mEXVersion.V08;
+
+        public override Encs3mEXSerializer CreateSettingsSerializer() => new Encs3mEXV08Serializer();
+
+        public override Encs3mEXParser CreateSettingsParser() => new Encs3mEXV08Parser();
+
+        public override Encs3mEXChecker CreateSettingsChecker() => new Encs3mEXV08Checker();
+
+        public override Encs3mEXReport CreateSettingsReport() => new Encs3mEXV08Report();
+    }
+}

@@ -1,0 +1,18 @@
+namespace PeldeZa.Devices.Encs.Encs3mEX.Model
+{
+    /// <summary>
+    /// Driver for V10 images: the chain link that CreateDriver names; it keeps the V09 image length.
+    /// </summary>
+    public class Encs3mEXV10Driver : Encs3mEXV09Driver
+    {
+        public override Encs3mEXVersion Version => Encs3mEXVersion.V10;
+
+        public override Encs3mEXSerializer CreateSettingsSerializer() => new Encs3mEXV10Serializer();
+
+        public override Encs3mEXParser CreateSettingsParser() => new Encs3mEXV10Parser();
+
+        public override Encs3mEXChecker CreateSettingsChecker() => new Encs3mEXV10Checker();
+
+        public override Encs3mEXReport CreateSettingsReport() => new Encs3mEXV10Report();
+    }
+}

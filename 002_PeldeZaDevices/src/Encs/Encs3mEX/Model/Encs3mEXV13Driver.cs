@@ -1,0 +1,18 @@
+namespace PeldeZa.Devices.Encs.Encs3mEX.Model
+{
+    /// <summary>
+    /// Driver for V13 images: the chain link that CreateDriver names; it keeps the V12 image length.
+    /// </summary>
+    public class Encs3mEXV13Driver : Encs3mEXV12Driver
+    {
+        public override Encs3mEXVersion Version => Encs3mEXVersion.V13;
+
+        public override Encs3mEXSerializer CreateSettingsSerializer() => new Encs3mEXV13Serializer();
+
+        public override Encs3mEXParser CreateSettingsParser() => new Encs3mEXV13Parser();
+
+        public override Encs3mEXChecker CreateSettingsChecker() => new Encs3mEXV13Checker();
+
+        public override Encs3mEXReport CreateSettingsReport() => new Encs3mEXV13Report();
+    }
+}
