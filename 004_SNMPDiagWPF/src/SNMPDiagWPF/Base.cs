@@ -4,11 +4,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Es.SOE.Types;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using Es.SOE.Common;
-using Es.SOE.Types.Snmp;
 using System.Runtime.CompilerServices;
 using OxyPlot;
 using GMap.NET;
@@ -30,7 +27,7 @@ namespace SNMPDiagWPF
         private PLMNList _PLMNList;
         DateTime date;
         private Connection conn;
-        private Dispatcher dispatcher;
+        private IContext dispatcher;
         public event EventMethod OnPositionChanged;
         public delegate void EventMethod(object sender, EventArgs e);
         // Делегат передает управление в отношении обновления дости формы информации
@@ -586,7 +583,7 @@ namespace SNMPDiagWPF
         /// identity. It returns false and sets ExceptionFlag when the name probe gets no reply or
         /// anything throws. Exceptions are logged as warnings.
         /// </summary>
-        public bool Init(Connection _conn, Dispatcher disp, bool isGPSonly)
+        public bool Init(Connection _conn, IContext disp, bool isGPSonly)
         {
             conn = _conn;
             dispatcher = disp;

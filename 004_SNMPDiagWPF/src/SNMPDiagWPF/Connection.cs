@@ -338,7 +338,8 @@ namespace SNMPDiagWPF
         bool IsOidEquals(string mibstring, byte[] response)
         {
             string[] oid = mibstring.Split('.');
-            var mib = new byte[oid.Length];
+            // Arcs above 255 take several bytes, so the buffer is sized as in GetPacket.
+            var mib = new byte[1024];
             ParseOID(oid, ref mib);
 
             var oldmib = new byte[mib.Length];

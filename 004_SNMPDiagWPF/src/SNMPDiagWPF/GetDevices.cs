@@ -26,6 +26,30 @@ namespace SNMPDiagWPF
             set { if (value >= 50) _RespTimeOut = value; }
         }
 
+        /// <summary>
+        /// Fills IPAddr with the devices found of the kind chosen in ViewModel.DevTypeList, by its
+        /// position there.
+        /// </summary>
+        public static void Suggest(int devTypeIndex)
+        {
+            Suggestion(RespTimeOut, DevTypes(devTypeIndex));
+        }
+
+        private static NetworkDeviceType[] DevTypes(int devTypeIndex)
+        {
+            switch (devTypeIndex)
+            {
+                case 1: return new[] { NetworkDeviceType.BKV };
+                case 2: return new[] { NetworkDeviceType.ENCS3, NetworkDeviceType.ENCS31_648, NetworkDeviceType.Encs31vsu3m_v2_2912, NetworkDeviceType.Encs31vsu3m_v2_2928, NetworkDeviceType.Encs31vsu3m_v2_1776 };
+                case 3: return new[] { NetworkDeviceType.ENCS_3m_648, NetworkDeviceType.ENCS_3m_648_v2, NetworkDeviceType.ENCS_3m_648_v3 };
+                case 4: return new[] { NetworkDeviceType.ENKM3, NetworkDeviceType.ENKM3_2 };
+                case 5: return new[] { NetworkDeviceType.ENMU_A };
+                case 6: return new[] { NetworkDeviceType.ENMU_D };
+                case 7: return new[] { NetworkDeviceType.ENIP2_PMU };
+                default: return (NetworkDeviceType[])Enum.GetValues(typeof(NetworkDeviceType));
+            }
+        }
+
         static void Suggestion(int _RespTimeOut, params NetworkDeviceType[] deviceTypes)
         {
             // Must be set before the query runs, since the filter reads it.

@@ -23,7 +23,7 @@ namespace SNMPDiagWPF
 
         public string gpsStatusAltitude = string.Empty;
         private string gpsBkvSyncStatus = string.Empty;
-        private ObservableCollection<ColumnItem> points = new ObservableCollection<ColumnItem>();
+        private ObservableCollection<BarItem> points = new ObservableCollection<BarItem>();
 
         public string GpsStatusLatitude 
         {
@@ -164,7 +164,7 @@ namespace SNMPDiagWPF
             set { satList = value; OnPropertyChanged("SatList"); }
         }
 
-        public ObservableCollection<ColumnItem> Points
+        public ObservableCollection<BarItem> Points
         {
             get { return points; }
             set { points = value; OnPropertyChanged("Points"); }

@@ -17,7 +17,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using static SNMPDiagWPF.ConnSNMP;
 
 namespace SNMPDiagWPF
 {
@@ -263,7 +262,7 @@ namespace SNMPDiagWPF
                     return;
                 }
                 AssignEvents();
-                if (!device.Init(conn, dispather, IsGPSOnly))
+                if (!device.Init(conn, new WpfDispatcherContext(dispather), IsGPSOnly))
                 {
                     return;
                 }
@@ -1590,6 +1589,13 @@ namespace SNMPDiagWPF
         }
 
         public string Name { get; set; }
+
+        /// <summary>
+        /// The size the host gives the diagnostics view (set in ESDiagnosticGPSOnly.xaml).
+        /// </summary>
+        public double WindowWidth { get; set; }
+
+        public double WindowHeight { get; set; }
 
         public ICommand Command { get; set; } = null;
     }

@@ -348,7 +348,7 @@ namespace UDPDeviceReset
             UdpClose();
             _udp = new UdpClient { EnableBroadcast = true, MulticastLoopback = true };
             _udpPort = BootDeviceEth.GetAvailablePort(60000);
-            _udp.Client.Bind(new IPEndPoint(BootClass.Network.FindBroadcastIP(_ip), _udpPort));
+            _udp.Client.Bind(new IPEndPoint(SNMPDiagWPF.Classes.BootClass.Network.FindBroadcastIP(_ip), _udpPort));
         }
 
         protected void UdpClose()
