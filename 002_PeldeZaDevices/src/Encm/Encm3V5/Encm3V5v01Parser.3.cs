@@ -11,7 +11,7 @@ using PeldeZa.Devices.Encm.Encm3V5.ViewModel;
 
 namespace PeldeZa.Devices.Encm.Encm3V5
 {
-    public class Encm3V5v01Parser : Encm3V5Parser
+    public partial class Encm3V5v01Parser : Encm3V5Parser
     {
         /// <summary>
         ///     Преобразование модели Port в VModel Port

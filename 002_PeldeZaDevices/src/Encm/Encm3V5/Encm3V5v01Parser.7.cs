@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace PeldeZa.Devices.Encm.Encm3V5
 {
-    public class Encm3V5v01Parser : Encm3V5Parser
+    public partial class Encm3V5v01Parser : Encm3V5Parser
     {
 
         /// <summary>

@@ -140,7 +140,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             // A missing Standart counts as edition 1, so a model with no edition set gets the
             // shorter attribute list. Every other edition takes the else branch, including any
             // edition added later.
-            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == TStandartedition.ed1))
+            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1))
             {
                 Nodes.Add(stVal);
 
@@ -405,7 +405,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
             // A missing Standart counts as edition 1, as in the double-point object. Only newer
             // editions also get blkEna and units.
-            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == TStandartedition.ed1))
+            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1))
             {
                 Nodes.Add(stVal);
 

@@ -22,7 +22,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
             // A null Standart counts as Edition_1. The null check comes first so the cast never
             // reads Edition from a null Standart.
-            if (model.Iec61850.Standart != null && (TIec61850ModelEdition)model.Iec61850.Standart.Edition != TIec61850ModelEdition.Edition_1)
+            if (model.Iec61850.Standart != null && model.Iec61850.Standart.Edition != Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(xVal);
                 Nodes.Add(yVal);
@@ -91,7 +91,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             // Nodes will not see it, but the property can still be read.
             limDb = new TIec61850ModelCDC_NodeDA { Name = "limDb", DataType = TIec61850ModelCDC_DataTypeEnum.INT32U };
 
-            if (model.Iec61850.Standart != null && (TIec61850ModelEdition)model.Iec61850.Standart.Edition != TIec61850ModelEdition.Edition_1)
+            if (model.Iec61850.Standart != null && model.Iec61850.Standart.Edition != Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(hhLim);
                 Nodes.Add(hLim);

@@ -92,7 +92,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
             // This test is the inverse of the one in the primitive classes. A null Standart again
             // selects the Edition_1 layout.
-            if (model.Iec61850.Standart == null || (TIec61850ModelEdition)model.Iec61850.Standart.Edition == TIec61850ModelEdition.Edition_1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {                
                 Nodes.Add(SP_setMag);
                 Nodes.Add(SP_origin);

@@ -44,7 +44,7 @@ public class TIec61850ModelCDC_ACT_Settings : TIec61850ModelCDC_NodeDO
 
         // A null Standart is treated as the first edition, so that case gets operTm and no
         // originSrc.
-        if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == EncsTiStandart.TStandart.First))
+        if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1))
         {
             Nodes.Add(general);
 

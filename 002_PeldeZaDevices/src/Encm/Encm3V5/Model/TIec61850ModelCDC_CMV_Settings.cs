@@ -74,7 +74,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             this.rangeAngC = new TIec61850ModelCDC_RangeConfig_Settings(model) { Name = "rangeAngC" };
 
             // === Выбор варианта модели ===
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850StandartEditionEnum.Edition1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 // Модель первого редактора
                 this.Nodes.Add(this.instCVal);

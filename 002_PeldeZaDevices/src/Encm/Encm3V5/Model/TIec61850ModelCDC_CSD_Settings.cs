@@ -59,7 +59,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             this.ZDataDescription = new TIec61850ModelCDC_NodeDA() { Name = "zD", DataType = TIec61850ModelCDC_DataTypeEnum.VISIBLE_STRING };
             this.ZDataUnit = new TIec61850ModelCDC_NodeDA() { Name = "zDU", DataType = TIec61850ModelCDC_DataTypeEnum.UNICODE_STRING };
             // === Выбор варианта модели ===
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850StandartEditionEnum.Edition1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 // Модель первого редактора
                 this.Nodes.Add(this.xUnit);

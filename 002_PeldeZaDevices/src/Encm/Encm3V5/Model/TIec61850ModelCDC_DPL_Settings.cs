@@ -71,7 +71,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             this.Description = new TIec61850ModelCDC_NodeDA() { Name = "d", DataType = TIec61850ModelCDC_DataTypeEnum.VISIBLE_STRING };
             this.DescriptionUnicode = new TIec61850ModelCDC_NodeDA() { Name = "dU", DataType = TIec61850ModelCDC_DataTypeEnum.UNICODE_STRING };
             // === Выбор варианта модели ===
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850StandartEditionEnum.Edition1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 // Модель первого редактора
                 this.Nodes.Add(this.vendor);

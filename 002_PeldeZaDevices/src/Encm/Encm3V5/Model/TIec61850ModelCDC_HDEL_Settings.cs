@@ -189,7 +189,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             }
             // A missing standard setting is treated as edition 1. Any edition other than Edition_1
             // takes the second branch.
-            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == Iec61850Edition.Edition_1))
+            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1))
             {
                 // The order of Nodes is the order in which the children are listed for this
                 // edition. Inserting an attribute anywhere shifts the position of every attribute

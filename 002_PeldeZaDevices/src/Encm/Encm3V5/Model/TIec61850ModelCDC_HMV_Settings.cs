@@ -139,7 +139,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
                 });
             }
             // A null standard falls back to the edition 1 layout.
-            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == Iec61850Edition.Edition_1))
+            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1))
             {
                 // Unlike the delta and wye lists, this one has no angRef. Child order here defines
                 // the listed attribute order.

@@ -237,7 +237,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
                 });
             }
             // A missing standard selects edition 1. Every other edition gets the CMV layout.
-            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == Iec61850Edition.Edition_1))
+            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1))
             {
                 // The six harmonic arrays come first, in the order phase A, B, C, neutral, net,
                 // residual. The common attributes follow, and reordering them changes the listed

@@ -84,7 +84,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
             // A project with no standard selected counts as first edition, so a null Standart
             // never reaches the else branch. Any edition other than FIRST takes the else branch.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TEdition.FIRST)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 // The order of Nodes.Add calls sets the child order in the tree. Reordering them
                 // changes the produced structure.

@@ -97,7 +97,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
             // A null standard falls into the edition 1.0 list, which leaves out units.
             if (model.Iec61850.Standart == null ||
-                model.Iec61850.Standart.Edition == EEdition.Edition_1_0)
+                model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 // In both branches the value triple comes first, followed by minVal, maxVal and
                 // stepSize in this order.

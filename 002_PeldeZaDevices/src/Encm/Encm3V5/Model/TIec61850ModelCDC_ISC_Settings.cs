@@ -79,7 +79,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             operTimeout = new TIec61850ModelCDC_NodeDA() { Name = "operTimeout", DataType = TIec61850ModelCDC_DataTypeEnum.INT32U };
 
             // A null Standart is treated as first edition, the same as an explicit FIRST.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TEdition.FIRST)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 // The order of Nodes.Add calls fixes the child order. In this branch stepSize
                 // follows minVal and maxVal.

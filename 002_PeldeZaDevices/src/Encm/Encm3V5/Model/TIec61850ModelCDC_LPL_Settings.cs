@@ -45,7 +45,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             this.paramRev = new TIec61850ModelCDC_NodeDA() { Name = "paramRev", DataType = TIec61850ModelCDC_DataTypeEnum.INT32 };
             this.valRev = new TIec61850ModelCDC_NodeDA() { Name = "valRev", DataType = TIec61850ModelCDC_DataTypeEnum.INT32 };
             // === Выбор варианта модели ===
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850StandartEditionEnum.Edition1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 // Модель первого редактора
                 this.Nodes.Add(this.vendor);

@@ -47,7 +47,7 @@ public class TIec61850ModelCDC_MV_Settings : TIec61850ModelCDC_NodeDO
 
         // A missing Standart is treated exactly like the first edition, so a configuration with no
         // edition chosen gets the shorter attribute list.
-        if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == EncsTiStandart.TStandart.First))
+        if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1))
         {
             // The Nodes order matters, since it sets the order in which the attributes are listed.
             // Keep this branch and the one below in step when inserting an attribute.

@@ -85,7 +85,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             operTimeout = new TIec61850ModelCDC_NodeDA() { Name = "operTimeout", DataType = TIec61850ModelCDC_DataTypeEnum.INT32U };
 
             // A null Standart falls into the first-edition branch together with FIRST.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TEdition.FIRST)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 // The order of Nodes.Add calls sets the child order. pulseConfig sits between the
                 // substitution group and ctlModel.

@@ -105,7 +105,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             // A null standard is treated the same as edition 1.0, so a model with no standard set
             // gets the shorter attribute list without blkEna.
             if (model.Iec61850.Standart == null ||
-                model.Iec61850.Standart.Edition == EEdition.Edition_1_0)
+                model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 // Nodes.Add order is the attribute order of this object, so the two branches must
                 // keep the same sequence apart from the edition-specific entry.

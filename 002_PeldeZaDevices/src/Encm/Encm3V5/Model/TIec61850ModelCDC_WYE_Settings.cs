@@ -34,7 +34,7 @@ public class TIec61850ModelCDC_WYE_Settings : TIec61850ModelCDC_NodeDO
         phsToNeut = new TIec61850ModelCDC_NodeDA() { Name = "phsToNeut", DataType = TIec61850ModelCDC_DataTypeEnum.BOOLEAN };
 
         // A null Standart is handled the same way as the first edition.
-        if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == EncsTiStandart.TStandart.First))
+        if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1))
         {
             // The six CMV children go in the same order in both branches. Editing one branch
             // without the other makes the lists drift apart.

@@ -136,7 +136,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model {
 
             // A missing standard is treated as edition 1.0, so the node gets the edition 1.0
             // object list. Any other edition takes the else branch.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850Edition.ed_1_0) {
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1) {
                 Nodes.Add(PhyNam);
                 Nodes.Add(PhyHealth);
                 Nodes.Add(OutOv);
@@ -434,7 +434,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model {
             
 
             // As in LPHD, a missing standard falls back to the edition 1.0 list.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850Edition.ed_1_0) {
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1) {
                 Nodes.Add(TotW);
                 Nodes.Add(TotVAr);
                 Nodes.Add(TotVA);

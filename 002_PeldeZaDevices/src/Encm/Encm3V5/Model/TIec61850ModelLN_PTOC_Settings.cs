@@ -56,7 +56,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
             // A null Standart is handled like Edition1, so a model with no edition set gets the
             // Edition1 list. Any other edition value takes the else branch.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850.Enum.TIec61850StandartEdition.Edition1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Str);
                 Nodes.Add(Op);

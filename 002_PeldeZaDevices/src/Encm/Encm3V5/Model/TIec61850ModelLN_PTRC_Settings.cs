@@ -36,7 +36,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             TrMod_ed2_0 = new TIec61850ModelCDC_ENG_Settings(model) { Name = "TrMod" };
 
             // As in the other nodes, a missing Standart falls back to the Edition1 list.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850.Enum.TIec61850StandartEdition.Edition1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Tr);
                 Nodes.Add(Op);

@@ -46,7 +46,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             ReTrMod_ed2_0 = new TIec61850ModelCDC_ENG_Settings(model) { Name = "ReTrMod" };
 
             // A null Standart is treated as Edition1.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850.Enum.TIec61850StandartEdition.Edition1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Str);
                 Nodes.Add(OpEx);

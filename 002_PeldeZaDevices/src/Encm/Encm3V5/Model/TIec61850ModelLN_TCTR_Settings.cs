@@ -53,7 +53,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
             // A null Standart gives the Edition1 list, which uses Amp and has none of the EE*,
             // OpTmh or CorCrv objects.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850.Enum.TIec61850StandartEdition.Edition1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Amp);
                 Nodes.Add(ARtg);

@@ -53,7 +53,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             NamClipRtg = new TIec61850ModelCDC_VSD_Settings(model) { Name = "NamClipRtg" };
 
             // A null Standart is treated as Edition1.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850.Enum.TIec61850StandartEdition.Edition1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Vol);
                 Nodes.Add(FuFail);

@@ -95,7 +95,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             // operTmPhsA to operTmPhsC, and it drops operTm.
             switch (Edition)
             {
-                case Edition.Ed101:
+                case EditionEnum.edition1:
                     // Ex Attribute Name Definitions for other CDC elements
                     cdcNs.IsUnAvailable = !IsExCDC;
                     cdcName.IsUnAvailable = !IsExCDC;

@@ -181,7 +181,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         {
             Nodes.Clear();
 
-            if (Edition == EditionType.Edition2)
+            if (Edition == EditionEnum.edition2_0)
             {
                 // Availability flags are set on every call, so a change to IsExCDC or IsExData
                 // takes effect on the next rebuild.

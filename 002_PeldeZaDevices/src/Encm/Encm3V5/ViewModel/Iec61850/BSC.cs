@@ -164,7 +164,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         public override void InitNodes()
         {
             Nodes.Clear();
-            if (Edition == EditionType.Edition2)
+            if (Edition == EditionEnum.edition2_0)
             {
                 this.cdcNs.IsUnAvailable = !IsExCDC;
                 this.cdcName.IsUnAvailable = !IsExCDC;

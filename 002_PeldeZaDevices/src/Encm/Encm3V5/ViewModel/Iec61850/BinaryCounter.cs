@@ -105,7 +105,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             // versions, and all other attributes are the same in both branches.
             switch (Edition)
             {
-                case Edition.Ed101:
+                case EditionEnum.edition1:
                     // Ex Attribute Name Definitions for other CDC elements
                     cdcNs.IsUnAvailable = !IsExCDC;
                     cdcName.IsUnAvailable = !IsExCDC;

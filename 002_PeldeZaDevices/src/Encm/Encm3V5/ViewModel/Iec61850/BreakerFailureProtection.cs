@@ -96,7 +96,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             base.InitNodes();
             // No flag here depends on the corporate profile. The editions share the timers and the
             // current setting and differ only in FailMod, ReTrMod and OpCntRs.
-            if (Edition == ModelEdition.ed1_1)
+            if (Edition == EditionEnum.edition1)
             {
                 Nodes.Add(Str);
                 Nodes.Add(OperateExternal);

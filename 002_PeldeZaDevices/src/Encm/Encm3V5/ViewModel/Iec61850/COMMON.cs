@@ -113,7 +113,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             // Nodes is rebuilt from scratch each time so objects of the other edition never stay
             // in the list after an edition change.
             Nodes.Clear();
-            if (Edition == IEC61850Edition.Edition1)
+            if (Edition == EditionEnum.edition1)
             {
                 Nodes.Add(Mod);
                 Nodes.Add(Beh);

@@ -162,7 +162,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         public override void InitNodes()
         {
             base.InitNodes();
-            if (Edition == ModelEdition.ed1_1)
+            if (Edition == EditionEnum.edition1)
             {
                 // The inherited members are flagged here in place of the ed1_1 additions of Local
                 // and OpCnt_ed2_0.

@@ -229,7 +229,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             // Edition 1 leaves out the angle-specific parts (rangeAng, dbAng, rangeAngC) and
             // blkEna, giving 22 nodes. Later editions include them, giving 26. magSVC, angSVC and
             // angRef appear in both editions.
-            if (Edition == Edition.Edition1)
+            if (Edition == EditionEnum.edition1)
             {
                 // The extension attributes are always listed. Only their availability follows
                 // IsExCDC and IsExData.

@@ -131,7 +131,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         public override void InitNodes()
         {
             base.InitNodes();
-            if (Edition == ModelEdition.ed1_1)
+            if (Edition == EditionEnum.edition1)
             {
                 Nodes.Add(Current);
                 Nodes.Add(RatedCurrent);

@@ -172,7 +172,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 
             // Edition 1 shows only the x and y axes with no Unicode axis descriptions. Every other
             // edition adds xDU, yDU and the whole z axis, 16 nodes against 11.
-            if (Edition == Edition.Edition1)
+            if (Edition == EditionEnum.edition1)
             {
                 // The extension attributes stay in the list in both editions and are only flagged
                 // unavailable. cdcNs and cdcName depend on IsExCDC, and dataNs depends on

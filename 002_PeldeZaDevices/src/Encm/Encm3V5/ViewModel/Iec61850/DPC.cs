@@ -630,7 +630,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             this.Nodes.Clear();
             // Edition 1 leaves out origin, opRcvd, opOk, tOpOk, blkEna and operTimeout. Those
             // objects still exist; they are simply not listed as children.
-            if (Edition == tEdition.Ed1)
+            if (Edition == EditionEnum.edition1)
             {
                 //EX
                 this.cdcNs.IsUnAvailable = !this.IsExCDC;

@@ -192,7 +192,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             // Edition 1 stops at vendor to name and has no d or dU. Later editions add owner,
             // ePSName, the two operator fields, GPS latitude, longitude and altitude, mRID, d and
             // dU, giving 20 nodes against 10.
-            if (Edition == Edition.Edition1)
+            if (Edition == EditionEnum.edition1)
             {
                 // The extension attributes are always listed and only toggled unavailable by the
                 // IsExCDC and IsExData flags. This keeps the node order the same whichever flags

@@ -137,7 +137,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         public override void InitNodes()
         {
             base.InitNodes();
-            if (Edition == ModelEdition.ed1_1)
+            if (Edition == EditionEnum.edition1)
             {
                 // The inherited Loc and OpCnt are made mandatory in ed1_1 only. Later editions add
                 // their own objects with those names.

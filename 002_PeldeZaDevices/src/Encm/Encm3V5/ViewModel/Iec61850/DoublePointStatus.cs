@@ -118,7 +118,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 		public override void InitNodes()
 		{
 			Nodes.Clear();
-			if (Edition == Tenum61850Edition.Edition1)
+			if (Edition == EditionEnum.edition1)
 			{
 				cdcNs.IsUnAvailable = !IsExCDC;
 				cdcName.IsUnAvailable = !IsExCDC;

@@ -117,7 +117,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             List < ModelNode > list = Nodes.Where(x => (x as Iec61850DataObject).BaseName == "IntIn" || (x as Iec61850DataObject).BaseName == "Alm" || (x as Iec61850DataObject).BaseName == "Wrn" || (x as Iec61850DataObject).BaseName == "Ind" || (x as Iec61850DataObject).BaseName == "AnIn" || (x as Iec61850DataObject).BaseName == "AnOut" || (x as Iec61850DataObject).BaseName == "CntRs").ToList();
             List<ModelNode> nodeList = Nodes.Where(x => (x as Iec61850DataObject).BaseName == "SPCSO" || (x as Iec61850DataObject).BaseName == "DPCSO" || (x as Iec61850DataObject).BaseName == "ISCSO").ToList();
             base.InitNodes();
-            if (Edition == Iec61850Edition.Edition_1)
+            if (Edition == EditionEnum.edition1)
             {
                 foreach (ModelNode modelNode in list)
                     Nodes.Add(modelNode);
@@ -161,7 +161,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             // the kind has none, while the constructor numbers from 0.
             byte index = (byte)((lastNode == null) ? 1 : (lastNode as Iec61850DataObject).Index + 1);
             int insertIndex = 0;
-            if (Edition == Iec61850Edition.Edition_1)
+            if (Edition == EditionEnum.edition1)
             {
                 // Edition 1 assumes the numbered groups follow OpTmh in the order AnIn, SPCSO,
                 // DPCSO, ISCSO, IntIn, Alm, Ind. First() throws InvalidOperationException if no
@@ -311,7 +311,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             // The items are cleared first because InitNodes can run again, and each run rebuilds
             // the menu for the current edition. Without this the entries would duplicate.
             addContextMenuItem.Items.Clear();
-            if (Edition == Iec61850Edition.Edition_1)
+            if (Edition == EditionEnum.edition1)
             {
                 // Edition 1 offers only the seven kinds that AddDO's edition 1 branch places.
                 addContextMenuItem.Items.Add(new ContextMenuItem("AnIn", new DelegateCommand(a => AddDOFunction("AnIn"), p => CanAddDO("AnIn"))));

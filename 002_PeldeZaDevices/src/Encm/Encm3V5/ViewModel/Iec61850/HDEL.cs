@@ -180,7 +180,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             Nodes.Clear();
             switch (Edition)
             {
-                case Edition.Ed2_1:
+                case EditionEnum.edition2_0:
                     {
                         // Availability depends on the parent's extension flags, which can change
                         // after construction, so it is recomputed on every rebuild rather than

@@ -150,7 +150,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             Nodes.Clear();
             switch (Edition)
             {
-                case Edition.Ed2_1:
+                case EditionEnum.edition2_0:
                     {
                         // The extension flags are read on each rebuild, because they can change
                         // after the object is created.

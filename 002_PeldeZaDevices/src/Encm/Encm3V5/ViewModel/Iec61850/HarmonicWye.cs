@@ -190,7 +190,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             Nodes.Clear();
             switch (Edition)
             { 
-                case Edition.Ed2_1:
+                case EditionEnum.edition2_0:
                     {
                         // Recomputed each time, because IsExCDC and IsExData can change after
                         // construction.

@@ -124,7 +124,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         public override void InitNodes()
         {
             Nodes.Clear();
-            if (Edition == Encm3V5.Edition.Ed1)
+            if (Edition == EditionEnum.edition1)
             {
                 // These availability flags are set identically in both branches, so only the
                 // branch order and contents depend on the edition.

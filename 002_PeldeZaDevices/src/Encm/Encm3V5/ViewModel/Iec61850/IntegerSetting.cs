@@ -134,7 +134,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             // Both branches are the same except for units. Edition1 gives eleven children with no
             // units, while any other edition gives twelve, with units inserted between stepSize
             // and d.
-            if (Edition == tEdition.Edition1)
+            if (Edition == EditionEnum.edition1)
             {
                 CdcNamespace.IsUnAvailable = !IsExCDC;
                 cdcName.IsUnAvailable = !IsExCDC;

@@ -121,7 +121,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         public override void InitNodes()
         {
             Nodes.Clear();
-            if (Edition == Encm3V5.Edition.Ed1)
+            if (Edition == EditionEnum.edition1)
             {
                 CdcNamespace.IsUnAvailable = !IsExCDC;
                 cdcName.IsUnAvailable = !IsExCDC;

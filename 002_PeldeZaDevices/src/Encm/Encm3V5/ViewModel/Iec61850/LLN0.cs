@@ -95,7 +95,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 
             // Edition 1 shows only Diag and LEDRs and leaves their Mandatory flag as it was.
             // Edition 2 adds the local-control objects, GrRef and MltLev.
-            if (Edition == ModelEdition.Edition1)
+            if (Edition == EditionEnum.edition1)
             {
                 Nodes.Add(Diag);
                 Nodes.Add(LEDRs);

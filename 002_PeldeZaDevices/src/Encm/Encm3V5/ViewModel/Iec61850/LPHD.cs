@@ -191,7 +191,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             // Edition 1 lists twelve objects, using the integer PhyHealth. Edition 2 swaps in the
             // enumerated PhyHealth and adds OpTmh and Sim, plus the corporate-profile objects when
             // supported.
-            if (Edition == ModelEdition.Edition1)
+            if (Edition == EditionEnum.edition1)
             {
                 Nodes.Add(PhyNam);
                 Nodes.Add(PhyHealth);

@@ -186,7 +186,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 
             // Both branches set the same availability flags. The only difference is that later
             // editions insert paramRev and valRev after configRev.
-            if (Edition == Edition.Edition1)
+            if (Edition == EditionEnum.edition1)
             {
                 // ldNs is offered only on LLN0, lnNs only on an extended LN, cdcNs and cdcName
                 // only for an extended CDC, and dataNs only for extended data. The nodes stay in

@@ -164,7 +164,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 
             // The edition decides the whole list. Switching edition rebuilds it with different
             // objects and a different order.
-            if (Edition == ModelEdition.Edition1)
+            if (Edition == EditionEnum.edition1)
             {
                 Nodes.Add(TotW);
                 Nodes.Add(TotVAr);

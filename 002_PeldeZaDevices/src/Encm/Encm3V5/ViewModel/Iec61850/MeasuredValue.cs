@@ -184,7 +184,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             Nodes.Clear();
             switch (Edition)
             {
-                case Edition.Ed2_1:
+                case EditionEnum.edition2_0:
                     {
                         // Availability follows the current extension flags and is refreshed on
                         // each rebuild.

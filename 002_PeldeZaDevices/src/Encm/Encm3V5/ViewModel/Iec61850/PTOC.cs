@@ -118,7 +118,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             // ed1_1 uses integer settings for the reset curve and direction. Later editions use
             // enum settings and add OpCntRs and TmAChr33. The Mandatory flags in the else branch
             // are assigned on every call, so turning the profile off clears them again.
-            if (Edition == ModelEdition.ed1_1)
+            if (Edition == EditionEnum.edition1)
             {
                 Nodes.Add(Str);
                 Nodes.Add(Operate);

@@ -58,7 +58,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 
             // Edition 1 lists only the position and operate objects; the edition-2 settings and
             // LocSta stay out of the node list entirely.
-            if (Edition == EditionType.Ed1_0)
+            if (Edition == EditionEnum.edition1)
             {
                 Nodes.Add(Pos);
                 Nodes.Add(PosA);

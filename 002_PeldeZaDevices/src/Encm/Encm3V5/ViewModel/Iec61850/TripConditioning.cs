@@ -63,7 +63,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             // In later editions TrMod becomes an enum setting under the same name, and OpCntRs is
             // added. Str and TrMod are mandatory only while the corporate profile is enabled. Both
             // flags are reassigned on every call.
-            if (Edition == ModelEdition.ed1_1)
+            if (Edition == EditionEnum.edition1)
             {
                 Nodes.Add(Trip);
                 Nodes.Add(Operate);

@@ -130,7 +130,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         public override void InitNodes()
         {
             base.InitNodes();
-            if (Edition == ModelEdition.ed1_1)
+            if (Edition == EditionEnum.edition1)
             {
                 Nodes.Add(Voltage);
                 // FuFail is the only status object listed in both editions.

@@ -68,7 +68,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             // the default branch and shows it.
             switch (Edition)
             {
-                case Edition.Ed101:
+                case EditionEnum.edition1:
                     // Ex Attribute Name Definitions for other CDC elements
                     cdcNs.IsUnAvailable = !IsExCDC;
                     cdcName.IsUnAvailable = !IsExCDC;

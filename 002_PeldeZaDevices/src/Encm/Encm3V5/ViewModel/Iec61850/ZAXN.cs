@@ -88,7 +88,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             base.InitNodes();
             
             // Edition 1.0 gets only the two measurements and nothing from the corporate profile.
-            if (Edition == Iec61850Edition._1_0)
+            if (Edition == EditionEnum.edition1)
             {
                 Nodes.Add(Vol);
                 Nodes.Add(Amp);

@@ -81,7 +81,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 
             // Edition 1.0 order: measurements, BatTest, TestRsl, the limit statuses, then the
             // thresholds.
-            if (Edition == Iec61850Edition._1_0)
+            if (Edition == EditionEnum.edition1)
             {
                 Nodes.Add(Vol);
                 Nodes.Add(VolChgRte);
