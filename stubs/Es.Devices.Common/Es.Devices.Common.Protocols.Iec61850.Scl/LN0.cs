@@ -1,0 +1,15 @@
+// Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl.LN0: the LN0 element of a
+// logical device of the IEC 61850-6 SCL schema, edition 1 (2003), for XmlSerializer (XML namespace
+// http://www.iec.ch/61850/2003/SCL). Only the members that the families' DeviceScl2003 CID exporters
+// and the CID importer Enip2MCidImporter use.
+
+using System.Xml.Serialization;
+
+namespace Es.Devices.Common.Protocols.Iec61850.Scl
+{
+    [XmlType(AnonymousType = true, Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    [XmlRoot(Namespace = "http://www.iec.ch/61850/2003/SCL", IsNullable = false)]
+    public class LN0 : tLN0
+    {
+    }
+}

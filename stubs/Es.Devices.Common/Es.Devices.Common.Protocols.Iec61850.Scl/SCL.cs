@@ -1,0 +1,23 @@
+// Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl.SCL: the root element (SCL) of
+// the IEC 61850-6 SCL schema, edition 1 (2003), for XmlSerializer (XML namespace
+// http://www.iec.ch/61850/2003/SCL). Only the members that the families' DeviceScl2003 CID exporters
+// and the CID importer Enip2MCidImporter use.
+
+using System.Xml.Serialization;
+
+namespace Es.Devices.Common.Protocols.Iec61850.Scl
+{
+    [XmlType(AnonymousType = true, Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    [XmlRoot(Namespace = "http://www.iec.ch/61850/2003/SCL", IsNullable = false)]
+    public class SCL : tBaseElement
+    {
+        public tHeader Header { get; set; }
+
+        public tCommunication Communication { get; set; }
+
+        [XmlElement("IED")]
+        public tIED[] IED { get; set; }
+
+        public tDataTypeTemplates DataTypeTemplates { get; set; }
+    }
+}

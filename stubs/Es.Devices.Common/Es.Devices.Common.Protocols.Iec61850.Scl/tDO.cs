@@ -1,0 +1,19 @@
+// Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl.tDO: a data object of a logical
+// node type (tDO) of the IEC 61850-6 SCL schema, edition 1 (2003), for XmlSerializer (XML namespace
+// http://www.iec.ch/61850/2003/SCL). Only the members that the families' DeviceScl2003 CID exporters
+// and the CID importer Enip2MCidImporter use.
+
+using System.Xml.Serialization;
+
+namespace Es.Devices.Common.Protocols.Iec61850.Scl
+{
+    [XmlType(Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tDO : tUnNaming
+    {
+        [XmlAttribute]
+        public string name { get; set; }
+
+        [XmlAttribute]
+        public string type { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl.tDOI: an instantiated data
+// object (tDOI); Items holds its SDI and DAI elements of the IEC 61850-6 SCL schema, edition 1
+// (2003), for XmlSerializer (XML namespace http://www.iec.ch/61850/2003/SCL). Only the members that
+// the families' DeviceScl2003 CID exporters and the CID importer Enip2MCidImporter use.
+
+using System.Xml.Serialization;
+
+namespace Es.Devices.Common.Protocols.Iec61850.Scl
+{
+    [XmlType(Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tDOI : tUnNaming
+    {
+        [XmlElement("DAI", typeof(tDAI))]
+        [XmlElement("SDI", typeof(tSDI))]
+        public tUnNaming[] Items { get; set; }
+
+        [XmlAttribute]
+        public string name { get; set; }
+    }
+}

@@ -1,0 +1,40 @@
+// Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl.tReportControl: a report control
+// block (tReportControl) of the IEC 61850-6 SCL schema, edition 1 (2003), for XmlSerializer (XML
+// namespace http://www.iec.ch/61850/2003/SCL). Only the members that the families' DeviceScl2003 CID
+// exporters and the CID importer Enip2MCidImporter use.
+
+using System.Xml.Serialization;
+
+namespace Es.Devices.Common.Protocols.Iec61850.Scl
+{
+    [XmlType(Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tReportControl : tUnNaming
+    {
+        public tTrgOps TrgOps { get; set; }
+
+        public tReportControlOptFields OptFields { get; set; }
+
+        public tRptEnabled RptEnabled { get; set; }
+
+        [XmlAttribute]
+        public string name { get; set; }
+
+        [XmlAttribute]
+        public string datSet { get; set; }
+
+        [XmlAttribute]
+        public uint intgPd { get; set; }
+
+        [XmlAttribute]
+        public string rptID { get; set; }
+
+        [XmlAttribute]
+        public uint confRev { get; set; }
+
+        [XmlAttribute]
+        public bool buffered { get; set; }
+
+        [XmlAttribute]
+        public uint bufTime { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl.tServiceSettingsEnum: the
+// settings kinds of control block attributes (tServiceSettingsEnum) of the IEC 61850-6 SCL schema,
+// edition 1 (2003); the XML names are the schema's.
+
+using System.Xml.Serialization;
+
+namespace Es.Devices.Common.Protocols.Iec61850.Scl
+{
+    [XmlType(Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public enum tServiceSettingsEnum
+    {
+        Dyn,
+        Conf,
+        Fix,
+        Dynamic = Dyn,
+        Configured = Conf
+    }
+}

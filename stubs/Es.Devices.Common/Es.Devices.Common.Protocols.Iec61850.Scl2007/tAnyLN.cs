@@ -1,0 +1,25 @@
+// Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl2007.tAnyLN: the base type of
+// logical nodes (tAnyLN) of the IEC 61850-6 SCL schema, edition 2007 (revision B), for XmlSerializer
+// (XML namespace http://www.iec.ch/61850/2003/SCL). Only the members that the families'
+// DeviceScl2007 CID exporters use.
+
+using System.Xml.Serialization;
+
+namespace Es.Devices.Common.Protocols.Iec61850.Scl2007
+{
+    [XmlType(Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tAnyLN : tUnNaming
+    {
+        [XmlElement("DataSet")]
+        public tDataSet[] DataSet { get; set; }
+
+        [XmlElement("ReportControl")]
+        public tReportControl[] ReportControl { get; set; }
+
+        [XmlElement("DOI")]
+        public tDOI[] DOI { get; set; }
+
+        [XmlAttribute]
+        public string lnType { get; set; }
+    }
+}

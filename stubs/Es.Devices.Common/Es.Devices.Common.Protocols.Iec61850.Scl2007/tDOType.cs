@@ -1,0 +1,23 @@
+// Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl2007.tDOType: a data object type
+// (tDOType); Items holds its SDO and DA elements of the IEC 61850-6 SCL schema, edition 2007
+// (revision B), for XmlSerializer (XML namespace http://www.iec.ch/61850/2003/SCL). Only the members
+// that the families' DeviceScl2007 CID exporters use.
+
+using System.Xml.Serialization;
+
+namespace Es.Devices.Common.Protocols.Iec61850.Scl2007
+{
+    [XmlType(Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tDOType : tBaseElement
+    {
+        [XmlElement("DA", typeof(tDA))]
+        [XmlElement("SDO", typeof(tSDO))]
+        public tUnNaming[] Items { get; set; }
+
+        [XmlAttribute]
+        public string id { get; set; }
+
+        [XmlAttribute]
+        public tCDCEnum cdc { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl2007.tDurationInMilliSec: a
+// duration in milliseconds (tDurationInMilliSec), as MinTime and MaxTime of a GSE of the IEC 61850-6
+// SCL schema, edition 2007 (revision B), for XmlSerializer (XML namespace
+// http://www.iec.ch/61850/2003/SCL). Only the members that the families' DeviceScl2007 CID exporters
+// use.
+
+using System.Xml.Serialization;
+
+namespace Es.Devices.Common.Protocols.Iec61850.Scl2007
+{
+    [XmlType(Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tDurationInMilliSec
+    {
+        [XmlAttribute]
+        public string unit { get; set; }
+
+        [XmlAttribute]
+        public tUnitMultiplierEnum multiplier { get; set; }
+
+        [XmlIgnore]
+        public bool multiplierSpecified { get; set; }
+
+        [XmlText]
+        public decimal Value { get; set; }
+    }
+}

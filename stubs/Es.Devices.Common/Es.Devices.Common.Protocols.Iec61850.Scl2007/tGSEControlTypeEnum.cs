@@ -1,0 +1,15 @@
+// Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl2007.tGSEControlTypeEnum: the
+// kinds of GSE control blocks (tGSEControlTypeEnum) of the IEC 61850-6 SCL schema, edition 2007
+// (revision B); the XML names are the schema's.
+
+using System.Xml.Serialization;
+
+namespace Es.Devices.Common.Protocols.Iec61850.Scl2007
+{
+    [XmlType(Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public enum tGSEControlTypeEnum
+    {
+        GSSE,
+        GOOSE
+    }
+}

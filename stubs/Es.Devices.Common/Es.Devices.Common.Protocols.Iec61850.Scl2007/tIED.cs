@@ -1,0 +1,36 @@
+// Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl2007.tIED: an IED (tIED) of the
+// IEC 61850-6 SCL schema, edition 2007 (revision B), for XmlSerializer (XML namespace
+// http://www.iec.ch/61850/2003/SCL). Only the members that the families' DeviceScl2007 CID exporters
+// use.
+
+using System.Xml.Serialization;
+
+namespace Es.Devices.Common.Protocols.Iec61850.Scl2007
+{
+    [XmlType(Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tIED : tUnNaming
+    {
+        public tServices Services { get; set; }
+
+        [XmlElement("AccessPoint")]
+        public tAccessPoint[] AccessPoint { get; set; }
+
+        [XmlAttribute]
+        public string name { get; set; }
+
+        [XmlAttribute]
+        public string type { get; set; }
+
+        [XmlAttribute]
+        public string manufacturer { get; set; }
+
+        [XmlAttribute]
+        public string configVersion { get; set; }
+
+        [XmlAttribute]
+        public string originalSclVersion { get; set; }
+
+        [XmlAttribute]
+        public string originalSclRevision { get; set; }
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl2007.tLN: a logical node (tLN) of
+// the IEC 61850-6 SCL schema, edition 2007 (revision B), for XmlSerializer (XML namespace
+// http://www.iec.ch/61850/2003/SCL). Only the members that the families' DeviceScl2007 CID exporters
+// use.
+
+using System.Xml.Serialization;
+
+namespace Es.Devices.Common.Protocols.Iec61850.Scl2007
+{
+    [XmlType(Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tLN : tAnyLN
+    {
+        [XmlAttribute]
+        public string prefix { get; set; }
+
+        [XmlAttribute]
+        public string lnClass { get; set; }
+
+        [XmlAttribute]
+        public string inst { get; set; }
+    }
+}

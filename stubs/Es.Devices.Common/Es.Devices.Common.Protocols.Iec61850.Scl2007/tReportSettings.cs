@@ -1,0 +1,34 @@
+// Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl2007.tReportSettings: the
+// ReportSettings service (tReportSettings) of the IEC 61850-6 SCL schema, edition 2007 (revision B),
+// for XmlSerializer (XML namespace http://www.iec.ch/61850/2003/SCL). Only the members that the
+// families' DeviceScl2007 CID exporters use.
+
+using System.Xml.Serialization;
+
+namespace Es.Devices.Common.Protocols.Iec61850.Scl2007
+{
+    [XmlType(Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tReportSettings
+    {
+        [XmlAttribute]
+        public tServiceSettingsNoDynEnum cbName { get; set; }
+
+        [XmlAttribute]
+        public tServiceSettingsEnum datSet { get; set; }
+
+        [XmlAttribute]
+        public tServiceSettingsEnum rptID { get; set; }
+
+        [XmlAttribute]
+        public tServiceSettingsEnum optFields { get; set; }
+
+        [XmlAttribute]
+        public tServiceSettingsEnum trgOps { get; set; }
+
+        [XmlAttribute]
+        public tServiceSettingsEnum intgPd { get; set; }
+
+        [XmlAttribute]
+        public bool resvTms { get; set; }
+    }
+}
