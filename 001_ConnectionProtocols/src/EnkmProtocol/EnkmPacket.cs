@@ -217,13 +217,11 @@ namespace Connection.Protocols.EnkmProtocol
 			}
 			if (data[2] + 4 < data.Length)
 			{
-				// The count reported here adds 6 to the second header byte rather than to the
-				// length byte.
-				return new PacketResult(AnalyzePacketResult.Over, (byte)(data[1] + 0x06));
+				return new PacketResult(AnalyzePacketResult.Over, data[2] + 4);
 			}
 			if (data[2] + 4 == data.Length)
 			{
-				return new PacketResult(AnalyzePacketResult.Full, (byte)(data[1] + 0x06));
+				return new PacketResult(AnalyzePacketResult.Full, data[2] + 4);
 			}
 			else
 			{

@@ -347,17 +347,39 @@ namespace Connection.Protocols.IEC104
             }
         }
 
+        /// <summary>
+        /// Sends the queued I-frame, agreeing the start of data transfer first when it is not agreed yet.
+        /// </summary>
         public void SendCommand()
         {
+            if (_needSendCommand == null) return;
+            if (needStart) SendUFormatAct(ApciUFormatType.STARTDTact);
+            else SendPacket(_needSendCommand);
         }
 
+        /// <summary>
+        /// Sends an I-frame now: t1 waits for its acknowledgement, and since the frame carries Nr it
+        /// acknowledges everything received, so t2 stops and NrLastConfirm catches up.
+        /// </summary>
         public void SendPacket(ApciPacket pack)
         {
+            t1.Stop();
+            t1.Interval = _iec104Settings.T1 * 1000;
+            t1.Start();
+            t2.Stop();
+            Send(pack);
+            ++Ns;
+            NrLastConfirm = Nr;
         }
 
+        /// <summary>
+        /// The station sends its data unasked once data transfer is started: starts it when it is not
+        /// started yet, otherwise acknowledges what has come in.
+        /// </summary>
         public void GetUserData()
         {
-            
+            if (needStart) SendUFormatAct(ApciUFormatType.STARTDTact);
+            else SendSFormat();
         }
 
         public void SendSFormat()

@@ -113,6 +113,9 @@ namespace Connection.ConnectionServices
                 // For UDP this completes without any network exchange, so EventConnected follows
                 // almost immediately.
                 var result = _socket.BeginConnect(_connection.IPAddress, _connection.Port, new AsyncCallback(ConnectCallback), state);
+                // Mono does not call the callback of a connect that completes at once, as a UDP one
+                // does, so the end of the connect is also awaited here; the first to come handles it.
+                System.Threading.ThreadPool.RegisterWaitForSingleObject(result.AsyncWaitHandle, (o, timedOut) => ConnectCallback(result), null, -1, true);
             }
             catch { }
         }
@@ -120,6 +123,7 @@ namespace Connection.ConnectionServices
         private void ConnectCallback(IAsyncResult ar)
         {
             ConnectState state = (ConnectState)ar.AsyncState;
+            if (System.Threading.Interlocked.Exchange(ref state.Handled, 1) == 1) return;
             Socket socket = state.Socket;
             // Completions from a replaced socket are ignored.
             if (socket != this._socket)
@@ -129,8 +133,8 @@ namespace Connection.ConnectionServices
             try
             {
                 socket.EndConnect(ar);
-                LogEvent(LogMessageStatus.BothLogAndStatus, LogMessageType.Notify, string.Format("{0} {1}", Localization.ConnectedWith, socket.RemoteEndPoint.ToString()));
-                EventConnected?.Invoke(null, new MessageEventArgs(string.Format("{0} {1}", Localization.ConnectedWith, socket.RemoteEndPoint.ToString())));
+                LogEvent(LogMessageStatus.BothLogAndStatus, LogMessageType.Notify, string.Format("{0} {1}", Localization.ConnectedWith, _connection.ToString()));
+                EventConnected?.Invoke(null, new MessageEventArgs(string.Format("{0} {1}", Localization.ConnectedWith, _connection.ToString())));
                 DoReadStart();
             }
             catch (Exception e)
@@ -202,8 +206,8 @@ namespace Connection.ConnectionServices
                             bool part2 = (_socket.Available == 0);
                             if ((part1 && part2))
                             {
-                                EventDisconnected?.Invoke(null, new MessageEventArgs(string.Format("{0} ({1})", Localization.RemoteSideCloseConnection, _socket.RemoteEndPoint.ToString())));
-                                LogEvent(LogMessageStatus.BothLogAndStatus, LogMessageType.Notify, string.Format("{0} ({1})", Localization.RemoteSideCloseConnection, _socket.RemoteEndPoint.ToString()));
+                                EventDisconnected?.Invoke(null, new MessageEventArgs(string.Format("{0} ({1})", Localization.RemoteSideCloseConnection, _connection.ToString())));
+                                LogEvent(LogMessageStatus.BothLogAndStatus, LogMessageType.Notify, string.Format("{0} ({1})", Localization.RemoteSideCloseConnection, _connection.ToString()));
                                 try
                                 {
                                     Close();
@@ -260,8 +264,8 @@ namespace Connection.ConnectionServices
 
         protected override void DoClose()
         {
-            // RemoteEndPoint throws if the socket was never connected.
-            LogEvent(LogMessageStatus.BothLogAndStatus, LogMessageType.Error, string.Format("{0} {1}", Localization.AttemptingCloseConnection, _socket.RemoteEndPoint.ToString()));
+            // The peer is named from the settings: Mono leaves RemoteEndPoint of a UDP socket null.
+            LogEvent(LogMessageStatus.BothLogAndStatus, LogMessageType.Error, string.Format("{0} {1}", Localization.AttemptingCloseConnection, _connection.ToString()));
             // The 100 ms pause comes before the socket is closed; pending sends may still be in
             // progress during it.
             System.Threading.Thread.Sleep(100);
@@ -279,7 +283,7 @@ namespace Connection.ConnectionServices
                 {
                     return;
                 }
-                LogEvent(LogMessageStatus.BothLogAndStatus, LogMessageType.Notify, string.Format("{0} {1}", Localization.ConnectionClose, socket.RemoteEndPoint.ToString()));
+                LogEvent(LogMessageStatus.BothLogAndStatus, LogMessageType.Notify, string.Format("{0} {1}", Localization.ConnectionClose, _connection.ToString()));
                 EventDisconnected?.Invoke(null, new MessageEventArgs(Localization.ConnectionClose));
             }
             catch (Exception e)
@@ -292,6 +296,7 @@ namespace Connection.ConnectionServices
         {
             public Socket Socket { get; set; }
             public byte[] BytesToWrite { get; set; }
+            public int Handled;
         }
     }
 }
