@@ -19,15 +19,13 @@ namespace SNMPDiagWPF
         }
 
         /// <summary>
-        /// The device is asked by its address; by its serial number as well when that is known.
+        /// The device is asked by its address, which the diagnostics already know.
         /// </summary>
         private static void Reset(BootDeviceEth boot, Base device, string ip, string password)
         {
-            uint serial;
             boot.Host = ip;
             boot.Password = password;
-            boot.ConnectionFromSN = uint.TryParse(device?.common.SerialNumber, out serial);
-            boot.SerialNumber = serial;
+            boot.ConnectionFromSN = false;
             boot.Connect();
         }
     }

@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using SNMPDiagWPF;
+using Xunit;
+
+public class ConnectionTests
+{
+    private static Connection Connect(SnmpPeer peer, List<Exception> errors)
+    {
+        var conn = new Connection(IPAddress.Loopback) { iep = peer.EndPoint };
+        conn.OnError += (sender, e) => errors.Add((Exception)sender);
+        conn.OnGetData += (sender, e) => { };
+        return conn;
+    }
+
+    [Fact]
+    public void GetDecodesEachValueType()
+    {
+        using (var peer = new SnmpPeer())
+        {
+            peer.Text("1.3.6.1.2.1.1.1.0", "ENKM 1234 6.2.0.3")
+                .Set("1.3.6.1.2.1.2.1.0", 0x02, 0x01, 0x2C)
+                .Set("1.3.6.1.2.1.2.2.0", 0x02, 0xFE)
+                .Set("1.3.6.1.2.1.4.20.0", 0x40, 192, 0, 2, 7)
+                .Set("1.3.6.1.2.1.2.2.1.10.1", 0x41, 0xFF, 0xFF, 0xFF, 0xFF)
+                .Set("1.3.6.1.2.1.1.3.0", 0x43, 0x01, 0xE2, 0x40)
+                .Set("1.3.6.1.2.1.2.2.1.6.1", 0x04, 0x00, 0x1A, 0x2B)
+                .Set("1.3.6.1.2.1.2.2.1.7.1", 0x46, 0x01);
+            var errors = new List<Exception>();
+            var conn = Connect(peer, errors);
+
+            Assert.Equal("ENKM 1234 6.2.0.3", conn.SNMPRequest("1.3.6.1.2.1.1.1.0", 1000, "get"));
+            Assert.Equal(300, conn.SNMPRequest("1.3.6.1.2.1.2.1.0", 1000, "get"));
+            Assert.Equal(-2, conn.SNMPRequest("1.3.6.1.2.1.2.2.0", 1000, "get"));
+            Assert.Equal("192.0.2.7", conn.SNMPRequest("1.3.6.1.2.1.4.20.0", 1000, "get"));
+            Assert.Equal(4294967295L, conn.SNMPRequest("1.3.6.1.2.1.2.2.1.10.1", 1000, "get"));
+            Assert.Equal("20м 34,560с", conn.SNMPRequest("1.3.6.1.2.1.1.3.0", 1000, "get"));
+            Assert.Equal("00:1A:2B", conn.SNMPRequest("1.3.6.1.2.1.2.2.1.6.1", true, 1000));
+            Assert.Null(conn.SNMPRequest("1.3.6.1.2.1.2.2.1.7.1", 1000, "get"));
+            Assert.Empty(errors);
+        }
+    }
+
+    [Fact]
+    public void OidWithTwoLargeArcsIsMatched()
+    {
+        // 45031 and 300 take three and two bytes: more bytes than the OID has arcs.
+        using (var peer = new SnmpPeer().Int("1.3.6.1.4.1.45031.300.1.0", 5))
+        {
+            var conn = Connect(peer, new List<Exception>());
+            Assert.Equal(5, conn.SNMPRequest("1.3.6.1.4.1.45031.300.1.0", 1000, "get"));
+        }
+    }
+
+    [Fact]
+    public void NoReplyTriesThreeTimesThenReportsTheError()
+    {
+        using (var peer = new SnmpPeer())
+        {
+            var errors = new List<Exception>();
+            var conn = Connect(peer, errors);
+
+            Assert.Null(conn.SNMPRequest("1.3.6.1.2.1.1.5.0", 100, "get"));
+
+            Assert.Equal(3, peer.Requests);
+            Assert.Equal(1, Pooling.CodeError);
+            Assert.Collection(errors, e => Assert.IsAssignableFrom<System.Net.Sockets.SocketException>(e), e => Assert.IsType<TimeoutException>(e));
+        }
+    }
+}
