@@ -1,5 +1,4 @@
 using System;
-using Encs.Commands.BaseCommands;
 using PeldeZa.Devices.Encs.Encs3m;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;

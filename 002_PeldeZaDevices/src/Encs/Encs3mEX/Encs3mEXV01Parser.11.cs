@@ -11,7 +11,6 @@ using Belvovex.Common;
 using System.Windows;
 using System.Windows.Threading;
 
-using Es.ReportService;
 
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;

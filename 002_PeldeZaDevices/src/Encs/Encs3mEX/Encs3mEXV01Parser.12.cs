@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using PeldeZa.Devices.Encs.Common;
 using System.Linq;
 using System;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;

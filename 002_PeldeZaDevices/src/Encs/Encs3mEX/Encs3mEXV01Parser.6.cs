@@ -1,6 +1,5 @@
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850;
-using PeldeZa.MVVM;
 using System;
 using System.Linq;
 

@@ -1,7 +1,6 @@
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850;
-using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Software;
 using System.Collections.Generic;
 using System.Linq;
 using Iec61850 = PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850;

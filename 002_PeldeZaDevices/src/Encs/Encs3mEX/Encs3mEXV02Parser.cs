@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows;
-using PeldeZa.Devices.Encs.Encs3mEX.Model.GlobalFunction.EventDetection;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {

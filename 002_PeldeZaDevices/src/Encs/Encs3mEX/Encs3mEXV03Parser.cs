@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Encs.Encs3mEX.Model.GlobalFunction.EventDetection;
 using System;
 using System.Linq;
 

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PeldeZa.Report;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 using System.Collections.ObjectModel;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
-using PeldeZa.Report.ViewParsers;
 using PeldeZa.Extensions;
 using System.Windows;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850;

@@ -1,10 +1,6 @@
 using System;
-using PeldeZa.Devices.Encs.Encs3mEX.JournalLog;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
-using PeldeZa.Devices.Encs.Encs3mEX.SettingsValidator;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
-using PeldeZa.DeviceSettings;
-using PeldeZa.Services;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {

@@ -1,6 +1,5 @@
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
-using PeldeZa.Devices.Encs.EthernetParametersNetwork.ViewModel;
 using PeldeZa.Properties;
 using System.Net.Sockets;
 using System.Windows.Controls;

@@ -1,6 +1,5 @@
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
-using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Validations;
 using PeldeZa.Properties;
 using System.Linq;
 using System;

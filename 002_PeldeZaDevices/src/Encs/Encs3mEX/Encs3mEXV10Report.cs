@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Encs.Encs3mEX.Reports.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX;

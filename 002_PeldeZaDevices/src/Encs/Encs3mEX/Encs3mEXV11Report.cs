@@ -1,6 +1,4 @@
-using PeldeZa.Devices.Encs.Encs3mEX.Reports.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
-using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Reports;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX;
 

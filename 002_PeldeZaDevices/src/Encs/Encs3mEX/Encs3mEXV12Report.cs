@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Encs.Encs3mEX.Reports.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 using ReportRow = PeldeZa.Devices.Encs.Encs3mEX.Reports.Model.ReportRow;
 

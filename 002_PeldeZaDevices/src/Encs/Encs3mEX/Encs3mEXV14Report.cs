@@ -1,8 +1,6 @@
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
-using EsApplication.FormatProgram.ViewModelReport;
 using DataWord = Device.DataWord;
-using Device.Transport.Synchronise;
 using Resources = PeldeZa.Devices.Encs.Encs3mEX.Resources;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX;

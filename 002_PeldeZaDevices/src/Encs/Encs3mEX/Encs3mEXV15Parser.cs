@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Device.Transport;
-using Device.Transport.Synchronise;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 using Resources = PeldeZa.Devices.Encs.Encs3mEX.Resources;

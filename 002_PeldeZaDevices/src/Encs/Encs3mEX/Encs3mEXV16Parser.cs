@@ -8,7 +8,6 @@ using System.IO;
 using File = System.IO.File;
 using PeldeZa;
 using System.Xml.Serialization;
-using Es.Devices.Mr;
 using Path = System.IO.Path;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX

@@ -9,7 +9,6 @@ using System.IO;
 using File = System.IO.File;
 using PeldeZa;
 using System.Xml.Serialization;
-using Es.Devices.Mr;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850;
 using Path = System.IO.Path;
 

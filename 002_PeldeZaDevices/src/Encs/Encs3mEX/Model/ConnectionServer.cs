@@ -49,7 +49,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // A null Standart is treated the same as edition 2.0, so a model with no edition set
             // gets the shorter 2.0 layout. Every other edition value gets the longer list in the
             // else branch.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TModelIec61850StandartEditionEnum.e2_0)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_2_0)
             {
                 Nodes.Add(Pos);
                 Nodes.Add(PosA);
@@ -160,7 +160,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // The null-or-2.0 test here must match the one in the CSWI, LPHD and LLN0
             // constructors. If they disagree, one logical node would use one edition's layout
             // while the common part used the other's.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TModelIec61850StandartEditionEnum.e2_0)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_2_0)
             {
                 Nodes.Add(Mod);
                 Nodes.Add(Beh);
@@ -344,7 +344,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             NamHoldRtg = new TIec61850ModelCDC_VSD_Settings(model) { Name = "NamHoldRtg" };
             NamMaxDlRtg = new TIec61850ModelCDC_VSD_Settings(model) { Name = "NamMaxDlRtg" };
 
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TModelIec61850StandartEditionEnum.e2_0)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_2_0)
             {
                 Nodes.Add(PhyNam);
                 Nodes.Add(PhyHealth);
@@ -443,7 +443,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
             // For 2.0 or a null edition, LLN0 carries only Diag and LEDRs. Later editions add the
             // local-control objects first, then Diag and LEDRs, then GrRef and MltLev.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TModelIec61850StandartEditionEnum.e2_0)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_2_0)
             {
                 Nodes.Add(Diag);
                 Nodes.Add(LEDRs);

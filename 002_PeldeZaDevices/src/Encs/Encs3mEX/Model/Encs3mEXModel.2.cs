@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Encs3m;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 

@@ -1,4 +1,3 @@
-using Belvovex.Common.Spaces.Ip4;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 

@@ -1,15 +1,11 @@
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
-using PeldeZa.Devices.Encs.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
-using PeldeZa.Devices.Encs.Encs2m.Model;
 using ModelParametr = PeldeZa.Devices.Encs.Encs3mEX.Model.Encs3mEXModel;
 using System.Collections.ObjectModel;
-using OmuConfigurationSoftware.Modules.ModuleDevices.Devices.Encs.Encs2m.Model;
-using PeldeZa.Commands.Interfaces;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850;
-using PeldeZa.Model;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

@@ -6,35 +6,8 @@ using System.Windows;
 
 using PeldeZa.Extensions;
 using Es.Devices.Common;
-using Es.Devices.Encs;
-using Es.Devices.Encs.Encs3mEX.ConvertAdressTable;
-using Es.Devices.Encs.Encs3mEX.Convert;
-using Es.Devices.Encs.Encs3mEX.Adaptive;
-using Es.Devices.Encs.Encs3mEX.ExtDI;
-using Es.Devices.Encs.Encs3mEX.Free;
-using Es.Devices.Encs.Encs3mEX.Structure;
-using Es.Devices.Encs.Encs3mEX.TU;
-using Es.Devices.Encs.Encs3mEX.TC;
-using Es.Devices.Encs.Encs3mEX.Groups;
-using Es.Devices.Encs.Encs3mEX.TI;
-using Es.Devices.Encs.Common;
-using Es.Devices.Encs.Encs3mEX.OutputLogic;
-using Es.Devices.Encs.Encs3mEX;
-using Es.Devices.Encs.Encs3mEX.Pulse;
-using Es.Devices.Encs.Encs3mEX.Setpoint;
-using Es.Devices.Encs.Encs3mEX.AutomaticalSwing;
-using Es.Devices.Encs.Encs3mEX.CTCompensation;
-using Es.Devices.Encs.Encs3mEX.Protocol;
-using Es.Devices.Encs.Encs3mEX.PickupDropout;
-using PeldeZa.Modules.Encs3mEX;
-using Es.Devices.Encs.Encs3mEX.Equation;
-using Es.Devices.Encs.Encs3mEX.Iec61850;
-using PeldeZa.Modules.Encs3mEX.Model;
 using PeldeZa.Devices.Common;
-using PeldeZa.Devices.Encs.Common;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850;
-using PeldeZa.Model;
-using PeldeZa.ViewModel;
 
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model

@@ -316,7 +316,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 			// The group order differs by edition, and Edition 1 has no Wrn, AnOut or CntRs groups.
 			// The order must match PackIec61850ModelHeapLnNodeGGIO_Parameters exactly, or every
 			// later offset shifts.
-			if (_model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition1_2004_05)
+			if (_model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
 			{
 				ln.AnInParameters = UnPackIec61850ModelHeap_LnNodeGGIO_ParametersSpecific(ref heapIndex,
 					ln.Nodes.Where(n => n.Name.StartsWith("AnIn")).ToList());
@@ -895,7 +895,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		// Для LN типа GGIO
 		public override void PackIec61850ModelHeapLnNodeGGIO_Parameters(TIec61850ModelLN_GGIO_Settings ln)
 		{ // Pack all ParametersLists in order of MMS packing
-			if (_model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition1_2004_05)
+			if (_model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
 			{
 				PackIec61850ModelHeap_LnNodeGGIO_ParametersSpecific(ln.AnInParameters,
 					ln.Nodes.Where(n => n.Name.StartsWith("AnIn")).ToList());

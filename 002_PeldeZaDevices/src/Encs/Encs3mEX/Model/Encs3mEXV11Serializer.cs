@@ -1,5 +1,4 @@
 using PeldeZa.Devices.Common;
-using PeldeZa.Devices.Encs.Common;
 using PeldeZa.Extensions;
 using System;
 using System.Collections.Generic;

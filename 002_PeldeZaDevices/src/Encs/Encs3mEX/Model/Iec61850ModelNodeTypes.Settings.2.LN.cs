@@ -52,7 +52,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // A missing Standart is treated as Edition 1, so a model without a chosen standard
             // gets the Edition 1 layout. The Nodes order in each branch is the order in which this
             // node's data objects are listed, so reordering an Add changes that order.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Encs3mEXModelIec61850.EnumStandart.Edition.Ed1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Vol);
                 Nodes.Add(FuFail);
@@ -139,7 +139,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
             // Same edition rule as TVTR, with a null Standart treated as Edition 1. In Edition 2,
             // AmpSv replaces Amp, and EEName, EEHealth, OpTmh and CorCrv are added.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Encs3mEXModelIec61850.EnumStandart.Edition.Ed1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Amp);
                 Nodes.Add(ARtg);
@@ -219,7 +219,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
             // Edition 2 swaps the ING FailMod and ReTrMod for their ENG twins under the same
             // names, and adds OpCntRs after OpIn; the other objects keep their Edition 1 order.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Encs3mEXModelIec61850.EnumStandart.Edition.Ed1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Str);
                 Nodes.Add(OpEx);
@@ -275,7 +275,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
             // A null Standart counts as Edition 1. Edition 2 inserts OpCntRs after Str and uses
             // the ENG TrMod in place of the ING one; Tr, Op and Str keep their leading positions.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Encs3mEXModelIec61850.EnumStandart.Edition.Ed1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Tr);
                 Nodes.Add(Op);
@@ -347,7 +347,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // Edition 2 does more than swap types here: it reorders the list, putting TmACrv and
             // TmAChr33 before TmASt, and it adds OpCntRs after Op. The ENG TypRsCrv and DirMod
             // replace the ING ones. With a null Standart, the Edition 1 list is used.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Encs3mEXModelIec61850.EnumStandart.Edition.Ed1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Str);
                 Nodes.Add(Op);

@@ -1,4 +1,3 @@
-using PeldeZa.Windows.Controls;
 using System.Runtime.Serialization;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model

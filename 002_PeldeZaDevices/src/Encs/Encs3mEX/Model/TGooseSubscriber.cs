@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using PeldeZa.Devices.Encs.Model;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

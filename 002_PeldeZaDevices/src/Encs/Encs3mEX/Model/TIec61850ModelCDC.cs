@@ -138,7 +138,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // the Edition 2 list below. A new edition code therefore gets the Edition 2 attributes
             // unless this test is changed. model and model.Iec61850 must be non-null, because both
             // are read here without a check.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIed_TIec61850ModelCDC_StandartEdition_CODE.edition_1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 #region ----- Edition 1.0 -----
                 // The Edition 1 list has twelve attributes: status, substitution and descriptions,
@@ -292,7 +292,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // Same edition rule as in the INS class: a null Standart or edition_1 gives the
             // Edition 1 list, and any other value gives the Edition 2 list. model and
             // model.Iec61850 must not be null.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIed_TIec61850ModelCDC_StandartEdition_CODE.edition_1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 #region ----- Edition 1.0 -----
                 // The Edition 1 nameplate list has vendor, swRev, d, dU, configRev, ldNs, lnNs,
@@ -565,7 +565,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // Same edition rule as the other classes: a null Standart or edition_1 selects Edition
             // 1, and anything else selects Edition 2. This covers Edition 2.1 as well, so
             // operTimeout appears for 2.0 and 2.1 alike.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIed_TIec61850ModelCDC_StandartEdition_CODE.edition_1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 #region ----- Edition 1.0 -----
                 #region ------------ CDC-Controllable Single Point (CO) ------------

@@ -111,7 +111,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model {
       // A null Standart is treated like edition 1, so a model with no edition chosen gets the
       // edition 1 layout. Within each branch the order of Add calls sets the order of attributes
       // in Nodes.
-      if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == enumIec61850Edition.Ed_1_O) {
+      if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1) {
 	Nodes.Add(general);
 	Nodes.Add(phsA);
 	Nodes.Add(phsB);

@@ -95,7 +95,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // Both a missing standard and the 2003 edition pick the first list. Any other edition
             // value falls through to the later list, so a new enum member gets the later layout
             // with no change here.
-            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == TIec61850StandartModelEditionEnum._2003))
+            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1))
             {
                 // In the 2003 layout the setpoint attributes come first, then the measured ones,
                 // then configuration, and description last. Add order is tree order, so new

@@ -72,7 +72,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
             // A null Standart takes the 2003 branch. Every other edition value takes the later
             // branch.
-            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == TIec61850StandartModelEditionEnum._2003))
+            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1))
             {
                 Nodes.Add(ctlNum);
                 Nodes.Add(valWTr);

@@ -68,7 +68,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // A missing standard selection falls back to the 2012 edition list. That list has no
             // Unicode axis descriptions and no z axis, although those objects are still built
             // below.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Encs3mEXIec61850StandartEdition.Standart630482012)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(xUnit);
                 Nodes.Add(XDescription);

@@ -83,7 +83,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             operTimeout = new TIec61850ModelCDC_NodeDA() { Name = "operTimeout", DataType = TIec61850ModelCDC_DataTypeEnum.INT32U };
 
             // A null Standart counts as 2003. Any value other than _2003 uses the later layout.
-            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == TIec61850StandartModelEditionEnum._2003))
+            if ((model.Iec61850.Standart == null) || (model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1))
             {
                 // The 2003 list leaves out origin, opRcvd, opOk, tOpOk, blkEna and operTimeout,
                 // even though they are built above.

@@ -79,7 +79,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
             // A null Standart selects the same 2012 list, which holds only the six mandatory plate
             // fields plus the three namespace attributes, 9 entries.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Encs3mEXIec61850StandartEdition.Standart630482012)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(vendor);
                 Nodes.Add(HardwareRevision);

@@ -88,7 +88,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             }
 
             // A null Standart counts as Edition 1.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850ModelStandartEdition.Edition_1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(q);
                 Nodes.Add(t);    

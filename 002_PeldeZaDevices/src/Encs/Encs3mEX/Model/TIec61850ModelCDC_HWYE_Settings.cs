@@ -107,7 +107,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
             // A null Standart is treated as Edition 1, so a model with no standard selected gets
             // the Edition 1 layout, which includes q, t and units.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850ModelEdition.EDITION_1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 // The order of these Add calls is the order of the attributes in the template, so
                 // inserting or moving one changes the layout.

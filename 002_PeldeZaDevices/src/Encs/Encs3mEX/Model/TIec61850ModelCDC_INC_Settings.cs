@@ -79,7 +79,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
             // A null Standart is treated as Edition 1, so a model with no edition chosen gets the
             // shorter list. Every edition other than Edition 1 takes the else branch.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850ModelStandartEdition.Edition_1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(ctlNum);
                 Nodes.Add(stVal);

@@ -84,7 +84,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model {
 
       // A null Standart counts as edition 1. The two lists match except that later editions insert
       // units after stepSize.
-      if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == enumIec61850Edition.Ed_1_O) {
+      if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1) {
 	Nodes.Add(SP_setVal);
 	Nodes.Add(SG_setVal);
 	Nodes.Add(SE_setVal);

@@ -97,7 +97,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // stay in step with that default. Every attribute is always created above; only this
             // branch decides which ones join Nodes, and the order of the Add calls is the order
             // the attributes take in the data object.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Encs3mEXIec61850StandartEdition.Standart630482012)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 // This edition leaves out origin, opRcvd, opOk, tOpOk, blkEna and operTimeout, and
                 // it keeps stepSize. Those objects still exist on the properties but are never

@@ -88,7 +88,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model {
       };
 
       // A null Standart falls back to the edition 1 list, the same as an explicit edition 1.
-      if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == enumIec61850Edition.Ed_1_O) {
+      if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1) {
 	Nodes.Add(stVal);
 	Nodes.Add(Quality);
 	Nodes.Add(Timestamp);

@@ -61,7 +61,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             //cdcName	    VisString255
             //dataNs	    VisString255
 
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850ModelEdition.EDITION_1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(phsA);
                 Nodes.Add(phsB);

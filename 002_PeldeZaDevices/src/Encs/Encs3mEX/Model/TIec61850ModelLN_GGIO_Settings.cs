@@ -1,10 +1,7 @@
 using System.Runtime.Serialization;
-using PeldeZa.Model;
 using PeldeZa.Devices.Encs.Encs3mEX;
 using System.Collections.Generic;
 using System;
-using PeldeZa.Common;
-using static PeldeZa.Devices.Encs.Encs3mEX.Model.Settings;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

@@ -1,8 +1,5 @@
 using System.Runtime.Serialization;
-using PeldeZa.Model;
 using PeldeZa.Devices.Encs.Encs3mEX;
-using PeldeZa.Common;
-using static PeldeZa.Devices.Encs.Encs3mEX.Model.Settings;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

@@ -54,7 +54,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             RepMod = new TIec61850ModelCDC_SPC_Settings(model) { Name = "RepMod" };
 
             // A null Standart is treated as Edition 1.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TIec61850ModelEdition.Edition1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Pos);
                 Nodes.Add(BlkOpn);

@@ -109,7 +109,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model {
 
       // Edition 1, or no edition set, exposes only Vol and Amp. EEName, EEHealth, OpTmh and the
       // profile objects are left out.
-      if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == enumIec61850Edition.Ed_1_O) {
+      if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1) {
 	Nodes.Add(Vol);
 	Nodes.Add(Amp);
       } else {

@@ -51,7 +51,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             ChrgCur = new TIec61850ModelCDC_MV_Settings(model) { Name = "ChrgCur" };
 
             // A null Standart is treated as Edition 1.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition==TIec61850ModelEdition.Edition1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition==Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Vol);
                 Nodes.Add(VolChgRte);

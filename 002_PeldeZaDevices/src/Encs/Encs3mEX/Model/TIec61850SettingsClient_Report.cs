@@ -1,9 +1,4 @@
 using System.Runtime.Serialization;
-using PeldeZa.Devices.Encs.Encs3mEX.Protocols.IEC61850.Model;
-using PeldeZa.Devices.Encs.Encs3mEX.StructArrayPacking;
-using PeldeZa.Enums;
-using PeldeZa.ValueTypes;
-using PeldeZa.Windows.Controls.ViewModels;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

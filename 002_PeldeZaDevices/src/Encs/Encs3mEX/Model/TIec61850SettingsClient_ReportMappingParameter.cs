@@ -1,35 +1,10 @@
 using System.Collections.Generic;
-using Belvovex.Common.Helpers;
-using PeldeZa.DataSources.DataWrapper;
-using PeldeZa.Enums;
-using PeldeZa.Infrastructure;
-using PeldeZa.ValueTypes;
 using System.Runtime.Serialization;
-using PeldeZa.Commands;
-using PeldeZa.Infrastructure.ConfigViewHelpers;
-using PeldeZa.Windows.MessageBoxCustom;
-using PeldeZa.ValueTypes.SomeTime.Converters;
-using PeldeZa.ValueTypes.Ustavka;
-using PeldeZa.Views.Trendlines;
 using System.Windows;
 using System.Windows.Controls;
-using PeldeZa.Utils.WindowsHelpers;
 using Microsoft.Win32;
-using PeldeZa.Windows;
-using PeldeZa.ValueTypes.Ustavka.StringUstavkaConverter;
-using Belvovex.Common.Classes;
-using NSExtension;
-using PeldeZa.Devices.Encs.Encs3mEX.HmiFormMonitorProgrammability;
 using System.Xml.Serialization;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
-using PeldeZa.ValueTypes.SomeTime;
-using PeldeZa.Views;
-using PeldeZa.Components.ValueTypes;
-using PeldeZa.Devices.Encs.Supplement;
-using PeldeZa.Windows.Controls.ViewModels;
-using PeldeZa.Windows.Controls.ViewModels.DataSources;
-using PeldeZa.Windows.Controls.ViewModels.DataSources.Iec61850;
-using PeldeZa.Windows.Controls.ViewModels.DataSources.Iec61850.EncsParameters;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

@@ -1,8 +1,4 @@
 using System.Runtime.Serialization;
-using PeldeZa.DataSources.DataWrapper;
-using PeldeZa.Enums;
-using PeldeZa.Infrastructure;
-using PeldeZa.ValueTypes;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

@@ -1,12 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using PeldeZa.DataSources.DataWrapper;
-using PeldeZa.Enums;
-using PeldeZa.Infrastructure;
-using PeldeZa.ValueTypes;
-using PeldeZa.Devices.Encs.Encs3mEX.StructArrayPacking;
-using PeldeZa.ValueTypes.SomeTime;
-using PeldeZa.Views;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

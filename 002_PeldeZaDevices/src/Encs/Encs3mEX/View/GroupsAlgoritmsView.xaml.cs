@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Connection;
-using Common;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.View

@@ -11,7 +11,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
     /// Builds the flat list of used parameters that gets addressed on every channel, finds
     /// duplicate addresses per channel and tracks which server channel is being polled.
     /// </summary>
-    public class ChannelsAdressing : EnsCommon.NotifyPropertyChanged
+    public class ChannelsAdressing : NotifyPropertyChanged
     {
         private Encs3mEXViewModel _viewModel;
 

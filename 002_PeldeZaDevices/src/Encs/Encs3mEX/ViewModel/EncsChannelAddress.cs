@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Media;
 using PeldeZa.Extensions;
 using PeldeZa.Properties;
-using PeldeZa.Templates;
 using Application = System.Windows.Application;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel

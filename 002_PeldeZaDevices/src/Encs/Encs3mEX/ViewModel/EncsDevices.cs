@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using PeldeZa.Devices.Encs.Encs2AV.ViewModel;
 using PeldeZa.Extensions;
 using System.Windows.Forms;
-using PeldeZa.Devices.Encs.Encs2AV.Model;
 using PeldeZa.Properties;
 using System.Linq;
 using System;

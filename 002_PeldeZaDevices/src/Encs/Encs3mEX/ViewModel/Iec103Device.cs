@@ -4,8 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using EnsCommon;
-using PeldeZa.Devices.ENCS.ENCS_3M_EX.ViewModel;
-using Es.AnnouncedPoll;
 using PeldeZa.Properties;
 using Es.Devices.Common.Services.Settings.Protocols.Iec103;
 

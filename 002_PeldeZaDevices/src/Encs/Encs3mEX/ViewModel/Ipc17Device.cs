@@ -3,8 +3,6 @@ using System.Collections.ObjectModel;
 using System.Dynamic;
 using System.Windows;
 using EnsCommon;
-using PeldeZa.Devices.ENCS.ENCS_3M_EX.ViewModel;
-using Es.AnnouncedPoll;
 using PeldeZa.Properties;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel

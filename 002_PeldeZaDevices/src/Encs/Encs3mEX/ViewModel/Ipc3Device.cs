@@ -2,8 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Windows;
 using EnsCommon;
-using PeldeZa.Devices.ENCS.ENCS_3M_EX.ViewModel;
-using Es.AnnouncedPoll;
 using PeldeZa.Properties;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel

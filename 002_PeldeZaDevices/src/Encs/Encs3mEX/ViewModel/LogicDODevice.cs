@@ -4,10 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using PeldeZa.Encs.Common;
-using PeldeZa.Devices.Encs.Encs3mEX.View.Parameters.DevicesParameters;
-using PeldeZa.Views.Parameters.DevicesParameters;
 using PeldeZa.Properties;
-using PeldeZa.Common;
 using System.Collections.ObjectModel;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel

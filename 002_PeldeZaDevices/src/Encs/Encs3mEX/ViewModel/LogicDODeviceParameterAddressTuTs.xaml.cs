@@ -1,4 +1,3 @@
-using PeldeZa.Common;
 using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
 using System.Windows.Controls;

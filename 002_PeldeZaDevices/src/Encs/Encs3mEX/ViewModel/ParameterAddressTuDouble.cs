@@ -1,4 +1,3 @@
-using PeldeZa.TableGridView;
 using System.Collections.Generic;
 using System.Windows;
 

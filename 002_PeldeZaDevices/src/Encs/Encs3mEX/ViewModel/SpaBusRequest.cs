@@ -1,4 +1,3 @@
-using Data;
 using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
 using EnsCommon;

@@ -8,7 +8,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
     /// One virtual network port entry; settings are held as raw values and some are exposed again
     /// as strings for text input.
     /// </summary>
-    public class VirtualPort:EnsCommon.NotifyPropertyChanged
+    public class VirtualPort:NotifyPropertyChanged
     {
         private string _name;
         private bool _enable;

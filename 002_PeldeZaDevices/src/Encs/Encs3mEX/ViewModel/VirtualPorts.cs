@@ -3,7 +3,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
     /// <summary>
     /// Owns the collection of virtual ports; a port's Index is its position here.
     /// </summary>
-    public class VirtualPorts:EnsCommon.NotifyPropertyChanged
+    public class VirtualPorts:NotifyPropertyChanged
     {
         private Encs3mEXViewModel _viewModel { get; set; }
 

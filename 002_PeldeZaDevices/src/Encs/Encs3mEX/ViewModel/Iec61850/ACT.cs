@@ -97,7 +97,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 
             // Ed1 lists operTm after t. Other editions replace it with originSrc and
             // operTmPhsA/B/C.
-            if (Edition == E61850Edition.Ed1)
+            if (Edition == EditionEnum.edition1)
             {
                 // The extension attributes stay in Nodes in both branches. IsExCDC and IsExData
                 // only mark them as unavailable.

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows;
-using PeldeZa.ViewModels.Node.Settings.Iec61850;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850

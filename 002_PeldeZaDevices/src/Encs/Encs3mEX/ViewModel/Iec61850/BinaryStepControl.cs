@@ -224,7 +224,7 @@ public class BinaryStepControl : CDC
   {
     // Clearing first keeps repeated calls from duplicating entries.
     Nodes.Clear();
-    if (Edition == Editions.Second)
+    if (Edition == EditionEnum.edition2_0)
     {
       // The extension attributes are always listed but are flagged unavailable unless the CDC or
       // data is marked as an extension.

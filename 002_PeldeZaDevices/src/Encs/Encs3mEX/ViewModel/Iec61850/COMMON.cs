@@ -251,7 +251,7 @@ public class COMMON : LogicalNode
 		// Without this, every rebuild would append a second copy of each object.
 		Nodes.Clear();
 		// Any edition other than 1.0 falls through to the Edition 2.0+ set.
-		if (Edition == IEC61850_EDITION.Edition1_0)
+		if (Edition == EditionEnum.edition1)
 		{
 			Nodes.Add(Mod);
 			Nodes.Add(Beh);

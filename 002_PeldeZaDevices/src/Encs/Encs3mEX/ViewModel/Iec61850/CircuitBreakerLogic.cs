@@ -158,7 +158,7 @@ public class CircuitBreakerLogic : COMMON
 
         // Edition 1 lists eight objects, including SumSwARs. CBTmms, Dsc and the lock and
         // local-station objects are Edition 2 only.
-        if (Edition == IecEditions.Edition1)
+        if (Edition == EditionEnum.edition1)
         {
             Loc.Mandatory = true;
             OpCnt.Mandatory = true;

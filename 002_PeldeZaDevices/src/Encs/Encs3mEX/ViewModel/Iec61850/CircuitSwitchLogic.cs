@@ -141,7 +141,7 @@ public class CircuitSwitchLogic : COMMON
 
         // Edition 1 lists seven objects. EEName, EEHealth, the lock key, Dsc, the local station
         // and the Edition 2 status objects are left out.
-        if (Edition == IecEditions.Edition1)
+        if (Edition == EditionEnum.edition1)
         {
             Loc.Mandatory = true;
             OpCnt.Mandatory = true;

@@ -152,7 +152,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 
             // Ed1 leaves out rangeAng, BlockEnabled, AngleDeadband and rangeAngC. Those objects
             // still exist but are not listed.
-            if (Edition == E61850Edition.Ed1)
+            if (Edition == EditionEnum.edition1)
             {
                 // The extension attributes are always added to Nodes. Their availability is
                 // switched by flags instead: cdcNs and cdcName follow IsExCDC, and dataNs follows

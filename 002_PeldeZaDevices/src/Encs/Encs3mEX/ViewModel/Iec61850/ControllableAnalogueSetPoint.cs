@@ -179,7 +179,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             // Any edition other than First falls through to the second-edition layout.
             switch (Edition)
             {
-                case CDA.Edition.First:
+                case EditionEnum.edition1:
                     // Extension availability is set in both branches, so it is refreshed whichever
                     // edition is active.
                     cdcNs.IsUnAvailable = !IsExCDC;
@@ -206,7 +206,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
                     Nodes.Add(cdcName);
                     Nodes.Add(dataNs);
                     break;
-                case CDA.Edition.Second:
+                case EditionEnum.edition2_0:
                 default:
                     cdcNs.IsUnAvailable = !IsExCDC;
                     cdcName.IsUnAvailable = !IsExCDC;

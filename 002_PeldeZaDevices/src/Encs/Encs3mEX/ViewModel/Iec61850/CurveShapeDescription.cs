@@ -178,7 +178,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             Nodes.Clear();
             // Edition 1 has only x and y axes and no per-axis Unicode descriptions; any other
             // edition adds the Unicode text for each axis and the whole z axis.
-            if (Edition == tEdition.Edition1)
+            if (Edition == EditionEnum.edition1)
             {
                 // The extension attributes stay in Nodes but are flagged unavailable unless
                 // IsExCDC or IsExData is set.

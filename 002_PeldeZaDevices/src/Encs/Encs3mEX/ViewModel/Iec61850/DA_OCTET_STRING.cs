@@ -1,5 +1,4 @@
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
-using EsCommon.Mapping;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 {

@@ -209,7 +209,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             // Edition 1 lists only the basic nameplate fields, and every other edition adds the
             // owner, operator, coordinate, mRID and description attributes, so any edition value
             // other than Edition1 takes the longer list.
-            if (Edition == tEdition.Edition1)
+            if (Edition == EditionEnum.edition1)
             {
                 // The EX attributes are always added to Nodes but are marked unavailable unless
                 // the matching extension flag is set; the CDC pair follows IsExCDC and dataNs

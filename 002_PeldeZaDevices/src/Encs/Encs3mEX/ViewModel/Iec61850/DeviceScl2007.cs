@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Xml.Serialization;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
-using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.ChannelsSetting;
 using PeldeZa.Properties;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850

@@ -362,7 +362,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             dataNs.IsUnAvailable = !IsExData;
             // Edition 1 omits origin, opRcvd, opOk, tOpOk, blkEna and operTimeout, and the return
             // skips the Edition 2 list.
-            if (Edition == Iec61850Edition.Edition1)
+            if (Edition == EditionEnum.edition1)
             {
                 Nodes.Add(ctlNum);
                 Nodes.Add(stVal);

@@ -105,7 +105,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             switch (Edition)
             {
                 // First edition omits blkEna; every other edition gets it between subID and d.
-                case TypeEdition.First:
+                case EditionEnum.edition1:
                     cdcNs.IsUnAvailable = !IsExCDC;
                     cdcName.IsUnAvailable = !IsExCDC;
                     dataNs.IsUnAvailable = !IsExData;

@@ -1,7 +1,5 @@
-using PeldeZa.Devices.Common.ViewModel;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Extensions;
-using PeldeZa.ViewModel;
 using EnsCommon;
 using System.Collections.Generic;
 using System.Linq;
@@ -142,7 +140,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             var intIn_Alm_Wrn_Ind_AnIn_AnOut_CntRs_Nodes = Nodes.Where(x => ((Iec61850DataObject)x).BaseName == "IntIn" || ((Iec61850DataObject)x).BaseName == "Alm" || ((Iec61850DataObject)x).BaseName == "Wrn" || ((Iec61850DataObject)x).BaseName == "Ind" || ((Iec61850DataObject)x).BaseName == "AnIn" || ((Iec61850DataObject)x).BaseName == "AnOut" || ((Iec61850DataObject)x).BaseName == "CntRs").ToList();
             var spcsO_dpcsO_iscsO_Nodes = Nodes.Where(x => ((Iec61850DataObject)x).BaseName == "SPCSO" || ((Iec61850DataObject)x).BaseName == "DPCSO" || ((Iec61850DataObject)x).BaseName == "ISCSO").ToList();
             base.InitNodes();
-            if (Edition == Encs.Iec61850.COMMON.OwnEncsDataObjectEdition.Ed1_1)
+            if (Edition == EditionEnum.edition1)
             {
                 foreach (var item in intIn_Alm_Wrn_Ind_AnIn_AnOut_CntRs_Nodes)
                 {
@@ -203,7 +201,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             // then extended continues from its highest index.
             byte index = (byte)(lastNode == null ? 1 : ((Iec61850DataObject)lastNode).Index + 1);
             int indexInList = 0;
-            if (Edition == Encs.Iec61850.COMMON.OwnEncsDataObjectEdition.Ed1_1)
+            if (Edition == EditionEnum.edition1)
             {
                 // In Edition 1.1 every numbered group follows OpTmh in the order AnIn, SPCSO,
                 // DPCSO, ISCSO, IntIn, Alm, Ind. Each case adds the counts of the groups ahead of
@@ -367,7 +365,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             // The items are cleared first so that running InitNodes again does not duplicate menu
             // entries.
             addContextMenuItem.Items.Clear();
-            if (Edition == Encs.Iec61850.COMMON.OwnEncsDataObjectEdition.Ed1_1)
+            if (Edition == EditionEnum.edition1)
             {
                 addContextMenuItem.Items.Add(new ContextMenuItem("AnIn", new DelegateCommand((object a) => AddDOFunction("AnIn"), (object p) => CanAddDO("AnIn"))));
                 addContextMenuItem.Items.Add(new ContextMenuItem("SPCSO", new DelegateCommand((object a) => AddDOFunction("SPCSO"), (object p) => CanAddDO("SPCSO"))));

@@ -1,7 +1,6 @@
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Properties;
 using EnsCommon;
-using EsApplication;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -87,7 +87,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
         public override void InitNodes()
         {
             Nodes.Clear();
-            if (Edition == XmlSchemaEdition.FirstEditionCT)
+            if (Edition == EditionEnum.edition1)
             {
                 // The extension flags are applied again on every rebuild, so a flag changed later
                 // takes effect on the next edition update.

@@ -104,7 +104,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
         public override void InitNodes()
         {
             Nodes.Clear();
-            if (Edition == XmlSchemaEdition.FirstEditionCT)
+            if (Edition == EditionEnum.edition1)
             {
                 CdcNamespace.IsUnAvailable = !IsExCDC;
                 cdcName.IsUnAvailable = !IsExCDC;

@@ -196,7 +196,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             {
                 // First edition lists ctlNum before stVal but leaves out origin, opRcvd, opOk,
                 // tOpOk, blkEna, stepSize, operTimeout and units.
-                case TypeEdition.First:
+                case EditionEnum.edition1:
                     cdcNs.IsUnAvailable = !IsExCDC;
                     cdcName.IsUnAvailable = !IsExCDC;
                     dataNs.IsUnAvailable = !IsExData;

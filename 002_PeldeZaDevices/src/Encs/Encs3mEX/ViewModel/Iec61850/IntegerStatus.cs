@@ -104,7 +104,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             switch (Edition)
             {
                 // First edition leaves out both blkEna and units.
-                case TypeEdition.First:
+                case EditionEnum.edition1:
                     cdcNs.IsUnAvailable = !IsExCDC;
                     cdcName.IsUnAvailable = !IsExCDC;
                     dataNs.IsUnAvailable = !IsExData;

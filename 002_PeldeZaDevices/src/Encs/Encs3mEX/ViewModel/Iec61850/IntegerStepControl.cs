@@ -229,7 +229,7 @@ public class IntegerStepControl : CDC
     // Cleared first so repeated calls, for example after an edition change, do not list an
     // attribute twice.
     Nodes.Clear();
-    if (Edition == Editions.Second)
+    if (Edition == EditionEnum.edition2_0)
     {
       // Extension attributes stay in the list in both editions but are marked unavailable unless
       // the CDC or data is an extension.

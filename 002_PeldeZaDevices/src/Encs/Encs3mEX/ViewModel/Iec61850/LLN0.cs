@@ -1,4 +1,3 @@
-using Encs3mEX.Mms;
 using PeldeZa.Extensions;
 using System.Windows;
 
@@ -53,7 +52,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 
             // Edition 1 lists only Diag and LEDRs. LocKey, Loc, LocSta, GrRef and MltLev appear
             // only from edition 2.
-            if (this.Edition == Es.CommonInterface.Iec61850.Edition.ED1)
+            if (this.Edition == EditionEnum.edition1)
             {
 
                 this.Nodes.Add(this.Diag);

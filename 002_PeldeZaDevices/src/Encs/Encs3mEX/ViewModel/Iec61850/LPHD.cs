@@ -1,4 +1,3 @@
-using Encs3mEX.Mms;
 using PeldeZa.Extensions;
 using System.Windows;
 
@@ -244,7 +243,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             // Without the clear, each edition switch would append a second copy of every object.
             this.Nodes.Clear();
 
-            if (this.Edition == Es.CommonInterface.Iec61850.Edition.ED1)
+            if (this.Edition == EditionEnum.edition1)
             {
                 this.Nodes.Add(this.PhyNam);
                 this.Nodes.Add(this.PhyHealth);

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using PeldeZa.Encs.Common;
 
 using EnsCommon;
-using PeldeZa.Encs.Encs3mEX.ViewModel;
 using PeldeZa.Properties;
 
 

@@ -87,7 +87,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 
             // Ed1 omits the status attributes paramRev and valRev. The other attributes and their
             // availability rules are the same in both branches.
-            if (Edition == E61850Edition.Ed1)
+            if (Edition == EditionEnum.edition1)
             {
                 LogicalDeviceNamespace.IsUnAvailable = !IsLLN0;
                 // lnNs is available only when IsExLN is set.

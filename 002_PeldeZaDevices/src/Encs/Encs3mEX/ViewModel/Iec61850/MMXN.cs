@@ -1,5 +1,4 @@
 using PeldeZa.Extensions;
-using PeldeZa.ViewModel;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 {

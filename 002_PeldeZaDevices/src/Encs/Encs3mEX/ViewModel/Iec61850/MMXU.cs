@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PeldeZa.Extensions;
-using PeldeZa.ViewModel;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 {
@@ -310,7 +309,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             // Edition1 has its own list; default handles edition 2 and any other Edition value.
             switch (Edition)
             {
-                case Edition.Edition1:
+                case EditionEnum.edition1:
                     Nodes.Add(TotW);
                     Nodes.Add(TotVAr);
                     Nodes.Add(TotVA);

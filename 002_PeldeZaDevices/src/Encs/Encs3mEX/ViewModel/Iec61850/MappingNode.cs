@@ -1,16 +1,4 @@
 using PeldeZa.Encs.Common;
-using PeldeZa.Encs.Communication;
-using PeldeZa.Encs.CustomControl.Behavior;
-using PeldeZa.Encs.EncsException;
-using PeldeZa.Encs.Global;
-using PeldeZa.Encs.Resources;
-using PeldeZa.Encs.Resources.ModelResources;
-using PeldeZa.Encs.Resources.Resx;
-using PeldeZa.Encs.Service;
-using PeldeZa.Encs.Service.EncsReport;
-using PeldeZa.Encs.Service.Validations;
-using PeldeZa.Encs.Source.linq;
-using PeldeZa.LaucherBase.Devices;
 using PeldeZa.Properties;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
 using System;

@@ -1,5 +1,4 @@
 using PeldeZa.Extensions;
-using PeldeZa.ViewModel;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 {
@@ -71,7 +70,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 
             switch (Edition)
             {
-                case Edition.Edition1:
+                case EditionEnum.edition1:
                     Nodes.Add(Tr);
                     Nodes.Add(Op);
                     Nodes.Add(Str);

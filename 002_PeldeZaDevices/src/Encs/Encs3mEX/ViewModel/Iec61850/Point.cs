@@ -43,11 +43,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             // default, adds z.
             switch (Edition)
             {
-                case CDA.Edition.First:
+                case EditionEnum.edition1:
                     Nodes.Add(xVal);
                     Nodes.Add(yVal);
                     break;
-                case CDA.Edition.Second:
+                case EditionEnum.edition2_0:
                 default:
                     Nodes.Add(xVal);
                     Nodes.Add(yVal);

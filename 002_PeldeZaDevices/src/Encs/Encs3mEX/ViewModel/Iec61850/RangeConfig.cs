@@ -49,7 +49,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             // edition through default, also shows limDb as the seventh child.
             switch (Edition)
             {
-                case CDA.Edition.First:
+                case EditionEnum.edition1:
                     Nodes.Add(hhLim);
                     Nodes.Add(hLim);
                     Nodes.Add(lLim);
@@ -57,7 +57,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
                     Nodes.Add(min);
                     Nodes.Add(max);
                     break;
-                case CDA.Edition.Second:
+                case EditionEnum.edition2_0:
                 default:
                     Nodes.Add(hhLim);
                     Nodes.Add(hLim);

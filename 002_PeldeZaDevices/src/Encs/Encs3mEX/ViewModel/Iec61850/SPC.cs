@@ -1,5 +1,3 @@
-using PeldeZa.ConfiguratorModels.Devices.Encs3mEX.ViewModel.ChannelsMapping;
-using PeldeZa.Devices.Encs.Encs3mEX.Iec61850;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
 using System.Collections.Generic;
@@ -541,7 +539,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 
             // In edition 2 the list leaves out origin, opRcvd, opOk, tOpOk, blkEna and
             // operTimeout. The objects still exist and keep their values.
-            if (Edition == SclFileEditionMod.SclEdition2)
+            if (Edition == EditionEnum.edition2_0)
             {
                 // The extension attributes stay in the list in both editions. They are only
                 // flagged unavailable when the object is not an extended CDC or extended data.

@@ -108,7 +108,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             {
                 // The first edition lists the same attributes as later ones minus blkEna, and the
                 // order otherwise matches.
-                case TypeEdition.First:
+                case EditionEnum.edition1:
                     cdcNs.IsUnAvailable = !IsExCDC;
                     cdcName.IsUnAvailable = !IsExCDC;
                     dataNs.IsUnAvailable = !IsExData;
@@ -125,7 +125,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
                     Nodes.Add(cdcName);
                     Nodes.Add(dataNs);
                     break;
-                // Any edition other than First, including ones added later to TypeEdition, falls
+                // Any edition other than First, including ones added later to EditionEnum, falls
                 // here and gets blkEna.
                 default:
                     cdcNs.IsUnAvailable = !IsExCDC;

@@ -104,7 +104,7 @@ public class SwitchController : COMMON
 
         // Edition 1 lists only the positions and the operate objects. Lock, select, counter and
         // local-station objects appear only from Edition 2 on.
-        if (Edition == IecEditions.Edition1)
+        if (Edition == EditionEnum.edition1)
         {
             Nodes.Add(Pos);
             Nodes.Add(PosA);

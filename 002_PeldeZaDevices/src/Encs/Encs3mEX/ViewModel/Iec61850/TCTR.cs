@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PeldeZa.Extensions;
-using PeldeZa.ViewModel;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 {
@@ -138,7 +137,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             // Edition1 has its own list; default covers edition 2 and any other Edition value.
             switch (Edition)
             {
-                case Edition.Edition1:
+                case EditionEnum.edition1:
                     Nodes.Add(Amp);
                     Nodes.Add(ARtg);
                     Nodes.Add(HzRtg);

@@ -130,7 +130,7 @@ public class VoltageTransformerLogic : COMMON
     {
         base.InitNodes();
 
-        if (Edition == IecEditions.Edition1)
+        if (Edition == EditionEnum.edition1)
         {
             Nodes.Add(Vol);
             Nodes.Add(FuFail);
