@@ -8,7 +8,7 @@ using System.Windows.Media;
 namespace PeldeZa.Devices
 {
     /// <summary>Класс, определяющий функции обработки событий дерева устройства</summary>
-    public class NodeViewModel : EnsCommon.NotifyPropertyChanged
+    public class NodeViewModel : NotifyPropertyChanged
     {
         /// <summary>
         /// Base tree node. Every setter raises a change notification even when the value is

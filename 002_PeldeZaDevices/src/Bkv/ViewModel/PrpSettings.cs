@@ -24,7 +24,7 @@ namespace PeldeZa.Devices.Bkv.ViewModel
         }
     }
 
-    public class PrpSettings: EnsCommon.NotifyPropertyChanged
+    public class PrpSettings: NotifyPropertyChanged
     {
         private BkvViewModel _viewModel;
 

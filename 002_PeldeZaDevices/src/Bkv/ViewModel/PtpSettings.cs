@@ -10,7 +10,7 @@ namespace PeldeZa.Devices.Bkv.ViewModel
     /// Precise time synchronization settings; changing the source or role refreshes dependent
     /// per-port values and the common sync state.
     /// </summary>
-    public class PtpSettings: EnsCommon.NotifyPropertyChanged
+    public class PtpSettings: NotifyPropertyChanged
     {
         private BkvViewModel _viewModel;
 

@@ -2,7 +2,7 @@ using System.Windows;
 
 namespace PeldeZa.Devices.Enmu.View
 {
-    public class GroupMainViewModel : EnsCommon.NotifyPropertyChanged
+    public class GroupMainViewModel : NotifyPropertyChanged
     {
         #region Fields
 

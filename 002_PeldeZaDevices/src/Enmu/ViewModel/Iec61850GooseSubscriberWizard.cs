@@ -7,7 +7,7 @@ using PeldeZa.Devices.Enmu.Model;
 
 namespace PeldeZa.Devices.Enmu.ViewModel
 {
-    public class Iec61850GooseSubscriberWizard : EnsCommon.NotifyPropertyChanged
+    public class Iec61850GooseSubscriberWizard : NotifyPropertyChanged
     {
         const int IndexNotSet = -1;
         const byte ParameterNotSet = 255;

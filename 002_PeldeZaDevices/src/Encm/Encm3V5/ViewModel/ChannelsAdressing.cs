@@ -14,7 +14,7 @@ using BrateDex;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 {
-    public class ChannelsAdressing : EnsCommon.NotifyPropertyChanged
+    public class ChannelsAdressing : NotifyPropertyChanged
     {
         private readonly Encm3V5ViewModel _viewModel;
         private ObservableCollection<ParameterAddress> _parametersAdressing;

@@ -11,7 +11,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
     /// format in Id, plus the dataset indexes for the structure, the value, q and t. Each index
     /// reads 255 while its Enable flag is off.
     /// </summary>
-    public class GooseSubscriberParameterAddressBase : EnsCommon.NotifyPropertyChanged
+    public class GooseSubscriberParameterAddressBase : NotifyPropertyChanged
     {
         /// <summary>
         /// Fixed by the constructor. It picks the Id list and the StVal/val label.

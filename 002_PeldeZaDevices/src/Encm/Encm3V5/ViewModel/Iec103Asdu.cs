@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 {
-    public class Iec103Asdu : EnsCommon.NotifyPropertyChanged
+    public class Iec103Asdu : NotifyPropertyChanged
     {
         public List<byte> ListAsduId { get; set; }
 

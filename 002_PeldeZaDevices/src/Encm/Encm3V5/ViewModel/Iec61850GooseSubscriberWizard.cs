@@ -6,7 +6,7 @@ using static PeldeZa.Encs.Common.Iec61850MappingParameter;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 {
-    public class Iec61850GooseSubscriberWizard : EnsCommon.NotifyPropertyChanged
+    public class Iec61850GooseSubscriberWizard : NotifyPropertyChanged
     {
         /// <summary>
         /// Sentinel for "no index" on imported data objects. Every check against it compares with

@@ -12,7 +12,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
     /// <summary>
     /// Мастер вычитывания конфигурации MMS устройства
     /// </summary>
-    public class Iec61850MmsReportWizard : EnsCommon.NotifyPropertyChanged
+    public class Iec61850MmsReportWizard : NotifyPropertyChanged
     {
         /// <summary>
         /// Задает значение неопределенности числов.

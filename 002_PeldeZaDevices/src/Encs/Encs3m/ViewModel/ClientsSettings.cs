@@ -3,7 +3,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
     /// <summary>
     /// Client port range, kept as numbers with string forms for text entry.
     /// </summary>
-    public class ClientsSettings : EnsCommon.NotifyPropertyChanged
+    public class ClientsSettings : NotifyPropertyChanged
     {
         private ushort _EPHEMERAL_PORT_START;
 

@@ -7,7 +7,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
     /// One subscriber input row: which mapping it takes and which parts of it (structure, value,
     /// alternate value, quality, time) are used.
     /// </summary>
-    public class GooseSubscriberParameter : EnsCommon.NotifyPropertyChanged
+    public class GooseSubscriberParameter : NotifyPropertyChanged
     {
         #region FIELDS
         private bool _structureParameterUse;

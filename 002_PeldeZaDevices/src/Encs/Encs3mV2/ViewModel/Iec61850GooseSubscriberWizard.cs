@@ -9,7 +9,7 @@ using Es.Devices.Common.Protocols.Iec61850.Import;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 {
-    public class Iec61850GooseSubscriberWizard : EnsCommon.NotifyPropertyChanged
+    public class Iec61850GooseSubscriberWizard : NotifyPropertyChanged
     {
         private const int IndexNotSet = -1;
 

@@ -8,7 +8,7 @@ using PeldeZa.Properties;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 {
-	public class Iec61850MmsReportSubscriberWizard : EnsCommon.NotifyPropertyChanged
+	public class Iec61850MmsReportSubscriberWizard : NotifyPropertyChanged
 	{
 
 		#region Fields

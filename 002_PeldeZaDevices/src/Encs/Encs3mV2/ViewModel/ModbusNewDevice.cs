@@ -8,7 +8,7 @@ using System.Windows;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 {
-    public class ModbusNewRequest : EnsCommon.NotifyPropertyChanged
+    public class ModbusNewRequest : NotifyPropertyChanged
     {
         Encs3mV2ViewModel _viewModel;
         ModbusNewDevice _device;

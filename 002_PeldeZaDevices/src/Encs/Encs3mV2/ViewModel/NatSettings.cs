@@ -12,7 +12,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
     /// <summary>
     /// NAT rule list, capped at four TCP and four UDP entries.
     /// </summary>
-    public class NatSettings : EnsCommon.NotifyPropertyChanged
+    public class NatSettings : NotifyPropertyChanged
     {
         #region Common
         protected Encs3mV2ViewModel _viewModel { get; set; }

@@ -13,7 +13,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
     /// Per-LAN PTP view model; the global PTP settings are reached through the device view model
     /// rather than held here.
     /// </summary>
-    public class PtpLanSettings : EnsCommon.NotifyPropertyChanged
+    public class PtpLanSettings : NotifyPropertyChanged
     {
         #region LAN Settings
         private Encs3mV2ViewModel _viewModel;
@@ -240,7 +240,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
     /// Device-wide PTP settings; IsSupport asks the device features each time it is read, so it
     /// follows the current device version.
     /// </summary>
-    public class PtpSettings : EnsCommon.NotifyPropertyChanged
+    public class PtpSettings : NotifyPropertyChanged
     {
         Encs3mV2ViewModel _viewModel;
         public bool IsSupport { get { return Encs3mV2Features.NetWork_IsPtpAvailable(_viewModel); } }

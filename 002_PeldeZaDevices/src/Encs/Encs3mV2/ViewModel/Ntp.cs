@@ -12,7 +12,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
     /// View model for the network time sync settings of one LAN; holds a back reference to the
     /// device view model so the port list can be rebuilt from its current features.
     /// </summary>
-    public class Ntp : EnsCommon.NotifyPropertyChanged
+    public class Ntp : NotifyPropertyChanged
     {
         protected Encs3mV2ViewModel _viewModel { get; set; }
         public string Name { get; set; }

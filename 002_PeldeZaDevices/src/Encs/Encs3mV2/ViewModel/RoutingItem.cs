@@ -13,7 +13,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
     /// One static route row; the labels come from the owning RoutingSettings so all rows share one
     /// set of texts.
     /// </summary>
-    public class RoutingItem : EnsCommon.NotifyPropertyChanged
+    public class RoutingItem : NotifyPropertyChanged
     {
         private RoutingSettings _routingSettings { get; set; }
 

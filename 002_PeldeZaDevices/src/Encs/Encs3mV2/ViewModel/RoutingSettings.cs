@@ -11,7 +11,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
     /// <summary>
     /// Holds the route rows and the column labels that every RoutingItem reads from here.
     /// </summary>
-    public class RoutingSettings : EnsCommon.NotifyPropertyChanged
+    public class RoutingSettings : NotifyPropertyChanged
     {
         public ObservableCollection<RoutingItem> ListRoutingItems { get; set; }
 

@@ -8,7 +8,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
     /// <summary>
     /// RSTP settings of one LAN port.
     /// </summary>
-    public class RstpPort : EnsCommon.NotifyPropertyChanged
+    public class RstpPort : NotifyPropertyChanged
     {
         #region LAN Settings
         private Encs3mV2ViewModel _viewModel;

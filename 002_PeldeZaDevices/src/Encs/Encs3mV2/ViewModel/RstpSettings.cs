@@ -7,7 +7,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
     /// <summary>
     /// Bridge-wide RSTP timers and priority; every timer setter clamps its value into range.
     /// </summary>
-    public class RstpSettings : EnsCommon.NotifyPropertyChanged
+    public class RstpSettings : NotifyPropertyChanged
     {
 
         #region BridgePriority

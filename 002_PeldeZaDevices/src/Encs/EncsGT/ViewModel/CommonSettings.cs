@@ -6,7 +6,7 @@ namespace PeldeZa.Devices.Encs.EncsGT.ViewModel
     /// Network options; setting APN, login, password, auth type or isAuto rewrites matching
     /// commands.
     /// </summary>
-    public class CommonSettings : EnsCommon.NotifyPropertyChanged
+    public class CommonSettings : NotifyPropertyChanged
     {
         string _stringOfLocation;
         bool _isAuto;

@@ -6,7 +6,7 @@ namespace PeldeZa.Devices.Encs.EncsGT.ViewModel
     /// <summary>
     /// Status numbers for PPP, RING, closed socket and ring wait, plus the state rows.
     /// </summary>
-    public class StatesSettings : global::EnsCommon.NotifyPropertyChanged
+    public class StatesSettings : global::NotifyPropertyChanged
     {
         byte _PPPState;
         byte _RINGState;

@@ -10,7 +10,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
     /// <summary>
     /// Holds the report clients of the IEC 61850 server.
     /// </summary>
-    public class ClientsClass : EnsCommon.NotifyPropertyChanged
+    public class ClientsClass : NotifyPropertyChanged
     {
         #region Construction
         private Iec61850Model _model { get; set; }

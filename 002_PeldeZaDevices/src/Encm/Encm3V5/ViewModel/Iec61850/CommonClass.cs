@@ -11,7 +11,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
     /// Holds the server-wide IEC 61850 options: edition, corporate profile, IED and access-point
     /// names and operating mode.
     /// </summary>
-    public class CommonClass : EnsCommon.NotifyPropertyChanged
+    public class CommonClass : NotifyPropertyChanged
     {
         #region Construction
         private Encm3V5ViewModel _viewModel;

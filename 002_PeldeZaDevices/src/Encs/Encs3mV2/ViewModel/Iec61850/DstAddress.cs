@@ -6,7 +6,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
     /// Destination settings of a published message: the last two MAC octets, the VLAN tag and the
     /// APPID. Each number has a DEC or HEX text form for editing.
     /// </summary>
-    public class DstAddress : EnsCommon.NotifyPropertyChanged
+    public class DstAddress : NotifyPropertyChanged
     {
         private bool _macIsHex;
         private byte _octet5;

@@ -13,7 +13,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
     /// data set, ConfRev and destination address. It also provides copy and remove commands for its
     /// entry in the model's publisher list.
     /// </summary>
-    public class GoosePublisher : EnsCommon.NotifyPropertyChanged
+    public class GoosePublisher : NotifyPropertyChanged
     {
         Iec61850Model _model;
 

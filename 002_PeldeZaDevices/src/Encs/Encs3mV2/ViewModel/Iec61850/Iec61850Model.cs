@@ -8,7 +8,7 @@ using ModelEncs3mV2 = PeldeZa.Devices.Encs.Encs3mV2.Model;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 {
-  public class GoosePublisherClass : EnsCommon.NotifyPropertyChanged
+  public class GoosePublisherClass : NotifyPropertyChanged
   {
     //currently selected GoosePublisher
     public GoosePublisher _selectedGoosePublisher;
@@ -102,7 +102,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
   /// VLAN tag control information; VID is entered and shown in hex or decimal according to
   /// VidIdHex.
   /// </summary>
-  public class VLAN_TCI : EnsCommon.NotifyPropertyChanged
+  public class VLAN_TCI : NotifyPropertyChanged
   {
     public string VidFormat
     {
