@@ -149,6 +149,11 @@ namespace SNMPDiagWPF
             Log.OnError += OnError;
             ReadSettings();
             ResetGSMStatusCount();
+            // The status graph: Axes[0] is the status (yAxis), Axes[1] the time labels, as
+            // AddStatusGraphPoint reads them.
+            plot.Axes.Add(yAxis);
+            plot.Axes.Add(new LinearAxis { Position = AxisPosition.Bottom });
+            plot.Model.Series.Add(new OxyPlot.Series.LineSeries { ItemsSource = statusGraphs });
             // This ticks once a second while GPS logging is on or the last request succeeded. It
             // advances PoolRespValue and refreshes the countdown text. Otherwise it keeps
             // PoolRespValue at 0.
