@@ -12,6 +12,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         [Description("Uart")]
         Uart = 1,    // mbChannelInterface = iceUart
         [Description("None")]
-        None = 2 // no interface
+        None = 2, // no interface
+        TcpIp = Ethernet // TCP/IP over LAN or the modem
     }
 }

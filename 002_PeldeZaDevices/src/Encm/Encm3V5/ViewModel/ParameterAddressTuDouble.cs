@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
 using Connection;
-using DeviceCollector;
-using Device = DeviceCollector.Device;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 {
@@ -15,7 +13,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         public List<ParameterAddressTu> ListTu { get; set; }
 
         public ParameterAddressTuDouble(
-            string name, DeviceCollector.Device device, Encm3V5ViewModel viewModel)
+            string name, Device device, Encm3V5ViewModel viewModel)
             : base(name, ParameterTypeEnum.Tu, device, viewModel)
         {
             // ON is always index 0 and OFF index 1; Copy pairs the states by this position.

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using PeldeZa.Devices.Encm.Encm3V5.Model;
+using PeldeZa.Properties;
+using EnsCommon;
+
+namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
+{
+    public class UdpSnmpPorts : NotifyPropertyChanged
+    {
+        public UdpSnmpPorts(Encm3V5ViewModel viewModel)
+        {
+        }
+    }
+}
