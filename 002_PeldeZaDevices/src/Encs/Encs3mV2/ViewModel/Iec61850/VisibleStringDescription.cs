@@ -1,8 +1,7 @@
 using System;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
-using static PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel.Iec61850.ModelPropertyChanged;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel.Iec61850
+namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 {
     /// <summary>
     /// Value String Configuration, Description and Extension

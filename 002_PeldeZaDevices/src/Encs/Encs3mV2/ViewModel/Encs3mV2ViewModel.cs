@@ -6,35 +6,21 @@ using System.Runtime.Serialization.Json;
 using System.Text;
 using System.Windows;
 using System.Windows.Media.Animation;
-using PeldeZa.Core;
-using PeldeZa.Core.Hex;
-using PeldeZa.Core.Utils;
 using PeldeZa.Devices.Common;
-using PeldeZa.Devices.Bradalia.BradaliaGT.ViewModel;
-using PeldeZa.Devices.Bradalia.Bradalia3m;
-using PeldeZa.Devices.Bradalia.Bradalia3m.EthPortsSnmp;
-using PeldeZa.Devices.Bradalia.Bradalia3mV2.Model;
+using PeldeZa.Devices.Encs.EncsGT.ViewModel;
+using PeldeZa.Devices.Encs.Encs3mV2.Model;
 using PeldeZa.HexFormat;
-using PeldeZa.Loggers;
-using PeldeZa.Models;
 using PeldeZa.Properties;
-using PeldeZa.Validator;
-using PeldeZa.UI.Windows;
-using PeldeZa.Devices.Bradalia.Bradalia3mV2.View;
+using PeldeZa.Devices.Encs.Encs3mV2.View;
 using System.Security;
-using ESDiagnostic;
-using static PeldeZa.Devices.Bradalia.Bradalia3mV2.Bradalia3mV2Features;
-using static PeldeZa.Devices.Bradalia.Bradalia3mV2.ChannelsSetting.ChannelSettings.Iec104;
-using PeldeZa.Devices.Bradalia.Bradalia3mV2.View.ChannelsSetting.Bradalia3mV2_SPBTU;
-using Es.Devices.Bradalia.Bradalia3m;
-using Es.Configurator.Common;
-using PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel.Iec61850;
+using static PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Encs3mV2Features;
+using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850;
 
-namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
+namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 {
-    public class Bradalia3mV2ViewModel : DeviceViewModel
+    public class Encs3mV2ViewModel : DeviceViewModel
     {
-        #region IBradalia3mModel
+        #region IEncs3mModel
 
         /// <summary>
         /// Наименование устройства для отображения в дереве устройства.
@@ -58,13 +44,13 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
 
         #endregion
 
-        #region IBradaliaDevices
+        #region IEncsDevices
 
         /// <summary>
         /// Возвращает версию настроек устройства из журнала.
         /// </summary>
-        /// <returns> Версия настроек устролйства, перечисление Bradalia3mV2Version. </returns>
-        public Bradalia3mV2Version SettingsVersion
+        /// <returns> Версия настроек устролйства, перечисление Encs3mV2Version. </returns>
+        public Encs3mV2Version SettingsVersion
         {
             get
             {
@@ -73,7 +59,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
                 // Precondition: version information must be loaded. If either link of the chain is
                 // null, reading Value throws InvalidOperationException. The number is cast
                 // straight to the enum, so it must match an enum member to be meaningful.
-                return (Bradalia3mV2Version)(int)versionProshivki.Value;
+                return (Encs3mV2Version)(int)versionProshivki.Value;
             }
         }
 
@@ -81,32 +67,32 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
         /// The setter also raises a change for Nodes, because the attached add-on module appears as
         /// a child node in the tree.
         /// </summary>
-        public BradaliaGT.ViewModel.BradaliaGTViewModel bradaliaGTViewModel
+        public EncsGTViewModel encsGTViewModel
         {
             get
             {
-                return _bradaliaGTViewModel;
+                return _encsGTViewModel;
             }
             set
             {
-                _bradaliaGTViewModel = value;
+                _encsGTViewModel = value;
 
-                OnPropertyChanged(nameof(bradaliaGTViewModel));
+                OnPropertyChanged(nameof(encsGTViewModel));
                 OnPropertyChanged(nameof(Nodes));
             }
         }
 
-        private BradaliaGT.ViewModel.BradaliaGTViewModel _bradaliaGTViewModel;
+        private EncsGTViewModel _encsGTViewModel;
 
         /// <summary>
-        /// This cast assumes deviceInformation is always a Bradalia3mV2Information. The constructor
+        /// This cast assumes deviceInformation is always a Encs3mV2Information. The constructor
         /// guarantees that until something else replaces the field.
         /// </summary>
-        public Bradalia3mV2Information devInfo
+        public Encs3mV2Information devInfo
         {
             get
             {
-                return (Bradalia3mV2Information)deviceInformation;
+                return (Encs3mV2Information)deviceInformation;
             }
         }
 
@@ -131,7 +117,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
         {
             get
             {
-                return Bradalia3mV2Features.NetworkRoutingVisibility(this);
+                return Encs3mV2Features.NetworkRoutingVisibility(this);
             }
         }
 
@@ -147,7 +133,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
         {
             get
             {
-                return Bradalia3mV2Features.NetWork_Nat_IsSupport(this);
+                return Encs3mV2Features.NetWork_Nat_IsSupport(this);
             }
         }
 
@@ -163,7 +149,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
         {
             get
             {
-                return Bradalia3mV2Features.NtpSettingsVisibility(this);
+                return Encs3mV2Features.NtpSettingsVisibility(this);
             }
         }
 
@@ -197,7 +183,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
         {
             get
             {
-                return Bradalia3mV2Features.VirtualUarts_IsSupport(this);
+                return Encs3mV2Features.VirtualUarts_IsSupport(this);
             }
         }
 
@@ -276,7 +262,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
         /// <summary>
         /// Конструктор без параметров.
         /// </summary>
-        public Bradalia3mV2ViewModel()
+        public Encs3mV2ViewModel()
             : this(new DeviceVersion(3, 12, 6, 32))
         {
             
@@ -286,7 +272,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
         /// Конструктор с версией для последующей инициализации частей устройства.
         /// </summary>
         /// <param name="version"> Версия устройства. </param>
-        public Bradalia3mV2ViewModel(DeviceVersion version)
+        public Encs3mV2ViewModel(DeviceVersion version)
         {
             // The device is the root of its own tree, so it is both its own parent and the current
             // device. Child nodes such as the add-on module point back here.
@@ -296,7 +282,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
             // Version information must be set before the parts below are created, because each
             // part receives this instance during construction.
             deviceInfo = new DeviceInfo(version, new DeviceDate(DateTime.Now));
-            deviceInformation = new Bradalia3mV2Information(deviceInfo.version);
+            deviceInformation = new Encs3mV2Information(deviceInfo.version);
 
             Common = new Common(this);
             NetWorkLans = new NetWorkLans(this);
@@ -384,21 +370,21 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
         /// <returns> Бинарная версия настроек. </returns>
         public override byte[] GetBytes()
         {
-            // The driver is chosen from deviceInfo. V3 device IDs need Bradalia3mV2's V3 driver,
+            // The driver is chosen from deviceInfo. V3 device IDs need Encs3mV2's V3 driver,
             // and all other IDs need the V2 driver. If the driver doesn't match the ID, the cast
             // throws InvalidCastException.
             DeviceDriver driver = DevicesHelper.InitDriver(deviceInfo);
-            Bradalia3mV2Model model = (Bradalia3mV2Model)GetModel();
+            Encs3mV2Model model = (Encs3mV2Model)GetModel();
 
-            Bradalia3mV2BinarySerializer serializer;
+            Encs3mV2BinarySerializer serializer;
             
-            if (DevicesHelper.IsBradalia3mV3Id(deviceInfo.DeviceID))
+            if (DevicesHelper.IsEncs3mV3Id(deviceInfo.DeviceID))
             {
-                serializer = ((Bradalia3mV3Driver)driver).CreateSettingsSerializer();
+                serializer = ((Encs3mV3Driver)driver).CreateSettingsSerializer();
             }
             else
             {
-                serializer = ((Bradalia3mV2Driver)driver).CreateSettingsSerializer();
+                serializer = ((Encs3mV2Driver)driver).CreateSettingsSerializer();
             }
 
             // The binary output contains only this device. SaveToHex writes the add-on module
@@ -414,11 +400,11 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
         {
             MemoryStream jsonStream = new MemoryStream();
 
-            Bradalia3mV2Model model = (Bradalia3mV2Model)GetModel();
+            Encs3mV2Model model = (Encs3mV2Model)GetModel();
 
             // The JSON is serialized from the model, not from the view model. It therefore
-            // includes the BradaliaGT model attached in GetModel.
-            DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(Bradalia3mV2Model));
+            // includes the EncsGT model attached in GetModel.
+            DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(Encs3mV2Model));
             serializer.WriteObject(jsonStream, model);
 
             return jsonStream;
@@ -432,31 +418,31 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
         {
             DeviceDriver driver = DevicesHelper.InitDriver(deviceInfo);
 
-            Bradalia3mV2Report report;
-            Bradalia3mV2Parser parser;
-            if (DevicesHelper.IsBradalia3mV3Id(deviceInfo.DeviceID))
+            Encs3mV2Report report;
+            Encs3mV2Parser parser;
+            if (DevicesHelper.IsEncs3mV3Id(deviceInfo.DeviceID))
             {
-                report = ((Bradalia3mV3Driver)driver).CreateSettingsReport();
-                parser = ((Bradalia3mV3Driver)driver).CreateSettingsParser();
+                report = ((Encs3mV3Driver)driver).CreateSettingsReport();
+                parser = ((Encs3mV3Driver)driver).CreateSettingsParser();
             }
             else
             {
-                report = ((Bradalia3mV2Driver)driver).CreateSettingsReport();
-                parser = ((Bradalia3mV2Driver)driver).CreateSettingsParser();
+                report = ((Encs3mV2Driver)driver).CreateSettingsReport();
+                parser = ((Encs3mV2Driver)driver).CreateSettingsParser();
             }
 
-            Bradalia3mV2Initializer initializer = new Bradalia3mV2Initializer();
+            Encs3mV2Initializer initializer = new Encs3mV2Initializer();
             
-            Bradalia3mV2Model model = parser.Parse(this, initializer);
+            Encs3mV2Model model = parser.Parse(this, initializer);
             // Without an add-on module the link is set to null explicitly. This keeps the
             // serialized model from carrying any module data.
-            if (bradaliaGTViewModel != null)
+            if (encsGTViewModel != null)
             {
-                model.BradaliaGTModel = (BradaliaGT.Model.BradaliaGTModel)bradaliaGTViewModel.GetModel();
+                model.EncsGTModel = (EncsGT.Model.EncsGTModel)encsGTViewModel.GetModel();
             }
             else
             {
-                model.BradaliaGTModel = null;
+                model.EncsGTModel = null;
             }
 
             return model;
@@ -469,14 +455,14 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
         {
             DeviceDriver driver = DevicesHelper.InitDriver(deviceInfo);
 
-            if (DevicesHelper.IsBradalia3mV3Id(deviceInfo.DeviceID))
+            if (DevicesHelper.IsEncs3mV3Id(deviceInfo.DeviceID))
             {
-                Bradalia3mV2Report reportV3 = ((Bradalia3mV3Driver)driver).CreateSettingsReport();
+                Encs3mV2Report reportV3 = ((Encs3mV3Driver)driver).CreateSettingsReport();
                 reportV3.Init(this);
                 return reportV3;
             }
             
-            Bradalia3mV2Report reportV2 = ((Bradalia3mV2Driver)driver).CreateSettingsReport();
+            Encs3mV2Report reportV2 = ((Encs3mV2Driver)driver).CreateSettingsReport();
             reportV2.Init(this);
             return reportV2;
         }
@@ -489,14 +475,14 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
         {
             DeviceDriver driver = DevicesHelper.InitDriver(deviceInfo);
 
-            if (DevicesHelper.IsBradalia3mV3Id(deviceInfo.DeviceID))
+            if (DevicesHelper.IsEncs3mV3Id(deviceInfo.DeviceID))
             {
-                Bradalia3mV2Checker checkerV3 = ((Bradalia3mV3Driver)driver).CreateSettingsChecker();
+                Encs3mV2Checker checkerV3 = ((Encs3mV3Driver)driver).CreateSettingsChecker();
                 return checkerV3.CheckViewModel(this);
             }
             else
             {
-                Bradalia3mV2Checker checkerV2 = ((Bradalia3mV2Driver)driver).CreateSettingsChecker();
+                Encs3mV2Checker checkerV2 = ((Encs3mV2Driver)driver).CreateSettingsChecker();
                 return checkerV2.CheckViewModel(this);
             }
         }
@@ -509,22 +495,22 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
         {
             DeviceDriver driver = DevicesHelper.InitDriver(deviceInfo);
 
-            if (DevicesHelper.IsBradalia3mV3Id(deviceInfo.DeviceID))
+            if (DevicesHelper.IsEncs3mV3Id(deviceInfo.DeviceID))
             {
-                Bradalia3mV2Parser parserV3 = ((Bradalia3mV3Driver)driver).CreateSettingsParser();
-                Bradalia3mV2Initializer initializerV3 = new Bradalia3mV2Initializer();
-                Bradalia3mV2Model modelV3 = parserV3.Parse(this, initializerV3);
+                Encs3mV2Parser parserV3 = ((Encs3mV3Driver)driver).CreateSettingsParser();
+                Encs3mV2Initializer initializerV3 = new Encs3mV2Initializer();
+                Encs3mV2Model modelV3 = parserV3.Parse(this, initializerV3);
 
-                Bradalia3mV2Checker checkerV3 = ((Bradalia3mV3Driver)driver).CreateSettingsChecker();
+                Encs3mV2Checker checkerV3 = ((Encs3mV3Driver)driver).CreateSettingsChecker();
                 return checkerV3.CheckModel(modelV3);
             }
             else
             {
-                Bradalia3mV2Parser parserV2 = ((Bradalia3mV2Driver)driver).CreateSettingsParser();
-                Bradalia3mV2Initializer initializerV2 = new Bradalia3mV2Initializer();
-                Bradalia3mV2Model modelV2 = parserV2.Parse(this, initializerV2);
+                Encs3mV2Parser parserV2 = ((Encs3mV2Driver)driver).CreateSettingsParser();
+                Encs3mV2Initializer initializerV2 = new Encs3mV2Initializer();
+                Encs3mV2Model modelV2 = parserV2.Parse(this, initializerV2);
 
-                Bradalia3mV2Checker checkerV2 = ((Bradalia3mV2Driver)driver).CreateSettingsChecker();
+                Encs3mV2Checker checkerV2 = ((Encs3mV2Driver)driver).CreateSettingsChecker();
                 return checkerV2.CheckModel(modelV2);
             }
         }
@@ -696,50 +682,50 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
                 DeviceViewModel deviceViewModel = driver.GetDeviceViewModel(model);
 
                 // The cast requires the driver chosen from the image to produce a
-                // BradaliaGTViewModel. Otherwise it throws InvalidCastException.
-                AddModuleGTWithoutSelect((BradaliaGTViewModel)deviceViewModel);
+                // EncsGTViewModel. Otherwise it throws InvalidCastException.
+                AddModuleGTWithoutSelect((EncsGTViewModel)deviceViewModel);
             }
 
             /// <summary>
             /// Same as attaching without selection, but afterwards the newly attached module
             /// becomes the selected tree node.
             /// </summary>
-            public void AddModuleGT(BradaliaGTViewModel bradaliaViewModel)
+            public void AddModuleGT(EncsGTViewModel encsViewModel)
             {
-                AddModuleGTWithoutSelect(bradaliaViewModel);
+                AddModuleGTWithoutSelect(encsViewModel);
 
-                ConfiguratorSettings.SelectedNodeViewModel = bradaliaGTViewModel;
+                ConfiguratorSettings.SelectedNodeViewModel = encsGTViewModel;
             }
 
-            public void AddModuleGTWithoutSelect(BradaliaGTViewModel bradaliaViewModel)
+            public void AddModuleGTWithoutSelect(EncsGTViewModel encsViewModel)
             {
                 // The position of the currently attached module is looked up before the field is
                 // overwritten. This lets a replacement take the old node's place instead of adding
                 // a second module node.
-                int index = Nodes.IndexOf(bradaliaGTViewModel);
+                int index = Nodes.IndexOf(encsGTViewModel);
 
-                bradaliaGTViewModel = bradaliaViewModel;
+                encsGTViewModel = encsViewModel;
 
                 // The module hangs under this device but is its own current device, so its panels
                 // edit the module's settings. It shares the tree-wide configurator settings.
-                bradaliaGTViewModel.ParentDevice = this;
-                bradaliaGTViewModel.CurrentDevice = bradaliaGTViewModel;
-                bradaliaGTViewModel.ConfiguratorSettings = ConfiguratorSettings;
+                encsGTViewModel.ParentDevice = this;
+                encsGTViewModel.CurrentDevice = encsGTViewModel;
+                encsGTViewModel.ConfiguratorSettings = ConfiguratorSettings;
 
                 // An index of -1 means no module was in the tree, including when none was
                 // attached. In that case the module is appended at the end.
                 if (index < 0)
                 {
-                    Nodes.Add(bradaliaGTViewModel);
+                    Nodes.Add(encsGTViewModel);
                 }
                 else
                 {
-                    Nodes[index] = bradaliaGTViewModel;
+                    Nodes[index] = encsGTViewModel;
                 }
 
                 // Assigning through the property above has already raised this notification. The
                 // name is refreshed so the tree label reflects the attached module.
-                OnPropertyChanged(nameof(bradaliaGTViewModel));
+                OnPropertyChanged(nameof(encsGTViewModel));
 
                 RefreshName();
             }
@@ -754,15 +740,15 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
         /// </summary>
         public override void SaveToHex(string name)
         {
-            string bradaliaBytesItemProject = name;
+            string encsBytesItemProject = name;
 
-            SaveDeviceToHex(bradaliaBytesItemProject, GetBytes());
+            SaveDeviceToHex(encsBytesItemProject, GetBytes());
 
-            if (bradaliaGTViewModel != null)
+            if (encsGTViewModel != null)
             {
-                string bradaliaGTBytesItem = $"{name}(GT)";
+                string encsGTBytesItem = $"{name}(GT)";
 
-                SaveDeviceToHex(bradaliaGTBytesItem, bradaliaGTViewModel.GetBytes());
+                SaveDeviceToHex(encsGTBytesItem, encsGTViewModel.GetBytes());
             }
         }
 
@@ -777,7 +763,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
                 {
                     get
                     {
-                        return ((Bradalia3mV2Information)deviceInformation).isActivateIec61850;
+                        return ((Encs3mV2Information)deviceInformation).isActivateIec61850;
                     }
                 }
 
@@ -855,7 +841,7 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
                 public void CreateNodes_Iec61850()
                 {
                     // только для устройств версии 3
-                    if (DevicesHelper.IsBradalia3mV3Id(deviceInformation.deviceId) == true
+                    if (DevicesHelper.IsEncs3mV3Id(deviceInformation.deviceId) == true
                         && IsActivateIec61850 == true
                         )
                     {
@@ -872,9 +858,9 @@ namespace PeldeZa.Devices.Bradalia.Bradalia3mV2.ViewModel
                 /// </summary>
                 public void CreateNodes_GTModule()
                 {
-                    if (bradaliaGTViewModel != null)
+                    if (encsGTViewModel != null)
                     {
-                        Nodes.Add(bradaliaGTViewModel);
+                        Nodes.Add(encsGTViewModel);
                     }
                 }
 
