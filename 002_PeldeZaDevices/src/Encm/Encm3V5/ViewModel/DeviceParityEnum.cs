@@ -12,6 +12,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         [Description("Even")]
         Even = 1,
         [Description("Odd")]
-        Odd = 2
+        Odd = 2,
+        // No parity under the name VModelToModel compares with
+        NotSetting = None
     }
 }

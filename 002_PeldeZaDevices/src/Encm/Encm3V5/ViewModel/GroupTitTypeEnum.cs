@@ -17,5 +17,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         // с плавающей запятой
         [Description("float")]
         tit_float = 2,
+
+        // Float values under the names the feature lists use.
+        Float = tit_float,
+        ShortFloat = tit_float,
     }
 }

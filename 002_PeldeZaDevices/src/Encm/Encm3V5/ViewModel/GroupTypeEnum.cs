@@ -21,5 +21,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         IntegrSumm = 4,
         [LocalizableDescription("Bitstring32", typeof(Localization))]
         Bitstring32 = 5,
+
+        // Names of the same codes used by the parsers: a double-point group, and the integral
+        // groups that carry a TI type.
+        DoublePos = DoubleTs,
+        ModTit = IntegrSumm,
+        Condition = IntegrSumm,
     }
 }

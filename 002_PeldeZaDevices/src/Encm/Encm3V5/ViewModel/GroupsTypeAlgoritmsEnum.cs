@@ -9,6 +9,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         Periodic,
         Background,
         Command100,
-        Command101
+        Command101,
+        Disable
     }
 }

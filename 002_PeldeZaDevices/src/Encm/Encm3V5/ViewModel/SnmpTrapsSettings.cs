@@ -1,17 +1,17 @@
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Linq;
-using System.Windows;
-using PeldeZa.Devices.Encm.Encm3V5.Model;
-using PeldeZa.Properties;
-using EnsCommon;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 {
+    /// <summary>
+    /// SNMP трапы
+    /// </summary>
     public class SnmpTrapsSettings : NotifyPropertyChanged
     {
+        public ObservableCollection<SnmpTrap> ListTrap { get; set; }
+
         public SnmpTrapsSettings()
         {
+            ListTrap = new ObservableCollection<SnmpTrap>();
         }
     }
 }

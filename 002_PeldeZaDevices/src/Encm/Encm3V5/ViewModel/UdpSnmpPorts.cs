@@ -1,17 +1,20 @@
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Linq;
-using System.Windows;
-using PeldeZa.Devices.Encm.Encm3V5.Model;
-using PeldeZa.Properties;
-using EnsCommon;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 {
+    /// <summary>
+    /// Список портов UdpSnmpPort
+    /// </summary>
     public class UdpSnmpPorts : NotifyPropertyChanged
     {
+        private readonly Encm3V5ViewModel _viewModel;
+
+        public ObservableCollection<UdpSnmpPort> ListUdpSnmpPorts { get; set; }
+
         public UdpSnmpPorts(Encm3V5ViewModel viewModel)
         {
+            _viewModel = viewModel;
+            ListUdpSnmpPorts = new ObservableCollection<UdpSnmpPort>();
         }
     }
 }
