@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Connection;
+using Connection.Protocols.ASN_1;
+using Connection.Protocols.IEC61850;
+using Connection.Protocols.IEC61850.Model;
+using Connection.Protocols.MMS;
+using Connection.Protocols.OSI.ACSE;
+using Connection.Protocols.OSI.Presentation;
+using Connection.Protocols.OSI.Session;
+using Connection.Protocols.OSI.Transport;
+using Xunit;
+
+namespace ConnectionProtocols.Tests
+{
+    public class OsiStackTests
+    {
+        private static byte[] Hex(string hex) => hex.Split(' ').Select(h => Convert.ToByte(h, 16)).ToArray();
+
+        // Job 10: BER encode and decode, lengths and tag numbers of 31 and above.
+        [Fact]
+        public void Ber_encodes_and_decodes_lengths_and_high_tags()
+        {
+            Assert.Equal(Hex("02 02 01 2C"), new BER(Asn1BerClassOfTag.Universal, Asn1BerType.Primitive, (int)Asn1BerUniversalTag.Integer, 300, 1).GetBytes());
+            Assert.Equal(Hex("02 01 00"), new BER(Asn1BerClassOfTag.Universal, Asn1BerType.Primitive, (int)Asn1BerUniversalTag.Integer, 0, 1).GetBytes());
+            var longForm = new BER(Asn1BerClassOfTag.Universal, Asn1BerType.Primitive, 4, new List<byte>(new byte[200])).GetBytes();
+            Assert.Equal(Hex("04 81 C8"), longForm.Take(3).ToArray());
+
+            Assert.Equal(Hex("BF 28 00"), new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, 40, new List<byte>()).GetBytes());
+            Assert.Equal(Hex("9F 82 2C 01 05"), new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 300, 5).GetBytes());
+            var high = new BER(Hex("9F 82 2C 01 05 FF").ToList());
+            Assert.Equal(300, high.Identifier.TagNumber);
+            Assert.Equal(5, high.GetValueInt());
+            Assert.Equal(5, high.Length);                          // the trailing byte is left over
+
+            var parsed = new BER(longForm.ToList());
+            Assert.False(parsed.InvalidStructure);
+            Assert.Equal(200, parsed.Data.Count);
+            Assert.True(new BER(Hex("04 05 01").ToList()).InvalidStructure);   // truncated content
+            Assert.Equal("", BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, int.MaxValue,
+                high.Identifier.Class, high.Identifier.Type, high.Identifier.TagNumber));
+            Assert.Equal(Hex("06 80 40"), BerStatic.BitString(10, new List<byte> { 0, 9 }).ToArray());
+        }
+
+        // Job 11: MMS requests and responses, encoded and parsed.
+        [Fact]
+        public void Mms_requests_and_responses_round_trip()
+        {
+            var mms = new MMS();
+            Assert.Equal(Hex("A0 0E 02 01 00 A1 09 A0 03 80 01 09 A1 02 80 00"),
+                mms.PackGetNameListRequest(BasicObjectClassType.domain, ObjectScopeType.vmdSpecific).GetBytes());
+            var read = mms.PackRead(new MmsIdentifier("LD0"), new List<MmsIdentifier> { new MmsIdentifier("MMXU1$MX$A") }).GetBytes();
+            Assert.Equal(Hex("A0 20 02 01 00 A4 1B A1 19 A0 17 30 15 A0 13 A1 11 1A 03 4C 44 30 1A 0A"), read.Take(24).ToArray());
+            Assert.Equal(Hex("A8 2B 80 04 00 00 7D 00"), mms.PackInitiateRequest().GetBytes().Take(8).ToArray());
+
+            var response = Hex("A1 0F 02 01 07 A1 0A A0 05 1A 03 4C 44 30 81 01 00");
+            var encoded = new ConfirmedResponsePdu(7, new GetNameListResponse(new List<MmsIdentifier> { new MmsIdentifier("LD0") }, false)).GetBytes();
+            Assert.Equal(response, encoded);
+
+            string message = "";
+            var data = response.ToList();
+            var pdu = new ConfirmedResponsePdu();
+            Assert.True(pdu.Parse(ref message, ref data), message);
+            Assert.Equal(7u, pdu.invokeID);
+            var names = (GetNameListResponse)pdu.service;
+            Assert.Equal("LD0", names.listOfIdentifier.Single().Value);
+            Assert.False(names.moreFollows.Value);
+
+            data = Hex("A1 03 02 01").ToList();
+            Assert.False(new ConfirmedResponsePdu().Parse(ref message, ref data));
+            Assert.StartsWith("->ConfirmedResponsePdu", message.Substring(message.IndexOf("->")));
+        }
+
+        // Job 12: TPKT, COTP, session, presentation and ACSE encode and parse.
+        [Fact]
+        public void Osi_layers_encode_and_parse()
+        {
+            Assert.Equal(Hex("03 00 00 09 02 F0 80 01 02"), Tpkt.TpktPacket(new List<byte> { 2, 0xF0, 0x80, 1, 2 }).GetBytes());
+            var cr = Cotp.GetConnectRequest(51, TpduSize.max8192, new List<byte> { 0, 1 }, new List<byte> { 0, 1 });
+            Assert.Equal(Hex("11 E0 00 00 00 33 00 C0 01 0D C1 02 00 01 C2 02 00 01"), cr.GetBytes());
+
+            var cc = new CotpCC(51, 7, new List<CotpVariablePart> { new TPDUsize(TpduSize.max1024) }).GetBytes();
+            var parsedCc = new CotpCC();
+            string message = "";
+            Assert.True(parsedCc.Parse(ref message, ref cc), message);
+            Assert.Equal(51, parsedCc.DestinationRefference);
+
+            var dts = Cotp.GetDataTransferPackets(TpduSize.max128, Enumerable.Range(0, 300).Select(i => (byte)i).ToList());
+            Assert.Equal(new[] { 125, 125, 50 }, dts.Select(d => d.UserData.Count));
+            Assert.Equal(new[] { false, false, true }, dts.Select(d => d.Eot));
+            var dt = new CotpDT();
+            var dtBytes = dts[2].GetBytes();
+            Assert.True(dt.Parse(ref message, ref dtBytes), message);
+            Assert.True(dt.Eot);
+            Assert.Equal(250, dt.UserData[0]);
+
+            var connect = Session.PackSpduConnect(new List<byte> { 0, 1 }, new List<byte> { 0, 1 }, new List<byte> { 0x31 }).GetBytes();
+            Assert.Equal(Hex("0D"), connect.Take(1).ToArray());
+            Assert.Equal(SpduType.CONNECT, Spdu.GetType(ref message, connect));
+            Assert.Equal(SpduType.invalid, Spdu.GetType(ref message, new List<byte>()));
+
+            var cpc = Presentation.PackPpduCpcType(PresentationContextIdentifierType.mms, new List<byte> { 0xA0, 0x00 }).GetBytes();
+            Assert.Equal(0x61, cpc[0]);
+            var parsedCpc = new PpduCpcType();
+            Assert.True(parsedCpc.Parse(ref message, cpc), message);
+            Assert.Equal(3, parsedCpc.userData.fullyEncodedData.First().presentationContextIdentifier);
+            Assert.Equal(new List<byte> { 0xA0, 0x00 }, parsedCpc.userData.GetEncodedData());
+
+            var aarq = ACSE.PackApduAarq(ApTitleAeQualifierForm.Form2, new List<byte> { 0x2B, 0xCE, 0x0F, 0x6A }, 0x21,
+                new List<byte> { 0x2B, 0xCE, 0x0F, 0x6A }, 0x21, new List<byte> { 0xA8, 0x00 }).GetBytes();
+            Assert.Equal(0x60, aarq[0]);
+            Assert.Contains("06 05 28 CA 22 02 03", BitConverter.ToString(aarq.ToArray()).Replace('-', ' '));
+            Assert.Equal(ApduAcseType.aarq, ApduAcse.GetType(ref message, ref aarq));
+        }
+
+        // Job 13: the IEC 61850 client over MMS against a scripted server on 127.0.0.1.
+        [Fact]
+        public void Iec61850_client_talks_to_a_server()
+        {
+            using (var peer = new TcpPeer())
+            {
+                var requests = new BlockingCollection<List<byte>>();
+                peer.Reply = chunk =>
+                {
+                    var tpdu = chunk.Skip(4).ToList();
+                    if (tpdu[1] == 0xE0)                                   // CR: confirm it
+                        return Tpkt.TpktPacket(new CotpCC((ushort)(tpdu[4] << 8 | tpdu[5]), 1,
+                            new List<CotpVariablePart> { new TPDUsize(TpduSize.max1024) }).GetBytes()).GetBytes();
+                    requests.Add(tpdu.Skip(3).ToList());                   // session data
+                    return null;
+                };
+                var client = new IEC61850(Iec61850Edition.Edition2);
+                var events = new BlockingCollection<object>();
+                client.CotpConnectConfirmEvent += (o, e) => events.Add(e);
+                client.GetServerDirectoryResponseEvent += (o, e) => events.Add(e.getNameListResponse);
+                client.GetDataValuesResponseEvent += (o, e) => events.Add(e.readResponse);
+                client.ConcludeResponseEvent += (o, e) => events.Add(e.concludeResponse);
+                client.ReleaseResponseEvent += (o, e) => events.Add(e);
+                client.connectionService.SetConnectionSettings(peer.Settings);
+
+                client.Send(client.ConnectRequest());
+                Assert.IsType<ConnectConfirmEventArgs>(Wait.For(events));
+
+                foreach (var p in client.InitiateRequest()) client.Send(p);
+                var initiate = Wait.For(requests);
+                Assert.Equal((byte)SpduType.CONNECT, initiate[0]);
+                Assert.Contains("A8 ", BitConverter.ToString(initiate.ToArray()).Replace('-', ' '));
+
+                foreach (var p in client.GetServerDirectory()) client.Send(p);
+                var asked = Mms(Wait.For(requests));
+                var pdu = new ConfirmedRequestPdu();
+                string message = "";
+                Assert.True(pdu.Parse(ref message, ref asked), message);
+                Assert.Equal(ConfirmedServiceRequestType.getNameList, pdu.service.Type);
+                peer.Send(Answer(PresentationContextIdentifierType.mms, new ConfirmedResponsePdu(pdu.invokeID,
+                    new GetNameListResponse(new List<MmsIdentifier> { new MmsIdentifier("LD0") }, false)).GetBytes()));
+                Assert.Equal("LD0", ((GetNameListResponse)Wait.For(events)).listOfIdentifier.Single().Value);
+
+                foreach (var p in client.GetDataValues(new MmsIdentifier("LD0"), new List<MmsIdentifier> { new MmsIdentifier("LLN0$ST$Mod$stVal") })) client.Send(p);
+                var readPdu = new BER(Mms(Wait.For(requests)));
+                var invoke = new BER(readPdu.Data);
+                Assert.Equal(0xA4, readPdu.Data[invoke.Length]);             // read [4]
+                peer.Send(Answer(PresentationContextIdentifierType.mms, new ConfirmedResponsePdu(invoke.GetValueUInt(),
+                    new ReadResponse(new List<MmsAccessResult> { new MmsAccessResult(new MmsData(new MmsBoolean(true))) })).GetBytes()));
+                Assert.True(((ReadResponse)Wait.For(events)).listOfAccessResult.Single().success.boolean.Value);
+
+                foreach (var p in client.ConcludeRequest()) client.Send(p);
+                Assert.Equal(0x8B, Mms(Wait.For(requests))[0]);           // conclude request [11]
+                peer.Send(Answer(PresentationContextIdentifierType.mms, new List<byte> { 0x8C, 0x00 }));
+                Assert.IsType<ConcludeResponsePdu>(Wait.For(events));
+
+                foreach (var p in client.ReleaseRequest()) client.Send(p);
+                Assert.Equal((byte)SpduType.FINISH, Wait.For(requests)[0]);
+                var release = new SpduDisconnect(new List<PGI> { new Connection.Protocols.OSI.Session.UserData(
+                    Presentation.PackPpduCpcType(PresentationContextIdentifierType.acse, new List<byte> { 0x63, 0x03, 0x80, 0x01, 0x00 }).GetBytes()) });
+                peer.Send(Wrap(release.GetBytes()));
+                Assert.IsType<AcseReleaseResponseEventArgs>(Wait.For(events));
+
+                foreach (var p in client.Abort()) client.Send(p);
+                Assert.Equal((byte)SpduType.ABORT, Wait.For(requests)[0]);
+            }
+        }
+
+        /// <summary>The MMS PDU inside session give-tokens + data-transfer + presentation CPC.</summary>
+        private static List<byte> Mms(List<byte> session)
+        {
+            var cpc = new PpduCpcType();
+            string message = "";
+            Assert.True(cpc.Parse(ref message, session.Skip(4).ToList()), message);
+            return cpc.userData.GetEncodedData();
+        }
+
+        private static byte[] Answer(PresentationContextIdentifierType context, List<byte> pdu)
+        {
+            var ppdu = Presentation.PackPpduCpcType(context, pdu);
+            return Wrap(new SpduGiveTokens(new SpduDataTransfer(ppdu.GetBytes()).GetBytes()).GetBytes());
+        }
+
+        private static byte[] Wrap(List<byte> spdu) =>
+            Tpkt.TpktPacket(Cotp.GetDataTransferPackets(TpduSize.max1024, spdu).Single().GetBytes()).GetBytes();
+
+        // Job 14: the IEC 61850 data model built from MMS names.
+        [Fact]
+        public void Logical_device_builds_its_tree_from_names()
+        {
+            var device = new LogicalDevice("LD0");
+            Assert.True(device.AddData("MMXU1$MX$A$phsA$cVal"));
+            Assert.True(device.AddData("MMXU1$MX$A$phsB$cVal"));
+            Assert.True(device.AddData("Q0XCBR01$ST$Pos$stVal"));
+            Assert.True(device.AddData("LLN0$ST$Mod"));
+
+            Assert.Equal(new[] { "MMXU1", "Q0XCBR1", "LLN0" }, device.LogicalNodes.Select(n => n.Name));
+            var mmxu = Assert.IsType<LogicalNodeMMXU>(device.LogicalNodes[0]);
+            var mx = mmxu.FunctionalConstraintObjects.Single();
+            Assert.Equal("MX", mx.Name);
+            Assert.Equal("A", mx.DataObjects.Single().Name);
+            var xcbr = device.LogicalNodes[1];
+            Assert.Equal("Q0", xcbr.Prefix);
+            Assert.Equal("XCBR", xcbr.ClassName.Name);
+            Assert.Equal(1, xcbr.InstanceID);
+            Assert.False(xcbr.AddData("ZZ$Pos"));                          // no such functional constraint
+        }
+    }
+}
