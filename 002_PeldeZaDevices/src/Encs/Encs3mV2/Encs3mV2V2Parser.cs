@@ -1,7 +1,5 @@
-using PeldeZa.Connection.Interfaces;
 using PeldeZa.Devices.Encs.Encs3mV2.Model;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
-using PeldeZa.Devices.Encs.EncsListDevice.Models;
 using PeldeZa.Extensions;
 using System;
 using System.Collections.ObjectModel;

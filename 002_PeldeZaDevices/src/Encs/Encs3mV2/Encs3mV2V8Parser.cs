@@ -1,7 +1,5 @@
-using PeldeZa.Devices.Encs.EncsMr.ViewModel;
 using PeldeZa.Devices.Encs.Encs3mV2.Model;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
-using PeldeZa.Devices.Encs.EncsUm4V1.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Configuration;
 using PeldeZa.Properties;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2

@@ -4,14 +4,6 @@ using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850;
 using PeldeZa.Devices.Encs.Encs3mV2.Model;
 using System.Collections.Generic;
 using System.Windows;
-using PeldeZa.Devices.Encs.Encs3mV2.Model.ConfigPiece;
-using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.CommonAttributes;
-using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.ConfigPiece;
-using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.EditMenu;
-using PeldeZa.Devices.Encs.ViewModel.Algorithms.Parameters.RusAlgorithms.DirectionalDefenseAlgorithm;
-using PeldeZa.Enums;
-using PeldeZa.Models;
-using PeldeZa.ViewModel.CommonAttributes;
 
 
 namespace PeldeZa.Devices.Encs.Encs3mV2

@@ -4,7 +4,6 @@ using System.Linq;
 using PeldeZa.Devices.Encs.Encs3mV2.Model;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850;
-using TreeList;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2
 {

@@ -1,6 +1,5 @@
 using PeldeZa.Devices.Encs.Encs3mV2.Model;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
-using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Add;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using Belvovex.Common.MathServices;
 using PeldeZa.Devices.Encs.Encs3mV2.Model;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850;
-using PeldeZa.Devices.Encs.SharedProperties;
 using PeldeZa.Extensions;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2

@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Configuration;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Documents;

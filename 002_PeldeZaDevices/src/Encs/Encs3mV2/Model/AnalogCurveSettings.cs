@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 using Belvovex.Common.Helpers;
 using PeldeZa.Devices.Encs.Encs3mV2.Model;
-using PeldeZa.Model;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 {

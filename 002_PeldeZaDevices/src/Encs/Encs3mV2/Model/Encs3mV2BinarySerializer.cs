@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using PeldeZa.Devices.Common;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
-using PeldeZa.Devices.Encs.TCP;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 {

@@ -6,11 +6,6 @@ using Es.Devices.Common.Network;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
 using PeldeZa.HexFormat;
 using PeldeZa.Devices;
-using PeldeZa.Devices.Encs.Encs3mV2.Checker;
-using PeldeZa.History;
-using PeldeZa.Logging.EventArgLogger;
-using PeldeZa.MVVM;
-using PeldeZa.Projects;
 using Connection;
 using PeldeZa.Devices.Encs.EncsGT.Model;
 

@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Encs.Encs3mV2.Checker;
 using PeldeZa.Devices.Encs.Encs3mV2.Model;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model

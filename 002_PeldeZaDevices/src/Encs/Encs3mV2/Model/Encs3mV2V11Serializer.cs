@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PeldeZa.Devices.Common;
-using PeldeZa.Devices.Encs.Encs3mV2.Model.GusSubscriber;
 using PeldeZa.Extensions;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model

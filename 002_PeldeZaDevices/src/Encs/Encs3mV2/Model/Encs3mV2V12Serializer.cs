@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PeldeZa.Devices.Encs.Encs3mV2.Model.GusSubscriber;
 using PeldeZa.Extensions;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model

@@ -1,6 +1,4 @@
 using System.Runtime.Serialization.Json;
-using PeldeZa.Devices.Encs.Encs3mV2.Checker;
-using PeldeZa.Devices.Encs.Encs3mV2.Report;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
 using PeldeZa.Extensions;
 using PeldeZa.HexFormat;

@@ -1,5 +1,4 @@
 using System;
-using PeldeZa.Devices.Encs.Encs3mV2.Checker;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 {

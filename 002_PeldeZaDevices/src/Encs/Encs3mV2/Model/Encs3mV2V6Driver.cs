@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Encs.Encs3mV2.Checker;
 
 using PeldeZa.Extensions;
 using PeldeZa.HexFormat;

@@ -1,5 +1,4 @@
 using System;
-using PeldeZa.Model.recordable_splittable.opportunities;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 {

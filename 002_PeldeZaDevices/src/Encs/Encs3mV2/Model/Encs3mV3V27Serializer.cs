@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PeldeZa.Devices.Always;
 using PeldeZa.Extensions;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850;
-using PeldeZa.Devices.Always.ViewModels;
 using PeldeZa.Devices.Common;
-using PeldeZa.Devices.Encs.Encs3mV2.Model.AutCfg;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model

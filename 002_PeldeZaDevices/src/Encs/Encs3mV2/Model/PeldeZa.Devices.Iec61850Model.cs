@@ -1,5 +1,4 @@
 using Connection;
-using Iec61850Parser;
 using System.Runtime.Serialization;
 using System.Windows.Markup;
 

@@ -2,7 +2,6 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 {
     using System.Collections.Generic;
     using System.Runtime.Serialization;
-    using PeldeZa.Devices.Common.Utils;
 
     [DataContract]
     public class TIec61850SettingsDataSet

@@ -1,6 +1,4 @@
 using System.Runtime.Serialization;
-using PeldeZa.Devices.ObjectModel.Property;
-using PeldeZa.Theme.ModernBlue.Controls;
 using Connection.Interface;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model

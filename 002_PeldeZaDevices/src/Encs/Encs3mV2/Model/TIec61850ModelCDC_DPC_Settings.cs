@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using PeldeZa.Devices.ObjectModel.Property;
-using PeldeZa.Theme.ModernBlue.Controls;
 using Connection.Interface;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model

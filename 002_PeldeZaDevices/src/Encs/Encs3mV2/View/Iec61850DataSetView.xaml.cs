@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Encs.Encs2M.Model.Settings;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850;
 using System;

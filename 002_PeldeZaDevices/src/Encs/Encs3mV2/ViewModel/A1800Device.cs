@@ -3,10 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using PeldeZa.ConfiguratorModule.Base;
-using PeldeZa.ModbusCommunicator;
 using PeldeZa.Properties;
-using PeldeZa.Services.Interface;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 {

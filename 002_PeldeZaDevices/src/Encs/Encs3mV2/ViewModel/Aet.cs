@@ -1,11 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Timers;
-using PeldeZa.ConfiguratorModule.Base;
-using PeldeZa.ModbusCommunicator;
 using PeldeZa.Properties;
-using PeldeZa.Services.Interface;
-using ModbusAdapter.Modbus.Structures;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 {

@@ -1,20 +1,8 @@
 using System;
 using System.Collections.ObjectModel;
 using PeldeZa.Properties;
-using PeldeZa.ConfiguratorModule.Base;
-using PeldeZa.ModbusCommunicator;
-using PeldeZa.ModbusCommunicator.Interface;
-using PeldeZa.ProtocolTcpModbus;
-using ModbusAdapter.Modbus.Structures;
 using System.Windows;
-using PeldeZa.ProtocolLoaderPskEncs;
-using PeldeZa.Services.Interface;
 using Connection;
-using PeldeZa.Vs100AntennaService;
-using PeldeZa.Vs100Service;
-using PeldeZa.Encs2MService;
-using PeldeZa.Mdm;
-using PeldeZa.Modbus;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using PeldeZa.Encs.Common;
-using PeldeZa.Encs3mV2.ViewModel;
 using PeldeZa.Properties;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel

@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using PeldeZa.Devices;
 using PeldeZa.Devices.Encs.Encs3mV2.Model;
-using PeldeZa.Devices.Encs.Encs3mV2MO28.ViewModel;
 using PeldeZa.Extensions;
 using PeldeZa.Properties;
 using EnsCommon;

@@ -1,5 +1,3 @@
-using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Descriptors;
-using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Descriptors.Algoritm;
 using PeldeZa.Properties;
 using System.Collections.Generic;
 using System.Linq;

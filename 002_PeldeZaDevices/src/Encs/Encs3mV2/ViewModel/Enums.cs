@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using PeldeZa.Extend.Helpers;
 using EnsCommon;
 using PeldeZa.Properties;
 using EnsDevice;

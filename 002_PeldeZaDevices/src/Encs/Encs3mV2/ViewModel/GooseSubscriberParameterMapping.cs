@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using PeldeZa.Devices.Analog.Scale;
 using EnsCommon;
 using Bradalia.Common.Data.Inputs;
 using Bradalia.Common.Data.Outputs;
@@ -9,14 +8,9 @@ using Bradalia.Common.EnsConfiguration;
 using Bradalia.Common.Iec61850.Cid;
 using Bradalia.Common.IO;
 using Bradalia.Common.Parameters;
-using PeldeZa.Common.Ens;
 using PeldeZa.Common;
-using PeldeZa.Devices.Common.Converters;
-using PeldeZa.Devices.Common.IEC61850;
-using PeldeZa.Devices.Encs.Encs3m.Logic;
 using PeldeZa.Devices.Encs.Encs3m.ViewModel;
 using PeldeZa.Devices.Encs.Encs3mV2.View;
-using PeldeZa.Devices.TransformerSubtype;
 using Es.Application.Ppa.FaultIndicators.Configuration.EcoTester.Models;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel

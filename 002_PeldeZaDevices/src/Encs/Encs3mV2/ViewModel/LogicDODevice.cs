@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Encs.Encs3mV2.Core.Common;
 using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
 using System;

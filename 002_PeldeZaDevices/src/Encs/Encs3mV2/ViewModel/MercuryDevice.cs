@@ -1,6 +1,4 @@
 using PeldeZa.Properties;
-using MODBUS;
-using Optimization;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -6,7 +6,6 @@ using System.Windows;
 using PeldeZa.Extensions;
 using PeldeZa.Properties;
 using EncsCommon.ViewModel;
-using PeldeZa.Classes;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 {

@@ -4,8 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using PeldeZa.Encs.Common;
-using PeldeZa.Encs3mV2.ViewModel;
-using PeldeZa.Encs3mV2.ViewModel.Base;
 using PeldeZa.Properties;
 using EnsCommon;
 

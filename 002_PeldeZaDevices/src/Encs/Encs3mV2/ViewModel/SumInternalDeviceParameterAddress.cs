@@ -2,7 +2,6 @@ using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
 using System.Collections.Generic;
 using System.Linq;
-using Devices.Common;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 {

@@ -1,6 +1,5 @@
 using Belvovex.Common.ExtensionMethods;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
-using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850.LogicalNodes;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 {

@@ -514,6 +514,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 	public enum EditionEnum
 	{
 		edition1 = 0,
+		ed1 = edition1,
+		Ed1_0 = edition1,
 		edition2_0 = 1,
 		edition_last = edition2_0
 	}
