@@ -1,5 +1,4 @@
 using PeldeZa.Devices.Enmu.Diagnostic.View;
-using PeldeZa.Devices.Enmu.Options;
 using PeldeZa.Devices.Options;
 using PeldeZa.Properties;
 

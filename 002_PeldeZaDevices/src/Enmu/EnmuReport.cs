@@ -2,11 +2,7 @@ using PeldeZa.Devices.Enmu.ViewModel;
 using Excel = Microsoft.Office.Interop.Excel;
 using System;
 using BrateDex;
-using Page = BrateDex.Page;
-using PageOrientation = BrateDex.PageOrientation;
-using Config = PeldeZa.Config;
 using Localization = PeldeZa.Properties.Localization;
-using YesOrNo = PeldeZa.YesOrNo;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
@@ -18,7 +14,6 @@ using Marshal = System.Runtime.InteropServices.Marshal;
 using FontWeights = System.Windows.FontWeights;
 using PeldeZa.Properties;
 using PeldeZa.Devices.Common;
-using ES.Common;
 
 namespace PeldeZa.Devices.Enmu
 {

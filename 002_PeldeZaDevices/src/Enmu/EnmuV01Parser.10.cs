@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace PeldeZa.Devices.Enmu
 {
-    public class EnmuV01Parser : EnmuParser
+    public partial class EnmuV01Parser : EnmuParser
     {
 
         public virtual void VModelToModelDeviceIec103AsduTsSetting(Iec103Device device, Theading_device heading_device)

@@ -1,19 +1,6 @@
 using Connection;
 using PeldeZa.Devices.Enmu.Model;
-using PeldeZa.Devices.Enmu.Model.ConnectionServices;
 using PeldeZa.Devices.Enmu.ViewModel;
-using PeldeZa.Infrastructure.RelayCommands;
-using PeldeZa.Models;
-using PeldeZa.Models.Constants;
-using Belvovex.Common.DeviceStructs;
-using Belvovex.Common.FileJsonHandler;
-using Belvovex.Common.FileTextHandler;
-using Belvovex.Common.FileXmlHandler;
-using Belvovex.Common.ReadWriteHandlers;
-using EsApplication.ViewModelEs;
-using EsApplication.Views;
-using EsApplication.Views.Controls;
-using BrateDex.Html;
 using SModel = PeldeZa.Devices.Enmu.Model;
 using SViewModel = PeldeZa.Devices.Enmu.ViewModel;
 using System;
@@ -21,8 +8,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Threading;
-using FileWorker = PeldeZa.Models.FileWorker;
-using PeldeZa.Devices.Enmu.ViewModel.FileWriterFeature.SetWriters;
 
 namespace PeldeZa.Devices.Enmu
 {

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace PeldeZa.Devices.Enmu
 {
-    public class EnmuV01Parser : EnmuParser
+    public partial class EnmuV01Parser : EnmuParser
     {
         #region LN
 

@@ -202,7 +202,7 @@ namespace PeldeZa.Devices.Enmu
 
                     // Walks up to the owning logical device. A node with no LD ancestor reaches a
                     // null parent and throws NullReferenceException.
-                    while (parent.Type != Model.TIec61850ModelCDC_NodeTypeEnum.LD)
+                    while (parent.Type != ViewModel.Iec61850.TypeNode.LogicalDevice)
                     {
                         parent = parent.ParentNode;
                     }

@@ -9,7 +9,7 @@ using PeldeZa.Devices.Enmu.ViewModel;
 
 namespace PeldeZa.Devices.Enmu
 {
-    public class EnmuV01Parser : EnmuParser
+    public partial class EnmuV01Parser : EnmuParser
     {
         /// <summary>
         /// Конвертация сетевых установок в модель представления

@@ -1,8 +1,5 @@
-using PeldeZa.Data.Diagnostic.Analog;
 using PeldeZa.Devices.Enmu.Model;
 using PeldeZa.Devices.Enmu.ViewModel;
-using PeldeZa.Devices.PolinguUM.ViewModel;
-using PeldeZa.Devices.Relion.ViewModel;
 using PeldeZa.Extensions;
 using Microsoft.Win32;
 using System;
@@ -14,7 +11,7 @@ using System.Windows;
 
 namespace PeldeZa.Devices.Enmu
 {
-    public class EnmuV01Parser : EnmuParser
+    public partial class EnmuV01Parser : EnmuParser
     {
 
 

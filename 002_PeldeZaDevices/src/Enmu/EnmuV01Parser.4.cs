@@ -8,7 +8,7 @@ using PeldeZa.Extensions;
 
 namespace PeldeZa.Devices.Enmu
 {
-    public class EnmuV01Parser : EnmuParser
+    public partial class EnmuV01Parser : EnmuParser
     {
 
 

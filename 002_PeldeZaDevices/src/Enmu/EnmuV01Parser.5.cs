@@ -6,7 +6,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using PeldeZa.Extensions;
 using PeldeZa.Extensions.ObservableColletion;
-using PeldeZa.Lang;
 using ViewModel;
 using ViewModel.Iec61850;
 

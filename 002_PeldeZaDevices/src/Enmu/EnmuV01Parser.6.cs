@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using Belvovex.Common;
 using Belvovex.Common.ViewModel;
-using Belvovex.Common.ViewServices;
 using PeldeZa.Devices.Enmu.Model;
 using PeldeZa.Devices.Enmu.ViewModel;
 using PeldeZa.Devices.Enmu.ViewModel.Iec61850;

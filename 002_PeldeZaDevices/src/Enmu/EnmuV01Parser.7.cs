@@ -1,4 +1,3 @@
-using PeldeZa.Common;
 using PeldeZa.Devices.Enmu.Model;
 using PeldeZa.Devices.Enmu.ViewModel;
 using PeldeZa.Devices.Enmu.ViewModel.Iec61850;

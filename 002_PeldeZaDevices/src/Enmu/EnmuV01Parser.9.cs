@@ -4,23 +4,9 @@ using System.Collections.Generic;
 
 using PeldeZa.Devices.Enmu.ViewModel;
 using PeldeZa.Devices.Enmu.Model;
-using PeldeZa.A1800;
-using PeldeZa.Shells;
-using PeldeZa.Devices.Enmu.Api;
 using System.Net.Sockets;
-using PeldeZa.Devices.Enmu.Api.Items;
-using PeldeZa.Shells.Psr;
-using PeldeZa.Devices.Enmu.Bases;
-using PeldeZa.Connection;
-using PeldeZa.Components.Hex;
-using PeldeZa.Devices.Enmu.V01;
 using System.Diagnostics.CodeAnalysis;
 
-using TEST = PeldeZa.Devices.Enmu.ProgramSettings.ProgramSettings.Tests;
-using TEST_T = PeldeZa.Devices.Enmu.ProgramSettings.ProgramSettings.Tests.Test;
-using TRS485 = PeldeZa.Devices.Enmu.ProgramSettings.ProgramSettings.RS485;
-using TRS485_T = PeldeZa.Devices.Enmu.ProgramSettings.ProgramSettings.RS485.RS485_Test;
-using PeldeZa.Devices.Enmu.Parameters;
 using System.Xml.Serialization;
 namespace PeldeZa.Devices.Enmu
 {

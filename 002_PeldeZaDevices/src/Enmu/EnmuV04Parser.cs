@@ -2,14 +2,10 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Xml.Serialization;
-using PeldeZa.Devices.Enmu.MessageLists;
 using PeldeZa.Devices.Enmu.Model;
 using PeldeZa.Devices.Enmu.ViewModel;
-using PeldeZa.Devices.Enmu.ViewModel.ChannelsSetting;
+using static PeldeZa.Devices.Enmu.ViewModel.ChannelsSetting;
 using PeldeZa.Devices.Enmu.ViewModel.Iec61850;
-using PeldeZa.Devices.Enmu.ViewModel.Iec61850.Items;
-using PeldeZa.Devices.Enmu.ViewModel.Routing;
-using PeldeZa.Devices.Enmu.ViewModel.TimeGroups;
 using PeldeZa.Extensions;
 
 namespace PeldeZa.Devices.Enmu

@@ -1,10 +1,8 @@
-using ES.Common;
 using BrateDex;
 using Excel = Microsoft.Office.Interop.Excel;
 using PeldeZa.Devices.Enmu.ViewModel;
 using FontWeights = System.Windows.FontWeights;
 using Run = System.Windows.Documents.Run;
-using YesOrNo = PeldeZa.YesOrNo;
 using Marshal = System.Runtime.InteropServices.Marshal;
 using PeldeZa.Properties;
 

@@ -66,10 +66,10 @@ namespace PeldeZa.Devices.Enmu.Model
         }
         public static int max_support_type(EnmuVersion version)
         {
-            // VERSION_158 and later allow one more type than earlier versions, 28 against 27. The
+            // V05 and later allow one more type than earlier versions, 28 (LogicDO) against 27. The
             // comparison relies on the ordering of EnmuVersion values, so new versions must be
             // declared in ascending order.
-            return version >= EnmuVersion.VERSION_158 ? 28 : 27;
+            return version >= EnmuVersion.V05 ? 28 : 27;
         }
 
         public const byte password_for_cet_max = 8;
@@ -104,7 +104,7 @@ namespace PeldeZa.Devices.Enmu.Model
 
         /// <summary>
         /// Besides sizing its own tables, this value also serves as the logical node limit from
-        /// VERSION_110 on.
+        /// V02 on.
         /// </summary>
         public const int koeffCount = 256;
 
@@ -132,10 +132,10 @@ namespace PeldeZa.Devices.Enmu.Model
         }
         public static int IEC61850_MAX_LN_COUNT(EnmuVersion version)
         {
-            // Before VERSION_110 each logical node type is capped at 16; from VERSION_110 on the
+            // Before V02 each logical node type is capped at 16; from V02 on the
             // cap is koeffCount, so 256. Every per-type LN limit that delegates here moves with
             // it, so changing koeffCount also changes those limits for newer versions.
-            return version >= EnmuVersion.VERSION_110 ? koeffCount : 16;
+            return version >= EnmuVersion.V02 ? koeffCount : 16;
         }
 
         /// <summary>
@@ -727,7 +727,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public static int IEC61850_MODEL_LN_CILO_MAX_COUNT(EnmuVersion version)
         {
             // The cap is the XCBR limit plus the XSWI limit. Both currently delegate to
-            // IEC61850_MAX_LN_COUNT, so this gives 2 × 256 = 512 from VERSION_110 on and 2 × 16 =
+            // IEC61850_MAX_LN_COUNT, so this gives 2 × 256 = 512 from V02 on and 2 × 16 =
             // 32 before it, which can exceed the general per-type limit.
             return IEC61850_MODEL_LN_XCBR_MAX_COUNT(version) + IEC61850_MODEL_LN_XSWI_MAX_COUNT(version);
         }
@@ -737,7 +737,7 @@ namespace PeldeZa.Devices.Enmu.Model
         }
         public static int IEC61850_MODEL_LN_CSWI_MAX_COUNT(EnmuVersion version)
         {
-            // Same sum as the CILO limit: XCBR plus XSWI, so 512 from VERSION_110 on and 32 before
+            // Same sum as the CILO limit: XCBR plus XSWI, so 512 from V02 on and 32 before
             // it. Changing either switching-device limit changes this one too.
             return IEC61850_MODEL_LN_XCBR_MAX_COUNT(version) + IEC61850_MODEL_LN_XSWI_MAX_COUNT(version);
         }
@@ -1002,6 +1002,33 @@ namespace PeldeZa.Devices.Enmu.Model
         }
 
         #endregion
+
+        /// <summary>
+        /// LN type codes of the model heap (TIec61850ModelCDC_NodeLN.LN_Type). The parser writes
+        /// (byte)LogicalNode.LnType, so each code is the LogicalNodeType value of its LN.
+        /// </summary>
+        public enum CTypeLN_V02 : byte
+        {
+            LPHD = 1,
+            LLN0 = 2,
+            PTOC = 19,
+            PTRC = 22,
+            RBRF = 35,
+            CILO = 43,
+            CSWI = 45,
+            GGIO = 47,
+            MMTR = 60,
+            MMXN = 61,
+            MMXU = 62,
+            MSQI = 63,
+            XCBR = 69,
+            XSWI = 70,
+            TCTR = 71,
+            TVTR = 72,
+            ZAXN = 77,
+            ZBAT = 78,
+        }
+
 
     }
 }

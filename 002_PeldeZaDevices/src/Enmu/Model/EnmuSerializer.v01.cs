@@ -26,9 +26,9 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public virtual void UnPackIec61850ModelHeapLnNodeParameters(int heapIndex, TIec61850ModelCDC_NodeLN ln)
         {
-            // LLN0 nodes have no Common parameter block, so nothing is consumed from the heap for
-            // it.
-            if (ln.LN_Type != (int)TIec_LN_Type._LLN0)
+            // LPHD nodes have no Common parameter block (the writer skips it for type 1), so nothing
+            // is consumed from the heap for it.
+            if (ln.LN_Type != (int)TIec_LN_Type._LPHD)
             {
                 // heapIndex is passed by ref to each call. Common parameters must be read before
                 // the type-specific ones because they come first in the heap.

@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Encs.Common;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -7,16 +6,8 @@ using System.Text;
 
 namespace PeldeZa.Devices.Enmu.Model
 {
-    public class EnmuV01Serializer : EnmuSerializer
+    public partial class EnmuV01Serializer : EnmuSerializer
     {
-        protected override EnmuVersion Version
-        {
-            get
-            {
-                return EnmuVersion.v0_1;
-            }
-        }
-
         /// <summary>
         /// Device type 0xF is a GOOSE subscriber. In that slot the IP field holds the subscriber's
         /// configuration revision.

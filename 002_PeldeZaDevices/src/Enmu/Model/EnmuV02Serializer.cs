@@ -1,8 +1,5 @@
 using PeldeZa.Devices.Enmu.ViewModel;
 using PeldeZa.Extensions;
-using PeldeZa.Parsers.Base;
-using PeldeZa.Schemes;
-using PeldeZa.Tools;
 using System;
 using System.CodeDom;
 using System.Collections.Generic;

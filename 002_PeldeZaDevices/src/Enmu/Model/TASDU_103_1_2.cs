@@ -1,5 +1,4 @@
 using EnsCommon;
-using EnsCommon.Helper;
 using System;
 using System.Runtime.Serialization;
 

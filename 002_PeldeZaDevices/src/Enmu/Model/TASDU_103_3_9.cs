@@ -1,4 +1,3 @@
-using EnsCommon.Helper;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

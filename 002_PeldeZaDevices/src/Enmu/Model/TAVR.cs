@@ -1,5 +1,4 @@
 using EnsCommon;
-using EnsCommon.Helper;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 

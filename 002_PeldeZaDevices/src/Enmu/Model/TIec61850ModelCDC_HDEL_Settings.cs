@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Enmu.Nodes;
 using System.Linq;
 using System.Runtime.Serialization;
 

@@ -1,6 +1,5 @@
 using Connection;
 using EnsCommon;
-using EnsCommon.Helper;
 using System;
 using System.Runtime.Serialization;
 

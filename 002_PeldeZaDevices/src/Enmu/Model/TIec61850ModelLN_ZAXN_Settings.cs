@@ -1,6 +1,5 @@
 using Connection;
 using EnsCommon;
-using EnsCommon.Helper;
 using BrateDex;
 using System.Runtime.Serialization;
 

@@ -24,7 +24,7 @@ namespace PeldeZa.Devices.Enmu.View
         private ChannelsAdressing _channelAdressing;        
         private DeviceMonitor104 _monitor104;
         private AsduSettings _asdusettings;
-        private Iec104Settings _iec104Settings;
+        private global::Connection.Protocols.IEC104.Iec104Settings _iec104Settings;
         #endregion
         #region Constructors
 
@@ -52,7 +52,7 @@ namespace PeldeZa.Devices.Enmu.View
             // These protocol objects are created once for the life of the control and reused for
             // every channel. InitPolling overwrites their fields before each request.
             _asdusettings = new AsduSettings(1, 2, 2, 3);
-            _iec104Settings = new Iec104Settings();
+            _iec104Settings = new global::Connection.Protocols.IEC104.Iec104Settings();
             _monitor104 = new DeviceMonitor104(new IEC104(_asdusettings, _iec104Settings));
             _monitor104.MeasuredReceived += (object o, ObjectEventArgs e) => { MeasuredReceived(e); };
             _monitor104.TuCommandReceived += (object o, ObjectEventArgs e) => { TuCommandReceived(e); };

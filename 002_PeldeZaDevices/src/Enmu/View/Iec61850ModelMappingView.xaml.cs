@@ -14,7 +14,7 @@ namespace PeldeZa.Devices.Enmu.View
     /// </summary>
     public partial class Iec61850ModelMappingView
     {
-        public delegate Point GetPosition(IInputElement element);
+        public delegate System.Windows.Point GetPosition(IInputElement element);
        
         private int rowIndex = -1;
         

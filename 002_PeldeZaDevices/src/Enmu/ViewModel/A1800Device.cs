@@ -1,5 +1,4 @@
 using PeldeZa.Properties;
-using MR.MVVM.Communication;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -1,5 +1,4 @@
 using PeldeZa.Properties;
-using MR.MVVM.Communication;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;

@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using PeldeZa.Common.Pages;
 using PeldeZa.Properties;
 
 namespace PeldeZa.Devices.Enmu.ViewModel

@@ -1,5 +1,4 @@
 using PeldeZa.Properties;
-using MR.MVVM.Communication;
 using System.Collections.ObjectModel;
 
 namespace PeldeZa.Devices.Enmu.ViewModel

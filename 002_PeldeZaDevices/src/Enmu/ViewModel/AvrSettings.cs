@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using EnsCommon;
-using Settings = PeldeZa.Properties.Settings;
 
 namespace PeldeZa.Devices.Enmu.ViewModel
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows;
 using PeldeZa.Encs.Common;
-using PeldeZa.Modbus;
 using PeldeZa.Properties;
 
 namespace PeldeZa.Devices.Enmu.ViewModel

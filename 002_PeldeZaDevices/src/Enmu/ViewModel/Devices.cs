@@ -7,8 +7,6 @@ using System.Linq;
 using PeldeZa.Devices.Enmu.Model;
 using PeldeZa.Extensions;
 using System.Windows;
-using PeldeZa.Devices.Gooses.ViewModel;
-using PeldeZa.Devices.Iec61850.Model;
 
 namespace PeldeZa.Devices.Enmu.ViewModel
 {

@@ -4,7 +4,6 @@ namespace PeldeZa.Devices.Enmu.ViewModel
     using System;
     using System.Collections.ObjectModel;
     using System.Windows;
-    using EncsCommon;
     using Properties;
     using Bradalia.Common;
     using System.Linq;

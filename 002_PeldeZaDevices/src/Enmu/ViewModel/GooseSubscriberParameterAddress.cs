@@ -4,9 +4,7 @@ using System.Linq;
 using PeldeZa.Encs.Common;
 using PeldeZa.Devices;
 using PeldeZa.Devices.Enmu.ViewModel;
-using PeldeZa.CommonHelpClasses;
 using System.ComponentModel;
-using DataObject;
 using System.Windows;
 using PeldeZa.Properties;
 

@@ -1,6 +1,5 @@
 using System.Windows;
 using Bradalia.Common.Iec61850.Cid;
-using PeldeZa.Devices.Enkm.EnkmV2.Core;
 using PeldeZa.Devices.Enkm.EnkmV2.ViewModel;
 using EnsCommon;
 

@@ -1,10 +1,8 @@
 using Connection;
-using Device;
 using PeldeZa.Devices.Enmu;
 using PeldeZa.Devices.Enmu.ViewModel;
 using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
-using PeldeZa.ViewModels;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 

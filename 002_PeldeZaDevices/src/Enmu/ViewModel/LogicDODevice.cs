@@ -6,7 +6,6 @@ using System.Windows;
 
 using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
-using Connection.Interfaces;
 
 namespace PeldeZa.Devices.Enmu.ViewModel
 {

@@ -1,5 +1,4 @@
 using System;
-using Settings = PeldeZa.Properties.Settings;
 using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
 using System.Windows;

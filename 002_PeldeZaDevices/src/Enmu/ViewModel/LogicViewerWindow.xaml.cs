@@ -1,6 +1,3 @@
-using PeldeZa.Devices.Enmu.ViewModel.Devices.PollingDevices.InternalClass.SUM.TokensInternalClass;
-using PeldeZa.Devices.Enmu.ViewModel.Logger;
-using PeldeZa.Devices.Enmu.ViewModel.OutputSignalsClasses;
 using System.Windows;
 
 namespace PeldeZa.Devices.Enmu.ViewModel

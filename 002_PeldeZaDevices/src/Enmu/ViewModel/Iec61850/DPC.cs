@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
-using PeldeZa.Devices.Enmu.Global.Adressing;
-using PeldeZa.Devices.Enmu.Global.System;
-using PeldeZa.Devices.Enmu.View.Iec61850;
-using PeldeZa.Devices.Enmu.ViewModel.Iec61850.DA_Common;
-using PeldeZa.Language;
 
 namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 {

@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Enmu.Scd;
 using PeldeZa.Devices.Enmu.Model;
 using EnsCommon;
 using System.Collections.Generic;

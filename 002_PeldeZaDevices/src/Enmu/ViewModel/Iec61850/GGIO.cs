@@ -1,6 +1,5 @@
 using PeldeZa.Devices.Common.View;
 using PeldeZa.Devices.Enmu.Model;
-using PeldeZa.Devices.Enmu.Model.Data;
 using PeldeZa.Devices.Enmu.View;
 using PeldeZa.Properties;
 using EnsCommon;

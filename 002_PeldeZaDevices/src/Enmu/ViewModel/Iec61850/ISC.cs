@@ -1,6 +1,4 @@
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
-using PeldeZa.Devices.Enmu.Global.System;
-using PeldeZa.Devices.Enmu.ViewModel.Iec61850.DA_Common;
 
 namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 {

@@ -1,17 +1,9 @@
 using PeldeZa.Encs.Common;
-using PeldeZa.ViewModel.Base;
-using ProT.Ini;
-using PeldeZa.ViewModel.Common;
-using EncsControlLib;
 using EnsCommon;
-using EnsCommon.ExtensionsMethods;
-using EnsCommon.Iec61850Configuration;
-using EnsCommon.Mapping;
 using System.Linq.Expressions;
 using Connection;
 using PeldeZa.Extensions;
 using System.Windows;
-using PeldeZa.FileHelper;
 
 namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 {
@@ -601,6 +593,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
     public enum TypeNode
     {
         LogicalDevice,
+        LD = LogicalDevice,
         LogicalNode,
         FunctionalConstrain,
         Iec61850DataObject,

@@ -1,6 +1,5 @@
 using Connection;
 using PeldeZa.Devices.Enmu.Model;
-using PeldeZa.Helper;
 using PeldeZa.Properties;
 using EnsCommon;
 using System;

@@ -1,5 +1,4 @@
 using PeldeZa.Encs.Common;
-using EncsCommon;
 using System;
 using System.Collections.Generic;
 using System.Security.Policy;

@@ -1,5 +1,3 @@
-using PeldeZa.Devices.Enmu.Model.Data;
-using PeldeZa.Devices.Enmu.Model.Data.Constants;
 
 namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 {

@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Enmu.Model.Data;
 
 namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 {

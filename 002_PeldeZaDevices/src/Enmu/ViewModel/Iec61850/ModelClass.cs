@@ -1,7 +1,6 @@
 using PeldeZa.Devices.Enmu.Model;
 using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
-using EncsCommon;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Enmu.Model.Data;
 using System.Windows;
 
 namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
