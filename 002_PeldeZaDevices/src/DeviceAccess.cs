@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PeldeZa.Encs.Common;
 using EnsCommon;
+using IpAddress = PeldeZa.Devices.IpAddress2;
 
 namespace PeldeZa.Devices
 {

@@ -129,11 +129,26 @@ namespace PeldeZa.Devices
             return version != null && version.id_device == (uint)GetDeviceId();
         }
 
-        public void ReadSerialNumber() => _device.ReadSerialNumber();
+        /// <summary>
+        /// The link opens on the first write, so the panel's settings are handed on first.
+        /// </summary>
+        public void ReadSerialNumber()
+        {
+            SetConnection();
+            _device.ReadSerialNumber();
+        }
 
-        public void ReadSettings() => _device.ReadSettings();
+        public void ReadSettings()
+        {
+            SetConnection();
+            _device.ReadSettings();
+        }
 
-        public void WriteSettings(DeviceViewModel viewModel) => _device.WriteSettings(viewModel);
+        public void WriteSettings(DeviceViewModel viewModel)
+        {
+            SetConnection();
+            _device.WriteSettings(viewModel);
+        }
 
         public bool IsWriteSettingsCommand() => _device.IsWriteSettingsCommand();
 

@@ -8,8 +8,6 @@ using PeldeZa.Devices.Encs.EncsGT.Model;
 using PeldeZa.Devices.Enmu.Model;
 using PeldeZa.HexFormat;
 using EnsCommon;
-using EnsCommon.LogService;
-using LogService;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

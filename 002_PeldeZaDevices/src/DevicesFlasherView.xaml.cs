@@ -55,7 +55,7 @@ namespace PeldeZa.Devices
         /// </summary>
         public AsduSettings asdu104Settings { get; set; }
 
-        public Iec104Settings iec104Settings { get; set; }
+        public Connection.Protocols.IEC104.Iec104Settings iec104Settings { get; set; }
 
         /// <summary>
         /// Драйвер ЭНЦС по 101 протоколу
@@ -138,7 +138,7 @@ namespace PeldeZa.Devices
             asdu101Settings = new AsduSettings();
             asdu104Settings = new AsduSettings(1,2,2,3);
 
-            iec104Settings = new Iec104Settings();
+            iec104Settings = new Connection.Protocols.IEC104.Iec104Settings();
 
             encs101 = new Encs101(new IEC101(asdu101Settings));
             encs104 = new Encs104(new IEC104(asdu104Settings, iec104Settings));
@@ -153,7 +153,7 @@ namespace PeldeZa.Devices
 
             bkv104 = new Bkv104(new IEC104(asdu104Settings, iec104Settings));
 
-            bkvNtp = new NtpController(new Ntp(NtpVersion.Version));
+            bkvNtp = new NtpController(new Connection.Protocols.NTP.Ntp(NtpVersion.Version));
 
             enkm = new Encs.EncmController(new EnkmProtocol(new UsbConnectionService()));
 

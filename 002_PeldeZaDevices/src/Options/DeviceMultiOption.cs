@@ -1,6 +1,4 @@
 using PeldeZa.Devices;
-using PeldeZa.Model;
-using PeldeZa.Model.DeviceSettings;
 using System;
 using System.Windows.Controls;
 

@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Bkv104;
 using PeldeZa.Devices.WpfUserControls.Flasher;
 
 namespace PeldeZa.Devices.Options

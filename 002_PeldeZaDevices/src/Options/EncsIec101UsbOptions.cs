@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Bkv104;
 using PeldeZa.Devices.WpfUserControls.Flasher;
 using Es.IO.Usb;
 
@@ -51,6 +50,19 @@ namespace PeldeZa.Devices.Options
         public override System.Windows.Controls.UserControl GetPanel()
         {
             return _usbPanel;
+        }
+
+        /// <summary>
+        /// The controller talks to the USB device chosen in the panel.
+        /// </summary>
+        public override void SetConnection()
+        {
+            _device.SetConnectionSettings(new Connection.Connection.UsbConnection { Path = _usbPanel.DevicePath });
+        }
+
+        public override bool GetDeviceAccess()
+        {
+            return _usbPanel != null && _usbPanel.GetDeviceAccess();
         }
         #endregion
     }

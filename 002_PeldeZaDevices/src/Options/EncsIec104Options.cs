@@ -20,7 +20,7 @@ namespace PeldeZa.Devices.Options
         /// <summary>
         /// Shares Iec104ConnectionPanel with the BKV option, under the fixed name "Ethernet".
         /// </summary>
-        public EncsIec104Options(ConfiguratorModel configModel, PeldeZa.Devices.Encs104.Encs104 device)
+        public EncsIec104Options(ConfiguratorModel configModel, Encs104 device)
             : base(configModel, device, "Ethernet", "")
         {
             _device = device;

@@ -1,6 +1,4 @@
 using PeldeZa.Devices.WpfUserControls.Flasher;
-using PeldeZa.Model;
-using PeldeZa.Model.DeviceSettings;
 using Es.IO.Usb;
 
 namespace PeldeZa.Devices.Options
@@ -52,6 +50,14 @@ namespace PeldeZa.Devices.Options
                 return false;
             }
             return _usbPanel.GetDeviceAccess();
+        }
+
+        /// <summary>
+        /// The controller talks to the USB device chosen in the panel.
+        /// </summary>
+        public override void SetConnection()
+        {
+            _device.SetConnectionSettings(new Connection.Connection.UsbConnection { Path = _usbPanel.DevicePath });
         }
         #endregion
     }

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using System.Windows.Interactivity;
 
 namespace PeldeZa.Extensions
 {
