@@ -1,5 +1,4 @@
 using PeldeZa.Devices.Encm.Encm3V5.Diagnostic.View;
-using PeldeZa.Devices.Encs.HelpPanels;
 using PeldeZa.Devices.Encs.Options;
 using PeldeZa.Devices.Options;
 using PeldeZa.Properties;

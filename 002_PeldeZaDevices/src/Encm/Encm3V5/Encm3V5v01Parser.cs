@@ -1,8 +1,6 @@
 using Connection;
 using PeldeZa.Devices.Encm.Encm3V5.Model;
-using PeldeZa.Devices.Encm.Encm3V5.Model.Filtration;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel;
-using PeldeZa.Devices.Encm.Encm3V5.XmlConvertors;
 using PeldeZa.Properties;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Encm.Encm3V5.ModbusDevice;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel;
 using PeldeZa.Properties;
 

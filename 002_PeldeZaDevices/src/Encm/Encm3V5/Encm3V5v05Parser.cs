@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using Device = PeldeZa.Devices.Encm.Encm3V5.ViewModel.Device;
 using PeldeZa.Devices.Encm.Encm3V5.Model;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel;
-using PeldeZa.GlobalEnumerate;
 using SnmpTrap = PeldeZa.Devices.Encm.Encm3V5.ViewModel.SnmpTrap;
 using SnmpTrapSequence = PeldeZa.Devices.Encm.Encm3V5.ViewModel.SnmpTrapSequence;
 

@@ -1,7 +1,5 @@
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel;
 using PeldeZa.Properties;
-using PeldeZa.ViewModel;
-using static PeldeZa.ViewModel.DateViewModel;
 
 namespace PeldeZa.Devices.Encm.Encm3V5
 {

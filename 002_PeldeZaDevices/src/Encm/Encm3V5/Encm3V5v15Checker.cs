@@ -1,10 +1,8 @@
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel;
 using PeldeZa.Properties;
-using PeldeZa.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static PeldeZa.ViewModel.DateViewModel;
 
 namespace PeldeZa.Devices.Encm.Encm3V5
 {

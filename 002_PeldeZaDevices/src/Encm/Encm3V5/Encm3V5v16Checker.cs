@@ -1,10 +1,7 @@
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel;
 using PeldeZa.Properties;
-using PeldeZa.ViewModel;
-using Es.Devices.Encm.Common;
 using System;
 using System.Net.Sockets;
-using static PeldeZa.ViewModel.DateViewModel;
 
 namespace PeldeZa.Devices.Encm.Encm3V5
 {

@@ -1,4 +1,3 @@
-using ES.Common.Manager;
 using System;
 using System.Collections.Generic;
 using System.Linq;

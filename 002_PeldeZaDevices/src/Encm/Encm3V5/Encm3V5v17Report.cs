@@ -1,7 +1,3 @@
-using Es.Docs.Word;
-using Es.Docs.Word.Converters;
-using Es.Docs.Word.Data;
-using Es.Docs.Word.Writer;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel;
 using Microsoft.Win32;
 using System;
@@ -9,8 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Documents;
 using PeldeZa.Properties;
-using PeldeZa.ViewModel;
-using Es.Core.Model;
 
 namespace PeldeZa.Devices.Encm.Encm3V5
 {

@@ -1,5 +1,4 @@
 using PeldeZa.Devices.Encm.Encm3V5.Model;
-using PeldeZa.Devices.Encm.Encm3V5.Model.InterfaceModel;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850;
 using PeldeZa.Properties;
@@ -10,15 +9,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Mercury200;
 using PeldeZa.Devices.Common;
-using PeldeZa.Devices.Common.ViewModel.Mercury;
-using PeldeZa.Devices.Encm.Common;
-using Encm3;
-using PeldeZa.Devices.Encm.Encm3V5.ViewModel.Ce30x;
 using static PeldeZa.Devices.Encm.Encm3V5.Const.EncmSconfigModelPropertyIndexes;
-using PeldeZa.Devices.Encm.Encm3V5.Const;
-using PeldeZa.Devices.Encm.Encm3V5.ViewModel.Security;
 
 
 namespace PeldeZa.Devices.Encm.Encm3V5

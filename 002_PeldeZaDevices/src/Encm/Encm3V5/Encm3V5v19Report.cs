@@ -1,5 +1,3 @@
-using Ensp.Report;
-using ENSp.Report.TableDocument;
 
 namespace PeldeZa.Devices.Encm.Encm3V5
 {

@@ -1,10 +1,8 @@
 using System;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel;
 using PeldeZa.HexFormat;
-using PeldeZa.Settings;
 using Es.Devices.Common;
 using Es.Devices.Common.Network;
-using EsCommon.Helpers;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Json;

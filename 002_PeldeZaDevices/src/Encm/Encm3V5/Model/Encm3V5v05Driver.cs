@@ -1,5 +1,4 @@
 using PeldeZa.Devices.Encm.Encm3V5.Model;
-using PeldeZa.Services.PropertyRootServices;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.Model
 {

@@ -1,6 +1,4 @@
-using EnsDevices.devices.enc.set;
 using System.Runtime.Serialization;
-using PeldeZa.Devices.Encm.Encm3V5.Code;
 namespace PeldeZa.Devices.Encm.Encm3V5.Model
 {
     /// <summary>

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
-using PeldeZa.Common;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850;
 

@@ -2,14 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using BitMath;
 using PeldeZa.Encs.Common;
 using PeldeZa.Extensions;
 using EnsCommon.Common;
 using EnsCommon.Converters;
 using EnsCommon.Interface;
-using EnumConstants;
-using ESDiagnostic.Deserializing;
 using BrateDex;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel

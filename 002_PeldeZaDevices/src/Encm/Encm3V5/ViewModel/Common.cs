@@ -36,6 +36,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         /// </summary>
         public bool BaseSim { get; set; }
 
+        public string BaseSimDescription => BaseSim ? "SIM 2" : "SIM 1";
+
         public bool IsSimulatedGps { get; set; }
 
         public sbyte ShiftFromUtc { get; set; }

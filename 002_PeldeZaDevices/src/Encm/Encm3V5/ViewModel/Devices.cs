@@ -1,15 +1,12 @@
 using EnsCommon;
-using PeldeZa.Devices.Encm.Encm3V5.Dictionaries;
 using PeldeZa.Devices.Encm.Encm3V5.Model;
 using PeldeZa.Properties;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using PeldeZa.Devices.Encm.Encm3V5.UI;
 using System.Collections;
 using PeldeZa.Extensions;
 using System;
-using PeldeZa.Devices.Common.ViewModel;
 using System.ComponentModel.DataAnnotations;
 using System.Windows.Input;
 using System.Windows.Forms;

@@ -4,9 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Xml.XPath;
-using PeldeZa.Misc;
 using PeldeZa.Properties;
-using PeldeZa.XmlRefactored;
 using EnsCommon;
 using Visibility = System.Windows.Visibility;
 

@@ -7,9 +7,6 @@ using System.Windows;
 using System.Windows.Media;
 using PeldeZa.Devices.Encm.Encm3V5.Model;
 using PeldeZa.Properties;
-using PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec101;
-using PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec104Master;
-using PeldeZa.Devices.Encm.Encm3V5.ViewModel.ModbusMaster;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel

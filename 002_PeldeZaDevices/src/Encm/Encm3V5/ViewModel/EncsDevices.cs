@@ -6,8 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using PeldeZa.Devices.Encm.Encm3V5.Model;
 using PeldeZa.Extensions;
-using EsAdapterProtocolViewXML;
-using EsApplication;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 {

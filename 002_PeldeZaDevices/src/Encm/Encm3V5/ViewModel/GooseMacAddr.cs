@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Encm.Encm3V5.UI;
 using System;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel

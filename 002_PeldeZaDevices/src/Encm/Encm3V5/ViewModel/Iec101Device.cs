@@ -2,13 +2,11 @@ using PeldeZa.Properties;
 using PeldeZa.Encs.Common;
 using Es.IO.Usb.Common;
 using EnsCommon.TableRequests;
-using EnsSharedResources;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
-using PeldeZa.Devices.Encm.Encm3V1.ViewModel;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using PeldeZa.Extensions;
 using PeldeZa.Properties;
-using Config = PeldeZa.Devices.Encm.Encm3V5.Configuration.EncmConfig;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 {

@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using PeldeZa.Properties;
-using Config = PeldeZa.Devices.Encm.Encm3V5.Configuration.EncmConfig;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 {

@@ -1,4 +1,3 @@
-using EncsCommon;
 using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
 using System;

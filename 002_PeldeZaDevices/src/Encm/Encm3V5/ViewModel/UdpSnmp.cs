@@ -1,7 +1,5 @@
-using PeldeZa.Devices.Encm.Encm3V5.Settings;
 using System;
 using EnsCommon;
-using PeldeZa.Logic;
 using PeldeZa.Properties;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel

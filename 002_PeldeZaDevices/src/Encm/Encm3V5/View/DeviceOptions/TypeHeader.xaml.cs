@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using PeldeZa.Devices.Common.ViewModel.BaseInterface;
-using PeldeZa.Devices.Encm.Encm3V5.ViewModel.DeviceOptions;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.View.DeviceOptions
 {

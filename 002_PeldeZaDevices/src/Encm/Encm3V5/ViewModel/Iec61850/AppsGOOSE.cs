@@ -1,10 +1,7 @@
 using PeldeZa.Devices.Common;
-using PeldeZa.Devices.Encm.Encm3V5.CommonSettings;
 using PeldeZa.Devices.Encm.Encm3V5.Model;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850;
 using PeldeZa.Encs.Common;
-using PeldeZa.Localization.Ens;
-using PeldeZa.ViewModel.Dialogs;
 using EnsCommon;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using PeldeZa.Extensions;
-using PeldeZa.Models;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 {

@@ -1,5 +1,4 @@
 using Belvovex.Common.Extensions;
-using PeldeZa.Devices.Common.Model;
 using PeldeZa.Devices.Common.View;
 using PeldeZa.Devices.Encm.Encm3V5.Model;
 using PeldeZa.Extensions;

@@ -2,17 +2,8 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using PeldeZa.Extensions;
-using PeldeZa.Devices.Encm.Encm3V5.ViewModel.DataBase;
 using Belvovex.Common;
-using static PeldeZa.Miscellaneous.MiscEvents;
-using PeldeZa.Miscellaneous;
-using PeldeZa.Devices.Encm.Encm3V5.ViewModel.IO;
-using PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850;
-using PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec.IEC850.UI;
-using PeldeZa.Devices.Encm.Encm3V5.ViewModel.EthernetSetting;
-using PeldeZa.Tools;
-using PeldeZa.Miscellaneous.UI.ViewModels;
 using Es.IO.Usb;
 using PeldeZa.Devices.Common;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
-using PeldeZa.Devices.Encm.Encm3V5.Model.DataMap;
 using PeldeZa.Encs.Common;
 using EnsCommon;
 using System.Linq;

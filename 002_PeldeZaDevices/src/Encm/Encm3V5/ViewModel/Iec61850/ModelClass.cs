@@ -1,4 +1,3 @@
-using EncsProtocolMap;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
