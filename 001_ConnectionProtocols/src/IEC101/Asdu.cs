@@ -295,6 +295,16 @@ namespace Connection.Protocols.IEC101
             /// </summary>
             BrameNiaCommand = 160,
             EnergoServiceCommand = BrameNiaCommand,
+            // The names 002 uses for the same types.
+            M_SP_NA_1 = SingleIndication, M_SP_TA_1 = SingleIndicationWith24BitTimestamp, M_SP_TB_1 = SingleIndicationWith56BitTimestamp,
+            M_DP_NA_1 = DoubleIndication, M_DP_TA_1 = DoubleIndicationWith24BitTimestamp, M_DP_TB_1 = DoubleIndicationWith56BitTimestamp,
+            M_BO_NA_1 = BitString, M_BO_TA_1 = BitStringWith24BitTimestamp, M_BO_TB_1 = BitStringWith56BitTimestamp,
+            MeasuredValuesSinglePointInformationSinTime = SingleIndication, MeasuredValuesSinglePointInformation = SingleIndicationWith24BitTimestamp, MeasuredValuesSinglePointInformationWithCPT3 = SingleIndicationWith56BitTimestamp,
+            MeasuredValuesDoublePointInformationSinTime = DoubleIndication, MeasuredValuesDoublePointInformation = DoubleIndicationWith24BitTimestamp, MeasuredValuesDoublePointInformationWithCPT3 = DoubleIndicationWith56BitTimestamp,
+            BitsString32bitSinTime = BitString, BitsString32bit = BitStringWith24BitTimestamp, BitsString32bitTime = BitStringWith56BitTimestamp,
+            C_SC_NA_1 = SingleCommand, TuCommand = SingleCommand, C_DC_NA_1 = DoubleCommand, TuCommandRCT = DoubleCommand,
+            C_SE_NB_1 = ScaledSetPointCommand, ScCommand = ScaledSetPointCommand,
+            M_SYN_TA_1 = SynchronizationCommand, C_WS_NA_2 = BrameNiaCommand,
         }
 
         /// <summary>
@@ -354,6 +364,11 @@ namespace Connection.Protocols.IEC101
             /// Сообщение об ошибке
             /// </summary>
             Error = 71,
+            // The names 002 uses for the same causes; 37 is "requested by general counter interrogation".
+            ACTIVATED = Activation, REQUEST = RequestOrAnswer,
+            ActivationConfirmation = ActivationConfirm, _7 = ActivationConfirm,
+            ActivationTermination = ActivationTerminate, ACTIVATION_TERMINATION = ActivationTerminate, _10 = ActivationTerminate,
+            REQUESTED_BY_GENERAL_COUNTER_REQUEST = 37,
         }
         /// <summary>
         /// Идентификатор типа

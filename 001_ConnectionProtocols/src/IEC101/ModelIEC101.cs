@@ -23,6 +23,8 @@ namespace Connection.Protocols.IEC101
 		TuCommand,
 		SpCommand,
 		Unknown,
-		BrameNiaData = EnergoServiceData
+		BrameNiaData = EnergoServiceData,
+		// 002's name for the reply to a device command (it carries the Asdu).
+		DTC7 = EnergoServiceData
 	}
 }

@@ -8,6 +8,14 @@ namespace Connection.Protocols.ProtocolEventArgs {
 		[LocalizableDescription("Notification", typeof(Properties.Localization))]
 		Notify,
 		[LocalizableDescription("Error", typeof(Properties.Localization))]
-		Error
+		Error,
+		// The names 002 uses for the same two kinds.
+		[LocalizableDescription("Error", typeof(Properties.Localization))] ERROR = Error,
+		[LocalizableDescription("Notification", typeof(Properties.Localization))] Info = Notify,
+		[LocalizableDescription("Notification", typeof(Properties.Localization))] INFO = Notify,
+		[LocalizableDescription("Notification", typeof(Properties.Localization))] Information = Notify,
+		[LocalizableDescription("Notification", typeof(Properties.Localization))] Normal = Notify,
+		[LocalizableDescription("Notification", typeof(Properties.Localization))] Default = Notify,
+		[LocalizableDescription("Notification", typeof(Properties.Localization))] APP = Notify
 	}
 }
