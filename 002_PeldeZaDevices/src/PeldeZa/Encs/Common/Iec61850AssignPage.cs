@@ -16,7 +16,7 @@ namespace PeldeZa.Encs.Common
 
 		public DelegateCommand SetNewParametersCommand { get; set; }
 		public DelegateCommand UnSetParametersCommand { get; set; }
-		public List<Devices.ContextMenuItem> ContextMenuItems { get; set; }
+		public List<ContextMenuItem> ContextMenuItems { get; set; }
 
 		public String StepDescription
 		{
@@ -79,10 +79,10 @@ namespace PeldeZa.Encs.Common
 			SetNewParametersCommand = new DelegateCommand(p => SetNewParameters());
 			UnSetParametersCommand = new DelegateCommand(p => UnSetNewParameters());
 
-			ContextMenuItems = new List<Devices.ContextMenuItem>();
+			ContextMenuItems = new List<ContextMenuItem>();
 
-			ContextMenuItems.Add(new Devices.ContextMenuItem(Localization.SetNewParameters, SetNewParametersCommand));
-			ContextMenuItems.Add(new Devices.ContextMenuItem(Localization.Clear, UnSetParametersCommand));
+			ContextMenuItems.Add(new ContextMenuItem(Localization.SetNewParameters, SetNewParametersCommand));
+			ContextMenuItems.Add(new ContextMenuItem(Localization.Clear, UnSetParametersCommand));
 		}
 
 		public void SetNewParameters()

@@ -1,3 +1,4 @@
+using PeldeZa.Devices;
 namespace PeldeZa.Encs.Common
 {
     public class Iec61850FileImportPage : WizardPageControl

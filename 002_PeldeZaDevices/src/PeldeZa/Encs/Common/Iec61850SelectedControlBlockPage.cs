@@ -1,3 +1,4 @@
+using PeldeZa.Devices;
 using System;
 
 namespace PeldeZa.Encs.Common
