@@ -47,7 +47,45 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         /// ToString on 0x11 or 0x20 may return either name.
         /// </summary>
         LastV2 = 0x11,
-        LastV3 = 0x20
+        LastV3 = 0x20,
+        /// <summary>
+        /// The names the constants compare with: Encs3mV2_ver_N and vN (vNtest) stand for VNN.
+        /// v33 to v45 lie past the newest version here, so their branches are not reached; so does
+        /// TcpHardwareMaxPortFromHeadNode, whose version is not in this tree.
+        /// </summary>
+        Encs3mV2_ver_3 = V03,
+        Encs3mV2_ver_4 = V04,
+        Encs3mV2_ver_5 = V05,
+        Encs3mV2_ver_6 = V06,
+        Encs3mV2_ver_9 = V09,
+        Encs3mV2_ver_10 = V10,
+        Encs3mV2_ver_13 = V13,
+        Encs3mV2_ver_14 = V14,
+        Encs3mV2_ver_16 = V16,
+        Encs3mV2_ver_17 = V17,
+        v5 = V05,
+        v20 = V20,
+        v22 = V22,
+        v23 = V23,
+        v24 = V24,
+        v26 = V26,
+        v29 = V29,
+        v30 = V30,
+        v32 = V32,
+        v10test = V10,
+        v15test = V15,
+        v16test = V16,
+        v18test = V18,
+        v19test = V19,
+        v33 = 0x021,
+        v34 = 0x022,
+        v37 = 0x025,
+        v38 = 0x026,
+        v40 = 0x028,
+        v43 = 0x02B,
+        v44 = 0x02C,
+        v45 = 0x02D,
+        TcpHardwareMaxPortFromHeadNode = 0x100
     }
 
     /// <summary>
@@ -89,6 +127,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
     public enum Iec61850EditionEnum
     {
         Edition_1 = 0,
+        Edition1 = Edition_1,
 
         Edition_2_0 = 1,
         Edition_Last = Edition_2_0

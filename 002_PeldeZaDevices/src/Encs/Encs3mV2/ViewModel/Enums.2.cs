@@ -215,7 +215,28 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 		/// <summary>
 		/// DNP3-устройства
 		/// </summary>
-		Dnp3
+		Dnp3,
+
+		/// <summary>
+		/// Types that other versions' code names and this firmware list does not offer (no
+		/// descriptor, so no device is created with them), and None for a device of no type.
+		/// </summary>
+		None,
+		Ecs,
+		EncsDevice,
+		Mas104Ca,
+		MVE100_1,
+		MVE100_2,
+		DigitalUzp,
+		DiscretUzp,
+		Iec101CtrlSLave,
+		IedPollingUdpIec101FullDescription,
+
+		/// <summary>
+		/// Earlier names of the IEC 101 and Modbus polled devices.
+		/// </summary>
+		Iec101 = Iec101Ied,
+		ModbusRtu = ModbusIed
 	}
 
 	/// <summary>
@@ -337,7 +358,13 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 		TsOprosa = 4,
 
 		[LocalizableDescription("All", typeof(Properties.Localization))]
-		All = 5
+		All = 5,
+
+		/// <summary>
+		/// External discrete input of a GOOSE subscriber, and a parameter of no known type.
+		/// </summary>
+		ExternalDi = 6,
+		Unknown = 7
 	}
 
 	/// <summary>

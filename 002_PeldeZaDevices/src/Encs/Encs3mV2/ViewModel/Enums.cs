@@ -261,6 +261,11 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
         /// </summary>
         [LocalizableDescription("Bitstring32", typeof (Localization))]
         Bitstring32,
+
+        /// <summary>
+        /// The double TS group (two sequential bits) under its earlier name.
+        /// </summary>
+        Posled2Bit = DoubleTs,
     };
 
     /// <summary>
