@@ -48,6 +48,7 @@ namespace Es.Devices.Common.Protocols.Iec61850.Scl2007
         CSG,
         DPL,
         LPL,
-        CSD
+        CSD,
+        VSD
     }
 }
