@@ -1,5 +1,4 @@
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
-using ReportRow = PeldeZa.Devices.Encs.Encs3mEX.Reports.Model.ReportRow;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX;
 

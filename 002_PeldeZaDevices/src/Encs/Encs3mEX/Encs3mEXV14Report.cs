@@ -1,7 +1,5 @@
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
-using DataWord = Device.DataWord;
-using Resources = PeldeZa.Devices.Encs.Encs3mEX.Resources;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
-using Resources = PeldeZa.Devices.Encs.Encs3mEX.Resources;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX;
 
