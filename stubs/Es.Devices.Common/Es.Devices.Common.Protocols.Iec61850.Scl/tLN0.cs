@@ -1,7 +1,7 @@
 // Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl.tLN0: the logical node zero
-// (tLN0) of the IEC 61850-6 SCL schema, edition 1 (2003), for XmlSerializer (XML namespace
-// http://www.iec.ch/61850/2003/SCL). Only the members that the families' DeviceScl2003 CID exporters
-// and the CID importer Enip2MCidImporter use.
+// (tLN0) of the IEC 61850-6 SCL schema, edition 1 (2003), written and read with XmlSerializer in the
+// SCL XML namespace (http://www.iec.ch/61850/2003/SCL). Only the members that the families'
+// DeviceScl2003 CID exporters and the CID importer Enip2MCidImporter use.
 
 using System.Xml.Serialization;
 

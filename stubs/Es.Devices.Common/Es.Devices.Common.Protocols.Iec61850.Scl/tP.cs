@@ -1,7 +1,8 @@
-// Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl.tP: an address parameter P (tP):
-// its kind in type, its value as text; the typed kinds derive from it of the IEC 61850-6 SCL schema,
-// edition 1 (2003), for XmlSerializer (XML namespace http://www.iec.ch/61850/2003/SCL). Only the
-// members that the families' DeviceScl2003 CID exporters and the CID importer Enip2MCidImporter use.
+// Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl.tP: an address parameter P (tP)
+// of the IEC 61850-6 SCL schema, edition 1 (2003), written and read with XmlSerializer in the SCL
+// XML namespace (http://www.iec.ch/61850/2003/SCL). It holds its kind in type and its value as text,
+// and the typed kinds (tP_IP and the others) derive from it. Only the members that the families'
+// DeviceScl2003 CID exporters and the CID importer Enip2MCidImporter use.
 
 using System.Xml.Serialization;
 

@@ -1,7 +1,7 @@
 // Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl2007.tAccessPoint: an access
-// point of an IED (tAccessPoint); Items holds its Server or LN elements of the IEC 61850-6 SCL
-// schema, edition 2007 (revision B), for XmlSerializer (XML namespace
-// http://www.iec.ch/61850/2003/SCL). Only the members that the families' DeviceScl2007 CID exporters
+// point of an IED (tAccessPoint) of the IEC 61850-6 SCL schema, edition 2007 (revision B), written
+// and read with XmlSerializer in the SCL XML namespace (http://www.iec.ch/61850/2003/SCL). Items
+// holds its Server or LN elements. Only the members that the families' DeviceScl2007 CID exporters
 // use.
 
 using System.Xml.Serialization;

@@ -1,7 +1,7 @@
 // Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl2007.tBasicTypeEnum: the basic
-// types of data attributes (tBasicTypeEnum). The other names are the spellings that the families'
-// data attribute classes use for the same types; UNKNOWN is no SCL type and is never written of the
-// IEC 61850-6 SCL schema, edition 2007 (revision B); the XML names are the schema's.
+// types of data attributes (tBasicTypeEnum) of the IEC 61850-6 SCL schema, edition 2007 (revision
+// B); the XML names are the schema's. The other names are the spellings that the families' data
+// attribute classes use for the same types; UNKNOWN is no SCL type and is never written.
 
 using System.Xml.Serialization;
 

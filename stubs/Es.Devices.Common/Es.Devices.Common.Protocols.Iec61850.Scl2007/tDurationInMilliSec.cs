@@ -1,8 +1,8 @@
 // Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl2007.tDurationInMilliSec: a
 // duration in milliseconds (tDurationInMilliSec), as MinTime and MaxTime of a GSE of the IEC 61850-6
-// SCL schema, edition 2007 (revision B), for XmlSerializer (XML namespace
-// http://www.iec.ch/61850/2003/SCL). Only the members that the families' DeviceScl2007 CID exporters
-// use.
+// SCL schema, edition 2007 (revision B), written and read with XmlSerializer in the SCL XML
+// namespace (http://www.iec.ch/61850/2003/SCL). Only the members that the families' DeviceScl2007
+// CID exporters use.
 
 using System.Xml.Serialization;
 

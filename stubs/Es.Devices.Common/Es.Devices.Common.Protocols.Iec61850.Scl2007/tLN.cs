@@ -1,7 +1,7 @@
 // Stand-in for the maker's Es.Devices.Common.Protocols.Iec61850.Scl2007.tLN: a logical node (tLN) of
-// the IEC 61850-6 SCL schema, edition 2007 (revision B), for XmlSerializer (XML namespace
-// http://www.iec.ch/61850/2003/SCL). Only the members that the families' DeviceScl2007 CID exporters
-// use.
+// the IEC 61850-6 SCL schema, edition 2007 (revision B), written and read with XmlSerializer in the
+// SCL XML namespace (http://www.iec.ch/61850/2003/SCL). Only the members that the families'
+// DeviceScl2007 CID exporters use.
 
 using System.Xml.Serialization;
 
