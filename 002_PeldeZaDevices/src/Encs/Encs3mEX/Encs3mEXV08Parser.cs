@@ -4,6 +4,9 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
+using T101_address_pool = PeldeZa.Devices.Encs.Encs3mV2.Model.T101_address_pool;
+using TNAT_Table = PeldeZa.Devices.Encs.Encs3mV2.Model.TNAT_Table;
+using Tmodbus_composit = PeldeZa.Devices.Encs.Encs3mV2.Model.Tmodbus_composit;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX;
 

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
+using TPORT_udp_snmp = PeldeZa.Devices.Encs.Encs3mV2.Model.TPORT_udp_snmp;
+using TSnmpDevice = PeldeZa.Devices.Encs.Encs3mV2.Model.TSnmpDevice;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {

@@ -5,6 +5,7 @@ using Es.Devices.Common.Protocols.Iec61850.Scl2007;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Tudp_snmp = PeldeZa.Devices.Encs.Encs3mV2.Model.Tudp_snmp;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
+using TASDU_SPAbus_zapros = PeldeZa.Devices.Encs.Encs3mV2.Model.TASDU_SPAbus_zapros;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
+using TDnp3_address_pool = PeldeZa.Devices.Encs.Encs3mV2.Model.TDnp3_address_pool;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX;
 

@@ -9,6 +9,7 @@ using File = System.IO.File;
 using PeldeZa;
 using System.Xml.Serialization;
 using Path = System.IO.Path;
+using TVirtual_Uart_IP = PeldeZa.Devices.Encs.Encs3mV2.Model.TVirtual_Uart_IP;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {

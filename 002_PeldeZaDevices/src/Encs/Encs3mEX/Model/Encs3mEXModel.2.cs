@@ -1,5 +1,9 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using TNAT_Table = PeldeZa.Devices.Encs.Encs3mV2.Model.TNAT_Table;
+using TPORT_udp_snmp = PeldeZa.Devices.Encs.Encs3mV2.Model.TPORT_udp_snmp;
+using TVirtual_Uart_IP = PeldeZa.Devices.Encs.Encs3mV2.Model.TVirtual_Uart_IP;
+using Tudp_snmp = PeldeZa.Devices.Encs.Encs3mV2.Model.Tudp_snmp;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Tudp_snmp = PeldeZa.Devices.Encs.Encs3mV2.Model.Tudp_snmp;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

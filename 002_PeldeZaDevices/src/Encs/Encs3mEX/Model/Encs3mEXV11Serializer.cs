@@ -4,6 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using TASDU_SPAbus = PeldeZa.Devices.Encs.Encs3mV2.Model.TASDU_SPAbus;
+using TASDU_SPAbus_zapros = PeldeZa.Devices.Encs.Encs3mV2.Model.TASDU_SPAbus_zapros;
+using TSPODES = PeldeZa.Devices.Encs.Encs3mV2.Model.TSPODES;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

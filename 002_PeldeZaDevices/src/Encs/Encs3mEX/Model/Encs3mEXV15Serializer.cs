@@ -4,6 +4,8 @@ using System.Linq;
 using System.Text;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 using PeldeZa.Devices.Common;
+using TDnp3_address_pool = PeldeZa.Devices.Encs.Encs3mV2.Model.TDnp3_address_pool;
+using TDnp3_adressing = PeldeZa.Devices.Encs.Encs3mV2.Model.TDnp3_adressing;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

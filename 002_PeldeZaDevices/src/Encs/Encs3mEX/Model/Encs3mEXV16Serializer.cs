@@ -1,5 +1,6 @@
 using System;
 using PeldeZa.Extensions;
+using TVirtual_Uart_IP = PeldeZa.Devices.Encs.Encs3mV2.Model.TVirtual_Uart_IP;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

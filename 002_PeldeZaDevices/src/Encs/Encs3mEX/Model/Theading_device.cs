@@ -2,6 +2,12 @@ using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using PeldeZa.Extensions;
+using TASDU_SPAbus = PeldeZa.Devices.Encs.Encs3mV2.Model.TASDU_SPAbus;
+using TDnp3Device = PeldeZa.Devices.Encs.Encs3mV2.Model.TDnp3Device;
+using TIec101NewDevice = PeldeZa.Devices.Encs.Encs3mV2.Model.TIec101NewDevice;
+using TModbComp_zapros = PeldeZa.Devices.Encs.Encs3mV2.Model.TModbComp_zapros;
+using TSPODES = PeldeZa.Devices.Encs.Encs3mV2.Model.TSPODES;
+using TSnmpDevice = PeldeZa.Devices.Encs.Encs3mV2.Model.TSnmpDevice;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {
