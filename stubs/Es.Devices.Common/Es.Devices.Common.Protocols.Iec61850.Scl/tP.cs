@@ -19,6 +19,7 @@ namespace Es.Devices.Common.Protocols.Iec61850.Scl
     [XmlInclude(typeof(tP_APPID))]
     [XmlInclude(typeof(tP_VLANID))]
     [XmlInclude(typeof(tP_VLANPRIORITY))]
+    [XmlInclude(typeof(tP_MMSPort))]
     [XmlType(Namespace = "http://www.iec.ch/61850/2003/SCL")]
     public class tP
     {
