@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Bradalia.Common.Iec61850.Scl;
+using Es.Devices.Common.Protocols.Iec61850.Scl;
 
 namespace Bradalia.Common.Iec61850.Cid
 {

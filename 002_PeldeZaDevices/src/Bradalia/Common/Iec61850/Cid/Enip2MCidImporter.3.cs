@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Bradalia.Common.Iec61850.Scl;
+using Es.Devices.Common.Protocols.Iec61850.Scl;
 
 namespace Bradalia.Common.Iec61850.Cid
 {

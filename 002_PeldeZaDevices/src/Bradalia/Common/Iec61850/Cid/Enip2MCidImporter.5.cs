@@ -1,4 +1,4 @@
-using Bradalia.Common.Iec61850.Scl;
+using Es.Devices.Common.Protocols.Iec61850.Scl;
 using System;
 using System.Collections.Generic;
 using System.Linq;

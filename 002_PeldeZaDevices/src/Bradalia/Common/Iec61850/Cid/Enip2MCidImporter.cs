@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Bradalia.Common.Iec61850.Scl;
+using Es.Devices.Common.Protocols.Iec61850.Scl;
 
 namespace Bradalia.Common.Iec61850.Cid
 {
@@ -116,7 +116,7 @@ namespace Bradalia.Common.Iec61850.Cid
                                    QualityChange = reportControl.TrgOps.qchg,
                                    DataUpdate = reportControl.TrgOps.dupd,
                                    Integrity = reportControl.TrgOps.period,
-                                   GeneralInterrogation100 = true,
+                                   GeneralInterrogation = true,
                                },
                                OptFlds = new Iec61850.Enip2M.Enip2MIec61850ReportContentOptions
                                {
