@@ -211,7 +211,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         public virtual void ModelToVModelIec61850ModelCDC_NodeDOSpecific(TIec61850ModelCDC_NodeDO nodeM, ModelNode nodeVM)
         {
             // Only the Pos DO of a CSWI carries interlocking, switching and TU settings.
-            if ((nodeVM.ParentNode is CSWI) && nodeVM.Name.Contains("Pos"))
+            if ((nodeVM.ParentNode is SwitchController) && nodeVM.Name.Contains("Pos"))
             {
                 ModelToVModelIec61850ModelCDC_Node_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodeM, (DPC)nodeVM);
             }
@@ -369,11 +369,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             }
             if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_PTRC(_viewModel.SettingsVersion) && (lnM.LN_Type == (byte)LogicalNodeType.PTRC))
             {
-                return new EL.PTRC(ldVM);
+                return new EL.TripConditioning(ldVM);
             }
             if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_RBRF(_viewModel.SettingsVersion) && (lnM.LN_Type == (byte)LogicalNodeType.RBRF))
             {
-                return new EL.RBRF(ldVM);
+                return new EL.BreakerFailureProtection(ldVM);
             }
             if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_CILO(_viewModel.SettingsVersion) && (lnM.LN_Type == (byte)LogicalNodeType.CILO))
             {
@@ -381,7 +381,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             }
             if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_CSWI(_viewModel.SettingsVersion) && (lnM.LN_Type == (byte)LogicalNodeType.CSWI))
             {
-                return new EL.CSWI(ldVM);
+                return new EL.SwitchController(ldVM);
             }
             if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_GGIO(_viewModel.SettingsVersion) && (lnM.LN_Type == (byte)LogicalNodeType.GGIO))
             {
@@ -405,19 +405,19 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             }
             if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_XCBR(_viewModel.SettingsVersion) && (lnM.LN_Type == (byte)LogicalNodeType.XCBR))
             {
-                return new EL.XCBR(ldVM);
+                return new EL.CircuitBreaker(ldVM);
             }
             if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_XSWI(_viewModel.SettingsVersion) && (lnM.LN_Type == (byte)LogicalNodeType.XSWI))
             {
-                return new EL.XSWI(ldVM);
+                return new EL.Disconnector(ldVM);
             }
             if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_TCTR(_viewModel.SettingsVersion) && (lnM.LN_Type == (byte)LogicalNodeType.TCTR))
             {
-                return new EL.TCTR(ldVM);
+                return new EL.CurrentTransformer(ldVM);
             }
             if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_TVTR(_viewModel.SettingsVersion) && (lnM.LN_Type == (byte)LogicalNodeType.TVTR))
             {
-                return new EL.TVTR(ldVM);
+                return new EL.VoltageTransformer(ldVM);
             }
             if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_ZAXN(_viewModel.SettingsVersion) && (lnM.LN_Type == (byte)LogicalNodeType.ZAXN))
             {
@@ -929,7 +929,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 
         public virtual void VModelToModelIec61850ModelCDC_NodeDOSpecific(TIec61850ModelCDC_NodeDO nodeM, Iec61850DataObject nodeVM)
         {
-            if ((nodeVM.ParentNode is CSWI) && nodeVM.Name.Contains("Pos"))
+            if ((nodeVM.ParentNode is SwitchController) && nodeVM.Name.Contains("Pos"))
             {
                 VModelToModelIec61850ModelCDC_Node_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodeM, (DPC)nodeVM);
             }

@@ -200,7 +200,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5 {
         /// points never overlap.
         /// </summary>
         public override void ModelToVModelIec61850ModelCDC_NodeDOSpecific(TIec61850ModelCDC_NodeDO nodeM, ModelNode nodeVM) {
-            if (nodeVM.ParentNode is ViewModel.Iec61850.CSWI && nodeVM.Name.Contains("Pos")) {
+            if (nodeVM.ParentNode is ViewModel.Iec61850.SwitchController && nodeVM.Name.Contains("Pos")) {
                 ModelToVModelIec61850ModelCDC_Node_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodeM, (ViewModel.Iec61850.DPC)nodeVM);
             }
             if (nodeVM.ParentNode is ViewModel.Iec61850.GGIO && nodeVM.Name.Contains("SPCSO")) {
@@ -583,7 +583,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5 {
         /// Mirrors the load dispatch: the same name tests, and also independent ifs.
         /// </summary>
         public override void VModelToModelIec61850ModelCDC_NodeDOSpecific(TIec61850ModelCDC_NodeDO nodeM, Iec61850DataObject nodeVM) {
-            if (nodeVM.ParentNode is ViewModel.Iec61850.CSWI && nodeVM.Name.Contains("Pos")) {
+            if (nodeVM.ParentNode is ViewModel.Iec61850.SwitchController && nodeVM.Name.Contains("Pos")) {
                 VModelToModelIec61850ModelCDC_Node_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodeM, (ViewModel.Iec61850.DPC)nodeVM);
             }
             if (nodeVM.ParentNode is ViewModel.Iec61850.GGIO && nodeVM.Name.Contains("SPCSO")) {

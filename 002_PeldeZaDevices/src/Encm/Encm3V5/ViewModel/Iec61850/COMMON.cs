@@ -52,15 +52,15 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         public ORG  BlkRef1 { get; set; }
         public SinglePointStatus  ClcExp { get; set; }
         public SinglePointControl  ClcStr { get; set; }
-        public ENG  ClcMth { get; set; }
-        public ENG  ClcMod { get; set; }
-        public ENG  ClcIntvTyp { get; set; }
-        public ING  ClcIntvPer { get; set; }
-        public ING  NumSubIntv { get; set; }
-        public ENG  ClcRfTyp { get; set; }
-        public ING  ClcRfPer { get; set; }
+        public EnumSetting  ClcMth { get; set; }
+        public EnumSetting  ClcMod { get; set; }
+        public EnumSetting  ClcIntvTyp { get; set; }
+        public IntegerSetting  ClcIntvPer { get; set; }
+        public IntegerSetting  NumSubIntv { get; set; }
+        public EnumSetting  ClcRfTyp { get; set; }
+        public IntegerSetting  ClcRfPer { get; set; }
         public ORG  ClcSrc { get; set; }
-        public ING  ClcNxTmms { get; set; }
+        public IntegerSetting  ClcNxTmms { get; set; }
         public ORG  InSyn { get; set; }
 
         public COMMON(LogicalDevice parentNode, string name) : this(parentNode, name, false)
@@ -97,15 +97,15 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             BlkRef1         = new ORG (this,  "BlkRef1")          { IsCommon = true, EditionSupportList = EditionSince2_0 };
             ClcExp          = new SinglePointStatus (this,  "ClcExp")           { IsCommon = true, EditionSupportList = EditionSince2_0 };
             ClcStr          = new SinglePointControl (this,  "ClcStr")           { IsCommon = true, EditionSupportList = EditionSince2_0 };
-            ClcMth          = new ENG (this,  "ClcMth")           { IsCommon = true, EditionSupportList = EditionSince2_0 };
-            ClcMod          = new ENG (this,  "ClcMod")           { IsCommon = true, EditionSupportList = EditionSince2_0 };
-            ClcIntvTyp      = new ENG (this,  "ClcIntvTyp")       { IsCommon = true, EditionSupportList = EditionSince2_0 };
-            ClcIntvPer      = new ING (this,  "ClcIntvPer")       { IsCommon = true, EditionSupportList = EditionSince2_0 };
-            NumSubIntv      = new ING (this,  "NumSubIntv")       { IsCommon = true, EditionSupportList = EditionSince2_0 };
-            ClcRfTyp        = new ENG (this,  "ClcRfTyp")         { IsCommon = true, EditionSupportList = EditionSince2_0 };
-            ClcRfPer        = new ING (this,  "ClcRfPer")         { IsCommon = true, EditionSupportList = EditionSince2_0 };
+            ClcMth          = new EnumSetting (this,  "ClcMth")           { IsCommon = true, EditionSupportList = EditionSince2_0 };
+            ClcMod          = new EnumSetting (this,  "ClcMod")           { IsCommon = true, EditionSupportList = EditionSince2_0 };
+            ClcIntvTyp      = new EnumSetting (this,  "ClcIntvTyp")       { IsCommon = true, EditionSupportList = EditionSince2_0 };
+            ClcIntvPer      = new IntegerSetting (this,  "ClcIntvPer")       { IsCommon = true, EditionSupportList = EditionSince2_0 };
+            NumSubIntv      = new IntegerSetting (this,  "NumSubIntv")       { IsCommon = true, EditionSupportList = EditionSince2_0 };
+            ClcRfTyp        = new EnumSetting (this,  "ClcRfTyp")         { IsCommon = true, EditionSupportList = EditionSince2_0 };
+            ClcRfPer        = new IntegerSetting (this,  "ClcRfPer")         { IsCommon = true, EditionSupportList = EditionSince2_0 };
             ClcSrc          = new ORG (this,  "ClcSrc")           { IsCommon = true, EditionSupportList = EditionSince2_0 };
-            ClcNxTmms       = new ING (this,  "ClcNxTmms")        { IsCommon = true, EditionSupportList = EditionSince2_0 };
+            ClcNxTmms       = new IntegerSetting (this,  "ClcNxTmms")        { IsCommon = true, EditionSupportList = EditionSince2_0 };
             InSyn           = new ORG (this,  "InSyn")            { IsCommon = true, EditionSupportList = EditionSince2_0 };
         }
         public virtual void InitNodes()

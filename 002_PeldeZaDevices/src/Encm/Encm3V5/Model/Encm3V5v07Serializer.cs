@@ -1,0 +1,7 @@
+namespace PeldeZa.Devices.Encm.Encm3V5.Model
+{
+    public class Encm3V5v07Serializer : Encm3V5v06Serializer
+    {
+        protected override Encm3V5Version Version => Encm3V5Version.V07;
+    }
+}

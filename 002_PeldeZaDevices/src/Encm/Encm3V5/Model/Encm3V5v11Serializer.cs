@@ -1,0 +1,7 @@
+namespace PeldeZa.Devices.Encm.Encm3V5.Model
+{
+    public class Encm3V5v11Serializer : Encm3V5v10Serializer
+    {
+        protected override Encm3V5Version Version => Encm3V5Version.V11;
+    }
+}

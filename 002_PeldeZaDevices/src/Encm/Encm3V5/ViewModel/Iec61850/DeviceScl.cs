@@ -1,0 +1,32 @@
+using System.IO;
+using System.Windows.Controls;
+
+namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
+{
+    /// <summary>
+    /// An SCL (CID) description of the device, written from its view model.
+    /// </summary>
+    internal abstract class DeviceScl
+    {
+        protected readonly Encm3V5ViewModel _cfg;
+        protected readonly string _toolID;
+
+        protected DeviceScl(Encm3V5ViewModel cfg, string toolID)
+        {
+            _cfg = cfg;
+            _toolID = toolID;
+        }
+
+        protected abstract ValidationResult Validate();
+
+        protected abstract void Export(TextWriter writer);
+
+        /// <summary>
+        /// Writes the CID of the device (SCL edition 2003) to writer; toolID names the program.
+        /// </summary>
+        public static void Export(TextWriter writer, Encm3V5ViewModel cfg, string toolID)
+        {
+            new DeviceScl2003(cfg, toolID).Export(writer);
+        }
+    }
+}
