@@ -69,7 +69,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                     // Walks up from the attribute until it reaches its logical device. The walk
                     // has no null check, so an entry with no logical device ancestor fails with a
                     // NullReferenceException.
-                    while (parentNode.Type != NodeType.Ld)
+                    while (parentNode.Type != TypeNode.LogicalDevice)
                         parentNode = parentNode.ParentNode;
                     var ldIndex = dataSetVM.ListLd.IndexOf((LogicalDevice)parentNode);
                     // A logical device missing from the data set's own ListLd is written as index
