@@ -1,11 +1,9 @@
 using System.IO.Ports;
 using Connection;
-using Connection.Binding;
 using Connection.Connection;
 using Connection.ConnectionServices;
 using Connection.Protocols.IEC104;
 using Connection.Protocols.IEC101;
-using OBR;
 
 namespace PeldeZa.Devices
 {

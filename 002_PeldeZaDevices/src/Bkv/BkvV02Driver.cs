@@ -1,6 +1,6 @@
 using PeldeZa.Devices.Bkv.Model;
 using PeldeZa.Devices.Bkv.Report;
-using ESDiagnostic.Configurator.DevicesManager.Packages;
+using PeldeZa.Devices.Bkv.Initializer;
 
 namespace PeldeZa.Devices.Bkv
 {

@@ -1,6 +1,5 @@
 using PeldeZa.Devices.Bkv.Model;
 using PeldeZa.Devices.Bkv.Report;
-using ESDiagnostic.Configurator.DevicesManager.Packages;
 
 namespace PeldeZa.Devices.Bkv
 {

@@ -1,5 +1,4 @@
 using PeldeZa.Devices;
-using PeldeZa.Devices.Bkv104;
 using PeldeZa.Devices.WpfUserControls.Flasher;
 using static PeldeZa.Devices.DevicesHelper;
 

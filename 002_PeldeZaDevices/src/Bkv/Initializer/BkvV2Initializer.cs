@@ -1,4 +1,3 @@
-using PeldeZa.Service;
 using PeldeZa.Devices.Bkv.Model;
 using PeldeZa.Properties;
 

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using PeldeZa.Bradalia.Common;
-using PeldeZa.BradaliaCommon;
+using PeldeZa.Encs.Common;
 using PeldeZa.Extensions;
+using NtpSettings = PeldeZa.Devices.Bkv.Model.TNtp;
 
 namespace PeldeZa.Devices.Bkv.Model
 {

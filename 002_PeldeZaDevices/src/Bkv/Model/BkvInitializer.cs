@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using PeldeZa.BradaliaCommon;
+using NtpSettings = PeldeZa.Devices.Bkv.Model.TNtp;
 using PeldeZa.Properties;
 
 namespace PeldeZa.Devices.Bkv.Model

@@ -1,4 +1,3 @@
-using Connection.Usb;
 using Es.Devices.Common;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

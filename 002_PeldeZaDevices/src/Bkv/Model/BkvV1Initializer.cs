@@ -1,4 +1,3 @@
-using PeldeZa.Infrastructures.Common;
 using System;
 using System.Collections.Generic;
 

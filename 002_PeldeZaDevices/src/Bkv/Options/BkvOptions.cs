@@ -1,5 +1,3 @@
-using PeldeZa.Devices.Bkv.Device;
-using PeldeZa.Devices.Dp.Diagnostic;
 using PeldeZa.Devices.Options;
 using PeldeZa.Properties;
 

@@ -5,7 +5,6 @@ using PeldeZa.Devices.Bkv.ViewModel;
 using PeldeZa.Devices.Common;
 using PeldeZa.Extensions;
 using PeldeZa.Properties;
-using EsApplication.Resources;
 using Color = System.Windows.Media.Color;
 
 namespace PeldeZa.Devices.Bkv.Report

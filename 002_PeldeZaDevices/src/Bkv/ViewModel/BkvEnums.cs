@@ -4,7 +4,7 @@ using EnsCommon;
 
 namespace PeldeZa.Devices.Bkv.ViewModel
 {
-    public enum InterfaceType
+    public enum InterfaceTypeEnum
     {
           [Description("RS232-1")]
            RS232_1,
@@ -16,7 +16,7 @@ namespace PeldeZa.Devices.Bkv.ViewModel
     /// <summary>
     /// None and Even are fixed at 0 and 1; Odd follows implicitly as 2.
     /// </summary>
-    public enum DeviceParity
+    public enum DeviceParityEnum
     {
         [Description("None")]
         None=0,

@@ -7,15 +7,15 @@ namespace PeldeZa.Devices.Bkv.ViewModel
     /// </summary>
     public class BkvNetworkSettings
     {
-        public BkvNtpSettings NtpSettings { get; set; }
+        public NtpSettings NtpSettings { get; set; }
 
-        public ObservableCollection<BkvNetWorkLan> NetWorkLans { get; set; }
+        public ObservableCollection<NetWorkLan> NetWorkLans { get; set; }
 
         public BkvNetworkSettings()
         {
             // Created here so bindings and callers can add LAN entries at once; NtpSettings starts
             // null until it is assigned.
-            NetWorkLans = new ObservableCollection<BkvNetWorkLan>();
+            NetWorkLans = new ObservableCollection<NetWorkLan>();
         }
     }
 }

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 namespace PeldeZa.Devices.Bkv
 {
     /// <summary>
-    /// Factory defaults for V03 firmware. Only the default record list differs from V02; everything
-    /// else is inherited.
+    /// Factory defaults for V03 firmware (an image of firmware 1.12.3 in the 752-byte V03 layout).
+    /// Only the default record list differs from V02; everything else is inherited.
     /// </summary>
-    public class BkvV3DefaultSetting : BkvV2DefaultSetting
+    public class BkvV03DefaultSetting : BkvV02DefaultSetting
     {
         /// <summary>
         /// Returns a new list on every call, so callers may modify it without affecting later
