@@ -251,10 +251,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             currentRowGroup.Rows.Add(CreateHeaderRow(String.Format(Localization.Iec61850GooseTimers), 12, ReportTable.Columns.Count));
             // The four GOOSE timers belong to the whole publisher set and are printed once, before
             // the per-publisher blocks.
-            currentRowGroup.Rows.Add(CreateRow(Localization.Iec61850GoCBs_T0, _viewModel.Iec61850Model.GoosePublishers.T0.ToString()));
-            currentRowGroup.Rows.Add(CreateRow(Localization.Iec61850GoCBs_T1, _viewModel.Iec61850Model.GoosePublishers.T1.ToString()));
-            currentRowGroup.Rows.Add(CreateRow(Localization.Iec61850GoCBs_T2, _viewModel.Iec61850Model.GoosePublishers.T2.ToString()));
-            currentRowGroup.Rows.Add(CreateRow(Localization.Iec61850GoCBs_T3, _viewModel.Iec61850Model.GoosePublishers.T3.ToString()));
+            currentRowGroup.Rows.Add(CreateRow(Localization.Iec61850GoCBs_T0, _viewModel.Iec61850Model.GoosePublishers.TimingSlot0.ToString()));
+            currentRowGroup.Rows.Add(CreateRow(Localization.Iec61850GoCBs_T1, _viewModel.Iec61850Model.GoosePublishers.TimingSlot1.ToString()));
+            currentRowGroup.Rows.Add(CreateRow(Localization.Iec61850GoCBs_T2, _viewModel.Iec61850Model.GoosePublishers.TimingSlot2.ToString()));
+            currentRowGroup.Rows.Add(CreateRow(Localization.Iec61850GoCBs_T3, _viewModel.Iec61850Model.GoosePublishers.TimingSlot3.ToString()));
             currentRowGroup.Rows.Add(CreateHeaderRow(String.Empty, 10, ReportTable.Columns.Count));
             foreach (ViewModel.Iec61850.GoosePublisher item in _viewModel.Iec61850Model.GoosePublishers.ListGoosePublishers)
             {

@@ -1,3 +1,4 @@
+using PeldeZa.Devices.Encm.Encm3V5.Model;
 namespace PeldeZa.Devices.Encm.Encm3V5
 {
     /// <summary>

@@ -25,7 +25,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
                 // Walks up the parent chain until it reaches the logical device. The loop has no
                 // null check, so this requires the node to sit somewhere beneath a LogicalDevice.
                 ModelNode parent = this.ParentNode;
-                while (parent.Type != ModelNodeType.LogicalDevice)
+                while (parent.Type != TypeNode.LogicalDevice)
                 {
                     parent = parent.ParentNode;
                 }
@@ -93,7 +93,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             get
             {
                 ModelNode parent = this.ParentNode;
-                while (parent.Type != ModelNodeType.LogicalDevice)
+                while (parent.Type != TypeNode.LogicalDevice)
                 {
                     parent = parent.ParentNode;
                 }

@@ -1,6 +1,5 @@
 using PeldeZa.Devices.Encm.Encm3V5.Model;
 using PeldeZa.Properties;
-using Es.Devices.Common.Protocols.Iec61850.Scl;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
 using System;
 using System.Collections.Generic;
@@ -14,6 +13,9 @@ using System.Xml.Serialization;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 {
+	// The 2003 schema types win over the 2007 ones of the same name (SCL edition 2003 export).
+	using Es.Devices.Common.Protocols.Iec61850.Scl;
+
 	class DeviceScl2003 : DeviceScl
 	{
 		private List<tLNodeType> _tLNodeType = new List<tLNodeType>();

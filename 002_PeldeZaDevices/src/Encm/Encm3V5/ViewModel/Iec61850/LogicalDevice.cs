@@ -671,19 +671,19 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
                 case LogicalNodeType.LPHD: logicalNode = new LPHD(this); break;
                 case LogicalNodeType.LLN0: logicalNode = new LLN0(this); break;
                 case LogicalNodeType.PTOC: logicalNode = new PTOC(this); break;
-                case LogicalNodeType.PTRC: logicalNode = new PTRC(this); break;
-                case LogicalNodeType.RBRF: logicalNode = new RBRF(this); break;
+                case LogicalNodeType.PTRC: logicalNode = new TripConditioning(this); break;
+                case LogicalNodeType.RBRF: logicalNode = new BreakerFailureProtection(this); break;
                 case LogicalNodeType.CILO: logicalNode = new CILO(this); break;
-                case LogicalNodeType.CSWI: logicalNode = new CSWI(this); break;
+                case LogicalNodeType.CSWI: logicalNode = new SwitchController(this); break;
                 case LogicalNodeType.GGIO: logicalNode = new GGIO(this); break;
                 case LogicalNodeType.MMTR: logicalNode = new MMTR(this); break;
                 case LogicalNodeType.MMXN: logicalNode = new MMXN(this); break;
                 case LogicalNodeType.MMXU: logicalNode = new MMXU(this); break;
                 case LogicalNodeType.MSQI: logicalNode = new MSQI(this); break;
-                case LogicalNodeType.XCBR: logicalNode = new XCBR(this); break;
-                case LogicalNodeType.XSWI: logicalNode = new XSWI(this); break;
-                case LogicalNodeType.TCTR: logicalNode = new TCTR(this); break;
-                case LogicalNodeType.TVTR: logicalNode = new TVTR(this); break;
+                case LogicalNodeType.XCBR: logicalNode = new CircuitBreaker(this); break;
+                case LogicalNodeType.XSWI: logicalNode = new Disconnector(this); break;
+                case LogicalNodeType.TCTR: logicalNode = new CurrentTransformer(this); break;
+                case LogicalNodeType.TVTR: logicalNode = new VoltageTransformer(this); break;
                 case LogicalNodeType.ZAXN: logicalNode = new ZAXN(this); break;
                 case LogicalNodeType.ZBAT: logicalNode = new ZBAT(this); break;
             }

@@ -30,5 +30,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         }
 
         public ushort AE_Qualifer { get { return _aeQualifer; } set { _aeQualifer = value; OnPropertyChanged(nameof(AE_Qualifer)); } }
+    
+        public void Copy(MmsClass mms)
+        {
+            P_Selector = mms.P_Selector;
+            S_Selector = mms.S_Selector;
+            T_Selector = mms.T_Selector;
+            AP_Title = mms.AP_Title;
+            AE_Qualifer = mms.AE_Qualifer;
+        }
     }
 }

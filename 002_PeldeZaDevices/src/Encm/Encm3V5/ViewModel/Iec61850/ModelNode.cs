@@ -76,6 +76,17 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             }
         }
 
+        /// <summary>
+        /// Логическое устройство узла
+        /// </summary>
+        public LogicalDevice GetLd()
+        {
+            ModelNode node = this;
+            while (node != null && !(node is LogicalDevice))
+                node = node.ParentNode;
+            return (LogicalDevice)node;
+        }
+
         public void UpdateName()
         {
             OnPropertyChanged(nameof(Name));

@@ -14,5 +14,18 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         public bool reason_for_inclusion { get; set; }
         public bool report_time_stamp { get; set; }
         public bool sequence_number { get; set; }
+    
+        public void Copy(OptFlds optFlds)
+        {
+            segmentation = optFlds.segmentation;
+            conf_revision = optFlds.conf_revision;
+            entryID = optFlds.entryID;
+            buffer_overflow = optFlds.buffer_overflow;
+            data_reference = optFlds.data_reference;
+            data_set_name = optFlds.data_set_name;
+            reason_for_inclusion = optFlds.reason_for_inclusion;
+            report_time_stamp = optFlds.report_time_stamp;
+            sequence_number = optFlds.sequence_number;
+        }
     }
 }

@@ -10,5 +10,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         public bool data_update { get; set; }
         public bool quality_change { get; set; }
         public bool data_change { get; set; }
+    
+        public void Copy(TrgOps trgOps)
+        {
+            general_interrogation = trgOps.general_interrogation;
+            integrity = trgOps.integrity;
+            data_update = trgOps.data_update;
+            quality_change = trgOps.quality_change;
+            data_change = trgOps.data_change;
+        }
     }
 }
