@@ -519,9 +519,29 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             _numTCoprosa = (ushort)(numTsOprosa > 0 ? numTsOprosa - 1 : 0);
         }
 
+        /// <summary>
+        /// Prepares a new parameter before it is put in a list: it gets an address on every
+        /// channel, of the kind its type needs (as ChannelsAdressing.InitChannels gives them).
+        /// </summary>
         public void ParameterInit(ParameterAddress parameter)
         {
-            Parameters.Add(parameter);
+            var channels = _viewModel?.ChannelsSetting?.Channels;
+            if (channels == null) return;
+            for (int c = parameter.ChannelAddresses.Count; c < channels.Count; c++)
+            {
+                switch (parameter.ParameterType)
+                {
+                    case ParameterTypeEnum.Tu:
+                        parameter.ChannelAddresses.Add(new ChannelAddressDO(_viewModel, parameter, channels[c]));
+                        break;
+                    case ParameterTypeEnum.Sp:
+                        parameter.ChannelAddresses.Add(new ChannelAddressSP(parameter, channels[c]));
+                        break;
+                    default:
+                        parameter.ChannelAddresses.Add(new ChannelAddress(parameter, channels[c], parameter.ParameterType, true));
+                        break;
+                }
+            }
         }
 
         public virtual ushort NumTs
