@@ -69,6 +69,14 @@ namespace PeldeZa
             Content = layout;
         }
 
+        /// <summary>
+        /// Writes an exception to the exception log.
+        /// </summary>
+        public void LogToFile(System.Exception exception)
+        {
+            AppServices.Log.Write(exception);
+        }
+
         private static ContentControl Bound(ConfiguratorModel cfg, string path)
         {
             var control = new ContentControl();

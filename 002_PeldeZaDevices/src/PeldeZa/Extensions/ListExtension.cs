@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace PeldeZa.Extensions
@@ -10,6 +11,23 @@ namespace PeldeZa.Extensions
 			{
 				List.Add(mask);
 			}
+		}
+
+		/// <summary>
+		/// For byte lists, so that an int literal mask (AddRangeMask(4, 255)) needs no cast.
+		/// </summary>
+		public static void AddRangeMask(this List<byte> List, int count, byte mask)
+		{
+			AddRangeMask<byte>(List, count, mask);
+		}
+
+		/// <summary>
+		/// Runs the action on each item, in order (List&lt;T&gt;.ForEach for any sequence).
+		/// </summary>
+		public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+		{
+			foreach (var item in source)
+				action(item);
 		}
 	}
 }
