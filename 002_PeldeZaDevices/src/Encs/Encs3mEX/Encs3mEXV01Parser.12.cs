@@ -47,7 +47,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         /// </summary>
         /// <param name="nodeM"></param>
         /// <param name="nodeVM"></param>
-        public virtual void VModelToModelIec61850ModelCDC_Node_CSWI_Pos(TIec61850ModelCDC_DPC_Settings nodeM, DPC nodeVM)
+        public virtual void VModelToModelIec61850ModelCDC_Node_CSWI_Pos(TIec61850ModelCDC_DPC_Settings nodeM, DoublePointControl nodeVM)
         {
             nodeM.InterlockingLnName = nodeVM.InterlockingNode?.Path;
             nodeM.SwitchingLnName = nodeVM.SwitchingNode?.Path;
@@ -77,7 +77,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 // These casts throw InvalidCastException unless every CSWI data object whose name
                 // starts with "Pos" is a DPC and its model node is a
                 // TIec61850ModelCDC_DPC_Settings.
-                VModelToModelIec61850ModelCDC_Node_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodeM, (DPC)nodeVM);
+                VModelToModelIec61850ModelCDC_Node_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodeM, (DoublePointControl)nodeVM);
             }
         }
 

@@ -115,7 +115,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             {
                 nodeVM.DeviceRef = selectAddr.ParentDevice;
                 nodeVM.ValueRef = selectAddr;
-                if ((nodeVM.ParentNode is DPC) || (nodeVM.ParentNode is DoublePointStatus))
+                if ((nodeVM.ParentNode is DoublePointControl) || (nodeVM.ParentNode is DoublePointStatus))
                 {
                     if (nodeVM.Name.StartsWith("stVal"))
                     {
@@ -146,7 +146,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             ModelToVModelIec61850ModelCDC_NodeBase(nodeM, nodeVM);
             ModelToVModelIec61850ModelCDC_MappingNode(nodeM, nodeVM);
         }
-        public virtual void ModelToVModelIec61850ModelCDC_Node_CSWI_Pos(TIec61850ModelCDC_DPC_Settings nodeM, DPC nodeVM)
+        public virtual void ModelToVModelIec61850ModelCDC_Node_CSWI_Pos(TIec61850ModelCDC_DPC_Settings nodeM, DoublePointControl nodeVM)
         {
             nodeVM.InterlockingNodeName = nodeM.InterlockingLnName;
             nodeVM.SwitchingNodeName = nodeM.SwitchingLnName;
@@ -164,7 +164,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             if ((nodeVM.ParentNode is CSWI) && (nodeVM.Name.StartsWith("Pos")))
             {
                 // The cast assumes a Pos object under a CSWI node is stored with DPC settings.
-                ModelToVModelIec61850ModelCDC_Node_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodeM, (DPC)nodeVM);
+                ModelToVModelIec61850ModelCDC_Node_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodeM, (DoublePointControl)nodeVM);
             }
         }
         public virtual void ModelToVModelIec61850ModelCDC_NodeDO(TIec61850ModelCDC_NodeDO nodeM, ModelNode nodeVM)

@@ -582,7 +582,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 nodeVM.ValueRef = tu_parameter;
             }
         }
-        public virtual void ModelToVModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, ViewModel.Iec61850.DPC nodeVM)
+        public virtual void ModelToVModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, ViewModel.Iec61850.DoublePointControl nodeVM)
         {
             var addresses = _viewModel.ChannelsAdressing.ParametersTu.ToList();
             ParameterAddressTuDouble tu_parameter = nodeM.ValueIndex < 2048 ? addresses.Where(p => p.ListTu[0].AddressRtu == nodeM.ValueIndex)?.FirstOrDefault() : null;
@@ -598,7 +598,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // own handler.
             if (nodeVM.ParentNode is PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850.CSWI && nodeVM.Name.StartsWith("Pos"))
             {
-                ModelToVModelIec61850ModelCDC_Node_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodeM, (ViewModel.Iec61850.DPC)nodeVM);
+                ModelToVModelIec61850ModelCDC_Node_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodeM, (ViewModel.Iec61850.DoublePointControl)nodeVM);
             }
             if(nodeVM.ParentNode is PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850.GGIO && nodeVM.Name.StartsWith("SPCSO"))
             {
@@ -606,7 +606,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             }
             if(nodeVM.ParentNode is PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850.GGIO && nodeVM.Name.StartsWith("DPCSO"))
             {
-                ModelToVModelIec61850ModelCDC_Node_GGIO_DPCSO((TIec61850ModelCDC_DPC_Settings)nodeM, (ViewModel.Iec61850.DPC)nodeVM);
+                ModelToVModelIec61850ModelCDC_Node_GGIO_DPCSO((TIec61850ModelCDC_DPC_Settings)nodeM, (ViewModel.Iec61850.DoublePointControl)nodeVM);
             }
         }
         #endregion
@@ -1278,7 +1278,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             var addresses = _viewModel.ChannelsAdressing.ParametersTu.ToList();
             nodeM.ValueIndex = nodeVM.ValueRef.ListTu[0].AddressRtu;
         }
-        public virtual void VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, ViewModel.Iec61850.DPC nodeVM)
+        public virtual void VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, ViewModel.Iec61850.DoublePointControl nodeVM)
         {
             if (nodeVM.ValueRef == null)
             {
@@ -1292,7 +1292,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         {
             if (nodeVM.ParentNode is PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850.CSWI && nodeVM.Name.StartsWith("Pos"))
             {
-                VModelToModelIec61850ModelCDC_Node_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodeM, (ViewModel.Iec61850.DPC)nodeVM);
+                VModelToModelIec61850ModelCDC_Node_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodeM, (ViewModel.Iec61850.DoublePointControl)nodeVM);
             }
             if (nodeVM.ParentNode is PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850.GGIO && nodeVM.Name.StartsWith("SPCSO"))
             {
@@ -1300,7 +1300,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             }
             if (nodeVM.ParentNode is PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850.GGIO && nodeVM.Name.StartsWith("DPCSO"))
             {
-                VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO((TIec61850ModelCDC_DPC_Settings)nodeM, (ViewModel.Iec61850.DPC)nodeVM);
+                VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO((TIec61850ModelCDC_DPC_Settings)nodeM, (ViewModel.Iec61850.DoublePointControl)nodeVM);
             }
         }
         #endregion

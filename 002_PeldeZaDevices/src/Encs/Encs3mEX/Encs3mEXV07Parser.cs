@@ -353,7 +353,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             nodeM.TimeConfirmed = nodeVM.TimeConfirmed;
         }
 
-        public override void ModelToVModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, DPC nodeVM)
+        public override void ModelToVModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, DoublePointControl nodeVM)
         {
             nodeVM.DeviceOnRef = ModelToVModelIec61850ModelCDC_Node_GetControl(0, nodeM.ValueIndex)?.ParentDevice;
             nodeVM.ValueOnRef = ModelToVModelIec61850ModelCDC_Node_GetControl(0, nodeM.ValueIndex);
@@ -362,14 +362,14 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             nodeVM.TimeConfirmed = nodeM.TimeConfirmed;
         }
 
-        public override void VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, DPC nodeVM)
+        public override void VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, DoublePointControl nodeVM)
         {
             nodeM.ValueIndex = (ushort)(nodeVM.ValueOnRef != null ? nodeVM.ValueOnRef.AddressesRtu[0] : (ushort)0);
             nodeM.Value2Index = (ushort)(nodeVM.ValueOffRef != null ? nodeVM.ValueOffRef.AddressesRtu[0] : (ushort)0);
             nodeM.TimeConfirmed = nodeVM.TimeConfirmed;
         }
 
-        public override void ModelToVModelIec61850ModelCDC_Node_CSWI_Pos(TIec61850ModelCDC_DPC_Settings nodeM, DPC nodeVM)
+        public override void ModelToVModelIec61850ModelCDC_Node_CSWI_Pos(TIec61850ModelCDC_DPC_Settings nodeM, DoublePointControl nodeVM)
         {
             nodeVM.InterlockingNodeName = nodeM.InterlockingLnName;
             nodeVM.SwitchingNodeName = nodeM.SwitchingLnName;
@@ -380,7 +380,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             nodeVM.TimeConfirmed = nodeM.TimeConfirmed;
         }
 
-        public override void VModelToModelIec61850ModelCDC_Node_CSWI_Pos(TIec61850ModelCDC_DPC_Settings nodeM, DPC nodeVM)
+        public override void VModelToModelIec61850ModelCDC_Node_CSWI_Pos(TIec61850ModelCDC_DPC_Settings nodeM, DoublePointControl nodeVM)
         {
             // Stores node paths. A missing interlocking or switching node is stored as null.
             nodeM.InterlockingLnName = nodeVM.InterlockingNode?.Path;

@@ -113,7 +113,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             nodeVM.Check_PositionReached = Convert.ToBoolean((nodeM.TimeConfirmed >> 31) & 0x01); // SPC.ctlNumT
         }
 
-        public override void ModelToVModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, DPC nodeVM)
+        public override void ModelToVModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, DoublePointControl nodeVM)
         {
             nodeVM.DeviceOnRef = ModelToVModelIec61850ModelCDC_Node_GetControl(0, nodeM.ValueIndex)?.ParentDevice;
             nodeVM.ValueOnRef = ModelToVModelIec61850ModelCDC_Node_GetControl(0, nodeM.ValueIndex);
@@ -123,7 +123,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             nodeVM.Check_PositionReached = Convert.ToBoolean((nodeM.TimeConfirmed >> 31) & 0x01); // SPC.ctlNumT
         }
 
-        public override void ModelToVModelIec61850ModelCDC_Node_CSWI_Pos(TIec61850ModelCDC_DPC_Settings nodeM, DPC nodeVM)
+        public override void ModelToVModelIec61850ModelCDC_Node_CSWI_Pos(TIec61850ModelCDC_DPC_Settings nodeM, DoublePointControl nodeVM)
         {
             nodeVM.InterlockingNodeName = nodeM.InterlockingLnName;
             nodeVM.SwitchingNodeName = nodeM.SwitchingLnName;
@@ -212,7 +212,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             nodeM.TimeConfirmed |= (UInt32)(nodeVM.Check_PositionReached ? (1 << 31) : 0); // SPC.ctlNumT
         }
 
-        public override void VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, DPC nodeVM)
+        public override void VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, DoublePointControl nodeVM)
         {
             nodeM.ValueIndex = (UInt16)(nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0);
             nodeM.Value2Index = (UInt16)(nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0);
@@ -220,7 +220,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             nodeM.TimeConfirmed |= (UInt32)(nodeVM.Check_PositionReached ? (1 << 31) : 0); // SPC.ctlNumT
         }
 
-        public override void VModelToModelIec61850ModelCDC_Node_CSWI_Pos(TIec61850ModelCDC_DPC_Settings nodeM, DPC nodeVM)
+        public override void VModelToModelIec61850ModelCDC_Node_CSWI_Pos(TIec61850ModelCDC_DPC_Settings nodeM, DoublePointControl nodeVM)
         {
             // An empty interlocking or switching node is stored as a null name.
             nodeM.InterlockingLnName = nodeVM.InterlockingNode?.Path;
