@@ -5,6 +5,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
     using System.Text;
     using System.Windows;
     using Properties;
+    using Localization = PeldeZa.Properties.Localization;
 
     /// <summary>
     /// Polled device of type Set3 over the FT3 protocol; its parameter list depends on the features

@@ -5,6 +5,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
     using System.Text;
     using System.Windows;
     using Properties;
+    using Localization = PeldeZa.Properties.Localization;
 
     /// <summary>
     /// Polled device of type SnaiderNSX over MODBUS: one poll status signal and one remote control,

@@ -20,6 +20,14 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 
         public abstract void InitNodes();
 
+        /// <summary>
+        /// Builds the attribute list once the attributes exist.
+        /// </summary>
+        public void Init()
+        {
+            InitNodes();
+        }
+
         public override void UpdateEditionCurrentNode()
         {
             base.UpdateEditionCurrentNode();

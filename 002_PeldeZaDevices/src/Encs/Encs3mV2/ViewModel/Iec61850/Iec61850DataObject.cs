@@ -19,6 +19,14 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
         {
         }
 
+        /// <summary>
+        /// A constructed attribute (e.g. AnalogueValue, Unit) that sits under a functional
+        /// constraint of its data object.
+        /// </summary>
+        public Iec61850DataObject(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory) : base(parentNode, fc, name, mandatory)
+        {
+        }
+
         public override TypeNode Type
         {
             get { return TypeNode.Iec61850DataObject; }
