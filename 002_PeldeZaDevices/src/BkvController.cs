@@ -7,21 +7,54 @@ using System.Collections.Generic;
 
 using Connection.Protocols;
 using Connection.Protocols.IEC101;
-using Connection.Protocols.Encs.EncsStatic;
+using Connection.Protocols.Encs;
 using Connection.Protocols.ProtocolEventArgs;
 
 using PeldeZa.Extensions;
 using PeldeZa.HexFormat;
 using PeldeZa.Devices.Bkv;
 using PeldeZa.Devices.Bkv.ViewModel;
-using PeldeZa.Devices.Bkv.Device;
 using PeldeZa.Devices.Bkv.Diagnostic;
-using PeldeZa.DeviceTemplates.Bkv;
-using PeldeZa.Diagnostic;
 using PeldeZa.Properties;
 
 namespace PeldeZa.Devices
 {
+    /// <summary>
+    /// The unit's service commands under the names this controller uses, with the codes of 001's
+    /// EncsStatic.BkvCommand.
+    /// </summary>
+    public enum BkvCommand : ushort
+    {
+        READ_SETTINGS = EncsStatic.BkvCommand.ReadSettings,
+        WRITE_SETTINGS = EncsStatic.BkvCommand.WriteSettings,
+        CLEAR_FLASH = EncsStatic.BkvCommand.FlushMemory,
+        CHECK_SETTINGS = EncsStatic.BkvCommand.CheckSettings,
+        READ_SERIAL_NUMBER = EncsStatic.BkvCommand.ReadSerialNumber,
+        WRITE_SERIAL_NUMBER = EncsStatic.BkvCommand.WriteSerialNumber,
+        WRITE_IED_MAC_ADDRESS = EncsStatic.BkvCommand.WriteMacAddress,
+        READ_IED_MAC_ADDRESS = EncsStatic.BkvCommand.ReadMacAddress,
+        WRITE_IED_MAC_ADDRESS_2 = EncsStatic.BkvCommand.WriteMacAddress2,
+        READ_IED_MAC_ADDRESS_2 = EncsStatic.BkvCommand.ReadMacAddress2,
+        WRITE_IEC101_TYPE = EncsStatic.BkvCommand.WriteProductionSettings,
+        PASSWORD = EncsStatic.BkvCommand.SendPassword,
+        ACTIVATE = EncsStatic.BkvCommand.Activate,
+        GPS_RESET = EncsStatic.BkvCommand.ResetGps,
+        SET_COORDINATES = EncsStatic.BkvCommand.SetCoordinates,
+        LOG_COMMAND = EncsStatic.BkvCommand.Log,
+        CMD_IDENTIFY = EncsStatic.BkvCommand.Identify
+    }
+
+    public static class BkvCommandExtensions
+    {
+        /// <summary>
+        /// The description of the same code in 001's command table.
+        /// </summary>
+        public static string GetDescription(this BkvCommand command)
+        {
+            return ((EncsStatic.BkvCommand)command).GetDescription();
+        }
+    }
+
     /// <summary>
     /// Drives a unit through a queue of commands sent one at a time over IEC 101. StackCommands[0]
     /// is always the command in flight. A reply is accepted only when it matches that head, and

@@ -1,4 +1,7 @@
+using System.Windows.Controls;
 using PeldeZa.Devices;
+using PeldeZa.Devices.Bkv;
+using PeldeZa.Devices.Bkv.Diagnostic.WpfUserControls;
 using PeldeZa.Devices.WpfUserControls.Flasher;
 using static PeldeZa.Devices.DevicesHelper;
 
@@ -7,6 +10,9 @@ namespace PeldeZa.Devices.Options
     public class BkvIec104ProtocolOptions : DeviceMainOption
     {
         #region Fields
+
+        private BkvProductionPanel _productionPanel;
+        private DiagnosticPanel _diagnosticPanel;
 
         #endregion
 
@@ -29,9 +35,35 @@ namespace PeldeZa.Devices.Options
             Panel.DataContext = device;
         }
 
+        /// <summary>
+        /// The BKV entry also shows the production panel (serial number, MAC, production settings)
+        /// and the diagnostic panel; both get the controller when the option is updated.
+        /// </summary>
+        public BkvIec104ProtocolOptions(ConfiguratorModel configModel, Bkv104 device, string name,
+            BkvProductionPanel productionPanel, DiagnosticPanel diagnosticPanel)
+            : this(configModel, device, name)
+        {
+            _productionPanel = productionPanel;
+            _diagnosticPanel = diagnosticPanel;
+        }
+
         #endregion
 
         #region Public methods
+
+        public override UserControl GetProductionPanel => _productionPanel;
+
+        public override UserControl GetDiagnosticPanel => _diagnosticPanel;
+
+        public override void UpdateProductionPanel()
+        {
+            _productionPanel?.SetDevice((BkvController)_device);
+        }
+
+        public override void UpdateDiagnosticPanel()
+        {
+            _diagnosticPanel?.SetDevice((BkvController)_device);
+        }
 
         /// <summary>
         /// Always reports BKV, whatever device was passed in.

@@ -1,3 +1,4 @@
+using System.Windows.Controls;
 using PeldeZa.Devices.WpfUserControls.Flasher;
 
 namespace PeldeZa.Devices.Options
@@ -5,6 +6,8 @@ namespace PeldeZa.Devices.Options
     public class NtpProtocolOptions : DeviceMainOption
     {
         #region Fields
+
+        private UserControl _diagnosticPanel;
 
         #endregion
 
@@ -25,10 +28,23 @@ namespace PeldeZa.Devices.Options
             Panel.DataContext = device;
         }
 
+        /// <summary>
+        /// The SNTP entry of a family that shows its diagnostic panel (the replies of the unit's
+        /// SNTP server).
+        /// </summary>
+        public NtpProtocolOptions(ConfiguratorModel configModel, NtpController device, string name, UserControl diagnosticPanel)
+            : this(configModel, device, name)
+        {
+            _diagnosticPanel = diagnosticPanel;
+        }
+
         #endregion
 
 
         #region Public methods
+
+        public override UserControl GetDiagnosticPanel => _diagnosticPanel;
+
 
         /// <summary>
         /// Throws InvalidCastException if Panel has been set to another control type.

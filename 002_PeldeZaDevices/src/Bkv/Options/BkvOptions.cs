@@ -11,7 +11,7 @@ namespace PeldeZa.Devices.Bkv.Options
 		private BkvProductionPanel _bkvProductionPanel { get; set; }
 
 		private Bkv.Diagnostic.WpfUserControls.DiagnosticPanel _diagnosticPanel { get; set; }
-		private Bkv.Diagnostic.WpfUserControls.NtpDiagnosticPanel _ntpDiagnosticPanel { get; set; }
+		private Bkv.Diagnostic.WpfUserControls.BkvDiagnosticPanel _ntpDiagnosticPanel { get; set; }
 		#endregion
 
 		/// <summary>
@@ -22,11 +22,11 @@ namespace PeldeZa.Devices.Bkv.Options
 		{
 			_bkvProductionPanel = new BkvProductionPanel();
 			_diagnosticPanel = new Bkv.Diagnostic.WpfUserControls.DiagnosticPanel();
-			_ntpDiagnosticPanel = new Bkv.Diagnostic.WpfUserControls.NtpDiagnosticPanel();
+			_ntpDiagnosticPanel = new Bkv.Diagnostic.WpfUserControls.BkvDiagnosticPanel(BkvNtp);
 			// The production panel gets no device here; SetDevice must be called on it elsewhere
 			// before use.
-			Options.Add(new BkvIec104Options(configModel, bkv104, $"Ethernet ({Localization.BasicSettings})", _bkvProductionPanel, _diagnosticPanel));
-			Options.Add(new BkvNtpOptions(configModel, BkvNtp, Localization.SntpDiagnostics, _ntpDiagnosticPanel));
+			Options.Add(new BkvIec104ProtocolOptions(configModel, bkv104, $"Ethernet ({Localization.BasicSettings})", _bkvProductionPanel, _diagnosticPanel));
+			Options.Add(new NtpProtocolOptions(configModel, BkvNtp, Localization.SntpDiagnostics, _ntpDiagnosticPanel));
 		}
 	}
 }
