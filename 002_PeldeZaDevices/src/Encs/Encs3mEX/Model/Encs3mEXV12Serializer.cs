@@ -18,13 +18,13 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         /// The bounds are two unsigned 32-bit values added at the end of each group record, upper
         /// bound first.
         /// </summary>
-        public virtual void UnPackGroupUpperBound(Encs.Model.TGroup_descriptor group) 
+        public virtual void UnPackGroupUpperBound(TGroup_descriptor group) 
             => group.gr_upper_bound = _reader.ReadUInt32(); 
 
-        public virtual void UnPackGroupLowerBound(Encs.Model.TGroup_descriptor group) 
+        public virtual void UnPackGroupLowerBound(TGroup_descriptor group) 
             => group.gr_lower_bound = _reader.ReadUInt32();
 
-        public override void UnPackGroup(Encs.Model.TGroup_descriptor group)
+        public override void UnPackGroup(TGroup_descriptor group)
         {
             UnPackGroupFirstUshort(group);
             // Two padding bytes that match the two zero bytes written in PackGroup.
@@ -45,17 +45,17 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             UnPackGroupLowerBound(group);
         }
 
-        public virtual void PackGroupUpperBound(Encs.Model.TGroup_descriptor group_descriptor) 
+        public virtual void PackGroupUpperBound(TGroup_descriptor group_descriptor) 
             => _bytes.AddRange(BitConverter.GetBytes(group_descriptor.gr_upper_bound));
 
-        public virtual void PackGroupLowerBound(Encs.Model.TGroup_descriptor group_descriptor)
+        public virtual void PackGroupLowerBound(TGroup_descriptor group_descriptor)
             => _bytes.AddRange(BitConverter.GetBytes(group_descriptor.gr_lower_bound));
 
         /// <summary>
         /// Mirror of UnPackGroup. The padding and field order must match or every group after this
         /// one is read at the wrong offset.
         /// </summary>
-        public override void PackGroup(Encs.Model.TGroup_descriptor group_descriptor)
+        public override void PackGroup(TGroup_descriptor group_descriptor)
         {
             PackGroupFirstUshort(group_descriptor);
             _bytes.AddRangeMask<byte>(2, 0); 

@@ -105,7 +105,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // (0 to 15). For example, 0x0035 gives channel 1, ASDU 0, COT 1, element 0 and
             // priority 3.
             var temp = _reader.ReadUInt16();
-            head_chanel.chanel_tuning.tuning = new Encs.Model.Ttuning();
+            head_chanel.chanel_tuning.tuning = new Ttuning();
             head_chanel.chanel_tuning.tuning.Len_of_chanel_adress = (byte)(temp & 0b_1);
             head_chanel.chanel_tuning.tuning.Len_of_ASDU_adress = (byte)((temp >> 1) & 0b_1);
             head_chanel.chanel_tuning.tuning.Len_of_COT = (byte)((temp >> 2) & 0b_1);

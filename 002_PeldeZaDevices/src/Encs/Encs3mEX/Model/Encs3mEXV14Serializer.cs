@@ -17,8 +17,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         public override void UnPackIec61850Standart()
         {
             DebugByteReader(_reader, "UnPackIec61850Standart");
-            _model.Iec61850.Standart = new Encs.Model.TIec61850SettingsStandart();
-            _model.Iec61850.Standart.Edition = (Encs.Model.Iec61850EditionEnum)_reader.ReadByte();
+            _model.Iec61850.Standart = new TIec61850SettingsStandart();
+            _model.Iec61850.Standart.Edition = (Iec61850EditionEnum)_reader.ReadByte();
             _model.Iec61850.Standart.IsCorporateProfile = _reader.ReadByte();
             _reader.ReadBytes(2);
         }
@@ -26,7 +26,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         public override void UnPackDeviceGooseSubscriberConfRev(Theading_device heading_device)
         {
             if (heading_device.GooseSubscriber == null)
-                heading_device.GooseSubscriber = new Encs.Model.TGooseSubscriber();
+                heading_device.GooseSubscriber = new TGooseSubscriber();
             // ConfRev is read from the same four raw bytes that other device types read as an IP
             // address.
             heading_device.GooseSubscriber.ConfRev = BitConverter.ToUInt32((heading_device.Tlong.ToArray()), 0);
@@ -35,7 +35,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         public override void UnPackDeviceIp(Theading_device heading_device)
         {
             if (heading_device.EthernetDevice == null)
-                heading_device.EthernetDevice = new Encs.Model.TEthernetDevice();
+                heading_device.EthernetDevice = new TEthernetDevice();
 
             heading_device.EthernetDevice.IP = new IpAddress2(heading_device.Tlong.ToArray());
         }

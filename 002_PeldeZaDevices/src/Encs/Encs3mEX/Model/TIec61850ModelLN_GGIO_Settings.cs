@@ -206,7 +206,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             };
 
             // Для уровня "None", учитывая на какую максимальную редакцию может быть настроен upper, выбираем DO
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == PeldeZa.Common.IEC.EInterfaceEditions.None)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 // No per-object parameters on the "None" level; only the seven indexed lists are
                 // exposed.

@@ -281,7 +281,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             };
 
             // Для уровня "None", учитывая на какую максимальную редакцию может быть настроен upper, выбираем DO
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == PeldeZa.Common.IEC.EInterfaceEditions.None)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 // Thirteen objects for the "None" level, in this fixed order; PNV, the averages,
                 // extremes and ENG objects are left out.

@@ -146,6 +146,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         public virtual string DeviceAddressHexString
         {
             get { return string.Format("0x{0}", Convert.ToString(DeviceAddress, 16).PadLeft(2, '0').ToUpper()); }
+            set { DeviceAddress = InputValueValidator.ConvertToUint16HexValid(value, DeviceAddress); }
         }
 
         private ushort _asduAddress;

@@ -109,7 +109,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             // Existing device reports are copied into the importer so later steps can match
             // configured parameters to a report by its settings.
             _importer.ReportsSettings.Clear();
-            foreach (Devices.Encs.Encs3mEX.ViewModel.Iec61850.ClientReportClass report in _mmsDevice.Client.Reports)
+            foreach (global::PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850.ClientReportClass report in _mmsDevice.Client.Reports)
             {
                 var ReportSettings = new Iec61850FileImporterReport();
 
@@ -332,7 +332,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                    imported.ControlObject.ModelOrder == preconfigured.ControlModel;
         }
 
-        private void ApplyReport(Devices.Encs.Encs3mEX.ViewModel.Iec61850.ClientReportClass report, Iec61850FileImporterReportProxy reportProxy)
+        private void ApplyReport(global::PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850.ClientReportClass report, Iec61850FileImporterReportProxy reportProxy)
         {
             report.Ld = reportProxy.Report.IedName + reportProxy.Report.LogicDeviceName;
             // Indexed reports get the instance suffix appended to the name path.
@@ -385,7 +385,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             var reports = _importer.SelectedReports.Where(x => x.ReportProxy != null).ToList();
             foreach (var reportSelected in reports)
             {
-                var report = new Devices.Encs.Encs3mEX.ViewModel.Iec61850.ClientReportClass(_viewModel);
+                var report = new global::PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850.ClientReportClass(_viewModel);
 
                 ApplyReport(report, reportSelected.ReportProxy);
 
@@ -398,7 +398,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             // longer list is left as it is.
             for (int i = _mmsDevice.Client.Reports.Count; i < _importer.MinReportCount; ++i)
             {
-                _mmsDevice.Client.Reports.Add(new Devices.Encs.Encs3mEX.ViewModel.Iec61850.ClientReportClass(_viewModel));
+                _mmsDevice.Client.Reports.Add(new global::PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850.ClientReportClass(_viewModel));
             }
         }
 

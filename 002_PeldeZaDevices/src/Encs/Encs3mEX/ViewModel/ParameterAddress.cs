@@ -17,7 +17,6 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         protected Encs3mEXViewModel _viewModel;
         protected ushort _address;
         protected string _addressName;
-        private readonly string _name;
         private readonly ParameterTypeEnum _parameterType;
 
         public ParameterAddress(string name, ParameterTypeEnum parameterType, Device device, Encs3mEXViewModel viewModel)
@@ -36,7 +35,16 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 
         public virtual ParameterTypeEnum ParameterType => _parameterType;
 
-        public virtual string Name => _name;
+        private string _name;
+        public virtual string Name
+        {
+            get { return _name; }
+            set
+            {
+                _name = value;
+                UpdateName();
+            }
+        }
 
         public string FullName => $"{ParentDevice?.Name} {AddressName}";
 
@@ -290,7 +298,6 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             Group = parameter.Group;
             for (int i = 0; i < ChannelAddresses.Count && i < parameter.ChannelAddresses.Count; i++)
             {
-                ChannelAddresses[i].Address = parameter.ChannelAddresses[i].Address;
                 ChannelAddresses[i].Enable = parameter.ChannelAddresses[i].Enable;
             }
             CopySpecific(parameter);

@@ -307,7 +307,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 
         public void AddDOFunction(string name)
         {
-            Devices.Common.View.CountWindow countWindow = new Devices.Common.View.CountWindow($"{Properties.Localization.Add} {name}");
+            global::PeldeZa.Devices.Common.View.CountWindow countWindow = new global::PeldeZa.Devices.Common.View.CountWindow($"{Properties.Localization.Add} {name}");
             // ShowDialog returns a nullable bool, and only an explicit true proceeds. Cancelling
             // or closing the window adds nothing.
             if (countWindow.ShowDialog() == true)
