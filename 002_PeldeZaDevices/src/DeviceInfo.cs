@@ -32,10 +32,10 @@ namespace PeldeZa.Devices
             Date = new DeviceDate();
         }
 
-        public DeviceInfo(DeviceVersion version, DeviceDate date)
+        public DeviceInfo(DeviceVersion version, DeviceDate time)
         {
             this.version = version;
-            Date = date;
+            Date = time;
         }
 
         /// <summary>

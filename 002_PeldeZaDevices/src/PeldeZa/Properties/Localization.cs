@@ -103,6 +103,8 @@ namespace PeldeZa.Properties
 
         public static string AddressingTable => ResourceManager.GetString("AddressingTable", resourceCulture);
 
+        public static string AdvanceIrigAFromPpsSignalComingFromTheGlonassOrGpsWithUnitNs => ResourceManager.GetString("AdvanceIrigAFromPpsSignalComingFromTheGlonassOrGpsWithUnitNs", resourceCulture);
+
         public static string Aet => ResourceManager.GetString("Aet", resourceCulture);
 
         public static string AiMappingSettings => ResourceManager.GetString("AiMappingSettings", resourceCulture);
@@ -154,6 +156,8 @@ namespace PeldeZa.Properties
         public static string ApparentPowerWithUnitVa => ResourceManager.GetString("ApparentPowerWithUnitVa", resourceCulture);
 
         public static string ArchivingTi => ResourceManager.GetString("ArchivingTi", resourceCulture);
+
+        public static string AsciiEncodingPassword => ResourceManager.GetString("AsciiEncodingPassword", resourceCulture);
 
         public static string AsduAddress => ResourceManager.GetString("AsduAddress", resourceCulture);
 
@@ -337,6 +341,8 @@ namespace PeldeZa.Properties
 
         public static string CpuPpsForwardOrReversePolarity => ResourceManager.GetString("CpuPpsForwardOrReversePolarity", resourceCulture);
 
+        public static string CpuPpsOffsetFromPpsSignalComingFromTheGlonassOrGpsWithUnitNs => ResourceManager.GetString("CpuPpsOffsetFromPpsSignalComingFromTheGlonassOrGpsWithUnitNs", resourceCulture);
+
         public static string CrcError => ResourceManager.GetString("CrcError", resourceCulture);
 
         public static string CreateHexError => ResourceManager.GetString("CreateHexError", resourceCulture);
@@ -384,8 +390,6 @@ namespace PeldeZa.Properties
         public static string Description => ResourceManager.GetString("Description", resourceCulture);
 
         public static string DescriptionEncm => ResourceManager.GetString("DescriptionEncm", resourceCulture);
-
-        public static string Devi => ResourceManager.GetString("Devi", resourceCulture);
 
         public static string DeviceSiriusRegisterConfirmAddressToolTip => ResourceManager.GetString("DeviceSiriusRegisterConfirmAddressToolTip", resourceCulture);
 
@@ -438,6 +442,8 @@ namespace PeldeZa.Properties
         public static string DevicesFrequencyPollingWithUnitMs => ResourceManager.GetString("DevicesFrequencyPollingWithUnitMs", resourceCulture);
 
         public static string DevicesFrequencyPoolingWithUnitMs => ResourceManager.GetString("DevicesFrequencyPoolingWithUnitMs", resourceCulture);
+
+        public static string DeviсeError => ResourceManager.GetString("DeviсeError", resourceCulture);
 
         public static string DiMappingSettings => ResourceManager.GetString("DiMappingSettings", resourceCulture);
 
@@ -1822,5 +1828,7 @@ namespace PeldeZa.Properties
         public static string signed => ResourceManager.GetString("signed", resourceCulture);
 
         public static string unsigned => ResourceManager.GetString("unsigned", resourceCulture);
+
+        public static string ТocVoltageFailure => ResourceManager.GetString("ТocVoltageFailure", resourceCulture);
     }
 }

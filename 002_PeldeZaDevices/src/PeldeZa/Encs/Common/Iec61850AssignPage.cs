@@ -9,7 +9,7 @@ using DelegateCommand = EnsCommon.DelegateCommand;
 
 namespace PeldeZa.Encs.Common
 {
-	public class Iec61850AssignPage : Devices.WizardPageControl
+	public class Iec61850AssignPage : WizardPageControl
 	{
 		private Iec61850FileImporter _importer;
 		private Iec61850MappingParameterTypeEnum _type;

@@ -1,4 +1,3 @@
-using PeldeZa.Devices;
 namespace PeldeZa.Encs.Common
 {
     public class Iec61850FileImportPage : WizardPageControl

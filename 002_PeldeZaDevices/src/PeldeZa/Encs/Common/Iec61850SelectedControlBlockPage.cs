@@ -1,4 +1,3 @@
-using PeldeZa.Devices;
 using System;
 
 namespace PeldeZa.Encs.Common

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using EnsCommon;
-using PeldeZa.Devices;
 
 namespace PeldeZa.Encs.Common
 {

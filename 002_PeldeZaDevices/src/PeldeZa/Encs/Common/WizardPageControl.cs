@@ -1,7 +1,6 @@
 using System.Windows.Controls;
-using PeldeZa.Encs.Common;
 
-namespace PeldeZa.Devices
+namespace PeldeZa.Encs.Common
 {
     /// <summary>
     /// One step of a WPF wizard: the view it shows (Control) and the hooks the navigator calls when
