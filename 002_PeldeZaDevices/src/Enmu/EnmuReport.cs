@@ -2,7 +2,6 @@ using PeldeZa.Devices.Enmu.ViewModel;
 using Excel = Microsoft.Office.Interop.Excel;
 using System;
 using BrateDex;
-using Localization = PeldeZa.Properties.Localization;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;

@@ -14,14 +14,36 @@ namespace PeldeZa.Devices.Enmu.ViewModel {
 		public Byte EnumIndex { get; set; }
 		public string ShortDescription { get; set; }
 		public string Description { get; set; }
-		public EnumDescriptor( byte _seqIndex, int _index, byte _enumIndex, string _shortDescription, string _description )
+		public EnumDescriptor( byte iEnumIndex, int iIndex, byte eCode, string sShortDescription, string sDescription )
 		{
-			SeqIndex = _seqIndex;
-			EnumIndex = _enumIndex;
-			Index = _index;
-			ShortDescription = _shortDescription;
-			Description = _description;
+			SeqIndex = iEnumIndex;
+			EnumIndex = eCode;
+			Index = iIndex;
+			ShortDescription = sShortDescription;
+			Description = sDescription;
 		}
+
+		/// <summary>
+		/// For the IEC 61850 value lists, filled through Index, Value, EnumIndex, Name and Text.
+		/// </summary>
+		public EnumDescriptor()
+		{
+		}
+
+		/// <summary>
+		/// The value an IEC 61850 list entry stands for.
+		/// </summary>
+		public Int32 Value { get; set; }
+
+		/// <summary>
+		/// ShortDescription under the name the IEC 61850 value lists use.
+		/// </summary>
+		public string Name { get => ShortDescription; set => ShortDescription = value; }
+
+		/// <summary>
+		/// Description under the name the IEC 61850 value lists use.
+		/// </summary>
+		public string Text { get => Description; set => Description = value; }
 
 		/// <summary>
 		/// The label properties are plain auto-properties with no notification, so after changing
@@ -42,11 +64,11 @@ namespace PeldeZa.Devices.Enmu.ViewModel {
 		public Byte TypeIndex { get; set; }
 		public TypePollingDeviceEnum Type { get; set; }
 		public string Description { get; set; }
-		public PollingDeviceDescriptor( byte typeIndex, TypePollingDeviceEnum type, string description )
+		public PollingDeviceDescriptor( byte iTypeIndex, TypePollingDeviceEnum eType, string sDescription )
 		{
-			TypeIndex = typeIndex;
-			Type = type;
-			Description = description;
+			TypeIndex = iTypeIndex;
+			Type = eType;
+			Description = sDescription;
 		}
 	}
 
@@ -59,12 +81,12 @@ namespace PeldeZa.Devices.Enmu.ViewModel {
 		public GroupTypeEnum GroupType { get; set; }
 		public Byte ShortDescription { get; set; }
 		public string Description { get; set; }
-		public KadrTypeDescriptor( KadrType _type, GroupTypeEnum _groupType, byte _shortDescription, string _description )
+		public KadrTypeDescriptor( KadrType iType, GroupTypeEnum gType, byte iCode, string sDescription )
 		{
-			Type = _type;
-			GroupType = _groupType;
-			ShortDescription = _shortDescription;
-			Description = _description;
+			Type = iType;
+			GroupType = gType;
+			ShortDescription = iCode;
+			Description = sDescription;
 		}
 	}
 
