@@ -3,7 +3,6 @@ using Connection.ConnectionServices;
 using Connection.Protocols.FT12;
 using Connection.Protocols.IEC101;
 using Connection.Protocols.IEC104;
-using EncsCommon;
 using System.IO.Ports;
 
 namespace PeldeZa.Devices

@@ -26,7 +26,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
         private DeviceMonitor104 _monitor104;
         // Настройки для Connection.Protocols.IEC104.IEC104
         private AsduSettings _asdusettings;
-        private Iec104Settings _iec104Settings;
+        private ViewModel.Iec104Settings _iec104Settings;
 
         /// <summary>
         /// Builds the monitor and TU defaults before Init runs. Nothing is bound until Init sets
@@ -140,7 +140,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
             }
         }
 
-        private EncsChannel GetChannelPooling()
+        private Channel GetChannelPooling()
         {
             var channel = _encsChannelAdressing.PoolingChannel;
             
@@ -154,7 +154,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
             return null;
         }
 
-        private void InitPooling(EncsChannel channel)
+        private void InitPooling(Channel channel)
         {
             // Settings are written again on every call, so a new IP or channel selection applies
             // to the next poll or command without restarting the monitor.

@@ -18,7 +18,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
         /// Signature of DragEventArgs.GetPosition and MouseEventArgs.GetPosition, so one row hit
         /// test serves both drop and drag.
         /// </summary>
-        public delegate Point GetPosition(IInputElement element);
+        public delegate System.Windows.Point GetPosition(IInputElement element);
         private int rowIndex = -1;
 
         public Iec61850ModelMappingView()
@@ -87,7 +87,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
         private bool GetMouseTargetRow(Visual theTarget, GetPosition position)
         {
             Rect rect = VisualTreeHelper.GetDescendantBounds(theTarget);
-            Point point = position((IInputElement)theTarget);
+            System.Windows.Point point = position((IInputElement)theTarget);
             return rect.Contains(point);
         }
 
