@@ -97,6 +97,19 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             }
         }
 
+        /// <summary>
+        /// The logical device the node belongs to.
+        /// </summary>
+        public LogicalDevice GetLd()
+        {
+            ModelNode node = this;
+            while (node != null && !(node is LogicalDevice))
+            {
+                node = node.ParentNode;
+            }
+            return node as LogicalDevice;
+        }
+
         public void UpdateName()
         {
             OnPropertyChanged(nameof(Name));

@@ -1,0 +1,20 @@
+using System.Collections.ObjectModel;
+
+namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
+{
+    /// <summary>
+    /// The report control blocks of the model.
+    /// </summary>
+    public class ReportClass : NotifyPropertyChanged
+    {
+        private readonly Iec61850Model _model;
+
+        public ReportClass(Iec61850Model model)
+        {
+            _model = model;
+            ListReports = new ObservableCollection<Report>();
+        }
+
+        public ObservableCollection<Report> ListReports { get; set; }
+    }
+}
