@@ -526,7 +526,7 @@ namespace PeldeZa.Devices
             switch (e.Type)
             {
                 // синхронизация времени
-                case IEC101ReceivedType.DTC2:
+                case IEC101ReceivedType.TimeSynchSuccess:
                     {
                         // A time-sync reply ends the session whatever is still queued.
                         var asdu = (Asdu)e.Object;
@@ -535,7 +535,7 @@ namespace PeldeZa.Devices
                         break;
                     }
                 // ошибка
-                case IEC101ReceivedType.DTC6:
+                case IEC101ReceivedType.TimeSynchError:
                     {
                         StopProtocol(LogMessageStatus.IN_PROGRESS, LogMessageType.ERROR, Localization.ErrorProtocol);
                         break;

@@ -137,7 +137,7 @@ namespace PeldeZa.Devices.Bkv
 			synch.Iec101Options = new Iec101BroadcastOptions();
 			synch.Iec101Options.Interval = port_config.interval_send_broadcast_synh101;
 			// The raw byte is cast straight to the enum with no range check.
-			synch.Iec101Options.BlockDataStructure = (Bradalia.Common.BlockDataStructure)port_config.option.broadcast_232_on_port;
+			synch.Iec101Options.BlockDataStructure = (PeldeZa.Encs.Common.BlockDataStructure)port_config.option.broadcast_232_on_port;
 		}
 
 		public override void VModelToModelGlobalEnableDisable()

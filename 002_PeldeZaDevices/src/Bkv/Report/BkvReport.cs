@@ -159,7 +159,7 @@ namespace PeldeZa.Devices.Bkv.Report
 
             // Adds one row per extra property, in the order the collection gives them. An empty
             // collection adds nothing.
-            foreach(var item in _viewModel.devInfo.additionalProperties)
+            foreach(var item in _viewModel.devInfo.GetAdditionalProperties())
             {
                 row = CreateRow(item.name, item.value);
                 currentRowGroup.Rows.Add(row);
