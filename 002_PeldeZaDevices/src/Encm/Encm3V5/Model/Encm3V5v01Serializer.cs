@@ -1,7 +1,1457 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PeldeZa.Devices.Common;
+
 namespace PeldeZa.Devices.Encm.Encm3V5.Model
 {
+    /// <summary>
+    /// Layout of settings version 1, which the later versions extend: the sections in the order of
+    /// DeserializeList, each record field by field (see Encm3V5BinarySerializer), then the named
+    /// parts that later versions give their own byte layout (the Pack*/UnPack* hooks, written
+    /// symmetrically: here most of them add nothing, because the record they belong to is already
+    /// written whole). The heap is read first and written after the sections; the IEC 61850 part
+    /// follows it on devices that support IEC 61850.
+    /// </summary>
     public class Encm3V5v01Serializer : Encm3V5BinarySerializer
     {
+        /// <summary>
+        /// Тип логического узла в куче модели МЭК 61850
+        /// </summary>
+        public enum TIec61850ModelLNTypeEnum
+        {
+            None,
+            CSWI,
+            GGIO
+        }
+
         protected override Encm3V5Version Version => Encm3V5Version.V01;
+
+        public override void DeserializeList()
+        {
+            UnPackHeap();
+            UnPackDeviceInfo();
+            UnPackMyIp();
+            UnPackGlobalEnableDisable();
+            UnPackPassword();
+            UnPackGprsSettings();
+            UnPackInfoString();
+            UnPackEthernetDefine();
+            UnPackRoutingTable();
+            UnPackNatTable();
+            UnPackGlobal104();
+            UnPackTuWaitRingModem();
+            UnPackEphemeralPort();
+            UnPackChannels();
+            UnPackUarts();
+            UnPackUdp();
+            UnPackUdpSnmpPorts();
+            UnPackUdpSnmp();
+            UnPackCommonAskTime();
+            UnPackDevices();
+            UnPackTsOprosDescripter();
+            UnPackNtp();
+            UnPackAvr();
+            UnPackSnmpTraps();
+            UnPackParametersTi();
+            UnPackParametersTs();
+            UnPackParametersTsOprosa();
+            UnPackParametersTu();
+            UnPackParametersSp();
+            UnPackGroupTiParameters();
+            UnPackGroupTsParameters();
+            UnPackGroups();
+            UnPackReserveParametersAdressing();
+            UnPackCoeff();
+            UnPackHeapStructures();
+
+            if (PeldeZa.Devices.Encm.Encm3V5.ViewModel.Encm3V5Features.Iec61850_IsSupport(_model.deviceInfo.DeviceID))
+            {
+                UnPackIec61850();
+            }
+        }
+
+        public override void SerializeList()
+        {
+            PackDeviceInfo();
+            PackMyIp();
+            PackGlobalEnableDisable();
+            PackPassword();
+            PackGprsSettings();
+            PackInfoString();
+            PackEthernetDefine();
+            PackRoutingTable();
+            PackNatTable();
+            PackGlobal104();
+            PackTuWaitRingModem();
+            PackEphemeralPort();
+            PackChannels();
+            PackUarts();
+            PackUdp();
+            PackUdpSnmpPorts();
+            PackUdpSnmp();
+            PackCommonAskTime();
+            PackDevices();
+            PackTsOprosDescripter();
+            PackNtp();
+            PackAvr();
+            PackSnmpTraps();
+            PackParametersTi();
+            PackParametersTs();
+            PackParametersTsOprosa();
+            PackParametersTu();
+            PackParametersSp();
+            PackGroupTiParameters();
+            PackGroupTsParameters();
+            PackGroups();
+            PackReserveParametersAdressing();
+            PackCoeff();
+            PackHeap();
+
+            if (PeldeZa.Devices.Encm.Encm3V5.ViewModel.Encm3V5Features.Iec61850_IsSupport(_model.deviceInfo.DeviceID))
+            {
+                PackIec61850();
+            }
+        }
+
+        #region Sections written whole
+
+        public virtual void PackMyIp()
+        {
+            PackValue(_bytes, _model.MyIP, typeof(List<IpAddress2>));
+        }
+
+        public virtual void UnPackMyIp()
+        {
+            _model.MyIP = (List<IpAddress2>)UnPackValue(_reader, typeof(List<IpAddress2>));
+        }
+
+        public virtual void PackGlobalEnableDisable()
+        {
+            PackValue(_bytes, _model.EnableDisable, typeof(TGlobalEnableDisable));
+        }
+
+        public virtual void UnPackGlobalEnableDisable()
+        {
+            _model.EnableDisable = (TGlobalEnableDisable)UnPackValue(_reader, typeof(TGlobalEnableDisable));
+        }
+
+        public virtual void PackPassword()
+        {
+            PackValue(_bytes, _model.password, typeof(string));
+        }
+
+        public virtual void UnPackPassword()
+        {
+            _model.password = (string)UnPackValue(_reader, typeof(string));
+        }
+
+        public virtual void PackInfoString()
+        {
+            PackValue(_bytes, _model.info_string, typeof(string));
+        }
+
+        public virtual void UnPackInfoString()
+        {
+            _model.info_string = (string)UnPackValue(_reader, typeof(string));
+        }
+
+        public virtual void PackEthernetDefine()
+        {
+            PackValue(_bytes, _model.ethernet_define, typeof(List<Tethernet_define>));
+        }
+
+        public virtual void UnPackEthernetDefine()
+        {
+            _model.ethernet_define = (List<Tethernet_define>)UnPackValue(_reader, typeof(List<Tethernet_define>));
+        }
+
+        public virtual void PackRoutingTable()
+        {
+            PackValue(_bytes, _model.Routing_Table, typeof(List<TRouting_Table>));
+        }
+
+        public virtual void UnPackRoutingTable()
+        {
+            _model.Routing_Table = (List<TRouting_Table>)UnPackValue(_reader, typeof(List<TRouting_Table>));
+        }
+
+        public virtual void PackTuWaitRingModem()
+        {
+            PackValue(_bytes, _model.TU_wait_ring_modem, typeof(uint));
+        }
+
+        public virtual void UnPackTuWaitRingModem()
+        {
+            _model.TU_wait_ring_modem = (uint)UnPackValue(_reader, typeof(uint));
+        }
+
+        public virtual void PackUarts()
+        {
+            PackValue(_bytes, _model.uart_roms, typeof(List<TXR16L788_config>));
+        }
+
+        public virtual void UnPackUarts()
+        {
+            _model.uart_roms = (List<TXR16L788_config>)UnPackValue(_reader, typeof(List<TXR16L788_config>));
+        }
+
+        public virtual void PackUdp()
+        {
+            PackValue(_bytes, _model.Port_udp, typeof(List<TPORT_udp>));
+        }
+
+        public virtual void UnPackUdp()
+        {
+            _model.Port_udp = (List<TPORT_udp>)UnPackValue(_reader, typeof(List<TPORT_udp>));
+        }
+
+        public virtual void PackUdpSnmpPorts()
+        {
+            PackValue(_bytes, _model.Port_udp_snmp, typeof(List<TPORT_udp_snmp>));
+        }
+
+        public virtual void UnPackUdpSnmpPorts()
+        {
+            _model.Port_udp_snmp = (List<TPORT_udp_snmp>)UnPackValue(_reader, typeof(List<TPORT_udp_snmp>));
+        }
+
+        public virtual void PackUdpSnmp()
+        {
+            PackValue(_bytes, _model.udp_snmp, typeof(List<Tudp_snmp>));
+        }
+
+        public virtual void UnPackUdpSnmp()
+        {
+            _model.udp_snmp = (List<Tudp_snmp>)UnPackValue(_reader, typeof(List<Tudp_snmp>));
+        }
+
+        public virtual void PackCommonAskTime()
+        {
+            PackValue(_bytes, _model.common_ask_time, typeof(ushort));
+        }
+
+        public virtual void UnPackCommonAskTime()
+        {
+            _model.common_ask_time = (ushort)UnPackValue(_reader, typeof(ushort));
+        }
+
+        public virtual void PackTsOprosDescripter()
+        {
+            PackValue(_bytes, _model.TC_opr_descriptor, typeof(TTC_opr_descriptor));
+        }
+
+        public virtual void UnPackTsOprosDescripter()
+        {
+            _model.TC_opr_descriptor = (TTC_opr_descriptor)UnPackValue(_reader, typeof(TTC_opr_descriptor));
+        }
+
+        public virtual void PackNtp()
+        {
+            PackValue(_bytes, _model.NTPs_adj, typeof(List<TNTP_adj>));
+        }
+
+        public virtual void UnPackNtp()
+        {
+            _model.NTPs_adj = (List<TNTP_adj>)UnPackValue(_reader, typeof(List<TNTP_adj>));
+        }
+
+        public virtual void PackAvr()
+        {
+            PackValue(_bytes, _model.AVR_adj, typeof(TAVR));
+        }
+
+        public virtual void UnPackAvr()
+        {
+            _model.AVR_adj = (TAVR)UnPackValue(_reader, typeof(TAVR));
+        }
+
+        public virtual void PackParametersTi()
+        {
+            PackValue(_bytes, _model.convert_table_TI, typeof(Tconvert_table));
+        }
+
+        public virtual void UnPackParametersTi()
+        {
+            _model.convert_table_TI = (Tconvert_table)UnPackValue(_reader, typeof(Tconvert_table));
+        }
+
+        public virtual void PackParametersTsOprosa()
+        {
+            PackValue(_bytes, _model.convert_table_TC_opr, typeof(Tconvert_table));
+        }
+
+        public virtual void UnPackParametersTsOprosa()
+        {
+            _model.convert_table_TC_opr = (Tconvert_table)UnPackValue(_reader, typeof(Tconvert_table));
+        }
+
+        public virtual void PackParametersSp()
+        {
+            PackValue(_bytes, _model.convert_table_SP, typeof(Tconvert_table_SP));
+        }
+
+        public virtual void UnPackParametersSp()
+        {
+            _model.convert_table_SP = (Tconvert_table_SP)UnPackValue(_reader, typeof(Tconvert_table_SP));
+        }
+
+        public virtual void PackGroupTiParameters()
+        {
+            PackValue(_bytes, _model.groupTI_parameters, typeof(List<byte>));
+        }
+
+        public virtual void UnPackGroupTiParameters()
+        {
+            _model.groupTI_parameters = (List<byte>)UnPackValue(_reader, typeof(List<byte>));
+        }
+
+        public virtual void PackGroupTsParameters()
+        {
+            PackValue(_bytes, _model.groupTC_parameters, typeof(List<byte>));
+        }
+
+        public virtual void UnPackGroupTsParameters()
+        {
+            _model.groupTC_parameters = (List<byte>)UnPackValue(_reader, typeof(List<byte>));
+        }
+
+        public virtual void PackGroups()
+        {
+            PackValue(_bytes, _model.Group_descriptor, typeof(List<TGroup_descriptor>));
+        }
+
+        public virtual void UnPackGroups()
+        {
+            _model.Group_descriptor = (List<TGroup_descriptor>)UnPackValue(_reader, typeof(List<TGroup_descriptor>));
+        }
+
+        public virtual void PackReserveParametersAdressing()
+        {
+            PackValue(_bytes, _model.convert_adress_table, typeof(Tconvert_adress_table));
+        }
+
+        public virtual void UnPackReserveParametersAdressing()
+        {
+            _model.convert_adress_table = (Tconvert_adress_table)UnPackValue(_reader, typeof(Tconvert_adress_table));
+        }
+
+        #endregion
+
+        #region Device info
+
+        /// <summary>
+        /// Версия (4 байта) и идентификатор устройства (4 байта)
+        /// </summary>
+        public virtual void PackDeviceInfo()
+        {
+            var info = _model.deviceInfo ?? new DeviceInfo();
+            _bytes.AddRange(BitConverter.GetBytes((info.version ?? new DeviceVersion()).GetVersion()));
+            _bytes.AddRange(BitConverter.GetBytes(info.DeviceID));
+        }
+
+        public virtual void UnPackDeviceInfo()
+        {
+            var version = new DeviceVersion(_reader.ReadUInt32());
+            _model.deviceInfo = new DeviceInfo(version, _reader.ReadUInt32());
+        }
+
+        #endregion
+
+        #region GPRS
+
+        public virtual void PackGprsSettings()
+        {
+            var list = _model.gprs_settings_list ?? new List<TROM_gprs_settings>();
+            if (list.Count == 0 && _model.gprs_settings != null)
+                list = new List<TROM_gprs_settings> { _model.gprs_settings };
+            _bytes.Add((byte)list.Count);
+            foreach (var gprs in list)
+                PackGprs(gprs);
+        }
+
+        public virtual void UnPackGprsSettings()
+        {
+            int count = _reader.ReadByte();
+            _model.gprs_settings_list = new List<TROM_gprs_settings>();
+            for (int i = 0; i < count; i++)
+            {
+                var gprs = new TROM_gprs_settings();
+                UnPackGprs(gprs);
+                _model.gprs_settings_list.Add(gprs);
+            }
+            _model.gprs_settings = _model.gprs_settings_list.FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Блок GPRS: порядок частей общий для записи и чтения
+        /// </summary>
+        public virtual void PackGprs(TROM_gprs_settings gprs)
+        {
+            PackGprsSettingsResetTimeout(gprs);
+            PackGprsSettingsCsdGprs(gprs);
+            PackGprsSettingsInfoString(gprs);
+            PackGprsSettingsAuthorization(gprs);
+            PackGprsSettingsCommon(gprs);
+            PackGprsSettingsPing(gprs);
+            PackGprsSettingsRingTimeout(gprs);
+            PackGprsSettingsWismo(gprs);
+            PackGprsSettingsAnswers(gprs);
+            PackGprsSettingsCommands(gprs);
+            PackGprsSettingsMessages(gprs);
+        }
+
+        public virtual void UnPackGprs(TROM_gprs_settings gprs)
+        {
+            UnPackGprsSettingsResetTimeout(gprs);
+            UnPackGprsSettingsCsdGprs(gprs);
+            UnPackGprsSettingsInfoString(gprs);
+            UnPackGprsSettingsAuthorization(gprs);
+            UnPackGprsSettingsCommon(gprs);
+            UnPackGprsSettingsPing(gprs);
+            UnPackGprsSettingsRingTimeout(gprs);
+            UnPackGprsSettingsWismo(gprs);
+            UnPackGprsSettingsAnswers(gprs);
+            UnPackGprsSettingsCommands(gprs);
+            UnPackGprsSettingsMessages(gprs);
+        }
+
+        public virtual void PackGprsSettingsResetTimeout(TROM_gprs_settings gprs)
+        {
+            _bytes.AddRange(BitConverter.GetBytes(gprs.TCP_without_receive_Timeout));
+            _bytes.Add(gprs.num_Init_to_next_sim);
+            _bytes.Add(gprs.Reserv1);
+        }
+
+        public virtual void UnPackGprsSettingsResetTimeout(TROM_gprs_settings gprs)
+        {
+            gprs.TCP_without_receive_Timeout = _reader.ReadUInt32();
+            gprs.num_Init_to_next_sim = _reader.ReadByte();
+            gprs.Reserv1 = _reader.ReadByte();
+        }
+
+        public virtual void PackGprsSettingsCsdGprs(TROM_gprs_settings gprs)
+        {
+            PackValue(_bytes, gprs.csd_gprs, typeof(Tcsd_gprs));
+        }
+
+        public virtual void UnPackGprsSettingsCsdGprs(TROM_gprs_settings gprs)
+        {
+            gprs.csd_gprs = (Tcsd_gprs)UnPackValue(_reader, typeof(Tcsd_gprs));
+        }
+
+        public virtual void PackGprsSettingsInfoString(TROM_gprs_settings gprs)
+        {
+            PackValue(_bytes, gprs.string_of_location, typeof(string));
+        }
+
+        public virtual void UnPackGprsSettingsInfoString(TROM_gprs_settings gprs)
+        {
+            gprs.string_of_location = (string)UnPackValue(_reader, typeof(string));
+        }
+
+        /// <summary>
+        /// Имя пользователя, пароль и APN
+        /// </summary>
+        public virtual void PackGprsSettingsAuthorization(TROM_gprs_settings gprs)
+        {
+            PackValue(_bytes, gprs.user_name_string, typeof(string));
+            PackValue(_bytes, gprs.password_string, typeof(string));
+            PackValue(_bytes, gprs.APN, typeof(string));
+        }
+
+        public virtual void UnPackGprsSettingsAuthorization(TROM_gprs_settings gprs)
+        {
+            gprs.user_name_string = (string)UnPackValue(_reader, typeof(string));
+            gprs.password_string = (string)UnPackValue(_reader, typeof(string));
+            gprs.APN = (string)UnPackValue(_reader, typeof(string));
+        }
+
+        public virtual void PackGprsSettingsCommon(TROM_gprs_settings gprs)
+        {
+            _bytes.AddRange(BitConverter.GetBytes(gprs.num_seconds_in_PPP_to_next_sim));
+            _bytes.AddRange(BitConverter.GetBytes(gprs.Reserv2));
+            _bytes.Add(gprs.repeat_answer);
+            _bytes.Add(gprs.reset_command);
+            _bytes.AddRange(BitConverter.GetBytes(gprs.BaudRateGSM));
+            _bytes.AddRange(BitConverter.GetBytes(gprs.TIMEOUT_TCP_MODBUS));
+            _bytes.AddRange(BitConverter.GetBytes(gprs.shift_from_UTC));
+        }
+
+        public virtual void UnPackGprsSettingsCommon(TROM_gprs_settings gprs)
+        {
+            gprs.num_seconds_in_PPP_to_next_sim = _reader.ReadUInt16();
+            gprs.Reserv2 = _reader.ReadUInt16();
+            gprs.repeat_answer = _reader.ReadByte();
+            gprs.reset_command = _reader.ReadByte();
+            gprs.BaudRateGSM = _reader.ReadUInt32();
+            gprs.TIMEOUT_TCP_MODBUS = _reader.ReadUInt32();
+            gprs.shift_from_UTC = _reader.ReadInt16();
+        }
+
+        public virtual void PackGprsSettingsPing(TROM_gprs_settings gprs)
+        {
+            PackValue(_bytes, gprs.Ping, typeof(TPing));
+        }
+
+        public virtual void UnPackGprsSettingsPing(TROM_gprs_settings gprs)
+        {
+            gprs.Ping = (TPing)UnPackValue(_reader, typeof(TPing));
+        }
+
+        public virtual void PackGprsSettingsRingTimeout(TROM_gprs_settings gprs)
+        {
+            _bytes.Add(gprs.RING_timeout);
+            _bytes.Add(gprs.NO_CARRIER_answer);
+        }
+
+        public virtual void UnPackGprsSettingsRingTimeout(TROM_gprs_settings gprs)
+        {
+            gprs.RING_timeout = _reader.ReadByte();
+            gprs.NO_CARRIER_answer = _reader.ReadByte();
+        }
+
+        public virtual void PackGprsSettingsWismo(TROM_gprs_settings gprs)
+        {
+            PackValue(_bytes, gprs.programming_Wismo, typeof(Tprogramming_Wismo));
+        }
+
+        public virtual void UnPackGprsSettingsWismo(TROM_gprs_settings gprs)
+        {
+            gprs.programming_Wismo = (Tprogramming_Wismo)UnPackValue(_reader, typeof(Tprogramming_Wismo));
+        }
+
+        /// <summary>
+        /// Ответы, команды и сообщения: число записей хранится вместе со списком
+        /// </summary>
+        public virtual void PackGprsSettingsAnswers(TROM_gprs_settings gprs)
+        {
+            PackValue(_bytes, gprs.Answers, gprs.Answers?.GetType() ?? typeof(System.Collections.ObjectModel.ObservableCollection<TAnswer>));
+        }
+
+        public virtual void UnPackGprsSettingsAnswers(TROM_gprs_settings gprs)
+        {
+            gprs.Answers = (System.Collections.ObjectModel.ObservableCollection<TAnswer>)UnPackValue(_reader, typeof(System.Collections.ObjectModel.ObservableCollection<TAnswer>));
+            gprs.numb_of_answer = (ushort)gprs.Answers.Count;
+        }
+
+        public virtual void PackGprsSettingsCommands(TROM_gprs_settings gprs)
+        {
+            PackValue(_bytes, gprs.Commands, typeof(System.Collections.ObjectModel.ObservableCollection<TCommand>));
+        }
+
+        public virtual void UnPackGprsSettingsCommands(TROM_gprs_settings gprs)
+        {
+            gprs.Commands = (System.Collections.ObjectModel.ObservableCollection<TCommand>)UnPackValue(_reader, typeof(System.Collections.ObjectModel.ObservableCollection<TCommand>));
+            gprs.numb_of_command = (ushort)gprs.Commands.Count;
+        }
+
+        public virtual void PackGprsSettingsMessages(TROM_gprs_settings gprs)
+        {
+            PackValue(_bytes, gprs.Messages, typeof(System.Collections.ObjectModel.ObservableCollection<TMessage>));
+        }
+
+        public virtual void UnPackGprsSettingsMessages(TROM_gprs_settings gprs)
+        {
+            gprs.Messages = (System.Collections.ObjectModel.ObservableCollection<TMessage>)UnPackValue(_reader, typeof(System.Collections.ObjectModel.ObservableCollection<TMessage>));
+            gprs.numb_of_message = (ushort)gprs.Messages.Count;
+        }
+
+        #endregion
+
+        #region Network
+
+        public virtual void PackNatTable()
+        {
+            PackValue(_bytes, _model.NAT_Table, typeof(List<TNAT_Table>));
+            PackValue(_bytes, _model.NAT_UDP_Table, typeof(List<TNAT_Table>));
+        }
+
+        public virtual void UnPackNatTable()
+        {
+            _model.NAT_Table = (List<TNAT_Table>)UnPackValue(_reader, typeof(List<TNAT_Table>));
+            _model.NAT_UDP_Table = (List<TNAT_Table>)UnPackValue(_reader, typeof(List<TNAT_Table>));
+        }
+
+        public virtual void PackGlobal104()
+        {
+            PackValue(_bytes, _model.global_104eth, typeof(Tglobal_104));
+            PackValue(_bytes, _model.global_104gprs, typeof(Tglobal_104));
+        }
+
+        public virtual void UnPackGlobal104()
+        {
+            _model.global_104eth = (Tglobal_104)UnPackValue(_reader, typeof(Tglobal_104));
+            _model.global_104gprs = (Tglobal_104)UnPackValue(_reader, typeof(Tglobal_104));
+        }
+
+        public virtual void PackEphemeralPort()
+        {
+            _bytes.AddRange(BitConverter.GetBytes(_model.EPHEMERAL_PORT_START));
+            _bytes.AddRange(BitConverter.GetBytes(_model.EPHEMERAL_PORT_END));
+        }
+
+        public virtual void UnPackEphemeralPort()
+        {
+            _model.EPHEMERAL_PORT_START = _reader.ReadUInt16();
+            _model.EPHEMERAL_PORT_END = _reader.ReadUInt16();
+        }
+
+        #endregion
+
+        #region Channels
+
+        public virtual void PackChannels()
+        {
+            var channels = _model.head_chanels ?? new List<Thead_chanel>();
+            _bytes.AddRange(BitConverter.GetBytes((ushort)channels.Count));
+            foreach (var head_chanel in channels)
+            {
+                PackValue(_bytes, head_chanel, typeof(Thead_chanel));
+                PackChannelTlinkTuning(head_chanel);
+                PackChannelAddressing(head_chanel);
+                _bytes.AddRange(BitConverter.GetBytes(PackChannelEnabledisableFirstByte(head_chanel)));
+            }
+        }
+
+        public virtual void UnPackChannels()
+        {
+            int count = _reader.ReadUInt16();
+            _model.head_chanels = new List<Thead_chanel>();
+            for (int i = 0; i < count; i++)
+            {
+                var head_chanel = (Thead_chanel)UnPackValue(_reader, typeof(Thead_chanel)) ?? new Thead_chanel();
+                UnPackChannelTlinkTuning(head_chanel);
+                UnPackChannelAddressing(head_chanel);
+                UnPackChannelEnabledisableFirstByte(head_chanel, _reader.ReadUInt32());
+                _model.head_chanels.Add(head_chanel);
+            }
+        }
+
+        public virtual void PackChannelTlinkTuning(Thead_chanel head_chanel)
+        {
+            PackChannelTlinkTuningAddress(head_chanel);
+            PackChannelTlinkTuningTuning(head_chanel);
+        }
+
+        public virtual void UnPackChannelTlinkTuning(Thead_chanel head_chanel)
+        {
+            UnPackChannelTlinkTuningAddress(head_chanel);
+            UnPackChannelTlinkTuningTuning(head_chanel);
+        }
+
+        /// <summary>
+        /// Адрес канала и ASDU
+        /// </summary>
+        public virtual void PackChannelTlinkTuningAddress(Thead_chanel head_chanel)
+        {
+            _bytes.AddRange(BitConverter.GetBytes(head_chanel.chanel_tuning?.address_device ?? 0));
+            _bytes.AddRange(BitConverter.GetBytes(head_chanel.chanel_tuning?.ASDU_address ?? 0));
+        }
+
+        public virtual void UnPackChannelTlinkTuningAddress(Thead_chanel head_chanel)
+        {
+            ushort address = _reader.ReadUInt16();
+            ushort asdu = _reader.ReadUInt16();
+            if (head_chanel.chanel_tuning == null) head_chanel.chanel_tuning = new Tlink_tuning();
+            head_chanel.chanel_tuning.address_device = address;
+            head_chanel.chanel_tuning.ASDU_address = asdu;
+        }
+
+        /// <summary>
+        /// Длины полей МЭК 101 (в записи канала)
+        /// </summary>
+        public virtual void PackChannelTlinkTuningTuning(Thead_chanel head_chanel)
+        {
+        }
+
+        public virtual void UnPackChannelTlinkTuningTuning(Thead_chanel head_chanel)
+        {
+        }
+
+        /// <summary>
+        /// Начальные адреса канала (в записи канала)
+        /// </summary>
+        public virtual void PackChannelAddressing(Thead_chanel head_chanel)
+        {
+        }
+
+        public virtual void UnPackChannelAddressing(Thead_chanel head_chanel)
+        {
+        }
+
+        /// <summary>
+        /// Первый байт разрешений канала (в записи канала); версии с битовой раскладкой его задают
+        /// </summary>
+        public virtual UInt32 PackChannelEnabledisableFirstByte(Thead_chanel head_chanel)
+        {
+            return 0;
+        }
+
+        public virtual void UnPackChannelEnabledisableFirstByte(Thead_chanel head_chanel, uint enabledisable)
+        {
+        }
+
+        /// <summary>
+        /// Маска каналов: по биту на канал, 16 бит
+        /// </summary>
+        public virtual void PackChannelMask(List<byte> mask)
+        {
+            ushort value = 0;
+            for (int i = 0; i < 16 && mask != null && i < mask.Count; i++)
+                if (mask[i] != 0) value |= (ushort)(1 << i);
+            _bytes.AddRange(BitConverter.GetBytes(value));
+        }
+
+        public virtual void UnPackChannelMask(List<byte> mask, UInt16 value)
+        {
+            mask.Clear();
+            for (int i = 0; i < 16; i++)
+                mask.Add((byte)((value >> i) & 1));
+        }
+
+        #endregion
+
+        #region Devices
+
+        public virtual void PackDevices()
+        {
+            var devices = _model.heading_devices ?? new List<Theading_device>();
+            _bytes.AddRange(BitConverter.GetBytes((ushort)devices.Count));
+            foreach (var heading_device in devices)
+                PackDevice(heading_device);
+        }
+
+        public virtual void UnPackDevices()
+        {
+            int count = _reader.ReadUInt16();
+            _model.heading_devices = new List<Theading_device>();
+            for (int i = 0; i < count; i++)
+                _model.heading_devices.Add(UnPackDevice());
+        }
+
+        /// <summary>
+        /// Запись устройства, затем части, которые версии раскладывают сами
+        /// </summary>
+        public virtual void PackDevice(Theading_device heading_device)
+        {
+            PackValue(_bytes, heading_device, typeof(Theading_device));
+            PackDeviceTuning(heading_device);
+            PackDeviceIp(heading_device);
+            PackDevicePassword(heading_device);
+            PackDeviceParametersStartAndCountAddress(heading_device);
+            PackDeviceSpecificRes1(heading_device);
+            PackDeviceSpecificRes2(heading_device);
+            PackDeviceSpecificRes3(heading_device);
+            PackDeviceSpecificRes4(heading_device);
+        }
+
+        public virtual Theading_device UnPackDevice()
+        {
+            var heading_device = (Theading_device)UnPackValue(_reader, typeof(Theading_device)) ?? new Theading_device();
+            UnPackDeviceTuning(heading_device);
+            UnPackDeviceIp(heading_device);
+            UnPackDevicePassword(heading_device);
+            UnPackDeviceParametersStartAndCountAddress(heading_device);
+            UnPackDeviceSpecificRes1(heading_device);
+            UnPackDeviceSpecificRes2(heading_device);
+            UnPackDeviceSpecificRes3(heading_device);
+            UnPackDeviceSpecificRes4(heading_device);
+            return heading_device;
+        }
+
+        public virtual void PackDeviceParametersStartAndCountAddress(Theading_device heading_device)
+        {
+            PackDeviceParametersTsStartAddress(heading_device);
+            PackDeviceParametersTsOprosaStartAddress(heading_device);
+            PackDeviceParametersTiStartAddress(heading_device);
+            PackDeviceParametersNumTs(heading_device);
+            PackDeviceParametersNumTsOprosa(heading_device);
+            PackDeviceParametersNumTi(heading_device);
+            PackDeviceParametersNumTu(heading_device);
+        }
+
+        public virtual void UnPackDeviceParametersStartAndCountAddress(Theading_device heading_device)
+        {
+            UnPackDeviceParametersTsStartAddress(heading_device);
+            UnPackDeviceParametersTsOprosaStartAddress(heading_device);
+            UnPackDeviceParametersTiStartAddress(heading_device);
+            UnPackDeviceParametersNumTs(heading_device);
+            UnPackDeviceParametersNumTsOprosa(heading_device);
+            UnPackDeviceParametersNumTi(heading_device);
+            UnPackDeviceParametersNumTu(heading_device);
+        }
+
+        #region Parts of the device record (written with the record; later versions lay some out themselves)
+
+        public virtual void PackDeviceTuning(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceTuning(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceIp(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceIp(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDevicePassword(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDevicePassword(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceParametersTsStartAddress(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceParametersTsStartAddress(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceParametersTsOprosaStartAddress(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceParametersTsOprosaStartAddress(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceParametersTiStartAddress(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceParametersTiStartAddress(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceParametersNumTs(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceParametersNumTs(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceParametersNumTsOprosa(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceParametersNumTsOprosa(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceParametersNumTi(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceParametersNumTi(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceParametersNumTu(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceParametersNumTu(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceSpecificRes1(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceSpecificRes1(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceSpecificRes2(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceSpecificRes2(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceSpecificRes3(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceSpecificRes3(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceSpecificRes4(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceSpecificRes4(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceGooseSubscriberExternalDI(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceGooseSubscriberExternalDI(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceGooseSubscriberExternalAI(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceGooseSubscriberExternalAI(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceGooseSubscriberSrcAddr(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceGooseSubscriberSrcAddr(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceGooseSubscriberDstAddr(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceGooseSubscriberDstAddr(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceGooseSubscriberConfRev(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceGooseSubscriberConfRev(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceIec61850Client(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceIec61850Client(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceIec103AsduTs(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceIec103AsduTs(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceIec103AsduTi(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceIec103AsduTi(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceSumInternalTs(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceSumInternalTs(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceSumInternalTi(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceSumInternalTi(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceInternalDIO(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceInternalDIO(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceLogicDOLogicTuTs(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceLogicDOLogicTuTs(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceLogicDOTuTs(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceLogicDOTuTs(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceLogicDOTiTs(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceLogicDOTiTs(Theading_device heading_device)
+        {
+        }
+
+        public virtual void PackDeviceSnmpTi(Theading_device heading_device)
+        {
+        }
+
+        public virtual void UnPackDeviceSnmpTi(Theading_device heading_device)
+        {
+        }
+
+        #endregion
+
+        #endregion
+
+        #region Heap structures
+
+        /// <summary>
+        /// Структуры устройств в куче (их содержимое уже прочитано с записями устройств)
+        /// </summary>
+        public virtual void UnPackHeapStructures()
+        {
+            UnPackHeapStringsDevicesDescription();
+            UnPackHeapGooseSubscribers();
+            UnPackHeapIec103Devices();
+            UnPackHeapSumInternalDevices();
+            UnPackHeapInternalDioDevices();
+            UnPackHeapLogicalDODevices();
+            UnPackHeapIec61850Clients();
+            UnPackHeapSnmpDevices();
+            UnPackHeapCe30xDevices();
+            UnPackHeapCe6850mDevices();
+            UnPackHeap_SnmpTraps();
+        }
+
+        public virtual void UnPackHeapStringsDevicesDescription()
+        {
+        }
+
+        public virtual void UnPackHeapGooseSubscribers()
+        {
+        }
+
+        public virtual void UnPackHeapIec103Devices()
+        {
+        }
+
+        public virtual void UnPackHeapSumInternalDevices()
+        {
+        }
+
+        public virtual void UnPackHeapInternalDioDevices()
+        {
+        }
+
+        public virtual void UnPackHeapLogicalDODevices()
+        {
+        }
+
+        public virtual void UnPackHeapIec61850Clients()
+        {
+        }
+
+        public virtual void UnPackHeapSnmpDevices()
+        {
+        }
+
+        public virtual void UnPackHeapCe30xDevices()
+        {
+        }
+
+        public virtual void UnPackHeapCe6850mDevices()
+        {
+        }
+
+        public virtual void UnPackHeap_SnmpTraps()
+        {
+        }
+
+        /// <summary>
+        /// Подписчик GOOSE в структуре кучи (версии с кучей подписчиков задают раскладку)
+        /// </summary>
+        public virtual void PackGooseSubscriber(HeapStructure heapGooseSubscriber, TGooseSubscriber gooseSubscriber)
+        {
+            heapGooseSubscriber.data.AddRange(PackObjectBytes(gooseSubscriber, typeof(TGooseSubscriber)));
+        }
+
+        public virtual void UnPackGooseSubscriber(TGooseSubscriber gooseSubscriber, ByteReader byteReader, byte length)
+        {
+            var read = (TGooseSubscriber)UnPackValue(byteReader, typeof(TGooseSubscriber));
+            if (read == null) return;
+            foreach (var property in typeof(TGooseSubscriber).GetProperties().Where(p => p.CanRead && p.CanWrite))
+                property.SetValue(gooseSubscriber, property.GetValue(read));
+        }
+
+        /// <summary>
+        /// Настройки расчетного параметра ТИ (коэффициенты) в структуре кучи
+        /// </summary>
+        public virtual List<byte> PackDeviceSumInternalTiSetting(TSequence_internal_parameters parameter)
+        {
+            var bytes = new List<byte>();
+            if (parameter.float_group == 0)
+                bytes.AddRange(BitConverter.GetBytes(parameter.long_koeff));
+            else
+                bytes.AddRange(BitConverter.GetBytes(parameter.float_koeff));
+            return bytes;
+        }
+
+        public virtual void UnPackDeviceSumInternalTiSetting(ByteReader byteReader, TSequence_internal_parameters parameter)
+        {
+            if (parameter.float_group == 0)
+                parameter.long_koeff = byteReader.ReadInt32();
+            else
+                parameter.float_koeff = byteReader.ReadSingle();
+        }
+
+        /// <summary>
+        /// Расчетные параметры ТИ из кучи по адресу (версии с кучей расчетных параметров его читают)
+        /// </summary>
+        public virtual void UnPackDeviceSumInternalTiSettings(Tsumm_parameters summ_parameters, UInt16 heapAddress)
+        {
+        }
+
+        #endregion
+
+        #region Tables
+
+        public virtual void PackParametersTs()
+        {
+            PackValue(_bytes, _model.convert_table_TC, typeof(Tconvert_table));
+            PackValue(_bytes, _model.convert_table_TC_V13, typeof(Tconvert_table_TC));
+        }
+
+        public virtual void UnPackParametersTs()
+        {
+            _model.convert_table_TC = (Tconvert_table)UnPackValue(_reader, typeof(Tconvert_table));
+            _model.convert_table_TC_V13 = (Tconvert_table_TC)UnPackValue(_reader, typeof(Tconvert_table_TC));
+        }
+
+        /// <summary>
+        /// Таблицы ТУ (старая и ВКЛ/ОТКЛ) и маски каналов команд
+        /// </summary>
+        public virtual void PackParametersTu()
+        {
+            PackValue(_bytes, _model.convert_table_TU, typeof(Tconvert_table_TU));
+            PackValue(_bytes, _model.convert_table_TU_ON, typeof(Tconvert_table_TU_V2));
+            PackValue(_bytes, _model.convert_table_TU_OFF, typeof(Tconvert_table_TU_V2));
+            PackValue(_bytes, _model.TU_ON_chanels_mask, typeof(List<List<byte>>));
+            PackValue(_bytes, _model.TU_OFF_chanels_mask, typeof(List<List<byte>>));
+        }
+
+        public virtual void UnPackParametersTu()
+        {
+            _model.convert_table_TU = (Tconvert_table_TU)UnPackValue(_reader, typeof(Tconvert_table_TU));
+            _model.convert_table_TU_ON = (Tconvert_table_TU_V2)UnPackValue(_reader, typeof(Tconvert_table_TU_V2));
+            _model.convert_table_TU_OFF = (Tconvert_table_TU_V2)UnPackValue(_reader, typeof(Tconvert_table_TU_V2));
+            _model.TU_ON_chanels_mask = (List<List<byte>>)UnPackValue(_reader, typeof(List<List<byte>>));
+            _model.TU_OFF_chanels_mask = (List<List<byte>>)UnPackValue(_reader, typeof(List<List<byte>>));
+        }
+
+        public virtual void PackSnmpTraps()
+        {
+            PackValue(_bytes, _model.pnt_snmp_trap_heap, typeof(List<ushort>));
+            PackValue(_bytes, _model.pnt_snmp_trap, typeof(List<TSNMP_trap>));
+        }
+
+        public virtual void UnPackSnmpTraps()
+        {
+            _model.pnt_snmp_trap_heap = (List<ushort>)UnPackValue(_reader, typeof(List<ushort>));
+            _model.pnt_snmp_trap = (List<TSNMP_trap>)UnPackValue(_reader, typeof(List<TSNMP_trap>));
+        }
+
+        /// <summary>
+        /// Индексы коэффициентов ТИ и сами коэффициенты
+        /// </summary>
+        public virtual void PackCoeff()
+        {
+            PackValue(_bytes, _model.indexKoeff_TI_parameters, typeof(List<byte>));
+            PackValue(_bytes, _model.Koeff, typeof(List<float>));
+        }
+
+        public virtual void UnPackCoeff()
+        {
+            _model.indexKoeff_TI_parameters = (List<byte>)UnPackValue(_reader, typeof(List<byte>));
+            _model.Koeff = (List<float>)UnPackValue(_reader, typeof(List<float>));
+        }
+
+        #endregion
+
+        #region IEC 61850
+
+        /// <summary>
+        /// МЭК 61850 целиком (версии с раскладкой МЭК 61850 пишут его по частям)
+        /// </summary>
+        public virtual void PackIec61850()
+        {
+            _iec61850startOffset = _bytes.Count;
+            PackValue(_bytes, _model.Iec61850, typeof(TIec61850Settings));
+        }
+
+        public virtual void UnPackIec61850()
+        {
+            ReadTrailer();
+            _reader.BaseStream.Position = _iec61850startOffset;
+            _model.Iec61850 = (TIec61850Settings)UnPackValue(_reader, typeof(TIec61850Settings));
+        }
+
+        public virtual void PackIec61850Common()
+        {
+            PackValue(_bytes, _model.Iec61850.Common, typeof(TIec61850SettingsCommon));
+        }
+
+        public virtual void UnPackIec61850Common()
+        {
+            _model.Iec61850.Common = (TIec61850SettingsCommon)UnPackValue(_reader, typeof(TIec61850SettingsCommon));
+        }
+
+        public virtual void PackIec61850Mms()
+        {
+            PackValue(_bytes, _model.Iec61850.Mms, typeof(TIec61850SettingsMms));
+        }
+
+        public virtual void UnPackIec61850Mms()
+        {
+            _model.Iec61850.Mms = (TIec61850SettingsMms)UnPackValue(_reader, typeof(TIec61850SettingsMms));
+        }
+
+        public virtual void PackIec61850Model()
+        {
+            PackValue(_bytes, _model.Iec61850.Model, typeof(TIec61850SettingsModel));
+        }
+
+        public virtual void UnPackIec61850Model()
+        {
+            _model.Iec61850.Model = (TIec61850SettingsModel)UnPackValue(_reader, typeof(TIec61850SettingsModel));
+        }
+
+        public virtual void PackIec61850DataSets()
+        {
+            PackValue(_bytes, _model.Iec61850.DataSets, typeof(List<TIec61850SettingsDataSet>));
+        }
+
+        public virtual void UnPackIec61850DataSets()
+        {
+            _model.Iec61850.DataSets = (List<TIec61850SettingsDataSet>)UnPackValue(_reader, typeof(List<TIec61850SettingsDataSet>));
+        }
+
+        public virtual void PackIec61850Reports()
+        {
+            PackValue(_bytes, _model.Iec61850.Reports, typeof(List<TIec61850SettingsReport>));
+        }
+
+        public virtual void UnPackIec61850Reports()
+        {
+            _model.Iec61850.Reports = (List<TIec61850SettingsReport>)UnPackValue(_reader, typeof(List<TIec61850SettingsReport>));
+        }
+
+        public virtual void PackIec61850GoosePublishers()
+        {
+            PackValue(_bytes, _model.Iec61850.GoosePublishers, typeof(TIec61850SettingsGooosePublishers));
+        }
+
+        public virtual void UnPackIec61850GoosePublishers()
+        {
+            _model.Iec61850.GoosePublishers = (TIec61850SettingsGooosePublishers)UnPackValue(_reader, typeof(TIec61850SettingsGooosePublishers));
+        }
+
+        /// <summary>
+        /// Параметры узлов модели в куче модели (части записи модели)
+        /// </summary>
+        public virtual void PackIec61850ModelHeapNode(TIec61850ModelCDC_NodeDA node, TIec61850ModelCDC_Node parentNode)
+        {
+        }
+
+        public virtual void PackIec61850ModelHeapNodeValue(TIec61850ModelCDC_NodeDA node)
+        {
+        }
+
+        public virtual void PackIec61850ModelHeapNodeValue2Ref(TIec61850ModelCDC_NodeDA node)
+        {
+        }
+
+        public virtual int UnPackIec61850ModelHeapNodeValue2Ref(int heapIndex, TIec61850ModelCDC_NodeDA node)
+        {
+            return heapIndex;
+        }
+
+        public virtual void PackIec61850ModelHeapNode_GGIO_SPCSO(TIec61850ModelCDC_SPC_Settings node)
+        {
+        }
+
+        public virtual void PackIec61850ModelHeapNode_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings node)
+        {
+        }
+
+        public virtual void PackIec61850ModelHeapNode_CSWI_Pos(TIec61850ModelCDC_DPC_Settings node)
+        {
+        }
+
+        public virtual void PackIec61850ModelHeapLnNodeGGIO_Parameters(TIec61850ModelLN_GGIO_Settings ln)
+        {
+        }
+
+        public virtual void PackIec61850ModelHeapLnNodeAllParameters(TIec61850ModelCDC_NodeLN ln)
+        {
+        }
+
+        public virtual void UnPackIec61850ModelHeapLnNodeParameters(int heapIndex, TIec61850ModelCDC_NodeLN ln)
+        {
+        }
+
+        #region Client control (one command of an IEC 61850 client device)
+
+        public virtual List<byte> PackIec61850Client_Control(TIec61850Settings_ClientControl control)
+        {
+            var heap = new List<byte>();
+            heap.AddRange(PackIec61850Client_ControlLd(control));
+            heap.AddRange(PackIec61850Client_ControlName(control));
+            heap.Add(PackIec61850Client_ControlOrCat(control));
+            heap.AddRange(PackIec61850Client_ControlOrigin(control));
+            heap.Add(PackIec61850Client_ControlCheck(control));
+            heap.Add(PackIec61850Client_ControlCtlNum(control));
+            heap.Add(PackIec61850Client_ControlTest(control));
+            heap.Add(PackIec61850Client_ControlType(control));
+            return heap;
+        }
+
+        public virtual void UnPackIec61850ClientControl(ByteReader reader, TIec61850Settings_ClientControl control)
+        {
+            UnPackIec61850ClientControl_Ld(reader, control);
+            UnPackIec61850ClientControl_Name(reader, control);
+            UnPackIec61850ClientControl_Origin(reader, control);
+            UnPackIec61850ClientControl_Check(reader, control);
+            UnPackIec61850ClientControl_ctlNum(reader, control);
+            UnPackIec61850ClientControl_test(reader, control);
+            UnPackIec61850ClientControl_type(reader, control);
+        }
+
+        /// <summary>
+        /// Логическое устройство объекта управления: строка с нулем
+        /// </summary>
+        public virtual List<byte> PackIec61850Client_ControlLd(TIec61850Settings_ClientControl control)
+        {
+            return SetStringToArray(control.Ld).ToList();
+        }
+
+        public virtual void UnPackIec61850ClientControl_Ld(ByteReader reader, TIec61850Settings_ClientControl control)
+        {
+            control.Ld = ReadZeroTerminated(reader);
+        }
+
+        public virtual List<byte> PackIec61850Client_ControlName(TIec61850Settings_ClientControl control)
+        {
+            return SetStringToArray(control.Name).ToList();
+        }
+
+        public virtual void UnPackIec61850ClientControl_Name(ByteReader reader, TIec61850Settings_ClientControl control)
+        {
+            control.Name = ReadZeroTerminated(reader);
+        }
+
+        public virtual byte PackIec61850Client_ControlOrCat(TIec61850Settings_ClientControl control)
+        {
+            return control.orCat;
+        }
+
+        /// <summary>
+        /// orIdent: длина и байты (orCat идет перед ним отдельным байтом)
+        /// </summary>
+        public virtual List<byte> PackIec61850Client_ControlOrigin(TIec61850Settings_ClientControl control)
+        {
+            var ident = control.orIdent ?? new List<byte>();
+            var bytes = new List<byte> { (byte)ident.Count };
+            bytes.AddRange(ident);
+            return bytes;
+        }
+
+        public virtual void UnPackIec61850ClientControl_Origin(ByteReader reader, TIec61850Settings_ClientControl control)
+        {
+            control.orCat = reader.ReadByte();
+            int length = reader.ReadByte();
+            control.orIdent = reader.ReadBytes(length).ToList();
+        }
+
+        /// <summary>
+        /// Проверки: бит 0 - синхронизм, бит 1 - блокировки
+        /// </summary>
+        public virtual byte PackIec61850Client_ControlCheck(TIec61850Settings_ClientControl control)
+        {
+            byte value = 0;
+            if (control.Check?.synchrocheck == true) value |= 1;
+            if (control.Check?.interlock_check == true) value |= 2;
+            return value;
+        }
+
+        public virtual void UnPackIec61850ClientControl_Check(ByteReader reader, TIec61850Settings_ClientControl control)
+        {
+            byte value = reader.ReadByte();
+            if (control.Check == null) control.Check = new TIec61850Settings_ControlCheck();
+            control.Check.synchrocheck = (value & 1) != 0;
+            control.Check.interlock_check = (value & 2) != 0;
+        }
+
+        public virtual byte PackIec61850Client_ControlCtlNum(TIec61850Settings_ClientControl control)
+        {
+            return control.ctlNum;
+        }
+
+        public virtual void UnPackIec61850ClientControl_ctlNum(ByteReader reader, TIec61850Settings_ClientControl control)
+        {
+            control.ctlNum = reader.ReadByte();
+        }
+
+        public virtual byte PackIec61850Client_ControlTest(TIec61850Settings_ClientControl control)
+        {
+            return control.Test ? (byte)1 : (byte)0;
+        }
+
+        public virtual void UnPackIec61850ClientControl_test(ByteReader reader, TIec61850Settings_ClientControl control)
+        {
+            control.Test = reader.ReadByte() != 0;
+        }
+
+        /// <summary>
+        /// Модель управления
+        /// </summary>
+        public virtual byte PackIec61850Client_ControlType(TIec61850Settings_ClientControl control)
+        {
+            return control.CtlModel;
+        }
+
+        public virtual void UnPackIec61850ClientControl_type(ByteReader reader, TIec61850Settings_ClientControl control)
+        {
+            control.CtlModel = reader.ReadByte();
+        }
+
+        protected static string ReadZeroTerminated(ByteReader reader)
+        {
+            var bytes = new List<byte>();
+            byte b;
+            while (reader.BaseStream.Position < reader.BaseStream.Length && (b = reader.ReadByte()) != 0)
+                bytes.Add(b);
+            return Win1251.GetString(bytes.ToArray());
+        }
+
+        #endregion
+
+        #endregion
     }
 }
