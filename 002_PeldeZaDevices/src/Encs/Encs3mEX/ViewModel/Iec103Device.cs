@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using EnsCommon;
 using PeldeZa.Properties;
-using Es.Devices.Common.Services.Settings.Protocols.Iec103;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 {
