@@ -34,6 +34,11 @@ namespace PeldeZa.Devices
         public EventHandler<ObjectEventArgs> ReadPacket;
 
         /// <summary>
+        /// A controller started a new request; Object holds the commands it queued.
+        /// </summary>
+        public EventHandler<ObjectEventArgs> NewRequestEvent;
+
+        /// <summary>
         /// The connection option that shows this controller; set by DeviceMainOption.
         /// </summary>
         public DeviceMainOption deviceMainOption { get; set; }
@@ -68,6 +73,11 @@ namespace PeldeZa.Devices
         public virtual void ReadSettings() => NotSupported();
 
         public virtual void WriteSettings(DeviceViewModel viewModel) => NotSupported();
+
+        /// <summary>
+        /// Writes a ready settings image (the controllers that flash one take it as is).
+        /// </summary>
+        public virtual void WriteSettings(byte[] bytes) => NotSupported();
 
         public virtual void Activate(byte[] bytes) => NotSupported();
 
