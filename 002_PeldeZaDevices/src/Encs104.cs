@@ -5,7 +5,6 @@ using Connection.Protocols;
 using Connection.Protocols.ProtocolEventArgs;
 using Connection.Protocols.IEC101;
 using Connection.Protocols.IEC104;
-using Connection.Protocols.Modbus;
 
 namespace PeldeZa.Devices
 {

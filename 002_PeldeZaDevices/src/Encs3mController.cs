@@ -1,6 +1,6 @@
 using Connection.Protocols;
 using Connection.Protocols.Encs;
-using Connection.Protocols.IEC101.Asdu;
+using static Connection.Protocols.IEC101.Asdu;
 using Connection.Protocols.ProtocolEventArgs;
 using PeldeZa.Extensions;
 using PeldeZa.Properties;

@@ -9,6 +9,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Report
     using Extensions;
     using Properties;
     using ViewModel;
+    using Localization = Properties.Localization;
 
     /// <summary>
     /// Логика взаимодействия для Encs3mReportPanel.xaml

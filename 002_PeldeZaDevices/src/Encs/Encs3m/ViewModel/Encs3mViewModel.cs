@@ -1,5 +1,4 @@
 using PeldeZa.Devices.Common;
-using PeldeZa.Devices.Encs.Encs3m.DeserializeInitials;
 using PeldeZa.Devices.Encs.Encs3m.Model;
 using PeldeZa.Devices.Encs.Encs3m.Report;
 using PeldeZa.Devices.Encs.Encs3m.View;
@@ -12,6 +11,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Runtime.Serialization.Json;
 using System.Windows;
+using CommonView = PeldeZa.Devices.Encs.Encs3mV2.View.CommonView;
 
 namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
 {

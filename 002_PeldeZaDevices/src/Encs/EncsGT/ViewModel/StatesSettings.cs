@@ -6,7 +6,7 @@ namespace PeldeZa.Devices.Encs.EncsGT.ViewModel
     /// <summary>
     /// Status numbers for PPP, RING, closed socket and ring wait, plus the state rows.
     /// </summary>
-    public class StatesSettings : global::NotifyPropertyChanged
+    public class StatesSettings : NotifyPropertyChanged
     {
         byte _PPPState;
         byte _RINGState;

@@ -5,21 +5,21 @@ using System.Windows;
 using System.Windows.Controls;
 
 
-namespace PeldeZa.Devices.Bradalia.Diagnostic.WpfUserControls
+namespace PeldeZa.Devices.Encs.Diagnostic.WpfUserControls
 {
     /// <summary>
-    /// Логика взаимодействия для BradaliaGtDiagnosticCommandPanel.xaml
+    /// Логика взаимодействия для EncsGtDiagnosticCommandPanel.xaml
     /// </summary>
-    public partial class BradaliaGtDiagnosticCommandPanel : UserControl
+    public partial class EncsGtDiagnosticCommandPanel : UserControl
     {
         #region Controls
-        public BradaliaGtDiagnostic Diagnostic
+        public EncsGtDiagnostic Diagnostic
         {
             get;
             set;
         }
         #endregion
-        public BradaliaGtDiagnosticCommandPanel()
+        public EncsGtDiagnosticCommandPanel()
         {
             InitializeComponent();
         }

@@ -1,12 +1,12 @@
 using System;
 using System.Linq;
-using PeldeZa.Devices.Bradalia.BradaliaGT.Model;
-using PeldeZa.Devices.Bradalia.BradaliaGT.ViewModel;
+using PeldeZa.Devices.Encs.EncsGT.Model;
+using PeldeZa.Devices.Encs.EncsGT.ViewModel;
 using PeldeZa.Properties;
 
-namespace PeldeZa.Devices.Bradalia.BradaliaGT
+namespace PeldeZa.Devices.Encs.EncsGT
 {
-    public class BradaliaGTV0Parser : BradaliaGTParser
+    public class EncsGTV0Parser : EncsGTParser
 	{
         /// <summary>
         /// True when a fresh view model is being built; false means the existing screen objects are
@@ -18,13 +18,13 @@ namespace PeldeZa.Devices.Bradalia.BradaliaGT
         /// Building a new view model forces recreation of every child object and of the navigation
         /// nodes.
         /// </summary>
-        public override BradaliaGTViewModel Parse(BradaliaGTModel model)
+        public override EncsGTViewModel Parse(EncsGTModel model)
         {
             reCreate = true;
-            return Parse(new BradaliaGTViewModel(), model);
+            return Parse(new EncsGTViewModel(), model);
         }
 
-        public override BradaliaGTViewModel Parse(BradaliaGTViewModel viewModel, BradaliaGTModel model)
+        public override EncsGTViewModel Parse(EncsGTViewModel viewModel, EncsGTModel model)
         {
             _model = model;
             _viewModel = viewModel;
@@ -47,7 +47,7 @@ namespace PeldeZa.Devices.Bradalia.BradaliaGT
             ModelToVModelStates();
         }
 
-        public override BradaliaGTModel Parse(BradaliaGTViewModel viewModel, BradaliaGTInitializer initializer)
+        public override EncsGTModel Parse(EncsGTViewModel viewModel, EncsGTInitializer initializer)
         {
             _viewModel = viewModel;
             // The model starts from the initializer's defaults, and each step then overwrites its
@@ -77,7 +77,7 @@ namespace PeldeZa.Devices.Bradalia.BradaliaGT
         {
             _viewModel.deviceInfo = _model.deviceInfo;
             _viewModel.UpdateDeviceInfo();
-            _viewModel.DeviceName = BradaliaGTDriver.GetDriver((BradaliaGTVersion)_model.deviceInfo.version.ver_proshivka).DeviceName;
+            _viewModel.DeviceName = EncsGTDriver.GetDriver((EncsGTVersion)_model.deviceInfo.version.ver_proshivka).DeviceName;
             _viewModel.DeviceVersion = string.Format("(v{0})", _model.deviceInfo.version.ver_proshivka);
             if (_model.deviceInformation == null)
             {

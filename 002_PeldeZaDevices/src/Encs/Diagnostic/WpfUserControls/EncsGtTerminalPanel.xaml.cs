@@ -11,25 +11,25 @@ using Connection.Protocols.ProtocolEventArgs;
 using EnsCommon;
 using System.Windows.Threading;
 
-namespace PeldeZa.Devices.Bradalia.Diagnostic.WpfUserControls
+namespace PeldeZa.Devices.Encs.Diagnostic.WpfUserControls
 {
     /// <summary>
-    /// Логика взаимодействия для BradaliaGtTerminalPanel.xaml
+    /// Логика взаимодействия для EncsGtTerminalPanel.xaml
     /// </summary>
-    public partial class BradaliaGtTerminalPanel : UserControl
+    public partial class EncsGtTerminalPanel : UserControl
     {
-        public BradaliaGtTerminal _device { get; set; }
+        public EncsGtTerminal _device { get; set; }
 
-        public BradaliaGtTerminalPanel()
+        public EncsGtTerminalPanel()
         {
             InitializeComponent();
         }
 
-        public void Init(BradaliaGtTerminal enkmTerm)
+        public void Init(EncsGtTerminal enkmTerm)
         {
         }
 
-        public void SetDevice(BradaliaGtTerminal device)
+        public void SetDevice(EncsGtTerminal device)
         {
             _device = device;
 

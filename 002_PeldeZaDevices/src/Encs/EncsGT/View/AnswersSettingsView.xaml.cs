@@ -1,10 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
-using AnswerSettings = PeldeZa.Devices.Bradalia.BradaliaGT.ViewModel.AnswerSettings;
-using CommandsSettings = PeldeZa.Devices.Bradalia.BradaliaGT.ViewModel.CommandsSettings;
-using Localization = PeldeZa.Properties.Localization;
+using AnswerSettings = PeldeZa.Devices.Encs.EncsGT.ViewModel.AnswerSettings;
+using CommandsSettings = PeldeZa.Devices.Encs.EncsGT.ViewModel.CommandsSettings;
 
-namespace PeldeZa.Devices.Bradalia.BradaliaGT.View
+namespace PeldeZa.Devices.Encs.EncsGT.View
 {
     public partial class AnswersSettingsView : UserControl
 	{

@@ -1,13 +1,13 @@
-using PeldeZa.Devices.Bradalia.BradaliaGT.ViewModel;
+using PeldeZa.Devices.Encs.EncsGT.ViewModel;
 using PeldeZa.Properties;
 
-namespace PeldeZa.Devices.Bradalia.BradaliaGT
+namespace PeldeZa.Devices.Encs.EncsGT
 {
     /// <summary>
     /// Adds ping settings on top of the V0 layout, running them in the same order as the base
     /// steps.
     /// </summary>
-    public class BradaliaGTV1Parser : BradaliaGTV0Parser
+    public class EncsGTV1Parser : EncsGTV0Parser
 	{
         public override void ModelToVModel()
         {
