@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Encs.Options;
 using PeldeZa.Devices.Options;
 using PeldeZa.Properties;
 

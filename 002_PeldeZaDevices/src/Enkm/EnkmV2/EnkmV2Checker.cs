@@ -1,13 +1,6 @@
 using PeldeZa.Devices.Enkm.EnkmV2.Model;
 using PeldeZa.Devices.Enkm.EnkmV2.ViewModel;
-using PeldeZa.Devices.Interfaces;
-using PeldeZa.Misc;
-using PeldeZa.Misc.XAMLConverters;
 using PeldeZa.Properties;
-using PeldeZa.Protocols;
-using PeldeZa.Protocols.IEC104;
-using PeldeZa.Protocols.IEC104.SlaveObjects;
-using Belvovex.Common.MathUtils;
 using System;
 
 namespace PeldeZa.Devices.Enkm.EnkmV2

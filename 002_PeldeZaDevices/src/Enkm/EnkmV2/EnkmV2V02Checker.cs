@@ -1,9 +1,5 @@
 using PeldeZa.Devices.Enkm.EnkmV2.Model;
 using PeldeZa.Devices.Enkm.EnkmV2.ViewModel;
-using PeldeZa.Devices.Interfaces;
-using PeldeZa.Misc;
-using PeldeZa.Protocols;
-using Belvovex.Common.MathUtils;
 using System;
 using System.Linq;
 

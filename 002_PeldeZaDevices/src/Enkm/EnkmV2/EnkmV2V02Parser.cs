@@ -1,8 +1,6 @@
-using PeldeZa.Common;
 using PeldeZa.Devices.Enkm.EnkmV2.Model;
 using PeldeZa.Devices.Enkm.EnkmV2.ViewModel;
 using PeldeZa.Properties;
-using PeldeZa.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,4 @@
 using PeldeZa.Devices.Enkm.EnkmV2.ViewModel;
-using PeldeZa.Devices.Interfaces;
-using PeldeZa.Protocols.IEC104;
-using PeldeZa.Protocols.IEC104.SlaveObjects;
 
 namespace PeldeZa.Devices.Enkm.EnkmV2
 {

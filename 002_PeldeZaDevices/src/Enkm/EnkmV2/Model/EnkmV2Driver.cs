@@ -1,5 +1,4 @@
 using Es.Devices.Common.Network;
-using PeldeZa.Interfaces;
 using PeldeZa.Devices.Enkm.EnkmV2.ViewModel;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using Connection;
 using Belvovex.Common;
-using Belvovex.Common.Resources;
 using System.Runtime.Serialization.Json;
 using System.Windows.Controls;
 

@@ -2,7 +2,7 @@ using System.Globalization;
 using PeldeZa.Encs.Common;
 using EnsCommon;
 using PeldeZa.Properties;
-using TypeConverter = PeldeZa.Devices.Encs.Common.TypeConverter;
+using TypeConverter = PeldeZa.Devices.Bradalia.Common.TypeConverter;
 
 namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
 {

@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using PeldeZa.Bradalia.Common;
+using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
 using EnsCommon;
 

@@ -6,7 +6,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
-using static PeldeZa.Devices.Enkm.EnkmV2.EnkmV2Features;
+using static PeldeZa.Devices.Enkm.EnkmV2.ViewModel.EnkmV2Features;
 namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
 {
     /// <summary>

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Forms;
-using PeldeZa.Devices.Enkm.EnkmV2.ViewModel.Channels;
-using PeldeZa.ViewModel.A1x00;
-using PeldeZa.ViewModel.A1x00.Channels.Sensors;
-using PeldeZa.ViewModel.A1x00.Channels.Settings;
-using PeldeZa.ViewModel.A1x00.Parameter;
 using EnsCommon;
 
 namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel

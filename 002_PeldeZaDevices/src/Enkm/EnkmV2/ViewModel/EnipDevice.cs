@@ -1,7 +1,7 @@
 using PeldeZa.Properties;
 using System.Collections.ObjectModel;
 using System.Windows;
-using static PeldeZa.Devices.Enkm.EnkmV2.EnkmV2Features;
+using static PeldeZa.Devices.Enkm.EnkmV2.ViewModel.EnkmV2Features;
 namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
 {
     /// <summary>

@@ -1,6 +1,6 @@
 using PeldeZa.Properties;
 using System.Collections.ObjectModel;
-using static PeldeZa.Devices.Enkm.EnkmV2.EnkmV2Features;
+using static PeldeZa.Devices.Enkm.EnkmV2.ViewModel.EnkmV2Features;
 namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using PeldeZa.Converters;
 using PeldeZa.Properties;
 using System;
 using System.Collections.ObjectModel;

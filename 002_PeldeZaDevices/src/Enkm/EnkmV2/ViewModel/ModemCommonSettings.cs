@@ -82,8 +82,8 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
 
         public string RepeatAnswerToolTip => RepeatAnswerDescription;
 
-        private Command _resetCommand;
-        public Command ResetCommand
+        private ViewModel.Command _resetCommand;
+        public ViewModel.Command ResetCommand
         {
             get { return _resetCommand; }
             set

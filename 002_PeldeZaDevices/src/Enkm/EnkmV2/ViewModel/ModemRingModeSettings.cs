@@ -1,4 +1,4 @@
-using PeldeZa.Bradalia.Common;
+using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
 using EnsCommon;
 

@@ -41,11 +41,11 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
     public class CommandsSettings : NotifyPropertyChanged
     {
         public EnkmV2ViewModel viewModel { get; set; }
-        public System.Collections.ObjectModel.ObservableCollection<Command> ListCommands { get; set; }
+        public System.Collections.ObjectModel.ObservableCollection<ViewModel.Command> ListCommands { get; set; }
         public CommandsSettings(EnkmV2ViewModel parentEncmV2ViewModel)
         {
             viewModel = parentEncmV2ViewModel;
-            ListCommands = new System.Collections.ObjectModel.ObservableCollection<Command>();
+            ListCommands = new System.Collections.ObjectModel.ObservableCollection<ViewModel.Command>();
         }
     }
 
@@ -311,7 +311,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
     /// </summary>
     public class SocketNextState : NotifyPropertyChanged
     {
-        private Command _command { get; set; }
+        private ViewModel.Command _command { get; set; }
 
         public string AnswerDescription => Properties.Localization.Answer;
 
@@ -418,7 +418,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
         /// </summary>
         public string Description => string.Format(Properties.Localization.SocketNextStatePropertyFullDescription, TimeToNextCommand.ToString().PadLeft(2, '0'), NewStatus.ToString().PadLeft(2, '0'));
 
-        public SocketNextState(Answer answer, Command command)
+        public SocketNextState(Answer answer, ViewModel.Command command)
         {
             _command = command;
             Answer = answer;
@@ -449,14 +449,14 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
     {
         private StatesSettings _states;
         public StatesSettings States { get { return _states; } }
-        private Command _command;
+        private ViewModel.Command _command;
         public int Index { get; set; }
         /// <summary>
         /// An index of 3 gives "03: ". Indexes of 100 or more are not cut.
         /// </summary>
         public string IndexString => $"{Index.ToString().PadLeft(2, '0')}: ";
 
-        public Command Command
+        public ViewModel.Command Command
         {
             get { return _command; }
             set

@@ -1,8 +1,4 @@
 using System.Windows.Controls;
-using PeldeZa.Devices.Enkm.EnkmV2.Core;
-using PeldeZa.Devices.Enkm.EnkmV2.Plc;
-using PeldeZa.Devices.Enkv.V500.Core;
-using PeldeZa.Core;
 
 namespace PeldeZa.Devices.Enkm.EnkmV2.View.DeviceOptions
 {
