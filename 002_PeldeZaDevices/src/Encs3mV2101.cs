@@ -4,7 +4,6 @@ using Connection.ConnectionServices;
 using Connection.Protocols.FT12;
 using Connection.Protocols.IEC101;
 using Belvovex.Common;
-using EncsCommon;
 using System;
 using System.IO.Ports;
 using System.Linq;
