@@ -6,7 +6,7 @@ namespace PeldeZa.Devices.Bkv
 {
     /// <summary>
     /// V02 driver: every factory here returns a V02 component, so the whole chain uses the same
-    /// 684-byte layout.
+    /// 752-byte layout (the V01 one with a second LAN and the PTP block).
     /// </summary>
     public class BkvV02Driver : BkvV01Driver
     {
@@ -16,7 +16,7 @@ namespace PeldeZa.Devices.Bkv
         /// Byte size of the V02 settings image. Derived drivers override this whenever their layout
         /// grows.
         /// </summary>
-        public override int ConfigurationLength => 684;
+        public override int ConfigurationLength => 752;
 
         /// <summary>
         /// Derived drivers that do not override this method inherit this initializer as well.
