@@ -88,7 +88,7 @@ namespace PeldeZa.Encs.Common
         }
 
         //8
-        public static byte ConvertToByteValid(string stringValue, byte value)
+        public static byte ConvertToByteValid(this string stringValue, byte value)
         {
             // Clamping to 0..255 beforehand keeps Convert.ToByte from throwing OverflowException.
             // Example: "300" gives 255.
@@ -122,7 +122,7 @@ namespace PeldeZa.Encs.Common
         }
 
         //16
-        public static ushort ConvertToUint16Valid(string stringValue, ushort value)
+        public static ushort ConvertToUint16Valid(this string stringValue, ushort value)
         {
             return Convert.ToUInt16(UnsignedDigitValid(stringValue, value, ushort.MinValue, ushort.MaxValue));
         }
@@ -189,7 +189,7 @@ namespace PeldeZa.Encs.Common
             return Convert.ToInt64(SignedDigitValid(stringValue, value, long.MinValue, long.MaxValue));
         }
 
-        public static float ConvertToFloatValid(string stringValue, float value)
+        public static float ConvertToFloatValid(this string stringValue, float value)
         {
             // Clamped to the finite float range, so "1e40" gives float.MaxValue.
             return Convert.ToSingle(FloatValid(stringValue, value, float.MinValue, float.MaxValue));
