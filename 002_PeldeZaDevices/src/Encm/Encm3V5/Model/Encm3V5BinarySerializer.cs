@@ -269,14 +269,13 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         /// <summary>
         /// Добавить строку в кучу МЭК 61850 (с нулем, с границы 4 байт); возвращает ее смещение в куче
         /// </summary>
-        public virtual List<byte> SetStringToHeapIec61850(string value)
+        public virtual ushort SetStringToHeapIec61850(string value)
         {
             var heap = _model.Iec61850.Heap;
             while (heap.Count % 4 != 0) heap.Add(0xFF);
             ushort index = Convert.ToUInt16(heap.Count);
             heap.AddRange(SetStringToArray(value));
-            while (heap.Count % 4 != 0) heap.Add(0);
-            return BitConverter.GetBytes(index).ToList();
+            return index;
         }
 
         #endregion

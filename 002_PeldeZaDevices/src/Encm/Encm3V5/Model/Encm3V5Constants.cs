@@ -8,6 +8,24 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
     public static class Encm3V5Constants
     {
         /// <summary>
+        /// Коды типов устройств в записи устройства (type_device)
+        /// </summary>
+        public enum c_devicetype : byte
+        {
+            IEC101 = 0,
+            GOOSE_SUBSCRIBE = 16,
+            IEC103 = 21,
+            IO_INTERNAL = 23,
+            SUMINTERNAL = 26,
+            LOGIC_DO = 30,
+            IEC61850_CLIENT = 31,
+            DEVICE_SNMP = 33,
+            SPA_BUS = 34,
+            TC_MODBUS_NEW = 35,
+            OSDP = 36,
+        }
+
+        /// <summary>
         /// The counts and lengths declared as byte must stay within 0 to 255.
         /// </summary>
         public const byte port_number = 6;

@@ -16,13 +16,13 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
     public class Encm3V5v01Serializer : Encm3V5BinarySerializer
     {
         /// <summary>
-        /// Тип логического узла в куче модели МЭК 61850
+        /// Тип логического узла в куче модели МЭК 61850 (коды LN_Type, как LogicalNodeType)
         /// </summary>
-        public enum TIec61850ModelLNTypeEnum
+        public static class TIec61850ModelLNTypeEnum
         {
-            None,
-            CSWI,
-            GGIO
+            public const byte None = 0;
+            public const byte CSWI = (byte)PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850.LogicalNodeType.CSWI;
+            public const byte GGIO = (byte)PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850.LogicalNodeType.GGIO;
         }
 
         protected override Encm3V5Version Version => Encm3V5Version.V01;

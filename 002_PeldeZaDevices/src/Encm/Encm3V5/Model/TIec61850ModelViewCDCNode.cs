@@ -1,6 +1,6 @@
 namespace PeldeZa.Devices.Encm.Encm3V5.Model
 {
-    public enum TIec61850ModelCDC_NodeTypeEnum { DO, DA };
+    public enum TIec61850ModelCDC_NodeTypeEnum { DO, DA, General, ConstructObject };
     /// <summary>
     /// Same members and order as MappingDataTypeEnum, from None at 0 to Currency at 19.
     /// </summary>
