@@ -761,8 +761,8 @@ namespace PeldeZa.Devices.Encs.Encs3m
             head_chanel.chanel_address = Channel.Address;
             head_chanel.enable.NT = Channel.NetworkTimeEnabled;
             head_chanel.enable.IV = Channel.InvertValue;
-            // Writes true for any block structure other than v101.
-            head_chanel.enable.select121 = (Channel.blockDataStructure != BlockDataStructure.v101) ? true : false;
+            // Writes true for any block structure other than s121 (value 0, the one that loads from false).
+            head_chanel.enable.select121 = (Channel.blockDataStructure != BlockDataStructure.s121) ? true : false;
         }
 
         /// <summary>

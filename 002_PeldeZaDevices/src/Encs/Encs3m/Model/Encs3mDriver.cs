@@ -139,11 +139,11 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
 
 
         /// <summary>
-        /// Defaults go through the same parse path as loaded settings, with no previous view model.
+        /// Defaults go through the same parse path as loaded settings, into a new view model.
         /// </summary>
         public override DeviceViewModel GetDefaultDeviceViewModel()
         {
-            return GetDeviceViewModel(null, CreateSettingsInitializer().Init());
+            return GetDeviceViewModel(CreateSettingsInitializer().Init());
         }
 
         public override DeviceViewModel GetDeviceViewModel(DeviceModel model)

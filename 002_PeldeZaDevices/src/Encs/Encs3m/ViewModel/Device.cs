@@ -548,7 +548,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
         }
 
         /// <summary>
-        /// The rows are kept grouped: rows of other types first, then Ts, then Ti, with each group
+        /// The rows are kept grouped: rows of other types first, then Ts, then Ti, then Tu, with each group
         /// ordered by device. This finds the end of this device's group of the given type and
         /// inserts or removes rows there.
         /// </summary>
@@ -564,16 +564,16 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
 
                 int i0 = 0;
 
-                // Starts from the count of rows that are not Ts, Ti or Tc, so Ts rows begin right
+                // Starts from the count of rows that are not Ts, Ti or Tu, so Ts rows begin right
                 // after them.
-                i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType != ParameterTypeEnum.Ts && c.ParameterType != ParameterTypeEnum.Ti && c.ParameterType != ParameterTypeEnum.Tc).ToList().Count;
+                i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType != ParameterTypeEnum.Ts && c.ParameterType != ParameterTypeEnum.Ti && c.ParameterType != ParameterTypeEnum.Tu).ToList().Count;
 
 
                 if (type == ParameterTypeEnum.Ti)
                 {
                     i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType == ParameterTypeEnum.Ts).ToList().Count;
                 }
-                if (type == ParameterTypeEnum.Tc)
+                if (type == ParameterTypeEnum.Tu)
                 {
                     i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType == ParameterTypeEnum.Ts || c.ParameterType == ParameterTypeEnum.Ti).ToList().Count;
                 }
@@ -608,14 +608,14 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
             {
                 int d = count - num;
                 int i0 = 0;
-                i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType != ParameterTypeEnum.Ts && c.ParameterType != ParameterTypeEnum.Ti && c.ParameterType != ParameterTypeEnum.Tc).ToList().Count;
+                i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType != ParameterTypeEnum.Ts && c.ParameterType != ParameterTypeEnum.Ti && c.ParameterType != ParameterTypeEnum.Tu).ToList().Count;
 
 
                 if (type == ParameterTypeEnum.Ti)
                 {
                     i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType == ParameterTypeEnum.Ts).ToList().Count;
                 }
-                if (type == ParameterTypeEnum.Tc)
+                if (type == ParameterTypeEnum.Tu)
                 {
                     i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType == ParameterTypeEnum.Ts || c.ParameterType == ParameterTypeEnum.Ti).ToList().Count;
                 }

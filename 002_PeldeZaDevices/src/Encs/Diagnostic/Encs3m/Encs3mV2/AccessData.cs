@@ -3,7 +3,6 @@ using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
 using Belvovex.Common.Extensions;
 using Es.Devices.Common;
-using Es.Devices.Common.Helpers;
 using EnsCommon;
 using System;
 using System.Collections.Generic;
