@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using PeldeZa.Devices.Encs.Encs3mV2;
 using PeldeZa.Devices.Enkm.EnkmV2;
 using PeldeZa.Properties;
 
@@ -15,6 +16,8 @@ namespace PeldeZa.Devices
     [KnownType(typeof(Encs3mEXInformation))]
     [KnownType(typeof(Encm3V5Information))]
     [KnownType(typeof(EncmV2Information))]
+    [KnownType(typeof(Encs3mV2Information))]
+    [KnownType(typeof(EnmuInformation))]
     [DataContract]
     public class DeviceInformation
     {
