@@ -411,7 +411,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                     {
                         ModelToVModelIec61850ModelCDC_Node(nodeM.Nodes[i], vmNode);
                     }
-                    else if (nodeM.Nodes[i].Type == TypeOfNode.DataAttribute)
+                    else if (nodeM.Nodes[i].Type == TIec61850ModelCDC_NodeTypeEnum.DA)
                     {
                         // If no child matches by name, a data attribute is looked up again by its
                         // name joined with its index, as in "Ind3".
@@ -472,7 +472,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                     }
                     else
                     {
-                        if (nodeM.Type == TypeOfNode.DataAttribute)
+                        if (nodeM.Type == TIec61850ModelCDC_NodeTypeEnum.DA)
                         {
                             // The fallback by name plus index is used only when the parent model
                             // node is itself a data attribute.

@@ -81,7 +81,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         {
             // The devices are filtered in header order. Their heap blocks may sit anywhere, since
             // each holds its own start index.
-            var gooseSubscribers = _model.heading_devices.Where(d => d.type_device == (int)DevicesType.GOOSE_SUBSCRIBER).ToList();
+            var gooseSubscribers = _model.heading_devices.Where(d => d.type_device == (int)ViewModel.TypePollingDeviceEnum.Goose).ToList();
             for (var i = 0; i < gooseSubscribers.Count; i++)
             {
                 DebugByteReader(_reader, "UnPackHeapGooseSubscribers");
@@ -201,7 +201,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
         public virtual void UnPackHeapIec103Devices()
         {
-            var iec103Devices = _model.heading_devices.Where(d => d.type_device == (int)DevicesType.IEC103_SETTINGS).ToList();
+            var iec103Devices = _model.heading_devices.Where(d => d.type_device == (int)ViewModel.TypePollingDeviceEnum.Iec103Ied).ToList();
             for (var i = 0; i < iec103Devices.Count; i++)
             {
                 DebugByteReader(_reader, "UnPackDeviceIec103Device");

@@ -21,20 +21,20 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         {
             // LLN0 carries no Common parameter block; other node types parse Common first, and the
             // shared heapIndex, passed by ref, then moves past it before the type-specific block.
-            if (ln.LN_Type != Iec61850ModelLn.LLN0 && ln.Common != null)
+            if (ln.LN_Type != (byte)ViewModel.Iec61850.LogicalNodeType.LLN0 && ln.Common != null)
             {
                 ln.Common.Parameters = UnPackIec61850ModelHeapLnNodeParametersFunction(ref heapIndex, ln.Common.Parameters, ln.Common?.Nodes);
             }
 
             // Metered Value - derived class of Generic Process I/O
-            if (ln.LN_Type == Iec61850ModelLn.GGIO)
+            if (ln.LN_Type == (byte)ViewModel.Iec61850.LogicalNodeType.GGIO)
             {
                 // GGIO parses its parameters in place on the node object itself, while CSWI and
                 // all other types get a new Parameters list assigned.
                 UnPackIec61850ModelHeapLnNodeGGIO_Parameters(ref heapIndex, (TIec61850ModelLN_GGIO_Settings)ln);
             }
             // Switch Controller Interface : Интерфейс для ручного управления коммутационным аппаратом 
-            else if (ln.LN_Type == Iec61850ModelLn.CSWI)
+            else if (ln.LN_Type == (byte)ViewModel.Iec61850.LogicalNodeType.CSWI)
             {
                 ln.Parameters = UnPackIec61850ModelHeapLnNodeCSWI_Parameters(ref heapIndex, ln.Parameters, ln.Nodes);
             }

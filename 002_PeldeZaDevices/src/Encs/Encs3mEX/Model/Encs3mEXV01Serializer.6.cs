@@ -781,7 +781,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 			{
 				if (Convert.ToBoolean((node.Parameters >> i) & 0x01))
 				{
-					if (node.Nodes[i].Type == TIec61850ModelCDC_NodeTypeEnum.Base)
+					if (node.Nodes[i].Type == TIec61850ModelCDC_NodeTypeEnum.DO)
 						PackIec61850ModelHeapNodeParameters(node.Nodes[i]);
 					else if (node.Nodes[i].Type == TIec61850ModelCDC_NodeTypeEnum.DA)
 						PackIec61850ModelHeapNode((TIec61850ModelCDC_NodeDA)node.Nodes[i], node);
@@ -797,7 +797,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 			{
 				if (Convert.ToBoolean((parameters >> i) & 0x01))
 				{
-					if (Nodes[i].Type == TIec61850ModelCDC_NodeTypeEnum.Base)
+					if (Nodes[i].Type == TIec61850ModelCDC_NodeTypeEnum.DO)
 						PackIec61850ModelHeapNodeParameters(Nodes[i]);
 				}
 			}
@@ -816,7 +816,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 			{
 				if (Convert.ToBoolean((parameters >> i) & 0x01))
 				{
-					if (Nodes[i].Type == TIec61850ModelCDC_NodeTypeEnum.Base)
+					if (Nodes[i].Type == TIec61850ModelCDC_NodeTypeEnum.DO)
 					{
 						if (Nodes[i].Name.StartsWith("Pos"))
 						{

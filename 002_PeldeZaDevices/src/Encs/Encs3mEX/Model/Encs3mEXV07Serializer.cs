@@ -210,7 +210,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 				// mask cdcIndex/32 is tested.
 				if (Convert.ToBoolean((node.ParametersList[cdcIndex/32] >> cdcIndex) & 1))
 				{
-					if (node.Nodes[cdcIndex].Type == TIec61850ModelCDC_NodeTypeEnum.Container)
+					if (node.Nodes[cdcIndex].Type == TIec61850ModelCDC_NodeTypeEnum.DO)
 					{
 						UnPackIec61850ModelHeap_Node_Parameters(ref heapIndex, node.Nodes[cdcIndex]);
 					}
@@ -361,7 +361,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		public virtual void UnPackIec61850ModelHeap_LnNode_ParameterSpesific(ref int heapIndex, TIec61850ModelCDC_NodeLN ln,
 			TIec61850ModelCDC_Node node)
 		{
-			if ((ln.LN_Type == TIec61850ModelLN_TypeEnum.CSWI && node.Name.StartsWith("Pos")))
+			if ((ln.LN_Type == (byte)ViewModel.Iec61850.LogicalNodeType.CSWI && node.Name.StartsWith("Pos")))
 			{
 				UnPackIec61850ModelHeapNode_CSWI_Pos(ref heapIndex, (TIec61850ModelCDC_DPC_Settings)node);
 			}
@@ -383,7 +383,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 				}
 			}
 
-			if ((ln.LN_Type == TIec61850ModelLN_TypeEnum.GGIO))
+			if ((ln.LN_Type == (byte)ViewModel.Iec61850.LogicalNodeType.GGIO))
 			{
 				UnPackIec61850ModelHeap_LnNodeGGIO_Parameters(ref heapIndex, (TIec61850ModelLN_GGIO_Settings) ln);
 			}
@@ -412,7 +412,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		/// </summary>
 		public override void UnPackIec61850ModelHeapLnNodeParameters(int heapIndex, TIec61850ModelCDC_NodeLN ln)
 		{
-			if (ln.LN_Type != TIec61850ModelLN_TypeEnum.LPHD && ln.Common != null)
+			if (ln.LN_Type != (byte)ViewModel.Iec61850.LogicalNodeType.LPHD && ln.Common != null)
 			{
 				// Common.ParametersList is appended to and not cleared, unlike ln.ParametersList
 				// below, so reading the same LN twice leaves the old entries in front.
@@ -832,7 +832,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 			{
 				if (Convert.ToBoolean((node.ParametersList[cdcIndex/32] >> cdcIndex) & 1) == true)
 				{
-					if (node.Nodes[cdcIndex].Type == TIec61850ModelCDC_NodeTypeEnum.Container)
+					if (node.Nodes[cdcIndex].Type == TIec61850ModelCDC_NodeTypeEnum.DO)
 					{
 						PackIec61850ModelHeap_Node_Parameters(node.Nodes[cdcIndex]);
 					}
@@ -940,7 +940,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		public virtual void PackIec61850ModelHeap_LnNode_ParameterSpesific(TIec61850ModelCDC_NodeLN ln,
 			TIec61850ModelCDC_Node node)
 		{
-			if ((ln.LN_Type == TIec61850ModelLN_TypeEnum.CSWI) && (node.Name.StartsWith("Pos")))
+			if ((ln.LN_Type == (byte)ViewModel.Iec61850.LogicalNodeType.CSWI) && (node.Name.StartsWith("Pos")))
 			{
 				PackIec61850ModelHeapNode_CSWI_Pos((TIec61850ModelCDC_DPC_Settings) node);
 			}
@@ -956,7 +956,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 				// Unlike the read side, only Container nodes are written here. A selected
 				// non-container node is not written, but it is still read back.
 				if ((Convert.ToBoolean((ln.ParametersList[cdcIndex/32] >> cdcIndex) & 1) == true) &&
-				    (specificParameters[cdcIndex].Type == TIec61850ModelCDC_NodeTypeEnum.Container))
+				    (specificParameters[cdcIndex].Type == TIec61850ModelCDC_NodeTypeEnum.DO))
 				{
 					PackIec61850ModelHeap_LnNode_ParameterSpesific(ln, specificParameters[cdcIndex]);
 					PackIec61850ModelHeap_Node_Parameters(specificParameters[cdcIndex]);
@@ -971,7 +971,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 			for (int cdcIndex = 0; cdcIndex < ln.Common.Nodes.Count; cdcIndex++)
 			{
 				if ((Convert.ToBoolean((ln.Common.ParametersList[cdcIndex/32] >> cdcIndex) & 1) == true) &&
-				    (ln.Common.Nodes[cdcIndex].Type == TIec61850ModelCDC_NodeTypeEnum.Container))
+				    (ln.Common.Nodes[cdcIndex].Type == TIec61850ModelCDC_NodeTypeEnum.DO))
 				{
 					PackIec61850ModelHeap_Node_Parameters(ln.Common.Nodes[cdcIndex]);
 				}
@@ -981,14 +981,14 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		// Все ParametersLists кроме LPHD.Common
 		public override void PackIec61850ModelHeapLnNodeAllParameters(TIec61850ModelCDC_NodeLN ln)
 		{
-			if (ln.LN_Type != TIec61850ModelLN_TypeEnum.LPHD)
+			if (ln.LN_Type != (byte)ViewModel.Iec61850.LogicalNodeType.LPHD)
 			{
 				PackIec61850ModelHeap_LnNode_ParametersCommon(ln);
 			}
 
 			PackIec61850ModelHeap_LnNode_Parameters(ln);
 
-			if (ln.LN_Type == TIec61850ModelLN_TypeEnum.GGIO)
+			if (ln.LN_Type == (byte)ViewModel.Iec61850.LogicalNodeType.GGIO)
 			{
 				PackIec61850ModelHeapLnNodeGGIO_Parameters((TIec61850ModelLN_GGIO_Settings) ln);
 			}

@@ -615,37 +615,37 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         {
             // Each device type writes its own Ts start field, and any type not listed falls back
             // to the plain start address.
-            if (heading_device.type_device == (byte)TvalDevice.GOOSE_SUBSCRIBER)
+            if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Goose)
             {
                 PackDeviceGooseSubscriberExternalDI(heading_device);
             }
-            else if (heading_device.type_device == (byte)TvalDevice.IED61850_CLIENT)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Iec61850)
             {
                 PackDeviceIec61850Client(heading_device);
             }
-            else if (heading_device.type_device == (byte)TvalDevice.MEK103_MASTER)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Iec103Ied)
             {
                 PackDeviceIec103AsduTs(heading_device);
             }
-            else if (heading_device.type_device == (byte)TvalDevice.SUMM_INTERNAL)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.SumInternal)
             {
                 PackDeviceSumInternalTs(heading_device);
             }
-            else if (heading_device.type_device == (byte)TvalDevice.LOGICAL_DO)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.LogicDO)
             {
                 PackDeviceLogicDOLogicTuTs(heading_device);
             }            
-            else if ((heading_device.type_device == (byte)TvalDevice.IEC101_SLAVE)
+            else if ((heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Iec101Ied)
                 && (heading_device.password[0] == TEncsBinaryOutputStream.key_iec101_new[0])
                 && (heading_device.password[1] == TEncsBinaryOutputStream.key_iec101_new[1]))
             {
                 PackDevice_Iec101New_DI(heading_device);
             }            
-            else if (heading_device.type_device == (byte)TvalDevice.SPA_BUS)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.SpaBus)
             {
                PackDeviceSpaBus(heading_device);
             }
-            else if (heading_device.type_device == (byte)TvalDevice.DNP3_MASTER)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Dnp3)
             {
                 PackDevice_Dnp3_DI(heading_device);
             }
@@ -657,15 +657,15 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
         public virtual void PackDeviceParametersStartAndCountAddress_TsState(Theading_device heading_device)
         {
-            if (heading_device.type_device == (byte)TvalDevice.LOGICAL_DO)
+            if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.LogicDO)
             {
                 PackDeviceLogicDOTuTs(heading_device);
             }            
-            else if (heading_device.type_device == (byte)TvalDevice.MODBUS_NEW_MASTER)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.ModbusNew)
             {
                 PackDeviceModbusNew(heading_device);
             }
-            else if ((heading_device.type_device == (byte)TvalDevice.IEC101_SLAVE)
+            else if ((heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Iec101Ied)
                 && (heading_device.password[0] == TEncsBinaryOutputStream.key_iec101_new[0])
                 && (heading_device.password[1] == TEncsBinaryOutputStream.key_iec101_new[1]))
             {
@@ -679,37 +679,37 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
         public virtual void PackDeviceParametersStartAndCountAddress_Ti(Theading_device heading_device)
         {
-            if (heading_device.type_device == (byte)TvalDevice.GOOSE_SUBSCRIBER)
+            if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Goose)
             {
                 PackDeviceGooseSubscriberExternalAI(heading_device);
             }
-            else if (heading_device.type_device == (byte)TvalDevice.MEK103_MASTER)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Iec103Ied)
             {
                 PackDeviceIec103AsduTi(heading_device);
             }
-            else if ((heading_device.type_device == (byte)TvalDevice.SUMM_INTERNAL))
+            else if ((heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.SumInternal))
             {
                 PackDeviceSumInternalTi(heading_device);
             }
-            else if (heading_device.type_device == (byte)TvalDevice.LOGICAL_DO)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.LogicDO)
             {
                 PackDeviceLogicDOTiTs(heading_device);
             }         
-            else if ((heading_device.type_device == (byte)TvalDevice.IEC101_SLAVE)
+            else if ((heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Iec101Ied)
                 && (heading_device.password[0] == TEncsBinaryOutputStream.key_iec101_new[0])
                 && (heading_device.password[1] == TEncsBinaryOutputStream.key_iec101_new[1]))
             {
                 PackDevice_Iec101New_AI(heading_device);
             }          
-            else if (heading_device.type_device == (byte)TvalDevice.SNMP)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Snmp)
             {
                 PackDeviceSnmpTi(heading_device);
             }            
-            else if (heading_device.type_device == (byte)TvalDevice.SPODES)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Spodes)
             {
                 PackDeviceSpodesSettings(heading_device);
             }         
-            else if (heading_device.type_device == (byte)TvalDevice.DNP3_MASTER)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Dnp3)
             {
                 PackDevice_Dnp3_AI(heading_device);
             }
