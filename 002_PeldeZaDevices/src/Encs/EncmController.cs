@@ -6,6 +6,7 @@ using Connection.Protocols.ProtocolEventArgs;
 using Connection.Protocols.Terminal;
 using PeldeZa.Devices.Encs.Diagnostic;
 using PeldeZa.Devices.Enkm.EnkmV2;
+using PeldeZa.Devices.Enkm.EnkmV2.Model;
 using PeldeZa.Extensions;
 using PeldeZa.HexFormat;
 using PeldeZa.Properties;
@@ -19,6 +20,11 @@ namespace PeldeZa.Devices.Encs
     public class EncmController : DeviceConnection
     {
         private EncmV2Information _devInfo;
+
+        /// <summary>
+        /// Picks the driver of the unit from its firmware version (InitDriver).
+        /// </summary>
+        private DeviceDriver _driver = EnkmV2Driver.GetDriver(EnkmV2Version.V02);
 
         public List<EnkmStatic.EnkmCommand> StackCommands => _stackCommands;
 

@@ -12,8 +12,8 @@ namespace PeldeZa.Devices.Encs
             :base(OEM.Encm3_v2, Localization.Interface)
         {
             // Neither option gets a production or diagnostic panel.
-            Options.Add(new EnkmV2EthernetOptions(configModel, enkmEthernet));
-            Options.Add(new EnkmV2SerialPortOptions(configModel, enkmSerial));
+            Options.Add(new EnkmEthernetOptions(configModel, enkmEthernet));
+            Options.Add(new EnkmSerialPortOptions(configModel, enkmSerial));
         }
     }
 }
