@@ -1,3 +1,6 @@
+using PeldeZa.Devices.Encs.Encs3mV2.Model;
+using PeldeZa.Devices.Encs.Encs3mV2.Reports;
+
 namespace PeldeZa.Devices.Encs.Encs3mV2.Driver
 {
     /// <summary>

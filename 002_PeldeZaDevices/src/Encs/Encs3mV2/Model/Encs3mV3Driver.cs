@@ -5,6 +5,7 @@ using System.IO;
 using System.Runtime.Serialization.Json;
 using Es.Devices.Common.Network;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
+using PeldeZa.Devices.Encs.Encs3mV2.Driver;
 using PeldeZa.Devices.Encs.EncsGT.Model;
 using PeldeZa.Devices.Encs.EncsGT.ViewModel;
 using PeldeZa.HexFormat;
