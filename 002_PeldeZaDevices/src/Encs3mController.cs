@@ -590,6 +590,10 @@ namespace PeldeZa.Devices
             _devInfo.settingsVersion = new DeviceVersion(BitConverter.ToUInt32(command.Data, 8));
             _devInfo.settingsTime = BitConverter.ToUInt32(command.Data, 12);
             _devInfo.hardware.Parse(command.Data.Skip(16).ToArray());
+            // The quartz frequency is read with the identification; the production panel shows
+            // and writes it through frequencyQuartz.
+            frequencyQuartz = ((Encs.Encs3m.Encs3mHardware)_devInfo.hardware).FrequencyQuartz;
+            OnPropertyChanged(nameof(frequencyQuartz));
 
             if (command.Command != (Byte)EncsStatic.EncsCommand.WriteSerialNumber)
             {
