@@ -94,8 +94,15 @@ namespace PeldeZa.Devices
             _device?.Disconnect();
         }
 
+        /// <summary>
+        /// The short code of the device this connection reaches: the unit its controller
+        /// identified last, else the driver taken for it, else none (0).
+        /// </summary>
         public virtual DevicesHelper.DeviceId GetDeviceId()
         {
+            var identified = _device?.deviceInformation?.firmwareVersion?.id_device ?? 0;
+            if (identified != 0)
+                return (DevicesHelper.DeviceId)identified;
             return GetDeviceDriver()?.DeviceType ?? default(DevicesHelper.DeviceId);
         }
 
