@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Connection.Protocols;
 using Connection.Protocols.Encs;
-using Connection.Protocols.IEC101.Asdu;
+using static Connection.Protocols.IEC101.Asdu;
 using Connection.Protocols.ProtocolEventArgs;
 using PeldeZa.Devices.Encm.Encm3V5;
 using PeldeZa.Devices.Encm.Encm3V5.Diagnostic;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using PeldeZa.Devices.Encm.Encm3V5;
 using PeldeZa.Devices.Encm.Encm3V5.Model;
+using PeldeZa.Devices.Enkm.Encm3V5.Production;
 using PeldeZa.Properties;
 
 namespace PeldeZa.Devices

@@ -21,3 +21,19 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         }
     }
 }
+
+namespace PeldeZa.Devices.Encm.Encm3V5.Model
+{
+    /// <summary>
+    /// Runs an action on a value in an expression (a record that is created on first use and
+    /// filled at once).
+    /// </summary>
+    internal static class Encm3V5ObjectExtension
+    {
+        public static T UsingAction<T>(this T value, System.Action<T> action)
+        {
+            action(value);
+            return value;
+        }
+    }
+}

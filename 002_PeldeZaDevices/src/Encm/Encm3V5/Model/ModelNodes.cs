@@ -135,7 +135,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
             // A null Standart counts as edition 1, so a model with no configured standard lists
             // the edition 1 objects; any other edition takes the else branch, not only edition 2.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850Modules.OpenSCADAIec61850ed.ed1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 // ParametersCount is 0 for edition 1 and 1 for every later edition; Wrn, AnOut,
                 // CntRs, EEName, EEHealth, LocKey, Loc, OpCntRs and LocSta stay out of Nodes in
@@ -216,7 +216,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             
             LocSta = new TIec61850ModelCDC_SPC_Settings(model) { Name = "LocSta" };
 
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850Modules.OpenSCADAIec61850ed.ed1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Pos);
                 Nodes.Add(PosA);
@@ -351,7 +351,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             InSyn = new TIec61850ModelCDC_ORG_Settings(model) { Name = "InSyn" };
             // Same edition test as in the logical nodes, so the common part and its owner always
             // list objects for the same edition.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850Modules.OpenSCADAIec61850ed.ed1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Mod);
                 Nodes.Add(Beh);
@@ -422,7 +422,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             LocSta = new TIec61850ModelCDC_SPC_Settings(model) { Name = "LocSta" };
             GrRef = new TIec61850ModelCDC_ORG_Settings(model) { Name = "GrRef" };
             MltLev = new TIec61850ModelCDC_SPG_Settings(model) { Name = "MltLev" };
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850Modules.OpenSCADAIec61850ed.ed1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Diag);
                 Nodes.Add(LEDRs);

@@ -74,7 +74,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
             // A missing Standart is handled as edition 1, so a model without an edition still gets
             // the shorter edition 1 attribute list.
-            if( model.Iec61850.Standart == null || model.Iec61850.Standart.Edition.Equals( EnumIec61850Edition.ed1 ) )
+            if( model.Iec61850.Standart == null || model.Iec61850.Standart.Edition.Equals( Iec61850EditionEnum.Edition_1 ) )
             {
                 // The Nodes order is the attribute order of the data object, so new entries must
                 // go in their place in the sequence, not at the end.

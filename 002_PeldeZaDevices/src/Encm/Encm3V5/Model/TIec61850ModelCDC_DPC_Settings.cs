@@ -86,7 +86,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
             // A null Standart falls through to the edition 1 layout, the same rule the BSC and ENC
             // classes follow.
-            if( model.Iec61850.Standart == null || model.Iec61850.Standart.Edition.Equals( EnumIec61850Edition.ed1 ) )
+            if( model.Iec61850.Standart == null || model.Iec61850.Standart.Edition.Equals( Iec61850EditionEnum.Edition_1 ) )
             {
                 // Nodes order is the published attribute order, so inserting in the wrong place
                 // reorders the data object.

@@ -101,7 +101,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 int funcIndex = d.ParametersLogicDI.IndexOf(func);
                 SumInternalDeviceParameterAddressTs ts = (SumInternalDeviceParameterAddressTs)func;
 
-                if (ts.Type == (byte)SumInternalDeviceParameterAddressType.Single)
+                if (ts.Type == (byte)SumInternalDeviceParameterAddressTsType.Logical)
                 {
                     // Defaults to OR, so a LogicalType not handled by the switch is shown as OR.
                     LogicViewItem item = LogicViewItem.CreateOrItem(240, 240);
@@ -127,7 +127,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                     functionItemList.Add(new LogicViewItemMapping(item, ts));
                     itemList.Add(functionItemList.Last());
                 }
-                else if (ts.Type == (byte)SumInternalDeviceParameterAddressType.Delay)
+                else if (ts.Type == (byte)SumInternalDeviceParameterAddressTsType.Delay)
                 {
                     // DelayType is used directly as an index into TimerTypes. The order of the
                     // timerTypes list built above therefore decides which timer each stored delay
@@ -148,7 +148,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 SumInternalDeviceParameterAddressTs ts = (SumInternalDeviceParameterAddressTs)func;
 
                 List <SumInternalDeviceInputParameter> listInputPar = ts.ListInputParameters;
-                if (ts.Type == (byte)SumInternalDeviceParameterAddressType.Single &&
+                if (ts.Type == (byte)SumInternalDeviceParameterAddressTsType.Logical &&
                     ts.LogicalType == (byte)SumInternalDeviceParameterAddressLogicalType.CMP)
                 {
                     // Reverses the stored input list itself, not a copy, so for a compare function
@@ -192,7 +192,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                             // Incremented after the connection is created, so the next connection
                             // from the same source gets the next output slot.
                             consrc.ResultCount++;
-                            if (ts.Type == (byte)SumInternalDeviceParameterAddressType.Single)
+                            if (ts.Type == (byte)SumInternalDeviceParameterAddressTsType.Logical)
                             {
                                 // Logic functions grow one argument per connected input unless
                                 // their argument count is fixed. Timers keep the count they were
@@ -240,16 +240,16 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 switch (listLogicFunctions[nIndex].Function)
                 {
                     case LogicViewItemFunction.Or:
-                        ts.Type = (byte)SumInternalDeviceParameterAddressType.Single;
+                        ts.Type = (byte)SumInternalDeviceParameterAddressTsType.Logical;
                         ts.LogicalType = (byte)SumInternalDeviceParameterAddressLogicalType.OR;
                         break;
                     case LogicViewItemFunction.And:
-                        ts.Type = (byte)SumInternalDeviceParameterAddressType.Single;
+                        ts.Type = (byte)SumInternalDeviceParameterAddressTsType.Logical;
                         ts.LogicalType = (byte)SumInternalDeviceParameterAddressLogicalType.AND;
                         break;
                     case LogicViewItemFunction.Timer:
                         LogicViewTimerItem timer = ((LogicViewTimerItem)itemFunction);
-                        ts.Type = (byte)SumInternalDeviceParameterAddressType.Delay;
+                        ts.Type = (byte)SumInternalDeviceParameterAddressTsType.Delay;
                         // DelayTime is a ushort, so longer intervals are clamped. For example,
                         // 70000 is stored as 65535.
                         ts.DelayTime = (ushort)(timer.Interval > 65535 ? 65535 : timer.Interval);
@@ -273,15 +273,15 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                         }
                         break;
                     case LogicViewItemFunction.Eq:
-                        ts.Type = (byte)SumInternalDeviceParameterAddressType.Single;
+                        ts.Type = (byte)SumInternalDeviceParameterAddressTsType.Logical;
                         ts.LogicalType = (byte)SumInternalDeviceParameterAddressLogicalType.CMP;
                         break;
                     case LogicViewItemFunction.Xor:
-                        ts.Type = (byte)SumInternalDeviceParameterAddressType.Single;
+                        ts.Type = (byte)SumInternalDeviceParameterAddressTsType.Logical;
                         ts.LogicalType = (byte)SumInternalDeviceParameterAddressLogicalType.XOR;
                         break;
                     case LogicViewItemFunction.RsFf:
-                        ts.Type = (byte)SumInternalDeviceParameterAddressType.Single;
+                        ts.Type = (byte)SumInternalDeviceParameterAddressTsType.Logical;
                         ts.LogicalType = (byte)SumInternalDeviceParameterAddressLogicalType.RsTrigger;
                         break;
 

@@ -14,11 +14,12 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
     {
         protected Encm3V5ViewModel _viewModel;
         protected string _addressName;
+        private string _name;
         private readonly ParameterTypeEnum _parameterType;
 
         public ParameterAddress(string name, ParameterTypeEnum parameterType, Device device, Encm3V5ViewModel viewModel)
         {
-            _addressName = name;
+            _name = name;
             _parameterType = parameterType;
             _viewModel = viewModel;
             ParentDevice = device;
@@ -64,9 +65,25 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 
         #region Name
 
+        /// <summary>
+        /// Имя параметра, данное устройством
+        /// </summary>
+        public virtual string Name
+        {
+            get => _name;
+            set
+            {
+                _name = value;
+                UpdateAddressName();
+            }
+        }
+
+        /// <summary>
+        /// Имя, заданное пользователем; пока его нет - имя параметра
+        /// </summary>
         public virtual string AddressName
         {
-            get => _addressName;
+            get => !string.IsNullOrEmpty(_addressName) ? _addressName : Name;
             set
             {
                 _addressName = value;
@@ -239,7 +256,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         /// </summary>
         public virtual void Copy(ParameterAddress parameter)
         {
-            _addressName = parameter.AddressName;
+            _addressName = parameter._addressName;
             _group = parameter.Group;
             Coeff = parameter.Coeff;
             IsUse = parameter.IsUse;

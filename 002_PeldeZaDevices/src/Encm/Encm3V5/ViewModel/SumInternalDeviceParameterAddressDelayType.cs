@@ -10,6 +10,13 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         minimalImpulse, 
         prolongImpulse, 
         delayBy,
-        releaseInput
+        releaseInput,
+
+        // The logic viewer's names: the position of the timer in its timer list.
+        OnDelay = fixedImpulse,
+        HoldOn = minimalImpulse,
+        OffDelay = prolongImpulse,
+        Flash = delayBy,
+        HoldOff = releaseInput
     }
 }

@@ -44,8 +44,12 @@ namespace PeldeZa.Devices.Enkm.Encm3V5.Production
         No
     }
 
+    /// <summary>
+    /// Two-bit power field of the hardware word: 0 = 110 V, 1 = 24 V, 2 = 12 V, 3 = 220 V.
+    /// </summary>
     public enum Encm3v5HardwarePowerType
     {
+        V110,
         V24,
         V12,
         V220
@@ -55,5 +59,14 @@ namespace PeldeZa.Devices.Enkm.Encm3V5.Production
     {
         Three, 
         Two
+    }
+
+    /// <summary>
+    /// Interfaces of the board: 0 - A2B1E1 (RS-232, two RS-485, Ethernet), 1 - A3E1.
+    /// </summary>
+    public enum Encm3v5HardwareInterfaceType
+    {
+        A2B1E1,
+        A3E1
     }
 }
