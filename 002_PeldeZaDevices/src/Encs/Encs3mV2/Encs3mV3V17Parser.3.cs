@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2
 {
-    public class Encs3mV3V17Parser : Encs3mV3V16Parser
+    public partial class Encs3mV3V17Parser : Encs3mV3V16Parser
     {
         /// <summary>
         /// Maps a stored logical node to its view-model class by its numeric LN_Type code, but only

@@ -7,7 +7,7 @@ using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2
 {
-    public class Encs3mV3V17Parser : Encs3mV3V16Parser
+    public partial class Encs3mV3V17Parser : Encs3mV3V16Parser
     {
         #region Iec61850 v 17
 

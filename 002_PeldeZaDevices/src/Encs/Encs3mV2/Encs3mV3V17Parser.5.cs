@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2
 {
-    public class Encs3mV3V17Parser : Encs3mV3V16Parser
+    public partial class Encs3mV3V17Parser : Encs3mV3V16Parser
     {
         public override void VModelToModelDevicePort(Theading_device heading_device, Device device)
         {

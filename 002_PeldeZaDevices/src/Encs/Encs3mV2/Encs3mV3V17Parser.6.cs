@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2
 {
-    public class Encs3mV3V17Parser : Encs3mV3V16Parser
+    public partial class Encs3mV3V17Parser : Encs3mV3V16Parser
     {
         /// <summary>
         /// Builds the device-side settings node for one view-model logical node. A node is built

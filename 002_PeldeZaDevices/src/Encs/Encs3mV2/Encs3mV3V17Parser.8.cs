@@ -13,7 +13,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
     /// This parser builds on the V16 parser, adding the IEC 61850 conversion and a tree that shows
     /// the IEC 61850 node only when the device supports it.
     /// </summary>
-    public class Encs3mV3V17Parser : Encs3mV3V16Parser
+    public partial class Encs3mV3V17Parser : Encs3mV3V16Parser
     {
         public virtual void VModelToModelIec61850ModelLogicalDevices(TIec61850SettingsModel modelM, ModelClass modelVM)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Belvovex.Common.MathServices;
 using PeldeZa.Devices.Encs.Encs3mV2.Model;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850;

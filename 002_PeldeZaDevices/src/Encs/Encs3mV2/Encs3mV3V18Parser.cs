@@ -1,4 +1,3 @@
-using Ecs_Tools.Types;
 using PeldeZa.Extensions;
 using System;
 using System.Collections.Generic;

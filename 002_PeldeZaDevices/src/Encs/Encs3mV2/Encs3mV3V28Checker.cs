@@ -1,10 +1,46 @@
+using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
+
 namespace PeldeZa.Devices.Encs.Encs3mV2
 {
     /// <summary>
-    /// Checks of version 28: the rules of version 27 (the later versions build on it).
+    /// Checks of version 28: the rules of version 27, then per device the checks of its type
+    /// (CheckViewModelDeviceSpesific), which the later versions extend.
     /// </summary>
     public class Encs3mV3V28Checker : Encs3mV3V27Checker
     {
+        public override bool CheckViewModelDevicesSpesific()
+        {
+            if (!base.CheckViewModelDevicesSpesific())
+                return false;
+
+            foreach (var device in _viewModel.Devices.ListDevices)
+            {
+                if (!CheckViewModelDeviceSpesific(device))
+                    return false;
+            }
+            return true;
+        }
+
+        public virtual bool CheckViewModelDeviceSpesific(Device device)
+        {
+            if (device.Type == TypePollingDeviceEnum.ModbusNew && !CheckViewModelDeviceModbusNewParametersCount((ModbusNewDevice)device))
+                return false;
+
+            return true;
+        }
+
+        /// <summary>
+        /// A Modbus device with no TS, TI or TU has nothing to poll.
+        /// </summary>
+        public virtual bool CheckViewModelDeviceModbusNewParametersCount(ModbusNewDevice device)
+        {
+            if (device.NumTs + device.NumTi + device.NumTu > 0)
+                return true;
+
+            CheckResult = GetErrorMessage(device.Name, Properties.Localization.UnCorrectTsAndTiAndTuAmount, "0",
+                $"{Properties.Localization.ValueMustBeGreater} {0}");
+            return false;
+        }
     }
 
     /// <summary>

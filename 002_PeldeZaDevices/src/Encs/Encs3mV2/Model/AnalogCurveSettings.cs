@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Belvovex.Common.Helpers;
 using PeldeZa.Devices.Encs.Encs3mV2.Model;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Connection.Interface;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Connection.Interface;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 {

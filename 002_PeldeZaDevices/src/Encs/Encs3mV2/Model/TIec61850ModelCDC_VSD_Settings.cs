@@ -1,6 +1,4 @@
 using System.Runtime.Serialization;
-using Es.IO.Iec61850.Model;
-using Es.IO.Iec61850.Parser;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 {

@@ -1,6 +1,5 @@
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850;
-using EsApplication;
 using System;
 using System.Linq;
 using System.Windows;

@@ -1,5 +1,4 @@
 using EnsCommon;
-using Belvovex.Common.Connection;
 using PeldeZa.Extensions;
 using PeldeZa.Properties;
 using System.Collections.ObjectModel;

@@ -1,5 +1,4 @@
 using EnsCommon;
-using Belvovex.Common.Connection;
 using PeldeZa.Encs.Common;
 using PeldeZa.Extensions;
 using PeldeZa.Properties;

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using EnsCommon;
 using PeldeZa.Properties;
-using EnsDevice;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 {

@@ -1,5 +1,4 @@
 using EnsCommon;
-using EnsCommon.Converters.IEC61850;
 using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
 using Microsoft.Win32;

@@ -1,4 +1,3 @@
-using Es.NetCoreSettingXmlWpf.Common;
 using System;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel

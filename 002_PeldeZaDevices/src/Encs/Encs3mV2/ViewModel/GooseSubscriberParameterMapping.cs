@@ -1,17 +1,9 @@
 using System;
 using System.Windows;
 using EnsCommon;
-using Bradalia.Common.Data.Inputs;
-using Bradalia.Common.Data.Outputs;
-using Bradalia.Common.EmulatedDevices;
-using Bradalia.Common.EnsConfiguration;
 using Bradalia.Common.Iec61850.Cid;
-using Bradalia.Common.IO;
-using Bradalia.Common.Parameters;
-using PeldeZa.Common;
 using PeldeZa.Devices.Encs.Encs3m.ViewModel;
 using PeldeZa.Devices.Encs.Encs3mV2.View;
-using Es.Application.Ppa.FaultIndicators.Configuration.EcoTester.Models;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using PeldeZa.Extensions;
 using PeldeZa.Properties;
-using EncsCommon.ViewModel;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 {

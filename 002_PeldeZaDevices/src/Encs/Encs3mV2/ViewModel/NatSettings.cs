@@ -1,11 +1,8 @@
-using Es.Protocols;
-using EsCommunicate;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using PeldeZa.Properties;
 using PeldeZa.Encs.Common;
-using Es.Functions;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 {

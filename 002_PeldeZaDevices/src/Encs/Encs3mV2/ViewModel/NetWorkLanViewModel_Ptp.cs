@@ -1,8 +1,5 @@
 using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
-using Es.Functions;
-using Es.Protocols;
-using EsCommunicate;
 using System;
 using System.Collections.Generic;
 using System.Linq;

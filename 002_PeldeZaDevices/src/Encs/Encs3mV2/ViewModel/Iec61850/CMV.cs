@@ -1,5 +1,4 @@
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
-using PeldeZa.Common;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;

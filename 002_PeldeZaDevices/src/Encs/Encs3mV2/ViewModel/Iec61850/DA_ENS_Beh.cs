@@ -1,4 +1,3 @@
-using Belvovex.Common.ExtensionMethods;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
 using System.Collections.Generic;
 

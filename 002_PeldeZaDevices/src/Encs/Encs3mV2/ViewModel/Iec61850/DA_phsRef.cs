@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Belvovex.Common.ExtensionMethods;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850

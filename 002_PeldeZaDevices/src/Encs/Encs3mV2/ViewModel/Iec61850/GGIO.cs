@@ -1,4 +1,3 @@
-using Connection.Abstract;
 using PeldeZa.Devices.Common.View;
 using PeldeZa.Devices.Encs.Encs3mV2.Model;
 using PeldeZa.Extensions;

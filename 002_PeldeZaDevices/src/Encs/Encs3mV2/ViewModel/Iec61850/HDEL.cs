@@ -1,7 +1,6 @@
 using System;
 using Es.Devices.Common;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
-using Es.Devices.Common.Protocols.Iec61850.Scl2007.Services;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Es.Devices.Common;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
-using Es.Devices.Common.Protocols.Iec61850.Scl2007.Services;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
-using Device = PeldeZa.Devices.Common.Device;
+using Device = PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Device;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 {

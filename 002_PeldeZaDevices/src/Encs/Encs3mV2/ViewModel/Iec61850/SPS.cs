@@ -1,7 +1,5 @@
-using Belvovex.Common.Utility;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
 using EnsCommon;
-using EsApplication.Languages;
 using System.Collections.ObjectModel;
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 {
