@@ -109,12 +109,13 @@ namespace PeldeZa.Devices.Bkv.ViewModel
         public bool IsGnssQzss { get; set; }
 
         /// <summary>
-        /// Called when PTP is switched or its mode changes: the synchronisation state shown for
-        /// the unit follows them.
+        /// Called when PTP is switched or its mode changes, on which the "disable without
+        /// synchronisation" choice (firmware 4.1.20, BkvFeatures.Common_DisableWithoutSync) depends.
+        /// The parsers of these versions carry no such setting, so only the notification is raised.
         /// </summary>
         public void UpdateDisableWithoutSyncIsEnable()
         {
-            OnPropertyChanged(nameof(SynhTimeWithoutSatellite));
+            OnPropertyChanged("DisableWithoutSyncIsEnable");
         }
 
         public CommonSettings(BkvViewModel viewModel)
