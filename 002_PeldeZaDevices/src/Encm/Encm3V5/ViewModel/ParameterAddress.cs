@@ -46,6 +46,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         public virtual Visibility TuSettingsVisibility => IsTu ? Visibility.Visible : Visibility.Collapsed;
 
         /// <summary>
+        /// Настройки ТУ/ТС логического устройства ДО (показывают его параметры)
+        /// </summary>
+        public virtual Visibility LogicalDOTuTsSettingsVisibility => Visibility.Collapsed;
+
+        /// <summary>
         /// Номер параметра среди параметров того же типа в устройстве
         /// </summary>
         public int ParameterTypeIndex => ParentDevice == null ? 0 : ParentDevice.Parameters.Where(p => p.ParameterType == ParameterType).ToList().IndexOf(this);

@@ -242,7 +242,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 
                     if (isDoubleTS)
                     {
-                        param.LogicalType = (int)DevicesFormat.LogicalTsTypesUspd.TSDouble;
+                        param.LogicalType = (int)SumInternalDeviceParameterAddressLogicalType.DoubleDi;
                     }
 
                     ParameterInit(param);

@@ -279,7 +279,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 		public DelegateCommand AddParameterCommand { get; set; }
 		bool CanAddParameter()
 		{
-			return ListSumParameters.Count < Devices.Encm.Encm3V5.Model.Encm3V5Constants.max_support_device(_viewModel.SettingsVersion);
+			return ListSumParameters.Count < global::PeldeZa.Devices.Encm.Encm3V5.Model.Encm3V5Constants.max_support_device(_viewModel.SettingsVersion);
 		}
 		/// <summary>
 		/// The command sender is the list of selected rows; each is cast to ParameterAddress, so
@@ -297,7 +297,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 
 			foreach (var item in ar)
 			{
-				if (ListSumParameters.Count < Devices.Encm.Encm3V5.Model.Encm3V5Constants.max_support_device(_viewModel.SettingsVersion))
+				if (ListSumParameters.Count < global::PeldeZa.Devices.Encm.Encm3V5.Model.Encm3V5Constants.max_support_device(_viewModel.SettingsVersion))
 					ListSumParameters.Add(new SumInternalDeviceParameterAddressTiElement(_viewModel, item));
 			}
 

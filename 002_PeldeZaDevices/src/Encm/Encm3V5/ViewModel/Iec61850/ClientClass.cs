@@ -15,6 +15,19 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 
         public ObservableCollection<ClientReportClass> Reports { get; set; }
 
+        /// <summary>
+        /// Отчет, на который подписан клиент (первый; создается при первом обращении)
+        /// </summary>
+        public ClientReportClass Report
+        {
+            get
+            {
+                if (Reports.Count == 0)
+                    Reports.Add(new ClientReportClass(_viewModel));
+                return Reports[0];
+            }
+        }
+
         public ClientClass(Encm3V5ViewModel viewModel)
         {
             _viewModel = viewModel;

@@ -592,7 +592,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             // change is a trigger.
             this.stVal = new DA_Dbpos(this, TypeFunctionalConstrain.ST, nameof(this.stVal), true) { dchg = true };
             this.q = new DA_Quality(this, TypeFunctionalConstrain.ST, nameof(this.q), true) { qchg = true };
-            this.t = new DA_TimeStamp(this, TypeFunctionalConstrain.ST, nameof(this.t), isMandatory: true);
+            this.t = new DA_TimeStamp(this, TypeFunctionalConstrain.ST, nameof(this.t), mandatory: true);
             this.stSeld = new DA_BOOLEAN(this, TypeFunctionalConstrain.ST, nameof(this.stSeld)) { dchg = true };
             //Common data attribute for OR FC
             this.opRcvd = new DA_BOOLEAN(this, TypeFunctionalConstrain.OR, nameof(this.opRcvd)) { dchg = true };
@@ -607,7 +607,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             this.blkEna = new DA_BOOLEAN(this, TypeFunctionalConstrain.BL, nameof(this.blkEna));
             //Common data attribute for CF FC
             this.pulseConfig = new PulseConfig(this, TypeFunctionalConstrain.CF, nameof(this.pulseConfig)) { dchg = true };
-            this.ctlModel = new DA_CtlModels(this, TypeFunctionalConstrain.CF, nameof(this.ctlModel), isMandatory: true) { dchg = true };
+            this.ctlModel = new DA_CtlModels(this, TypeFunctionalConstrain.CF, nameof(this.ctlModel), mandatory: true) { dchg = true };
             this.sboTimeout = new DA_INT32U(this, TypeFunctionalConstrain.CF, nameof(this.sboTimeout)) { dchg = true };
             this.sboClass = new DA_SboClasses(this, TypeFunctionalConstrain.CF, nameof(this.sboClass)) { dchg = true };
             this.operTimeout = new DA_INT32U(this, TypeFunctionalConstrain.CF, nameof(this.operTimeout)) { dchg = true };

@@ -478,14 +478,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
                         unit = "s",
                         multiplier = tUnitMultiplierEnum.m,
                         multiplierSpecified = true,
-                        Value = (decimal)_cfg.Iec61850Model.GoosePublishers.T1
+                        Value = (decimal)_cfg.Iec61850Model.GoosePublishers.TimingSlot1
                     },
                     MaxTime = new tDurationInMilliSec
                     {
                         unit = "s",
                         multiplier = tUnitMultiplierEnum.m,
                         multiplierSpecified = true,
-                        Value = (decimal)_cfg.Iec61850Model.GoosePublishers.T0
+                        Value = (decimal)_cfg.Iec61850Model.GoosePublishers.TimingSlot0
                     }
                 }
             ).ToArray();

@@ -261,7 +261,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             // at 11.
             Nodes.Insert(insertIndex + 1, dataObject);
             DataObjectContextMenuInit(dataObject);
-            _ld.Model.Model.UpdateModelAttributesNode(dataObject);
+            _logicalDevice.Model.Model.UpdateModelAttributesNode(dataObject);
         }
         #endregion
 

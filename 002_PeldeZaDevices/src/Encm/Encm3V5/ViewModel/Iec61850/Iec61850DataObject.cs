@@ -37,6 +37,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             }
         }
 
+        public Iec61850DataObject(ModelNode parentNode, string name)
+            : this(parentNode, name, false)
+        {
+        }
+
         public Iec61850DataObject(ModelNode parentNode, string name, bool mandatory)
             : this(parentNode, TypeFunctionalConstrain.None, name, mandatory)
         {

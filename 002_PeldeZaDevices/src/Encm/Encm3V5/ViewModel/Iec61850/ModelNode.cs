@@ -259,7 +259,16 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 
         public List<ContextMenuItem> ContextMenuItems { get; set; }
 
-        public virtual Visibility ContextMenuItemsVisibility => Visibility.Collapsed;
+        private Visibility _contextMenuItemsVisibility = Visibility.Collapsed;
+        public virtual Visibility ContextMenuItemsVisibility
+        {
+            get => _contextMenuItemsVisibility;
+            set
+            {
+                _contextMenuItemsVisibility = value;
+                OnPropertyChanged(nameof(ContextMenuItemsVisibility));
+            }
+        }
 
         #endregion
     }
