@@ -82,7 +82,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             var driver = EnkmV2Driver.GetDriver((EnkmV2Version)deviceInformation.firmwareVersion.ver_proshivka);
             var parser = driver.CreateSettingsParser();
             var initer = driver.CreateSettingsInitializer();
-            var model = parser.Parse(root: this, initializer: initer);
+            var model = parser.Parse(this, initer);
             return model;
         }
 

@@ -48,11 +48,11 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
         {
             get
             {
-                // Tan, Tii and Tit count as adaptive; Ts does not, so all adaptive-only settings
-                // are hidden for a simple group.
-                return Type?.EnumIndex == ((byte)GroupTypeEnum.Tan) ||
-                       Type?.EnumIndex == ((byte)GroupTypeEnum.Tii) ||
-                       Type?.EnumIndex == ((byte)GroupTypeEnum.Tit);
+                // Step position, measured and integrated values count as adaptive; Ts does not, so
+                // all adaptive-only settings are hidden for a simple group.
+                return Type?.EnumIndex == ((byte)GroupTypeEnum.DiscreteInformation) ||
+                       Type?.EnumIndex == ((byte)GroupTypeEnum.IntegrSumm) ||
+                       Type?.EnumIndex == ((byte)GroupTypeEnum.ScalableSumm);
             }
         }
 
@@ -61,12 +61,12 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
         /// </summary>
         public bool IsSecondAdaptiveGroup
         {
-            get { return IsAdaptiveGroup && Type?.EnumIndex == (byte)GroupTypeEnum.Tii; }
+            get { return IsAdaptiveGroup && Type?.EnumIndex == (byte)GroupTypeEnum.IntegrSumm; }
         }
 
         public bool IsThirdAdaptiveGroup
         {
-            get { return IsAdaptiveGroup && Type?.EnumIndex == (byte)GroupTypeEnum.Tit; }
+            get { return IsAdaptiveGroup && Type?.EnumIndex == (byte)GroupTypeEnum.ScalableSumm; }
         }
 
         public bool IsNotSupportAlgoritm

@@ -1,6 +1,7 @@
 using EnsCommon;
 using System;
 using System.Collections.ObjectModel;
+using PeldeZa.Encs.Common;
 
 namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
 {
@@ -121,7 +122,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             get { return CountToReset.ToString(); }
             set
             {
-                CountToReset = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, CountToReset);
+                CountToReset = InputValueValidator.ConvertToByteValid(value, CountToReset);
                 OnPropertyChanged("CountToResetString");
             }
         }
@@ -146,7 +147,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             get { return Timeout.ToString(); }
             set
             {
-                Timeout = Bradalia.Common.InputValueValidator.ConvertToUint16Valid(value, Timeout);
+                Timeout = InputValueValidator.ConvertToUint16Valid(value, Timeout);
                 OnPropertyChanged("TimeoutString");
             }
         }
@@ -273,7 +274,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             get { return NewStatus.ToString(); }
             set
             {
-                NewStatus = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, NewStatus);
+                NewStatus = InputValueValidator.ConvertToByteValid(value, NewStatus);
                 OnPropertyChanged("NewStatusString");
             }
         }
@@ -293,7 +294,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             get { return Timeout.ToString(); }
             set
             {
-                Timeout = Bradalia.Common.InputValueValidator.ConvertToUint16Valid(value, Timeout);
+                Timeout = InputValueValidator.ConvertToUint16Valid(value, Timeout);
                 OnPropertyChanged("TimeoutString");
             }
         }
@@ -358,7 +359,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             get { return TimeToNextCommand.ToString(); }
             set
             {
-                TimeToNextCommand = Bradalia.Common.InputValueValidator.ConvertToUint16Valid(value, TimeToNextCommand);
+                TimeToNextCommand = InputValueValidator.ConvertToUint16Valid(value, TimeToNextCommand);
                 OnPropertyChanged("TimeToNextCommandString");
             }
         }
@@ -381,7 +382,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             get { return NewStatus.ToString(); }
             set
             {
-                NewStatus = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, NewStatus);
+                NewStatus = InputValueValidator.ConvertToByteValid(value, NewStatus);
                 OnPropertyChanged("NewStatusString");
             }
         }
@@ -527,7 +528,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             get { return PPPState.ToString(); }
             set
             {
-                PPPState = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, PPPState);
+                PPPState = InputValueValidator.ConvertToByteValid(value, PPPState);
                 OnPropertyChanged("PPPStateString");
             }
         }
@@ -546,7 +547,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             get { return RINGState.ToString(); }
             set
             {
-                RINGState = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, RINGState);
+                RINGState = InputValueValidator.ConvertToByteValid(value, RINGState);
                 OnPropertyChanged("RINGStateString");
             }
         }
@@ -565,7 +566,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             get { return CloseSocketState.ToString(); }
             set
             {
-                CloseSocketState = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, CloseSocketState);
+                CloseSocketState = InputValueValidator.ConvertToByteValid(value, CloseSocketState);
                 OnPropertyChanged("CloseSocketStateString");
             }
         }
@@ -584,7 +585,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             get { return WaitRingState.ToString(); }
             set
             {
-                WaitRingState = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, WaitRingState);
+                WaitRingState = InputValueValidator.ConvertToByteValid(value, WaitRingState);
                 OnPropertyChanged("WaitRingStateString");
             }
         }
@@ -604,7 +605,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             set
             {
                 // Text that does not convert keeps the previous timeout. The range is 0 to 65535.
-                Timeout = Bradalia.Common.InputValueValidator.ConvertToUint16Valid(value, Timeout);
+                Timeout = InputValueValidator.ConvertToUint16Valid(value, Timeout);
                 OnPropertyChanged("TimeoutString");
             }
         }
