@@ -39,6 +39,14 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 
         public string RptID { get; set; }
 
+        /// <summary>
+        /// The report id in use: RptID, or the control block's reference when it has none.
+        /// </summary>
+        public string RptIDCurrent
+        {
+            get { return string.IsNullOrEmpty(RptID) ? $"{Ld?.Name}/{Ln?.Name}${(IsBuffered ? "BR" : "RP")}${Name}" : RptID; }
+        }
+
         public bool IsBuffered { get; set; }
 
         public uint ConfRev { get; set; }
