@@ -123,7 +123,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         public virtual void ModelToVModelDeviceParameterGroup(ViewModel.ParameterAddress parameter, List<byte> groups)
         {
             // IEC 101 IED points never carry a group; any group they have is cleared.
-            if (parameter.ParentDevice.Type == ViewModel.DeviceTypeEnum.Iec101Ied)
+            if (parameter.ParentDevice.Type == ViewModel.TypePollingDeviceEnum.Iec101Ied)
             {
                 ModelToVModelDeviceParameterGroupIed101(parameter, groups);
                 return;
@@ -469,7 +469,7 @@ Model.Theading_device heading_device, ref int indexTC, ref int indexTI, ref int 
             for (var i = 0; i < _viewModel.Devices.ListDevices.Count; i++)
             {
                 var device = _viewModel.Devices.ListDevices[i];
-                if (device.Type != ViewModel.DeviceTypeEnum.Iec101Ied)
+                if (device.Type != ViewModel.TypePollingDeviceEnum.Iec101Ied)
                 {
                     continue;
                 }

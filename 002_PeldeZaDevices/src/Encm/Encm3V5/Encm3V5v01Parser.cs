@@ -191,7 +191,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         {
             if (reCreate)
             {
-                _viewModel.Common = new Common(_viewModel);
+                _viewModel.Common = new ViewModel.Common(_viewModel);
             }
             ModelToVModelCommonInfo();
             ModelToVModelCommonPassword();

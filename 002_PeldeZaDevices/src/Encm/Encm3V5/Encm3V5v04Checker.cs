@@ -78,7 +78,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 return false;
             }
 
-            foreach (var ts in device.ParametersDI)
+            foreach (SumInternalDeviceParameterAddressTs ts in device.ParametersDI)
             {
                 if (ts.Group == null)
                 {
@@ -88,7 +88,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 }
             }
 
-            foreach (var ti in device.ParametersAI)
+            foreach (SumInternalDeviceParameterAddressTi ti in device.ParametersAI)
             {
                 if (ti.Group == null)
                 {
@@ -107,7 +107,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         /// </summary>
         public virtual bool CheckViewModelDeviceSumInternalSubParametersCount(SumInternalDevice device)
         {
-            foreach (var ts in device.ParametersDI)
+            foreach (SumInternalDeviceParameterAddressTs ts in device.ParametersDI)
             {
                 if (ts.ListInputParameters.Count == 0)
                 {
@@ -117,7 +117,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 }
             }
 
-            foreach (var ti in device.ParametersAI)
+            foreach (SumInternalDeviceParameterAddressTi ti in device.ParametersAI)
             {
                 if (ti.ListSumParameters.Count == 0)
                 {

@@ -195,11 +195,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 
         public override void ModelToVModelDeviceParameters()
         {
-            ushort startAdrTs = 0;
-            ushort startAdrTi = 0;
-            uint startAdrTc = 0;
-            uint startAdrTu = 0;
-            ushort startAdrTsOprosa = 0;
+            int startAdrTs = 0;
+            int startAdrTi = 0;
+            int startAdrTc = 0;
+            int startAdrTu = 0;
+            int startAdrTsOprosa = 0;
 
             // A re-create builds a fresh addressing object. Otherwise the existing one is reused,
             // with only its parameter list cleared.

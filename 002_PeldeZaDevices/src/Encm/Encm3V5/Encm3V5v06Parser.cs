@@ -25,7 +25,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 			// replaced.
 			if (reCreate)
 			{
-				_viewModel.Common = new Common(_viewModel);
+				_viewModel.Common = new ViewModel.Common(_viewModel);
 			}
 			ModelToVModelCommonInfo();
 			ModelToVModelCommonPassword();

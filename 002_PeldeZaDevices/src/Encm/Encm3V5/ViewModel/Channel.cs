@@ -180,6 +180,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         public bool CutTimeFromTsTi { get; set; }
         public bool CutTimeFromTiiTi { get; set; }
         public bool ArchiveTi { get; set; }
+
+        /// <summary>
+        /// Канал передает данные АВР
+        /// </summary>
+        public bool EnableAvr { get; set; }
         public bool TransmitElementArchivesInSeparateFrames { get; set; }
 
         #endregion

@@ -70,8 +70,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             }
         }
 
-        private float _deltaRelative;
-        public float DeltaRelative
+        private uint _deltaRelative;
+        public uint DeltaRelative
         {
             get { return _deltaRelative; }
             set
@@ -114,7 +114,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         public uint LowerBoundUint { get { return (uint)LowerBound; } }
 
         public string DeltaAbsolutString { get { return ToText(DeltaAbsolut); } set { DeltaAbsolut = FromText(value, DeltaAbsolut); } }
-        public string DeltaRelativeString { get { return ToText(DeltaRelative); } set { DeltaRelative = FromText(value, DeltaRelative); } }
+        public string DeltaRelativeString { get { return DeltaRelative.ToString(); } set { DeltaRelative = InputValueValidator.ConvertToUint32Valid(value, DeltaRelative); } }
         public string UpperBoundString { get { return ToText(UpperBound); } set { UpperBound = FromText(value, UpperBound); } }
         public string LowerBoundString { get { return ToText(LowerBound); } set { LowerBound = FromText(value, LowerBound); } }
 

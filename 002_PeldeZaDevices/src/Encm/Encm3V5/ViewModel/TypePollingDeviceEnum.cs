@@ -51,5 +51,13 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         Mirtek = 42,
         Do04 = 43,
         Set3 = 44,
+
+        // Meters of the A1700 line: polled only by other firmware; the TS state is always off.
+        A1700 = 45,
+        A1700T = 46,
+
+        // The IEC 101/104 device (cast to Iec101Device) under its short names.
+        Iec101 = Iec101Ied,
+        Eth = Iec101Ied,
     }
 }

@@ -19,6 +19,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 
         public TypeFunctionalConstrain TypeFC { get; }
 
+        /// <summary>
+        /// Параметр входит в набор (выключенные не сохраняются)
+        /// </summary>
+        public bool Enable { get; set; } = true;
+
         public string Name
         {
             get

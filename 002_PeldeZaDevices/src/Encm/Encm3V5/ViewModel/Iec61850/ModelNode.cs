@@ -87,6 +87,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             return (LogicalDevice)node;
         }
 
+        /// <summary>
+        /// Путь узла (LD/LN...), по которому узел хранится в настройках
+        /// </summary>
+        public string Path => FullPath;
+
         public void UpdateName()
         {
             OnPropertyChanged(nameof(Name));
