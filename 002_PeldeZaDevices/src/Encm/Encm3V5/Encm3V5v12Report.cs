@@ -102,7 +102,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             currentRowGroup.Rows.Add(CreateRow(device.DisableTsOprosaDescription, GetBooleanSymbol(device.DisableTsOprosa), indentation));
 
             // The cast assumes every device of type Iec61850 is an Iec61850Device.
-            Iec61850.ClientClass client = ((Iec61850Device)device).Client;
+            ViewModel.Iec61850.ClientClass client = ((Iec61850Device)device).Client;
             // A label row with no value opens the MMS addressing block.
             currentRowGroup.Rows.Add(CreateRow(Properties.Localization.Iec61850MMS, "", indentation));
             currentRowGroup.Rows.Add(CreateRow(Properties.Localization.Iec61850MMS_P_Selector, client.Mms.P_Selector.ToString(), indentation));
@@ -111,7 +111,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             currentRowGroup.Rows.Add(CreateRow("AP Title", client.Mms.AP_Title.ToString(), indentation));
             currentRowGroup.Rows.Add(CreateRow("AE Qualifier", client.Mms.AE_Qualifer.ToString(), indentation));
 
-            foreach (Iec61850.ClientReportClass rep in client.Reports)
+            foreach (ViewModel.Iec61850.ClientReportClass rep in client.Reports)
             {
                 // Each configured report starts with a marker row, then its fields, option flags,
                 // triggers and write flags.

@@ -37,3 +37,18 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         }
     }
 }
+
+namespace PeldeZa.Devices.Encm.Encm3V5.Model
+{
+    /// <summary>
+    /// Fill values of a list of 32-bit parameter words.
+    /// </summary>
+    internal static class Encm3V5UIntListExtension
+    {
+        public static void AddRangeMask(this System.Collections.Generic.List<uint> list, int count, uint mask)
+        {
+            for (int i = 0; i < count; i++)
+                list.Add(mask);
+        }
+    }
+}

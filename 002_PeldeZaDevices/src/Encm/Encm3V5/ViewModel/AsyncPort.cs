@@ -28,6 +28,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 
         public bool UartSettingsAvailability { get; set; }
 
+        /// <summary>
+        /// Порт можно выбрать для устройства (у него есть настройки)
+        /// </summary>
+        public bool PortAvailability => UartSettingsAvailability;
+
         public uint[] BaudraeteArray { get; set; }
 
         private uint _baudrate;

@@ -217,9 +217,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         public void SetSelectAdrOutTableWithoutUpdate(byte value) { _selectAdrOutTable = value; }
 
         /// <summary>
-        /// Тип адресации (0 - МЭК, 1 - Modbus)
+        /// Адресация Modbus (иначе МЭК)
         /// </summary>
-        public byte SelectAdrType { get; set; }
+        public bool SelectAdrType { get; set; }
 
         private uint _startAdressTi, _startAdressTs, _startAdressTsOprosa, _startAdressTu, _startAdressSp;
 

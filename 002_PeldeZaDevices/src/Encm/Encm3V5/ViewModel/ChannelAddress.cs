@@ -147,7 +147,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         /// <summary>
         /// Example: table address 5 gives 5*2 + 0x2000 = 0x200A (8202); the sum is kept to 24 bits.
         /// </summary>
-        public uint CurrentModbusAddress => (_parentParameter.AddressesRtu[_channel.SelectAdrOutTable] * 2 + 0x2000)& 0xFFFFFF;
+        public uint CurrentModbusAddress => (uint)((_parentParameter.AddressesRtu[_channel.SelectAdrOutTable] * 2 + 0x2000)& 0xFFFFFF);
 
         /// <summary>
         /// A parameter counts as having no address when its first table entry equals 0xFFFF,

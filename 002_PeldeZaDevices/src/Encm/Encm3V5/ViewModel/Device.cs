@@ -13,7 +13,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
     /// параметры. Each device type overrides Type and Protocol and the parts of the screen it shows
     /// (the *Visibility and *Available members); the counts rebuild the parameter list.
     /// </summary>
-    public abstract class Device : NotifyPropertyChanged
+    public class Device : NotifyPropertyChanged
     {
         protected Encm3V5ViewModel _viewModel;
 
@@ -23,7 +23,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         protected ushort _numSp;
         protected ushort _numTCoprosa;
 
-        protected Device(Encm3V5ViewModel viewModel)
+        public Device(Encm3V5ViewModel viewModel)
         {
             _viewModel = viewModel;
             Parameters = new ObservableCollection<ParameterAddress>();

@@ -520,7 +520,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         public void UpdateParametersAdressing()
         {
             _viewModel?.ChannelsAdressing?.UpdateParameters();
-            foreach (Model.Device device in ListDevices)
+            foreach (Device device in ListDevices)
             {
                 if (device.Type == TypePollingDeviceEnum.SumInternal || device.Type == TypePollingDeviceEnum.LogicDO)
                 {
@@ -560,7 +560,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             _listDevices = new ObservableCollection<Device>();
             _listReserveDevices = new ObservableCollection<Device>();
             // The default Add entry always adds an EnipDevice.
-            AddDeviceDefault = new DelegateCommand(a => AddNewDevice(new Model.EnipDevice(_viewModel)), p => CanAddDevice());
+            AddDeviceDefault = new DelegateCommand(a => AddNewDevice(new EnipDevice(_viewModel)), p => CanAddDevice());
             RemoveDevicesCommand = new DelegateCommand(a => RemoveDevicesCommandFunction(), p => CanRemoveDevices());
             CancelRemoveDevicesCommand = new DelegateCommand(a => CancelRemoveDevicesCommandFunction(), p => CanCancelRemoveDevices());
 

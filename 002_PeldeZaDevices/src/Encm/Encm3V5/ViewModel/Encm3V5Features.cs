@@ -4075,7 +4075,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         public static List<MappingValueTypeEnum> Iec61850_Mapping_Node_GetTypeList(Encm3V5ViewModel viewModel, MappingNode node)
         {
             var version = viewModel.deviceInfo.version;
-            if (node.DataType == MappingValueTypeEnum.Internal)
+            if ((int)node.DataType == (int)MappingValueTypeEnum.Internal)
             {
                 return new List<MappingValueTypeEnum>() { MappingValueTypeEnum.Internal };
             }

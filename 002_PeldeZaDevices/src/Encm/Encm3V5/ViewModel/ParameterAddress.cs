@@ -145,11 +145,27 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 
         public float Coeff { get; set; }
 
+        public string CoeffString => Coeff.ToString();
+
+        /// <summary>
+        /// Номер группы параметра в списке групп (с 1, 0 - без группы)
+        /// </summary>
+        public int GroupIndex => Group == null || _viewModel?.GroupsSettings == null ? 0 : _viewModel.GroupsSettings.Groups.IndexOf(Group) + 1;
+
         #endregion
 
         #region Addressing
 
         public List<ushort> AddressesRtu { get; set; }
+
+        /// <summary>
+        /// Адрес в основной таблице RTU
+        /// </summary>
+        public ushort AddressRtu
+        {
+            get => AddressesRtu.Count > 0 ? AddressesRtu[0] : (ushort)0;
+            set => SetAddressWithoutCheck(value);
+        }
 
         public virtual ushort Address
         {
@@ -244,9 +260,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         public string ValueTimeString { get; set; }
         public string ValueValidString { get; set; }
         public string ValueCotString { get; set; }
-        public string ValuePrint => ValueString;
-        public string ValidPrint => ValueValidString;
-        public string TimeValidPrint => ValueTimeString;
+        public string ValuePrint { get; set; }
+        public string ValidPrint { get; set; }
+        public string TimeValidPrint { get; set; }
 
         #endregion
 
