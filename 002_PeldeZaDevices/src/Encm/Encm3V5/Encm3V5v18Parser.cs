@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using PeldeZa.Devices.Common;
-using static PeldeZa.Devices.Encm.Encm3V5.Const.EncmSconfigModelPropertyIndexes;
 
 
 namespace PeldeZa.Devices.Encm.Encm3V5

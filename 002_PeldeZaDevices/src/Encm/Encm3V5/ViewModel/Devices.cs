@@ -7,7 +7,6 @@ using System.Linq;
 using System.Collections;
 using PeldeZa.Extensions;
 using System;
-using System.ComponentModel.DataAnnotations;
 using System.Windows.Input;
 using System.Windows.Forms;
 

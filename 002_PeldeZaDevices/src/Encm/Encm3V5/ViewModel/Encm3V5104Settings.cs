@@ -37,7 +37,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 // The only limit on k is the byte range, 0 to 255. Text input goes through the K
                 // setter, so both K and KString are raised.
-                K = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, K);
+                K = PeldeZa.Encs.Common.InputValueValidator.ConvertToByteValid(value, K);
                 this.OnPropertyChanged("KString");
             }
         }
@@ -65,7 +65,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             set
             {
                 // The only limit on w is the byte range, 0 to 255.
-                W = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, W);
+                W = PeldeZa.Encs.Common.InputValueValidator.ConvertToByteValid(value, W);
                 this.OnPropertyChanged("WString");
             }
         }
@@ -90,7 +90,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 // The only limit on t1 is the ushort range, 0 to 65535. The unit is named by the
                 // localized label.
-                T1 = Bradalia.Common.InputValueValidator.ConvertToUint16Valid(value, T1);
+                T1 = PeldeZa.Encs.Common.InputValueValidator.ConvertToUint16Valid(value, T1);
                 OnPropertyChanged("T1String");
             }
         }
@@ -114,7 +114,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             set
             {
                 // The only limit on t2 is the ushort range, 0 to 65535.
-                T2 = Bradalia.Common.InputValueValidator.ConvertToUint16Valid(value, T2);
+                T2 = PeldeZa.Encs.Common.InputValueValidator.ConvertToUint16Valid(value, T2);
                 this.OnPropertyChanged("T2String");
             }
         }
@@ -138,7 +138,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             set
             {
                 // The only limit on t3 is the ushort range, 0 to 65535.
-                T3 = Bradalia.Common.InputValueValidator.ConvertToUint16Valid(value, T3);
+                T3 = PeldeZa.Encs.Common.InputValueValidator.ConvertToUint16Valid(value, T3);
                 this.OnPropertyChanged("T3String");
             }
         }

@@ -41,7 +41,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 // Text input goes through the PingTime setter below, so typed values are clamped
                 // the same way as values set in code.
-                PingTime = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, PingTime);
+                PingTime = PeldeZa.Encs.Common.InputValueValidator.ConvertToByteValid(value, PingTime);
                 // The text is raised again so the box re-reads the stored value. For example,
                 // typing 0 then shows 1.
                 this.OnPropertyChanged("PingTimeString");
@@ -67,7 +67,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             get { return PingWaitTime.ToString(); }
             set
             {
-                PingWaitTime = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, PingWaitTime);
+                PingWaitTime = PeldeZa.Encs.Common.InputValueValidator.ConvertToByteValid(value, PingWaitTime);
                 this.OnPropertyChanged("PingWaitTimeString");
             }
         }
@@ -91,7 +91,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             get { return UnanswerPing.ToString(); }
             set
             {
-                UnanswerPing = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, UnanswerPing);
+                UnanswerPing = PeldeZa.Encs.Common.InputValueValidator.ConvertToByteValid(value, UnanswerPing);
                 this.OnPropertyChanged("UnanswerPingString");
             }
         }
@@ -128,7 +128,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             get { return ResetTime.ToString(); }
             set
             {
-                ResetTime = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, ResetTime);
+                ResetTime = PeldeZa.Encs.Common.InputValueValidator.ConvertToByteValid(value, ResetTime);
                 this.OnPropertyChanged("ResetTimeString");
             }
         }

@@ -35,7 +35,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 // The only limit is the byte range, 0 to 255. Text input goes through the setter,
                 // so both bindings refresh.
-                RepeatAnswer = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, RepeatAnswer);
+                RepeatAnswer = PeldeZa.Encs.Common.InputValueValidator.ConvertToByteValid(value, RepeatAnswer);
                 this.OnPropertyChanged("RepeatAnswerString");
             }
         }
@@ -84,7 +84,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             set
             {
                 // The value is limited only by the uint range, 0 to 4294967295.
-                TimeoutTcpModbus = Bradalia.Common.InputValueValidator.ConvertToUint32Valid(value, TimeoutTcpModbus);
+                TimeoutTcpModbus = PeldeZa.Encs.Common.InputValueValidator.ConvertToUint32Valid(value, TimeoutTcpModbus);
                 this.OnPropertyChanged("TimeoutTcpModbusString");
             }
         }
@@ -106,7 +106,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             set
             {
                 // The only limit is the byte range, 0 to 255.
-                RingTimeout = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, RingTimeout);
+                RingTimeout = PeldeZa.Encs.Common.InputValueValidator.ConvertToByteValid(value, RingTimeout);
                 this.OnPropertyChanged("RingTimeoutString");
             }
         }

@@ -32,7 +32,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 // Text input goes through the EphemeralPortStart setter, so the numeric and text
                 // bindings both refresh.
-                EphemeralPortStart = Bradalia.Common.InputValueValidator.ConvertToUint16Valid( value, EphemeralPortStart);
+                EphemeralPortStart = PeldeZa.Encs.Common.InputValueValidator.ConvertToUint16Valid( value, EphemeralPortStart);
                 this.OnPropertyChanged("EphemeralPortStartString");
             }
         }
@@ -57,7 +57,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 // Text input goes through the EphemeralPortEnd setter, so the numeric and text
                 // bindings both refresh.
-                EphemeralPortEnd = Bradalia.Common.InputValueValidator.ConvertToUint16Valid(value, EphemeralPortEnd);
+                EphemeralPortEnd = PeldeZa.Encs.Common.InputValueValidator.ConvertToUint16Valid(value, EphemeralPortEnd);
                 this.OnPropertyChanged("EphemeralPortEndString");
             }
         }

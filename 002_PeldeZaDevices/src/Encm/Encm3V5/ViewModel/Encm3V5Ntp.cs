@@ -86,7 +86,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             set
             {
                 // The port is limited only by the ushort range, 0 to 65535.
-                NtpPort = Bradalia.Common.InputValueValidator.ConvertToUint16Valid(value, NtpPort);
+                NtpPort = PeldeZa.Encs.Common.InputValueValidator.ConvertToUint16Valid(value, NtpPort);
                 this.OnPropertyChanged("NtpPortString");
             }
         }
@@ -115,7 +115,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             get { return ShiftFromUtc.ToString(); }
             set
             {
-                ShiftFromUtc = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, ShiftFromUtc);
+                ShiftFromUtc = PeldeZa.Encs.Common.InputValueValidator.ConvertToByteValid(value, ShiftFromUtc);
                 this.OnPropertyChanged("ShiftFromUtcString");
             }
         }

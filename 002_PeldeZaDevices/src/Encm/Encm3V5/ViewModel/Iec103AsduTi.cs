@@ -43,7 +43,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             }
             set
             {
-                NumTi = Bradalia.Common.InputValueValidator.ConvertToByteValid(value, NumTi);
+                NumTi = PeldeZa.Encs.Common.InputValueValidator.ConvertToByteValid(value, NumTi);
                 UpdateNumTi();
             }
         }

@@ -186,7 +186,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             get => ThersholdHi.ToString();
             // Text that cannot be parsed leaves the previous value in place instead of resetting
             // it.
-            set => ThersholdHi = Bradalia.Common.InputValueValidator.ConvertToFloatValid(value, ThersholdHi);
+            set => ThersholdHi = PeldeZa.Encs.Common.InputValueValidator.ConvertToFloatValid(value, ThersholdHi);
         }
 
         public string ThersholdDescription
@@ -206,7 +206,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         public string ThersholdString
         {
             get => Thershold.ToString();
-            set => Thershold = Bradalia.Common.InputValueValidator.ConvertToFloatValid(value, Thershold);
+            set => Thershold = PeldeZa.Encs.Common.InputValueValidator.ConvertToFloatValid(value, Thershold);
         }
 
         public string ModuleDescription { get => Localization.IgnoreSign; }
@@ -225,7 +225,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         public string HisteresisString
         {
             get => Histeresis.ToString();
-            set => Histeresis = Bradalia.Common.InputValueValidator.ConvertToFloatValid(value, Histeresis);
+            set => Histeresis = PeldeZa.Encs.Common.InputValueValidator.ConvertToFloatValid(value, Histeresis);
         }
 
         #endregion

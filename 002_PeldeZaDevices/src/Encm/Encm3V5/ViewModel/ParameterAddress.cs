@@ -260,9 +260,12 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         public string ValueTimeString { get; set; }
         public string ValueValidString { get; set; }
         public string ValueCotString { get; set; }
-        public string ValuePrint { get; set; }
-        public string ValidPrint { get; set; }
-        public string TimeValidPrint { get; set; }
+        /// <summary>
+        /// Значение, достоверность и время получены от опрашиваемого канала
+        /// </summary>
+        public bool ValuePrint { get; set; }
+        public bool ValidPrint { get; set; }
+        public bool TimeValidPrint { get; set; }
 
         #endregion
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Collections.ObjectModel;
 using EnsCommon;
 
@@ -60,6 +62,17 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
                     _name = _name.Substring(0, MaxDataSetName);
                 OnPropertyChanged(nameof(Name));
             }
+        }
+    
+        /// <summary>
+        /// Добавить параметры, которых еще нет в наборе
+        /// </summary>
+        public void AddParameters(List<DataSetParameter> parameters)
+        {
+            if (parameters == null) return;
+            foreach (var parameter in parameters)
+                if (!Nodes.Any(n => n.Node == parameter.Node && n.TypeFC == parameter.TypeFC))
+                    Nodes.Add(parameter);
         }
     }
 }
