@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using PeldeZa.Extensions;
-using PeldeZa.Extensions.ObservableColletion;
 using ViewModel;
 using ViewModel.Iec61850;
 

@@ -45,7 +45,16 @@ namespace PeldeZa.Devices.Enmu.ViewModel
 		Ce6850m,
 		InternalDevice,
 		InternalDIDevice,
-		LogicDO
+		LogicDO,
+
+		/// <summary>The IEC 101 device under its older name.</summary>
+		Iec101 = Iec101Ied,
+		/// <summary>Types of other device generations that the version parsers still test for;
+		/// no device of this family has them.</summary>
+		Iec104 = LogicDO + 1,
+		Enmu03_3,
+		ESB,
+		AdamIdmDevice
 	}
 	/// <summary>
 	/// None is 0 and so is the default. The other protocols are numbered implicitly in declaration
@@ -61,7 +70,10 @@ namespace PeldeZa.Devices.Enmu.ViewModel
 		GOOSE,
 		IEC104,
 		IEC103,
-		CE850M
+		CE850M,
+
+		/// <summary>No protocol set yet, under its older name.</summary>
+		NoInitProtocol = None
 	}
 
     /// <summary>
@@ -107,7 +119,10 @@ namespace PeldeZa.Devices.Enmu.ViewModel
 		[LocalizableDescription("TsState", typeof(Localization))]
 		TsOprosa,
 		[LocalizableDescription("All", typeof(Localization))]
-		All
+		All,
+
+		/// <summary>Analog inputs (GOOSE subscription) are the TI parameters.</summary>
+		AI = Ti
 	}
 
     public enum ParameterTuType
@@ -123,7 +138,10 @@ namespace PeldeZa.Devices.Enmu.ViewModel
 		Periodic,
 		Background,
 		Command100,
-		Command101
+		Command101,
+
+		/// <summary>The select (sporadic) algorithm under its older name.</summary>
+		Select = Adaptive
 	}
 
 	public enum GroupTypeEnum

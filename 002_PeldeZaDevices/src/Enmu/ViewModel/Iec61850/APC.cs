@@ -1,7 +1,6 @@
 namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 {
     using Es.Devices.Common.Protocols.Iec61850.Scl2007;
-    using PeldeZa.Connection.Dorrelor;
 
     /// <summary>
     /// 受控模拟量输出

@@ -1,0 +1,6 @@
+namespace PeldeZa.Devices.Enmu.ViewModel
+{
+    public class GooseSubscriberFileImporter : NotifyPropertyChanged
+    {
+    }
+}
