@@ -1308,13 +1308,17 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.Model
 
         public virtual void PackHeadChannels()
         {
-            // Only existing channels are written; nothing pads for missing ones. The reader always
-            // expects four 12-byte blocks.
+            // The reader always expects four 12-byte blocks. A slot without a channel is written
+            // as a disabled socket, which the loader skips.
             for (int i = 0; i < 4; i++)
             {
                 if (i < this._model.head_chanels.Count)
                 {
                     this.PackHeadChannel(this._model.head_chanels[i]);
+                }
+                else
+                {
+                    this.PackHeadChannel(new Thead_chanel { enable_IP = new IpAddress2(), enable = new TEnableDisable { disable_socket = 1 } });
                 }
             }
         }
@@ -1494,13 +1498,18 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.Model
 
         public virtual void PackTransmitElements()
         {
-            // Only existing elements are written, with no padding for missing ones, while the
-            // reader always expects four.
+            // The reader always expects four. A slot without an element is written empty: no group
+            // in any composition.
             for (int i = 0; i < 4; i++)
             {
                 if (i < this._model.transmit_elements.Count)
                 {
                     this.PackTransmitElement(this._model.transmit_elements[i]);
+                }
+                else
+                {
+                    var empty = new Textended_group_composition { member = new List<byte>() };
+                    this.PackTransmitElement(new Tadj_tx_element { adaptive_composition = empty, background_composition = empty, periodic_composition = empty, common100_composition = empty, group_100 = new List<Tstandart_group_composition>(), group_101 = new List<Tstandart_group_composition>() });
                 }
             }
         }

@@ -10,5 +10,6 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.Model
     /// </summary>
     public class EnkmV2V03Initializer : EnkmV2V02Initializer
     {
+        protected override EnkmV2Version Version => EnkmV2Version.V03;
     }
 }
