@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
@@ -30,12 +31,11 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
                 return;
 
             var channelAddresses = ParametersAdressing.SelectMany(p => p.ChannelAddresses).ToList();
-            var duplicates = channelAddresses
+            var duplicates = new HashSet<ChannelAddress>(channelAddresses
                 .Where(c => c.Enable && !c.IsAddressDisable)
                 .GroupBy(c => new { c.ParentChannel, c.ParameterType, c.Address })
                 .Where(g => g.Count() > 1)
-                .SelectMany(g => g)
-                .ToList();
+                .SelectMany(g => g));
 
             foreach (var channelAddress in channelAddresses)
                 channelAddress.UncorrectingAddress = duplicates.Contains(channelAddress);
