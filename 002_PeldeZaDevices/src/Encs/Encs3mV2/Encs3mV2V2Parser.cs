@@ -117,7 +117,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         {
             if (reCreate)
             {
-                _viewModel.Common = new Common(_viewModel);
+                _viewModel.Common = new ViewModel.Common(_viewModel);
             }
             _viewModel.Common.Info = _model.info_string;
             _viewModel.Common.Password = _model.password;
@@ -574,7 +574,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             sntpSet.ReceiveMulticastNtpTime = Convert.ToBoolean(_model.NTP_adj.NTPEnableDisable.Receive_multicast_NTP_time);
             // If no Ethernet port matches the stored index, EthPort becomes null. That null is
             // written back as 0 on save.
-            sntpSet.EthPort = sntpSet.EthPortList.Where(x => x.Index == ntp.NTPEnableDisable.eth1).FirstOrDefault();
+            sntpSet.EthPort = sntpSet.EthPortList.Where(x => (ulong)x.Index == ntp.NTPEnableDisable.eth1).FirstOrDefault();
 
             _viewModel.Common.ShiftFromUtc = _model.NTP_adj.NTPEnableDisable.shift_from_UTC;
 
@@ -643,12 +643,12 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         {
             // An unknown stored port index falls back to the first interface rather than leaving
             // the field empty.
-            var selectInterface = Channel.InterfacePortList.Where(i => i.Index == head_chanel.enable.Select_port).ToList();
+            var selectInterface = Channel.InterfacePortList.Where(i => (ulong)i.Index == head_chanel.enable.Select_port).ToList();
                 Channel.InterfacePort = selectInterface.Count>0? selectInterface.First() : Channel.InterfacePortList.First();
         }
         public virtual void ModelToVModelChannelProtocol(Channel Channel, PeldeZa.Devices.Encs.Encs3mV2.Model.Thead_chanel head_chanel)
         {
-            var selectProtocol = Channel.ProtocolList.Where(i => i.Index == head_chanel.enable.select_protocol).ToList();
+            var selectProtocol = Channel.ProtocolList.Where(i => (ulong)i.Index == head_chanel.enable.select_protocol).ToList();
             Channel.Protocol = selectProtocol.Count > 0 ? selectProtocol.First() : Channel.ProtocolList.First();
         }
         public virtual void ModelToVModelChannelAlgoritms(Channel Channel, PeldeZa.Devices.Encs.Encs3mV2.Model.Thead_chanel head_chanel)
@@ -1010,7 +1010,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         {
             if (reCreate)
             {
-                _viewModel.Devices = new Devices(_viewModel);
+                _viewModel.Devices = new ViewModel.Devices(_viewModel);
             }
             else
             {

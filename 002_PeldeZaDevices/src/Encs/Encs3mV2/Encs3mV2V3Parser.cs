@@ -195,12 +195,12 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         /// </summary>
         public virtual void ModelToVModelDeviceFarDeviceMaskOr(Device device, Model.Theading_device heading_device)
         {
-            device.FarDeviceMaskOr = Convert.ToBoolean(heading_device.Port.far_device_mask_OR);
+            device.FarDeviceMaskOr = Convert.ToBoolean(heading_device.port.far_device_mask_OR);
         }
 
         public virtual void ModelToVModelDeviceDisableTsOprosa(Device device, Model.Theading_device heading_device)
         {
-            device.DisableTsOprosa = Convert.ToBoolean(heading_device.Port.TC_opr_disable);
+            device.DisableTsOprosa = Convert.ToBoolean(heading_device.port.TC_opr_disable);
         }
 
         /// <summary>
@@ -546,12 +546,12 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
         public virtual void VModelToModelDeviceFarDeviceMaskOr(Model.Theading_device heading_device, Device device)
         {
-            heading_device.Port.far_device_mask_OR = Convert.ToByte(device.FarDeviceMaskOr); // Если маску "ИЛИ" всех удаленных устройств наружу считать не удалённым
+            heading_device.port.far_device_mask_OR = Convert.ToByte(device.FarDeviceMaskOr); // Если маску "ИЛИ" всех удаленных устройств наружу считать не удалённым
         }
 
         public virtual void VModelToModelDeviceDisableTsOprosa(Model.Theading_device heading_device, Device device)
         {
-            heading_device.Port.TC_opr_disable = Convert.ToByte(device.DisableTsOprosa); //Запретить вычитывать TC из данных при опросе устройства, в качестве TC использовать только передаваемые
+            heading_device.port.TC_opr_disable = Convert.ToByte(device.DisableTsOprosa); //Запретить вычитывать TC из данных при опросе устройства, в качестве TC использовать только передаваемые
         }
 
         /// <summary>

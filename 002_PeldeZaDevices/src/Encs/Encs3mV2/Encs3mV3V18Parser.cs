@@ -15,7 +15,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 		public virtual void ModelToVModelDeviceMainTimeBeforePoll(ViewModel.Device                              device,
 																  Model.Theading_device                        heading_device)
 		{
-			device.TimeBeforePoll                   = heading_device.Port.time_before_opros;
+			device.TimeBeforePoll                   = heading_device.port.time_before_opros;
 		}
 
 		public override void ModelToVModelDeviceMain(ViewModel.Device                     device,
@@ -366,7 +366,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 		public virtual void VModelToModelDeviceTimeBeforePoll(Model.Theading_device                             heading_device,
 														  ViewModel.Device                              device)
 		{
-			heading_device.Port.time_before_opros   =  device.TimeBeforePoll;
+			heading_device.port.time_before_opros   =  device.TimeBeforePoll;
 		}
 
 		public override void VModelToModelDeviceMain(Model.Theading_device                    heading_device,
@@ -405,7 +405,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 			{
 				// Internal devices have no physical port. They get a fixed number past the
 				// version's port count: if port_number returns N, port is N+3.
-				heading_device.Port.port            =  (byte) (Model.Encs3mV3Constants.port_number( _viewModel.SettingsVersion ) + 2 + 1);
+				heading_device.port.port            =  (byte) (Model.Encs3mV3Constants.port_number( _viewModel.SettingsVersion ) + 2 + 1);
 				return;
 			}
 
@@ -413,7 +413,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
 			int index_port                          = descriptors.IndexOf(device.Port);
 			// A port not offered for this device is stored as 0.
-			heading_device.Port.port                = (byte) (index_port >= 0 ? descriptors[index_port].Index : 0);
+			heading_device.port.port                = (byte) (index_port >= 0 ? descriptors[index_port].Index : 0);
 		}
 
 		public override void VModelToModelDeviceSumInternalTsSettingInternalParameter(ViewModel.SumInternalDeviceParameterAddressTs parameterVM,

@@ -25,7 +25,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
         public override void ModelToVModelUartRs485Delay(AsyncPort AsyncPort, TXR16L788_config uart_rom)
         {
-            AsyncPort.Rs485Delay = (int)uart_rom.option.RS485_delay;
+            AsyncPort.Rs485Delay = (byte)uart_rom.option.RS485_delay;
         }
 
         /// <summary>

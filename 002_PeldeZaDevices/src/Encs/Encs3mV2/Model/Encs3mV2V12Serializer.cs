@@ -16,7 +16,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         {
             // Port byte layout: bits 0 to 4 hold the port number, 0 to 31, and bits 5 to 7 hold
             // the timeout after receive.
-            heading_device.port.port = (byte)(value & 0b00011111);
+            heading_device.port.Port = (byte)(value & 0b00011111);
             
         }
         

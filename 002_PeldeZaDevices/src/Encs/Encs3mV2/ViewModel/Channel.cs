@@ -88,9 +88,44 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             set { InterfacePort = value; }
         }
 
+        private string _interfaceName;
+
+        /// <summary>
+        /// The interface's name as the layout numbers it (e.g. "RS-232-1"), or the port's own.
+        /// </summary>
         public string InterfaceName
         {
-            get { return InterfacePort?.Description ?? string.Empty; }
+            get { return _interfaceName ?? InterfacePort?.Description ?? string.Empty; }
+            set
+            {
+                _interfaceName = value;
+                OnPropertyChanged(nameof(InterfaceName));
+            }
+        }
+
+        private bool _enableAvr;
+
+        /// <summary>
+        /// The channel takes part in the AVR scenario.
+        /// </summary>
+        public bool EnableAvr
+        {
+            get { return _enableAvr; }
+            set
+            {
+                _enableAvr = value;
+                OnPropertyChanged(nameof(EnableAvr));
+            }
+        }
+
+        public string CutTimeFromTsTiDescription
+        {
+            get { return $"{Localization.Ts}/{Localization.Ti}: -time"; }
+        }
+
+        public string CutTimeFromTiiTiDescription
+        {
+            get { return $"{Localization.Ti}: -time"; }
         }
 
         /// <summary>

@@ -226,13 +226,16 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             get { return Localization.Port; }
         }
 
-        public List<SocketStateEnum> ListTcpRoles
+        /// <summary>
+        /// The roles a TCP device can take, by their value (server 0, client 1).
+        /// </summary>
+        public List<string> ListTcpRoles
         {
-            get { return Enum.GetValues(typeof(SocketStateEnum)).Cast<SocketStateEnum>().ToList(); }
+            get { return Enum.GetValues(typeof(SocketStateEnum)).Cast<SocketStateEnum>().Select(r => r.ToString()).ToList(); }
         }
 
-        private SocketStateEnum _tcpRole;
-        public SocketStateEnum TcpRole
+        private byte _tcpRole;
+        public byte TcpRole
         {
             get { return _tcpRole; }
             set

@@ -103,6 +103,21 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
         /// <summary>
         /// Measured values (M_ME).
         /// </summary>
+        public bool IsTs
+        {
+            get { return IsSingleTs || IsDoubleTs; }
+        }
+
+        public bool IsSingleTs
+        {
+            get { return GroupType != null && GroupType.EnumIndex == (byte)GroupTypeEnum.Ts; }
+        }
+
+        public bool IsDoubleTs
+        {
+            get { return GroupType != null && GroupType.EnumIndex == (byte)GroupTypeEnum.DoubleTs; }
+        }
+
         public bool IsTi
         {
             get { return GroupType != null && GroupType.EnumIndex == (byte)GroupTypeEnum.ScalableSumm; }

@@ -70,8 +70,12 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             }
         }
 
-        private float _deltaRelative;
-        public float DeltaRelative
+        private ushort _deltaRelative;
+
+        /// <summary>
+        /// Relative delta in tenths of a percent, as the model stores it.
+        /// </summary>
+        public ushort DeltaRelative
         {
             get { return _deltaRelative; }
             set
@@ -114,7 +118,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
         public uint LowerBoundUint { get { return (uint)LowerBound; } }
 
         public string DeltaAbsolutString { get { return ToText(DeltaAbsolut); } set { DeltaAbsolut = FromText(value, DeltaAbsolut); } }
-        public string DeltaRelativeString { get { return ToText(DeltaRelative); } set { DeltaRelative = FromText(value, DeltaRelative); } }
+        public string DeltaRelativeString { get { return DeltaRelative.ToString(); } set { ushort v; if (ushort.TryParse(value, out v)) DeltaRelative = v; } }
         public string UpperBoundString { get { return ToText(UpperBound); } set { UpperBound = FromText(value, UpperBound); } }
         public string LowerBoundString { get { return ToText(LowerBound); } set { LowerBound = FromText(value, LowerBound); } }
 

@@ -309,6 +309,14 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             }
         }
 
+        /// <summary>
+        /// One-based position of the group among the device's groups, 0 without a group.
+        /// </summary>
+        public int GroupIndex
+        {
+            get { return Group == null ? 0 : (_viewModel?.GroupsSettings?.Groups.IndexOf(Group) ?? -1) + 1; }
+        }
+
         public void SetGroupWithoutUpdate(Group group)
         {
             _group = group;

@@ -110,6 +110,14 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             return node as LogicalDevice;
         }
 
+        /// <summary>
+        /// The node's object reference.
+        /// </summary>
+        public string Path
+        {
+            get { return FullPath; }
+        }
+
         public void UpdateName()
         {
             OnPropertyChanged(nameof(Name));
