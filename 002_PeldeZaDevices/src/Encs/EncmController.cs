@@ -22,9 +22,9 @@ namespace PeldeZa.Devices.Encs
         private EncmV2Information _devInfo;
 
         /// <summary>
-        /// Picks the driver of the unit from its firmware version (InitDriver).
+        /// The driver of the unit last identified; null when its version is unknown.
         /// </summary>
-        private DeviceDriver _driver = EnkmV2Driver.GetDriver(EnkmV2Version.V02);
+        private DeviceDriver _driver;
 
         public List<EnkmStatic.EnkmCommand> StackCommands => _stackCommands;
 
@@ -586,15 +586,14 @@ namespace PeldeZa.Devices.Encs
                     if (pack.data.Length < 1)
                         break;
 
-                    // A log reply type of 0 or 1 asks for another block with SendCurrentCommand,
-                    // yet SendNextCommand below still runs. That removes GetLogData from the list,
-                    // so the next reply arrives with no command expected and is rejected by
-                    // CheckCommand.
+                    // A log reply type of 0 or 1 asks for another block with SendCurrentCommand and
+                    // keeps GetLogData at the head of the list; only the ready reply (2) moves on.
                     if (pack.data[0] == 0) //CMD_LOG_TYPE_INIT
                     {
                         this.Log(LogMessageStatus.Request, LogMessageType.Normal, String.Format(Localization.InitializationLogSuccess));
                         logReading = true;
                         SendCurrentCommand();
+                        break;
                     }
                     else if (pack.data[0] == 1) //CMD_LOG_TYPE_DATA
                     {
@@ -605,6 +604,7 @@ namespace PeldeZa.Devices.Encs
                         LogData.AddRange(pack.data.Skip(1));
                         this.Log(LogMessageStatus.Request, LogMessageType.Normal, String.Format(Localization.GetLog));
                         SendCurrentCommand();
+                        break;
                     }
                     else if (pack.data[0] == 2) //CMD_LOG_TYPE_READY
                     {
@@ -655,7 +655,7 @@ namespace PeldeZa.Devices.Encs
             if (pack.data.Length >= 28)
                 this._devInfo.ErrorCode = BitConverter.ToUInt32(pack.data, 24);
 
-            _driver = _driver.InitDriver(_devInfo.firmwareVersion);
+            _driver = EnkmV2Driver.GetDriver(EnkmV2Version.V02).InitDriver(_devInfo.firmwareVersion);
             if (_driver == null)
             {
                 this.StopProtocol(LogMessageStatus.Request, LogMessageType.Error, String.Format("Unknown Ied ({0})", this._devInfo.firmwareVersion));
