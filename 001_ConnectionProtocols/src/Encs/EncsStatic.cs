@@ -73,7 +73,14 @@ namespace Connection.Protocols.Encs {
 			[LocalizableDescription("VerifyPassword", typeof(Localization))]CryptUnlockProgr = 0x52,
 			[LocalizableDescription("UserAccess", typeof(Localization))]UserAccess = 0x53,
 			[LocalizableDescription("ReadingLog", typeof(Localization))]	Log = 96,
-			[LocalizableDescription("Identification", typeof(Localization))]	Identify = 128
+			[LocalizableDescription("Identification", typeof(Localization))]	Identify = 128,
+            // The names the 002 controllers use. Their sequences open with the identification
+            // read, whose reply goes to the serial-number handler.
+            [LocalizableDescription("Identification", typeof(Localization))]	ProgrammingMode = ReadSerialNumber,
+            [LocalizableDescription("VerifyPassword", typeof(Localization))]	Password = SendPassword,
+            [LocalizableDescription("DiagnosticCommand", typeof(Localization))]	Diagnostic = DiagnosticCommand,
+            // Only a reply case of the controllers (confirmed like WriteSettings); no command sends it.
+            [LocalizableDescription("WriteSettings", typeof(Localization))]	WriteDefaults = 3
         }
         #endregion
 
