@@ -185,7 +185,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         public virtual void CreateIEC61850MainSettingsTable()
         {
             var trgDevicesSettings = new TableRowGroup();
-            ViewModel.Iec61850.ModelClass iec61850 = _viewModel.Iec61850Model;
+            ViewModel.Iec61850.Iec61850Model iec61850 = _viewModel.Iec61850Model;
 
             // Three columns, unlike the two-column device tables; the plain rows here fill the
             // first two.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using PeldeZa.Devices.Common;
-using PeldeZa.Devices.Encs.Common;
+using PeldeZa.Devices.Bradalia.Common;
 using PeldeZa.Encs.Common;
 using PeldeZa.Extensions;
 using PeldeZa.Devices.Encs.Encs3mV2.Model;

@@ -208,6 +208,12 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         [DataMember]
         public TDevice port { get; set; }
 
+        /// <summary>
+        /// The same settings under the name other versions' code uses.
+        /// </summary>
+        [IgnoreDataMember]
+        public TDevice Port { get { return port; } set { port = value; } }
+
         [DataMember]
         public byte type_device { get; set; }
 

@@ -14,6 +14,12 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         [DataMember(Name = "port")]
         public byte Port { get; set; }
 
+        /// <summary>
+        /// The port number under the name other versions' code uses.
+        /// </summary>
+        [IgnoreDataMember]
+        public byte port { get { return Port; } set { Port = value; } }
+
         [DataMember]
         public byte timeout_after_receive { get; set; }
 

@@ -300,7 +300,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             // children of a point already built; it has to be constructed again. A null Standart
             // counts as Edition 1.
             if (model.Iec61850.Standart == null ||
-                model.Iec61850.Standart.Edition == Iec61850Edition.Edition1)
+                model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition1)
             {
                 // Edition 1 points have only two coordinates, so zVal is still created and
                 // assigned but never becomes a child. Code that walks Nodes will not see it, while
@@ -372,7 +372,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             // The same edition test as in the point settings applies: a null Standart or Edition 1
             // leaves limDb out of Nodes, and any later edition includes it.
             if (model.Iec61850.Standart == null ||
-                model.Iec61850.Standart.Edition == Iec61850Edition.Edition1)
+                model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition1)
             {
                 // The six limits are added in the same order in both branches, so the first six
                 // children never depend on the edition. Only the trailing limDb differs.

@@ -108,7 +108,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
         /// The Modbus form doubles the table address and offsets it by 0x2000, masked to 24 bits;
         /// for example table address 5 gives 2*5+0x2000 = 8202.
         /// </summary>
-        public uint CurrentModbusAddress => 2 * _parentParameter.AddressesRtu[_channel.SelectAdrOutTable] + 0x2000 & 0xffffff;
+        public uint CurrentModbusAddress => (uint)(2 * _parentParameter.AddressesRtu[_channel.SelectAdrOutTable] + 0x2000 & 0xffffff);
 
         /// <summary>
         /// A first table address of 0xffff marks the parameter as unaddressed; it then shows "-"

@@ -244,6 +244,22 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             return ListChannelProtocol.Where(p => p.Index <= 2).ToList();
         }
 
+        /// <summary>
+        /// The common settings column of the channels (link address, ASDU lengths).
+        /// </summary>
+        public static bool ChannelCommonSettingsAvailabilityHeader(Encs3mV2ViewModel viewModel)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Common settings belong to the IEC 101/104 protocols (index 0 on either interface).
+        /// </summary>
+        public static bool ChannelCommonSettingsAvailability(Encs3mV2ViewModel viewModel, EnumDescriptor protocol)
+        {
+            return protocol != null && protocol.Index == 0;
+        }
+
         public static bool VirtualUarts_IsSupport(Encs3mV2ViewModel viewModel)
         {
             return SinceV3(viewModel, Encs3mV2Version.V32);
@@ -342,6 +358,11 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             return ToVisibility(Since(viewModel, Encs3mV2Version.V13) && adressing.CurrentAddressTable == 0);
         }
 
+        public static bool ListAddressTableAvailabilityForDevice(Encs3mV2ViewModel viewModel)
+        {
+            return Since(viewModel, Encs3mV2Version.V13);
+        }
+
         public static bool ParameterSpSettingsAvailable(Encs3mV2ViewModel viewModel)
         {
             return Since(viewModel, Encs3mV2Version.V14);
@@ -377,14 +398,14 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             return ToVisibility(SinceV3(viewModel, Encs3mV2Version.V17));
         }
 
-        public static bool DeviceGooseSubscriberCheckTestVisibility(Encs3mV2ViewModel viewModel)
+        public static Visibility DeviceGooseSubscriberCheckTestVisibility(Encs3mV2ViewModel viewModel)
         {
-            return Since(viewModel, Encs3mV2Version.V10);
+            return ToVisibility(Since(viewModel, Encs3mV2Version.V10));
         }
 
-        public static bool DeviceGooseSubscriberCheckTimeVisibility(Encs3mV2ViewModel viewModel)
+        public static Visibility DeviceGooseSubscriberCheckTimeVisibility(Encs3mV2ViewModel viewModel)
         {
-            return Since(viewModel, Encs3mV2Version.V10);
+            return ToVisibility(Since(viewModel, Encs3mV2Version.V10));
         }
 
         public static bool Device_GooseSubscriber_DstAddressMacIsFull(Encs3mV2ViewModel viewModel)
@@ -416,14 +437,14 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             return Visibility.Visible;
         }
 
-        public static bool DeviceIpVisibility(Encs3mV2ViewModel viewModel, Device device)
+        public static Visibility DeviceIpVisibility(Encs3mV2ViewModel viewModel, Device device)
         {
-            return device.IsEthernetPort;
+            return ToVisibility(device.IsEthernetPort);
         }
 
-        public static bool FreqTwoSignAfterDotVisibility(Encs3mV2ViewModel viewModel, Device device)
+        public static Visibility FreqTwoSignAfterDotVisibility(Encs3mV2ViewModel viewModel, Device device)
         {
-            return SinceV3(viewModel, Encs3mV2Version.V17);
+            return ToVisibility(SinceV3(viewModel, Encs3mV2Version.V17));
         }
 
         public static bool Iec101DeviceIsHasGroups(Encs3mV2ViewModel viewModel)

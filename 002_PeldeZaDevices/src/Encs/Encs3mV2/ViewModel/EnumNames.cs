@@ -56,6 +56,27 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
     {
         public const TypeNode LogicalDevice = TypeNode.LogicalDevice;
     }
+
+    /// <summary>
+    /// A mapping node without a data type of its own (a plain attribute).
+    /// </summary>
+    public static class MappingNodeTypeEnum
+    {
+        public const MappingDataTypeEnum Atribute = MappingDataTypeEnum.None;
+    }
+
+    /// <summary>
+    /// Node kinds under the short name the view models use; the root of a tree is its logical
+    /// device.
+    /// </summary>
+    public static class eNode
+    {
+        public const TypeNode Root = TypeNode.LogicalDevice;
+        public const TypeNode LogicalDevice = TypeNode.LogicalDevice;
+        public const TypeNode LogicalNode = TypeNode.LogicalNode;
+        public const TypeNode Iec61850DataObject = TypeNode.Iec61850DataObject;
+        public const TypeNode Iec61850DataAttribute = TypeNode.Iec61850DataAttribute;
+    }
 }
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model
@@ -97,5 +118,35 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
     public static class en_Iec61850StandartEdition
     {
         public const Iec61850EditionEnum EDITION_1 = Iec61850EditionEnum.Edition_1;
+    }
+
+    public static class TIec61850Edition
+    {
+        public const Iec61850EditionEnum EDITION_1 = Iec61850EditionEnum.Edition_1;
+    }
+
+    public static class TIec61850ModelSupported_IEC_61850_Edition_Enum
+    {
+        public const Iec61850EditionEnum a2003_version1 = Iec61850EditionEnum.Edition_1;
+    }
+
+    public static class E61850EditionEnum
+    {
+        public const Iec61850EditionEnum Ed1 = Iec61850EditionEnum.Edition_1;
+    }
+
+    public static class TIec61850ModelCDC_Edition
+    {
+        public const Iec61850EditionEnum Ed1 = Iec61850EditionEnum.Edition_1;
+    }
+
+    public static class TEdition
+    {
+        public const Iec61850EditionEnum _2003 = Iec61850EditionEnum.Edition_1;
+    }
+
+    public static class IEDEdition
+    {
+        public const Iec61850EditionEnum ED1_0 = Iec61850EditionEnum.Edition_1;
     }
 }

@@ -113,7 +113,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 			// These casts truncate to 16 bits; out-of-range values wrap and are not rejected.
 			_gooseDevice.DstAddressVLAN = (ushort)Importer.SelectedGoose.VlanId;
 			_gooseDevice.DstAddressAPPID = (ushort)Importer.SelectedGoose.AppId;
-			_gooseDevice.DstAddressPriority = (ushort)Importer.SelectedGoose.VlanPriority;
+			_gooseDevice.DstAddressPriority = (byte)Importer.SelectedGoose.VlanPriority;
 
 			// Runs after the addressing is copied, so the GOOSE fields are set even when no row
 			// has a mapping.

@@ -254,6 +254,16 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             OnPropertyChanged(nameof(Edition));
         }
 
+        /// <summary>
+        /// Marks the node unavailable when the current edition or the corporate profile setting
+        /// does not offer it.
+        /// </summary>
+        public void UpdateSupport()
+        {
+            IsUnAvailable = (EditionSupportList != null && !EditionSupportList.Contains(Edition))
+                || (IsCorporateProfile && !IsCorporateProfileEnable);
+        }
+
         public virtual void UpdateEditionCurrentNode()
         {
             IsUnAvailable = EditionSupportList != null && !EditionSupportList.Contains(Edition);
@@ -265,9 +275,16 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 
         public List<ContextMenuItem> ContextMenuItems { get; set; }
 
+        private Visibility _contextMenuItemsVisibility = Visibility.Collapsed;
+
         public virtual Visibility ContextMenuItemsVisibility
         {
-            get { return Visibility.Collapsed; }
+            get { return _contextMenuItemsVisibility; }
+            set
+            {
+                _contextMenuItemsVisibility = value;
+                OnPropertyChanged(nameof(ContextMenuItemsVisibility));
+            }
         }
 
         #endregion
