@@ -80,7 +80,10 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
                 _group = value;
                 OnPropertyChanged(nameof(Group));
                 OnPropertyChanged(nameof(IsUse));
-                _viewModel.ChannelsAdressing?.UpdateParameters();
+                // An edit renumbers the addressing; while a configuration loads, the device is not
+                // listed yet and the parser renumbers once at the end.
+                if (_viewModel.Devices?.ListDevices.Contains(_device) == true)
+                    _viewModel.ChannelsAdressing?.UpdateParameters();
             }
         }
 
