@@ -12,7 +12,6 @@ using PeldeZa.Devices.Encm.Encm3V5.Diagnostic;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel;
 using PeldeZa.Extensions;
 using PeldeZa.Properties;
-using Belvovex.Common.Utils;
 using Encm3V5Command = Connection.Protocols.Encs.Encm3V5Static.Encm3V5Command;
 namespace PeldeZa.Devices
 {

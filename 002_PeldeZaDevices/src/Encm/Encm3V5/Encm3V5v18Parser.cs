@@ -2,8 +2,6 @@ using PeldeZa.Devices.Encm.Encm3V5.Model;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850;
 using PeldeZa.Properties;
-using Belvovex.Common.Enum;
-using Belvovex.Common.Utils;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,7 @@ using Es.Devices.Common.Network;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Json;
-using static PeldeZa.Devices.DeviceDriver;
+using static PeldeZa.DeviceDriver;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.Model
 {

@@ -4,9 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using PeldeZa.Encs.Common;
 using PeldeZa.Extensions;
-using EnsCommon.Common;
-using EnsCommon.Converters;
-using EnsCommon.Interface;
 using BrateDex;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel

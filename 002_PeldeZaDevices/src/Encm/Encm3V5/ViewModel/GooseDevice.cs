@@ -6,7 +6,6 @@ using System.Windows;
 using PeldeZa.Encs;
 using PeldeZa.Encs.Common;
 using EnsCommon;
-using EnsCommon.Extensions;
 using PeldeZa.Properties;
 using Es.Devices.Common;
 

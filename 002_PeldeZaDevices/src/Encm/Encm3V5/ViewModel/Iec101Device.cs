@@ -1,7 +1,5 @@
 using PeldeZa.Properties;
 using PeldeZa.Encs.Common;
-using Es.IO.Usb.Common;
-using EnsCommon.TableRequests;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

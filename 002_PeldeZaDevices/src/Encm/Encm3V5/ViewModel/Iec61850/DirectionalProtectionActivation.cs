@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Es.Devices.Common.Protocols;
-using Es.Devices.Common.Protocols.Iec61850.IEM;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
  
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850

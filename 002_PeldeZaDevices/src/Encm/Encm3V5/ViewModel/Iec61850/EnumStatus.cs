@@ -1,4 +1,3 @@
-using Es.Devices.Common.Devices;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850

@@ -1,5 +1,4 @@
 using EnsCommon;
-using Es.Devices.Common.Protocols.Iec61850.Scl2007.ValueTypes;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
