@@ -51,6 +51,93 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
     public class Encs3mV3V17Serializer : Encs3mV3V16Serializer
     {
         protected override Encs3mV2Version Version => Encs3mV2Version.V17;
+
+        // The IEC 61850 sections (model heap, data sets, reports, GOOSE publishers, client
+        // controls) and the summation TI settings in the heap. Up to version 26 this layout keeps
+        // them in the image's erased fill, so the hooks read and write nothing; version 27 gives
+        // them their layout.
+
+        public virtual void UnPackIec61850()
+        {
+        }
+
+        public virtual void PackIec61850()
+        {
+        }
+
+        public virtual void UnPackIec61850DataSets()
+        {
+        }
+
+        public virtual void PackIec61850DataSets()
+        {
+        }
+
+        public virtual void UnPackIec61850Reports()
+        {
+        }
+
+        public virtual void PackIec61850Reports()
+        {
+        }
+
+        public virtual void UnPackIec61850GoosePublishers()
+        {
+        }
+
+        public virtual void PackIec61850GoosePublishers()
+        {
+        }
+
+        public virtual void UnPackIec61850ClientControl(ByteReader reader, TIec61850Settings_ClientControl control)
+        {
+        }
+
+        public virtual List<byte> PackIec61850Client_Control(TIec61850Settings_ClientControl control)
+        {
+            return new List<byte>();
+        }
+
+        public virtual void UnPackIec61850ModelHeapLnNodeParameters(int heapIndex, TIec61850ModelCDC_NodeLN ln)
+        {
+        }
+
+        public virtual void PackIec61850ModelHeapLnNodeAllParameters(TIec61850ModelCDC_NodeLN ln)
+        {
+        }
+
+        public virtual void PackIec61850ModelHeapLnNodeGGIO_Parameters(TIec61850ModelLN_GGIO_Settings ln)
+        {
+        }
+
+        public virtual void PackIec61850ModelHeapNode(TIec61850ModelCDC_NodeDA node, TIec61850ModelCDC_Node parentNode)
+        {
+        }
+
+        public virtual void PackIec61850ModelHeapNodeValue(TIec61850ModelCDC_NodeDA node)
+        {
+        }
+
+        public virtual void PackIec61850ModelHeapNode_GGIO_SPCSO(TIec61850ModelCDC_SPC_Settings node)
+        {
+        }
+
+        public virtual void PackIec61850ModelHeapNode_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings node)
+        {
+        }
+
+        public virtual void PackIec61850ModelHeapNode_CSWI_Pos(TIec61850ModelCDC_DPC_Settings node)
+        {
+        }
+
+        public virtual void UnPackDeviceSumInternalTiSettings(Tsumm_parameters summ_parameters, ushort heapAddress)
+        {
+        }
+
+        public virtual List<byte> PackDeviceSumInternalTiSetting(TSequence_internal_parameters parameter)
+        {
+            return new List<byte>();
+        }
     }
 
     /// <summary>
