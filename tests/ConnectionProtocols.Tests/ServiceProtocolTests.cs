@@ -5,11 +5,13 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using Connection.Connection;
 using Connection.ConnectionServices;
 using Connection.Protocols.Encs;
 using Connection.Protocols.EnkmProtocol;
 using Connection.Protocols.NTP;
+using Connection.Protocols.Terminal;
 using Xunit;
 
 namespace ConnectionProtocols.Tests
@@ -52,6 +54,24 @@ namespace ConnectionProtocols.Tests
                 Assert.True(reply0.error);
                 Assert.Equal((byte)EnkmStatic.EnkmCommand.ReadSerialNumber, reply0.function);
                 Assert.Equal(new byte[] { 0x12, 0x34 }, reply0.data);
+            }
+        }
+
+        // The raw terminal: bytes go out as given and each chunk the link delivers comes back whole.
+        [Fact]
+        public void Terminal_sends_raw_bytes_and_hands_on_each_chunk()
+        {
+            using (var peer = new TcpPeer())
+            {
+                peer.Reply = request => Encoding.ASCII.GetBytes("OK\r\n");
+                var terminal = new TerminalProtocol(new TcpIPClientConnectionService());
+                var packs = new BlockingCollection<byte[]>();
+                terminal.Received += (o, e) => packs.Add(e.pack);
+                terminal.connectionService.SetConnectionSettings(peer.Settings);
+
+                terminal.SendPacket(Encoding.ASCII.GetBytes("AT\r\n"));
+                Assert.Equal("AT\r\n", Encoding.ASCII.GetString(peer.Next()));
+                Assert.Equal("OK\r\n", Encoding.ASCII.GetString(Wait.For(packs)));
             }
         }
 

@@ -187,6 +187,17 @@ namespace Connection.Protocols.EnkmProtocol {
 
 
 			[LocalizableDescription("ReadingLog", typeof(Localization))] Log = 96,
+			// The names 002's EncmController uses for the same codes (frame sizes and replies as above).
+			[LocalizableDescription("IedIdentification", typeof(Localization))] GetDeviceInformation = ReadSerialNumber,
+			[LocalizableDescription("WriteSettings", typeof(Localization))] WriteFlashProgramFragment = WriteSettings,
+			[LocalizableDescription("ReadSettings", typeof(Localization))] ReadFlashProgramFragment = ReadSettings,
+			[LocalizableDescription("ProgrammingAndReset", typeof(Localization))] EraseFlashProgramFragment = ProgrammingReset,
+			[LocalizableDescription("WriteIedConfiguration", typeof(Localization))] SetDeviceIdentificationNumber = WriteSerialNumber,
+			[LocalizableDescription("StartFixedThroughMode", typeof(Localization))] TransitOn = EnableThroughMode,
+			[LocalizableDescription("StartThroughMode", typeof(Localization))] FixedTransitOn = EnableFixedThroughMode,
+			[LocalizableDescription("FinishFixedThroughMode", typeof(Localization))] TransitOff = DisableThroughMode,
+			[LocalizableDescription("ModemReboot", typeof(Localization))] TransitResetGsm = ResetModem,
+			[LocalizableDescription("ControllerReboot", typeof(Localization))] ResetIed = ResetController,
 		}
     }
 }
