@@ -8,7 +8,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
     /// <summary>
     /// Настройки по умолчанию (строки Intel HEX). Where a version brings no stored image, the image
     /// is the version's own empty settings (its initializer) written by its own serializer, for the
-    /// hardware 6 device of that firmware.
+    /// hardware 5 device of that firmware (the id the parser falls back to; no IEC 61850 part).
     /// </summary>
     public class Encm3V5DefaultSetting
     {
@@ -23,7 +23,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         {
             var driver = Encm3V5Driver.GetDriver(Version);
             var model = driver.CreateSettingsInitializer().Init();
-            model.deviceInfo = new DeviceInfo(new DeviceVersion(6, 1, 0, (uint)Version), 0xF427EC36);
+            model.deviceInfo = new DeviceInfo(new DeviceVersion(6, 1, 0, (uint)Version), 0xF427EC35);
             var bytes = driver.CreateSettingsSerializer().Serialize(model);
             var lines = new List<HexLine>();
             HexParser.Parse(ref lines, bytes, true);

@@ -212,6 +212,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         public virtual void InitAddressingTs()
         {
             _model.convert_table_TC = ConvertTable(Encm3V5Constants.max_TC_parameters);
+            // Multi-bit TS table of the later layouts: empty, written as unused entries.
+            _model.convert_table_TC_V13 = new Tconvert_table_TC();
         }
 
         public virtual void InitAddressingTsOprosa()
