@@ -35,6 +35,14 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             EnableSynch = true;
         }
 
+        /// <summary>
+        /// The device configuration this polled device belongs to.
+        /// </summary>
+        public Encs3mV2ViewModel ViewModel
+        {
+            get { return _viewModel; }
+        }
+
         #region Type
 
         public virtual TypePollingDeviceEnum Type
