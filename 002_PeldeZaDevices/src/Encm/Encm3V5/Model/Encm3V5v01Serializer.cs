@@ -268,22 +268,22 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackParametersTi()
         {
-            PackValue(_bytes, _model.convert_table_TI, typeof(Tconvert_table));
+            PackConvertTable(_model.convert_table_TI);
         }
 
         public virtual void UnPackParametersTi()
         {
-            _model.convert_table_TI = (Tconvert_table)UnPackValue(_reader, typeof(Tconvert_table));
+            _model.convert_table_TI = UnPackConvertTable();
         }
 
         public virtual void PackParametersTsOprosa()
         {
-            PackValue(_bytes, _model.convert_table_TC_opr, typeof(Tconvert_table));
+            PackConvertTable(_model.convert_table_TC_opr);
         }
 
         public virtual void UnPackParametersTsOprosa()
         {
-            _model.convert_table_TC_opr = (Tconvert_table)UnPackValue(_reader, typeof(Tconvert_table));
+            _model.convert_table_TC_opr = UnPackConvertTable();
         }
 
         public virtual void PackParametersSp()
@@ -1134,14 +1134,65 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackParametersTs()
         {
-            PackValue(_bytes, _model.convert_table_TC, typeof(Tconvert_table));
+            PackConvertTable(_model.convert_table_TC);
             PackValue(_bytes, _model.convert_table_TC_V13, typeof(Tconvert_table_TC));
         }
 
         public virtual void UnPackParametersTs()
         {
-            _model.convert_table_TC = (Tconvert_table)UnPackValue(_reader, typeof(Tconvert_table));
+            _model.convert_table_TC = UnPackConvertTable();
             _model.convert_table_TC_V13 = (Tconvert_table_TC)UnPackValue(_reader, typeof(Tconvert_table_TC));
+        }
+
+        /// <summary>
+        /// Таблица адресов: число записей, затем у каждой адрес (2 байта) и маска каналов (16 бит)
+        /// </summary>
+        protected void PackConvertTable(Tconvert_table table)
+        {
+            var entries = table?.convert_adress_mask ?? new List<Tconvert_adress_mask>();
+            _bytes.AddRange(BitConverter.GetBytes((ushort)entries.Count));
+            foreach (var entry in entries)
+            {
+                _bytes.AddRange(BitConverter.GetBytes(entry.adress));
+                PackChannelMask(entry.mask);
+            }
+        }
+
+        protected Tconvert_table UnPackConvertTable()
+        {
+            var table = new Tconvert_table();
+            int count = _reader.ReadUInt16();
+            for (int i = 0; i < count; i++)
+            {
+                var entry = new Tconvert_adress_mask { adress = _reader.ReadUInt16() };
+                UnPackChannelMask(entry.mask, _reader.ReadUInt16());
+                table.convert_adress_mask.Add(entry);
+            }
+            return table;
+        }
+
+        /// <summary>
+        /// Маски каналов команд: число, затем по 16 бит на команду
+        /// </summary>
+        protected void PackChannelMasks(List<List<byte>> masks)
+        {
+            masks = masks ?? new List<List<byte>>();
+            _bytes.AddRange(BitConverter.GetBytes((ushort)masks.Count));
+            foreach (var mask in masks)
+                PackChannelMask(mask);
+        }
+
+        protected List<List<byte>> UnPackChannelMasks()
+        {
+            var masks = new List<List<byte>>();
+            int count = _reader.ReadUInt16();
+            for (int i = 0; i < count; i++)
+            {
+                var mask = new List<byte>();
+                UnPackChannelMask(mask, _reader.ReadUInt16());
+                masks.Add(mask);
+            }
+            return masks;
         }
 
         /// <summary>
@@ -1152,8 +1203,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             PackValue(_bytes, _model.convert_table_TU, typeof(Tconvert_table_TU));
             PackValue(_bytes, _model.convert_table_TU_ON, typeof(Tconvert_table_TU_V2));
             PackValue(_bytes, _model.convert_table_TU_OFF, typeof(Tconvert_table_TU_V2));
-            PackValue(_bytes, _model.TU_ON_chanels_mask, typeof(List<List<byte>>));
-            PackValue(_bytes, _model.TU_OFF_chanels_mask, typeof(List<List<byte>>));
+            PackChannelMasks(_model.TU_ON_chanels_mask);
+            PackChannelMasks(_model.TU_OFF_chanels_mask);
         }
 
         public virtual void UnPackParametersTu()
@@ -1161,8 +1212,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             _model.convert_table_TU = (Tconvert_table_TU)UnPackValue(_reader, typeof(Tconvert_table_TU));
             _model.convert_table_TU_ON = (Tconvert_table_TU_V2)UnPackValue(_reader, typeof(Tconvert_table_TU_V2));
             _model.convert_table_TU_OFF = (Tconvert_table_TU_V2)UnPackValue(_reader, typeof(Tconvert_table_TU_V2));
-            _model.TU_ON_chanels_mask = (List<List<byte>>)UnPackValue(_reader, typeof(List<List<byte>>));
-            _model.TU_OFF_chanels_mask = (List<List<byte>>)UnPackValue(_reader, typeof(List<List<byte>>));
+            _model.TU_ON_chanels_mask = UnPackChannelMasks();
+            _model.TU_OFF_chanels_mask = UnPackChannelMasks();
         }
 
         public virtual void PackSnmpTraps()
