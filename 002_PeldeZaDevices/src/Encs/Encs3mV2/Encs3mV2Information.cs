@@ -29,8 +29,13 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             isActivateIec61850 = true;
         }
 
+        /// <summary>
+        /// A configuration made for a version: its settings are of that version too (the view
+        /// model's limits follow settingsVersion).
+        /// </summary>
         public Encs3mV2Information(DeviceVersion version) : base(version)
         {
+            settingsVersion = version;
             isActivateIec61850 = true;
         }
 
