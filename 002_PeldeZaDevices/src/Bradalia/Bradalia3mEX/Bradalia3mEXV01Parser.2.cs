@@ -228,10 +228,10 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         public virtual void VModelToModelIec61850GoosePublishers()
         {
             _model.Iec61850.GoosePublishers = new TIec61850SettingsGooosePublishers();
-            _model.Iec61850.GoosePublishers.TimerT0 = _viewModel.Iec61850Model.GoosePublishers.T0;
-            _model.Iec61850.GoosePublishers.TimerT1 = _viewModel.Iec61850Model.GoosePublishers.T1;
-            _model.Iec61850.GoosePublishers.TimerT2 = _viewModel.Iec61850Model.GoosePublishers.T2;
-            _model.Iec61850.GoosePublishers.TimerT3 = _viewModel.Iec61850Model.GoosePublishers.T3;
+            _model.Iec61850.GoosePublishers.TimerT0 = _viewModel.Iec61850Model.GoosePublishers.HeartbeatTime;
+            _model.Iec61850.GoosePublishers.TimerT1 = _viewModel.Iec61850Model.GoosePublishers.MinRetransmitTime;
+            _model.Iec61850.GoosePublishers.TimerT2 = _viewModel.Iec61850Model.GoosePublishers.SecondRetransmitTime;
+            _model.Iec61850.GoosePublishers.TimerT3 = _viewModel.Iec61850Model.GoosePublishers.MaxRetransmitTime;
             _model.Iec61850.GoosePublishers.GoCBs = new List<TIec61850SettingsGooosePublisher>();
             foreach (var gooseVM in _viewModel.Iec61850Model.GoosePublishers.ListGoosePublishers)
             {

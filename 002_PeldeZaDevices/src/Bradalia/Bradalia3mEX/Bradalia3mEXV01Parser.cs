@@ -97,7 +97,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         {
             // Only these four types load signal counts from the header. For other types, counts
             // keep their defaults.
-            if (device.Type == TypePollingDeviceEnum.Iec101 || device.Type == TypePollingDeviceEnum.Iec103Ied || device.Type == TypePollingDeviceEnum.ModbusIed || device.Type == TypePollingDeviceEnum.Goose)
+            if (device.Type == TypePollingDeviceEnum.Iec101Ied || device.Type == TypePollingDeviceEnum.Iec103Ied || device.Type == TypePollingDeviceEnum.ModbusIed || device.Type == TypePollingDeviceEnum.Goose)
             {
                 ModelToVModelDeviceNumParametersTs(device, heading_device);
                 ModelToVModelDeviceNumParametersTsOprosa(device, heading_device);
@@ -164,11 +164,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             if (gooseSubscriber == null)
                 return;
 
-            device.Ied = gooseSubscriber.Ied;
-            device.Ld = gooseSubscriber.Ld;
+            device.Ied = gooseSubscriber.IedName;
+            device.Ld = gooseSubscriber.LogicalDeviceName;
             device.GoCBName = gooseSubscriber.Name;
             device.DataSet = gooseSubscriber.DataSet;
-            device.GoID = gooseSubscriber.GoID;
+            device.GoID = gooseSubscriber.GooseId;
             device.ConfRev = gooseSubscriber.ConfRev;
             byte[] addPrefix = new byte[] { 0x01, 0x0C, 0xCD, 0x01 };
             // The GOOSE destination MAC is rebuilt from the fixed 01-0C-CD-01 multicast prefix
@@ -270,8 +270,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             for (int i = 0; i < heading_device.Iec103Device?.asduTsSettings.num_ASDU12; i++)
             {
                 Iec103AsduTs item = new Iec103AsduTs(device, _viewModel);
-                item.AsduId = heading_device.Iec103Device.asduTsSettings.ASDU103_1_2[i].ASDU;
-                item.Address =  heading_device.Iec103Device.asduTsSettings.ASDU103_1_2[i].Adr_element;
+                item.AsduId = heading_device.Iec103Device.asduTsSettings.Asdu12Entries[i].ASDU;
+                item.Address =  heading_device.Iec103Device.asduTsSettings.Asdu12Entries[i].Adr_element;
                 device.ListAsduTs.Add(item);
             }
         }
@@ -285,7 +285,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             for (int i = 0; i < heading_device.Iec103Device?.asduTiSettings.num_ASDU39; i++)
             {
                 Iec103AsduTi item = new Iec103AsduTi(device, _viewModel);
-                TASDU_103_3_9 i39 = heading_device.Iec103Device.asduTiSettings.ASDU103_3_9[i];
+                TASDU_103_3_9 i39 = heading_device.Iec103Device.asduTiSettings.Asdu39Entries[i];
                 item.AsduId = i39.ASDU;
                 item.Address = i39.Adr_element;
                 item.NumTi = i39.num_TI;
@@ -342,7 +342,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             {
                 ModelToVModelDeviceSirius((SiriusDevice)device, heading_device);
             }
-            else if (device.Type == TypePollingDeviceEnum.Iec101)
+            else if (device.Type == TypePollingDeviceEnum.Iec101Ied)
             {
                 ModelToVModelDeviceIec101((Iec101Device)device, heading_device);
             }

@@ -478,7 +478,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         public virtual bool CheckViewModelDevicesParametersDoubleRange(Device device)
         {
             // проверка нет ли повторяющихся имён у параметров ИУ
-            if (device.Type == TypePollingDeviceEnum.IEC101)
+            if (device.Type == TypePollingDeviceEnum.Iec101Ied)
             {
                 var g = device.Parameters.GroupBy(x => x.AddressName).Where(x => x.Count() > 1);
                 foreach (var e in g)
@@ -796,7 +796,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // Despite its name, this list holds parameters of devices that are not IEC101. Only
             // those are required to belong to a listed TS group.
             List<ParameterAddress> ListParametersIec101 = ListParameters.Where(
-                p => p.ParentDevice.Type != TypePollingDeviceEnum.IEC101).ToList();
+                p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101Ied).ToList();
             if (!CheckViewModelDevicesParametersAny(ListParameters, 4096, DevicesTsCountError))
                 return false;
 
@@ -848,7 +848,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             List<ParameterAddress> ListParameters = _viewModel.ChannelsAdressing.ParametersAdressing.Where(
                 p => p.ParameterType == ParameterTypeEnum.Ti).ToList();
             List<ParameterAddress> ListParametersIec101 = ListParameters.Where(
-                p => p.ParentDevice.Type != TypePollingDeviceEnum.IEC101).ToList();
+                p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101Ied).ToList();
             if (!CheckViewModelDevicesParametersAny(ListParameters, 8192, DevicesTiCountError))
                 return false;
             foreach (var p in ListParametersIec101)
@@ -1116,12 +1116,12 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             List<ParameterAddress> ListNotEnableParameters = _viewModel.ChannelsAdressing.ParametersAdressing
                 .Where(p => p.ParameterType != ParameterTypeEnum.Tu)
                 .Where(p => p.Enable == false)
-                .Where(p => p.ParentDevice.Type != TypePollingDeviceEnum.IEC101)
+                .Where(p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101Ied)
                 .ToList();
             List<ParameterAddress> ListNotEnableParametersIec101 = _viewModel.ChannelsAdressing.ParametersAdressing
                 .Where(p => p.ParameterType != ParameterTypeEnum.Tu)
                 .Where(p => p.Enable)
-                .Where(p => p.ParentDevice.Type != TypePollingDeviceEnum.IEC101)
+                .Where(p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101Ied)
                 .Where(p => p.AddressesRtu[0] == 65535)
                 .ToList();
             if (ListNotEnableParameters.Count > 0)
@@ -1169,7 +1169,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // роверка конкретного прибора
             foreach (Device device in _viewModel.Devices.ListDevices)
             {
-                if (device.Type == TypePollingDeviceEnum.IEC101)
+                if (device.Type == TypePollingDeviceEnum.Iec101Ied)
                 {
                     if (!CheckViewModelDeviceIec101(device))
                         return false;

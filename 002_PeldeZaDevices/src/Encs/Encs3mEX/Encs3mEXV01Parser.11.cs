@@ -261,7 +261,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         public virtual void VModelToModelGroupType(Group group, TGroup_descriptor group_descriptor)
         {
             group_descriptor.type = Convert.ToByte(Encs3mEXFeatures.GetGroupTypeIndex((GroupTypeEnum)group.GroupType.EnumIndex));
-            group_descriptor.@float = 0;
+            group_descriptor.float_ = 0;
 
             //Если тип группы Интегральные суммы, то выбор типа ТИ
             if (group.GroupType.EnumIndex == 3)
@@ -269,12 +269,12 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 if (group.TitType.EnumIndex == 1)
                 {
                     group_descriptor.type = Convert.ToByte(Encs3mEXFeatures.GetGroupTypeIndex(GroupTypeEnum.IntegrSumm));
-                    group_descriptor.@float = 0;
+                    group_descriptor.float_ = 0;
                 }
                 else if (group.TitType.EnumIndex == 2)
                 {
                     group_descriptor.type = Convert.ToByte(Encs3mEXFeatures.GetGroupTypeIndex(GroupTypeEnum.IntegrSumm));
-                    group_descriptor.@float = 1;
+                    group_descriptor.float_ = 1;
                 }
             }
         }

@@ -71,7 +71,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 // FirstOrDefault leaves EthPort null when the stored port index matches no entry
                 // in EthPortList.
                 ntp.EthPort = ntp.EthPortList
-                    .Where(x => x.Index == (byte)tntp.NTPEnableDisable.eth1)
+                    .Where(x => x.Index == (byte)tntp.NTPEnableDisable.Ethernet1Enabled)
                     .FirstOrDefault();
                 // The UTC shift is one device-wide value, taken only from the first time-server
                 // entry; later entries do not change it.
@@ -446,7 +446,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                      j++)
                 {
                     if (this._model.Group_descriptor[i].chanel_TI[j]
-                            .mask[this._viewModel.ChannelsSetting.Channels.IndexOf(Channel)]
+                            .Mask[this._viewModel.ChannelsSetting.Channels.IndexOf(Channel)]
                         == 1)
                     {
                         KadrTypeSet.Index = (byte)(j + 1);

@@ -507,7 +507,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 {
                     // Преобразуем битовую маску. Если бит равен 1 -
                     // Значит мы можем управлять значением этого параметра по этому каналу
-                    parameter.ChannelAddresses[i].Enable = Convert.ToBoolean(convertTable.convert_adress_mask[index_sum].mask[i]);
+                    parameter.ChannelAddresses[i].Enable = Convert.ToBoolean(convertTable.convert_adress_mask[index_sum].Mask[i]);
                 }
             }
         }

@@ -20,19 +20,19 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             }
             _viewModel.AvrSettings.ListTsAvr.Clear();
             // The order of these entries defines their position in the list shown to the user.
-            _viewModel.AvrSettings.ListTsAvr.Add(ModelToVModelAvrTs(viewModel, _model.AVR_adj.TC_svn, "TC СВН", "TC СВН (секционный выключатель)"));
-            _viewModel.AvrSettings.ListTsAvr.Add(ModelToVModelAvrTs(viewModel, _model.AVR_adj.TC_shvn_a, "TC ШВН А", "TC ШВН А (шинный выключатель)"));
-            _viewModel.AvrSettings.ListTsAvr.Add(ModelToVModelAvrTs(viewModel, _model.AVR_adj.TC_shvn_b, "TC ШВН Б", "TC ШВН Б (шинный выключатель)"));
+            _viewModel.AvrSettings.ListTsAvr.Add(ModelToVModelAvrTs(viewModel, _model.AVR_adj.TcSvnState, "TC СВН", "TC СВН (секционный выключатель)"));
+            _viewModel.AvrSettings.ListTsAvr.Add(ModelToVModelAvrTs(viewModel, _model.AVR_adj.TcShvnChannelA, "TC ШВН А", "TC ШВН А (шинный выключатель)"));
+            _viewModel.AvrSettings.ListTsAvr.Add(ModelToVModelAvrTs(viewModel, _model.AVR_adj.TcShvnChannelB, "TC ШВН Б", "TC ШВН Б (шинный выключатель)"));
             _viewModel.AvrSettings.ListTsAvr.Add(ModelToVModelAvrTs(viewModel, _model.AVR_adj.TC_avr_not_ready, "TC АВР не готов", "TC АВР не готов"));
-            _viewModel.AvrSettings.ListTsAvr.Add(ModelToVModelAvrTs(viewModel, _model.AVR_adj.TC_oc, "TC ОЦ", "TC ОЦ (оперативные цепи)"));
+            _viewModel.AvrSettings.ListTsAvr.Add(ModelToVModelAvrTs(viewModel, _model.AVR_adj.TcOvercurrent, "TC ОЦ", "TC ОЦ (оперативные цепи)"));
             _viewModel.AvrSettings.ListTuAvr.Clear();
-            _viewModel.AvrSettings.ListTuAvr.Add(ModelToVModelAvrTu(viewModel, _model.AVR_adj.TU_svn_otkl, "Отключить СВН", "Команда отключения СВН (секционный выключатель)"));
-            _viewModel.AvrSettings.ListTuAvr.Add(ModelToVModelAvrTu(viewModel, _model.AVR_adj.TU_shvn_a_vkl, "Включить ШВН А", "Команда включения ШВН А (шинный выключатель)"));
-            _viewModel.AvrSettings.ListTuAvr.Add(ModelToVModelAvrTu(viewModel, _model.AVR_adj.TU_shvn_b_vkl, "Включить ШВН Б", "Команда включения ШВН Б (шинный выключатель)"));
-            _viewModel.AvrSettings.ListTuAvr.Add(ModelToVModelAvrTu(viewModel, _model.AVR_adj.TU_oc_vkl, "Включить ОЦ", "Команда включения ОЦ (оперативные цепи)"));
-            _viewModel.AvrSettings.ListTuAvr.Add(ModelToVModelAvrTu(viewModel, _model.AVR_adj.TU_oc_otkl, "Отключить ОЦ", "Команда отключения ОЦ (оперативные цепи)"));
+            _viewModel.AvrSettings.ListTuAvr.Add(ModelToVModelAvrTu(viewModel, _model.AVR_adj.TuSvnDisable, "Отключить СВН", "Команда отключения СВН (секционный выключатель)"));
+            _viewModel.AvrSettings.ListTuAvr.Add(ModelToVModelAvrTu(viewModel, _model.AVR_adj.TuShvnAEnable, "Включить ШВН А", "Команда включения ШВН А (шинный выключатель)"));
+            _viewModel.AvrSettings.ListTuAvr.Add(ModelToVModelAvrTu(viewModel, _model.AVR_adj.TuShvnBEnable, "Включить ШВН Б", "Команда включения ШВН Б (шинный выключатель)"));
+            _viewModel.AvrSettings.ListTuAvr.Add(ModelToVModelAvrTu(viewModel, _model.AVR_adj.TuOvercurrentEnable, "Включить ОЦ", "Команда включения ОЦ (оперативные цепи)"));
+            _viewModel.AvrSettings.ListTuAvr.Add(ModelToVModelAvrTu(viewModel, _model.AVR_adj.TuOvercurrentDisable, "Отключить ОЦ", "Команда отключения ОЦ (оперативные цепи)"));
             byte lInxActiveChannels = 0;
-            for (int i = 0; i < _model.AVR_adj.mask.Count; i++)
+            for (int i = 0; i < _model.AVR_adj.Mask.Count; i++)
             {
                 // Mask entries beyond the known channel headers are skipped, and disabled channels
                 // do not advance the compacted index.
@@ -41,7 +41,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                     // Channel rows in the view model hold only enabled channels, so the mask index
                     // i is mapped to a compacted index. Example: if channel 1 is disabled, mask[2]
                     // goes to Channels[1].
-                    _viewModel.ChannelsSetting.Channels[lInxActiveChannels].EnableAvr = System.Convert.ToBoolean(_model.AVR_adj.mask[i]);
+                    _viewModel.ChannelsSetting.Channels[lInxActiveChannels].EnableAvr = System.Convert.ToBoolean(_model.AVR_adj.Mask[i]);
                     lInxActiveChannels++;
                 }
             }

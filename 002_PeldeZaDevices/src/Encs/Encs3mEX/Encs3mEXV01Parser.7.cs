@@ -251,10 +251,10 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             }
             // The four GOOSE retransmission timers are copied before the publisher list is
             // rebuilt, and they are set even when there are no publishers.
-            _viewModel.Iec61850Model.GoosePublishers.T0 = _model.Iec61850.GoosePublishers.TimerT0;
-            _viewModel.Iec61850Model.GoosePublishers.T1 = _model.Iec61850.GoosePublishers.TimerT1;
-            _viewModel.Iec61850Model.GoosePublishers.T2 = _model.Iec61850.GoosePublishers.TimerT2;
-            _viewModel.Iec61850Model.GoosePublishers.T3 = _model.Iec61850.GoosePublishers.TimerT3;
+            _viewModel.Iec61850Model.GoosePublishers.HeartbeatTime = _model.Iec61850.GoosePublishers.TimerT0;
+            _viewModel.Iec61850Model.GoosePublishers.MinRetransmitTime = _model.Iec61850.GoosePublishers.TimerT1;
+            _viewModel.Iec61850Model.GoosePublishers.SecondRetransmitTime = _model.Iec61850.GoosePublishers.TimerT2;
+            _viewModel.Iec61850Model.GoosePublishers.MaxRetransmitTime = _model.Iec61850.GoosePublishers.TimerT3;
             _viewModel.Iec61850Model.GoosePublishers.ListGoosePublishers.Clear();
             foreach (TIec61850SettingsGooosePublisher goose in _model.Iec61850.GoosePublishers.GoCBs)
             {
@@ -460,8 +460,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         public virtual void VModelToModelIec104()
         {
             _model.global_104eth = new Iec104Settings2();
-            _model.global_104eth.KFactor = _viewModel.Channels104Settings[0].K;
-            _model.global_104eth.WindowSize = _viewModel.Channels104Settings[0].W;
+            _model.global_104eth.KFactor = _viewModel.Channels104Settings[0].KParameter;
+            _model.global_104eth.WindowSize = _viewModel.Channels104Settings[0].WParameter;
             _model.global_104eth.Timeout1 = _viewModel.Channels104Settings[0].T1;
             _model.global_104eth.Timeout2 = _viewModel.Channels104Settings[0].T2;
             _model.global_104eth.Timeout3 = _viewModel.Channels104Settings[0].T3;
@@ -520,8 +520,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             head_chanel.chanel_tuning.address_device = Channel.ChannelAddress;
             head_chanel.chanel_tuning.ASDU_address = Channel.AsduAddress;
             VModelToModelChannelIec101Len(head_chanel, Channel);
-            head_chanel.enable.NT = System.Convert.ToByte(Channel.NT);
-            head_chanel.enable.IV = System.Convert.ToByte(Channel.IV);
+            head_chanel.enable.NetworkTimeSync = System.Convert.ToByte(Channel.NT);
+            head_chanel.enable.InvertValue = System.Convert.ToByte(Channel.IV);
         }
 
         public virtual void VModelToModelChannelAllowDirectTu(Thead_chanel head_chanel, Channel Channel)

@@ -345,8 +345,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
         public virtual void VModelToModelDeviceIec101AsduAddress(Theading_device heading_device, Device device)
         {
-            // Only PO_Micom and Iec103Ied keep their ASDU address; all other types store 0.
-            if (device.Type == TypePollingDeviceEnum.PO_Micom || device.Type == TypePollingDeviceEnum.Iec103Ied)
+            // Only IEC 101 and IEC 103 devices keep their ASDU address; all other types store 0.
+            if (device.Type == TypePollingDeviceEnum.Iec101Ied || device.Type == TypePollingDeviceEnum.Iec103Ied)
             {
                 heading_device.link_tuning.ASDU_address = device.AsduAddress;
             }

@@ -335,7 +335,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             {
                 VModelToModelDeviceSirius(heading_device, (SiriusDevice)device);
             }
-            else if (device.Type == TypePollingDeviceEnum.Iec101)
+            else if (device.Type == TypePollingDeviceEnum.Iec101Ied)
             {
                 VModelToModelDevice_Iec101(heading_device, (Iec101Device)device);
             }
@@ -345,7 +345,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             }
 
             // IEC 101 devices do not receive TS and TI selection lists.
-            if (device.Type != TypePollingDeviceEnum.Iec101)
+            if (device.Type != TypePollingDeviceEnum.Iec101Ied)
             {
                 VModelToModelDeviceParameters(heading_device, device);
             }

@@ -156,7 +156,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 GroupChannelKadrType gtype = group.ChannelsKadrTypesList[i];
                 if (i > 0)
                 {
-                    types = group_descriptor.chanel_TI[i - 1].TI;
+                    types = group_descriptor.chanel_TI[i - 1].TelemetryInfo;
                 }
                 gtype.PeriodicKadrType = Encs3mEXFeatures.GetKadrType(types[0]);
                 gtype.BackgroundKadrType = Encs3mEXFeatures.GetKadrType(types[1]);
@@ -519,11 +519,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             _viewModel.Channels104Settings.Clear();
             Iec104Settings iec104Settings = new Iec104Settings();
             iec104Settings.Name = "Ethernet";
-            iec104Settings.KParameter = _model.global_104eth.k;
-            iec104Settings.WParameter = _model.global_104eth.w;
-            iec104Settings.T1 = _model.global_104eth.T1;
-            iec104Settings.T2 = _model.global_104eth.T2;
-            iec104Settings.T3 = _model.global_104eth.T3;            
+            iec104Settings.KParameter = _model.global_104eth.KFactor;
+            iec104Settings.WParameter = _model.global_104eth.WindowSize;
+            iec104Settings.T1 = _model.global_104eth.Timeout1;
+            iec104Settings.T2 = _model.global_104eth.Timeout2;
+            iec104Settings.T3 = _model.global_104eth.Timeout3;            
             _viewModel.Channels104Settings.Add(iec104Settings);
         }
         public virtual void ModelToVModelUdpPortMac(UdpPort udpPort, TPORT_udp udp)

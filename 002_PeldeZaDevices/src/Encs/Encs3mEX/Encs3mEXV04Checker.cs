@@ -233,7 +233,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         {
             foreach (Device d in _viewModel.Devices.ListDevices)
             {
-                if (d.Type == TypePollingDeviceEnum.Iec101)
+                if (d.Type == TypePollingDeviceEnum.Iec101Ied)
                 {
                     if (!CheckViewModelDeviceIec101(d)) return false;
                 }

@@ -72,7 +72,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 ModelToVModelDeviceSirius((SiriusDevice)device, heading_device);
             }
 
-            else if (device.Type == TypePollingDeviceEnum.Iec101)
+            else if (device.Type == TypePollingDeviceEnum.Iec101Ied)
             {
                 ModelToVModelDeviceIec101((Iec101Device)device, heading_device);
             }
@@ -106,7 +106,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         {
             // These types share the common TS, polled-TS, TI and TU counting. Logic devices count
             // their three parameter groups on their own.
-            if (device.Type == TypePollingDeviceEnum.Iec101 ||
+            if (device.Type == TypePollingDeviceEnum.Iec101Ied ||
                 device.Type == TypePollingDeviceEnum.Iec103Ied ||
                 device.Type == TypePollingDeviceEnum.ModbusIed ||
                 device.Type == TypePollingDeviceEnum.Goose ||
@@ -1189,7 +1189,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             {
                 VModelToModelDeviceSirius(heading_device, (SiriusDevice)device);
             }
-            else if (device.Type == TypePollingDeviceEnum.Iec101)
+            else if (device.Type == TypePollingDeviceEnum.Iec101Ied)
             {
                 VModelToModelDevice_Iec101(heading_device, (Iec101Device)device);
             }
@@ -1211,7 +1211,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             }
 
             // Parameters are serialized for every type except IEC 101.
-            if (device.Type != TypePollingDeviceEnum.Iec101)
+            if (device.Type != TypePollingDeviceEnum.Iec101Ied)
             {
                 VModelToModelDeviceParameters(heading_device, device);
             }

@@ -266,7 +266,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         public virtual bool CheckViewModelDeviceSpesific(Device device)
         {
             // Iec101 devices use their own general check in place of the common device check.
-            if (device.Type == TypePollingDeviceEnum.Iec101)
+            if (device.Type == TypePollingDeviceEnum.Iec101Ied)
             {
                 if (!CheckViewModelDeviceIec101(device))
                 {

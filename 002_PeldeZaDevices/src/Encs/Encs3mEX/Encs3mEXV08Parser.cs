@@ -451,14 +451,14 @@ public class Encs3mEXV08Parser : Encs3mEXV07Parser
             ModelToVModelDeviceSirius((SiriusDevice)device, heading_device);
         }
 
-        else if (device.Type == TypePollingDeviceEnum.Iec101)
+        else if (device.Type == TypePollingDeviceEnum.Iec101Ied)
         {
             ModelToVModelDeviceIec101((Iec101Device)device, heading_device);
             // The new-style pool layout is read only when the first two password bytes hold 116
             // and 178, the pair that VModelToModelDevice_Iec101New writes;
             // VModelToModelDevice_Iec101Old sets both to 0, so such a device loads with only the
             // base settings and no request list.
-            if ((device.Type == TypePollingDeviceEnum.Iec101) && (heading_device.password[0] == 116) && (heading_device.password[1] == 178))
+            if ((device.Type == TypePollingDeviceEnum.Iec101Ied) && (heading_device.password[0] == 116) && (heading_device.password[1] == 178))
             {
                 ModelToVModelDevice_Iec101New((Iec101Device)device, heading_device);
             }
@@ -924,7 +924,7 @@ public class Encs3mEXV08Parser : Encs3mEXV07Parser
         {
             VModelToModelDeviceSirius(heading_device, (SiriusDevice)device);
         }
-        else if (device.Type == TypePollingDeviceEnum.Iec101)
+        else if (device.Type == TypePollingDeviceEnum.Iec101Ied)
         {
             VModelToModelDevice_Iec101(heading_device, (Iec101Device)device);
 
@@ -955,7 +955,7 @@ public class Encs3mEXV08Parser : Encs3mEXV07Parser
         }
 
         //общие параметры
-        if (device.Type != TypePollingDeviceEnum.Iec101)
+        if (device.Type != TypePollingDeviceEnum.Iec101Ied)
         {
             VModelToModelDeviceParameters(heading_device, device);
         }

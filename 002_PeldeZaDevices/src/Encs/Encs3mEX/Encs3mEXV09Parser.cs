@@ -130,7 +130,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         {
             // These types share the common TS/TI/TU count handling in
             // ModelToVModelDeviceNumParameters.
-            if (device.Type == TypePollingDeviceEnum.Iec101 ||
+            if (device.Type == TypePollingDeviceEnum.Iec101Ied ||
                 device.Type == TypePollingDeviceEnum.Iec103Ied ||
                 device.Type == TypePollingDeviceEnum.ModbusIed ||
                 device.Type == TypePollingDeviceEnum.Goose ||
@@ -207,10 +207,10 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             {
                 ModelToVModelDeviceSirius((SiriusDevice)device, heading_device);
             }
-            else if (device.Type == TypePollingDeviceEnum.Iec101)
+            else if (device.Type == TypePollingDeviceEnum.Iec101Ied)
             {
                 ModelToVModelDeviceIec101((Iec101Device)device, heading_device);
-                if (device.Type == TypePollingDeviceEnum.Iec101)
+                if (device.Type == TypePollingDeviceEnum.Iec101Ied)
                 {
                     // The newer IEC 101 layout is read only when the first two password bytes hold
                     // this marker. Otherwise only the common IEC 101 fields are loaded.
@@ -421,7 +421,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             {
                 VModelToModelDeviceSirius(heading_device, (SiriusDevice)device);
             }
-            else if (device.Type == TypePollingDeviceEnum.Iec101)
+            else if (device.Type == TypePollingDeviceEnum.Iec101Ied)
             {
                 VModelToModelDevice_Iec101(heading_device, (Iec101Device)device);
                 // The value of Mode selects which of the two IEC 101 layouts is written.
@@ -456,7 +456,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             }
             // Generic parameters are written after the type-specific block for every type except
             // IEC 101.
-            if (device.Type != TypePollingDeviceEnum.Iec101)
+            if (device.Type != TypePollingDeviceEnum.Iec101Ied)
             {
                 VModelToModelDeviceParameters(heading_device, device);
 

@@ -224,7 +224,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             {
                 VModelToModelDeviceSirius(heading_device, (SiriusDevice)device);
             }
-            else if (device.Type == TypePollingDeviceEnum.Iec101)
+            else if (device.Type == TypePollingDeviceEnum.Iec101Ied)
             {
                 VModelToModelDevice_Iec101(heading_device, (Iec101Device)device);
                 // Mode 1 selects the new IEC 101 layout. Any other value is written in the old
@@ -269,7 +269,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
             // IEC 101 devices skip the general parameter step, and only the IEC 101 methods above
             // write their data.
-            if (device.Type != TypePollingDeviceEnum.Iec101)
+            if (device.Type != TypePollingDeviceEnum.Iec101Ied)
             {
                 VModelToModelDeviceParameters(heading_device, device);
             }

@@ -263,7 +263,7 @@ public class Encs3mEXV15Parser : Encs3mEXV14Parser
     {
         // Only IEC 101, IEC 103 IED and DNP3 devices keep an ASDU address. All other types store
         // 0.
-        if (device.Type == TypePollingDeviceEnum.Iec101 || device.Type == TypePollingDeviceEnum.Iec103Ied || device.Type == TypePollingDeviceEnum.Dnp3)
+        if (device.Type == TypePollingDeviceEnum.Iec101Ied || device.Type == TypePollingDeviceEnum.Iec103Ied || device.Type == TypePollingDeviceEnum.Dnp3)
         {
             heading_device.link_tuning.ASDU_address = device.AsduAddress;
         }
@@ -303,7 +303,7 @@ public class Encs3mEXV15Parser : Encs3mEXV14Parser
         {
             VModelToModelDeviceSirius(heading_device, (SiriusDevice) device);
         }
-        else if (device.Type == TypePollingDeviceEnum.Iec101)
+        else if (device.Type == TypePollingDeviceEnum.Iec101Ied)
         {
             VModelToModelDevice_Iec101(heading_device, (Iec101Device) device);
             // Mode 1 selects the newer IEC 101 layout, and any other value selects the older one.
@@ -358,7 +358,7 @@ public class Encs3mEXV15Parser : Encs3mEXV14Parser
         VModelToModelDeviceSpecificBase(heading_device, device);
         // IEC 101 devices skip the generic parameter write, since their own path above already
         // covers it.
-        if (device.Type != TypePollingDeviceEnum.Iec101) VModelToModelDeviceParameters(heading_device, device);
+        if (device.Type != TypePollingDeviceEnum.Iec101Ied) VModelToModelDeviceParameters(heading_device, device);
     }
 
     public virtual void VModelToModelDeviceDnp3(

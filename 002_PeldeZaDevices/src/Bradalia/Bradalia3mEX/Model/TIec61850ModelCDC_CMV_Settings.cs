@@ -142,7 +142,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
             // A null Standart is handled like Edition2_0, so a model with no standard set gets the
             // shorter attribute list and no null dereference occurs here.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TEdition.Edition2_0)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_2_0)
             {
                 // Nodes order is the order the attributes are added, so both branches keep the
                 // shared attributes in the same relative order and only insert the extra ones.

@@ -71,7 +71,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             BlockEnabled = new TIec61850ModelCDC_NodeDA() { Name = "blkEna", DataType = TIec61850ModelCDC_DataTypeEnum.BOOLEAN };
             // A null Standart or Edition2_0 produces twelve attributes; any other edition produces
             // thirteen by adding blkEna.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TEdition.Edition2_0)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_2_0)
             {
                 Nodes.Add(stVal);
                 Nodes.Add(Quality);

@@ -103,7 +103,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // Edition2_0.
             BlockEnabled = new TIec61850ModelCDC_NodeDA() { Name = "blkEna", DataType = TIec61850ModelCDC_DataTypeEnum.BOOLEAN };
             // A null Standart counts as Edition2_0 here as well, so blkEna is left out.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == TEdition.Edition2_0)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_2_0)
             {
                 Nodes.Add(instMag);
                 Nodes.Add(Magnitude);

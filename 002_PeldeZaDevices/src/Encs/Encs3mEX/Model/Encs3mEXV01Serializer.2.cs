@@ -1,5 +1,6 @@
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using System;
+using PeldeZa.Devices.Bradalia.Common;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

@@ -615,17 +615,17 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         {
             DebugByteWriter(_bytes.Count, "PackGlobal104");
             // The Ethernet and GPRS IEC 104 blocks share the same layout: k, w, then T1 to T3.
-            _bytes.Add(_model.global_104eth.k);
-            _bytes.Add(_model.global_104eth.w);
-            _bytes.AddRange(BitConverter.GetBytes(_model.global_104eth.T1));
-            _bytes.AddRange(BitConverter.GetBytes(_model.global_104eth.T2));
-            _bytes.AddRange(BitConverter.GetBytes(_model.global_104eth.T3));
+            _bytes.Add(_model.global_104eth.KFactor);
+            _bytes.Add(_model.global_104eth.WindowSize);
+            _bytes.AddRange(BitConverter.GetBytes(_model.global_104eth.Timeout1));
+            _bytes.AddRange(BitConverter.GetBytes(_model.global_104eth.Timeout2));
+            _bytes.AddRange(BitConverter.GetBytes(_model.global_104eth.Timeout3));
 
-            _bytes.Add(_model.global_104gprs.k);
-            _bytes.Add(_model.global_104gprs.w);
-            _bytes.AddRange(BitConverter.GetBytes(_model.global_104gprs.T1));
-            _bytes.AddRange(BitConverter.GetBytes(_model.global_104gprs.T2));
-            _bytes.AddRange(BitConverter.GetBytes(_model.global_104gprs.T3));
+            _bytes.Add(_model.global_104gprs.KFactor);
+            _bytes.Add(_model.global_104gprs.WindowSize);
+            _bytes.AddRange(BitConverter.GetBytes(_model.global_104gprs.Timeout1));
+            _bytes.AddRange(BitConverter.GetBytes(_model.global_104gprs.Timeout2));
+            _bytes.AddRange(BitConverter.GetBytes(_model.global_104gprs.Timeout3));
         }
 
         public virtual void PackTuWaitRingModem()
@@ -708,11 +708,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             }
             // Only bit 0 of active_socket is kept, at bit 5.
             enabledisable += (uint)(head_chanel.enable.active_socket & 0x00000001) << 5;
-            if (Convert.ToBoolean(head_chanel.enable.NT))
+            if (Convert.ToBoolean(head_chanel.enable.NetworkTimeSync))
             {
                 enabledisable += 0x00000040;
             }
-            if (Convert.ToBoolean(head_chanel.enable.IV))
+            if (Convert.ToBoolean(head_chanel.enable.InvertValue))
             {
                 enabledisable += 0x00000080;
             }

@@ -756,7 +756,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             uint NTP_Enable = 0;
             NTP_Enable += Convert.ToByte(NTP_adj.NTPEnableDisable.Send_time_request);
             NTP_Enable += (uint)Convert.ToByte(NTP_adj.NTPEnableDisable.Receive_multicast_NTP_time) << 1;
-            NTP_Enable += (uint)Convert.ToByte(NTP_adj.NTPEnableDisable.eth1) << 2;
+            NTP_Enable += (uint)Convert.ToByte(NTP_adj.NTPEnableDisable.Ethernet1Enabled) << 2;
             NTP_Enable += (uint)Convert.ToByte(NTP_adj.NTPEnableDisable.Overwrite_default_NTP_port) << 3;
             NTP_Enable += (uint)Convert.ToByte((byte)NTP_adj.NTPEnableDisable.shift_from_UTC) << 8;
             _bytes.AddRange(BitConverter.GetBytes(NTP_Enable));
@@ -822,17 +822,17 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         {
             DebugByteWriter(_bytes.Count, nameof(PackAvr));
 
-            PackGroupMask(_model.AVR_adj.mask);
-            PackAvrTs(_model.AVR_adj.TC_svn);
-            PackAvrTs(_model.AVR_adj.TC_shvn_a);
-            PackAvrTs(_model.AVR_adj.TC_shvn_b);
+            PackGroupMask(_model.AVR_adj.Mask);
+            PackAvrTs(_model.AVR_adj.TcSvnState);
+            PackAvrTs(_model.AVR_adj.TcShvnChannelA);
+            PackAvrTs(_model.AVR_adj.TcShvnChannelB);
             PackAvrTs(_model.AVR_adj.TC_avr_not_ready);
-            PackAvrTs(_model.AVR_adj.TC_oc);
-            PackAvrTu(_model.AVR_adj.TU_svn_otkl);
-            PackAvrTu(_model.AVR_adj.TU_shvn_a_vkl);
-            PackAvrTu(_model.AVR_adj.TU_shvn_b_vkl);
-            PackAvrTu(_model.AVR_adj.TU_oc_vkl);
-            PackAvrTu(_model.AVR_adj.TU_oc_otkl);
+            PackAvrTs(_model.AVR_adj.TcOvercurrent);
+            PackAvrTu(_model.AVR_adj.TuSvnDisable);
+            PackAvrTu(_model.AVR_adj.TuShvnAEnable);
+            PackAvrTu(_model.AVR_adj.TuShvnBEnable);
+            PackAvrTu(_model.AVR_adj.TuOvercurrentEnable);
+            PackAvrTu(_model.AVR_adj.TuOvercurrentDisable);
         }
     
         /// <summary>
@@ -846,7 +846,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                 if (_model.convert_table_TI.convert_adress_mask.Count > i)
                 {
                     _bytes.AddRange(BitConverter.GetBytes(_model.convert_table_TI.convert_adress_mask[i].adress));
-                    PackChannelMask(_model.convert_table_TI.convert_adress_mask[i].mask);
+                    PackChannelMask(_model.convert_table_TI.convert_adress_mask[i].Mask);
                 }
                 else
                 {
@@ -866,7 +866,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                 if (_model.convert_table_TC.convert_adress_mask.Count > i)
                 {
                     _bytes.AddRange(BitConverter.GetBytes(_model.convert_table_TC.convert_adress_mask[i].adress));
-                    PackChannelMask(_model.convert_table_TC.convert_adress_mask[i].mask);
+                    PackChannelMask(_model.convert_table_TC.convert_adress_mask[i].Mask);
                 }
                 else
                 {
@@ -886,7 +886,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                 if (_model.convert_table_TC_opr.convert_adress_mask.Count > i)
                 {
                     _bytes.AddRange(BitConverter.GetBytes(_model.convert_table_TC_opr.convert_adress_mask[i].adress));
-                    PackChannelMask(_model.convert_table_TC_opr.convert_adress_mask[i].mask);
+                    PackChannelMask(_model.convert_table_TC_opr.convert_adress_mask[i].Mask);
                 }
                 else
                 {

@@ -1,4 +1,5 @@
 using System;
+using PeldeZa.Devices.Bradalia.Common;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -309,9 +310,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		{
 			for (int i = 0; i < 2; i++)
 			{
-				PackGroupTIArray(group, group.chanel_TI[i].TI);
+				PackGroupTIArray(group, group.chanel_TI[i].TelemetryInfo);
 				_bytes.AddRangeMask(1, (byte)0x00);
-				PackGroupMask(group.chanel_TI[i].mask);
+				PackGroupMask(group.chanel_TI[i].Mask);
 			}
 		}
 		virtual public void PackGroupTI(TGroup_descriptor group_descriptor)
@@ -448,7 +449,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		/// </summary>
 		virtual public UInt16 PackHeapGooseString(string str)
 		{
-			HeapStructure heapGooseString = new HeapStructure((byte)Encs3mEx_IEC61850_HeapTypeEnum.GooseString);
+			HeapStructure heapGooseString = new HeapStructure((byte)GooseSubscriberId.GooseString);
 			heapGooseString.data.AddRange(Encoding.GetEncoding(1251).GetBytes(string.IsNullOrEmpty(str) ? "" : str));
 			heapGooseString.data.Add(0);
 			return _heapClass.AddHeap(heapGooseString);
@@ -468,7 +469,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		}
 		virtual public UInt16 PackHeapGooseSubscriber(TGooseSubscriber gooseSubscriber)
 		{
-			HeapStructure heapGooseSubscriber = new HeapStructure((byte)Encs3mEx_IEC61850_HeapTypeEnum.GooseSubscriber);
+			HeapStructure heapGooseSubscriber = new HeapStructure((byte)GooseSubscriberId.GooseSubscriber);
 			PackGooseSubscriber(heapGooseSubscriber, gooseSubscriber);
 			return _heapClass.AddHeap(heapGooseSubscriber);
 		}
@@ -529,7 +530,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
 		virtual public UInt16 PackHeapGooseSubscriberExternalDI(TGooseSubscriber gooseSubscriber)
 		{
-			HeapStructure heapGooseSubscriberDI = new HeapStructure((byte)Encs3mEx_IEC61850_HeapTypeEnum.GooseSubscriberDI);
+			HeapStructure heapGooseSubscriberDI = new HeapStructure((byte)GooseSubscriberId.ExternalParameter);
 			foreach (var item in gooseSubscriber.ExternalDI)
 			{
 				heapGooseSubscriberDI.data.AddRange(PackGooseSubscriberExternalDI(item));

@@ -28,27 +28,27 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
         public override void UnPackDeviceParametersStartAndCountAddress(Theading_device heading_device)
         {
-            if (heading_device.type_device == (byte)Encs3mDeviceType.Device_GooseSubscriber_ExternalDiscrete)
+            if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Goose)
             {
                 UnPackDeviceGooseSubscriberExternalDI(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_IEC61850Client)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Iec61850)
             {
                 UnPackDeviceIec61850Client(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_IEC103_ASDU)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Iec103Ied)
             {
                 UnPackDeviceIec103AsduTs(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_SumInternal)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.SumInternal)
             {
                 UnPackDeviceSumInternalTs(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_LogicDO)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.LogicDO)
             {
                 UnPackDeviceLogicDOLogicTuTs(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_SpaBus)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.SpaBus)
             {
                 UnPackDeviceSpaBusParameters(heading_device);
             }
@@ -57,26 +57,26 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                 UnPackDeviceParametersTsStartAddress(heading_device);
             }
 
-            if (heading_device.type_device == (byte)Encs3mDeviceType.Device_LogicDO)
+            if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.LogicDO)
             {
                 UnPackDeviceLogicDOTuTs(heading_device);
             }
 
             UnPackDeviceParametersTsOprosaStartAddress(heading_device);
 
-            if (heading_device.type_device == (byte)Encs3mDeviceType.Device_GooseSubscriber_ExternalDiscrete)
+            if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Goose)
             {
                 UnPackDeviceGooseSubscriberExternalAI(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_IEC103_ASDU)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Iec103Ied)
             {
                 UnPackDeviceIec103AsduTi(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_SumInternal)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.SumInternal)
             {
                 UnPackDeviceSumInternalTi(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_LogicDO)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.LogicDO)
             {
                 UnPackDeviceLogicDOTiTs(heading_device);
             }
@@ -139,7 +139,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
         public virtual void UnPackHeapSpodesDevices()
         {
-            var devices_Spodes = _model.heading_devices.Where(d => d.type_device == (byte)Encs3mDeviceType.Device_Spodes).ToList();
+            var devices_Spodes = _model.heading_devices.Where(d => d.type_device == (byte)ViewModel.TypePollingDeviceEnum.Spodes).ToList();
             foreach (var device in devices_Spodes)
             {
                 device.SpodesDevice ??= new TSPODES();
@@ -226,7 +226,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
         public virtual void UnPackHeapSpaBusDevices()
         {
-            var devices_Spodes = _model.heading_devices.Where(d => d.type_device == (byte)Encs3mDeviceType.Device_SpaBus).ToList();
+            var devices_Spodes = _model.heading_devices.Where(d => d.type_device == (byte)ViewModel.TypePollingDeviceEnum.SpaBus).ToList();
             foreach (var device in devices_Spodes)
             {
                 device.SnmpDevice ??= new TSnmpDevice();
@@ -420,23 +420,23 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
         public override void PackDeviceParametersStartAndCountAddress(Theading_device heading_device)
         {
-            if (heading_device.type_device == (byte)Encs3mDeviceType.Device_GooseSubscriber_ExternalDiscrete)
+            if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Goose)
             {
                 PackDeviceGooseSubscriberExternalDI(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_IEC61850Client)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Iec61850)
             {
                 PackDeviceIec61850Client(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_IEC103_ASDU)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Iec103Ied)
             {
                 PackDeviceIec103AsduTs(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_SumInternal)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.SumInternal)
             {
                 PackDeviceSumInternalTs(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_LogicDO)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.LogicDO)
             {
                 PackDeviceLogicDOLogicTuTs(heading_device);
             }
@@ -444,7 +444,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             {
                 PackDevice_Iec101New_DI(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_SpaBus)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.SpaBus)
             {
                 PackDeviceSpaBus(heading_device);
             }
@@ -452,11 +452,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             {
                 PackDeviceParametersTsStartAddress(heading_device);
             }
-            if (heading_device.type_device == (byte)Encs3mDeviceType.Device_LogicDO)
+            if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.LogicDO)
             {
                 PackDeviceLogicDOTuTs(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_Modbus_New)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.ModbusNew)
             {
                 PackDeviceModbusNew(heading_device);
             }
@@ -469,19 +469,19 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                 PackDeviceParametersTsOprosaStartAddress(heading_device);
             }
 
-            if (heading_device.type_device == (byte)Encs3mDeviceType.Device_GooseSubscriber_ExternalDiscrete)
+            if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Goose)
             {
                 PackDeviceGooseSubscriberExternalAI(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_IEC103_ASDU)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Iec103Ied)
             {
                 PackDeviceIec103AsduTi(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_SumInternal)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.SumInternal)
             {
                 PackDeviceSumInternalTi(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_LogicDO)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.LogicDO)
             {
 
                 PackDeviceLogicDOTiTs(heading_device);
@@ -490,11 +490,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             {
                 PackDevice_Iec101New_AI(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_Snmp)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Snmp)
             {
                 PackDeviceSnmpTi(heading_device);
             }
-            else if (heading_device.type_device == (byte)Encs3mDeviceType.Device_Spodes)
+            else if (heading_device.type_device == (byte)ViewModel.TypePollingDeviceEnum.Spodes)
             {
                 PackDeviceSpodesSettings(heading_device);
             }

@@ -59,6 +59,26 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         /// </summary>
         V17 = 17,
 
+        // Firmware builds named by the limit tables (Encs3mEXConstants), each standing for the
+        // settings version it came with. The tables fix only their order; the versions are
+        // assigned in that order (release dates in the names).
+        v93_97_005_150623 = V01,
+        v29_S01_180507_s01 = V02,
+        v59_180613 = V03,
+        v36_180720 = V04,
+        v38_180730 = V05,
+        v61_s01_190305_s01 = V06,
+        v64_190311 = V07,
+        v64_190311_gb_s04jz0118_f06_2019__00_s01 = V07,
+        v72_190528_kl02_DCB = V08,
+        v88_tz_05_p27_ = V09,
+        v88_tz_05_p27_150_ = V09,
+        v100_eure_190815 = V10,
+        v101_tz01_190906_s05 = V11,
+        v101_tz01_190906_s05_2_gb_98_ = V12,
+        v101_tz01_190906_s05_2_gb_95_ = V13,
+        v101_tz01_190906_s05_2_gb_93_ = V14,
+
         /// <summary>
         /// Last is an alias, not a separate version, and Enum.GetName may return Last for its
         /// number.

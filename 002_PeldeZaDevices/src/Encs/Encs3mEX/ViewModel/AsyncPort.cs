@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using PeldeZa.Encs.Common;
 
@@ -110,6 +111,39 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         public bool UseIntersymbolTime { get; set; }
         public byte IntersymbolTime { get; set; }
         public byte WaitIntersymbolTime { get; set; }
+
+        public string IntersymbolTimeString
+        {
+            get { return IntersymbolTime.ToString(); }
+            set { IntersymbolTime = InputValueValidator.ConvertToByteValid(value, IntersymbolTime); }
+        }
+
+        public string WaitIntersymbolTimeString
+        {
+            get { return WaitIntersymbolTime.ToString(); }
+            set { WaitIntersymbolTime = InputValueValidator.ConvertToByteValid(value, WaitIntersymbolTime); }
+        }
+
+        /// <summary>
+        /// The virtual port (RS over TCP) that carries this port, if one is on.
+        /// </summary>
+        private VirtualPort ThroughModePort => _viewModel?.VirtualPorts?.ListVirtualPorts.FirstOrDefault(v => v.Enable && v.asyncPort == this);
+
+        /// <summary>
+        /// The TCP port of the through mode, "-" when the port is not carried over TCP.
+        /// </summary>
+        public string PortThroughMode => ThroughModePort?.PortString ?? "-";
+
+        /// <summary>
+        /// The port can poll devices: it is not handed over to the through mode.
+        /// </summary>
+        public bool PortAvailability => ThroughModePort == null;
+
+        public void UpdatePortThroughMode()
+        {
+            OnPropertyChanged(nameof(PortThroughMode));
+            OnPropertyChanged(nameof(PortAvailability));
+        }
 
         public bool Synch { get; set; }
         public bool EnableSendOnSlave { get; set; }

@@ -557,6 +557,38 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 
         #endregion
 
+        /// <summary>
+        /// The channel takes part in the automatic reserve switching (AVR).
+        /// </summary>
+        public bool EnableAvr { get; set; }
+
+        public System.Windows.Visibility KeepAliveVisibility => Encs3mEXFeatures.ChannelKeepAliveVisibility(_viewModel);
+
+        /// <summary>
+        /// Keep-alive period of the channel's socket in seconds.
+        /// </summary>
+        public byte KeepAliveInterval { get; set; }
+
+        public string KeepAliveIntervalString
+        {
+            get { return KeepAliveInterval.ToString(); }
+            set
+            {
+                KeepAliveInterval = InputValueValidator.ConvertToByteValid(value, KeepAliveInterval);
+                OnPropertyChanged(nameof(KeepAliveIntervalString));
+            }
+        }
+
+        /// <summary>
+        /// After the devices or the version changed: the settings shown for the channel follow.
+        /// </summary>
+        public void UpdateChannelVisibility()
+        {
+            OnPropertyChanged(nameof(KeepAliveVisibility));
+            OnPropertyChanged(nameof(InterfaceList));
+            OnPropertyChanged(nameof(ProtocolList));
+        }
+
         public void UpdateVersion()
         {
             OnPropertyChanged(nameof(InterfaceList));

@@ -85,6 +85,20 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             }
         }
 
+        private bool _uncorrectingAddress;
+        /// <summary>
+        /// The address clashes with another signal's on the channel.
+        /// </summary>
+        public bool UncorrectingAddress
+        {
+            get { return _uncorrectingAddress; }
+            set
+            {
+                _uncorrectingAddress = value;
+                OnPropertyChanged(nameof(UncorrectingAddress));
+            }
+        }
+
         public bool Select
         {
             get { return _select; }

@@ -492,6 +492,12 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 
         #region Visibility
 
+        /// <summary>
+        /// The device has TS / TI signals to show.
+        /// </summary>
+        public virtual Visibility TsVisibility => Parameters.Any(p => p.ParameterType == ParameterTypeEnum.Ts) ? Visibility.Visible : Visibility.Collapsed;
+        public virtual Visibility TiVisibility => Parameters.Any(p => p.ParameterType == ParameterTypeEnum.Ti) ? Visibility.Visible : Visibility.Collapsed;
+
         public virtual Visibility NumTiVisibility => Visibility.Collapsed;
         public virtual Visibility NumTuVisibility => Visibility.Collapsed;
         public virtual Visibility NumTsVisibility => Visibility.Collapsed;

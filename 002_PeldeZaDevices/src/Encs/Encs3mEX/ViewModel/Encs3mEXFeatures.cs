@@ -396,7 +396,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                 // Long and float measured-value groups are limited to the short floating point
                 // pair Kadr13/Kadr36. In IEC 60870-5-104 the normalized and scaled types carry
                 // 16-bit values.
-                if(group.TitType.EnumIndex == (int)GroupTitTypeEnum.Long || group.TitType.EnumIndex == (int)GroupTitTypeEnum.Float)
+                if(group.TitType.EnumIndex == (int)GroupTitTypeEnum.tit_long || group.TitType.EnumIndex == (int)GroupTitTypeEnum.tit_float)
                     return ListKadrTypes.Where(k => k.Type == KadrTypeEnum.Kadr13 || k.Type == KadrTypeEnum.Kadr36).ToList();
             }
             // Every other group gets all frame types of its group type, in ListKadrTypes order:
@@ -412,7 +412,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             // both the plain and the time-tagged frame types.
             if (group.GroupType.EnumIndex == (int)GroupTypeEnum.ScalableSumm)
             {
-                if (group.TitType.EnumIndex == (int)GroupTitTypeEnum.Long || group.TitType.EnumIndex == (int)GroupTitTypeEnum.Float)
+                if (group.TitType.EnumIndex == (int)GroupTitTypeEnum.tit_long || group.TitType.EnumIndex == (int)GroupTitTypeEnum.tit_float)
                     return ListKadrTypes.Where(k => k.Type == KadrTypeEnum.Kadr13 || k.Type == KadrTypeEnum.Kadr36).ToList();
             }
             return ListKadrTypes.Where(k => (int)k.GroupType == group.GroupType.EnumIndex).ToList();
@@ -429,7 +429,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                 return ListKadrTypes.Where(k => k.Type == KadrTypeEnum.Kadr3).ToList();
             if (group.GroupType.EnumIndex == (int)GroupTypeEnum.ScalableSumm)
             {
-                if (group.TitType.EnumIndex == (int)GroupTitTypeEnum.Long || group.TitType.EnumIndex == (int)GroupTitTypeEnum.Float)
+                if (group.TitType.EnumIndex == (int)GroupTitTypeEnum.tit_long || group.TitType.EnumIndex == (int)GroupTitTypeEnum.tit_float)
                     return ListKadrTypes.Where(k => k.Type == KadrTypeEnum.Kadr13 || k.Type == KadrTypeEnum.Kadr36).ToList();
             }
             return ListKadrTypes.Where(k => (int)k.GroupType == group.GroupType.EnumIndex).ToList();
@@ -445,7 +445,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                 return ListKadrTypes.Where(k => k.Type == KadrTypeEnum.Kadr3).ToList();
             if (group.GroupType.EnumIndex == (int)GroupTypeEnum.ScalableSumm)
             {
-                if (group.TitType.EnumIndex == (int)GroupTitTypeEnum.Long || group.TitType.EnumIndex == (int)GroupTitTypeEnum.Float)
+                if (group.TitType.EnumIndex == (int)GroupTitTypeEnum.tit_long || group.TitType.EnumIndex == (int)GroupTitTypeEnum.tit_float)
                     return ListKadrTypes.Where(k => k.Type == KadrTypeEnum.Kadr13 || k.Type == KadrTypeEnum.Kadr36).ToList();
             }
             return ListKadrTypes.Where(k => (int)k.GroupType == group.GroupType.EnumIndex).ToList();
@@ -457,7 +457,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             // Command 101 follows the same rules as the periodic scan.
             if (group.GroupType.EnumIndex == (int)GroupTypeEnum.ScalableSumm)
             {
-                if (group.TitType.EnumIndex == (int)GroupTitTypeEnum.Long || group.TitType.EnumIndex == (int)GroupTitTypeEnum.Float)
+                if (group.TitType.EnumIndex == (int)GroupTitTypeEnum.tit_long || group.TitType.EnumIndex == (int)GroupTitTypeEnum.tit_float)
                     return ListKadrTypes.Where(k => k.Type == KadrTypeEnum.Kadr13 || k.Type == KadrTypeEnum.Kadr36).ToList();
             }
             return ListKadrTypes.Where(k => (int)k.GroupType == group.GroupType.EnumIndex).ToList();

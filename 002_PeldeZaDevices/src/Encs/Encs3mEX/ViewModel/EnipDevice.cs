@@ -6,6 +6,7 @@ using System.Windows;
 using Belvovex.Common;
 using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
+using Localization = PeldeZa.Properties.Localization;
 
 /// <summary>
 /// Meter polled over FT3. It has a fixed list of points and two options stored in the Password

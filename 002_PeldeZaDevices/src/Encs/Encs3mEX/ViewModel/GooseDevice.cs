@@ -7,6 +7,7 @@ using System.Windows;
 using Belvovex.Common;
 using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
+using Localization = PeldeZa.Properties.Localization;
 
 /// <summary>
 /// GOOSE subscription. It has no device address, and the numbers of status inputs and measurements

@@ -6,6 +6,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
     using System.Windows;
     using PeldeZa.Encs.Common;
     using PeldeZa.Properties;
+    using Localization = PeldeZa.Properties.Localization;
     using EnsCommon;
     using Es.Devices.Common.Protocols.Iec61850.Import;
 

@@ -180,7 +180,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                 _passwordDigit.PswString = value;
                 // Copies at most six bytes back into Password and zero-fills the rest, in the same
                 // way as the ASCII setter.
-                List<byte> passwordDigit = _passwordDigit.Psw.ToList();
+                List<byte> passwordDigit = _passwordDigit.Password.ToList();
                 for (int i = 0; i < 6; i++)
                 {
                     if (i < passwordDigit.Count)

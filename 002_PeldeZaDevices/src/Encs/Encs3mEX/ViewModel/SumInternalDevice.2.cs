@@ -244,7 +244,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             {
                 // Excludes this device's own parameters, so an internal signal cannot take its
                 // input from the same device.
-                var parameters = _viewModel.ChannelsAdressing.ParametersAdressing.Where(p => (p.ParameterType == ParameterTypeEnum.Di || p.ParameterType == ParameterTypeEnum.TsOprosa) && p.ParentDevice != this).ToList();
+                var parameters = _viewModel.ChannelsAdressing.ParametersAdressing.Where(p => (p.ParameterType == ParameterTypeEnum.Ts || p.ParameterType == ParameterTypeEnum.TsOprosa) && p.ParentDevice != this).ToList();
                 return parameters;
             }
         }

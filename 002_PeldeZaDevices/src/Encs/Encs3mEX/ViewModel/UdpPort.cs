@@ -30,6 +30,21 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         public bool LenAsduAddress { get; set; }
         public bool LenCOT { get; set; }
         public bool LenElementAddress { get; set; }
+
+        public void UpdateName()
+        {
+            OnPropertyChanged(nameof(Name));
+        }
+
+        /// <summary>
+        /// After the LAN count changed: the port is shown only for existing LANs.
+        /// </summary>
+        public void UpdateVisibility()
+        {
+            OnPropertyChanged(nameof(Visibility));
+        }
+
+        public System.Windows.Visibility Visibility => _viewModel?.UdpPorts == null || _viewModel.UdpPorts.ListUdpPorts.IndexOf(this) < _viewModel.NetWorkLans.LanCount ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
     }
 
     public class UdpPorts : NotifyPropertyChanged

@@ -34,6 +34,19 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
     /// Constructor.
     /// </summary>
     /// <param name="viewModel">Refrernce to model.</param>
+    /// <summary>
+    /// The report the client subscribes to: the first one, created on first use.
+    /// </summary>
+    public ClientReportClass Report
+    {
+      get
+      {
+        if (Reports.Count == 0)
+          Reports.Add(new ClientReportClass(_viewModel));
+        return Reports[0];
+      }
+    }
+
     public ClientClass(Encs3mEXViewModel viewModel)
     {
       // The view model is kept so that reports created in Copy are tied to this client's view

@@ -479,14 +479,14 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
                             unit="s",
                             multiplier=tUnitMultiplierEnum.m,
                             multiplierSpecified=true,
-                            Value=(decimal)_cfg.Iec61850Model.GoosePublishers.T1
+                            Value=(decimal)_cfg.Iec61850Model.GoosePublishers.MinRetransmitTime
                         },
                     MaxTime=new tDurationInMilliSec
                         {
                             unit="s",
                             multiplier=tUnitMultiplierEnum.m,
                             multiplierSpecified=true,
-                            Value=(decimal)_cfg.Iec61850Model.GoosePublishers.T0
+                            Value=(decimal)_cfg.Iec61850Model.GoosePublishers.HeartbeatTime
                         }
                 }).ToArray();
         }

@@ -24,7 +24,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             get
             {
                 var node = ParentNode;
-                while (node.Type != ModelNodeType.Tree)
+                while (node.Type != TypeNode.LogicalDevice)
                     node = node.ParentNode;
                 return ((LogicalDevice) node).Nodes
                     .Where(n => ((LogicalNode) n).LnType == LogicalNodeType.CILO).ToList();
@@ -66,7 +66,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             get
             {
                 var node = ParentNode;
-                while (node.Type != ModelNodeType.Tree)
+                while (node.Type != TypeNode.LogicalDevice)
                     node = node.ParentNode;
                 return ((LogicalDevice) node).Nodes
                     .Where(n => ((LogicalNode) n).LnType == LogicalNodeType.XCBR || ((LogicalNode) n).LnType == LogicalNodeType.XSWI).

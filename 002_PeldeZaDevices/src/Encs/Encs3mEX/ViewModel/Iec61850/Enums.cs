@@ -377,7 +377,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
         ZRRC,
         ZSAR,
         ZTCF,
-        ZTCR
+        ZTCR,
+        /// <summary>
+        /// GOOSE subscription (second edition); GOOSE control blocks are written under it.
+        /// </summary>
+        LGOS
     }
 
     /// <summary>

@@ -164,6 +164,15 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
         }
 
         public ushort AE_Qualifer { get; set; }
+
+        public void Copy(MmsClass mms)
+        {
+            P_Selector = mms.P_Selector;
+            S_Selector = mms.S_Selector;
+            T_Selector = mms.T_Selector;
+            AP_Title = mms.AP_Title;
+            AE_Qualifer = mms.AE_Qualifer;
+        }
     }
 
     /// <summary>
@@ -245,6 +254,16 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             foreach (var ld in ListLogicalDevices)
                 foreach (var node in GetDataAttributeNodes(ld, true))
                     ListModelAttributes.Add(node);
+        }
+
+        /// <summary>
+        /// After the devices changed: the mapped attributes and their signal lists follow.
+        /// </summary>
+        public void UpdateModelAttributes()
+        {
+            UpdateListParameters();
+            UpdateModelAttributesValueRef();
+            UpdateListModelAttributes();
         }
 
         public void UpdateListParameters()
@@ -423,6 +442,19 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
         public bool reason_for_inclusion { get; set; }
         public bool report_time_stamp { get; set; }
         public bool sequence_number { get; set; }
+
+        public void Copy(OptFlds optFlds)
+        {
+            segmentation = optFlds.segmentation;
+            conf_revision = optFlds.conf_revision;
+            entryID = optFlds.entryID;
+            buffer_overflow = optFlds.buffer_overflow;
+            data_reference = optFlds.data_reference;
+            data_set_name = optFlds.data_set_name;
+            reason_for_inclusion = optFlds.reason_for_inclusion;
+            report_time_stamp = optFlds.report_time_stamp;
+            sequence_number = optFlds.sequence_number;
+        }
     }
 
     /// <summary>
@@ -435,6 +467,15 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
         public bool data_update { get; set; }
         public bool quality_change { get; set; }
         public bool data_change { get; set; }
+
+        public void Copy(TrgOps trgOps)
+        {
+            general_interrogation = trgOps.general_interrogation;
+            integrity = trgOps.integrity;
+            data_update = trgOps.data_update;
+            quality_change = trgOps.quality_change;
+            data_change = trgOps.data_change;
+        }
     }
 
     /// <summary>
@@ -603,5 +644,17 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
         public List<EnumDescriptor> ListEthPorts => Encs3mEXFeatures.GetListEthernetPort(_model.ViewModel);
 
         public EnumDescriptor EthPort { get; set; }
+
+        /// <summary>
+        /// After the LANs changed: the port list is offered anew and a port that is gone falls
+        /// back to the first.
+        /// </summary>
+        public void UpdateEthernetPorts()
+        {
+            if (EthPort == null || !ListEthPorts.Any(p => p.Index == EthPort.Index))
+                EthPort = ListEthPorts.FirstOrDefault();
+            OnPropertyChanged(nameof(ListEthPorts));
+            OnPropertyChanged(nameof(EthPort));
+        }
     }
 }

@@ -183,6 +183,37 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
         public bool qchg { get; set; }
         public bool dupd { get; set; }
 
+        /// <summary>
+        /// The logical device the node belongs to.
+        /// </summary>
+        public LogicalDevice GetLd()
+        {
+            var node = this;
+            while (node != null && !(node is LogicalDevice))
+                node = node.ParentNode;
+            return (LogicalDevice)node;
+        }
+
+        /// <summary>
+        /// Reference of the node: "LD/LN" for a logical node, "LD/LN.DO.DA" below it.
+        /// </summary>
+        public string Path
+        {
+            get
+            {
+                if (this is LogicalDevice)
+                    return Name;
+                var names = new List<string>();
+                var node = this;
+                while (node != null && !(node is LogicalDevice))
+                {
+                    names.Insert(0, node.Name);
+                    node = node.ParentNode;
+                }
+                return $"{node?.Name}/{string.Join(".", names)}";
+            }
+        }
+
         public Encs3mEXViewModel GetViewModel()
         {
             return Model?.ViewModel;
