@@ -60,6 +60,12 @@ namespace Connection.Protocols.Encs {
             /// </summary>
             [LocalizableDescription("ReadingLog", typeof(Localization))]	Log = 96,
             [LocalizableDescription("Identification", typeof(Localization))]	Identify = 128,
+            // The names 002's Encm3V5Controller uses for the same codes (its Encs3m twin sends
+            // EncsCommand.Diagnostic and EncsCommand.Log, 14 and 96, in the same places).
+            [LocalizableDescription("DiagnosticCommand", typeof(Localization))]	ReadDiagnosticData = DiagnosticCommand,
+            [LocalizableDescription("ReadingLog", typeof(Localization))]	ReadLog = Log,
+            [LocalizableDescription("ModemReboot", typeof(Localization))]	GsmModemReset = GsmResetModem,
+            [LocalizableDescription("GsmGetDiagnostic", typeof(Localization))]	GsmGetDiagnosticData = GsmGetDiagnostic,
         }
 
 
