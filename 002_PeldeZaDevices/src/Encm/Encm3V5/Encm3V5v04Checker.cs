@@ -137,7 +137,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         /// </summary>
         public virtual bool CheckViewModelDevice_DoubleDi(SumInternalDevice device)
         {
-            foreach (var dis in device.ParametersDI)
+            foreach (SumInternalDeviceParameterAddressTs dis in device.ParametersDI)
             {
                 if (dis.IsDoubleDi)
                 {

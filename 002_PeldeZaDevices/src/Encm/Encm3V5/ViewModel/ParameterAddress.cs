@@ -244,14 +244,6 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 
         #endregion
 
-        #region Double TS
-
-        public bool IsDoubleDi { get; set; }
-        public ParameterAddress DoubleTsOn { get; set; }
-        public ParameterAddress DoubleTsOff { get; set; }
-
-        #endregion
-
         #region Monitor values
 
         public uint SporadicCount { get; set; }
@@ -284,7 +276,6 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             _group = parameter.Group;
             Coeff = parameter.Coeff;
             IsUse = parameter.IsUse;
-            IsDoubleDi = parameter.IsDoubleDi;
             CopySpecific(parameter);
         }
 
