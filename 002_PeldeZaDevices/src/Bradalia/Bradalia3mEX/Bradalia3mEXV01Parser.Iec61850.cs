@@ -633,7 +633,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
                 // Double-point data (DPC or DoublePointStatus) needs a second register for stVal,
                 // since its state spans two addresses. Here Index2 comes from Value2Ref.
-                if (nodeVM.ParentNode is DPC || nodeVM.ParentNode is DoublePointStatus)
+                if (nodeVM.ParentNode is DoublePointControl || nodeVM.ParentNode is DoublePointStatus)
                 {
                     // StartsWith matches any name that begins with "stVal", not only the exact
                     // name. The comparison is culture-sensitive because no StringComparison is

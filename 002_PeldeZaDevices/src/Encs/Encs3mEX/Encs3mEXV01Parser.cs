@@ -102,7 +102,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // overwritten. Values not set here survive from the previous load.
             if (reCreate)
             {
-                _viewModel.Common = new Common(_viewModel);
+                _viewModel.Common = new ViewModel.Common(_viewModel);
             }
             _viewModel.Common.Info = _model.info_string;
             _viewModel.Common.Password = _model.password;

@@ -7,6 +7,9 @@ using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 using T101_address_pool = PeldeZa.Devices.Encs.Encs3mV2.Model.T101_address_pool;
 using TNAT_Table = PeldeZa.Devices.Encs.Encs3mV2.Model.TNAT_Table;
 using Tmodbus_composit = PeldeZa.Devices.Encs.Encs3mV2.Model.Tmodbus_composit;
+using TModbComp_zapros = PeldeZa.Devices.Encs.Encs3mV2.Model.TModbComp_zapros;
+using TIec101NewDevice = PeldeZa.Devices.Encs.Encs3mV2.Model.TIec101NewDevice;
+using T101_adressing = PeldeZa.Devices.Encs.Encs3mV2.Model.T101_adressing;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX;
 

@@ -4,6 +4,8 @@ using System.Linq;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 using TASDU_SPAbus_zapros = PeldeZa.Devices.Encs.Encs3mV2.Model.TASDU_SPAbus_zapros;
+using TSPODES = PeldeZa.Devices.Encs.Encs3mV2.Model.TSPODES;
+using TASDU_SPAbus = PeldeZa.Devices.Encs.Encs3mV2.Model.TASDU_SPAbus;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using HeapIec103Structure = PeldeZa.Devices.Encs.Encs3mV2.HeapIec103Structure;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

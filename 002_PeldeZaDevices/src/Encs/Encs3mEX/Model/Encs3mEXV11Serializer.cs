@@ -7,6 +7,7 @@ using System.Text;
 using TASDU_SPAbus = PeldeZa.Devices.Encs.Encs3mV2.Model.TASDU_SPAbus;
 using TASDU_SPAbus_zapros = PeldeZa.Devices.Encs.Encs3mV2.Model.TASDU_SPAbus_zapros;
 using TSPODES = PeldeZa.Devices.Encs.Encs3mV2.Model.TSPODES;
+using TSnmpDevice = PeldeZa.Devices.Encs.Encs3mV2.Model.TSnmpDevice;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

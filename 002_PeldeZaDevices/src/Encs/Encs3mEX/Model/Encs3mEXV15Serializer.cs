@@ -6,6 +6,7 @@ using PeldeZa.Devices.Encs.Encs3mEX.ViewModel;
 using PeldeZa.Devices.Common;
 using TDnp3_address_pool = PeldeZa.Devices.Encs.Encs3mV2.Model.TDnp3_address_pool;
 using TDnp3_adressing = PeldeZa.Devices.Encs.Encs3mV2.Model.TDnp3_adressing;
+using TDnp3Device = PeldeZa.Devices.Encs.Encs3mV2.Model.TDnp3Device;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {

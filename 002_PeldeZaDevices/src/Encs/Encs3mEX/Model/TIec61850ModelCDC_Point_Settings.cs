@@ -33,9 +33,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                 DataType = TIec61850ModelCDC_DataTypeEnum.FLOAT32,
             };
 
-            // If there is no Standart, or its Edition equals default(TModelStandartEdition), the
+            // If there is no Standart, or its Edition equals default(Iec61850EditionEnum), the
             // point gets only xVal and yVal, two children. Any other edition gives three.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == default(TModelStandartEdition))
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == default(Iec61850EditionEnum))
             {
               // zVal stays reachable through its property even when it is left out of Nodes.
               Nodes.Add(xVal);

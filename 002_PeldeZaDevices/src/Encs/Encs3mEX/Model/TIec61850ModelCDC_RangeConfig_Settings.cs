@@ -50,9 +50,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                 DataType = TIec61850ModelCDC_DataTypeEnum.INT32U,
             };
 
-            // A missing Standart, or an Edition equal to default(TModelStandartEdition), gives six
+            // A missing Standart, or an Edition equal to default(Iec61850EditionEnum), gives six
             // children. Any other edition adds limDb as a seventh, last in order.
-            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == default(TModelStandartEdition))
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == default(Iec61850EditionEnum))
             {
               Nodes.Add(hhLim);
               Nodes.Add(hLim);
