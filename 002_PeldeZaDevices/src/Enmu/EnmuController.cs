@@ -3,6 +3,7 @@ using System.Linq;
 using Connection.Protocols;
 using Connection.Protocols.Encs;
 using Connection.Protocols.IEC101;
+using Connection.Protocols.ProtocolEventArgs;
 using PeldeZa.Properties;
 
 namespace PeldeZa.Devices

@@ -97,7 +97,7 @@ namespace PeldeZa.Devices.Enmu
         {
             // With reCreate set, the section object is replaced. Otherwise the existing instance
             // is refilled, so bindings to it stay valid.
-            if (reCreate) _viewModel.Common = new Common(_viewModel);
+            if (reCreate) _viewModel.Common = new ViewModel.Common(_viewModel);
             ModelToVModelCommonInfo();
             ModelToVModelCommonPassword();
             ModelToVModelCommonTimeSource();

@@ -212,7 +212,7 @@ namespace PeldeZa.Devices.Enmu
         {
             // PRP comes from the feature check, not straight from LanMode. In mode 0, Lan2 is
             // enabled only when PRP is on, which is the reverse of ModelToVModelNetworkMode.
-            _model.EnableDisable.Enable_PRP = Convert.ToByte(EnmuFeatures.NetWork_IsPrpEnable(_viewModel));
+            _model.EnableDisable.Enable_PRP = Convert.ToByte(EnmuFeatures.NetWork_IsPrpEnable(_viewModel, 0));
             if (_viewModel.NetWorkLans.LanMode == 0)
             {
                 if (_model.EnableDisable.Enable_PRP == 1)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
+using PeldeZa.Devices.Bradalia.Common;
 
 namespace PeldeZa.Devices.Enmu.Model
 {

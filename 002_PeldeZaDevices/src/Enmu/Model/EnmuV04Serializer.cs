@@ -268,7 +268,7 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             uint data = 0;
 
-            data += Convert.ToByte(_model.EnableDisable.select_GPS_104) * 1;
+            data += (uint)Convert.ToByte(_model.EnableDisable.select_GPS_104) * 1;
             data += Convert.ToUInt32(_model.EnableDisable.IP_ENABLE_DHCP1) * 2;
             data += Convert.ToUInt32(_model.EnableDisable.IP_ENABLE_NBNS1) * 4;
             data += Convert.ToUInt32(_model.EnableDisable.IP_DEFAULT_NAME1) * 8;

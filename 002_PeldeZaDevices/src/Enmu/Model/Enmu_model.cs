@@ -50,6 +50,11 @@ namespace PeldeZa.Devices.Enmu.Model
         public List<byte> Indications{ get; set; }
         [DataMember]
         public List<byte> Mask { get; set; }
+        /// <summary>
+        /// Indications and Mask under the names the serializer and parser use.
+        /// </summary>
+        public List<byte> TI { get => Indications; set => Indications = value; }
+        public List<byte> mask { get => Mask; set => Mask = value; }
     }
     /// <summary>
     /// Таблица асинхронной передачи
@@ -109,6 +114,8 @@ namespace PeldeZa.Devices.Enmu.Model
         public ushort  adress { get; set; }
         [DataMember]
         public List<byte> Mask { get; set; }
+        /// <summary>Mask under the name the serializer and parser use.</summary>
+        public List<byte> mask { get => Mask; set => Mask = value; }
         
         /// <summary>
         /// These defaults apply only to entries created in code, not to entries read back by the
@@ -200,6 +207,10 @@ namespace PeldeZa.Devices.Enmu.Model
     {
         [DataMember]
         public byte Port { get; set; }
+        /// <summary>
+        /// Port under the name the serializer and parser use.
+        /// </summary>
+        public byte port { get => Port; set => Port = value; }
         [DataMember]
         public byte timeout_after_receive { get; set; }
         [DataMember]
@@ -476,6 +487,11 @@ namespace PeldeZa.Devices.Enmu.Model
         public UInt64 NetworkTime { get; set; }
         [DataMember]
         public UInt64 InvalidFlag { get; set; }
+        /// <summary>
+        /// NetworkTime and InvalidFlag under the names the serializer uses.
+        /// </summary>
+        public UInt64 NT { get => NetworkTime; set => NetworkTime = value; }
+        public UInt64 IV { get => InvalidFlag; set => InvalidFlag = value; }
         [DataMember]
         public UInt64 enable_keep_alive { get; set; }
         [DataMember]
@@ -614,6 +630,15 @@ namespace PeldeZa.Devices.Enmu.Model
         public ushort Timeout2 { get; set; }
         [DataMember]
         public ushort Timeout3 { get; set; }
+
+        /// <summary>
+        /// The IEC 104 names (k, w, t1..t3) that the serializer and parser use.
+        /// </summary>
+        public byte k { get => KFactor; set => KFactor = value; }
+        public byte w { get => WFactor; set => WFactor = value; }
+        public ushort T1 { get => Timeout1; set => Timeout1 = value; }
+        public ushort T2 { get => Timeout2; set => Timeout2 = value; }
+        public ushort T3 { get => Timeout3; set => Timeout3 = value; }
     }
     /// <summary>
     /// Параметры для GOOSE подписчика
@@ -632,6 +657,12 @@ namespace PeldeZa.Devices.Enmu.Model
         public String Name;
         [DataMember]
         public String GooseId;
+        /// <summary>
+        /// IedName, LogicalDevice and GooseId under the names the parser uses.
+        /// </summary>
+        public String Ied { get => IedName; set => IedName = value; }
+        public String Ld { get => LogicalDevice; set => LogicalDevice = value; }
+        public String GoID { get => GooseId; set => GooseId = value; }
         [DataMember]
         public String DataSet;
         [DataMember]
@@ -766,6 +797,8 @@ namespace PeldeZa.Devices.Enmu.Model
         public float lower_bound_f { get; set; }
         [DataMember]
         public List<Byte> Mask { get; set; }
+        /// <summary>Mask under the name the serializer and parser use.</summary>
+        public List<byte> mask { get => Mask; set => Mask = value; }
 
     }
     /// <summary>
@@ -778,6 +811,8 @@ namespace PeldeZa.Devices.Enmu.Model
         public UInt16 time_transmit { get; set; }
         [DataMember]
         public List<Byte> Mask { get; set; }
+        /// <summary>Mask under the name the serializer and parser use.</summary>
+        public List<byte> mask { get => Mask; set => Mask = value; }
 
     }
 }

@@ -36,10 +36,8 @@ namespace PeldeZa.Devices.Enmu.View
                 .Where ( c => c.IsValid )
                 .Select ( cell =>
                 {
-                    // DataGridCellInfo is a struct, so its Item is read through dynamic binding;
-                    // the cast fails at run time if a row item is not a Group.
-                    dynamic dynamicCellItem = cell;
-                    return ( Group ) dynamicCellItem.Item;
+                    // The cast fails at run time if a row item is not a Group.
+                    return ( Group ) cell.Item;
                 } )
                 .Where ( g => g.IsTsOprosa == false )
                 .Distinct ()

@@ -5,7 +5,9 @@ namespace PeldeZa.Devices.Enmu.ViewModel
     using System.Collections.ObjectModel;
     using System.Windows;
     using Properties;
+    using Localization = PeldeZa.Properties.Localization;
     using Bradalia.Common;
+    using PeldeZa.Encs.Common;
     using System.Linq;
     using System.Collections.Generic;
 

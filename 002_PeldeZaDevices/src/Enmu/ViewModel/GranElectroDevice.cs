@@ -3,6 +3,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
     using System.Collections.ObjectModel;
     using System.Windows;
     using Properties;
+    using Localization = PeldeZa.Properties.Localization;
 
     /// <summary>
     /// View model for a power meter polled over FT3. Its Parameters list is fixed: one state entry

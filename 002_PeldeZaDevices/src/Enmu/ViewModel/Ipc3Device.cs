@@ -4,6 +4,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
     using System.Collections.ObjectModel;
     using System.Windows;
     using PeldeZa.Properties;
+    using Localization = PeldeZa.Properties.Localization;
 
     /// <summary>
     /// Device entry for the Ipc3 meter, polled over FT3; its filter and frequency-format options

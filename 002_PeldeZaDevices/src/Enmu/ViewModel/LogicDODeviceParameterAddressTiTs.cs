@@ -267,7 +267,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             {
                 // The current ThersholdHi is passed as the second argument of ConvertToFloatValid.
                 // No change notification is raised, so the bound text is not refreshed from here.
-                ThersholdHi = Bradalia.Common.InputValueValidator.ConvertToFloatValid(value, ThersholdHi);
+                ThersholdHi = PeldeZa.Encs.Common.InputValueValidator.ConvertToFloatValid(value, ThersholdHi);
             }
         }
 
@@ -315,7 +315,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             {
                 // Parsed the same way as ThersholdHiString, with the current Thershold passed
                 // along.
-                Thershold = Bradalia.Common.InputValueValidator.ConvertToFloatValid(value, Thershold);
+                Thershold = PeldeZa.Encs.Common.InputValueValidator.ConvertToFloatValid(value, Thershold);
             }
         }
 
@@ -375,7 +375,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             set
             {
                 // Parsed the same way as the thresholds, with the current Histeresis passed along.
-                Histeresis = Bradalia.Common.InputValueValidator.ConvertToFloatValid(value, Histeresis);
+                Histeresis = PeldeZa.Encs.Common.InputValueValidator.ConvertToFloatValid(value, Histeresis);
             }
         }
 

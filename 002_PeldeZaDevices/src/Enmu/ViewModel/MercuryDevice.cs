@@ -5,6 +5,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
     using System.Text;
     using System.Windows;
     using PeldeZa.Properties;
+    using Localization = PeldeZa.Properties.Localization;
 
     /// <summary>
     /// Device entry for the Mercury meter, polled over FT3; its six-byte password lives in

@@ -6,6 +6,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
     using System.Windows;
     using PeldeZa.Extensions;
     using PeldeZa.Properties;
+    using Localization = PeldeZa.Properties.Localization;
 
     /// <summary>
     /// Generic Modbus device.

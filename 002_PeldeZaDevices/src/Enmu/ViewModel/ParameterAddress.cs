@@ -185,6 +185,17 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             }
         }
 
+        /// <summary>
+        /// Sets the address in the current output table without checking the addressing again;
+        /// the caller checks once after setting many.
+        /// </summary>
+        public void SetAddressWithoutCheck(ushort address)
+        {
+            int table = _viewModel?.ChannelsAdressing?.CurrentAddressTable ?? 0;
+            AddressesRtu[table < AddressesRtu.Count ? table : 0] = address;
+            UpdateRtuAddress();
+        }
+
         public List<ChannelAddress> ChannelAddresses { get; set; }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Linq;
 using EnsCommon;
 
 namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
@@ -23,6 +24,23 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
         }
 
         public ObservableCollection<DataSetParameter> Nodes { get; set; }
+
+        /// <summary>
+        /// Adds the members not yet in the data set, as many as the version allows.
+        /// </summary>
+        public void AddParameters(System.Collections.Generic.IEnumerable<DataSetParameter> parameters)
+        {
+            if (parameters == null)
+                return;
+            var max = PeldeZa.Devices.Enmu.Model.EnmuConstants.IEC61850_MAX_DATASET_PARAMETERS(_model.ViewModel.SettingsVersion);
+            foreach (var parameter in parameters)
+            {
+                if (Nodes.Count >= max)
+                    break;
+                if (!Nodes.Any(n => n.Node == parameter.Node && n.TypeFC == parameter.TypeFC))
+                    Nodes.Add(parameter);
+            }
+        }
 
         public LogicalDevice Ld
         {

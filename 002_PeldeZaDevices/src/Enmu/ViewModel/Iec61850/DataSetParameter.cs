@@ -17,6 +17,11 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 
         public ModelNode Node { get; }
 
+        /// <summary>
+        /// The node is in use.
+        /// </summary>
+        public bool Enable => Node != null && Node.Enable;
+
         public TypeFunctionalConstrain TypeFC { get; }
 
         public string Name

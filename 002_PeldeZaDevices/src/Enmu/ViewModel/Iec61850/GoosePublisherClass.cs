@@ -31,6 +31,15 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 
         public uint SecondRetransmitInterval { get; set; } = 3000;
 
+        /// <summary>
+        /// The GOOSE timers of IEC 61850-8-1 as the model names them: T0 the retransmission in
+        /// stable conditions, T1 the shortest, T2 and T3 the following ones.
+        /// </summary>
+        public uint T0 { get => MaxRetransmitInterval; set => MaxRetransmitInterval = value; }
+        public uint T1 { get => MinRetransmitInterval; set => MinRetransmitInterval = value; }
+        public uint T2 { get => FirstRetransmitInterval; set => FirstRetransmitInterval = value; }
+        public uint T3 { get => SecondRetransmitInterval; set => SecondRetransmitInterval = value; }
+
         #endregion
 
         /// <summary>

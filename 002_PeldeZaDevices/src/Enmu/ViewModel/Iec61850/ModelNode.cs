@@ -52,16 +52,42 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
         public virtual string DisplayName => Name;
 
         /// <summary>
-        /// The path of the node below its logical device: LN.DO.DA.
+        /// The reference of the node: LD/LN, or LD/LN$FC$DO$DA below the LN.
         /// </summary>
         public string FullPath
         {
             get
             {
-                if (ParentNode == null || ParentNode.Type == TypeNode.LogicalDevice)
+                if (ParentNode == null)
                     return Name;
-                return ParentNode.FullPath + "." + Name;
+                if (ParentNode.Type == TypeNode.LogicalDevice)
+                    return $"{ParentNode.Name}/{Name}";
+                // Below the LN: LD/LN$FC$DO$DA with the node's functional constraint.
+                var names = new System.Collections.Generic.List<string>();
+                ModelNode node = this;
+                while (node.ParentNode != null && node.Type != TypeNode.LogicalNode)
+                {
+                    names.Insert(0, node.Name);
+                    node = node.ParentNode;
+                }
+                return $"{node.FullPath}${TypeFC}${string.Join("$", names)}";
             }
+        }
+
+        /// <summary>
+        /// The reference of the node that the model stores (an LN as "LD/LN").
+        /// </summary>
+        public string Path => FullPath;
+
+        /// <summary>
+        /// The logical device the node belongs to.
+        /// </summary>
+        public LogicalDevice GetLd()
+        {
+            ModelNode node = this;
+            while (node != null && !(node is LogicalDevice))
+                node = node.ParentNode;
+            return node as LogicalDevice;
         }
 
         public virtual TypeNode Type => TypeNode.Iec61850DataObject;
@@ -155,10 +181,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
         /// </summary>
         protected virtual EnmuViewModel GetViewModel()
         {
-            ModelNode node = this;
-            while (node != null && !(node is LogicalDevice))
-                node = node.ParentNode;
-            return (node as LogicalDevice)?.Model?.ViewModel;
+            return GetLd()?.Model?.ViewModel;
         }
 
         public void UpdateName()

@@ -1,6 +1,0 @@
-namespace PeldeZa.Devices.Enmu.ViewModel
-{
-    public class GooseSubscriberFileImporter : NotifyPropertyChanged
-    {
-    }
-}
