@@ -18,9 +18,17 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         #region Свойства
 
         /// <summary>
-        /// Версия настроек (номер прошивки)
+        /// Версия настроек (номер прошивки). Until a device reports its settings version (a new or
+        /// loaded configuration), the settings are those of the firmware version.
         /// </summary>
-        public Encm3V5Version SettingsVersion => (Encm3V5Version)(this.deviceInformation?.settingsVersion?.ver_proshivka).Value;
+        public Encm3V5Version SettingsVersion
+        {
+            get
+            {
+                uint settings = this.deviceInformation?.settingsVersion?.ver_proshivka ?? 0;
+                return (Encm3V5Version)(settings > 0 ? settings : this.deviceInformation.firmwareVersion.ver_proshivka);
+            }
+        }
 
         /// <summary>
         /// Версия настроек под коротким именем
