@@ -112,7 +112,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                     //proste èíslo
                     VModelToModelIec61850ModelCDC_Node(nodeMTmp, nodeVM.Nodes[i1]);
                 }
-                else if (nodeM.Type == ModelCDC_NodeDOTypeEnum.Array) 
+                else if (nodeM.Type == TIec61850ModelCDC_NodeTypeEnum.DO) 
                 {
                     //Hledáme podle názvu pole s indexem
                     nodeMTmp = nodeM.Nodes.Where(n => n.Name + n.Index == nodeVM.Nodes[i1].Name).FirstOrDefault();

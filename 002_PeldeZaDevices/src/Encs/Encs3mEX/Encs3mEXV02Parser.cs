@@ -88,7 +88,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
         public virtual void ModelToVModelNetWorkMain()
         {
-            _viewModel.NetWorkLans.LanMode = _model.EnableDisable.Lan2Channel;
+            _viewModel.NetWorkLans.LanMode = (int)_model.EnableDisable.Lan2Channel;
         }
 
         public override void ModelToVModelMyIP()

@@ -33,7 +33,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         /// <summary>
         /// A virtual port is a UART carried over IP.
         /// </summary>
-        public bool IsVirtual => Descriptor != null && Descriptor.SeqIndex >= 8;
+        public bool IsVirtual { get; set; }
 
         public uint[] BaudraeteArray { get; set; }
 

@@ -208,8 +208,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             }
         }
 
-        private bool _doPriority;
-        public bool DoPriority
+        private byte _doPriority;
+        public byte DoPriority
         {
             get { return _doPriority; }
             set
@@ -431,8 +431,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 
         #region Start addresses
 
-        private ushort _startAdressTs;
-        public ushort StartAdressTs
+        private uint _startAdressTs;
+        public uint StartAdressTs
         {
             get { return _startAdressTs; }
             set
@@ -445,16 +445,16 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         public string StartAdressTsString
         {
             get { return StartAdressTs.ToString(); }
-            set { StartAdressTs = InputValueValidator.ConvertToUint16Valid(value, StartAdressTs); }
+            set { StartAdressTs = InputValueValidator.ConvertToUint32Valid(value, StartAdressTs); }
         }
 
-        public void SetStartAdressTsWithioutUpdate(ushort address)
+        public void SetStartAdressTsWithioutUpdate(uint address)
         {
             _startAdressTs = address;
         }
 
-        private ushort _startAdressTi;
-        public ushort StartAdressTi
+        private uint _startAdressTi;
+        public uint StartAdressTi
         {
             get { return _startAdressTi; }
             set
@@ -467,16 +467,16 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         public string StartAdressTiString
         {
             get { return StartAdressTi.ToString(); }
-            set { StartAdressTi = InputValueValidator.ConvertToUint16Valid(value, StartAdressTi); }
+            set { StartAdressTi = InputValueValidator.ConvertToUint32Valid(value, StartAdressTi); }
         }
 
-        public void SetStartAdressTiWithioutUpdate(ushort address)
+        public void SetStartAdressTiWithioutUpdate(uint address)
         {
             _startAdressTi = address;
         }
 
-        private ushort _startAdressTsOprosa;
-        public ushort StartAdressTsOprosa
+        private uint _startAdressTsOprosa;
+        public uint StartAdressTsOprosa
         {
             get { return _startAdressTsOprosa; }
             set
@@ -489,16 +489,16 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         public string StartAdressTsOprosaString
         {
             get { return StartAdressTsOprosa.ToString(); }
-            set { StartAdressTsOprosa = InputValueValidator.ConvertToUint16Valid(value, StartAdressTsOprosa); }
+            set { StartAdressTsOprosa = InputValueValidator.ConvertToUint32Valid(value, StartAdressTsOprosa); }
         }
 
-        public void SetStartAdressTsOprosaWithioutUpdate(ushort address)
+        public void SetStartAdressTsOprosaWithioutUpdate(uint address)
         {
             _startAdressTsOprosa = address;
         }
 
-        private ushort _startAdressTu;
-        public ushort StartAdressTu
+        private uint _startAdressTu;
+        public uint StartAdressTu
         {
             get { return _startAdressTu; }
             set
@@ -511,16 +511,16 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         public string StartAdressTuString
         {
             get { return StartAdressTu.ToString(); }
-            set { StartAdressTu = InputValueValidator.ConvertToUint16Valid(value, StartAdressTu); }
+            set { StartAdressTu = InputValueValidator.ConvertToUint32Valid(value, StartAdressTu); }
         }
 
-        public void SetStartAdressTuWithioutUpdate(ushort address)
+        public void SetStartAdressTuWithioutUpdate(uint address)
         {
             _startAdressTu = address;
         }
 
-        private ushort _startAdressSp;
-        public ushort StartAdressSp
+        private uint _startAdressSp;
+        public uint StartAdressSp
         {
             get { return _startAdressSp; }
             set
@@ -533,10 +533,10 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         public string StartAdressSpString
         {
             get { return StartAdressSp.ToString(); }
-            set { StartAdressSp = InputValueValidator.ConvertToUint16Valid(value, StartAdressSp); }
+            set { StartAdressSp = InputValueValidator.ConvertToUint32Valid(value, StartAdressSp); }
         }
 
-        public void SetStartAdressSpWithioutUpdate(ushort address)
+        public void SetStartAdressSpWithioutUpdate(uint address)
         {
             _startAdressSp = address;
         }

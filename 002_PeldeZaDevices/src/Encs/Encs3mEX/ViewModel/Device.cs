@@ -209,7 +209,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         public bool EnableSynch { get; set; }
         public virtual string EnableSynchToolTip => null;
         public bool FarDeviceMaskOr { get; set; }
-        public ushort TimeBeforePoll { get; set; }
+        public byte TimeBeforePoll { get; set; }
         public byte TimeoutAfterReceiveModel { get; set; }
 
         #endregion

@@ -114,7 +114,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             _gooseDevice.DstAddressAddr.MACstring = Importer.SelectedGoose.MacAddress ?? "";
             _gooseDevice.DstAddressVLAN = (ushort)Importer.SelectedGoose.VlanId;
             _gooseDevice.DstAddressAPPID = (ushort)Importer.SelectedGoose.AppId;
-            _gooseDevice.DstAddressPriority = (ushort)Importer.SelectedGoose.VlanPriority;
+            _gooseDevice.DstAddressPriority = (byte)Importer.SelectedGoose.VlanPriority;
             //Ai, AC, DI, DO, DC в наследниках
             ApplyParameters();
         }

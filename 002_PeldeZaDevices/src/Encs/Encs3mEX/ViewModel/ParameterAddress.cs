@@ -231,7 +231,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         /// <summary>
         /// Index of the TI coefficient.
         /// </summary>
-        public byte Coeff { get; set; }
+        public float Coeff { get; set; }
 
         /// <summary>
         /// Groups the signal can be put in: those of its type.
@@ -327,57 +327,72 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             OnPropertyChanged(nameof(MonitoringAddresEnable));
         }
 
-        private object _value;
         /// <summary>
-        /// Last polled value, its validity, time and cause of transmission.
+        /// What the polling view shows of the signal's last value: the value, its validity, the
+        /// time and whether the time is valid.
         /// </summary>
-        public object ValuePrint
+        private bool _valuePrint;
+        public bool ValuePrint
         {
-            get { return _value; }
+            get { return _valuePrint; }
             set
             {
-                _value = value;
+                _valuePrint = value;
                 OnPropertyChanged(nameof(ValuePrint));
+            }
+        }
+
+        private string _valueString;
+        public string ValueString
+        {
+            get { return _valueString; }
+            set
+            {
+                _valueString = value;
                 OnPropertyChanged(nameof(ValueString));
             }
         }
 
-        public string ValueString => _value?.ToString() ?? string.Empty;
-
-        private bool _valid;
+        private bool _validPrint;
         public bool ValidPrint
         {
-            get { return _valid; }
+            get { return _validPrint; }
             set
             {
-                _valid = value;
+                _validPrint = value;
                 OnPropertyChanged(nameof(ValidPrint));
+            }
+        }
+
+        private string _valueValidString;
+        public string ValueValidString
+        {
+            get { return _valueValidString; }
+            set
+            {
+                _valueValidString = value;
                 OnPropertyChanged(nameof(ValueValidString));
             }
         }
 
-        public string ValueValidString => _value == null ? string.Empty : (_valid ? "+" : "-");
-
-        private DateTime? _time;
-        public DateTime? ValueTime
+        private string _valueTimeString;
+        public string ValueTimeString
         {
-            get { return _time; }
+            get { return _valueTimeString; }
             set
             {
-                _time = value;
+                _valueTimeString = value;
                 OnPropertyChanged(nameof(ValueTimeString));
             }
         }
 
-        public string ValueTimeString => _time?.ToString("dd.MM.yyyy HH:mm:ss.fff") ?? string.Empty;
-
-        private bool _timeValid;
+        private bool _timeValidPrint;
         public bool TimeValidPrint
         {
-            get { return _timeValid; }
+            get { return _timeValidPrint; }
             set
             {
-                _timeValid = value;
+                _timeValidPrint = value;
                 OnPropertyChanged(nameof(TimeValidPrint));
             }
         }

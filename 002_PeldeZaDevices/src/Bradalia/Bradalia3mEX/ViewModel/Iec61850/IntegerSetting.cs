@@ -134,9 +134,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
     {
       // Clearing first lets an edition change rebuild the list without duplicates.
       Nodes.Clear();
-      // The two branches differ only in units. The BRADALIA3mX edition omits it, and other
+      // The two branches differ only in units. The first edition omits it, and other
       // editions list it after stepSize.
-      if (Edition == EditionType.BRADALIA3mX)
+      if (Edition == EditionEnum.edition1)
       {
         // The extension attributes stay listed but are marked unavailable unless IsExCDC or
         // IsExData holds.

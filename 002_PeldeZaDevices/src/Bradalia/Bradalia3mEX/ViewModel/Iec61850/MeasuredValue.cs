@@ -193,10 +193,10 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
       // Clearing first lets InitNodes run again on an edition change without duplicating children.
       Nodes.Clear();
 
-      // The two branches differ only in blkEna. The BRADALIA3mX edition leaves BlockEnabled out of
+      // The two branches differ only in blkEna. The first edition leaves BlockEnabled out of
       // Nodes, and every other edition lists it between subID and units. The BlockEnabled object
       // is kept either way.
-      if (Edition == EditionType.BRADALIA3mX)
+      if (Edition == EditionEnum.edition1)
       {
         // The extension attributes stay in Nodes but are flagged unavailable unless IsExCDC or
         // IsExData holds.

@@ -372,11 +372,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             var parent = (ModelNode)this;
             if (parent.ParentNode != null)
             {
-                // The walk stops on the node whose parent is of type EncsDevice. That parent is
+                // The walk stops on the node whose parent is the logical device. That parent is
                 // then cast to LogicalDevice, so such an ancestor must exist.
                 while (parent.ParentNode != null)
                 {
-                    if (parent.ParentNode.Type == EnumNodeType.EncsDevice) break;
+                    if (parent.ParentNode.Type == TypeNode.LogicalDevice) break;
                     parent = parent.ParentNode;
                 }
                 var root = (LogicalDevice)parent.ParentNode;
@@ -434,7 +434,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             {
                 while (parent.ParentNode != null)
                 {
-                    if (parent.ParentNode.Type == EnumNodeType.EncsDevice) break;
+                    if (parent.ParentNode.Type == TypeNode.LogicalDevice) break;
                     parent = parent.ParentNode;
                 }
                 var root = (LogicalDevice)parent.ParentNode;
