@@ -38,6 +38,13 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             if (Channels.Count >= MaxChannels)
                 return false;
             Channels.Add(channel);
+            // The groups take their sets for the channel at once: the channel's own settings
+            // are read into them next.
+            if (_viewModel.GroupsSettings?.Groups != null)
+            {
+                foreach (var group in _viewModel.GroupsSettings.Groups)
+                    group.UpdateChannels();
+            }
             return true;
         }
 

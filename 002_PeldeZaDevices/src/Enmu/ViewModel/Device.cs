@@ -28,15 +28,16 @@ namespace PeldeZa.Devices.Enmu.ViewModel
         public Device(EnmuViewModel viewModel)
         {
             _viewModel = viewModel;
-            Parameters = new ObservableCollection<ParameterAddress>();
+            // A plain device is the reserve of another one and only reports the state of its
+            // polling; each device type replaces the list with its own parameters.
+            Parameters = new ObservableCollection<ParameterAddress>
+            {
+                new ParameterAddress(Localization.TsState, ParameterTypeEnum.TsOprosa, this, viewModel)
+            };
+            _numTCoprosa = 1;
             Password = new ObservableCollection<byte>(new byte[EnmuConstants.password_for_cet_max]);
             IP = new IpAddress2();
             EnableSynch = true;
-        }
-
-        public Device(EnmuViewModel viewModel, ObservableCollection<ParameterAddress> parameters) : this(viewModel)
-        {
-            Parameters = parameters;
         }
 
         #region Type
