@@ -71,7 +71,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         /// <param name="nodeVM"></param>
         public virtual void VModelToModelIec61850ModelCDC_NodeDOSpecific(TIec61850ModelCDC_NodeDO nodeM, Iec61850DataObject nodeVM) 
         {
-            if ((nodeVM.ParentNode is CSWI)
+            if ((nodeVM.ParentNode is SwitchController)
                 && (nodeVM.Name.StartsWith("Pos"))) 
             {
                 // These casts throw InvalidCastException unless every CSWI data object whose name

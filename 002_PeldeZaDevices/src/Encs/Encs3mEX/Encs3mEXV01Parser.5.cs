@@ -161,7 +161,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         }
         public virtual void ModelToVModelIec61850ModelCDC_NodeDOSpecific(TIec61850ModelCDC_NodeDO nodeM, ModelNode nodeVM)
         {
-            if ((nodeVM.ParentNode is CSWI) && (nodeVM.Name.StartsWith("Pos")))
+            if ((nodeVM.ParentNode is SwitchController) && (nodeVM.Name.StartsWith("Pos")))
             {
                 // The cast assumes a Pos object under a CSWI node is stored with DPC settings.
                 ModelToVModelIec61850ModelCDC_Node_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodeM, (DoublePointControl)nodeVM);

@@ -234,7 +234,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             }
             if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_CSWI(_viewModel.SettingsVersion) && lnM.LN_Type == (byte)LogicalNodeType.CSWI)
             {
-                return new ViewModel.Iec61850.CSWI(ldVM);
+                return new ViewModel.Iec61850.SwitchController(ldVM);
             }
             if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_GAPC(_viewModel.SettingsVersion))
             {
@@ -294,7 +294,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             }
             if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MMTR(_viewModel.SettingsVersion) && lnM.LN_Type == (byte)LogicalNodeType.MMTR)
             {
-                return new ViewModel.Iec61850.MMTR(ldVM);
+                return new ViewModel.Iec61850.MeterLogic(ldVM);
             }
             if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_MMXN(_viewModel.SettingsVersion) && lnM.LN_Type == (byte)LogicalNodeType.MMXN)
             {
@@ -330,11 +330,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             }
             if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_XCBR(_viewModel.SettingsVersion) && lnM.LN_Type == (byte)LogicalNodeType.XCBR)
             {
-                return new ViewModel.Iec61850.XCBR(ldVM);
+                return new ViewModel.Iec61850.CircuitBreakerLogic(ldVM);
             }
             if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_XSWI(_viewModel.SettingsVersion) && lnM.LN_Type == (byte)LogicalNodeType.XSWI)
             {
-                return new ViewModel.Iec61850.XSWI(ldVM);
+                return new ViewModel.Iec61850.CircuitSwitchLogic(ldVM);
             }
             if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_TCTR(_viewModel.SettingsVersion) && lnM.LN_Type == (byte)LogicalNodeType.TCTR)
             {
@@ -342,7 +342,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             }
             if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_TVTR(_viewModel.SettingsVersion) && lnM.LN_Type == (byte)LogicalNodeType.TVTR)
             {
-                return new ViewModel.Iec61850.TVTR(ldVM);
+                return new ViewModel.Iec61850.VoltageTransformerLogic(ldVM);
             }
             if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_YEFN(_viewModel.SettingsVersion))
             {

@@ -596,7 +596,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         {
             // A node can meet more than one of these prefix tests; each one that matches runs its
             // own handler.
-            if (nodeVM.ParentNode is PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850.CSWI && nodeVM.Name.StartsWith("Pos"))
+            if (nodeVM.ParentNode is PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850.SwitchController && nodeVM.Name.StartsWith("Pos"))
             {
                 ModelToVModelIec61850ModelCDC_Node_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodeM, (ViewModel.Iec61850.DoublePointControl)nodeVM);
             }
@@ -1290,7 +1290,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         }
         public override void VModelToModelIec61850ModelCDC_NodeDOSpecific(TIec61850ModelCDC_NodeDO nodeM, ViewModel.Iec61850.Iec61850DataObject nodeVM)
         {
-            if (nodeVM.ParentNode is PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850.CSWI && nodeVM.Name.StartsWith("Pos"))
+            if (nodeVM.ParentNode is PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850.SwitchController && nodeVM.Name.StartsWith("Pos"))
             {
                 VModelToModelIec61850ModelCDC_Node_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodeM, (ViewModel.Iec61850.DoublePointControl)nodeVM);
             }

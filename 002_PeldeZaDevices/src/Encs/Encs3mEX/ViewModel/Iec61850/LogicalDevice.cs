@@ -504,16 +504,16 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
                 case LogicalNodeType.PTRC: node = new PTRC(this); break;
                 case LogicalNodeType.RBRF: node = new RBRF(this); break;
                 case LogicalNodeType.CILO: node = new CILO(this); break;
-                case LogicalNodeType.CSWI: node = new CSWI(this); break;
+                case LogicalNodeType.CSWI: node = new SwitchController(this); break;
                 case LogicalNodeType.GGIO: node = new GGIO(this); break;
-                case LogicalNodeType.MMTR: node = new MMTR(this); break;
+                case LogicalNodeType.MMTR: node = new MeterLogic(this); break;
                 case LogicalNodeType.MMXN: node = new MMXN(this); break;
                 case LogicalNodeType.MMXU: node = new MMXU(this); break;
                 case LogicalNodeType.MSQI: node = new MSQI(this); break;
-                case LogicalNodeType.XCBR: node = new XCBR(this); break;
-                case LogicalNodeType.XSWI: node = new XSWI(this); break;
+                case LogicalNodeType.XCBR: node = new CircuitBreakerLogic(this); break;
+                case LogicalNodeType.XSWI: node = new CircuitSwitchLogic(this); break;
                 case LogicalNodeType.TCTR: node = new TCTR(this); break;
-                case LogicalNodeType.TVTR: node = new TVTR(this); break;
+                case LogicalNodeType.TVTR: node = new VoltageTransformerLogic(this); break;
                 case LogicalNodeType.ZAXN: node = new ZAXN(this); break;
                 case LogicalNodeType.ZBAT: node = new ZBAT(this); break;
             }
