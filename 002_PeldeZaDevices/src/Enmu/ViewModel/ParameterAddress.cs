@@ -30,7 +30,8 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             _parameterType = parameterType;
             _viewModel = viewModel;
             ParentDevice = device;
-            AddressesRtu = new List<ushort> { 0, NoAddress };
+            // A new parameter has no place in the output tables until it is addressed.
+            AddressesRtu = new List<ushort> { NoAddress, NoAddress };
             ChannelAddresses = new List<ChannelAddress>();
             IsUse = true;
             Coeff = 1;
