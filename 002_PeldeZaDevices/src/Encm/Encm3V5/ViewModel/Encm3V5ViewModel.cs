@@ -265,18 +265,23 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         /// </summary>
         public void CreateNodes_Common()
         {
-            this.Panel = null;
+            this.Panel = new CommonView();
+            this.Panel.DataContext = this;
         }
 
         public void CreateNodes_Network()
         {
             NodeViewModel node = new NodeViewModel(Localization.Network, this, this);
+            node.Panel = new EthernetView();
+            node.Panel.DataContext = this;
             this.Nodes.Add(node);
         }
 
         public void CreateNodes_Devices()
         {
             NodeViewModel node = new NodeViewModel(Localization.Ieds, this, this);
+            node.Panel = new DevicesView();
+            node.Panel.DataContext = this;
             this.Nodes.Add(node);
         }
 
@@ -288,6 +293,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             if (this.AsyncPorts.ListAsyncPorts.Count > 0 || this.UdpPorts.ListUdpPorts.Count > 0)
             {
                 NodeViewModel node = new NodeViewModel(Localization.Ports, this, this);
+                node.Panel = new PortsView();
+                node.Panel.DataContext = this;
                 this.Nodes.Add(node);
             }
         }
@@ -322,6 +329,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             if (this.GprsSettings != null && this.GprsSettings.Count > 0)
             {
                 NodeViewModel node = new NodeViewModel("GPRS", this, this);
+                node.Panel = new GprsView();
+                node.Panel.DataContext = this;
                 this.Nodes.Add(node);
             }
         }
