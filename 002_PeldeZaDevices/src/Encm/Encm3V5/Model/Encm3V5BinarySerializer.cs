@@ -388,7 +388,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
                 PackValue(bytes, field.GetValue(value), field.FieldType);
         }
 
-        protected static object UnPackValue(ByteReader reader, Type type)
+        protected object UnPackValue(ByteReader reader, Type type)
         {
             if (type.IsEnum) return Enum.ToObject(type, UnPackValue(reader, Enum.GetUnderlyingType(type)));
             if (type == typeof(byte)) return reader.ReadByte();
@@ -422,7 +422,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
                 return null;
             if (presence == 2)
                 type = type.Assembly.GetType((string)UnPackValue(reader, typeof(string)), true);
-            var value = Activator.CreateInstance(type);
+            // Records of the IEC 61850 model are built for the model they belong to.
+            var value = type.GetConstructor(Type.EmptyTypes) != null
+                ? Activator.CreateInstance(type)
+                : Activator.CreateInstance(type, _model);
             foreach (var property in RecordProperties(type))
                 property.SetValue(value, UnPackValue(reader, property.PropertyType));
             foreach (var field in RecordFields(type))

@@ -1256,11 +1256,22 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             PackValue(_bytes, _model.Iec61850, typeof(TIec61850Settings));
         }
 
+        /// <summary>
+        /// The parts are set on the model as they are read, so the model nodes read later see the
+        /// standard edition read before them.
+        /// </summary>
         public virtual void UnPackIec61850()
         {
             ReadTrailer();
             _reader.BaseStream.Position = _iec61850startOffset;
-            _model.Iec61850 = (TIec61850Settings)UnPackValue(_reader, typeof(TIec61850Settings));
+            if (_reader.ReadByte() == 0)
+            {
+                _model.Iec61850 = null;
+                return;
+            }
+            _model.Iec61850 = new TIec61850Settings();
+            foreach (var property in typeof(TIec61850Settings).GetProperties().Where(p => p.CanRead && p.CanWrite).OrderBy(p => p.MetadataToken))
+                property.SetValue(_model.Iec61850, UnPackValue(_reader, property.PropertyType));
         }
 
         public virtual void PackIec61850Common()
