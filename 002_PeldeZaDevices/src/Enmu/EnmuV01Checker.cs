@@ -526,7 +526,7 @@ namespace PeldeZa.Devices.Enmu
         {
             // For Iec101 devices, no two parameters may share an AddressName. The first duplicate
             // found is reported.
-            if (device.Type == TypePollingDeviceEnum.Iec101)
+            if (device.Type == TypePollingDeviceEnum.Iec101Ied)
             {
                 var doubleParametersAdress = device.Parameters.GroupBy(x => x.AddressName).Where(x => x.Count() > 1);
                 foreach (var item in doubleParametersAdress)
@@ -812,7 +812,7 @@ namespace PeldeZa.Devices.Enmu
             // parameter of a non-Iec101 device must belong to a group in the group list, and that
             // group must be a Ts group.
             var listParTs = _viewModel.ChannelsAdressing.ParametersAdressing.Where(p => p.ParameterType == ParameterTypeEnum.Ts).ToList();
-            var listParametersTsFromNumericDevices = listParTs.Where(p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101).ToList();
+            var listParametersTsFromNumericDevices = listParTs.Where(p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101Ied).ToList();
             if (!CheckViewModelDevicesParametersAny(listParTs, 4096, DevicesTsCountError))
             {
                 return false;
@@ -864,7 +864,7 @@ namespace PeldeZa.Devices.Enmu
             // Ti follows the same rules with a limit of 8192, except that the group must not be a
             // Ts group.
             var listParTi = _viewModel.ChannelsAdressing.ParametersAdressing.Where(p => p.ParameterType == ParameterTypeEnum.Ti).ToList();
-            var listParametersTiFromNumericDevices = listParTi.Where(p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101).ToList();
+            var listParametersTiFromNumericDevices = listParTi.Where(p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101Ied).ToList();
             if (!CheckViewModelDevicesParametersAny(listParTi, 8192, DevicesTiCountError))
             {
                 return false;
@@ -1123,8 +1123,8 @@ namespace PeldeZa.Devices.Enmu
             // This gathers disabled non-Tu parameters of non-Iec101 devices, plus enabled ones
             // whose main-table address is 0xFFFF. The user must confirm them in a single prompt,
             // and No cancels the check.
-            var ListParametersNotEnable = _viewModel.ChannelsAdressing.ParametersAdressing.Where(p => p.ParameterType != ParameterTypeEnum.Tu).Where(p => !p.Enable).Where(p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101).ToList();
-            var ListParametersNotEnableUncorrectAddress = _viewModel.ChannelsAdressing.ParametersAdressing.Where(p => p.ParameterType != ParameterTypeEnum.Tu).Where(p => p.Enable).Where(p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101).Where(p => p.AddressesRtu[0] == 0xFFFF).ToList();  
+            var ListParametersNotEnable = _viewModel.ChannelsAdressing.ParametersAdressing.Where(p => p.ParameterType != ParameterTypeEnum.Tu).Where(p => !p.Enable).Where(p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101Ied).ToList();
+            var ListParametersNotEnableUncorrectAddress = _viewModel.ChannelsAdressing.ParametersAdressing.Where(p => p.ParameterType != ParameterTypeEnum.Tu).Where(p => p.Enable).Where(p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101Ied).Where(p => p.AddressesRtu[0] == 0xFFFF).ToList();  
          
             if (ListParametersNotEnable.Count > 0)
             {
@@ -1177,7 +1177,7 @@ namespace PeldeZa.Devices.Enmu
         {
             foreach (var device in _viewModel.Devices.ListDevices)
             {
-                if (device.Type == TypePollingDeviceEnum.Iec101)
+                if (device.Type == TypePollingDeviceEnum.Iec101Ied)
                 {
                     if (!CheckViewModelDeviceIec101(device))
                     {

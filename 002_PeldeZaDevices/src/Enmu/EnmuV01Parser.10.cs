@@ -274,7 +274,7 @@ namespace PeldeZa.Devices.Enmu
             {
                 VModelToModelDeviceSirius(heading_device, (SiriusDevice)device);
             }
-            else if (device.Type == TypePollingDeviceEnum.Iec101)
+            else if (device.Type == TypePollingDeviceEnum.Iec101Ied)
             {
                 VModelToModelDevice_Iec101(heading_device, (Iec101Device)device);
             }
@@ -295,7 +295,7 @@ namespace PeldeZa.Devices.Enmu
             #region Parameters
             // IEC 101 devices fill their parameters in their own step instead of through the
             // general parameter tables.
-            if (device.Type != TypePollingDeviceEnum.Iec101)
+            if (device.Type != TypePollingDeviceEnum.Iec101Ied)
             {
                 VModelToModelDeviceParameters(heading_device, device);
             }

@@ -223,7 +223,7 @@ namespace PeldeZa.Devices.Enmu
         public virtual void VModelToModelDeviceIec101AsduAddress(Theading_device heading_device, Device device)
         {
             // Only IEC 101 and IEC 103 IED devices carry an ASDU address. All other types store 0.
-            if (device.Type == TypePollingDeviceEnum.Iec101 || device.Type == TypePollingDeviceEnum.Iec103Ied)
+            if (device.Type == TypePollingDeviceEnum.Iec101Ied || device.Type == TypePollingDeviceEnum.Iec103Ied)
             {
                 heading_device.link_tuning.ASDU_address = device.AsduAddress;
             }

@@ -155,7 +155,7 @@ namespace PeldeZa.Devices.Enmu
         public virtual void ModelToVModelGroupTitType(Group group, TGroup_descriptor group_descriptor)
         {
             // For groups that are not DI, TitType keeps the value set by the Group constructor.
-            if (group.GroupType.EnumIndex == (int)EnmuGroupType.DI)
+            if (group.GroupType.EnumIndex == (int)GroupTypeEnum.ScalableSumm)
             {
                 group.TitType = EnmuFeatures.GetGroupTitType(_viewModel, group_descriptor);
             }

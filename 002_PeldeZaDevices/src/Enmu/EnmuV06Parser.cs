@@ -63,7 +63,7 @@ namespace PeldeZa.Devices.Enmu
 			{
 				VModelToModelDeviceSirius(heading_device, (SiriusDevice) device);
 			}
-			else if (device.Type == TypePollingDeviceEnum.Iec101)
+			else if (device.Type == TypePollingDeviceEnum.Iec101Ied)
 			{
 				VModelToModelDevice_Iec101(heading_device, (Iec101Device) device);
 			}

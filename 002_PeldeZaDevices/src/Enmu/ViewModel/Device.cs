@@ -47,7 +47,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
         /// </summary>
         public virtual TypePollingDeviceEnum Type => IsReserving && ReserveDevice != null && ReserveDevice != this ? ReserveDevice.Type : default(TypePollingDeviceEnum);
 
-        public virtual TypePollingProtocolEnum Protocol => IsReserving && ReserveDevice != null && ReserveDevice != this ? ReserveDevice.Protocol : TypePollingProtocolEnum.NoInitProtocol;
+        public virtual TypePollingProtocolEnum Protocol => IsReserving && ReserveDevice != null && ReserveDevice != this ? ReserveDevice.Protocol : TypePollingProtocolEnum.None;
 
         public string TypeDescription => EnmuFeatures.GetPollingDeviceDescription(Type);
 

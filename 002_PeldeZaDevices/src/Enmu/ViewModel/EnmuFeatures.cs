@@ -791,7 +791,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
                 device = device.ReserveDevice;
             }
             // A device with no protocol set gets only the empty port.
-            if (device.Protocol == TypePollingProtocolEnum.NoInitProtocol)
+            if (device.Protocol == TypePollingProtocolEnum.None)
             {
                 return list;
             }
@@ -981,7 +981,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
 
             // Select and periodic polling allow set 1 and set 2. Every other algorithm only allows
             // enable and disable.
-            if (algoritm == GroupsTypeAlgoritms.Select) //Опрос: выбор
+            if (algoritm == GroupsTypeAlgoritms.Adaptive) //Опрос: выбор
             {
                 return ListAlgoritmSets;
             }
@@ -1008,7 +1008,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
         {
             DeviceVersion version = viewModel.deviceInfo.version;
 
-            if (algoritm == GroupsTypeAlgoritms.Select)
+            if (algoritm == GroupsTypeAlgoritms.Adaptive)
             {
                 // A group of polled TS in select polling is limited to enable and disable, like
                 // background polling.

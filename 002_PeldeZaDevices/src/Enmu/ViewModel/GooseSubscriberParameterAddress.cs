@@ -26,7 +26,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
         {
             get
             {
-                if (ParameterType == ParameterTypeEnum.AI)
+                if (ParameterType == ParameterTypeEnum.Ti)
                     return EnmuFeatures.GetListGooseSubscriberIdExternalAI();
                 return EnmuFeatures.GetListGooseSubscriberIdExternalDI();
             }
@@ -296,7 +296,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             get
             {
                 // Analog points carry their value in "val", other types in "StVal".
-                if (ParameterType != ParameterTypeEnum.AI)
+                if (ParameterType != ParameterTypeEnum.Ti)
                     return "StVal";
                 return "val";
             }

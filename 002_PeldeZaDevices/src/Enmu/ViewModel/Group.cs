@@ -103,7 +103,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
 
         public bool IsTsOprosa { get; set; }
 
-        public bool IsTs => !IsTsOprosa && GroupType != null && (GroupType.EnumIndex == (byte)EnmuGroupType.SinglePoint || GroupType.EnumIndex == (byte)EnmuGroupType.DoublePoint);
+        public bool IsTs => !IsTsOprosa && GroupType != null && (GroupType.EnumIndex == (byte)GroupTypeEnum.Ts || GroupType.EnumIndex == (byte)GroupTypeEnum.DoubleTs);
 
         public bool IsTi => !IsTsOprosa && GroupType != null && !IsTs;
 
@@ -111,7 +111,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
         /// The values of the group are floats: a measured value group of float TI type, or one
         /// converted to float for sending.
         /// </summary>
-        public bool IsFloat => ConvertToFloat || (GroupType?.EnumIndex == (byte)EnmuGroupType.DI && TitType?.EnumIndex == (byte)GroupTitTypeEnum.tit_float);
+        public bool IsFloat => ConvertToFloat || (GroupType?.EnumIndex == (byte)GroupTypeEnum.ScalableSumm && TitType?.EnumIndex == (byte)GroupTitTypeEnum.tit_float);
 
         public bool Sign { get; set; }
 

@@ -46,12 +46,9 @@ namespace PeldeZa.Devices.Enmu.ViewModel
 		InternalDevice,
 		InternalDIDevice,
 		LogicDO,
-
-		/// <summary>The IEC 101 device under its older name.</summary>
-		Iec101 = Iec101Ied,
 		/// <summary>Types of other device generations that the version parsers still test for;
 		/// no device of this family has them.</summary>
-		Iec104 = LogicDO + 1,
+		Iec104,
 		Enmu03_3,
 		ESB,
 		AdamIdmDevice
@@ -70,10 +67,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
 		GOOSE,
 		IEC104,
 		IEC103,
-		CE850M,
-
-		/// <summary>No protocol set yet, under its older name.</summary>
-		NoInitProtocol = None
+		CE850M
 	}
 
     /// <summary>
@@ -119,10 +113,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
 		[LocalizableDescription("TsState", typeof(Localization))]
 		TsOprosa,
 		[LocalizableDescription("All", typeof(Localization))]
-		All,
-
-		/// <summary>Analog inputs (GOOSE subscription) are the TI parameters.</summary>
-		AI = Ti
+		All
 	}
 
     public enum ParameterTuType
@@ -138,10 +129,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
 		Periodic,
 		Background,
 		Command100,
-		Command101,
-
-		/// <summary>The select (sporadic) algorithm under its older name.</summary>
-		Select = Adaptive
+		Command101
 	}
 
 	public enum GroupTypeEnum
