@@ -19,6 +19,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         public override Encm3V5Model Init()
         {
             _model = new Encm3V5Model();
+            // GPRS comes before the version's list of steps, which does not name it (v02 on).
+            InitGprs();
             InitList();
             return _model;
         }
@@ -87,6 +89,26 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         public virtual void InitPassword()
         {
             _model.password = "admin";
+        }
+
+        /// <summary>
+        /// GPRS: без команд, ответов и сообщений, пинг выключен
+        /// </summary>
+        public virtual void InitGprs()
+        {
+            _model.gprs_settings = new TROM_gprs_settings
+            {
+                csd_gprs = new Tcsd_gprs(),
+                string_of_location = string.Empty,
+                user_name_string = string.Empty,
+                password_string = string.Empty,
+                APN = string.Empty,
+                Ping = new TPing { PING_adr = new IpAddress2 { IPstring = "0.0.0.0" } },
+                programming_Wismo = new Tprogramming_Wismo(),
+                Answers = new ObservableCollection<TAnswer>(),
+                Commands = new ObservableCollection<TCommand>(),
+                Messages = new ObservableCollection<TMessage>(),
+            };
         }
 
         public virtual void InitEthernet()
