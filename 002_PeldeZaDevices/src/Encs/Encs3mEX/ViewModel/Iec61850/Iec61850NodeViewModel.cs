@@ -1,0 +1,13 @@
+namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
+{
+    /// <summary>
+    /// The IEC 61850 node of the device tree: its panel shows the device's IEC 61850 server.
+    /// </summary>
+    public class Iec61850NodeViewModel : NodeViewModel
+    {
+        public Iec61850NodeViewModel(string name, DeviceViewModel parentDevice, DeviceViewModel currentDevice)
+            : base(name, parentDevice, currentDevice)
+        {
+        }
+    }
+}
