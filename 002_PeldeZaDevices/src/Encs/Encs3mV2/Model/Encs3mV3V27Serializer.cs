@@ -8,7 +8,7 @@ using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 {
-    public class Encs3mV3V27Serializer : Encs3mV3V26Serializer
+    public partial class Encs3mV3V27Serializer : Encs3mV3V26Serializer
     {
         protected override Encs3mV2Version Version => Encs3mV2Version.V27;
         protected override int HeapOffset => 177356;

@@ -9,7 +9,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model;
 /// <summary>
 /// Version 29 layout; on top of V28 it adds the SNMP community blocks and the SPODES heap settings.
 /// </summary>
-public class Encs3mV3V29Serializer : Encs3mV3V28Serializer
+public partial class Encs3mV3V29Serializer : Encs3mV3V28Serializer
 {
     /// <inheritdoc />
     protected override Encs3mV2Version Version => Encs3mV2Version.V29;
