@@ -17,7 +17,7 @@ namespace Es.Devices.Common.Network
         private static List<NetworkDevice> _cache;
 
         /// <summary>Discovers the devices; the timeout and retries of a real search are not used.</summary>
-        public static IEnumerable<NetworkDevice> Discover(int timeout, int retries)
+        public static NetworkDevice[] Discover(int timeout, int retries)
         {
             var devices = new List<NetworkDevice>();
             var setting = Environment.GetEnvironmentVariable(DevicesSetting) ?? string.Empty;
@@ -35,7 +35,7 @@ namespace Es.Devices.Common.Network
                 devices.Add(device);
             }
             _cache = devices;
-            return devices;
+            return devices.ToArray();
         }
 
         /// <summary>The devices of the last discovery, or a new discovery when none was made.</summary>
