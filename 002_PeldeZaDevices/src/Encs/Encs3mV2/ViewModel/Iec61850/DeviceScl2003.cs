@@ -860,7 +860,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                 return new tDA()
                 {
                     fc = GetNodeFC(node),
-                    bType = ((Iec61850DataAttribute)node).bType.ToString(),
+                    bType = BasicTypeName(((Iec61850DataAttribute)node).bType),
                     type = _id,
                     name = node.Name
                 };
@@ -870,7 +870,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                 return new tDA()
                 {
                     fc = GetNodeFC(node),
-                    bType = ((Iec61850DataAttribute)node).bType.ToString(),
+                    bType = BasicTypeName(((Iec61850DataAttribute)node).bType),
                     name = node.Name
                 };
             }
@@ -911,6 +911,13 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 
             return result;
         }
+
+        /// <summary>
+        /// The SCL name of a basic type: the first-declared member of its value (the aliases that
+        /// follow it are no SCL names).
+        /// </summary>
+        static string BasicTypeName(tBasicTypeEnum bType) =>
+            typeof(tBasicTypeEnum).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static).First(f => Equals(f.GetValue(null), bType)).Name;
 
         tDA CreateDataTemplateDA_CO_SBO_2003(string id, ModelNode stVal)
         {
@@ -1025,7 +1032,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                 _tEnumType.Add(CreateDataTemplateEnumType2003(_id, (DA_ENUMERATED)node));
                 return new tBDA()
                 {
-                    bType = ((Iec61850DataAttribute)node).bType.ToString(),
+                    bType = BasicTypeName(((Iec61850DataAttribute)node).bType),
                     type = _id,
                     name = "ctlVal"
                 };
@@ -1034,9 +1041,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             {
                 return new tBDA()
                 {
-                    bType = ((Iec61850DataAttribute)node).bType.ToString() == "Dbpos"
+                    bType = BasicTypeName(((Iec61850DataAttribute)node).bType) == "Dbpos"
                         ? "BOOLEAN"
-                        : ((Iec61850DataAttribute)node).bType.ToString(),
+                        : BasicTypeName(((Iec61850DataAttribute)node).bType),
                     name = "ctlVal"
                 };
             }
@@ -1173,7 +1180,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                 _tEnumType.Add(CreateDataTemplateEnumType2003(_id, (DA_ENUMERATED)node));
                 return new tBDA()
                 {
-                    bType = ((Iec61850DataAttribute)node).bType.ToString(),
+                    bType = BasicTypeName(((Iec61850DataAttribute)node).bType),
                     type = _id,
                     name = node.Name
                 };
@@ -1182,7 +1189,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             {
                 return new tBDA()
                 {
-                    bType = ((Iec61850DataAttribute)node).bType.ToString(),
+                    bType = BasicTypeName(((Iec61850DataAttribute)node).bType),
                     name = node.Name
                 };
             }

@@ -320,6 +320,21 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
         public const EditionEnum EDITION_1 = EditionEnum.edition1;
     }
 
+    /// <summary>
+    /// The first edition under the names the harmonic and measured-value CDCs (HDEL, HMV, HWYE,
+    /// MV) and the API request compare Edition with: their branch for it leaves out the attributes
+    /// edition 2 adds, as the other CDCs' edition-1 branches do.
+    /// </summary>
+    public static class tCDCSDIEdition
+    {
+        public const EditionEnum OsmgCFd = EditionEnum.edition1;
+    }
+
+    public static class tAppProtocolEdition
+    {
+        public const EditionEnum Edition2To3 = EditionEnum.edition1;
+    }
+
     public static class Iec61850Edition
     {
         public const EditionEnum Edition1 = EditionEnum.edition1;
