@@ -41,7 +41,7 @@ namespace Es.Devices.Common.Network
         /// <summary>The devices of the last discovery, or a new discovery when none was made.</summary>
         public static IEnumerable<NetworkDevice> GetCachedOrDiscover(int timeout, int retries)
         {
-            return _cache ?? Discover(timeout, retries);
+            return (IEnumerable<NetworkDevice>)_cache ?? Discover(timeout, retries);
         }
     }
 }
