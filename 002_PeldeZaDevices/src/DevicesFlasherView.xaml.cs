@@ -153,7 +153,7 @@ namespace PeldeZa.Devices
 
             bkv104 = new Bkv104(new IEC104(asdu104Settings, iec104Settings));
 
-            bkvNtp = new NtpController(new Connection.Protocols.NTP.Ntp(NtpVersion.Version));
+            bkvNtp = new NtpController(new Connection.Protocols.NTP.Ntp(NtpVersion.V4));
 
             enkm = new Encs.EncmController(new EnkmProtocol(new UsbConnectionService()));
 
