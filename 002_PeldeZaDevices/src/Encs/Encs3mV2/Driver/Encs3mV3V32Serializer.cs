@@ -227,7 +227,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Driver
         {
             for (int i = 0; i < 6; i++)
             {
-                if (_model.Virtual_Uart_IP.Count > i)
+                if (_model.Virtual_Uart_IP?.Count > i)
                 {
                     PackVirtualUart(_model.Virtual_Uart_IP[i]);
                 }
@@ -249,7 +249,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Driver
 
             for (int i = 0; i < 4; i++)
             {
-                if (i < _model.timers_to_synh_ok.Count)
+                if (i < _model.timers_to_synh_ok?.Count)
                 {
                     _bytes.AddRange(BitConverter.GetBytes(_model.timers_to_synh_ok[i]));
                 }

@@ -194,8 +194,8 @@ public partial class Encs3mV3V29Serializer
     }
 
     /// <summary>
-    /// Channel masks of the 2048 TU ON, then the 2048 TU OFF commands (16 bits each). The image
-    /// keeps the space after them up to the device heap (HeapOffset) reserved.
+    /// Channel masks of the 2048 TU ON, then the 2048 TU OFF commands (16 bits each). The device
+    /// heap follows at HeapOffset; the space up to it is reserved (0xFF).
     /// </summary>
     public virtual void UnPackTuChannels()
     {
@@ -213,6 +213,14 @@ public partial class Encs3mV3V29Serializer
         if (_reader.BaseStream.Position < HeapOffset)
         {
             _reader.ReadBytes(HeapOffset - (int)_reader.BaseStream.Position);
+        }
+        else if (_reader.BaseStream.Position > HeapOffset)
+        {
+            // The sections end past HeapOffset, so the heap follows them here: it is taken from
+            // this place (nothing has read the heap yet).
+            long position = _reader.BaseStream.Position;
+            _model.heap = _reader.ReadBytes(Encs3mV3Constants.max_heap_length(Version)).ToList();
+            _reader.BaseStream.Position = position;
         }
     }
 
@@ -242,6 +250,26 @@ public partial class Encs3mV3V29Serializer
     public virtual void PackDeviceTcpKeepAlive(Theading_device heading_device)
     {
         _bytes.AddRange(BitConverter.GetBytes(heading_device.TCP_Keep_alive_timer));
+    }
+
+    #endregion
+
+    #region IEC 61850
+
+    /// <summary>
+    /// A model of a version without the IEC 61850 part (a configuration carried over from
+    /// version 28) is written with an empty one.
+    /// </summary>
+    public override void PackIec61850()
+    {
+        _model.Iec61850 ??= new TIec61850Settings();
+        _model.Iec61850.Standart ??= new TIec61850SettingsStandart();
+        _model.Iec61850.Model ??= new TIec61850SettingsModel { Ld_Settings = new List<TIec61850Model_LogicalDevice>() };
+        _model.Iec61850.DataSets ??= new List<TIec61850SettingsDataSet>();
+        _model.Iec61850.Reports ??= new List<TIec61850SettingsReport>();
+        _model.Iec61850.GoosePublishers ??= new TIec61850SettingsGooosePublishers();
+        _model.Iec61850.GoosePublishers.GoCBs ??= new List<TIec61850SettingsGooosePublisher>();
+        base.PackIec61850();
     }
 
     #endregion
@@ -379,7 +407,7 @@ public partial class Encs3mV3V29Serializer
     {
         foreach (var device in _model.heading_devices.Where(d => d.type_device == (byte)DeviceTypeEnum.SumInternal))
         {
-            device.SumDevice = new TSumInternalDevice();
+            device.SumDevice = new TSumInternalDevice { summ_TC = new Tsumm_TC(), summ_parameters = new Tsumm_parameters() };
             foreach (var address in UnPackDeviceSumInternalTable(device.TC_start_adr, HeapStructureDescriptionList.SumInternalTsSettings))
             {
                 var ts = UnPackDeviceSumInternalTsSetting(address);
@@ -426,8 +454,7 @@ public partial class Encs3mV3V29Serializer
 
     /// <summary>
     /// A summed TI: tag, inputs count, a byte of kind 7 with the float flag in bit 6 and the
-    /// divider flag in bit 7, the coefficient (32-bit integer or float), the inputs (13-bit
-    /// address, 3-bit descriptor).
+    /// divider flag in bit 7, the coefficient (32-bit integer or float), the input addresses.
     /// </summary>
     public override void UnPackDeviceSumInternalTiSettings(Tsumm_parameters summ_parameters, ushort heapAddress)
     {
@@ -444,11 +471,10 @@ public partial class Encs3mV3V29Serializer
             unit.long_koeff = reader.ReadInt32();
         else
             unit.float_koeff = reader.ReadSingle();
-        unit.Adr_element2 = new List<TSequence_internal_parameters_Adr_element>();
+        unit.Adr_element = new List<ushort>();
         for (int i = 0; i < unit.num_internal_parameters; i++)
         {
-            ushort element = reader.ReadUInt16();
-            unit.Adr_element2.Add(new TSequence_internal_parameters_Adr_element { Adr_element = (ushort)(element & 0x1FFF), descriptor = (byte)(element >> 13 & 0x7) });
+            unit.Adr_element.Add(reader.ReadUInt16());
         }
         summ_parameters.index_Sequence_internal_parameters.Add(unit);
     }
@@ -465,8 +491,7 @@ public partial class Encs3mV3V29Serializer
             bytes.AddRange(BitConverter.GetBytes(parameter.float_koeff));
         for (int i = 0; i < parameter.num_internal_parameters; i++)
         {
-            var element = i < parameter.Adr_element2?.Count ? parameter.Adr_element2[i] : new TSequence_internal_parameters_Adr_element();
-            bytes.AddRange(BitConverter.GetBytes((ushort)((element.Adr_element & 0x1FFF) + ((element.descriptor & 0x7) << 13))));
+            bytes.AddRange(BitConverter.GetBytes(i < parameter.Adr_element?.Count ? parameter.Adr_element[i] : (ushort)0));
         }
         return bytes;
     }
