@@ -11,7 +11,7 @@ using TSnmpDevice = PeldeZa.Devices.Encs.Encs3mV2.Model.TSnmpDevice;
 
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {
-    public class Encs3mEXV11Serializer : Encs3mEXV10Serializer
+    public partial class Encs3mEXV11Serializer : Encs3mEXV10Serializer
     {
         protected override Encs3mEXVersion Version => Encs3mEXVersion.V11;
 
