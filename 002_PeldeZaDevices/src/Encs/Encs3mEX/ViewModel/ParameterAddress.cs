@@ -441,6 +441,26 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             }
         }
 
+        private System.Windows.Media.Brush _valueColor;
+        public System.Windows.Media.Brush ValueColor { get { return _valueColor; } set { _valueColor = value; OnPropertyChanged(nameof(ValueColor)); } }
+
+        private System.Windows.Media.Brush _validColor;
+        public System.Windows.Media.Brush ValidColor { get { return _validColor; } set { _validColor = value; OnPropertyChanged(nameof(ValidColor)); } }
+
+        private System.Windows.Media.Brush _timeValidColor;
+        public System.Windows.Media.Brush TimeValidColor { get { return _timeValidColor; } set { _timeValidColor = value; OnPropertyChanged(nameof(TimeValidColor)); } }
+
+        /// <summary>
+        /// A 32-bit string value (M_BO_*): its text and its bits, least significant first.
+        /// </summary>
+        private bool _isBitStringParameter;
+        public bool IsBitStringParameter { get { return _isBitStringParameter; } set { _isBitStringParameter = value; OnPropertyChanged(nameof(IsBitStringParameter)); } }
+
+        private string _valueBitsString;
+        public string ValueBitsString { get { return _valueBitsString; } set { _valueBitsString = value; OnPropertyChanged(nameof(ValueBitsString)); } }
+
+        public System.Collections.ObjectModel.ObservableCollection<bool> ValueBits { get; set; }
+
         #endregion
     }
 }
