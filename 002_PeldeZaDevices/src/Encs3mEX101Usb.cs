@@ -3,7 +3,6 @@ using Connection.Connection;
 using Connection.ConnectionServices;
 using Connection.Protocols.FT12;
 using Connection.Protocols.IEC101;
-using PeldeZa.ProtocolPackets;
 using System.IO.Ports;
 
 namespace PeldeZa.Devices

@@ -1,4 +1,3 @@
-using PeldeZa.Devices.Encs.Options;
 using PeldeZa.Devices.Options;
 using PeldeZa.Properties;
 using DiagnosticPanel = PeldeZa.Devices.Encs.Diagnostic.Encs3m.Encs3mEX.View.DiagnosticPanel;
