@@ -27,6 +27,68 @@ namespace Bradalia.Common.Iec61850.Cid
             return LoadReports();
         }
 
+        /// <summary>
+        /// Reads an SCL (CID/ICD) file and returns its GOOSE control blocks, each with its
+        /// network address and the data units of its data set that a subscriber can take.
+        /// </summary>
+        public IEnumerable<Enip2MCidGoose> LoadGooses(TextReader reader)
+        {
+            _scl = (SCL)new XmlSerializer(typeof(SCL)).Deserialize(reader);
+            _gooses = GetGooses(_scl).ToArray();
+            AddGooseDataUnits();
+            FilterGooseDataUnits();
+            return _gooses;
+        }
+
+        private static IEnumerable<Enip2MCidGoose> GetGooses(SCL scl)
+        {
+            return from ied in scl.IED ?? new tIED[0]
+                   from accessPoint in ied.AccessPoint ?? new tAccessPoint[0]
+                   from server in accessPoint.Items?.OfType<tServer>() ?? new tServer[0]
+                   from lDevice in server.LDevice ?? new tLDevice[0]
+                   where lDevice.LN0 != null
+                   from gseControl in lDevice.LN0.GSEControl ?? new tGSEControl[0]
+                   select CreateGoose(scl, ied, lDevice, gseControl);
+        }
+
+        /// <summary>
+        /// The address parameters come from the GSE entry of the Communication section (MAC
+        /// address and APPID are required there, the VLAN ones are optional); a block without one
+        /// keeps empty/zero address values.
+        /// </summary>
+        private static Enip2MCidGoose CreateGoose(SCL scl, tIED ied, tLDevice lDevice, tGSEControl gseControl)
+        {
+            var goose = new Enip2MCidGoose
+            {
+                IedName = ied.name,
+                LogicDeviceName = lDevice.inst,
+                Name = gseControl.name,
+                Identifier = string.IsNullOrEmpty(gseControl.appID) ? $"{ied.name}{lDevice.inst}/LLN0$GO${gseControl.name}" : gseControl.appID,
+                DatasetName = gseControl.datSet,
+                DatasetPath = GetDatasetPath(lDevice, gseControl.datSet),
+                ConfRev = gseControl.confRev,
+            };
+
+            var gse = FindGse(scl, goose);
+            if (gse?.Address != null)
+            {
+                goose.MacAddress = GetGseAddressValue(gse, "MAC-Address");
+                goose.AppId = int.Parse(GetGseAddressValue(gse, "APPID"), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
+                goose.VlanId = GetHexPValue(gse.Address, "VLAN-ID");
+                goose.VlanPriority = GetUInt16PValue(gse.Address, "VLAN-PRIORITY", NumberStyles.None);
+            }
+
+            return goose;
+        }
+
+        /// <summary>
+        /// APPID and VLAN-ID are written in hexadecimal.
+        /// </summary>
+        private static int GetHexPValue(tP[] address, string type)
+        {
+            return GetUInt16PValue(address, type, NumberStyles.HexNumber);
+        }
+
         private static string GetPValue(tP[] address, string type)
         {
             return address?.FirstOrDefault(x => x.type == type)?.Value;
