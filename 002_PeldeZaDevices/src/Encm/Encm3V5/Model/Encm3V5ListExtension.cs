@@ -3,8 +3,7 @@ using System.Collections.Generic;
 namespace PeldeZa.Devices.Encm.Encm3V5.Model
 {
     /// <summary>
-    /// Fill bytes in the forms the layouts write them: a count computed as uint, and a plain count of
-    /// zero bytes.
+    /// Fill bytes with a count computed as uint (PeldeZa.Extensions.ListExtension has the int forms).
     /// </summary>
     internal static class Encm3V5ListExtension
     {
@@ -12,12 +11,6 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         {
             for (uint i = 0; i < count; i++)
                 list.Add(mask);
-        }
-
-        public static void AddRangeMask(this List<byte> list, int count)
-        {
-            for (int i = 0; i < count; i++)
-                list.Add(0);
         }
     }
 }
@@ -34,21 +27,6 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         {
             action(value);
             return value;
-        }
-    }
-}
-
-namespace PeldeZa.Devices.Encm.Encm3V5.Model
-{
-    /// <summary>
-    /// Fill values of a list of 32-bit parameter words.
-    /// </summary>
-    internal static class Encm3V5UIntListExtension
-    {
-        public static void AddRangeMask(this System.Collections.Generic.List<uint> list, int count, uint mask)
-        {
-            for (int i = 0; i < count; i++)
-                list.Add(mask);
         }
     }
 }
