@@ -118,92 +118,199 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackMyIp()
         {
-            PackValue(_bytes, _model.MyIP, typeof(List<IpAddress2>));
+            // MyIP_count addresses of 4 bytes (offset 8 of the image)
+            for (int i = 0; i < Encm3V5Constants.MyIP_count; i++)
+                _bytes.AddRange(IpBytes(_model.MyIP != null && i < _model.MyIP.Count ? _model.MyIP[i] : null));
         }
 
         public virtual void UnPackMyIp()
         {
-            _model.MyIP = (List<IpAddress2>)UnPackValue(_reader, typeof(List<IpAddress2>));
+            _model.MyIP = new List<IpAddress2>();
+            for (int i = 0; i < Encm3V5Constants.MyIP_count; i++)
+                _model.MyIP.Add(new IpAddress2(_reader.ReadBytes(4)));
         }
 
         public virtual void PackGlobalEnableDisable()
         {
-            PackValue(_bytes, _model.EnableDisable, typeof(TGlobalEnableDisable));
+            // One 32-bit word, a bit per flag in the order the record declares them
+            var e = _model.EnableDisable ?? new TGlobalEnableDisable();
+            uint option = (uint)((e.select_GPS_104 & 1) | (e.IP_ENABLE_DHCP1 & 1) << 1 | (e.IP_ENABLE_NBNS1 & 1) << 2 | (e.IP_DEFAULT_NAME1 & 1) << 3
+                | (e.select_Sim_at_power_Up & 1) << 4 | (e.ENABLE_Synh_ENLZ & 1) << 5 | (e.SELECT_TC_or_232 & 1) << 6 | ((ulong)e.enable_SimulateGPS & 1) << 7);
+            _bytes.AddRange(BitConverter.GetBytes(option));
         }
 
         public virtual void UnPackGlobalEnableDisable()
         {
-            _model.EnableDisable = (TGlobalEnableDisable)UnPackValue(_reader, typeof(TGlobalEnableDisable));
+            var option = _reader.ReadUInt32();
+            _model.EnableDisable = new TGlobalEnableDisable
+            {
+                select_GPS_104 = option & 1,
+                IP_ENABLE_DHCP1 = (option >> 1) & 1,
+                IP_ENABLE_NBNS1 = (option >> 2) & 1,
+                IP_DEFAULT_NAME1 = (option >> 3) & 1,
+                select_Sim_at_power_Up = (option >> 4) & 1,
+                ENABLE_Synh_ENLZ = (option >> 5) & 1,
+                SELECT_TC_or_232 = (option >> 6) & 1,
+                enable_SimulateGPS = (byte)((option >> 7) & 1),
+            };
         }
 
         public virtual void PackPassword()
         {
-            PackValue(_bytes, _model.password, typeof(string));
+            // Length byte, 31 bytes of text, then the 16-bit byte sum of the image from the end of
+            // the device head (offset 8) up to here; 2 bytes align the GPRS settings to 4.
+            var text = Win1251.GetBytes(_model.password ?? string.Empty).Take(Encm3V5Constants.password_maxLength).ToArray();
+            _bytes.Add((byte)text.Length);
+            _bytes.AddRange(EncodingStringToArray(_model.password, Encm3V5Constants.password_maxLength, false));
+            ushort sum = 0;
+            for (int i = 8; i < _bytes.Count; i++) sum += _bytes[i];
+            _bytes.AddRange(BitConverter.GetBytes(sum));
+            _bytes.AddRange(new byte[2]);
         }
 
         public virtual void UnPackPassword()
         {
-            _model.password = (string)UnPackValue(_reader, typeof(string));
+            int count = _reader.ReadByte();
+            _model.password = Win1251.GetString(_reader.ReadBytes(Encm3V5Constants.password_maxLength).Take(count).TakeWhile(x => x != 0).ToArray());
+            _reader.ReadUInt16();
+            _reader.ReadBytes(2);
         }
 
         public virtual void PackInfoString()
         {
-            PackValue(_bytes, _model.info_string, typeof(string));
+            _bytes.AddRange(EncodingStringToArray(_model.info_string, Encm3V5Constants.length_of_info, true));
         }
 
         public virtual void UnPackInfoString()
         {
-            _model.info_string = (string)UnPackValue(_reader, typeof(string));
+            _model.info_string = GetStringFromArray(_reader.ReadBytes(Encm3V5Constants.length_of_info));
         }
 
         public virtual void PackEthernetDefine()
         {
-            PackValue(_bytes, _model.ethernet_define, typeof(List<Tethernet_define>));
+            // Per Ethernet port: NetBIOS name (16), subnet mask, gateway: 24 bytes
+            for (int i = 0; i < Encm3V5Constants.MyIP_count; i++)
+            {
+                var eth = _model.ethernet_define != null && i < _model.ethernet_define.Count ? _model.ethernet_define[i] : new Tethernet_define();
+                _bytes.AddRange(EncodingStringToArray(eth.nb_name_lan, Encm3V5Constants.nb_name_lan_maxLength, false));
+                _bytes.AddRange(IpBytes(eth.SubnetMask));
+                _bytes.AddRange(IpBytes(eth.GatewayIP));
+            }
         }
 
         public virtual void UnPackEthernetDefine()
         {
-            _model.ethernet_define = (List<Tethernet_define>)UnPackValue(_reader, typeof(List<Tethernet_define>));
+            _model.ethernet_define = new List<Tethernet_define>();
+            for (int i = 0; i < Encm3V5Constants.MyIP_count; i++)
+            {
+                _model.ethernet_define.Add(new Tethernet_define
+                {
+                    nb_name_lan = GetStringFromArray(_reader.ReadBytes(Encm3V5Constants.nb_name_lan_maxLength)),
+                    SubnetMask = new IpAddress2(_reader.ReadBytes(4)),
+                    GatewayIP = new IpAddress2(_reader.ReadBytes(4)),
+                });
+            }
         }
 
         public virtual void PackRoutingTable()
         {
-            PackValue(_bytes, _model.Routing_Table, typeof(List<TRouting_Table>));
+            // IP_count routes of 16 bytes: network, mask, gateway, interface byte, 3 bytes fill
+            for (int i = 0; i < Encm3V5Constants.IP_count; i++)
+            {
+                var route = _model.Routing_Table != null && i < _model.Routing_Table.Count ? _model.Routing_Table[i] : new TRouting_Table();
+                _bytes.AddRange(IpBytes(route.Dst_net));
+                _bytes.AddRange(IpBytes(route.net_mask));
+                _bytes.AddRange(IpBytes(route.GatewayIP));
+                _bytes.Add(route.interface_);
+                _bytes.AddRange(new byte[3]);
+            }
         }
 
         public virtual void UnPackRoutingTable()
         {
-            _model.Routing_Table = (List<TRouting_Table>)UnPackValue(_reader, typeof(List<TRouting_Table>));
+            _model.Routing_Table = new List<TRouting_Table>();
+            for (int i = 0; i < Encm3V5Constants.IP_count; i++)
+            {
+                var route = new TRouting_Table
+                {
+                    Dst_net = new IpAddress2(_reader.ReadBytes(4)),
+                    net_mask = new IpAddress2(_reader.ReadBytes(4)),
+                    GatewayIP = new IpAddress2(_reader.ReadBytes(4)),
+                    interface_ = _reader.ReadByte(),
+                };
+                _reader.ReadBytes(3);
+                _model.Routing_Table.Add(route);
+            }
         }
 
         public virtual void PackTuWaitRingModem()
         {
-            PackValue(_bytes, _model.TU_wait_ring_modem, typeof(uint));
+            _bytes.AddRange(BitConverter.GetBytes(_model.TU_wait_ring_modem));
         }
 
         public virtual void UnPackTuWaitRingModem()
         {
-            _model.TU_wait_ring_modem = (uint)UnPackValue(_reader, typeof(uint));
+            _model.TU_wait_ring_modem = _reader.ReadUInt32();
         }
 
         public virtual void PackUarts()
         {
-            PackValue(_bytes, _model.uart_roms, typeof(List<TXR16L788_config>));
+            // XR_uart_number ports of 8 bytes: baud rate, RS-485 delay, RxTRG, option bits, fill
+            for (int i = 0; i < Encm3V5Constants.XR_uart_number; i++)
+            {
+                var uart = _model.uart_roms != null && i < _model.uart_roms.Count ? _model.uart_roms[i] : new TXR16L788_config();
+                var o = uart.option ?? new TXR16L788_config_option();
+                _bytes.AddRange(BitConverter.GetBytes(uart.baudrate));
+                _bytes.Add(uart.RS485_delay);
+                _bytes.Add(uart.RxTRG);
+                _bytes.Add((byte)((o.parity_enable & 1) | (o.even_parity & 1) << 1 | (o.enable_send_on_slave & 1) << 2 | (o.two_stop_bit & 1) << 3 | (o.use_intersymbol_time & 1) << 4));
+                _bytes.Add(uart.intersymbol_time);
+            }
         }
 
         public virtual void UnPackUarts()
         {
-            _model.uart_roms = (List<TXR16L788_config>)UnPackValue(_reader, typeof(List<TXR16L788_config>));
+            _model.uart_roms = new List<TXR16L788_config>();
+            for (int i = 0; i < Encm3V5Constants.XR_uart_number; i++)
+            {
+                var uart = new TXR16L788_config { baudrate = _reader.ReadUInt32(), RS485_delay = _reader.ReadByte(), RxTRG = _reader.ReadByte() };
+                byte option = _reader.ReadByte();
+                uart.option = new TXR16L788_config_option
+                {
+                    parity_enable = (byte)(option & 1),
+                    even_parity = (byte)((option >> 1) & 1),
+                    enable_send_on_slave = (byte)((option >> 2) & 1),
+                    two_stop_bit = (byte)((option >> 3) & 1),
+                    use_intersymbol_time = (byte)((option >> 4) & 1),
+                };
+                uart.intersymbol_time = _reader.ReadByte();
+                _model.uart_roms.Add(uart);
+            }
         }
 
         public virtual void PackUdp()
         {
-            PackValue(_bytes, _model.Port_udp, typeof(List<TPORT_udp>));
+            // port_udp_number ports of 8 bytes: VLAN, remote and local polling ports, VLAN flag, tuning bits
+            for (int i = 0; i < Encm3V5Constants.port_udp_number; i++)
+            {
+                var udp = _model.Port_udp != null && i < _model.Port_udp.Count ? _model.Port_udp[i] : new TPORT_udp();
+                _bytes.AddRange(BitConverter.GetBytes(udp.VLAN));
+                _bytes.AddRange(BitConverter.GetBytes(udp.udp_remote_port_opros));
+                _bytes.AddRange(BitConverter.GetBytes(udp.udp_local_port_opros));
+                _bytes.Add(udp.use_vlan);
+                _bytes.Add((byte)TuningWord(udp.tuning));
+            }
         }
 
         public virtual void UnPackUdp()
         {
-            _model.Port_udp = (List<TPORT_udp>)UnPackValue(_reader, typeof(List<TPORT_udp>));
+            _model.Port_udp = new List<TPORT_udp>();
+            for (int i = 0; i < Encm3V5Constants.port_udp_number; i++)
+            {
+                var udp = new TPORT_udp { VLAN = _reader.ReadUInt16(), udp_remote_port_opros = _reader.ReadUInt16(), udp_local_port_opros = _reader.ReadUInt16(), use_vlan = _reader.ReadByte() };
+                udp.tuning = TuningFromWord(_reader.ReadByte());
+                _model.Port_udp.Add(udp);
+            }
         }
 
         public virtual void PackUdpSnmpPorts()
@@ -563,26 +670,34 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackNatTable()
         {
-            PackValue(_bytes, _model.NAT_Table, typeof(List<TNAT_Table>));
-            PackValue(_bytes, _model.NAT_UDP_Table, typeof(List<TNAT_Table>));
+            // NUM_NAT_record TCP records, then as many UDP records, 16 bytes each
+            PackNatRecords(_model.NAT_Table);
+            PackNatRecords(_model.NAT_UDP_Table);
         }
 
         public virtual void UnPackNatTable()
         {
-            _model.NAT_Table = (List<TNAT_Table>)UnPackValue(_reader, typeof(List<TNAT_Table>));
-            _model.NAT_UDP_Table = (List<TNAT_Table>)UnPackValue(_reader, typeof(List<TNAT_Table>));
+            _model.NAT_Table = UnPackNatRecords();
+            _model.NAT_UDP_Table = UnPackNatRecords();
         }
 
         public virtual void PackGlobal104()
         {
-            PackValue(_bytes, _model.global_104eth, typeof(Tglobal_104));
-            PackValue(_bytes, _model.global_104gprs, typeof(Tglobal_104));
+            // Ethernet, then GPRS: k, w, t1, t2, t3 (8 bytes each)
+            foreach (var g in new[] { _model.global_104eth ?? new Tglobal_104(), _model.global_104gprs ?? new Tglobal_104() })
+            {
+                _bytes.Add(g.k);
+                _bytes.Add(g.w);
+                _bytes.AddRange(BitConverter.GetBytes(g.T1));
+                _bytes.AddRange(BitConverter.GetBytes(g.T2));
+                _bytes.AddRange(BitConverter.GetBytes(g.T3));
+            }
         }
 
         public virtual void UnPackGlobal104()
         {
-            _model.global_104eth = (Tglobal_104)UnPackValue(_reader, typeof(Tglobal_104));
-            _model.global_104gprs = (Tglobal_104)UnPackValue(_reader, typeof(Tglobal_104));
+            _model.global_104eth = UnPackGlobal104Record();
+            _model.global_104gprs = UnPackGlobal104Record();
         }
 
         public virtual void PackEphemeralPort()
@@ -599,31 +714,165 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         #endregion
 
+        #region Fixed records
+
+        protected static byte[] IpBytes(IpAddress2 ip)
+        {
+            return (ip?.IP ?? new byte[4]).Concat(new byte[4]).Take(4).ToArray();
+        }
+
+        /// <summary>
+        /// Длины полей МЭК 101: бит 0 адрес канала, 1 адрес ASDU, 2 причина передачи, 3 адрес объекта
+        /// (its field keeps the bits above too, so an erased record, 0xFFFF, is written back as read)
+        /// </summary>
+        protected static ushort TuningWord(Ttuning tuning)
+        {
+            if (tuning == null) return 0;
+            return (ushort)((tuning.Len_of_chanel_adress & 1) | (tuning.Len_of_ASDU_adress & 1) << 1 | (tuning.Len_of_COT & 1) << 2 | tuning.Len_of_element_adress << 3);
+        }
+
+        protected static Ttuning TuningFromWord(ushort value)
+        {
+            return new Ttuning
+            {
+                Len_of_chanel_adress = (ushort)(value & 1),
+                Len_of_ASDU_adress = (ushort)((value >> 1) & 1),
+                Len_of_COT = (ushort)((value >> 2) & 1),
+                // bit 3 and the bits above it (all set in an erased record)
+                Len_of_element_adress = (ushort)(value >> 3),
+            };
+        }
+
+        /// <summary>
+        /// NAT record, 16 bytes: client IP and port, server IP and port, live time, then the
+        /// client port, server port and enable flags in one 16-bit word
+        /// </summary>
+        protected void PackNatRecords(List<TNAT_Table> records)
+        {
+            for (int i = 0; i < Encm3V5Constants.NUM_NAT_record; i++)
+            {
+                var nat = records != null && i < records.Count ? records[i] : new TNAT_Table();
+                _bytes.AddRange(IpBytes(nat.client_IP));
+                _bytes.AddRange(BitConverter.GetBytes(nat.LocalPort_for_client));
+                _bytes.AddRange(IpBytes(nat.server_IP));
+                _bytes.AddRange(BitConverter.GetBytes(nat.RemotePort_to_server));
+                _bytes.AddRange(BitConverter.GetBytes(nat.Live_Time));
+                _bytes.AddRange(BitConverter.GetBytes((ushort)((nat.client_eth & 1) | (nat.server_eth & 1) << 1 | (nat.enable_record & 1) << 2)));
+            }
+        }
+
+        protected List<TNAT_Table> UnPackNatRecords()
+        {
+            var records = new List<TNAT_Table>();
+            for (int i = 0; i < Encm3V5Constants.NUM_NAT_record; i++)
+            {
+                var nat = new TNAT_Table
+                {
+                    client_IP = new IpAddress2(_reader.ReadBytes(4)),
+                    LocalPort_for_client = _reader.ReadUInt16(),
+                    server_IP = new IpAddress2(_reader.ReadBytes(4)),
+                    RemotePort_to_server = _reader.ReadUInt16(),
+                    Live_Time = _reader.ReadUInt16(),
+                };
+                ushort flags = _reader.ReadUInt16();
+                nat.client_eth = (ushort)(flags & 1);
+                nat.server_eth = (ushort)((flags >> 1) & 1);
+                nat.enable_record = (ushort)((flags >> 2) & 1);
+                records.Add(nat);
+            }
+            return records;
+        }
+
+        protected Tglobal_104 UnPackGlobal104Record()
+        {
+            return new Tglobal_104 { k = _reader.ReadByte(), w = _reader.ReadByte(), T1 = _reader.ReadUInt16(), T2 = _reader.ReadUInt16(), T3 = _reader.ReadUInt16() };
+        }
+
+        protected static Thead_chanel NewChannel()
+        {
+            return new Thead_chanel { chanel_tuning = new Tlink_tuning { tuning = new Ttuning() }, enable = new TEnableDisable() };
+        }
+
+        /// <summary>
+        /// Разрешения канала, биты 8-31: интерфейс, протокол (3 бита), порт (4 бита), фоновые
+        /// передачи, сжатие, маски дальних каналов, прямое ТУ, метки времени, таблица адресов
+        /// (2 бита), архив ТИ, быстрый IP, канал выключен
+        /// </summary>
+        public virtual UInt32 PackChannelEnabledisableUpperBytes(Thead_chanel head_chanel)
+        {
+            var e = head_chanel.enable ?? new TEnableDisable();
+            ulong value = (e.select_interface & 1) << 8 | (e.select_protocol & 7) << 9 | (e.Select_port & 15) << 12
+                | (e.Disable_background_TI & 1) << 16 | (e.Disable_background_TC & 1) << 17 | (e.Enable_compress_tx_algoritm & 1) << 18
+                | (e.enable_adaptive_tc_oprosa & 1) << 19 | (e.Disable_background_quality & 1) << 20 | (e.far_chanel_mask_AND & 1) << 21
+                | (e.far_chanel_mask_OR & 1) << 22 | (e.modbus_long_send & 1) << 23 | (e.enable_direct_TU & 1) << 24
+                | (e.cut_time_from_TC_ti & 1) << 25 | (e.cut_time_from_TII_ti & 1) << 26 | (e.select_adr_out_table & 3) << 27
+                | (e.archive_TI_chanel & 1) << 29 | (e.disableFastIP & 1) << 30 | (e.disable_chanel & 1) << 31;
+            return (UInt32)value;
+        }
+
+        public virtual void UnPackChannelEnabledisableUpperBytes(Thead_chanel head_chanel, uint enabledisable)
+        {
+            var e = head_chanel.enable;
+            e.select_interface = (enabledisable >> 8) & 1;
+            e.select_protocol = (enabledisable >> 9) & 7;
+            e.Select_port = (enabledisable >> 12) & 15;
+            e.Disable_background_TI = (enabledisable >> 16) & 1;
+            e.Disable_background_TC = (enabledisable >> 17) & 1;
+            e.Enable_compress_tx_algoritm = (enabledisable >> 18) & 1;
+            e.enable_adaptive_tc_oprosa = (enabledisable >> 19) & 1;
+            e.Disable_background_quality = (enabledisable >> 20) & 1;
+            e.far_chanel_mask_AND = (enabledisable >> 21) & 1;
+            e.far_chanel_mask_OR = (enabledisable >> 22) & 1;
+            e.modbus_long_send = (enabledisable >> 23) & 1;
+            e.enable_direct_TU = (enabledisable >> 24) & 1;
+            e.cut_time_from_TC_ti = (enabledisable >> 25) & 1;
+            e.cut_time_from_TII_ti = (enabledisable >> 26) & 1;
+            e.select_adr_out_table = (enabledisable >> 27) & 3;
+            e.archive_TI_chanel = (enabledisable >> 29) & 1;
+            e.disableFastIP = (enabledisable >> 30) & 1;
+            e.disable_chanel = (enabledisable >> 31) & 1;
+        }
+
+        #endregion
+
         #region Channels
 
         public virtual void PackChannels()
         {
-            var channels = _model.head_chanels ?? new List<Thead_chanel>();
-            _bytes.AddRange(BitConverter.GetBytes((ushort)channels.Count));
-            foreach (var head_chanel in channels)
+            // channel_number records of 40 bytes: IP, port, timeout (8), link tuning (8), enable
+            // word (4), start addresses (20)
+            for (int i = 0; i < Encm3V5Constants.channel_number; i++)
             {
-                PackValue(_bytes, head_chanel, typeof(Thead_chanel));
+                var head_chanel = _model.head_chanels != null && i < _model.head_chanels.Count ? _model.head_chanels[i] : NewChannel();
+                _bytes.AddRange(IpBytes(head_chanel.IP));
+                _bytes.AddRange(BitConverter.GetBytes(head_chanel.port));
+                _bytes.AddRange(BitConverter.GetBytes(head_chanel.timeout_chanel));
                 PackChannelTlinkTuning(head_chanel);
+                _bytes.AddRange(BitConverter.GetBytes(PackChannelEnabledisableFirstByte(head_chanel) | PackChannelEnabledisableUpperBytes(head_chanel)));
                 PackChannelAddressing(head_chanel);
-                _bytes.AddRange(BitConverter.GetBytes(PackChannelEnabledisableFirstByte(head_chanel)));
             }
         }
 
         public virtual void UnPackChannels()
         {
-            int count = _reader.ReadUInt16();
             _model.head_chanels = new List<Thead_chanel>();
-            for (int i = 0; i < count; i++)
+            for (int i = 0; i < Encm3V5Constants.channel_number; i++)
             {
-                var head_chanel = (Thead_chanel)UnPackValue(_reader, typeof(Thead_chanel)) ?? new Thead_chanel();
+                var head_chanel = NewChannel();
+                head_chanel.IP = new IpAddress2(_reader.ReadBytes(4));
+                head_chanel.port = _reader.ReadUInt16();
+                head_chanel.timeout_chanel = _reader.ReadUInt16();
+                // The enable word follows the link tuning; the tuning's meaning depends on the
+                // protocol in it, so the word is read first and the tuning after.
+                long tuning = _reader.BaseStream.Position;
+                _reader.BaseStream.Position = tuning + 8;
+                uint enabledisable = _reader.ReadUInt32();
+                UnPackChannelEnabledisableFirstByte(head_chanel, enabledisable);
+                UnPackChannelEnabledisableUpperBytes(head_chanel, enabledisable);
+                _reader.BaseStream.Position = tuning;
                 UnPackChannelTlinkTuning(head_chanel);
+                _reader.ReadUInt32();
                 UnPackChannelAddressing(head_chanel);
-                UnPackChannelEnabledisableFirstByte(head_chanel, _reader.ReadUInt32());
                 _model.head_chanels.Add(head_chanel);
             }
         }
@@ -632,12 +881,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         {
             PackChannelTlinkTuningAddress(head_chanel);
             PackChannelTlinkTuningTuning(head_chanel);
+            _bytes.AddRange(new byte[2]);
         }
 
         public virtual void UnPackChannelTlinkTuning(Thead_chanel head_chanel)
         {
             UnPackChannelTlinkTuningAddress(head_chanel);
             UnPackChannelTlinkTuningTuning(head_chanel);
+            _reader.ReadUInt16();
         }
 
         /// <summary>
@@ -663,10 +914,13 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         /// </summary>
         public virtual void PackChannelTlinkTuningTuning(Thead_chanel head_chanel)
         {
+            _bytes.AddRange(BitConverter.GetBytes(TuningWord(head_chanel.chanel_tuning?.tuning)));
         }
 
         public virtual void UnPackChannelTlinkTuningTuning(Thead_chanel head_chanel)
         {
+            if (head_chanel.chanel_tuning == null) head_chanel.chanel_tuning = new Tlink_tuning();
+            head_chanel.chanel_tuning.tuning = TuningFromWord(_reader.ReadUInt16());
         }
 
         /// <summary>
@@ -674,10 +928,20 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         /// </summary>
         public virtual void PackChannelAddressing(Thead_chanel head_chanel)
         {
+            _bytes.AddRange(BitConverter.GetBytes(head_chanel.start_adress_TI));
+            _bytes.AddRange(BitConverter.GetBytes(head_chanel.start_adress_TC));
+            _bytes.AddRange(BitConverter.GetBytes(head_chanel.start_adress_TC_oprosa));
+            _bytes.AddRange(BitConverter.GetBytes(head_chanel.start_adress_TU));
+            _bytes.AddRange(BitConverter.GetBytes(head_chanel.start_adress_SP));
         }
 
         public virtual void UnPackChannelAddressing(Thead_chanel head_chanel)
         {
+            head_chanel.start_adress_TI = _reader.ReadUInt32();
+            head_chanel.start_adress_TC = _reader.ReadUInt32();
+            head_chanel.start_adress_TC_oprosa = _reader.ReadUInt32();
+            head_chanel.start_adress_TU = _reader.ReadUInt32();
+            head_chanel.start_adress_SP = _reader.ReadUInt32();
         }
 
         /// <summary>
@@ -685,11 +949,22 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         /// </summary>
         public virtual UInt32 PackChannelEnabledisableFirstByte(Thead_chanel head_chanel)
         {
-            return 0;
+            var e = head_chanel.enable ?? new TEnableDisable();
+            return (uint)((e.enable_TU & 1) | (e.enable_programming & 1) << 1 | (e.enable_synh_time & 1) << 2 | (e.enable_sverhadaptive & 1) << 3
+                | (e.overwrite_default_port & 1) << 4 | (e.active_socket & 1) << 5 | (e.NT & 1) << 6 | (e.IV & 1) << 7);
         }
 
         public virtual void UnPackChannelEnabledisableFirstByte(Thead_chanel head_chanel, uint enabledisable)
         {
+            if (head_chanel.enable == null) head_chanel.enable = new TEnableDisable();
+            head_chanel.enable.enable_TU = enabledisable & 1;
+            head_chanel.enable.enable_programming = (enabledisable >> 1) & 1;
+            head_chanel.enable.enable_synh_time = (enabledisable >> 2) & 1;
+            head_chanel.enable.enable_sverhadaptive = (enabledisable >> 3) & 1;
+            head_chanel.enable.overwrite_default_port = (enabledisable >> 4) & 1;
+            head_chanel.enable.active_socket = (enabledisable >> 5) & 1;
+            head_chanel.enable.NT = (enabledisable >> 6) & 1;
+            head_chanel.enable.IV = (enabledisable >> 7) & 1;
         }
 
         /// <summary>
