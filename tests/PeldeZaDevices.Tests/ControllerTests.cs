@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Connection.Protocols.IEC101;
+using Connection.Protocols.IEC104;
+using Connection.Protocols.ProtocolEventArgs;
+using PeldeZa.Devices;
+using Xunit;
+
+namespace PeldeZaDevices.Tests
+{
+    /// <summary>
+    /// An IEC 104 unit on 127.0.0.1: it starts data transfer and answers each service command
+    /// (ASDU type 160, the command in the object address) through Answer.
+    /// </summary>
+    public sealed class Iec104Unit : IDisposable
+    {
+        private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+        private readonly AsduSettings _settings;
+        private ushort _ns;
+        public Func<Asdu, Asdu> Answer;
+        public readonly BlockingCollection<uint> Commands = new BlockingCollection<uint>();
+
+        public Iec104Unit(AsduSettings settings)
+        {
+            _settings = settings;
+            _listener.Start();
+            new Thread(Run) { IsBackground = true }.Start();
+        }
+
+        public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
+
+        private void Run()
+        {
+            try
+            {
+                using (var client = _listener.AcceptSocket())
+                {
+                    var buffer = new List<byte>();
+                    var chunk = new byte[1024];
+                    int read;
+                    while ((read = client.Receive(chunk)) > 0)
+                    {
+                        buffer.AddRange(chunk.Take(read));
+                        while (buffer.Count >= 2 && buffer.Count >= buffer[1] + 2)
+                        {
+                            var frame = buffer.Take(buffer[1] + 2).ToArray();
+                            buffer.RemoveRange(0, frame.Length);
+                            var reply = Reply(frame);
+                            if (reply != null)
+                                client.Send(reply);
+                        }
+                    }
+                }
+            }
+            catch (SocketException)
+            {
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+        }
+
+        private byte[] Reply(byte[] frame)
+        {
+            if (frame[2] == 0x07)
+                return new ApciPacket(ApciUFormatType.STARTDTcon).GetBytes();
+            if ((frame[2] & 0x01) != 0)
+                return null;
+
+            var request = new Asdu(_settings, new ApciIPacket(frame).Data);
+            Commands.Add(request.ObjectAddress);
+            var answer = Answer?.Invoke(request);
+            return answer == null ? null : new ApciPacket(_ns++, 1, answer.GetBytes()).GetBytes();
+        }
+
+        public void Dispose()
+        {
+            _listener.Stop();
+        }
+    }
+
+    public class ControllerTests
+    {
+        // Job 6: identifying a unit over Ethernet: the ENCS-3M controller sends the serial-number
+        // command, reads the unit's answer (serial, firmware, settings version and time, hardware)
+        // and hands the identified unit to the flasher view.
+        [Fact]
+        public void Identify_over_iec104_reports_the_unit_the_peer_describes()
+        {
+            var settings = new AsduSettings(1, 2, 2, 3);
+            using (var unit = new Iec104Unit(settings))
+            {
+                var firmware = new DeviceVersion(3, 9, 1, 1);
+                unit.Answer = request =>
+                {
+                    var data = new List<byte>();
+                    data.AddRange(BitConverter.GetBytes(123456u));
+                    data.AddRange(firmware.GetBytes());
+                    data.AddRange(new DeviceVersion(3, 9, 1, 1).GetBytes());
+                    data.AddRange(BitConverter.GetBytes(18112014u));
+                    data.AddRange(new byte[8]);
+                    return new Asdu(settings, Asdu.TypeIdentification.BrameNiaCommand,
+                        new CaseOfTransmition(Asdu.CaseOfTransmitionEnum.ActivationTerminate), request.ObjectAddress, data.ToArray());
+                };
+
+                var controller = new Encs104(new IEC104(settings, new Iec104Settings()));
+                controller.tcpIPConnection.IPAddress = "127.0.0.1";
+                controller.tcpIPConnection.Port = unit.Port;
+                var identified = new BlockingCollection<DeviceInformation>();
+                controller.ReadSerialNumberEvent += (o, e) => identified.Add((DeviceInformation)e.Object);
+
+                controller.ReadSerialNumber();
+
+                Assert.True(unit.Commands.TryTake(out var command, 5000));
+                Assert.Equal(7u, command);
+                Assert.True(identified.TryTake(out var information, 5000));
+                Assert.Equal(123456u, information.serialNumber);
+                Assert.Equal(firmware.ToString(), information.firmwareVersion.ToString());
+                Assert.Equal(DevicesHelper.DeviceID_Encs3m, information.deviceId);
+                controller.Disconnect();
+            }
+        }
+    }
+}
