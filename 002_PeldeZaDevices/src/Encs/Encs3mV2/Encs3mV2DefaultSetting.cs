@@ -6,10 +6,11 @@ using PeldeZa.HexFormat;
 namespace PeldeZa.Devices.Encs.Encs3mV2
 {
     /// <summary>
-    /// Default configuration of a version as Intel HEX lines. Only version 2 ships its image; each
-    /// later version's default is the image of the version before it, read with that version's
-    /// serializer and written with its own (a version's layout follows its predecessor's), under
-    /// its own version number.
+    /// Default configuration of a version as Intel HEX lines. Only version 2 ships its image;
+    /// version 3 (which adds sections the version-2 model lacks) writes its initializer's model;
+    /// each later version's default is the image of the version before it, read with that
+    /// version's serializer and written with its own (a version's layout follows its
+    /// predecessor's), under its own version number.
     /// </summary>
     public abstract class Encs3mV2DefaultSetting
     {
@@ -27,6 +28,16 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             {
                 model.deviceInfo.version.ver_proshivka = (uint)version;
             }
+            return ToHexLines(serializer.Serialize(model));
+        }
+
+        /// <summary>
+        /// The version's own initializer model written with its serializer, under its version.
+        /// </summary>
+        protected static List<string> FromInitializer(Encs3mV2Initializer initializer, Encs3mV2BinarySerializer serializer, Encs3mV2Version version)
+        {
+            var model = initializer.Init();
+            model.deviceInfo.version.ver_proshivka = (uint)version;
             return ToHexLines(serializer.Serialize(model));
         }
 

@@ -8,7 +8,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
     {
         public override List<string> GetDefaultSetting()
         {
-            return FromPrevious(new Encs3mV2V2DefaultSetting(), V2(Encs3mV2Version.V02), V2(Encs3mV2Version.V03), Encs3mV2Version.V03);
+            return FromInitializer(new Encs3mV2V3Initializer(), V2(Encs3mV2Version.V03), Encs3mV2Version.V03);
         }
     }
 
