@@ -160,7 +160,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             _bytes.AddRange(SetStringToArray(a));
             if (a.Length < Encm3V5Constants.maxlength_user_name_string(Version))
             {
-                _bytes.AddRangeMask((uint)(Encm3V5Constants.maxlength_user_name_string(Version) - a.Length), 0);
+                _bytes.AddRangeMask((uint)(Encm3V5Constants.maxlength_user_name_string(Version) - a.Length - 1), 0);
             }
 
             _bytes.AddRangeMask(95, 255);
@@ -169,7 +169,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             _bytes.AddRange(SetStringToArray(b ?? ""));
             if (b.Length < Encm3V5Constants.maxlength_password_string(Version))
             {
-                _bytes.AddRangeMask((uint)(Encm3V5Constants.maxlength_password_string(Version) - b.Length), 0);
+                _bytes.AddRangeMask((uint)(Encm3V5Constants.maxlength_password_string(Version) - b.Length - 1), 0);
             }
 
             _bytes.AddRangeMask(30, 255);
@@ -184,7 +184,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             _bytes.AddRange(SetStringToArray(a));
             if (a.Length < Encm3V5Constants.maxlength_APN_string(Version))
             {
-                _bytes.AddRangeMask((uint)(Encm3V5Constants.maxlength_APN_string(Version) - a.Length), 0);
+                _bytes.AddRangeMask((uint)(Encm3V5Constants.maxlength_APN_string(Version) - a.Length - 1), 0);
             }
         }
 

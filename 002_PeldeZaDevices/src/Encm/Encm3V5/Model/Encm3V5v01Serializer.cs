@@ -467,24 +467,55 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         #region GPRS
 
+        /// <summary>
+        /// Запись команды модема: строка со счетчиком, сбросы, таймаут, переходы по ответам
+        /// </summary>
+        protected const int CommandLength = 1 + Encm3V5Constants.max_len_of_command + 4 + Encm3V5Constants.max_number_of_responses * 6;
+
+        /// <summary>
+        /// Length byte, then the text in length bytes, zero-filled
+        /// </summary>
+        protected static byte[] CountedString(string value, int length)
+        {
+            var text = Win1251.GetBytes(value ?? string.Empty).Take(length).ToArray();
+            var bytes = new byte[1 + length];
+            bytes[0] = (byte)text.Length;
+            Array.Copy(text, 0, bytes, 1, text.Length);
+            return bytes;
+        }
+
+        protected string UnCountedString(int length)
+        {
+            int count = _reader.ReadByte();
+            var text = _reader.ReadBytes(length);
+            return Win1251.GetString(text.Take(Math.Min(count, length)).TakeWhile(x => x != 0).ToArray());
+        }
+
         public virtual void PackGprsSettings()
         {
+            // simCardCount records of gprs_settings_length bytes (offset 0x34 of the image)
             var list = _model.gprs_settings_list ?? new List<TROM_gprs_settings>();
             if (list.Count == 0 && _model.gprs_settings != null)
                 list = new List<TROM_gprs_settings> { _model.gprs_settings };
-            _bytes.Add((byte)list.Count);
-            foreach (var gprs in list)
-                PackGprs(gprs);
+            for (int i = 0; i < Encm3V5Constants.simCardCount(Version); i++)
+            {
+                int start = _bytes.Count;
+                PackGprs(i < list.Count ? list[i] : list.LastOrDefault() ?? new TROM_gprs_settings());
+                int length = Encm3V5Constants.gprs_settings_length(Version);
+                if (_bytes.Count - start != length)
+                    throw new InvalidOperationException($"GPRS settings take {_bytes.Count - start} bytes instead of {length}");
+            }
         }
 
         public virtual void UnPackGprsSettings()
         {
-            int count = _reader.ReadByte();
             _model.gprs_settings_list = new List<TROM_gprs_settings>();
-            for (int i = 0; i < count; i++)
+            for (int i = 0; i < Encm3V5Constants.simCardCount(Version); i++)
             {
+                long start = _reader.BaseStream.Position;
                 var gprs = new TROM_gprs_settings();
                 UnPackGprs(gprs);
+                _reader.BaseStream.Position = start + Encm3V5Constants.gprs_settings_length(Version);
                 _model.gprs_settings_list.Add(gprs);
             }
             _model.gprs_settings = _model.gprs_settings_list.FirstOrDefault();
@@ -526,35 +557,49 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         public virtual void PackGprsSettingsResetTimeout(TROM_gprs_settings gprs)
         {
             _bytes.AddRange(BitConverter.GetBytes(gprs.TCP_without_receive_Timeout));
-            _bytes.Add(gprs.num_Init_to_next_sim);
-            _bytes.Add(gprs.Reserv1);
         }
 
         public virtual void UnPackGprsSettingsResetTimeout(TROM_gprs_settings gprs)
         {
             gprs.TCP_without_receive_Timeout = _reader.ReadUInt32();
-            gprs.num_Init_to_next_sim = _reader.ReadByte();
-            gprs.Reserv1 = _reader.ReadByte();
         }
 
         public virtual void PackGprsSettingsCsdGprs(TROM_gprs_settings gprs)
         {
-            PackValue(_bytes, gprs.csd_gprs, typeof(Tcsd_gprs));
+            // 16-bit word: bits 0-5 flags, 6-7 authentication type, 8-10 attempts before the next
+            // SIM, 12 default GPRS settings
+            var c = gprs.csd_gprs ?? new Tcsd_gprs();
+            ushort a = (ushort)((c.default_USB_gsmU1 ? 1 : 0) | (c.use_default_GPRS_setting ? 1 : 0) << 1 | (c.GPRS_Preferred_mode & 1) << 2
+                | (c.enable_directGSM_485 ? 1 : 0) << 3 | (c.enable_log_ppp_packets ? 1 : 0) << 4 | (c.enable_log_IPppp_packets ? 1 : 0) << 5
+                | (c.GPRS_authentication_type & 3) << 6 | (c.num_Init_to_next_sim & 7) << 8 | (c.default_GPRS_setting ? 1 : 0) << 12);
+            _bytes.AddRange(BitConverter.GetBytes(a));
         }
 
         public virtual void UnPackGprsSettingsCsdGprs(TROM_gprs_settings gprs)
         {
-            gprs.csd_gprs = (Tcsd_gprs)UnPackValue(_reader, typeof(Tcsd_gprs));
+            ushort a = _reader.ReadUInt16();
+            gprs.csd_gprs = new Tcsd_gprs
+            {
+                default_USB_gsmU1 = (a & 1) != 0,
+                use_default_GPRS_setting = (a >> 1 & 1) != 0,
+                GPRS_Preferred_mode = (byte)(a >> 2 & 1),
+                enable_directGSM_485 = (a >> 3 & 1) != 0,
+                enable_log_ppp_packets = (a >> 4 & 1) != 0,
+                enable_log_IPppp_packets = (a >> 5 & 1) != 0,
+                GPRS_authentication_type = (byte)(a >> 6 & 3),
+                num_Init_to_next_sim = (byte)(a >> 8 & 7),
+                default_GPRS_setting = (a >> 12 & 1) != 0,
+            };
         }
 
         public virtual void PackGprsSettingsInfoString(TROM_gprs_settings gprs)
         {
-            PackValue(_bytes, gprs.string_of_location, typeof(string));
+            _bytes.AddRange(EncodingStringToArray(gprs.string_of_location, Encm3V5Constants.maxlength_string_of_location, true));
         }
 
         public virtual void UnPackGprsSettingsInfoString(TROM_gprs_settings gprs)
         {
-            gprs.string_of_location = (string)UnPackValue(_reader, typeof(string));
+            gprs.string_of_location = GetStringFromArray(_reader.ReadBytes(Encm3V5Constants.maxlength_string_of_location));
         }
 
         /// <summary>
@@ -562,48 +607,65 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         /// </summary>
         public virtual void PackGprsSettingsAuthorization(TROM_gprs_settings gprs)
         {
-            PackValue(_bytes, gprs.user_name_string, typeof(string));
-            PackValue(_bytes, gprs.password_string, typeof(string));
-            PackValue(_bytes, gprs.APN, typeof(string));
+            _bytes.AddRange(EncodingStringToArray(gprs.user_name_string, Encm3V5Constants.maxlength_user_name_string(Version), true));
+            _bytes.AddRange(EncodingStringToArray(gprs.password_string, Encm3V5Constants.maxlength_password_string(Version), true));
         }
 
         public virtual void UnPackGprsSettingsAuthorization(TROM_gprs_settings gprs)
         {
-            gprs.user_name_string = (string)UnPackValue(_reader, typeof(string));
-            gprs.password_string = (string)UnPackValue(_reader, typeof(string));
-            gprs.APN = (string)UnPackValue(_reader, typeof(string));
+            gprs.user_name_string = GetStringFromArray(_reader.ReadBytes(Encm3V5Constants.maxlength_user_name_string(Version)));
+            gprs.password_string = GetStringFromArray(_reader.ReadBytes(Encm3V5Constants.maxlength_password_string(Version)));
         }
 
         public virtual void PackGprsSettingsCommon(TROM_gprs_settings gprs)
         {
+            // 22 bytes; the three counts are those of the lists written after
             _bytes.AddRange(BitConverter.GetBytes(gprs.num_seconds_in_PPP_to_next_sim));
-            _bytes.AddRange(BitConverter.GetBytes(gprs.Reserv2));
             _bytes.Add(gprs.repeat_answer);
             _bytes.Add(gprs.reset_command);
+            _bytes.AddRange(BitConverter.GetBytes(gprs.TCP_Retransmission_time));
             _bytes.AddRange(BitConverter.GetBytes(gprs.BaudRateGSM));
             _bytes.AddRange(BitConverter.GetBytes(gprs.TIMEOUT_TCP_MODBUS));
+            _bytes.AddRange(BitConverter.GetBytes((ushort)(gprs.Answers?.Count ?? 0)));
+            _bytes.AddRange(BitConverter.GetBytes((ushort)(gprs.Commands?.Count ?? 0)));
+            _bytes.AddRange(BitConverter.GetBytes((ushort)(gprs.Messages?.Count ?? 0)));
             _bytes.AddRange(BitConverter.GetBytes(gprs.shift_from_UTC));
         }
 
         public virtual void UnPackGprsSettingsCommon(TROM_gprs_settings gprs)
         {
             gprs.num_seconds_in_PPP_to_next_sim = _reader.ReadUInt16();
-            gprs.Reserv2 = _reader.ReadUInt16();
             gprs.repeat_answer = _reader.ReadByte();
             gprs.reset_command = _reader.ReadByte();
+            gprs.TCP_Retransmission_time = _reader.ReadUInt16();
             gprs.BaudRateGSM = _reader.ReadUInt32();
             gprs.TIMEOUT_TCP_MODBUS = _reader.ReadUInt32();
+            gprs.numb_of_answer = _reader.ReadUInt16();
+            gprs.numb_of_command = _reader.ReadUInt16();
+            gprs.numb_of_message = _reader.ReadUInt16();
             gprs.shift_from_UTC = _reader.ReadInt16();
         }
 
         public virtual void PackGprsSettingsPing(TROM_gprs_settings gprs)
         {
-            PackValue(_bytes, gprs.Ping, typeof(TPing));
+            // Ping period, answer wait, restart time, then the enable and progressive-reset bits and
+            // the unanswered-ping count (6 bits) in one byte; the ping address
+            var p = gprs.Ping ?? new TPing();
+            _bytes.Add(p.ping_time);
+            _bytes.Add(p.ping_wait_time);
+            _bytes.Add(p.reset_time);
+            _bytes.Add((byte)((p.enable_PING & 1) | (p.progressive_reset & 1) << 1 | p.unanswer_ping << 2));
+            _bytes.AddRange(IpBytes(p.PING_adr));
         }
 
         public virtual void UnPackGprsSettingsPing(TROM_gprs_settings gprs)
         {
-            gprs.Ping = (TPing)UnPackValue(_reader, typeof(TPing));
+            gprs.Ping = new TPing { ping_time = _reader.ReadByte(), ping_wait_time = _reader.ReadByte(), reset_time = _reader.ReadByte() };
+            byte flags = _reader.ReadByte();
+            gprs.Ping.enable_PING = (byte)(flags & 1);
+            gprs.Ping.progressive_reset = (byte)((flags >> 1) & 1);
+            gprs.Ping.unanswer_ping = (byte)(flags >> 2);
+            gprs.Ping.PING_adr = new IpAddress2(_reader.ReadBytes(4));
         }
 
         public virtual void PackGprsSettingsRingTimeout(TROM_gprs_settings gprs)
@@ -620,12 +682,23 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackGprsSettingsWismo(TROM_gprs_settings gprs)
         {
-            PackValue(_bytes, gprs.programming_Wismo, typeof(Tprogramming_Wismo));
+            // Four states, the timeout, then max_state_of_soket command numbers (38 bytes)
+            var w = gprs.programming_Wismo ?? new Tprogramming_Wismo();
+            _bytes.Add(w.PPP_state);
+            _bytes.Add(w.RING_state);
+            _bytes.Add(w.close_soket);
+            _bytes.Add(w.wait_Ring_state);
+            _bytes.AddRange(BitConverter.GetBytes(w.timeout_min));
+            for (int i = 0; i < Encm3V5Constants.max_state_of_soket; i++)
+                _bytes.Add(w.command_doing != null && i < w.command_doing.Count ? w.command_doing[i] : (byte)0);
         }
 
         public virtual void UnPackGprsSettingsWismo(TROM_gprs_settings gprs)
         {
-            gprs.programming_Wismo = (Tprogramming_Wismo)UnPackValue(_reader, typeof(Tprogramming_Wismo));
+            var w = new Tprogramming_Wismo { PPP_state = _reader.ReadByte(), RING_state = _reader.ReadByte(), close_soket = _reader.ReadByte(), wait_Ring_state = _reader.ReadByte(), timeout_min = _reader.ReadUInt16() };
+            foreach (var b in _reader.ReadBytes(Encm3V5Constants.max_state_of_soket))
+                w.command_doing.Add(b);
+            gprs.programming_Wismo = w;
         }
 
         /// <summary>
@@ -633,35 +706,115 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         /// </summary>
         public virtual void PackGprsSettingsAnswers(TROM_gprs_settings gprs)
         {
-            PackValue(_bytes, gprs.Answers, gprs.Answers?.GetType() ?? typeof(System.Collections.ObjectModel.ObservableCollection<TAnswer>));
+            // max_answer slots: length byte and max_len_of_answer bytes; unused slots erased (0xFF)
+            var answers = gprs.Answers ?? new System.Collections.ObjectModel.ObservableCollection<TAnswer>();
+            for (int i = 0; i < Encm3V5Constants.max_answer; i++)
+            {
+                if (i < answers.Count)
+                    _bytes.AddRange(CountedString(answers[i]?.answer_rec, Encm3V5Constants.max_len_of_answer));
+                else
+                    _bytes.AddRange(Enumerable.Repeat((byte)0xFF, 1 + Encm3V5Constants.max_len_of_answer));
+            }
         }
 
         public virtual void UnPackGprsSettingsAnswers(TROM_gprs_settings gprs)
         {
-            gprs.Answers = (System.Collections.ObjectModel.ObservableCollection<TAnswer>)UnPackValue(_reader, typeof(System.Collections.ObjectModel.ObservableCollection<TAnswer>));
-            gprs.numb_of_answer = (ushort)gprs.Answers.Count;
+            gprs.Answers = new System.Collections.ObjectModel.ObservableCollection<TAnswer>();
+            for (int i = 0; i < Encm3V5Constants.max_answer; i++)
+            {
+                var text = UnCountedString(Encm3V5Constants.max_len_of_answer);
+                if (i < gprs.numb_of_answer)
+                    gprs.Answers.Add(new TAnswer(text));
+            }
         }
 
         public virtual void PackGprsSettingsCommands(TROM_gprs_settings gprs)
         {
-            PackValue(_bytes, gprs.Commands, typeof(System.Collections.ObjectModel.ObservableCollection<TCommand>));
+            // max_command slots of 122 bytes: length byte and max_len_of_command bytes, resets before
+            // giving up, 0xFF, timeout, then max_number_of_responses answer transitions of 6 bytes
+            // (answer number, 0xFF, time to the next command, new state, 0xFF) closed by a zero
+            // transition; what is left of the slot, and unused slots, erased (0xFF)
+            var commands = gprs.Commands ?? new System.Collections.ObjectModel.ObservableCollection<TCommand>();
+            for (int i = 0; i < Encm3V5Constants.max_command; i++)
+            {
+                int start = _bytes.Count;
+                if (i < commands.Count)
+                {
+                    var command = commands[i];
+                    _bytes.AddRange(CountedString(command.command_send, Encm3V5Constants.max_len_of_command));
+                    _bytes.Add(command.count_to_reset);
+                    _bytes.Add(0xFF);
+                    _bytes.AddRange(BitConverter.GetBytes(command.command_timeout));
+                    var states = (command.select_next_state ?? new System.Collections.ObjectModel.ObservableCollection<Tselect_state_sokets>())
+                        .Take(Encm3V5Constants.max_number_of_responses).ToList();
+                    if (states.Count < Encm3V5Constants.max_number_of_responses)
+                        states.Add(new Tselect_state_sokets());
+                    foreach (var state in states)
+                    {
+                        _bytes.Add(state.num_answer);
+                        _bytes.Add(0xFF);
+                        _bytes.AddRange(BitConverter.GetBytes(state.time_to_next_command));
+                        _bytes.Add(state.new_status);
+                        _bytes.Add(0xFF);
+                    }
+                }
+                _bytes.AddRange(Enumerable.Repeat((byte)0xFF, start + CommandLength - _bytes.Count));
+            }
         }
 
         public virtual void UnPackGprsSettingsCommands(TROM_gprs_settings gprs)
         {
-            gprs.Commands = (System.Collections.ObjectModel.ObservableCollection<TCommand>)UnPackValue(_reader, typeof(System.Collections.ObjectModel.ObservableCollection<TCommand>));
-            gprs.numb_of_command = (ushort)gprs.Commands.Count;
+            gprs.Commands = new System.Collections.ObjectModel.ObservableCollection<TCommand>();
+            for (int i = 0; i < Encm3V5Constants.max_command; i++)
+            {
+                long start = _reader.BaseStream.Position;
+                var command = new TCommand(UnCountedString(Encm3V5Constants.max_len_of_command), _reader.ReadByte(), 0);
+                _reader.ReadByte();
+                command.command_timeout = _reader.ReadUInt16();
+                for (int j = 0; j < Encm3V5Constants.max_number_of_responses; j++)
+                {
+                    var state = new Tselect_state_sokets(_reader.ReadByte(), 0, 0);
+                    _reader.ReadByte();
+                    state.time_to_next_command = _reader.ReadUInt16();
+                    state.new_status = _reader.ReadByte();
+                    _reader.ReadByte();
+                    if (state.num_answer == 0)
+                        break;
+                    command.select_next_state.Add(state);
+                }
+                _reader.BaseStream.Position = start + CommandLength;
+                if (i < gprs.numb_of_command)
+                    gprs.Commands.Add(command);
+            }
         }
 
         public virtual void PackGprsSettingsMessages(TROM_gprs_settings gprs)
         {
-            PackValue(_bytes, gprs.Messages, typeof(System.Collections.ObjectModel.ObservableCollection<TMessage>));
+            // max_message slots: length byte and max_len_of_answer bytes, new state, timeout;
+            // unused slots erased (0xFF)
+            var messages = gprs.Messages ?? new System.Collections.ObjectModel.ObservableCollection<TMessage>();
+            for (int i = 0; i < Encm3V5Constants.max_message; i++)
+            {
+                if (i < messages.Count)
+                {
+                    _bytes.AddRange(CountedString(messages[i].Mess?.answer_rec, Encm3V5Constants.max_len_of_answer));
+                    _bytes.Add(messages[i].new_status);
+                    _bytes.AddRange(BitConverter.GetBytes(messages[i].message_timeout));
+                }
+                else
+                    _bytes.AddRange(Enumerable.Repeat((byte)0xFF, Encm3V5Constants.max_len_of_answer + 4));
+            }
         }
 
         public virtual void UnPackGprsSettingsMessages(TROM_gprs_settings gprs)
         {
-            gprs.Messages = (System.Collections.ObjectModel.ObservableCollection<TMessage>)UnPackValue(_reader, typeof(System.Collections.ObjectModel.ObservableCollection<TMessage>));
-            gprs.numb_of_message = (ushort)gprs.Messages.Count;
+            gprs.Messages = new System.Collections.ObjectModel.ObservableCollection<TMessage>();
+            for (int i = 0; i < Encm3V5Constants.max_message; i++)
+            {
+                var message = new TMessage(new TAnswer(UnCountedString(Encm3V5Constants.max_len_of_answer)), _reader.ReadByte(), _reader.ReadUInt16());
+                if (i < gprs.numb_of_message)
+                    gprs.Messages.Add(message);
+            }
         }
 
         #endregion
