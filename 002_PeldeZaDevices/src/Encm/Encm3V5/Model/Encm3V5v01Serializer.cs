@@ -315,62 +315,181 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackUdpSnmpPorts()
         {
-            PackValue(_bytes, _model.Port_udp_snmp, typeof(List<TPORT_udp_snmp>));
+            // From V15: port_udp_number SNMP ports of 8 bytes: VLAN, remote and local ports, VLAN flag, fill
+            if (Version < Encm3V5Version.V15) return;
+            for (int i = 0; i < Encm3V5Constants.port_udp_number; i++)
+            {
+                var udp = _model.Port_udp_snmp != null && i < _model.Port_udp_snmp.Count ? _model.Port_udp_snmp[i] : new TPORT_udp_snmp();
+                _bytes.AddRange(BitConverter.GetBytes(udp.VLAN));
+                _bytes.AddRange(BitConverter.GetBytes(udp.udp_remote_port_opros));
+                _bytes.AddRange(BitConverter.GetBytes(udp.udp_local_port_opros));
+                _bytes.Add(udp.use_vlan);
+                _bytes.Add(0);
+            }
         }
 
         public virtual void UnPackUdpSnmpPorts()
         {
-            _model.Port_udp_snmp = (List<TPORT_udp_snmp>)UnPackValue(_reader, typeof(List<TPORT_udp_snmp>));
+            if (Version < Encm3V5Version.V15) return;
+            _model.Port_udp_snmp = new List<TPORT_udp_snmp>();
+            for (int i = 0; i < Encm3V5Constants.port_udp_number; i++)
+            {
+                _model.Port_udp_snmp.Add(new TPORT_udp_snmp { VLAN = _reader.ReadUInt16(), udp_remote_port_opros = _reader.ReadUInt16(), udp_local_port_opros = _reader.ReadUInt16(), use_vlan = _reader.ReadByte() });
+                _reader.ReadByte();
+            }
         }
 
         public virtual void PackUdpSnmp()
         {
-            PackValue(_bytes, _model.udp_snmp, typeof(List<Tudp_snmp>));
+            // The SNMP community block comes with V18 (its own serializer writes it)
         }
 
         public virtual void UnPackUdpSnmp()
         {
-            _model.udp_snmp = (List<Tudp_snmp>)UnPackValue(_reader, typeof(List<Tudp_snmp>));
         }
 
         public virtual void PackCommonAskTime()
         {
-            PackValue(_bytes, _model.common_ask_time, typeof(ushort));
+            // Reserved word, then the common polling period
+            _bytes.AddRange(new byte[2]);
+            _bytes.AddRange(BitConverter.GetBytes(_model.common_ask_time));
         }
 
         public virtual void UnPackCommonAskTime()
         {
-            _model.common_ask_time = (ushort)UnPackValue(_reader, typeof(ushort));
+            _reader.ReadUInt16();
+            _model.common_ask_time = _reader.ReadUInt16();
         }
 
         public virtual void PackTsOprosDescripter()
         {
-            PackValue(_bytes, _model.TC_opr_descriptor, typeof(TTC_opr_descriptor));
+            // Two periodic sets (period, channel mask), adaptive and command 100 channel masks: 12 bytes
+            var d = _model.TC_opr_descriptor ?? new TTC_opr_descriptor();
+            for (int i = 0; i < Encm3V5Constants.periodic_group_algoritm; i++)
+            {
+                var p = d.periodic_algoritm != null && i < d.periodic_algoritm.Count ? d.periodic_algoritm[i] : new Tperiodic_algoritm();
+                _bytes.AddRange(BitConverter.GetBytes(p.time_transmit));
+                PackChannelMask(p.mask);
+            }
+            PackChannelMask(d.mask_adaptive);
+            PackChannelMask(d.mask100);
         }
 
         public virtual void UnPackTsOprosDescripter()
         {
-            _model.TC_opr_descriptor = (TTC_opr_descriptor)UnPackValue(_reader, typeof(TTC_opr_descriptor));
+            var d = new TTC_opr_descriptor { periodic_algoritm = new List<Tperiodic_algoritm>() };
+            for (int i = 0; i < Encm3V5Constants.periodic_group_algoritm; i++)
+            {
+                var p = new Tperiodic_algoritm { time_transmit = _reader.ReadUInt16(), mask = new List<byte>() };
+                UnPackChannelMask(p.mask, _reader.ReadUInt16());
+                d.periodic_algoritm.Add(p);
+            }
+            UnPackChannelMask(d.mask_adaptive, _reader.ReadUInt16());
+            UnPackChannelMask(d.mask100, _reader.ReadUInt16());
+            _model.TC_opr_descriptor = d;
         }
 
         public virtual void PackNtp()
         {
-            PackValue(_bytes, _model.NTPs_adj, typeof(List<TNTP_adj>));
+            // Two NTP records of 24 bytes: flags word (bits 0-3, UTC shift in bits 8-15), multicast IP
+            // and MAC, request period, server IP, port, reserved word
+            for (int i = 0; i < 2; i++)
+            {
+                var ntp = _model.NTPs_adj != null && i < _model.NTPs_adj.Count ? _model.NTPs_adj[i] : new TNTP_adj();
+                var e = ntp.NTPEnableDisable ?? new TNTPEnableDisable();
+                uint word = (uint)((e.Send_time_request & 1) | (e.Receive_multicast_NTP_time & 1) << 1 | (e.eth1 & 1) << 2 | (e.Overwrite_default_NTP_port & 1) << 3) | (uint)(byte)e.shift_from_UTC << 8;
+                _bytes.AddRange(BitConverter.GetBytes(word));
+                _bytes.AddRange(IpBytes(ntp.NTP_multicast));
+                _bytes.AddRange((ntp.MAC_multicast?.MAC ?? new byte[6]).Concat(new byte[6]).Take(6));
+                _bytes.AddRange(BitConverter.GetBytes(ntp.time_to_send_time_request));
+                _bytes.AddRange(IpBytes(ntp.NTP_server));
+                _bytes.AddRange(BitConverter.GetBytes(ntp.Overwrite_NTP_port));
+                _bytes.AddRange(new byte[2]);
+            }
         }
 
         public virtual void UnPackNtp()
         {
-            _model.NTPs_adj = (List<TNTP_adj>)UnPackValue(_reader, typeof(List<TNTP_adj>));
+            _model.NTPs_adj = new List<TNTP_adj>();
+            for (int i = 0; i < 2; i++)
+            {
+                uint word = _reader.ReadUInt32();
+                var ntp = new TNTP_adj
+                {
+                    NTPEnableDisable = new TNTPEnableDisable
+                    {
+                        Send_time_request = word & 1,
+                        Receive_multicast_NTP_time = (word >> 1) & 1,
+                        eth1 = (word >> 2) & 1,
+                        Overwrite_default_NTP_port = (word >> 3) & 1,
+                        shift_from_UTC = (sbyte)(byte)(word >> 8),
+                    },
+                    NTP_multicast = new IpAddress2(_reader.ReadBytes(4)),
+                    MAC_multicast = new MAC_adr(_reader.ReadBytes(6)),
+                    time_to_send_time_request = _reader.ReadUInt16(),
+                    NTP_server = new IpAddress2(_reader.ReadBytes(4)),
+                    Overwrite_NTP_port = _reader.ReadUInt16(),
+                };
+                _reader.ReadUInt16();
+                _model.NTPs_adj.Add(ntp);
+            }
         }
 
         public virtual void PackAvr()
         {
-            PackValue(_bytes, _model.AVR_adj, typeof(TAVR));
+            // Channel mask (4 bytes), five TS links (device, TS, flags), five TU links (address,
+            // timeout, command bits, reserved): 54 bytes
+            var avr = _model.AVR_adj ?? new TAVR();
+            uint mask = 0;
+            for (int i = 0; avr.mask != null && i < avr.mask.Count && i < 32; i++)
+                if (avr.mask[i] != 0) mask |= 1u << i;
+            _bytes.AddRange(BitConverter.GetBytes(mask));
+            foreach (var ts in new[] { avr.TC_svn, avr.TC_shvn_a, avr.TC_shvn_b, avr.TC_avr_not_ready, avr.TC_oc })
+            {
+                var t = ts ?? new TTC_avr();
+                _bytes.Add(t.lokal_adr_device);
+                _bytes.Add(t.lokal_TC_of_device);
+                _bytes.AddRange(BitConverter.GetBytes((ushort)((t.xor & 1) | (t.and & 1) << 1 | (t.or & 1) << 2 | (t.use & 1) << 3)));
+            }
+            foreach (var tu in new[] { avr.TU_svn_otkl, avr.TU_shvn_a_vkl, avr.TU_shvn_b_vkl, avr.TU_oc_vkl, avr.TU_oc_otkl })
+            {
+                var t = tu ?? new TTU_avr();
+                _bytes.AddRange(BitConverter.GetBytes(t.TU_out_adr));
+                _bytes.AddRange(BitConverter.GetBytes(t.timeout));
+                _bytes.Add((byte)((t.command & 1) | (t.DSC & 3) << 1 | (t.QU & 0x1F) << 3));
+                _bytes.Add(0);
+            }
         }
 
         public virtual void UnPackAvr()
         {
-            _model.AVR_adj = (TAVR)UnPackValue(_reader, typeof(TAVR));
+            var avr = new TAVR { mask = new List<byte>() };
+            uint mask = _reader.ReadUInt32();
+            for (int i = 0; i < Encm3V5Constants.channel_number; i++)
+                avr.mask.Add((byte)((mask >> i) & 1));
+            var ts = new TTC_avr[5];
+            for (int i = 0; i < 5; i++)
+            {
+                ts[i] = new TTC_avr { lokal_adr_device = _reader.ReadByte(), lokal_TC_of_device = _reader.ReadByte() };
+                ushort flags = _reader.ReadUInt16();
+                ts[i].xor = (ushort)(flags & 1);
+                ts[i].and = (ushort)((flags >> 1) & 1);
+                ts[i].or = (ushort)((flags >> 2) & 1);
+                ts[i].use = (ushort)((flags >> 3) & 1);
+            }
+            var tu = new TTU_avr[5];
+            for (int i = 0; i < 5; i++)
+            {
+                tu[i] = new TTU_avr { TU_out_adr = _reader.ReadUInt16(), timeout = _reader.ReadUInt16() };
+                byte bits = _reader.ReadByte();
+                tu[i].command = (byte)(bits & 1);
+                tu[i].DSC = (byte)((bits >> 1) & 3);
+                tu[i].QU = (byte)(bits >> 3);
+                _reader.ReadByte();
+            }
+            avr.TC_svn = ts[0]; avr.TC_shvn_a = ts[1]; avr.TC_shvn_b = ts[2]; avr.TC_avr_not_ready = ts[3]; avr.TC_oc = ts[4];
+            avr.TU_svn_otkl = tu[0]; avr.TU_shvn_a_vkl = tu[1]; avr.TU_shvn_b_vkl = tu[2]; avr.TU_oc_vkl = tu[3]; avr.TU_oc_otkl = tu[4];
+            _model.AVR_adj = avr;
         }
 
         public virtual void PackParametersTi()
@@ -1142,20 +1261,111 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         #region Devices
 
+        /// <summary>
+        /// Запись устройства
+        /// </summary>
+        protected const int DeviceLength = 60;
+
+        protected static ulong SelectedMask(IList<byte> selected)
+        {
+            ulong mask = 0;
+            for (int i = 0; selected != null && i < selected.Count && i < 64; i++)
+                if (selected[i] != 0) mask |= 1UL << i;
+            return mask;
+        }
+
+        protected static System.Collections.ObjectModel.ObservableCollection<byte> SelectedList(ulong mask)
+        {
+            var list = new System.Collections.ObjectModel.ObservableCollection<byte>();
+            for (int i = 0; i < 64; i++)
+                list.Add((byte)((mask >> i) & 1));
+            return list;
+        }
+
+        protected static TGooseSubscriber GooseSubscriber(Theading_device heading_device)
+        {
+            if (heading_device.GooseSubscriber == null) heading_device.GooseSubscriber = new TGooseSubscriber();
+            if (heading_device.GooseSubscriber.DstAddress == null) heading_device.GooseSubscriber.DstAddress = new TDstAddress();
+            return heading_device.GooseSubscriber;
+        }
+
+        /// <summary>
+        /// Порт устройства, 3 байта: порт (биты 0-4) и таймаут после приема (5-7); запреты и флаги
+        /// опроса; проверки GOOSE, команда 100 и ее группа
+        /// </summary>
+        public virtual void PackDevicePort(Theading_device heading_device)
+        {
+            var p = heading_device.port ?? new TDevice();
+            var goose = heading_device.GooseSubscriber;
+            bool isGoose = heading_device.type_device == (byte)Encm3V5Constants.c_devicetype.GOOSE_SUBSCRIBE && goose != null;
+            _bytes.Add((byte)((p.port & 0x1F) | (p.timeout_after_receive & 7) << 5));
+            _bytes.Add((byte)((p.disable_opros & 1) | (p.enable101 & 1) << 1 | (p.disable_synh & 1) << 2 | (p.far_device_mask_OR & 1) << 3 | (p.TC_opr_disable & 1) << 4
+                | ((isGoose ? goose.ignorVLAN : p.ignorVLAN) & 1) << 5 | ((isGoose ? goose.useSrcAddr : p.useSrcAddr) & 1) << 6 | ((isGoose ? goose.enableTestMode : p.enableTestMode) & 1) << 7));
+            _bytes.Add((byte)((isGoose ? (goose.checkTime & 1) | (goose.checkTest & 1) << 1 : 0) | (p.enable100_gr1 & 1) << 2 | (p.nomer100_gr & 0xF) << 3));
+        }
+
+        public virtual void UnPackDevicePort(Theading_device heading_device)
+        {
+            byte first = _reader.ReadByte(), second = _reader.ReadByte(), third = _reader.ReadByte();
+            heading_device.port = new TDevice
+            {
+                port = (byte)(first & 0x1F),
+                timeout_after_receive = (byte)(first >> 5),
+                disable_opros = (byte)(second & 1),
+                enable101 = (byte)((second >> 1) & 1),
+                disable_synh = (byte)((second >> 2) & 1),
+                far_device_mask_OR = (byte)((second >> 3) & 1),
+                TC_opr_disable = (byte)((second >> 4) & 1),
+                ignorVLAN = (byte)((second >> 5) & 1),
+                useSrcAddr = (byte)((second >> 6) & 1),
+                enableTestMode = (byte)((second >> 7) & 1),
+                enable100_gr1 = (byte)((third >> 2) & 1),
+                nomer100_gr = (byte)((third >> 3) & 0xF),
+            };
+            if ((third & 3) != 0 || (second & 0xE0) != 0)
+            {
+                var goose = GooseSubscriber(heading_device);
+                goose.ignorVLAN = heading_device.port.ignorVLAN;
+                goose.useSrcAddr = heading_device.port.useSrcAddr;
+                goose.enableTestMode = heading_device.port.enableTestMode;
+                goose.checkTime = (byte)(third & 1);
+                goose.checkTest = (byte)((third >> 1) & 1);
+            }
+        }
+
         public virtual void PackDevices()
         {
+            // Device count, a reserved word, then max_support_device records of DeviceLength bytes;
+            // records past the count erased (0xFF)
             var devices = _model.heading_devices ?? new List<Theading_device>();
-            _bytes.AddRange(BitConverter.GetBytes((ushort)devices.Count));
-            foreach (var heading_device in devices)
-                PackDevice(heading_device);
+            int count = Math.Min(devices.Count, Encm3V5Constants.max_support_device(Version));
+            _bytes.AddRange(BitConverter.GetBytes((ushort)count));
+            _bytes.Add(0xFF);
+            _bytes.Add(0xFF);
+            for (int i = 0; i < Encm3V5Constants.max_support_device(Version); i++)
+            {
+                int start = _bytes.Count;
+                if (i < count)
+                    PackDevice(devices[i]);
+                else
+                    _bytes.AddRange(Enumerable.Repeat((byte)0xFF, DeviceLength));
+                if (_bytes.Count - start != DeviceLength)
+                    throw new InvalidOperationException($"Device {i} takes {_bytes.Count - start} bytes instead of {DeviceLength}");
+            }
         }
 
         public virtual void UnPackDevices()
         {
             int count = _reader.ReadUInt16();
+            _reader.ReadUInt16();
             _model.heading_devices = new List<Theading_device>();
-            for (int i = 0; i < count; i++)
-                _model.heading_devices.Add(UnPackDevice());
+            for (int i = 0; i < Encm3V5Constants.max_support_device(Version); i++)
+            {
+                long start = _reader.BaseStream.Position;
+                if (i < count)
+                    _model.heading_devices.Add(UnPackDevice());
+                _reader.BaseStream.Position = start + DeviceLength;
+            }
         }
 
         /// <summary>
@@ -1163,27 +1373,34 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         /// </summary>
         public virtual void PackDevice(Theading_device heading_device)
         {
-            PackValue(_bytes, heading_device, typeof(Theading_device));
-            PackDeviceTuning(heading_device);
-            PackDeviceIp(heading_device);
-            PackDevicePassword(heading_device);
-            PackDeviceParametersStartAndCountAddress(heading_device);
+            // Port (3 bytes), type, link tuning (6), name, start addresses and counts (14), reserved
+            // word, IP (4), password (8), selected TS and TI (8 + 8), keep-alive word and a reserved word
+            PackDevicePort(heading_device);
+            _bytes.Add(heading_device.type_device);
             PackDeviceSpecificRes1(heading_device);
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.name_device));
+            PackDeviceParametersStartAndCountAddress(heading_device);
+            _bytes.AddRange(new byte[2]);
             PackDeviceSpecificRes2(heading_device);
             PackDeviceSpecificRes3(heading_device);
+            _bytes.AddRange(BitConverter.GetBytes(SelectedMask(heading_device.select_TC)));
+            _bytes.AddRange(BitConverter.GetBytes(SelectedMask(heading_device.select_TI)));
             PackDeviceSpecificRes4(heading_device);
         }
 
         public virtual Theading_device UnPackDevice()
         {
-            var heading_device = (Theading_device)UnPackValue(_reader, typeof(Theading_device)) ?? new Theading_device();
-            UnPackDeviceTuning(heading_device);
-            UnPackDeviceIp(heading_device);
-            UnPackDevicePassword(heading_device);
-            UnPackDeviceParametersStartAndCountAddress(heading_device);
+            var heading_device = new Theading_device();
+            UnPackDevicePort(heading_device);
+            heading_device.type_device = _reader.ReadByte();
             UnPackDeviceSpecificRes1(heading_device);
+            heading_device.name_device = _reader.ReadUInt16();
+            UnPackDeviceParametersStartAndCountAddress(heading_device);
+            _reader.ReadUInt16();
             UnPackDeviceSpecificRes2(heading_device);
             UnPackDeviceSpecificRes3(heading_device);
+            heading_device.select_TC = SelectedList(_reader.ReadUInt64());
+            heading_device.select_TI = SelectedList(_reader.ReadUInt64());
             UnPackDeviceSpecificRes4(heading_device);
             return heading_device;
         }
@@ -1214,234 +1431,321 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackDeviceTuning(Theading_device heading_device)
         {
+            var tuning = heading_device.link_tuning ?? new Tlink_tuning();
+            _bytes.AddRange(BitConverter.GetBytes(tuning.address_device));
+            _bytes.AddRange(BitConverter.GetBytes(tuning.ASDU_address));
+            _bytes.AddRange(BitConverter.GetBytes(TuningWord(tuning.tuning)));
         }
 
         public virtual void UnPackDeviceTuning(Theading_device heading_device)
         {
+            heading_device.link_tuning = new Tlink_tuning { address_device = _reader.ReadUInt16(), ASDU_address = _reader.ReadUInt16() };
+            heading_device.link_tuning.tuning = TuningFromWord(_reader.ReadUInt16());
         }
 
         public virtual void PackDeviceIp(Theading_device heading_device)
         {
+            _bytes.AddRange(IpBytes(heading_device.EthernetDevice?.IP ?? heading_device.IP));
         }
 
         public virtual void UnPackDeviceIp(Theading_device heading_device)
         {
+            heading_device.IP = new IpAddress2(_reader.ReadBytes(4));
+            if (heading_device.EthernetDevice == null) heading_device.EthernetDevice = new TEthernetDevice();
+            heading_device.EthernetDevice.IP = heading_device.IP;
         }
 
         public virtual void PackDevicePassword(Theading_device heading_device)
         {
+            for (int i = 0; i < Encm3V5Constants.password_for_cet_max; i++)
+                _bytes.Add(heading_device.password != null && i < heading_device.password.Count ? heading_device.password[i] : (byte)0);
         }
 
         public virtual void UnPackDevicePassword(Theading_device heading_device)
         {
+            heading_device.password = new System.Collections.ObjectModel.ObservableCollection<byte>(_reader.ReadBytes(Encm3V5Constants.password_for_cet_max));
         }
 
         public virtual void PackDeviceParametersTsStartAddress(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TC_start_adr));
         }
 
         public virtual void UnPackDeviceParametersTsStartAddress(Theading_device heading_device)
         {
+            heading_device.TC_start_adr = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceParametersTsOprosaStartAddress(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TCoprosa_start_adr));
         }
 
         public virtual void UnPackDeviceParametersTsOprosaStartAddress(Theading_device heading_device)
         {
+            heading_device.TCoprosa_start_adr = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceParametersTiStartAddress(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TI_start_adr));
         }
 
         public virtual void UnPackDeviceParametersTiStartAddress(Theading_device heading_device)
         {
+            heading_device.TI_start_adr = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceParametersNumTs(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.num_TC));
         }
 
         public virtual void UnPackDeviceParametersNumTs(Theading_device heading_device)
         {
+            heading_device.num_TC = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceParametersNumTsOprosa(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.num_TCoprosa));
         }
 
         public virtual void UnPackDeviceParametersNumTsOprosa(Theading_device heading_device)
         {
+            heading_device.num_TCoprosa = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceParametersNumTi(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.num_TI));
         }
 
         public virtual void UnPackDeviceParametersNumTi(Theading_device heading_device)
         {
+            heading_device.num_TI = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceParametersNumTu(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.num_TU));
         }
 
         public virtual void UnPackDeviceParametersNumTu(Theading_device heading_device)
         {
+            heading_device.num_TU = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceSpecificRes1(Theading_device heading_device)
         {
+            if (heading_device.type_device == (byte)Encm3V5Constants.c_devicetype.GOOSE_SUBSCRIBE)
+                PackDeviceGooseSubscriberDstAddr(heading_device);
+            else
+                PackDeviceTuning(heading_device);
         }
 
         public virtual void UnPackDeviceSpecificRes1(Theading_device heading_device)
         {
+            if (heading_device.type_device == (byte)Encm3V5Constants.c_devicetype.GOOSE_SUBSCRIBE)
+                UnPackDeviceGooseSubscriberDstAddr(heading_device);
+            else
+                UnPackDeviceTuning(heading_device);
         }
 
         public virtual void PackDeviceSpecificRes2(Theading_device heading_device)
         {
+            if (heading_device.type_device == (byte)Encm3V5Constants.c_devicetype.GOOSE_SUBSCRIBE)
+                PackDeviceGooseSubscriberConfRev(heading_device);
+            else
+                PackDeviceIp(heading_device);
         }
 
         public virtual void UnPackDeviceSpecificRes2(Theading_device heading_device)
         {
+            if (heading_device.type_device == (byte)Encm3V5Constants.c_devicetype.GOOSE_SUBSCRIBE)
+                UnPackDeviceGooseSubscriberConfRev(heading_device);
+            else
+                UnPackDeviceIp(heading_device);
         }
 
         public virtual void PackDeviceSpecificRes3(Theading_device heading_device)
         {
+            if (heading_device.type_device == (byte)Encm3V5Constants.c_devicetype.GOOSE_SUBSCRIBE)
+                PackDeviceGooseSubscriberSrcAddr(heading_device);
+            else
+                PackDevicePassword(heading_device);
         }
 
         public virtual void UnPackDeviceSpecificRes3(Theading_device heading_device)
         {
+            if (heading_device.type_device == (byte)Encm3V5Constants.c_devicetype.GOOSE_SUBSCRIBE)
+                UnPackDeviceGooseSubscriberSrcAddr(heading_device);
+            else
+                UnPackDevicePassword(heading_device);
         }
 
         public virtual void PackDeviceSpecificRes4(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TCP_Keep_alive_timer));
+            _bytes.AddRange(new byte[2]);
         }
 
         public virtual void UnPackDeviceSpecificRes4(Theading_device heading_device)
         {
+            heading_device.TCP_Keep_alive_timer = _reader.ReadUInt16();
+            _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceGooseSubscriberExternalDI(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TC_start_adr));
         }
 
         public virtual void UnPackDeviceGooseSubscriberExternalDI(Theading_device heading_device)
         {
+            heading_device.TC_start_adr = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceGooseSubscriberExternalAI(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TI_start_adr));
         }
 
         public virtual void UnPackDeviceGooseSubscriberExternalAI(Theading_device heading_device)
         {
+            heading_device.TI_start_adr = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceGooseSubscriberSrcAddr(Theading_device heading_device)
         {
+            _bytes.AddRange((heading_device.GooseSubscriber?.SrcAddr?.MAC ?? new byte[6]).Concat(new byte[6]).Take(6));
+            _bytes.AddRange(new byte[2]);
         }
 
         public virtual void UnPackDeviceGooseSubscriberSrcAddr(Theading_device heading_device)
         {
+            GooseSubscriber(heading_device).SrcAddr = new MAC_adr(_reader.ReadBytes(6));
+            _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceGooseSubscriberDstAddr(Theading_device heading_device)
         {
+            _bytes.AddRange((heading_device.GooseSubscriber?.DstAddress?.MAC?.MAC ?? new byte[6]).Concat(new byte[6]).Take(6));
         }
 
         public virtual void UnPackDeviceGooseSubscriberDstAddr(Theading_device heading_device)
         {
+            GooseSubscriber(heading_device).DstAddress.MAC = new MAC_adr(_reader.ReadBytes(6));
         }
 
         public virtual void PackDeviceGooseSubscriberConfRev(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.GooseSubscriber?.ConfRev ?? 0));
         }
 
         public virtual void UnPackDeviceGooseSubscriberConfRev(Theading_device heading_device)
         {
+            GooseSubscriber(heading_device).ConfRev = _reader.ReadUInt32();
         }
 
         public virtual void PackDeviceIec61850Client(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TC_start_adr));
         }
 
         public virtual void UnPackDeviceIec61850Client(Theading_device heading_device)
         {
+            heading_device.TC_start_adr = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceIec103AsduTs(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TC_start_adr));
         }
 
         public virtual void UnPackDeviceIec103AsduTs(Theading_device heading_device)
         {
+            heading_device.TC_start_adr = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceIec103AsduTi(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TI_start_adr));
         }
 
         public virtual void UnPackDeviceIec103AsduTi(Theading_device heading_device)
         {
+            heading_device.TI_start_adr = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceSumInternalTs(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TC_start_adr));
         }
 
         public virtual void UnPackDeviceSumInternalTs(Theading_device heading_device)
         {
+            heading_device.TC_start_adr = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceSumInternalTi(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TI_start_adr));
         }
 
         public virtual void UnPackDeviceSumInternalTi(Theading_device heading_device)
         {
+            heading_device.TI_start_adr = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceInternalDIO(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TC_start_adr));
         }
 
         public virtual void UnPackDeviceInternalDIO(Theading_device heading_device)
         {
+            heading_device.TC_start_adr = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceLogicDOLogicTuTs(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TC_start_adr));
         }
 
         public virtual void UnPackDeviceLogicDOLogicTuTs(Theading_device heading_device)
         {
+            heading_device.TC_start_adr = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceLogicDOTuTs(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TCoprosa_start_adr));
         }
 
         public virtual void UnPackDeviceLogicDOTuTs(Theading_device heading_device)
         {
+            heading_device.TCoprosa_start_adr = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceLogicDOTiTs(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TI_start_adr));
         }
 
         public virtual void UnPackDeviceLogicDOTiTs(Theading_device heading_device)
         {
+            heading_device.TI_start_adr = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceSnmpTi(Theading_device heading_device)
         {
+            _bytes.AddRange(BitConverter.GetBytes(heading_device.TI_start_adr));
         }
 
         public virtual void UnPackDeviceSnmpTi(Theading_device heading_device)
         {
+            heading_device.TI_start_adr = _reader.ReadUInt16();
         }
 
         #endregion
@@ -1646,14 +1950,16 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackSnmpTraps()
         {
-            PackValue(_bytes, _model.pnt_snmp_trap_heap, typeof(List<ushort>));
-            PackValue(_bytes, _model.pnt_snmp_trap, typeof(List<TSNMP_trap>));
+            // MAX_Trap_num heap references of the trap records (0xFFFF: none)
+            for (int i = 0; i < Encm3V5Constants.MAX_Trap_num; i++)
+                _bytes.AddRange(BitConverter.GetBytes(_model.pnt_snmp_trap_heap != null && i < _model.pnt_snmp_trap_heap.Count ? _model.pnt_snmp_trap_heap[i] : (ushort)0xFFFF));
         }
 
         public virtual void UnPackSnmpTraps()
         {
-            _model.pnt_snmp_trap_heap = (List<ushort>)UnPackValue(_reader, typeof(List<ushort>));
-            _model.pnt_snmp_trap = (List<TSNMP_trap>)UnPackValue(_reader, typeof(List<TSNMP_trap>));
+            _model.pnt_snmp_trap_heap = new List<ushort>();
+            for (int i = 0; i < Encm3V5Constants.MAX_Trap_num; i++)
+                _model.pnt_snmp_trap_heap.Add(_reader.ReadUInt16());
         }
 
         /// <summary>
