@@ -15,14 +15,14 @@ namespace PeldeZaDevices.Tests
 {
     /// <summary>
     /// An IEC 104 unit on 127.0.0.1: it starts data transfer and answers each service command
-    /// (ASDU type 160, the command in the object address) through Answer.
+    /// (ASDU type 160, the command in the object address) with the ASDUs Answer gives.
     /// </summary>
     public sealed class Iec104Unit : IDisposable
     {
         private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
         private readonly AsduSettings _settings;
         private ushort _ns;
-        public Func<Asdu, Asdu> Answer;
+        public Func<Asdu, IEnumerable<Asdu>> Answer;
         public readonly BlockingCollection<uint> Commands = new BlockingCollection<uint>();
 
         public Iec104Unit(AsduSettings settings)
@@ -74,8 +74,9 @@ namespace PeldeZaDevices.Tests
 
             var request = new Asdu(_settings, new ApciIPacket(frame).Data);
             Commands.Add(request.ObjectAddress);
-            var answer = Answer?.Invoke(request);
-            return answer == null ? null : new ApciPacket(_ns++, 1, answer.GetBytes()).GetBytes();
+            var answer = Answer?.Invoke(request) ?? Enumerable.Empty<Asdu>();
+            var frames = answer.SelectMany(a => new ApciPacket(_ns++, 1, a.GetBytes()).GetBytes()).ToArray();
+            return frames.Length == 0 ? null : frames;
         }
 
         public void Dispose()
@@ -104,8 +105,7 @@ namespace PeldeZaDevices.Tests
                     data.AddRange(new DeviceVersion(3, 9, 1, 1).GetBytes());
                     data.AddRange(BitConverter.GetBytes(18112014u));
                     data.AddRange(new byte[8]);
-                    return new Asdu(settings, Asdu.TypeIdentification.BrameNiaCommand,
-                        new CaseOfTransmition(Asdu.CaseOfTransmitionEnum.ActivationTerminate), request.ObjectAddress, data.ToArray());
+                    return new[] { Reply(settings, request, data.ToArray()) };
                 };
 
                 var controller = new Encs104(new IEC104(settings, new Iec104Settings()));
@@ -124,6 +124,12 @@ namespace PeldeZaDevices.Tests
                 Assert.Equal(DevicesHelper.DeviceID_Encs3m, information.deviceId);
                 controller.Disconnect();
             }
+        }
+
+        private static Asdu Reply(AsduSettings settings, Asdu request, byte[] data,
+            Asdu.CaseOfTransmitionEnum cot = Asdu.CaseOfTransmitionEnum.ActivationTerminate)
+        {
+            return new Asdu(settings, Asdu.TypeIdentification.BrameNiaCommand, new CaseOfTransmition(cot), request.ObjectAddress, data);
         }
     }
 }
