@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Runtime.Serialization.Json;
+using PeldeZa;
+using PeldeZa.Devices;
+using PeldeZa.Devices.Encs.Encs3mV2.Driver;
+using PeldeZa.Devices.Encs.Encs3mV2.Model;
+using Connection.Protocols.IEC101;
+using Connection.Protocols.IEC104;
+using Connection.Protocols.ProtocolEventArgs;
+using PeldeZa.HexFormat;
+using Xunit;
+
+namespace PeldeZaDevices.Tests
+{
+    public class Encs3mV2Tests
+    {
+        private static DeviceDriver Driver(bool v3, int version)
+        {
+            return v3 ? (DeviceDriver)Encs3mV3Driver.GetDriver((Encs3mV2Version)version) : Encs3mV2Driver.GetDriver((Encs3mV2Version)version);
+        }
+
+        private static Encs3mV2BinarySerializer Serializer(DeviceDriver driver)
+        {
+            return driver is Encs3mV3Driver v3 ? v3.CreateSettingsSerializer() : ((Encs3mV2Driver)driver).CreateSettingsSerializer();
+        }
+
+        // The default image of a version as the driver's GetDefaultDeviceViewModel makes it.
+        private static byte[] DefaultImage(DeviceDriver driver)
+        {
+            var setting = driver is Encs3mV3Driver v3 ? v3.CreateDefaultSetting() : ((Encs3mV2Driver)driver).CreateDefaultSetting();
+            var hexFile = new HexFile();
+            HexParser.Parse(ref hexFile.hexLines, setting.GetDefaultSetting());
+            return hexFile.GetBytes();
+        }
+
+        // An image of the version: V2 and V3 their defaults; a later version (whose default passes
+        // through the version-4 heap, which names WPF) the empty image of its length under its
+        // version head (zeros), once through its serializer.
+        private static byte[] Image(bool v3, int version)
+        {
+            var driver = Driver(v3, version);
+            if (version <= 3) return DefaultImage(driver);
+            var empty = new byte[driver.ConfigurationLength];
+            new DeviceInfo(new DeviceVersion(3, 30, 6, (uint)version), new DeviceDate()).GetBytes().CopyTo(empty, 0);
+            return Serializer(driver).Serialize((Encs3mV2Model)driver.GetDeviceModel(empty));
+        }
+
+        // Job 1: the family's driver comes from the device id, or from the short code with the
+        // microprogram version and subversion (below 30.6 V2, from 30.6 on V3).
+        [Fact]
+        public void InitDriver_picks_V2_or_V3_by_device_id_or_microprogram_version()
+        {
+            Assert.IsType<Encs3mV2V10Driver>(DevicesHelper.InitDriver(new DeviceInfo(new DeviceVersion(3, 20, 9, 10), 0)));
+            Assert.IsType<Encs3mV2V16Driver>(DevicesHelper.InitDriver(new DeviceInfo(new DeviceVersion(3, 0x1E, 5, 16), 0)));
+            Assert.IsType<Encs3mV3V16Driver>(DevicesHelper.InitDriver(new DeviceInfo(new DeviceVersion(3, 0x1E, 6, 16), 0)));
+            Assert.IsType<Encs3mV3V32Driver>(DevicesHelper.InitDriver(new DeviceInfo(new DeviceVersion(3, 0x1F, 6, 32), 0)));
+            Assert.IsType<Encs3mV2V17Driver>(DevicesHelper.InitDriver(new DeviceInfo(new DeviceVersion(3, 40, 9, 17), DevicesHelper.DeviceID_Encs3mV2)));
+            Assert.IsType<Encs3mV3V27Driver>(DevicesHelper.InitDriver(new DeviceInfo(new DeviceVersion(3, 20, 0, 27), DevicesHelper.DeviceID_Encs3mV3)));
+            Assert.Null(DevicesHelper.InitDriver(new DeviceInfo(new DeviceVersion(3, 20, 0, 20), DevicesHelper.DeviceID_Encs3mV2)));
+        }
+
+        // Job 2: the default configuration reads into a model of the version (V2 ships its image,
+        // V3 writes its initializer's model).
+        [Theory]
+        [InlineData(2)]
+        [InlineData(3)]
+        public void Default_setting_reads_into_a_model_of_the_version(int version)
+        {
+            var driver = Driver(false, version);
+            var model = (Encs3mV2Model)driver.GetDeviceModel(DefaultImage(driver));
+            Assert.Equal((uint)version, model.deviceInfo.version.ver_proshivka);
+        }
+
+        // Job 3: the image of each version reads into a model and writes back to the same bytes,
+        // at the version's ConfigurationLength.
+        [Theory]
+        [InlineData(false, 3)]
+        [InlineData(true, 29)]
+        [InlineData(true, 30)]
+        [InlineData(true, 31)]
+        [InlineData(true, 32)]
+        public void Image_round_trips_through_the_model_at_the_configuration_length(bool v3, int version)
+        {
+            var driver = Driver(v3, version);
+            var image = Image(v3, version);
+            var model = (Encs3mV2Model)driver.GetDeviceModel(image);
+            var bytes = Serializer(driver).Serialize(model);
+            Assert.Equal(driver.ConfigurationLength, bytes.Length);
+            Assert.Equal(image, bytes);
+        }
+
+        // Job 3: a project is saved as the model's JSON (Encs3mV2ViewModel.GetJsonStream) and
+        // opened through the driver.
+        [Fact]
+        public void Json_save_and_open_keep_the_model()
+        {
+            var driver = Encs3mV3Driver.GetDriver(Encs3mV2Version.V32);
+            var model = (Encs3mV2Model)driver.GetDeviceModel(Image(true, 32));
+            var stream = new MemoryStream();
+            new DataContractJsonSerializer(typeof(Encs3mV2Model)).WriteObject(stream, model);
+            var opened = (Encs3mV2Model)driver.GetDeviceModel(new MemoryStream(stream.ToArray()));
+            Assert.Equal(driver.CreateSettingsSerializer().Serialize(model), driver.CreateSettingsSerializer().Serialize(opened));
+        }
+
+        // Job 6: identifying a unit over Ethernet (Encs3mV2104 on the ENCS-3m controller): the
+        // serial-number answer names no device id, so the firmware's microprogram version and
+        // subversion tell a V3 unit (from 30.6 on) from a V2 one.
+        [Theory]
+        [InlineData(0x1E, 6, DevicesHelper.DeviceID_Encs3mV3)]
+        [InlineData(0x1E, 5, DevicesHelper.DeviceID_Encs3mV2)]
+        public void Identify_over_iec104_tells_V2_from_V3_by_the_firmware(uint microprogram, uint subversion, uint deviceId)
+        {
+            var settings = new AsduSettings(1, 2, 2, 3);
+            using (var unit = new Iec104Unit(settings))
+            {
+                var firmware = new DeviceVersion(3, microprogram, subversion, 16);
+                unit.Answer = request =>
+                {
+                    var data = new List<byte>();
+                    data.AddRange(BitConverter.GetBytes(4321u));
+                    data.AddRange(firmware.GetBytes());
+                    data.AddRange(firmware.GetBytes());
+                    data.AddRange(BitConverter.GetBytes(0u));
+                    data.AddRange(BitConverter.GetBytes(25000000u));
+                    data.AddRange(BitConverter.GetBytes(2u));
+                    data.AddRange(BitConverter.GetBytes(8u));
+                    return new[] { Reply(settings, request, data.ToArray()) };
+                };
+
+                var controller = new Encs3mV2104(new IEC104(settings, new Iec104Settings()));
+                controller.tcpIPConnection.IPAddress = "127.0.0.1";
+                controller.tcpIPConnection.Port = unit.Port;
+                var identified = new BlockingCollection<DeviceInformation>();
+                controller.ReadSerialNumberEvent += (o, e) => identified.Add((DeviceInformation)e.Object);
+
+                controller.ReadSerialNumber();
+
+                Assert.True(identified.TryTake(out var information, 5000));
+                Assert.Equal(4321u, information.serialNumber);
+                Assert.Equal(deviceId, information.deviceId);
+                Assert.IsType(deviceId == DevicesHelper.DeviceID_Encs3mV3 ? typeof(Encs3mV3V16Driver) : typeof(Encs3mV2V16Driver),
+                    DevicesHelper.InitDriver(new DeviceInfo(information.firmwareVersion, information.deviceId)));
+                controller.Disconnect();
+            }
+        }
+
+        private static Asdu Reply(AsduSettings settings, Asdu request, byte[] data,
+            Asdu.CaseOfTransmitionEnum cot = Asdu.CaseOfTransmitionEnum.ActivationTerminate)
+        {
+            return new Asdu(settings, Asdu.TypeIdentification.BrameNiaCommand, new CaseOfTransmition(cot), request.ObjectAddress, data);
+        }
+    }
+}
