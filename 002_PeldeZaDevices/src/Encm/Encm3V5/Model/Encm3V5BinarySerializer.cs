@@ -12,12 +12,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
     /// Base of the binary settings layouts. Deserialize and Serialize run on a fresh serializer of
     /// the same version, so every call starts with an empty heap; the sections are read and
     /// written by DeserializeList and SerializeList of the version classes.
-    /// The image is ConfigurationLength bytes long: the sections from offset 0, the heap in the
-    /// last max_heap_length bytes, zeros between.
-    /// Records that have no layout of their own in a version are written field by field in the
-    /// order the model class declares them (PackObject / UnPackObject): numbers little-endian in
-    /// their own width, booleans and enums in their underlying width, strings and lists with a
-    /// 16-bit length, addresses in 4 (IP) or 6 (MAC) bytes, nested records behind a presence byte.
+    /// The image is the controller's settings block as it stands in flash: the fixed sections from
+    /// offset 0, the heap (max_heap_length bytes) at HeapOffset right after them, and on hardware
+    /// with IEC 61850 the IEC 61850 heap (IEC61850_MAX_HEAP bytes) and the IEC 61850 sections
+    /// after that, up to ConfigurationLength. Unused records and the rest of the areas are erased
+    /// flash (0xFF).
     /// </summary>
     public abstract class Encm3V5BinarySerializer
     {
@@ -36,9 +35,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         protected abstract Encm3V5Version Version { get; }
 
         /// <summary>
-        /// Смещение кучи, которое задает версия (для версий, где оно известно)
+        /// Смещение кучи: сразу за секциями. Versions whose firmware table is known state it; the
+        /// rest compute it from the section sizes (see SectionsLength).
         /// </summary>
-        protected virtual int HeapOffset => 0;
+        protected virtual int HeapOffset => SectionsLength();
 
         /// <summary>
         /// Длина образа настроек
@@ -46,13 +46,34 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         protected virtual int ConfigurationLength => Encm3V5Driver.GetDriver(Version).ConfigurationLength;
 
         /// <summary>
-        /// Where the heap, the IEC 61850 sections and the IEC 61850 heap start; written as the last
-        /// 12 bytes of the image, so the heap can be read before the sections.
+        /// Size of the fixed sections as the base layout writes them for this version (V15: 176444,
+        /// the offset at which the stored V15 image holds its heap).
         /// </summary>
-        protected int _heapStart;
+        protected virtual int SectionsLength()
+        {
+            var v = Version;
+            int eth = Encm3V5Constants.MyIP_count;
+            int tu = (v >= Encm3V5Version.V03 ? 2 : 1) * Encm3V5Constants.max_TU_parameters * 4;
+            int sp = Encm3V5Constants.max_SP_parameters * 8;
+            return 8 + 4 * eth + 4 + 36
+                + Encm3V5Constants.simCardCount(v) * Encm3V5Constants.gprs_settings_length(v)
+                + Encm3V5Constants.length_of_info + 24 * eth + 16 * Encm3V5Constants.IP_count
+                + (v >= Encm3V5Version.V15 ? 2 * Encm3V5Constants.NUM_NAT_record * 16 : 0)
+                + 16 + 4 + 4 + Encm3V5Constants.channel_number * 40 + Encm3V5Constants.XR_uart_number * 8 + Encm3V5Constants.port_udp_number * 8
+                + (v >= Encm3V5Version.V15 ? Encm3V5Constants.port_udp_number * 8 : 0)
+                + 4 + 4 + Encm3V5Constants.max_support_device(v) * 60 + 12 + 48 + 54 + 2 * Encm3V5Constants.MAX_Trap_num
+                + Encm3V5Constants.max_TI_parameters * 4 + Encm3V5Constants.max_TC_parameters * (v >= Encm3V5Version.V13 ? 6 : 4)
+                + Encm3V5Constants.max_TC_opr_parameters * 4 + tu + sp
+                + Encm3V5Constants.max_TI_parameters + Encm3V5Constants.max_TC_parameters
+                + Encm3V5Constants.maximum_group * Encm3V5Constants.TGroup_descriptor_length(v)
+                + 2 * (Encm3V5Constants.max_TI_parameters + Encm3V5Constants.max_TC_parameters + Encm3V5Constants.max_TC_opr_parameters) + tu + sp
+                + Encm3V5Constants.max_TI_parameters + 4 * Encm3V5Constants.koeffCount;
+        }
+
+        /// <summary>
+        /// Where the IEC 61850 part starts in the image being written
+        /// </summary>
         protected int _iec61850startOffset;
-        protected int _iec61850HeapStart;
-        private const int TrailerLength = 12;
 
         public virtual Encm3V5Model Deserialize(byte[] bytes)
         {
@@ -85,13 +106,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             _heapClass = new HeapClass();
             _model.heap = new List<byte>();
             SerializeList();
-            // The image has the version's length (longer only if the settings need it); the
-            // positions of the heap and of the IEC 61850 parts close it.
-            if (_bytes.Count < ConfigurationLength - TrailerLength)
-                _bytes.AddRange(new byte[ConfigurationLength - TrailerLength - _bytes.Count]);
-            _bytes.AddRange(BitConverter.GetBytes(_heapStart));
-            _bytes.AddRange(BitConverter.GetBytes(_iec61850startOffset));
-            _bytes.AddRange(BitConverter.GetBytes(_iec61850HeapStart));
+            // With the IEC 61850 part the block fills the version's configuration length; without
+            // it (hardware 5) it ends with the heap.
+            if (_iec61850startOffset > 0 && _bytes.Count < ConfigurationLength)
+                _bytes.AddRange(Enumerable.Repeat((byte)0xFF, ConfigurationLength - _bytes.Count));
             return _bytes.ToArray();
         }
 
@@ -106,78 +124,53 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         #region Heap
 
         /// <summary>
-        /// Позиции кучи и частей МЭК 61850 из конца образа
-        /// </summary>
-        protected void ReadTrailer()
-        {
-            var stream = _reader.BaseStream;
-            long position = stream.Position;
-            stream.Position = stream.Length - TrailerLength;
-            _heapStart = _reader.ReadInt32();
-            _iec61850startOffset = _reader.ReadInt32();
-            _iec61850HeapStart = _reader.ReadInt32();
-            stream.Position = position;
-        }
-
-        /// <summary>
-        /// Куча: читается до секций, позиция чтения секций не меняется
+        /// Куча (max_heap_length байт по HeapOffset) читается до секций, которые на нее ссылаются;
+        /// позиция чтения секций не меняется
         /// </summary>
         public virtual void UnPackHeap()
         {
-            ReadTrailer();
             var stream = _reader.BaseStream;
             long position = stream.Position;
-            stream.Position = _heapStart;
-            int length = _reader.ReadInt32();
-            _model.heap = _reader.ReadBytes(length).ToList();
+            stream.Position = HeapOffset;
+            _model.heap = _reader.ReadBytes(Encm3V5Constants.max_heap_length(Version)).ToList();
             stream.Position = position;
         }
 
         /// <summary>
-        /// Записать кучу: с HeapOffset версии (или сразу за секциями, если они длиннее), длина и
-        /// данные, область не меньше max_heap_length
+        /// Куча сразу за секциями: записи кучи, стертый остаток (0xFF), в последних 8 байтах
+        /// дважды занятая длина (the stored V15 image: 168 bytes used, 0xA8 twice)
         /// </summary>
         public virtual void PackHeap()
         {
-            while (_bytes.Count % 4 != 0) _bytes.Add(0);
-            _heapStart = Math.Max(HeapOffset, _bytes.Count);
-            _bytes.AddRange(new byte[_heapStart - _bytes.Count]);
-            var heap = _heapClass.GetBytes();
+            if (_bytes.Count != HeapOffset)
+                throw new InvalidOperationException($"Settings sections end at {_bytes.Count}, the heap of {Version} starts at {HeapOffset}");
+            int length = Encm3V5Constants.max_heap_length(Version);
+            var heap = _heapClass.GetBytes().Take(length - 8).ToList();
             _model.heap = heap.ToList();
-            _bytes.AddRange(BitConverter.GetBytes(heap.Length));
             _bytes.AddRange(heap);
-            int end = _heapStart + 4 + Encm3V5Constants.max_heap_length(Version);
-            if (_bytes.Count < end)
-                _bytes.AddRange(new byte[end - _bytes.Count]);
+            _bytes.AddRange(Enumerable.Repeat((byte)0xFF, length - 8 - heap.Count));
+            _bytes.AddRange(BitConverter.GetBytes((uint)heap.Count));
+            _bytes.AddRange(BitConverter.GetBytes((uint)heap.Count));
         }
 
         /// <summary>
-        /// Куча МЭК 61850: длина и данные (пишется последней частью МЭК 61850)
+        /// Куча МЭК 61850 (IEC61850_MAX_HEAP байт, стертый остаток 0xFF) в начале части МЭК 61850;
+        /// пишется последней, когда части МЭК 61850 ее заполнили
         /// </summary>
         public virtual void PackIec61850Heap()
         {
-            _iec61850HeapStart = _bytes.Count;
-            var heap = _model.Iec61850?.Heap ?? new List<byte>();
-            _bytes.AddRange(BitConverter.GetBytes(heap.Count));
-            _bytes.AddRange(heap);
+            int size = Encm3V5Constants.IEC61850_MAX_HEAP(Version);
+            var heap = (_model.Iec61850?.Heap ?? new List<byte>()).Take(size).ToList();
+            heap.AddRange(Enumerable.Repeat((byte)0xFF, size - heap.Count));
+            _bytes.InsertRange(_iec61850startOffset, heap);
         }
 
         /// <summary>
-        /// Куча МЭК 61850 читается первой; после нее чтение идет с начала частей МЭК 61850
+        /// Куча МЭК 61850 читается первой, с начала части МЭК 61850
         /// </summary>
         public virtual void UnPackIec61850Heap()
         {
-            ReadTrailer();
-            var stream = _reader.BaseStream;
-            if (_iec61850HeapStart > 0)
-            {
-                stream.Position = _iec61850HeapStart;
-                int length = _reader.ReadInt32();
-                _model.Iec61850.Heap = _reader.ReadBytes(length).ToList();
-            }
-            else if (_model.Iec61850.Heap == null)
-                _model.Iec61850.Heap = new List<byte>();
-            stream.Position = _iec61850startOffset;
+            _model.Iec61850.Heap = _reader.ReadBytes(Encm3V5Constants.IEC61850_MAX_HEAP(Version)).ToList();
         }
 
         /// <summary>

@@ -46,7 +46,6 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             UnPackUarts();
             UnPackUdp();
             UnPackUdpSnmpPorts();
-            UnPackUdpSnmp();
             UnPackCommonAskTime();
             UnPackDevices();
             UnPackTsOprosDescripter();
@@ -89,7 +88,6 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             PackUarts();
             PackUdp();
             PackUdpSnmpPorts();
-            PackUdpSnmp();
             PackCommonAskTime();
             PackDevices();
             PackTsOprosDescripter();
@@ -339,14 +337,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             }
         }
 
-        public virtual void PackUdpSnmp()
-        {
-            // The SNMP community block comes with V18 (its own serializer writes it)
-        }
 
-        public virtual void UnPackUdpSnmp()
-        {
-        }
 
         public virtual void PackCommonAskTime()
         {
@@ -494,72 +485,119 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackParametersTi()
         {
-            PackConvertTable(_model.convert_table_TI);
+            PackConvertTable(_model.convert_table_TI, Encm3V5Constants.max_TI_parameters);
         }
 
         public virtual void UnPackParametersTi()
         {
-            _model.convert_table_TI = UnPackConvertTable();
+            _model.convert_table_TI = UnPackConvertTable(Encm3V5Constants.max_TI_parameters);
         }
 
         public virtual void PackParametersTsOprosa()
         {
-            PackConvertTable(_model.convert_table_TC_opr);
+            PackConvertTable(_model.convert_table_TC_opr, Encm3V5Constants.max_TC_opr_parameters);
         }
 
         public virtual void UnPackParametersTsOprosa()
         {
-            _model.convert_table_TC_opr = UnPackConvertTable();
+            _model.convert_table_TC_opr = UnPackConvertTable(Encm3V5Constants.max_TC_opr_parameters);
         }
 
         public virtual void PackParametersSp()
         {
-            PackValue(_bytes, _model.convert_table_SP, typeof(Tconvert_table_SP));
+            PackSpTable(_model.convert_table_SP);
         }
 
         public virtual void UnPackParametersSp()
         {
-            _model.convert_table_SP = (Tconvert_table_SP)UnPackValue(_reader, typeof(Tconvert_table_SP));
+            _model.convert_table_SP = UnPackSpTable();
         }
 
         public virtual void PackGroupTiParameters()
         {
-            PackValue(_bytes, _model.groupTI_parameters, typeof(List<byte>));
+            PackByteTable(_model.groupTI_parameters, Encm3V5Constants.max_TI_parameters, 0xFF);
         }
 
         public virtual void UnPackGroupTiParameters()
         {
-            _model.groupTI_parameters = (List<byte>)UnPackValue(_reader, typeof(List<byte>));
+            _model.groupTI_parameters = _reader.ReadBytes(Encm3V5Constants.max_TI_parameters).ToList();
         }
 
         public virtual void PackGroupTsParameters()
         {
-            PackValue(_bytes, _model.groupTC_parameters, typeof(List<byte>));
+            PackByteTable(_model.groupTC_parameters, Encm3V5Constants.max_TC_parameters, 0xFF);
         }
 
         public virtual void UnPackGroupTsParameters()
         {
-            _model.groupTC_parameters = (List<byte>)UnPackValue(_reader, typeof(List<byte>));
+            _model.groupTC_parameters = _reader.ReadBytes(Encm3V5Constants.max_TC_parameters).ToList();
         }
 
         public virtual void PackGroups()
         {
-            PackValue(_bytes, _model.Group_descriptor, typeof(List<TGroup_descriptor>));
+            // maximum_group records of TGroup_descriptor_length bytes; unused records erased (0xFF)
+            var groups = _model.Group_descriptor ?? new List<TGroup_descriptor>();
+            for (int i = 0; i < Encm3V5Constants.maximum_group; i++)
+            {
+                int start = _bytes.Count;
+                if (i < groups.Count)
+                    PackGroup(groups[i]);
+                else
+                    _bytes.AddRange(Enumerable.Repeat((byte)0xFF, Encm3V5Constants.TGroup_descriptor_length(Version)));
+                if (_bytes.Count - start != Encm3V5Constants.TGroup_descriptor_length(Version))
+                    throw new InvalidOperationException($"Group {i} takes {_bytes.Count - start} bytes");
+            }
         }
 
         public virtual void UnPackGroups()
         {
-            _model.Group_descriptor = (List<TGroup_descriptor>)UnPackValue(_reader, typeof(List<TGroup_descriptor>));
+            _model.Group_descriptor = new List<TGroup_descriptor>();
+            for (int i = 0; i < Encm3V5Constants.maximum_group; i++)
+            {
+                var bytes = _reader.ReadBytes(Encm3V5Constants.TGroup_descriptor_length(Version));
+                if (bytes.All(b => b == 0xFF))
+                    continue;
+                var reader = _reader;
+                _reader = new ByteReader(bytes);
+                _model.Group_descriptor.Add(UnPackGroup());
+                _reader = reader;
+            }
         }
 
         public virtual void PackReserveParametersAdressing()
         {
-            PackValue(_bytes, _model.convert_adress_table, typeof(Tconvert_adress_table));
+            // Reserve addresses of TI, TS, polled TS (16 bits each), reserve TU and set-point tables
+            var table = _model.convert_adress_table ?? new Tconvert_adress_table();
+            PackWordTable(table.reserv_adress_TI, Encm3V5Constants.max_TI_parameters);
+            PackWordTable(table.reserv_adress_TC, Encm3V5Constants.max_TC_parameters);
+            PackWordTable(table.reserv_adress_TC_opr, Encm3V5Constants.max_TC_opr_parameters);
+            if (Version >= Encm3V5Version.V03)
+            {
+                PackTuTable(table.reserv_convert_adress_TU_ON);
+                PackTuTable(table.reserv_convert_adress_TU_OFF);
+            }
+            else
+                PackTuTable(table.reserv_convert_adress_TU);
+            PackSpTable(table.reserv_convert_adress_SP);
         }
 
         public virtual void UnPackReserveParametersAdressing()
         {
-            _model.convert_adress_table = (Tconvert_adress_table)UnPackValue(_reader, typeof(Tconvert_adress_table));
+            var table = new Tconvert_adress_table
+            {
+                reserv_adress_TI = UnPackWordTable(Encm3V5Constants.max_TI_parameters),
+                reserv_adress_TC = UnPackWordTable(Encm3V5Constants.max_TC_parameters),
+                reserv_adress_TC_opr = UnPackWordTable(Encm3V5Constants.max_TC_opr_parameters),
+            };
+            if (Version >= Encm3V5Version.V03)
+            {
+                table.reserv_convert_adress_TU_ON = UnPackTuTableV2();
+                table.reserv_convert_adress_TU_OFF = UnPackTuTableV2();
+            }
+            else
+                table.reserv_convert_adress_TU = UnPackTuTable();
+            table.reserv_convert_adress_SP = UnPackSpTable();
+            _model.convert_adress_table = table;
         }
 
         #endregion
@@ -942,13 +980,15 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackNatTable()
         {
-            // NUM_NAT_record TCP records, then as many UDP records, 16 bytes each
+            // From V15: NUM_NAT_record TCP records, then as many UDP records, 16 bytes each
+            if (Version < Encm3V5Version.V15) return;
             PackNatRecords(_model.NAT_Table);
             PackNatRecords(_model.NAT_UDP_Table);
         }
 
         public virtual void UnPackNatTable()
         {
+            if (Version < Encm3V5Version.V15) return;
             _model.NAT_Table = UnPackNatRecords();
             _model.NAT_UDP_Table = UnPackNatRecords();
         }
@@ -1103,6 +1143,252 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             e.archive_TI_chanel = (enabledisable >> 29) & 1;
             e.disableFastIP = (enabledisable >> 30) & 1;
             e.disable_chanel = (enabledisable >> 31) & 1;
+        }
+
+        #endregion
+
+        #region Tables
+
+        /// <summary>
+        /// Таблица адресов: count записей по 4 байта (адрес, маска каналов); недостающие стерты (0xFF)
+        /// </summary>
+        protected void PackConvertTable(Tconvert_table table, int count)
+        {
+            var entries = table?.convert_adress_mask ?? new List<Tconvert_adress_mask>();
+            for (int i = 0; i < count; i++)
+            {
+                if (i < entries.Count)
+                {
+                    _bytes.AddRange(BitConverter.GetBytes(entries[i].adress));
+                    PackChannelMask(entries[i].mask);
+                }
+                else
+                    _bytes.AddRange(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF });
+            }
+        }
+
+        protected Tconvert_table UnPackConvertTable(int count)
+        {
+            var table = new Tconvert_table();
+            for (int i = 0; i < count; i++)
+            {
+                var entry = new Tconvert_adress_mask { adress = _reader.ReadUInt16() };
+                UnPackChannelMask(entry.mask, _reader.ReadUInt16());
+                table.convert_adress_mask.Add(entry);
+            }
+            return table;
+        }
+
+        protected void PackByteTable(List<byte> values, int count, byte fill)
+        {
+            for (int i = 0; i < count; i++)
+                _bytes.Add(values != null && i < values.Count ? values[i] : fill);
+        }
+
+        protected void PackWordTable(List<ushort> values, int count)
+        {
+            for (int i = 0; i < count; i++)
+                _bytes.AddRange(BitConverter.GetBytes(values != null && i < values.Count ? values[i] : (ushort)0xFFFF));
+        }
+
+        protected List<ushort> UnPackWordTable(int count)
+        {
+            var values = new List<ushort>();
+            for (int i = 0; i < count; i++)
+                values.Add(_reader.ReadUInt16());
+            return values;
+        }
+
+        /// <summary>
+        /// ТУ (с V03): max_TU_parameters записей по 4 байта: устройство, время (биты 0-2) и инверсия
+        /// (бит 3), адрес ТУ
+        /// </summary>
+        protected void PackTuTable(Tconvert_table_TU_V2 table)
+        {
+            for (int i = 0; i < Encm3V5Constants.max_TU_parameters; i++)
+            {
+                var tu = table?.convert_adress_TU != null && i < table.convert_adress_TU.Count ? table.convert_adress_TU[i] : null;
+                if (tu == null)
+                {
+                    _bytes.AddRange(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF });
+                    continue;
+                }
+                _bytes.Add(tu.lokal_adr);
+                _bytes.Add((byte)((tu.time & 7) | (tu.inv & 1) << 3 | (tu.time & 0xF8) << 1));
+                _bytes.AddRange(BitConverter.GetBytes(tu.adress_TU));
+            }
+        }
+
+        protected Tconvert_table_TU_V2 UnPackTuTableV2()
+        {
+            var table = new Tconvert_table_TU_V2 { convert_adress_TU = new List<Tconvert_adress_TU_V2>() };
+            for (int i = 0; i < Encm3V5Constants.max_TU_parameters; i++)
+            {
+                var tu = new Tconvert_adress_TU_V2 { lokal_adr = _reader.ReadByte() };
+                byte options = _reader.ReadByte();
+                // bits 4-7 (set in an erased entry) are kept above the time bits
+                tu.time = (byte)((options & 7) | (options >> 1) & 0x78);
+                tu.inv = (byte)((options >> 3) & 1);
+                tu.adress_TU = _reader.ReadUInt16();
+                table.convert_adress_TU.Add(tu);
+            }
+            return table;
+        }
+
+        /// <summary>
+        /// ТУ (до V03): max_TU_parameters записей по 4 байта: устройство, адрес ТУ
+        /// </summary>
+        protected void PackTuTable(Tconvert_table_TU table)
+        {
+            for (int i = 0; i < Encm3V5Constants.max_TU_parameters; i++)
+            {
+                var tu = table?.convert_adress_TU != null && i < table.convert_adress_TU.Count ? table.convert_adress_TU[i] : new Tconvert_adress_TU { lokal_adr = 0xFFFF, adress_TU = 0xFFFF };
+                _bytes.AddRange(BitConverter.GetBytes(tu.lokal_adr));
+                _bytes.AddRange(BitConverter.GetBytes(tu.adress_TU));
+            }
+        }
+
+        protected Tconvert_table_TU UnPackTuTable()
+        {
+            var table = new Tconvert_table_TU { convert_adress_TU = new List<Tconvert_adress_TU>() };
+            for (int i = 0; i < Encm3V5Constants.max_TU_parameters; i++)
+                table.convert_adress_TU.Add(new Tconvert_adress_TU { lokal_adr = _reader.ReadUInt16(), adress_TU = _reader.ReadUInt16() });
+            return table;
+        }
+
+        /// <summary>
+        /// Уставки: max_SP_parameters записей по 8 байт: устройство, тип, адрес ТУ, значение
+        /// </summary>
+        protected void PackSpTable(Tconvert_table_SP table)
+        {
+            for (int i = 0; i < Encm3V5Constants.max_SP_parameters; i++)
+            {
+                var sp = table?.convert_adress_SP != null && i < table.convert_adress_SP.Count ? table.convert_adress_SP[i] : new Tconvert_adress_SP { lokal_adr = 0xFF, adress_TU = 0xFFFF };
+                _bytes.Add((byte)sp.lokal_adr);
+                _bytes.Add(sp.select_type);
+                _bytes.AddRange(BitConverter.GetBytes(sp.adress_TU));
+                _bytes.AddRange(BitConverter.GetBytes(sp.ustavka_to_device));
+            }
+        }
+
+        protected Tconvert_table_SP UnPackSpTable()
+        {
+            var table = new Tconvert_table_SP { convert_adress_SP = new System.Collections.ObjectModel.ObservableCollection<Tconvert_adress_SP>() };
+            for (int i = 0; i < Encm3V5Constants.max_SP_parameters; i++)
+                table.convert_adress_SP.Add(new Tconvert_adress_SP { lokal_adr = _reader.ReadByte(), select_type = _reader.ReadByte(), adress_TU = _reader.ReadUInt16(), ustavka_to_device = _reader.ReadUInt32() });
+            return table;
+        }
+
+        /// <summary>
+        /// Группа, 108 байт: слово признаков (тип биты 0-1, знак 2, float для передачи 3, без сжатия 4,
+        /// двухбитные ТС 5, используется 6, float для всех 7, float 8), резерв, два адаптивных
+        /// алгоритма (признаки, 3 резерва, 4 значения, маска, резерв), два периодических (время,
+        /// маска), два канала ТИ (5 номеров, резерв, маска), 5 номеров ТИ, резерв, маски фона,
+        /// команд 100 и 101, коэффициент, название (16)
+        /// </summary>
+        public virtual void PackGroup(TGroup_descriptor group)
+        {
+            _bytes.AddRange(BitConverter.GetBytes((ushort)((group.type & 3) | (group.sign & 1) << 2 | (group.use_float_to_transmit & 1) << 3 | (group.not_copmress_algoritm & 1) << 4
+                | (group.use_2bit_TC & 1) << 5 | (group.gruop_in_use & 1) << 6 | (group.float_for_everyone_param & 1) << 7 | (group.float_ & 1) << 8)));
+            _bytes.AddRange(new byte[2]);
+            for (int i = 0; i < Encm3V5Constants.adaptive_group_algoritm; i++)
+            {
+                var a = group.adaptive_algoritm != null && i < group.adaptive_algoritm.Count ? group.adaptive_algoritm[i] : new Tadaptive_algoritm();
+                _bytes.Add((byte)((a.absolut_adaptiv_algoritm & 1) | (a.relative_adaptiv_algoritm & 1) << 1 | (a.limit_adaptiv_algoritm & 1) << 2));
+                _bytes.AddRange(new byte[3]);
+                bool isFloat = group.float_ != 0;
+                _bytes.AddRange(isFloat ? BitConverter.GetBytes(a.delta_absolut_f) : BitConverter.GetBytes(a.delta_absolut_l));
+                _bytes.AddRange(isFloat ? BitConverter.GetBytes(a.delta_relative_f) : BitConverter.GetBytes(a.delta_relative_l));
+                _bytes.AddRange(isFloat ? BitConverter.GetBytes(a.upper_bound_f) : BitConverter.GetBytes(a.upper_bound_l));
+                _bytes.AddRange(isFloat ? BitConverter.GetBytes(a.lower_bound_f) : BitConverter.GetBytes(a.lower_bound_l));
+                PackChannelMask(a.mask);
+                _bytes.AddRange(new byte[2]);
+            }
+            for (int i = 0; i < Encm3V5Constants.periodic_group_algoritm; i++)
+            {
+                var p = group.periodic_algoritm != null && i < group.periodic_algoritm.Count ? group.periodic_algoritm[i] : new Tperiodic_algoritm();
+                _bytes.AddRange(BitConverter.GetBytes(p.time_transmit));
+                PackChannelMask(p.mask);
+            }
+            for (int i = 0; i < 2; i++)
+            {
+                var c = group.chanel_TI != null && i < group.chanel_TI.Count ? group.chanel_TI[i] : new Tchanel_TI();
+                PackByteTable(c.TI, 5, 0);
+                _bytes.Add(0);
+                PackChannelMask(c.mask);
+            }
+            PackByteTable(group.TI, 5, 0);
+            _bytes.Add(0);
+            PackChannelMask(group.mask_background);
+            PackChannelMask(group.mask100);
+            PackChannelMask(group.mask101);
+            _bytes.AddRange(BitConverter.GetBytes(group.K));
+            _bytes.AddRange(EncodingStringToArray(group.string_group_descriptor, Encm3V5Constants.string_group_descriptor_max_length, false));
+        }
+
+        public virtual TGroup_descriptor UnPackGroup()
+        {
+            var group = new TGroup_descriptor();
+            ushort value = _reader.ReadUInt16();
+            group.type = (byte)(value & 3);
+            group.sign = (byte)((value >> 2) & 1);
+            group.use_float_to_transmit = (byte)((value >> 3) & 1);
+            group.not_copmress_algoritm = (byte)((value >> 4) & 1);
+            group.use_2bit_TC = (byte)((value >> 5) & 1);
+            group.gruop_in_use = (byte)((value >> 6) & 1);
+            group.float_for_everyone_param = (byte)((value >> 7) & 1);
+            group.float_ = (byte)((value >> 8) & 1);
+            _reader.ReadUInt16();
+            group.adaptive_algoritm = new List<Tadaptive_algoritm>();
+            for (int i = 0; i < Encm3V5Constants.adaptive_group_algoritm; i++)
+            {
+                byte flags = _reader.ReadByte();
+                var a = new Tadaptive_algoritm { absolut_adaptiv_algoritm = (byte)(flags & 1), relative_adaptiv_algoritm = (byte)((flags >> 1) & 1), limit_adaptiv_algoritm = (byte)((flags >> 2) & 1), mask = new List<byte>() };
+                _reader.ReadBytes(3);
+                if (group.float_ != 0)
+                {
+                    a.delta_absolut_f = _reader.ReadSingle();
+                    a.delta_relative_f = _reader.ReadSingle();
+                    a.upper_bound_f = _reader.ReadSingle();
+                    a.lower_bound_f = _reader.ReadSingle();
+                }
+                else
+                {
+                    a.delta_absolut_l = _reader.ReadUInt32();
+                    a.delta_relative_l = _reader.ReadUInt32();
+                    a.upper_bound_l = _reader.ReadUInt32();
+                    a.lower_bound_l = _reader.ReadUInt32();
+                }
+                UnPackChannelMask(a.mask, _reader.ReadUInt16());
+                _reader.ReadUInt16();
+                group.adaptive_algoritm.Add(a);
+            }
+            group.periodic_algoritm = new List<Tperiodic_algoritm>();
+            for (int i = 0; i < Encm3V5Constants.periodic_group_algoritm; i++)
+            {
+                var p = new Tperiodic_algoritm { time_transmit = _reader.ReadUInt16(), mask = new List<byte>() };
+                UnPackChannelMask(p.mask, _reader.ReadUInt16());
+                group.periodic_algoritm.Add(p);
+            }
+            group.chanel_TI = new List<Tchanel_TI>();
+            for (int i = 0; i < 2; i++)
+            {
+                var c = new Tchanel_TI { TI = _reader.ReadBytes(5).ToList(), mask = new List<byte>() };
+                _reader.ReadByte();
+                UnPackChannelMask(c.mask, _reader.ReadUInt16());
+                group.chanel_TI.Add(c);
+            }
+            group.TI = _reader.ReadBytes(5).ToList();
+            _reader.ReadByte();
+            group.mask_background = new List<byte>();
+            UnPackChannelMask(group.mask_background, _reader.ReadUInt16());
+            group.mask100 = new List<byte>();
+            UnPackChannelMask(group.mask100, _reader.ReadUInt16());
+            group.mask101 = new List<byte>();
+            UnPackChannelMask(group.mask101, _reader.ReadUInt16());
+            group.K = _reader.ReadSingle();
+            group.string_group_descriptor = GetStringFromArray(_reader.ReadBytes(Encm3V5Constants.string_group_descriptor_max_length));
+            return group;
         }
 
         #endregion
@@ -1759,6 +2045,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         /// </summary>
         public virtual void UnPackHeapStructures()
         {
+            // The heap was read before the sections (UnPackHeap); its area is passed here.
+            _reader.ReadBytes(Encm3V5Constants.max_heap_length(Version));
             UnPackHeapStringsDevicesDescription();
             UnPackHeapGooseSubscribers();
             UnPackHeapIec103Devices();
@@ -1866,14 +2154,12 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackParametersTs()
         {
-            PackConvertTable(_model.convert_table_TC);
-            PackValue(_bytes, _model.convert_table_TC_V13, typeof(Tconvert_table_TC));
+            PackConvertTable(_model.convert_table_TC, Encm3V5Constants.max_TC_parameters);
         }
 
         public virtual void UnPackParametersTs()
         {
-            _model.convert_table_TC = UnPackConvertTable();
-            _model.convert_table_TC_V13 = (Tconvert_table_TC)UnPackValue(_reader, typeof(Tconvert_table_TC));
+            _model.convert_table_TC = UnPackConvertTable(Encm3V5Constants.max_TC_parameters);
         }
 
         /// <summary>
@@ -1932,20 +2218,25 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         /// </summary>
         public virtual void PackParametersTu()
         {
-            PackValue(_bytes, _model.convert_table_TU, typeof(Tconvert_table_TU));
-            PackValue(_bytes, _model.convert_table_TU_ON, typeof(Tconvert_table_TU_V2));
-            PackValue(_bytes, _model.convert_table_TU_OFF, typeof(Tconvert_table_TU_V2));
-            PackChannelMasks(_model.TU_ON_chanels_mask);
-            PackChannelMasks(_model.TU_OFF_chanels_mask);
+            // From V03 a table for ON and one for OFF, before one table
+            if (Version >= Encm3V5Version.V03)
+            {
+                PackTuTable(_model.convert_table_TU_ON);
+                PackTuTable(_model.convert_table_TU_OFF);
+            }
+            else
+                PackTuTable(_model.convert_table_TU);
         }
 
         public virtual void UnPackParametersTu()
         {
-            _model.convert_table_TU = (Tconvert_table_TU)UnPackValue(_reader, typeof(Tconvert_table_TU));
-            _model.convert_table_TU_ON = (Tconvert_table_TU_V2)UnPackValue(_reader, typeof(Tconvert_table_TU_V2));
-            _model.convert_table_TU_OFF = (Tconvert_table_TU_V2)UnPackValue(_reader, typeof(Tconvert_table_TU_V2));
-            _model.TU_ON_chanels_mask = UnPackChannelMasks();
-            _model.TU_OFF_chanels_mask = UnPackChannelMasks();
+            if (Version >= Encm3V5Version.V03)
+            {
+                _model.convert_table_TU_ON = UnPackTuTableV2();
+                _model.convert_table_TU_OFF = UnPackTuTableV2();
+            }
+            else
+                _model.convert_table_TU = UnPackTuTable();
         }
 
         public virtual void PackSnmpTraps()
@@ -1967,14 +2258,18 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         /// </summary>
         public virtual void PackCoeff()
         {
-            PackValue(_bytes, _model.indexKoeff_TI_parameters, typeof(List<byte>));
-            PackValue(_bytes, _model.Koeff, typeof(List<float>));
+            // Coefficient number of each TI (byte), then koeffCount coefficients (float)
+            PackByteTable(_model.indexKoeff_TI_parameters, Encm3V5Constants.max_TI_parameters, 0xFF);
+            for (int i = 0; i < Encm3V5Constants.koeffCount; i++)
+                _bytes.AddRange(_model.Koeff != null && i < _model.Koeff.Count ? BitConverter.GetBytes(_model.Koeff[i]) : new byte[] { 0xFF, 0xFF, 0xFF, 0xFF });
         }
 
         public virtual void UnPackCoeff()
         {
-            _model.indexKoeff_TI_parameters = (List<byte>)UnPackValue(_reader, typeof(List<byte>));
-            _model.Koeff = (List<float>)UnPackValue(_reader, typeof(List<float>));
+            _model.indexKoeff_TI_parameters = _reader.ReadBytes(Encm3V5Constants.max_TI_parameters).ToList();
+            _model.Koeff = new List<float>();
+            for (int i = 0; i < Encm3V5Constants.koeffCount; i++)
+                _model.Koeff.Add(_reader.ReadSingle());
         }
 
         #endregion
@@ -1996,8 +2291,6 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         /// </summary>
         public virtual void UnPackIec61850()
         {
-            ReadTrailer();
-            _reader.BaseStream.Position = _iec61850startOffset;
             if (_reader.ReadByte() == 0)
             {
                 _model.Iec61850 = null;
