@@ -44,14 +44,45 @@ namespace PeldeZa.Devices
             SendCurrentCommand();
         }
 
+        /// <summary>
+        /// The commands that carry data (password, settings records, serial number, MAC
+        /// addresses, quartz frequency, firmware, activation) go with it; the rest go bare.
+        /// </summary>
         protected override void SendSpecificCommand()
         {
-            if (StackCommands[0] == (byte)EncsStatic.EncsCommand.WriteFrequencyQuartz)
+            switch ((EncsStatic.EncsCommand)StackCommands[0])
             {
-                SendCommand(StackCommands[0], BitConverter.GetBytes(frequencyQuartz).Take(4).ToArray());
-                return;
+                case EncsStatic.EncsCommand.Password:
+                    SendPasswordCommand();
+                    break;
+                case EncsStatic.EncsCommand.CryptUnlockProgr:
+                    SendCryptUnlockProgrCommand();
+                    break;
+                case EncsStatic.EncsCommand.WriteSettings:
+                    SendWriteSettingsCommand();
+                    break;
+                case EncsStatic.EncsCommand.WriteSerialNumber:
+                    SendWriteSerialNumberCommand();
+                    break;
+                case EncsStatic.EncsCommand.WriteMacAddress:
+                    SendWriteMacAddressCommand();
+                    break;
+                case EncsStatic.EncsCommand.WriteMacAddress2:
+                    SendWriteMacAddress2Command();
+                    break;
+                case EncsStatic.EncsCommand.WriteFrequencyQuartz:
+                    SendCommand(StackCommands[0], BitConverter.GetBytes(frequencyQuartz).Take(4).ToArray());
+                    break;
+                case EncsStatic.EncsCommand.UpdateFirmware:
+                    SendUpdateFirmwareCommand();
+                    break;
+                case EncsStatic.EncsCommand.Activate:
+                    SendActivateCommand();
+                    break;
+                default:
+                    base.SendSpecificCommand();
+                    break;
             }
-            base.SendSpecificCommand();
         }
 
         protected override void AnalyzeSpecificCommand(EncsCommand command)

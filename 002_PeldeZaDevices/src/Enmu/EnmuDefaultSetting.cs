@@ -34,6 +34,12 @@ namespace PeldeZa.Devices.Enmu
         {
             var model = GetDefaultModel();
             model.deviceInfo = new DeviceInfo(new DeviceVersion(8, 1, 0, (uint)version), new DeviceDate(DateTime.Now));
+            // The V01 layout has no RSTP block (V04 on): it is written as EnmuV04Parser writes a
+            // unit without RSTP settings, an empty config.
+            model.rstpcfg = model.rstpcfg ?? new TRSTPConfig();
+            // From V05 a device's IP is kept in its Ethernet block, as EnmuV05Parser puts it.
+            if (version >= EnmuVersion.V05)
+                model.heading_devices.ForEach(d => d.EthernetDevice ??= new TEthernetDevice { IP = d.IP });
 
             var bytes = EnmuDriver.CreateSerializer(version).Serialize(model);
             var hexFile = new HexFile();
