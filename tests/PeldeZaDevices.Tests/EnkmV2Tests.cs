@@ -427,6 +427,24 @@ namespace PeldeZaDevices.Tests
             }
         }
 
+        // Job 6: the diagnostic panel's read asks for the diagnostic data, then the test data,
+        // and keeps each reply as received.
+        [Fact]
+        public void Diagnostic_read_takes_the_diagnostic_then_the_test_data()
+        {
+            using (var peer = new EnkmPeer(f => Answer(f[6], new byte[] { f[6], 0xA5 })))
+            {
+                var controller = Controller(peer, new List<LogEventArgs>());
+                controller.GetDiagnosticAndTest();
+
+                WaitFor(() => controller.StackCommands.Count == 0 && peer.Requests.Count == 2);
+                Assert.Equal(new byte[] { 0x0E, 0x10 }, peer.Requests.Select(r => r[6]));
+                Assert.Empty(controller.StackCommands);
+                Assert.Equal(new byte[] { 0x0E, 0xA5 }, controller.Diagnostic.DiagnosticData.Data);
+                Assert.Equal(new byte[] { 0x10, 0xA5 }, controller.Diagnostic.TestData.Data);
+            }
+        }
+
         // Job 6: the raw terminal sends bytes as they are and hands on what comes back.
         [Fact]
         public void Terminal_sends_raw_bytes_and_passes_on_the_reply()

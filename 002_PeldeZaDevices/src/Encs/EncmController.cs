@@ -565,8 +565,10 @@ namespace PeldeZa.Devices.Encs
                         this.StopProtocol(LogMessageStatus.Error, LogMessageType.Error, String.Format(Localization.ReadDiagnosticDataErrorUncorrectAnswer));
                         break;
                     }
-                    else
-                        OnGetDiagnosticData(pack);
+                    // Each reply goes on to the next command, so the test data read follows the
+                    // diagnostic one and the last reply ends the request.
+                    OnGetDiagnosticData(pack);
+                    SendNextCommand();
                     break;
                 case EnkmStatic.EnkmCommand.GetTestData:
                     if (pack.error)
@@ -574,8 +576,8 @@ namespace PeldeZa.Devices.Encs
                         this.StopProtocol(LogMessageStatus.Error, LogMessageType.Error, String.Format(Localization.ReadDiagnosticDataErrorUncorrectAnswer));
                         break;
                     }
-                    else
-                        OnGetTestData(pack);
+                    OnGetTestData(pack);
+                    SendNextCommand();
                     break;
                 case EnkmStatic.EnkmCommand.GetLogData:
                     if (pack.error)
