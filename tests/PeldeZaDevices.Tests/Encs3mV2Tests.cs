@@ -77,7 +77,8 @@ namespace PeldeZaDevices.Tests
         }
 
         // Job 3: the image of each version reads into a model and writes back to the same bytes,
-        // at the version's ConfigurationLength.
+        // at the version's ConfigurationLength (the V2 chain from V4 on packs its heap through a
+        // WPF message box, so only V3 of it runs here).
         [Theory]
         [InlineData(false, 3)]
         [InlineData(true, 29)]
@@ -92,6 +93,12 @@ namespace PeldeZaDevices.Tests
             var bytes = Serializer(driver).Serialize(model);
             Assert.Equal(driver.ConfigurationLength, bytes.Length);
             Assert.Equal(image, bytes);
+            // From version 15 on the parsers read the TU table as ON and OFF tables.
+            if (version >= 15)
+            {
+                Assert.Equal(2048, model.convert_table_TU_ON.convert_adress_TU.Count);
+                Assert.Equal(2048, model.convert_adress_table.reserv_convert_adress_TU_OFF.convert_adress_TU.Count);
+            }
         }
 
         // Job 3: a project is saved as the model's JSON (Encs3mV2ViewModel.GetJsonStream) and
