@@ -22,6 +22,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             // GPRS comes before the version's list of steps, which does not name it (v02 on).
             InitGprs();
             InitList();
+            // The TU channel masks (written from V19) stand beside the TU table, which the v03
+            // list lays out anew without them.
+            if (_model.TU_ON_chanels_mask == null)
+                InitTuChannelMasks();
             return _model;
         }
 
@@ -251,6 +255,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             _model.convert_table_TU = new Tconvert_table_TU { convert_adress_TU = new List<Tconvert_adress_TU>() };
             for (int i = 0; i < Encm3V5Constants.max_TU_parameters; i++)
                 _model.convert_table_TU.convert_adress_TU.Add(new Tconvert_adress_TU { lokal_adr = (ushort)i, adress_TU = (ushort)i });
+            InitTuChannelMasks();
+        }
+
+        public virtual void InitTuChannelMasks()
+        {
             _model.TU_ON_chanels_mask = new List<List<byte>>();
             _model.TU_OFF_chanels_mask = new List<List<byte>>();
             for (int i = 0; i < Encm3V5Constants.max_TU_parameters; i++)
