@@ -1,7 +1,8 @@
 namespace PeldeZa.Devices.Encs.Encs3m.Model
 {
     /// <summary>
-    /// Firmware version V1 layout, with a configuration image of 55244 bytes, 732 more than V0.
+    /// Firmware version V1 layout, with a configuration image of 55240 bytes, 728 more than V0:
+    /// UARTs +20 (32-bit baud rate), two 18-byte UDP ports +36, 240 device slots of 22 bytes +672.
     /// </summary>
     public class Encs3mV1Driver : Encs3mDriver
     {
@@ -16,7 +17,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
         /// </summary>
         public override int ConfigurationLength
         {
-            get { return 55244; }
+            get { return 55240; }
         }
 
 
