@@ -1,0 +1,49 @@
+using System.IO;
+using System.Linq;
+using Bradalia.Common.Iec61850.Cid;
+using Xunit;
+
+namespace PeldeZaDevices.Tests
+{
+    public class SclImportTests
+    {
+        private const string Scl =
+            "<SCL xmlns=\"http://www.iec.ch/61850/2003/SCL\">" +
+            "<Communication><SubNetwork name=\"S1\"><ConnectedAP iedName=\"IED1\" apName=\"AP1\">" +
+            "<Address><P type=\"IP\">10.0.0.5</P><P type=\"OSI-TSEL\">0001</P></Address>" +
+            "<GSE ldInst=\"LD0\" cbName=\"gcb1\"><Address><P type=\"MAC-Address\">01-0C-CD-01-00-01</P>" +
+            "<P type=\"APPID\">3001</P><P type=\"VLAN-PRIORITY\">4</P></Address></GSE>" +
+            "</ConnectedAP></SubNetwork></Communication>" +
+            "<IED name=\"IED1\"><AccessPoint name=\"AP1\"><Server><Authentication/><LDevice inst=\"LD0\">" +
+            "<LN0 lnClass=\"LLN0\" inst=\"\" lnType=\"LLN0_T\">" +
+            "<DataSet name=\"ds1\"><FCDA ldInst=\"LD0\" prefix=\"\" lnClass=\"GGIO\" lnInst=\"1\" doName=\"Ind1\" daName=\"stVal\" fc=\"ST\"/>" +
+            "<FCDA ldInst=\"LD0\" prefix=\"\" lnClass=\"GGIO\" lnInst=\"1\" doName=\"Ind1\" daName=\"q\" fc=\"ST\"/></DataSet>" +
+            "<GSEControl name=\"gcb1\" datSet=\"ds1\" confRev=\"2\" appID=\"IED1LD0/gcb1\"/>" +
+            "</LN0><LN lnClass=\"GGIO\" inst=\"1\" lnType=\"GGIO_T\" prefix=\"\"/>" +
+            "</LDevice></Server></AccessPoint></IED>" +
+            "<DataTypeTemplates><LNodeType id=\"LLN0_T\" lnClass=\"LLN0\"/>" +
+            "<LNodeType id=\"GGIO_T\" lnClass=\"GGIO\"><DO name=\"Ind1\" type=\"SPS_T\"/></LNodeType>" +
+            "<DOType id=\"SPS_T\" cdc=\"SPS\"><DA name=\"stVal\" fc=\"ST\" bType=\"BOOLEAN\"/><DA name=\"q\" fc=\"ST\" bType=\"Quality\"/></DOType>" +
+            "</DataTypeTemplates></SCL>";
+
+        // Job 8: importing a CID file for a GOOSE subscription gives each GOOSE control block with
+        // its network address and the values of its data set.
+        [Fact]
+        public void Cid_import_gives_the_goose_blocks_with_address_and_data_set()
+        {
+            var gooses = new Enip2MCidImporter().LoadGooses(new StringReader(Scl)).ToList();
+
+            var goose = Assert.Single(gooses);
+            Assert.Equal("IED1", goose.IedName);
+            Assert.Equal("gcb1", goose.Name);
+            Assert.Equal("IED1LD0/gcb1", goose.Identifier);
+            Assert.Equal("LLN0$ds1", goose.DatasetPath);
+            Assert.Equal(2u, goose.ConfRev);
+            Assert.Equal("01-0C-CD-01-00-01", goose.MacAddress);
+            Assert.Equal(0x3001, goose.AppId);
+            Assert.Equal(4, goose.VlanPriority);
+            Assert.Equal(new[] { "stVal", "q" }, goose.DataUnits.Select(u => u.DataAttributeName));
+            Assert.All(goose.DataUnits, u => Assert.Equal("SPS", u.DataObjectTypeCdc));
+        }
+    }
+}
