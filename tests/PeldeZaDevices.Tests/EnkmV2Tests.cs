@@ -36,7 +36,7 @@ namespace PeldeZaDevices.Tests
         private static EnkmV2Model FilledModel(EnkmV2Driver driver)
         {
             var model = DefaultModel(driver, out _);
-            model.string_of_location = "Substation 7";
+            model.string_of_location = "Подстанция 7";
             model.shift_from_UTC = -180;
             model.Ping.enable_PING = 1;
             model.Ping.ping_time = 10;
@@ -138,7 +138,7 @@ namespace PeldeZaDevices.Tests
             var model = (EnkmV2Model)driver.GetDeviceModel(image);
             Assert.Equal(image, serializer.Serialize(model));
 
-            Assert.Equal("Substation 7", model.string_of_location);
+            Assert.Equal("Подстанция 7", model.string_of_location);
             Assert.Equal(-180, model.shift_from_UTC);
             Assert.Equal("AT+CSQ", model.Commands.Single().command_send);
             Assert.Equal(2, model.Commands.Single().select_next_state.Count);
@@ -343,7 +343,7 @@ namespace PeldeZaDevices.Tests
 
         // Job 6: settings go to the unit in 128-byte blocks with the 4-byte flash checksum after
         // them, and come back whole when the checksum holds; a unit whose checksum does not
-        // match gives no settings.
+        // match gives no settings, a blank unit's marker passes.
         [Fact]
         public void Settings_write_and_read_back_in_blocks_with_the_flash_checksum()
         {
@@ -376,6 +376,14 @@ namespace PeldeZaDevices.Tests
                 badReader.ReadSettings();
                 Assert.True(WaitFor(() => { lock (log) return log.Any(l => l.Status == LogMessageStatus.Request && l.Type == LogMessageType.Error); }));
                 Assert.Null(read);
+
+                // A unit never written holds a marker in place of the checksum; its flash is read.
+                BitConverter.GetBytes(0xDEADBEECu).CopyTo(flash, image.Length);
+                var blankReader = Controller(peer, new List<LogEventArgs>());
+                blankReader.ReadSettingsEvent += (o, e) => read = (byte[])e.Object;
+                blankReader.ReadSettings();
+                Assert.True(WaitFor(() => read != null));
+                Assert.Equal(flash.Take(image.Length + 4), read);
             }
         }
 
