@@ -37,7 +37,9 @@ namespace PeldeZa.Devices.Bkv
 	}
 
 	/// <summary>
-	/// ConfigurationLength is the size in bytes of this version's binary settings image.
+	/// ConfigurationLength is the size in bytes of this version's settings image as the unit holds
+	/// it: the serializer's layout and the unit's 4-byte closing word after it (the last record of
+	/// the factory records).
 	/// </summary>
 	public class BkvV00Driver : BkvDriver
 	{

@@ -13,10 +13,11 @@ namespace PeldeZa.Devices.Bkv
         public override BkvVersion Version => BkvVersion.V02;
 
         /// <summary>
-        /// Byte size of the V02 settings image. Derived drivers override this whenever their layout
+        /// Byte size of the V02 settings image: the 752-byte layout and the unit's 4-byte closing
+        /// word, as the factory records end. Derived drivers override this whenever their layout
         /// grows.
         /// </summary>
-        public override int ConfigurationLength => 752;
+        public override int ConfigurationLength => 756;
 
         /// <summary>
         /// Derived drivers that do not override this method inherit this initializer as well.

@@ -12,10 +12,10 @@ namespace PeldeZa.Devices.Bkv
         public override BkvVersion Version => BkvVersion.V03;
 
         /// <summary>
-        /// Byte size of the V03 settings image. It has to match what BkvV03Serializer writes and
-        /// what BkvV03DefaultSetting holds.
+        /// Byte size of the V03 settings image: what BkvV03Serializer writes (752 bytes) and the
+        /// unit's 4-byte closing word, as BkvV03DefaultSetting holds it.
         /// </summary>
-        public override int ConfigurationLength => 752;
+        public override int ConfigurationLength => 756;
 
         public override BkvBinarySerializer CreateSettingsSerializer()
         {

@@ -11,7 +11,7 @@ namespace PeldeZa.Devices.Bkv
     {
         public override BkvVersion Version => BkvVersion.V04;
 
-        public override int ConfigurationLength => 756;
+        public override int ConfigurationLength => 760;
 
         public override BkvInitializer CreateSettingsInitializer()
         {
