@@ -126,6 +126,42 @@ namespace PeldeZaDevices.Tests
             }
         }
 
+        // Job 6: a reply is taken only for the command in flight; the unit may set the top bit of
+        // the code, and a reply for another command is passed over.
+        [Fact]
+        public void Only_the_reply_to_the_command_in_flight_is_taken_top_bit_or_not()
+        {
+            var settings = new AsduSettings(1, 2, 2, 3);
+            using (var unit = new Iec104Unit(settings))
+            {
+                unit.Answer = request => new[]
+                {
+                    Answer(settings, 9, 111u),          // another command's reply
+                    Answer(settings, 0x87, 222u)        // the serial number, top bit set
+                };
+
+                var controller = new Encs104(new IEC104(settings, new Iec104Settings()));
+                controller.tcpIPConnection.IPAddress = "127.0.0.1";
+                controller.tcpIPConnection.Port = unit.Port;
+                var identified = new BlockingCollection<DeviceInformation>();
+                controller.ReadSerialNumberEvent += (o, e) => identified.Add((DeviceInformation)e.Object);
+
+                controller.ReadSerialNumber();
+
+                Assert.True(identified.TryTake(out var information, 5000));
+                Assert.Equal(222u, information.serialNumber);
+                Assert.False(identified.TryTake(out _, 500));
+                controller.Disconnect();
+            }
+        }
+
+        private static Asdu Answer(AsduSettings settings, uint command, uint serial)
+        {
+            var data = BitConverter.GetBytes(serial).Concat(new byte[16]).ToArray();
+            return new Asdu(settings, Asdu.TypeIdentification.BrameNiaCommand,
+                new CaseOfTransmition(Asdu.CaseOfTransmitionEnum.ActivationTerminate), command, data);
+        }
+
         private static Asdu Reply(AsduSettings settings, Asdu request, byte[] data,
             Asdu.CaseOfTransmitionEnum cot = Asdu.CaseOfTransmitionEnum.ActivationTerminate)
         {
