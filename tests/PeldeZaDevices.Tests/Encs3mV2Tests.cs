@@ -64,6 +64,20 @@ namespace PeldeZaDevices.Tests
             Assert.Null(DevicesHelper.InitDriver(new DeviceInfo(new DeviceVersion(3, 20, 0, 20), DevicesHelper.DeviceID_Encs3mV2)));
         }
 
+        // Job 1: the flasher re-picks the driver from the identified firmware through the current
+        // driver: the V2 drivers from microprogram version 10, the V3 drivers from 30.
+        [Fact]
+        public void Driver_InitDriver_follows_the_identified_firmware()
+        {
+            var v2 = Encs3mV2Driver.GetDriver(Encs3mV2Version.V02);
+            var v3 = Encs3mV3Driver.GetDriver(Encs3mV2Version.V32);
+            Assert.IsType<Encs3mV2V12Driver>(v2.InitDriver(new DeviceVersion(3, 10, 0, 12)));
+            Assert.Null(v2.InitDriver(new DeviceVersion(3, 9, 0, 12)));
+            Assert.IsType<Encs3mV3V29Driver>(v3.InitDriver(new DeviceVersion(3, 0x1E, 6, 29)));
+            Assert.Null(v3.InitDriver(new DeviceVersion(3, 29, 6, 29)));
+            Assert.Null(v3.InitDriver(new DeviceVersion(4, 0x1E, 6, 29)));
+        }
+
         // Job 2: the default configuration reads into a model of the version (V2 ships its image,
         // V3 writes its initializer's model).
         [Theory]
