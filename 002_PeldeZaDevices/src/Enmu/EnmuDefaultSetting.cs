@@ -34,9 +34,14 @@ namespace PeldeZa.Devices.Enmu
         {
             var model = GetDefaultModel();
             model.deviceInfo = new DeviceInfo(new DeviceVersion(8, 1, 0, (uint)version), new DeviceDate(DateTime.Now));
-            // The V01 layout has no RSTP block (V04 on): it is written as EnmuV04Parser writes a
-            // unit without RSTP settings, an empty config.
-            model.rstpcfg = model.rstpcfg ?? new TRSTPConfig();
+            // The V01 layout has no RSTP block (V04 on): an empty config with its two blank port
+            // records (missing records would be written as 0xFF and read back as ports).
+            if (model.rstpcfg == null)
+            {
+                model.rstpcfg = new TRSTPConfig();
+                model.rstpcfg.portConfig.Add(new TRSTPPortConfig());
+                model.rstpcfg.portConfig.Add(new TRSTPPortConfig());
+            }
             // From V05 a device's IP is kept in its Ethernet block, as EnmuV05Parser puts it.
             if (version >= EnmuVersion.V05)
                 model.heading_devices.ForEach(d => d.EthernetDevice ??= new TEthernetDevice { IP = d.IP });
