@@ -273,8 +273,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         public virtual void UnPackHeapStructures()
         {
             DebugByteReader(_reader, "UnPackHeapStructures");
-            // The heap length depends on the firmware version, so the stream position after this
-            // read depends on Version too.
+            // The heap starts at HeapOffset; the space between the fixed sections and it is
+            // reserved fill. Its length depends on the firmware version.
+            _reader.BaseStream.Position = HeapOffset;
             _model.heap = new List<byte>(_reader.ReadBytes((int)Encs3mEXConstants.max_heap_length(Version)));
             // These three steps must run in this order, because the descriptions start wherever
             // the first two left _heapOffset.

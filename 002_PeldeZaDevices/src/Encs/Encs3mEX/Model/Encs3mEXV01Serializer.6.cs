@@ -572,6 +572,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 			_model.heap.Clear();
 			_model.heap.AddRange(_heapClass.GetBytes());
 			PackHeapDeviceDescriptions();
+			// The heap is written at HeapOffset; the space up to it is reserved (0xFF).
+			if (_bytes.Count < HeapOffset)
+				_bytes.AddRangeMask(HeapOffset - _bytes.Count, (byte)0xff);
 			if (_model.heap.Count < Encs3mEXConstants.max_heap_length(Version))
 			{
 				_bytes.AddRange(_model.heap.ToArray());

@@ -242,7 +242,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         {
             DebugByteReader(_reader, "UnPackHeapStructures");
             // The raw heap block is only skipped here. The structures below are parsed from
-            // _model.heap, which UnPackHeap filled earlier.
+            // _model.heap, which UnPackHeap filled earlier. The heap starts at HeapOffset.
+            _reader.BaseStream.Position = HeapOffset;
             _reader.ReadBytes((int)Encs3mEXConstants.max_heap_length(Version));
             UnPackHeapGooseSubscribers();
             UnPackHeapIec61850Clients();

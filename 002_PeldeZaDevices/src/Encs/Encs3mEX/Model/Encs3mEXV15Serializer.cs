@@ -374,7 +374,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             DebugByteReader(_reader, "UnPackHeapStructures");
 
             // The skip length depends on Version, so it must match the heap size written for this
-            // layout.
+            // layout. The heap starts at HeapOffset.
+            _reader.BaseStream.Position = HeapOffset;
             _reader.ReadBytes((int)Encs3mEXConstants.max_heap_length(Version));
 
             UnPackHeapStructuresDevices();
