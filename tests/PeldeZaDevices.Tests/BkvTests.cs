@@ -101,9 +101,9 @@ namespace PeldeZaDevices.Tests
 
         private static readonly AsduSettings Asdu104 = new AsduSettings(1, 2, 2, 3);
 
-        private static Asdu Reply(Asdu request, Asdu.CaseOfTransmitionEnum cot, byte[] data, bool negative = false)
+        private static Asdu Reply(Asdu request, Asdu.CaseOfTransmitionEnum cot, byte[] data)
         {
-            return new Asdu(Asdu104, Asdu.TypeIdentification.C_WS_NA_2, new CaseOfTransmition(cot, negative), request.ObjectAddress, data);
+            return new Asdu(Asdu104, Asdu.TypeIdentification.C_WS_NA_2, new CaseOfTransmition(cot), request.ObjectAddress, data);
         }
 
         // The serial-number answer: serial, firmware, settings version and time, hardware.
@@ -117,7 +117,6 @@ namespace PeldeZaDevices.Tests
         {
             // As DevicesFlasherView makes it, pointed at the peer by its connection settings.
             var controller = new Bkv104(new IEC104(Asdu104, new Iec104Settings()));
-            controller.asduSettings = Asdu104;
             controller.tcpIPConnection.IPAddress = "127.0.0.1";
             controller.tcpIPConnection.Port = unit.Port;
             return controller;
@@ -150,6 +149,7 @@ namespace PeldeZaDevices.Tests
                 Assert.Equal(DevicesHelper.DeviceID_Encs2, information.deviceId);
                 Assert.Equal(firmware.ToString(), information.firmwareVersion.ToString());
                 Assert.Equal(2024u, information.serialNumber);
+                Assert.Equal(3u, information.hardwareVersion);
                 Assert.Equal(1, information.activateOptions);
                 controller.Disconnect();
             }
@@ -230,6 +230,20 @@ namespace PeldeZaDevices.Tests
                 Assert.Equal(before.Year % 100, time[6]);
                 Assert.True(unit.Closed.Wait(5000));
             }
+        }
+
+        // Job 6: error parsing: a unit's 4-byte error code is shown in hex, and codes 1, 2 and 4
+        // (authorization, CRC, version mismatch) have their own text; any other is unknown.
+        [Fact]
+        public void Error_codes_of_the_unit_are_named()
+        {
+            var controller = new Bkv104(new IEC104(Asdu104, new Iec104Settings()));
+            Assert.Equal("1f", controller.ParseError(0x1F));
+            var known = new[] { 1u, 2u, 4u }.Select(controller.AnalyzeError).ToList();
+            var unknown = controller.AnalyzeError(3);
+            Assert.Equal(3, known.Distinct().Count());
+            Assert.DoesNotContain(unknown, known);
+            Assert.Equal(unknown, controller.AnalyzeError(0x0104));
         }
 
         // Job 7: the NTP diagnostic panel's request: a version 4 client request to the address
