@@ -2163,58 +2163,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         }
 
         /// <summary>
-        /// Таблица адресов: число записей, затем у каждой адрес (2 байта) и маска каналов (16 бит)
-        /// </summary>
-        protected void PackConvertTable(Tconvert_table table)
-        {
-            var entries = table?.convert_adress_mask ?? new List<Tconvert_adress_mask>();
-            _bytes.AddRange(BitConverter.GetBytes((ushort)entries.Count));
-            foreach (var entry in entries)
-            {
-                _bytes.AddRange(BitConverter.GetBytes(entry.adress));
-                PackChannelMask(entry.mask);
-            }
-        }
-
-        protected Tconvert_table UnPackConvertTable()
-        {
-            var table = new Tconvert_table();
-            int count = _reader.ReadUInt16();
-            for (int i = 0; i < count; i++)
-            {
-                var entry = new Tconvert_adress_mask { adress = _reader.ReadUInt16() };
-                UnPackChannelMask(entry.mask, _reader.ReadUInt16());
-                table.convert_adress_mask.Add(entry);
-            }
-            return table;
-        }
-
-        /// <summary>
-        /// Маски каналов команд: число, затем по 16 бит на команду
-        /// </summary>
-        protected void PackChannelMasks(List<List<byte>> masks)
-        {
-            masks = masks ?? new List<List<byte>>();
-            _bytes.AddRange(BitConverter.GetBytes((ushort)masks.Count));
-            foreach (var mask in masks)
-                PackChannelMask(mask);
-        }
-
-        protected List<List<byte>> UnPackChannelMasks()
-        {
-            var masks = new List<List<byte>>();
-            int count = _reader.ReadUInt16();
-            for (int i = 0; i < count; i++)
-            {
-                var mask = new List<byte>();
-                UnPackChannelMask(mask, _reader.ReadUInt16());
-                masks.Add(mask);
-            }
-            return masks;
-        }
-
-        /// <summary>
-        /// Таблицы ТУ (старая и ВКЛ/ОТКЛ) и маски каналов команд
+        /// Таблицы ТУ (одна до V03, затем ВКЛ и ОТКЛ)
         /// </summary>
         public virtual void PackParametersTu()
         {
