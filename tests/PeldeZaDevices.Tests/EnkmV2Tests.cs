@@ -409,6 +409,23 @@ namespace PeldeZaDevices.Tests
             }
         }
 
+        // Job 6: a unit that refuses a command (error flag in its reply) ends the request with an
+        // error in the log.
+        [Fact]
+        public void Refused_command_ends_the_request_with_an_error()
+        {
+            using (var peer = new EnkmPeer(f => f[6] == 1 ? InformationAnswer(Firmware(EnkmV2Version.V02)) : Answer(f[6], new byte[0], error: true)))
+            {
+                var log = new List<LogEventArgs>();
+                var controller = Controller(peer, log);
+                controller.EnableThroughMode();
+
+                Assert.True(WaitFor(() => { lock (log) return log.Any(l => l.Status == LogMessageStatus.Error && l.Type == LogMessageType.Error); }));
+                Assert.True(WaitFor(() => controller.StackCommands.Count == 0));
+                Assert.Equal(new byte[] { 1, 7 }, peer.Requests.Select(r => r[6]));
+            }
+        }
+
         // Job 6: the journal is asked for with 0 (init), then with 1 while the unit sends data,
         // and is cut into 20-byte records once the unit says it is ready.
         [Fact]
