@@ -59,6 +59,11 @@ namespace ConnectionProtocols.Tests
             Assert.Equal(Asdu.CaseOfTransmitionEnum.Activation, back.COT.COT);
             Assert.Equal(time, new Timestamp56Bit(back.Data).DateTime);
 
+            // A two-byte cause (IEC 104) keeps the negative bit of a refused command.
+            var refused = new Asdu(new AsduSettings { COTLength = 2 }, Asdu.TypeIdentification.SynchronizationCommand,
+                new CaseOfTransmition(Asdu.CaseOfTransmitionEnum.ActivationConfirm, true), new Timestamp56Bit(time).GetBytes());
+            Assert.True(new Asdu(new AsduSettings { COTLength = 2 }, refused.GetBytes()).COT.Negative);
+
             // Two single points, spontaneous: IOA 5 = ON, IOA 6 = OFF and invalid.
             var points = new Asdu(settings, new byte[] { 0x01, 0x02, 0x03, 0x01, 0x05, 0x00, 0x01, 0x06, 0x00, 0x80 });
             Assert.Equal(2, points.Information.Count);

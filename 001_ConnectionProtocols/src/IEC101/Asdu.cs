@@ -525,7 +525,7 @@ namespace Connection.Protocols.IEC101
                     data[i] = COT.GetByte();
                     break;
                 case 2:
-                    BitConverter.GetBytes((UInt16)COT.COT).CopyTo(data, i);
+                    BitConverter.GetBytes((UInt16)COT.GetByte()).CopyTo(data, i);
                     break;
                 default:
                     break;
