@@ -106,11 +106,11 @@ namespace PeldeZaDevices.Tests
             return new Asdu(Asdu104, Asdu.TypeIdentification.C_WS_NA_2, new CaseOfTransmition(cot), request.ObjectAddress, data);
         }
 
-        // The serial-number answer: serial, firmware, settings version and time, hardware.
-        private static byte[] SerialAnswer(uint serial, DeviceVersion firmware)
+        // The serial-number answer: serial, firmware, settings version and time, hardware word.
+        private static byte[] SerialAnswer(uint serial, DeviceVersion firmware, uint hardware)
         {
             return BitConverter.GetBytes(serial).Concat(firmware.GetBytes()).Concat(firmware.GetBytes())
-                .Concat(BitConverter.GetBytes(0u)).Concat(new byte[4]).ToArray();
+                .Concat(BitConverter.GetBytes(0u)).Concat(BitConverter.GetBytes(hardware)).ToArray();
         }
 
         private static Bkv104 Controller(Bkv104Unit unit)
@@ -179,15 +179,16 @@ namespace PeldeZaDevices.Tests
         }
 
         // Job 6: a serial-number read of firmware older than 1.8.2 (no identify command) gives the
-        // serial, firmware and settings version the unit sends and the ENCS-2 identity the code
-        // fixes for it, without asking for identify.
+        // serial, firmware and hardware word the unit sends and the ENCS-2 identity the code fixes
+        // for it, without asking for identify. The hardware word (quartz 26 MHz, 110 V, aerial
+        // 3.3 V, TCXO) is the one the production write sends back.
         [Fact]
         public void Serial_read_of_old_firmware_gives_the_fixed_identity()
         {
             using (var unit = new Bkv104Unit(Asdu104))
             {
                 var firmware = new DeviceVersion(28, 1, 8, 1);
-                unit.Answer = request => new[] { Reply(request, Asdu.CaseOfTransmitionEnum.ACTIVATION_TERMINATION, SerialAnswer(2024, firmware)) };
+                unit.Answer = request => new[] { Reply(request, Asdu.CaseOfTransmitionEnum.ACTIVATION_TERMINATION, SerialAnswer(2024, firmware, 0x59)) };
                 var controller = Controller(unit);
                 var identified = new BlockingCollection<BkvInformation>();
                 controller.ReadSerialNumberEvent += (o, e) => identified.Add((BkvInformation)e.Object);
@@ -198,6 +199,10 @@ namespace PeldeZaDevices.Tests
                 Assert.Equal(2024u, information.serialNumber);
                 Assert.Equal(firmware.ToString(), information.firmwareVersion.ToString());
                 Assert.Equal(DevicesHelper.DeviceID_Encs2, information.deviceId);
+                var hardware = (BkvHardware)information.hardware;
+                Assert.Equal(new byte[] { 1, 2, 1, 1 }, new[] { hardware.Quarz, hardware.PowerSupply, hardware.AerialPower, hardware.QuarzType });
+                Assert.Equal(BitConverter.GetBytes(0x59u), hardware.GetValue());
+                Assert.Equal("T", information.GetModificationName());
                 Assert.Equal(new uint[] { (uint)BkvCommand.READ_SERIAL_NUMBER }, unit.Requests.Select(r => r.ObjectAddress).ToArray());
                 controller.Disconnect();
             }
