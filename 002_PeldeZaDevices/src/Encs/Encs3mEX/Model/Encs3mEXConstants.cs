@@ -244,8 +244,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         /// </summary>
         public static int IEC61850_MAX_Clients(Encs3mEXVersion version) => max_support_device(version);
         /// <summary>
-        /// The comment gives the unit as kilobytes. The values are 65536 from v88_tz_05_p27_150_,
-        /// 51200 from v38_180730, and 10240 below that. Unlike max_heap_length, the result is an
+        /// The comment gives the unit as kilobytes. The values are 65536 from v88_tz_05_p27_150_
+        /// (after V17), 51200 from v38_180730, and 10240 below that. Unlike max_heap_length, the result is an
         /// int, so it is not limited to 16 bits.
         /// </summary>
         public static int IEC61850_MAX_HEAP(Encs3mEXVersion version) => version >= Encs3mEXVersion.v88_tz_05_p27_150_ ? (1024 * 64) :

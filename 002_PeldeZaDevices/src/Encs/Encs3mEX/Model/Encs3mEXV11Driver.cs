@@ -11,6 +11,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
         public override Encs3mEXParser CreateSettingsParser() => new Encs3mEXV11Parser();
 
+        public override Encs3mEXDefaultSetting CreateDefaultSetting() => new Encs3mEXV11DefaultSetting();
+
         public override Encs3mEXChecker CreateSettingsChecker() => new Encs3mEXV11Checker();
 
         public override Encs3mEXReport CreateSettingsReport() => new Encs3mEXV11Report();

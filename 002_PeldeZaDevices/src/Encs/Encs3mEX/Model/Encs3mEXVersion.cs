@@ -72,7 +72,10 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         v64_190311_gb_s04jz0118_f06_2019__00_s01 = V07,
         v72_190528_kl02_DCB = V08,
         v88_tz_05_p27_ = V09,
-        v88_tz_05_p27_150_ = V09,
+        // The 64K IEC 61850 heap of this build is in no settings version the drivers give a
+        // length for: V15-V17 (761488) hold V07's IEC 61850 part and grow only by the device heap
+        // (10K to 32K), so it comes after V17.
+        v88_tz_05_p27_150_ = V17 + 1,
         v100_eure_190815 = V10,
         v101_tz01_190906_s05 = V11,
         v101_tz01_190906_s05_2_gb_98_ = V12,

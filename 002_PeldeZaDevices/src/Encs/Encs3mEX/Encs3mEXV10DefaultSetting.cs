@@ -1,0 +1,12 @@
+using PeldeZa.Devices.Encs.Encs3mEX.Model;
+
+namespace PeldeZa.Devices.Encs.Encs3mEX
+{
+    /// <summary>
+    /// Default configuration of V10: the blank V10 image (see Encs3mEXDefaultSetting).
+    /// </summary>
+    public class Encs3mEXV10DefaultSetting : Encs3mEXV07DefaultSetting
+    {
+        protected override Encs3mEXVersion Version => Encs3mEXVersion.V10;
+    }
+}

@@ -1,0 +1,12 @@
+using PeldeZa.Devices.Encs.Encs3mEX.Model;
+
+namespace PeldeZa.Devices.Encs.Encs3mEX
+{
+    /// <summary>
+    /// Default configuration of V12: the blank V12 image (see Encs3mEXDefaultSetting).
+    /// </summary>
+    public class Encs3mEXV12DefaultSetting : Encs3mEXV07DefaultSetting
+    {
+        protected override Encs3mEXVersion Version => Encs3mEXVersion.V12;
+    }
+}

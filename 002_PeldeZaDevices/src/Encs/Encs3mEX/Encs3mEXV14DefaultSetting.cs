@@ -1,0 +1,12 @@
+using PeldeZa.Devices.Encs.Encs3mEX.Model;
+
+namespace PeldeZa.Devices.Encs.Encs3mEX
+{
+    /// <summary>
+    /// Default configuration of V14: the blank V14 image (see Encs3mEXDefaultSetting).
+    /// </summary>
+    public class Encs3mEXV14DefaultSetting : Encs3mEXV07DefaultSetting
+    {
+        protected override Encs3mEXVersion Version => Encs3mEXVersion.V14;
+    }
+}
