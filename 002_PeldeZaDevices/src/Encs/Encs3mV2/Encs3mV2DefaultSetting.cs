@@ -7,10 +7,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 {
     /// <summary>
     /// Default configuration of a version as Intel HEX lines. Only version 2 ships its image;
-    /// version 3 (which adds sections the version-2 model lacks) writes its initializer's model;
-    /// each later version's default is the image of the version before it, read with that
-    /// version's serializer and written with its own (a version's layout follows its
-    /// predecessor's), under its own version number.
+    /// versions 3 and 4 (which add sections, such as the channels' link tuning, that the model of
+    /// the version before lacks) write their initializer's model; each later version's default is
+    /// the image of the version before it, read with that version's serializer and written with
+    /// its own (a version's layout follows its predecessor's), under its own version number.
     /// </summary>
     public abstract class Encs3mV2DefaultSetting
     {

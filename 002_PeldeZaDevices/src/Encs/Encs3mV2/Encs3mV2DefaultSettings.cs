@@ -16,7 +16,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
     {
         public override List<string> GetDefaultSetting()
         {
-            return FromPrevious(new Encs3mV2V3DefaultSetting(), V2(Encs3mV2Version.V03), V2(Encs3mV2Version.V04), Encs3mV2Version.V04);
+            return FromInitializer(new Encs3mV2V4Initializer(), V2(Encs3mV2Version.V04), Encs3mV2Version.V04);
         }
     }
 
