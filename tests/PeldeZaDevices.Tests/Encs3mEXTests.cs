@@ -77,6 +77,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(new[] { 10240, 32768 }, new[] { 7, 8 }.Select(v => (int)Encs3mEXConstants.max_heap_length((Encs3mEXVersion)v)));
             // the IEC 61850 heap: V15-V17 (761488) keep V07's, they grow by the device heap alone
             Assert.Equal(new[] { 10240, 51200, 51200 }, new[] { 1, 7, 17 }.Select(v => Encs3mEXConstants.IEC61850_MAX_HEAP((Encs3mEXVersion)v)));
+            Assert.Equal(new[] { 32, 32, 128 }, new[] { 1, 7, 8 }.Select(v => Encs3mEXConstants.IEC61850_MAX_DATASET_PARAMETERS((Encs3mEXVersion)v)));
             Assert.Equal(new[] { 108, 116 }, new[] { 9, 10 }.Select(v => Encs3mEXConstants.TGroup_descriptor_length((Encs3mEXVersion)v)));
             Assert.Equal(new[] { 13, 14, 18 }, new[] { 6, 7, 11 }.Select(v => (int)Encs3mEXConstants.DeviceTcpPortStartIndex((Encs3mEXVersion)v)));
             Assert.Equal(new[] { 24, 27, 28, 29, 33, 34, 35, 36 },

@@ -62,7 +62,6 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         // Firmware builds named by the limit tables (Encs3mEXConstants), each standing for the
         // settings version it came with. The tables fix only their order; the versions are
         // assigned in that order (release dates in the names).
-        v93_97_005_150623 = V01,
         v29_S01_180507_s01 = V02,
         v59_180613 = V03,
         v36_180720 = V04,
@@ -72,6 +71,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         v64_190311_gb_s04jz0118_f06_2019__00_s01 = V07,
         v72_190528_kl02_DCB = V08,
         v88_tz_05_p27_ = V09,
+        // In build-number order, not by the 150623 in its name: as V01 it would give V01-V06 the
+        // fixed 100 data sets of 100 parameters (40800 bytes), which their images have no room
+        // for (V01: 516296 bytes after the device heap, 510260 of them IEC heap, model and
+        // common). Behind v72_190528_kl02_DCB its data-set limits are never reached.
+        v93_97_005_150623 = V09,
         // The 64K IEC 61850 heap of this build is in no settings version the drivers give a
         // length for: V15-V17 (761488) hold V07's IEC 61850 part and grow only by the device heap
         // (10K to 32K), so it comes after V17.
