@@ -75,8 +75,9 @@ namespace PeldeZaDevices.Tests
             // serial ports, then two places per LAN, then the internal port
             Assert.Equal(new[] { 15, 17, 21 }, new[] { 2, 3, 11 }.Select(v => Encs3mEXConstants.deviceInternalPort((Encs3mEXVersion)v)));
             Assert.Equal(new[] { 10240, 32768 }, new[] { 7, 8 }.Select(v => (int)Encs3mEXConstants.max_heap_length((Encs3mEXVersion)v)));
-            // the IEC 61850 heap: V15-V17 (761488) keep V07's, they grow by the device heap alone
-            Assert.Equal(new[] { 10240, 51200, 51200 }, new[] { 1, 7, 17 }.Select(v => Encs3mEXConstants.IEC61850_MAX_HEAP((Encs3mEXVersion)v)));
+            // the IEC 61850 heap: 50K where the image grows by 41000 (V06); V15-V17 (761488) keep V07's,
+            // they grow by the device heap alone
+            Assert.Equal(new[] { 10240, 10240, 51200, 51200 }, new[] { 1, 5, 6, 17 }.Select(v => Encs3mEXConstants.IEC61850_MAX_HEAP((Encs3mEXVersion)v)));
             Assert.Equal(new[] { 32, 32, 128 }, new[] { 1, 7, 8 }.Select(v => Encs3mEXConstants.IEC61850_MAX_DATASET_PARAMETERS((Encs3mEXVersion)v)));
             Assert.Equal(new[] { 108, 116 }, new[] { 9, 10 }.Select(v => Encs3mEXConstants.TGroup_descriptor_length((Encs3mEXVersion)v)));
             Assert.Equal(new[] { 13, 14, 18 }, new[] { 6, 7, 11 }.Select(v => (int)Encs3mEXConstants.DeviceTcpPortStartIndex((Encs3mEXVersion)v)));

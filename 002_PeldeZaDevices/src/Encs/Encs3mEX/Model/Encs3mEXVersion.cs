@@ -65,7 +65,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         v29_S01_180507_s01 = V02,
         v59_180613 = V03,
         v36_180720 = V04,
-        v38_180730 = V05,
+        // The 50K IEC 61850 heap (40960 bytes more) is where the image grows by 41000: V05 -> V06
+        // (V04 -> V05 grows by 5224 only).
+        v38_180730 = V06,
         v61_s01_190305_s01 = V06,
         v64_190311 = V07,
         v64_190311_gb_s04jz0118_f06_2019__00_s01 = V07,
