@@ -259,5 +259,53 @@ namespace PeldeZaDevices.Tests
                 controller.Disconnect();
             }
         }
+    
+        // The channel polling view over IEC 104 (DeviceMonitor104): general interrogation gets
+        // the station's points as measured values; a TU select (bit 0x80) and then operate go
+        // to the object with the command's state, and their confirmations come back.
+        [Fact]
+        public void Monitor_interrogates_and_sends_tu_select_then_operate()
+        {
+            using (var unit = new Bkv104Unit(Asdu104))
+            {
+                unit.Answer = request =>
+                {
+                    var cot = new CaseOfTransmition(Asdu.CaseOfTransmitionEnum.ActivationConfirm);
+                    if (request.TypeId != Asdu.TypeIdentification.InterrogationCommand)
+                    {
+                        var command = (ObjectInformation045)request.Information[0];
+                        return new[] { new Asdu(Asdu104, request.TypeId, cot, request.ObjectAddress, new[] { (byte)((command.SE ? 0x80 : 0) | (command.State ? 1 : 0)) }) };
+                    }
+                    return new[] { new Asdu(Asdu104, request.TypeId, cot, request.ObjectAddress, request.Data), new Asdu(Asdu104, Asdu.TypeIdentification.SingleIndication,
+                        new CaseOfTransmition((Asdu.CaseOfTransmitionEnum)20), 1001, new byte[] { 1 }) };
+                };
+                var monitor = new DeviceMonitor104(new IEC104(Asdu104, new Connection.Protocols.IEC104.Iec104Settings()));
+                monitor.tcpIPConnection.IPAddress = "127.0.0.1";
+                monitor.tcpIPConnection.Port = unit.Port;
+                var measured = new BlockingCollection<Asdu>();
+                var tu = new BlockingCollection<Asdu>();
+                monitor.MeasuredReceived += (o, e) => measured.Add((Asdu)e.Object);
+                monitor.TuCommandReceived += (o, e) => tu.Add((Asdu)e.Object);
+
+                monitor.StartGIPolling();
+                Assert.True(unit.Requests.TryTake(out var gi, 5000));
+                Assert.Equal(Asdu.TypeIdentification.InterrogationCommand, gi.TypeId);
+                Assert.Equal(new byte[] { 20 }, gi.Data);
+                Assert.True(measured.TryTake(out _, 5000));
+                Assert.True(measured.TryTake(out var point, 5000));
+                Assert.Equal(Asdu.TypeIdentification.SingleIndication, point.TypeId);
+                Assert.Equal(1001u, point.ObjectAddress);
+
+                monitor.TuCommand(Asdu.TypeIdentification.TuCommand, 2001, 0x81);
+                Assert.True(tu.TryTake(out var selected, 5000));
+                monitor.TuCommand(Asdu.TypeIdentification.TuCommand, 2001, 0x01);
+                Assert.True(tu.TryTake(out var operated, 5000));
+                var commands = unit.Requests.Take(2).ToArray();
+                Assert.Equal(new[] { 2001u, 2001u }, commands.Select(c => c.ObjectAddress));
+                Assert.Equal(new[] { "ON (S)", "ON (E)" }, commands.Select(c => c.Information[0].ValueString));
+                Assert.Equal(new[] { "ON (S)", "ON (E)" }, new[] { selected, operated }.Select(c => c.Information[0].ValueString));
+                monitor.EndPolling();
+            }
+        }
     }
 }
