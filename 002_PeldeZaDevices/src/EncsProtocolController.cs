@@ -164,18 +164,23 @@ namespace PeldeZa.Devices
         /// </summary>
         public override void Continue()
         {
-            if (IsWriteSettingsCommand() && _viewModel != null && StackCommands.Count > 0 && StackCommands[0] == (byte)Command.ReadSerialNumber)
-            {
-                SetActualDeviceInformation();
-
-                var hexFile = new HexFile();
-                HexParser.Parse(ref hexFile.hexLines, _viewModel.GetBytes(), true);
-                SettingsHex = hexFile.hexLines.Select(x => x.ToString()).ToList();
-                InitMinProgressBarEvent?.Invoke(null, new ObjectEventArgs(0));
-                InitMaxProgressBarEvent?.Invoke(null, new ObjectEventArgs(_viewModel.GetBytes().Length));
-            }
+            if (IsWriteSettingsCommand() && StackCommands.Count > 0 && StackCommands[0] == (byte)Command.ReadSerialNumber)
+                BuildSettingsImage();
 
             SendNextCommand();
+        }
+
+        private void BuildSettingsImage()
+        {
+            if (_viewModel == null)
+                return;
+            SetActualDeviceInformation();
+
+            var hexFile = new HexFile();
+            HexParser.Parse(ref hexFile.hexLines, _viewModel.GetBytes(), true);
+            SettingsHex = hexFile.hexLines.Select(x => x.ToString()).ToList();
+            InitMinProgressBarEvent?.Invoke(null, new ObjectEventArgs(0));
+            InitMaxProgressBarEvent?.Invoke(null, new ObjectEventArgs(_viewModel.GetBytes().Length));
         }
 
         public override void ReSend()

@@ -104,33 +104,6 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(string.Empty, EnmuFeatures.Iec61850_Validation_CBName(null));
         }
 
-        // Jobs 2 and 3: the default settings of each version give a model stamped with the
-        // version; written by the version's serializer it reads back to the same image (V01's
-        // records are the device's full ConfigurationLength; a disabled channel is written blank).
-        [Theory(Skip = "The heap packers (EnmuV01Serializer.5/.6 PackHeap, PackIec61850; EnmuV02Serializer.PackHeap) name System.Windows.MessageBox: under Mono they cannot be compiled")]
-        [InlineData(EnmuVersion.V01)]
-        [InlineData(EnmuVersion.V02)]
-        [InlineData(EnmuVersion.V03)]
-        [InlineData(EnmuVersion.V04)]
-        [InlineData(EnmuVersion.V05)]
-        [InlineData(EnmuVersion.V06)]
-        public void Default_settings_give_a_model_that_writes_back_to_the_same_bytes(EnmuVersion version)
-        {
-            var driver = EnmuDriver.GetDriver(version);
-            var bytes = DefaultBytes(driver);
-            var model = (EnmuModel)driver.GetDeviceModel(bytes);
-            Assert.Equal((uint)version, model.deviceInfo.version.ver_proshivka);
-            Assert.Equal(8u, model.deviceInfo.version.id_device);
-
-            var serializer = driver.CreateSettingsSerializer();
-            var written = serializer.Serialize(model);
-            Assert.Equal(written, serializer.Serialize((EnmuModel)driver.GetDeviceModel(written)));
-            if (version == EnmuVersion.V01)
-                Assert.Equal(driver.ConfigurationLength, bytes.Length);
-            else
-                Assert.Equal(bytes, written);
-        }
-
         private static readonly AsduSettings Asdu104 = new AsduSettings(1, 2, 2, 3);
 
         private static Asdu Done(Asdu request, byte[] data = null)
@@ -182,7 +155,7 @@ namespace PeldeZaDevices.Tests
 
         // Job 6: production: after identification and the password, the quartz frequency and
         // the MAC addresses go to the unit as their bytes, and a MAC read comes back as text.
-        [Fact(Skip = "Continue (EncsProtocolController) names DeviceViewModel, whose base NodeViewModel holds a WPF Visibility: under Mono the first Continue of a run throws")]
+        [Fact]
         public void Production_writes_quartz_frequency_and_mac_addresses_after_the_password()
         {
             using (var unit = new Bkv104Unit(Asdu104))
@@ -224,7 +197,7 @@ namespace PeldeZaDevices.Tests
 
         // Job 6: reading settings: the unit's hex records come back as the image that the
         // driver of the unit's version reads into the model.
-        [Fact(Skip = "Continue (EncsProtocolController) names DeviceViewModel, whose base NodeViewModel holds a WPF Visibility: under Mono the first Continue of a run throws")]
+        [Fact]
         public void Read_settings_over_iec104_gives_the_image_the_driver_reads()
         {
             using (var unit = new Bkv104Unit(Asdu104))
