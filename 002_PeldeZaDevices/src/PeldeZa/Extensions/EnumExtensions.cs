@@ -8,6 +8,15 @@ namespace PeldeZa.Extensions
 {
 	public static class EnumExtensions
 	{
+		/// <summary>
+		/// The name of the first-declared member of the value: ToString may give any of the
+		/// aliases that share it (the SCL basic types carry the families' spellings as aliases).
+		/// </summary>
+		public static string FirstName(this Enum value)
+		{
+			return value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static).First(f => Equals(f.GetValue(null), value)).Name;
+		}
+
 		public static string GetDescription(this Enum value)
 		{
 			FieldInfo field = value.GetType().GetField(value.ToString());

@@ -1,3 +1,4 @@
+using PeldeZa.Extensions;
 namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 {
     using System;
@@ -958,7 +959,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
                 return new tDA()
                 {
                     fc = GetNodeFC(node),
-                    bType = ((Iec61850DataAttribute)node).bType.ToString(),
+                    bType = ((Iec61850DataAttribute)node).bType.FirstName(),
                     type = _id,
                     name = node.Name
                 };
@@ -968,7 +969,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
             return new tDA()
             {
                 fc = GetNodeFC(node),
-                bType = ((Iec61850DataAttribute)node).bType.ToString(),
+                bType = ((Iec61850DataAttribute)node).bType.FirstName(),
                 name = node.Name
             };
         }
@@ -1152,7 +1153,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
                 _tEnumType.Add(CreateDataTemplateEnumType2003(_id, (DA_ENUMERATED)node));
                 return new tBDA()
                 {
-                    bType = ((Iec61850DataAttribute)node).bType.ToString(),
+                    bType = ((Iec61850DataAttribute)node).bType.FirstName(),
                     type = _id,
                     name = "ctlVal"
                 };
@@ -1162,7 +1163,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
             // stVal unchanged.
             return new tBDA()
             {
-                bType = ((Iec61850DataAttribute)node).bType.ToString() == "Dbpos" ? "BOOLEAN" : ((Iec61850DataAttribute)node).bType.ToString(),
+                bType = ((Iec61850DataAttribute)node).bType.FirstName() == "Dbpos" ? "BOOLEAN" : ((Iec61850DataAttribute)node).bType.FirstName(),
                 name = "ctlVal"
             };
         }
@@ -1332,7 +1333,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
                 _tEnumType.Add(CreateDataTemplateEnumType2003(_id, (DA_ENUMERATED)node));
                 return new tBDA()
                 {
-                    bType = ((Iec61850DataAttribute)node).bType.ToString(),
+                    bType = ((Iec61850DataAttribute)node).bType.FirstName(),
                     type = _id,
                     name = node.Name
                 };
@@ -1340,7 +1341,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 
             return new tBDA()
             {
-                bType = ((Iec61850DataAttribute)node).bType.ToString(),
+                bType = ((Iec61850DataAttribute)node).bType.FirstName(),
                 name = node.Name,
             };
         }

@@ -1,3 +1,4 @@
+using PeldeZa.Extensions;
 using PeldeZa.Devices.Encm.Encm3V5.Model;
 using PeldeZa.Properties;
 using Es.Devices.Common.Protocols.Iec61850.Scl2007;
@@ -744,7 +745,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 				return new tDA
 				{
 					fc = GetNodeFC(node),
-					bType = ((Iec61850DataAttribute)node).bType.ToString(),
+					bType = ((Iec61850DataAttribute)node).bType.FirstName(),
 					type = selfId,
 					name = node.Name,
 				};
@@ -752,7 +753,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 			return new tDA
 			{
 				fc = GetNodeFC(node),
-				bType = ((Iec61850DataAttribute)node).bType.ToString(),
+				bType = ((Iec61850DataAttribute)node).bType.FirstName(),
 				name = node.Name,
 			};
 		}
@@ -899,14 +900,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 				_tEnumType.Add(CreateDataTemplateEnumType2003(selfId, (DA_ENUMERATED)node));
 				return new tBDA
 				{
-					bType = ((Iec61850DataAttribute)node).bType.ToString(),
+					bType = ((Iec61850DataAttribute)node).bType.FirstName(),
 					type = selfId,
 					name = "ctlVal",
 				};
 			}
 			return new tBDA
 			{
-				bType = ((Iec61850DataAttribute)node).bType.ToString() == "Dbpos" ? "BOOLEAN" : ((Iec61850DataAttribute)node).bType.ToString(),
+				bType = ((Iec61850DataAttribute)node).bType.FirstName() == "Dbpos" ? "BOOLEAN" : ((Iec61850DataAttribute)node).bType.FirstName(),
 				name = "ctlVal",
 			};
 		}
@@ -1041,14 +1042,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 				_tEnumType.Add(CreateDataTemplateEnumType2003(selfId, (DA_ENUMERATED)node));
 				return new tBDA
 				{
-					bType = ((Iec61850DataAttribute)node).bType.ToString(),
+					bType = ((Iec61850DataAttribute)node).bType.FirstName(),
 					type = selfId,
 					name = node.Name,
 				};
 			}
 			return new tBDA
 			{
-				bType = ((Iec61850DataAttribute)node).bType.ToString(),
+				bType = ((Iec61850DataAttribute)node).bType.FirstName(),
 				name = node.Name,
 			};
 		}

@@ -1,3 +1,4 @@
+using PeldeZa.Extensions;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using Es.Devices.Common.Protocols.Iec61850.Scl;
 using System;
@@ -736,7 +737,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
                 return new tDA
                 {
                     fc = GetNodeFC(node),
-                    bType = ((Iec61850DataAttribute)node).bType.ToString(),
+                    bType = ((Iec61850DataAttribute)node).bType.FirstName(),
                     type = _id,
                     name = node.Name
                 };
@@ -746,7 +747,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
                 return new tDA
                 {
                     fc = GetNodeFC(node),
-                    bType = ((Iec61850DataAttribute)node).bType.ToString(),
+                    bType = ((Iec61850DataAttribute)node).bType.FirstName(),
                     name = node.Name
                 };
             }
@@ -886,7 +887,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
                 _tEnumType.Add(CreateDataTemplateEnumType2003(_id, (DA_ENUMERATED)node));
                 return new tBDA()
                 {
-                    bType = ((Iec61850DataAttribute)node).bType.ToString(),
+                    bType = ((Iec61850DataAttribute)node).bType.FirstName(),
                     type = _id,
                     name = "ctlVal"
                 };
@@ -895,7 +896,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             {
                 return new tBDA
                 {
-                    bType = ((Iec61850DataAttribute)node).bType.ToString() == "Dbpos" ? "BOOLEAN" : ((Iec61850DataAttribute)node).bType.ToString(),
+                    bType = ((Iec61850DataAttribute)node).bType.FirstName() == "Dbpos" ? "BOOLEAN" : ((Iec61850DataAttribute)node).bType.FirstName(),
                     name = "ctlVal"
                 };
             }
@@ -1037,7 +1038,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
                 _tEnumType.Add(CreateDataTemplateEnumType2003(_id, (DA_ENUMERATED)node));
                 return new tBDA
                 {
-                    bType = ((Iec61850DataAttribute)node).bType.ToString(),
+                    bType = ((Iec61850DataAttribute)node).bType.FirstName(),
                     type = _id,
                     name = node.Name
                 };
@@ -1046,7 +1047,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             {
                 return new tBDA
                 {
-                    bType = ((Iec61850DataAttribute)node).bType.ToString(),
+                    bType = ((Iec61850DataAttribute)node).bType.FirstName(),
                     name = node.Name
                 };
             }

@@ -1,3 +1,4 @@
+using PeldeZa.Extensions;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -860,7 +861,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                 return new tDA()
                 {
                     fc = GetNodeFC(node),
-                    bType = BasicTypeName(((Iec61850DataAttribute)node).bType),
+                    bType = ((Iec61850DataAttribute)node).bType.FirstName(),
                     type = _id,
                     name = node.Name
                 };
@@ -870,7 +871,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                 return new tDA()
                 {
                     fc = GetNodeFC(node),
-                    bType = BasicTypeName(((Iec61850DataAttribute)node).bType),
+                    bType = ((Iec61850DataAttribute)node).bType.FirstName(),
                     name = node.Name
                 };
             }
@@ -911,13 +912,6 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 
             return result;
         }
-
-        /// <summary>
-        /// The SCL name of a basic type: the first-declared member of its value (the aliases that
-        /// follow it are no SCL names).
-        /// </summary>
-        static string BasicTypeName(tBasicTypeEnum bType) =>
-            typeof(tBasicTypeEnum).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static).First(f => Equals(f.GetValue(null), bType)).Name;
 
         tDA CreateDataTemplateDA_CO_SBO_2003(string id, ModelNode stVal)
         {
@@ -1032,7 +1026,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                 _tEnumType.Add(CreateDataTemplateEnumType2003(_id, (DA_ENUMERATED)node));
                 return new tBDA()
                 {
-                    bType = BasicTypeName(((Iec61850DataAttribute)node).bType),
+                    bType = ((Iec61850DataAttribute)node).bType.FirstName(),
                     type = _id,
                     name = "ctlVal"
                 };
@@ -1041,9 +1035,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             {
                 return new tBDA()
                 {
-                    bType = BasicTypeName(((Iec61850DataAttribute)node).bType) == "Dbpos"
+                    bType = ((Iec61850DataAttribute)node).bType.FirstName() == "Dbpos"
                         ? "BOOLEAN"
-                        : BasicTypeName(((Iec61850DataAttribute)node).bType),
+                        : ((Iec61850DataAttribute)node).bType.FirstName(),
                     name = "ctlVal"
                 };
             }
@@ -1180,7 +1174,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                 _tEnumType.Add(CreateDataTemplateEnumType2003(_id, (DA_ENUMERATED)node));
                 return new tBDA()
                 {
-                    bType = BasicTypeName(((Iec61850DataAttribute)node).bType),
+                    bType = ((Iec61850DataAttribute)node).bType.FirstName(),
                     type = _id,
                     name = node.Name
                 };
@@ -1189,7 +1183,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             {
                 return new tBDA()
                 {
-                    bType = BasicTypeName(((Iec61850DataAttribute)node).bType),
+                    bType = ((Iec61850DataAttribute)node).bType.FirstName(),
                     name = node.Name
                 };
             }
