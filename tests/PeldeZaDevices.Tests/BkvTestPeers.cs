@@ -23,7 +23,6 @@ namespace PeldeZaDevices.Tests
         public Func<Asdu, IEnumerable<Asdu>> Answer = request => Enumerable.Empty<Asdu>();
         public readonly BlockingCollection<Asdu> Requests = new BlockingCollection<Asdu>();
         public readonly BlockingCollection<byte[]> RequestBytes = new BlockingCollection<byte[]>();
-        public readonly ManualResetEventSlim Closed = new ManualResetEventSlim();
 
         public Bkv104Unit(AsduSettings settings)
         {
@@ -71,7 +70,6 @@ namespace PeldeZaDevices.Tests
             catch (ObjectDisposedException)
             {
             }
-            Closed.Set();
         }
 
         public void Dispose()

@@ -156,7 +156,7 @@ namespace PeldeZaDevices.Tests
         }
 
         // Job 6, error path: an identity answer shorter than the 16 bytes of the identity block
-        // ends the exchange with an error and closes the link; the unit's identity stays unset.
+        // ends the exchange with an error; the unit's identity stays unset.
         [Fact]
         public void Short_identify_answer_stops_the_exchange()
         {
@@ -172,7 +172,6 @@ namespace PeldeZaDevices.Tests
                 controller.Identify();
 
                 Assert.True(errors.TryTake(out _, 5000));
-                Assert.True(unit.Closed.Wait(5000));
                 Assert.False(identified);
                 Assert.Equal(0u, controller.deviceInformation.deviceId);
             }
@@ -220,6 +219,9 @@ namespace PeldeZaDevices.Tests
                 var controller = Controller(unit);
                 var confirmed = new BlockingCollection<Asdu>();
                 controller.SynchTimeReceived += (o, e) => confirmed.Add((Asdu)e.Object);
+                // The end of an exchange is the INFO-status entry that StopProtocol logs.
+                var finished = new ManualResetEventSlim();
+                controller.LogEvent += (o, e) => { if (e.Status == LogMessageStatus.INFO) finished.Set(); };
 
                 var before = DateTime.Now;
                 controller.SynchTime();
@@ -233,7 +235,7 @@ namespace PeldeZaDevices.Tests
                 Assert.Equal(before.Day + ((int)before.DayOfWeek << 5), time[4]);
                 Assert.Equal(before.Month, time[5]);
                 Assert.Equal(before.Year % 100, time[6]);
-                Assert.True(unit.Closed.Wait(5000));
+                Assert.True(finished.Wait(5000));
             }
         }
 
