@@ -19,6 +19,8 @@ namespace PeldeZa.Devices.Encs.Options
         {
             Name = name;
             _diagnosticPanel = diagnosticPanel;
+            // The modem terminal connects through this option too.
+            device.Terminal.Controller.deviceMainOption = this;
         }
 
         /// <summary>
