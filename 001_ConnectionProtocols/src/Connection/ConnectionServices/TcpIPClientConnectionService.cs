@@ -266,9 +266,8 @@ namespace Connection.ConnectionServices
 
         protected override void DoClose()
         {
-            // RemoteEndPoint throws if the socket was never connected, so closing an unconnected
-            // link fails here.
-            LogEvent(LogMessageStatus.OnlyLog, LogMessageType.Error, string.Format("{0} {1}", Localization.AttemptingCloseConnection, _socket.RemoteEndPoint.ToString()));
+            // The peer is named from the settings: RemoteEndPoint throws once the link is down.
+            LogEvent(LogMessageStatus.OnlyLog, LogMessageType.Error, string.Format("{0} {1}", Localization.AttemptingCloseConnection, _connection.ToString()));
             // Disconnect with reuse false; the next open creates a new socket through Initialize.
             _socket.BeginDisconnect(false, new AsyncCallback(DisconnectCallback), _socket);
         }
@@ -282,7 +281,7 @@ namespace Connection.ConnectionServices
                 {
                     return;
                 }
-                LogEvent(LogMessageStatus.OnlyLog, LogMessageType.Notify, string.Format("{0} {1}", Localization.ConnectionClose, socket.RemoteEndPoint.ToString()));
+                LogEvent(LogMessageStatus.OnlyLog, LogMessageType.Notify, string.Format("{0} {1}", Localization.ConnectionClose, _connection.ToString()));
                 // The disconnect event fires from the callback, after the asynchronous disconnect
                 // has completed.
                 EventDisconnected?.Invoke(null, new MessageEventArgs(Localization.ConnectionClose));
