@@ -7,10 +7,12 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 {
     /// <summary>
     /// Default configuration of a version as Intel HEX lines. Only version 2 ships its image;
-    /// versions 3 and 4 (which add sections, such as the channels' link tuning, that the model of
-    /// the version before lacks) write their initializer's model; each later version's default is
-    /// the image of the version before it, read with that version's serializer and written with
-    /// its own (a version's layout follows its predecessor's), under its own version number.
+    /// versions 3 to 16, which have an initializer (their layouts add sections, such as the
+    /// channels' link tuning, the groups' TI channels, the reserve addressing or the coefficients,
+    /// that the model of the version before lacks), write their initializer's model; each later
+    /// version's default is the image of the version before it, read with that version's
+    /// serializer and written with its own (a version's layout follows its predecessor's), under
+    /// its own version number.
     /// </summary>
     public abstract class Encs3mV2DefaultSetting
     {

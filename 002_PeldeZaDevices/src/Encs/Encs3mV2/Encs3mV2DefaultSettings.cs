@@ -24,7 +24,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
     {
         public override List<string> GetDefaultSetting()
         {
-            return FromPrevious(new Encs3mV2V4DefaultSetting(), V2(Encs3mV2Version.V04), V2(Encs3mV2Version.V05), Encs3mV2Version.V05);
+            return FromInitializer(new Encs3mV2V5Initializer(), V2(Encs3mV2Version.V05), Encs3mV2Version.V05);
         }
     }
 
@@ -40,7 +40,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
     {
         public override List<string> GetDefaultSetting()
         {
-            return FromPrevious(new Encs3mV2V6DefaultSetting(), V2(Encs3mV2Version.V06), V2(Encs3mV2Version.V07), Encs3mV2Version.V07);
+            return FromInitializer(new Encs3mV2V7Initializer(), V2(Encs3mV2Version.V07), Encs3mV2Version.V07);
         }
     }
 
@@ -48,7 +48,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
     {
         public override List<string> GetDefaultSetting()
         {
-            return FromPrevious(new Encs3mV2V7DefaultSetting(), V2(Encs3mV2Version.V07), V2(Encs3mV2Version.V08), Encs3mV2Version.V08);
+            return FromInitializer(new Encs3mV2V8Initializer(), V2(Encs3mV2Version.V08), Encs3mV2Version.V08);
         }
     }
 
@@ -56,7 +56,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
     {
         public override List<string> GetDefaultSetting()
         {
-            return FromPrevious(new Encs3mV2V8DefaultSetting(), V2(Encs3mV2Version.V08), V2(Encs3mV2Version.V09), Encs3mV2Version.V09);
+            return FromInitializer(new Encs3mV2V9Initializer(), V2(Encs3mV2Version.V09), Encs3mV2Version.V09);
         }
     }
 
@@ -64,7 +64,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
     {
         public override List<string> GetDefaultSetting()
         {
-            return FromPrevious(new Encs3mV2V9DefaultSetting(), V2(Encs3mV2Version.V09), V2(Encs3mV2Version.V10), Encs3mV2Version.V10);
+            return FromInitializer(new Encs3mV2V10Initializer(), V2(Encs3mV2Version.V10), Encs3mV2Version.V10);
         }
     }
 
@@ -72,7 +72,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
     {
         public override List<string> GetDefaultSetting()
         {
-            return FromPrevious(new Encs3mV2V10DefaultSetting(), V2(Encs3mV2Version.V10), V2(Encs3mV2Version.V11), Encs3mV2Version.V11);
+            return FromInitializer(new Encs3mV2V11Initializer(), V2(Encs3mV2Version.V11), Encs3mV2Version.V11);
         }
     }
 
@@ -80,7 +80,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
     {
         public override List<string> GetDefaultSetting()
         {
-            return FromPrevious(new Encs3mV2V11DefaultSetting(), V2(Encs3mV2Version.V11), V2(Encs3mV2Version.V12), Encs3mV2Version.V12);
+            return FromInitializer(new Encs3mV2V12Initializer(), V2(Encs3mV2Version.V12), Encs3mV2Version.V12);
         }
     }
 
@@ -88,7 +88,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
     {
         public override List<string> GetDefaultSetting()
         {
-            return FromPrevious(new Encs3mV2V12DefaultSetting(), V2(Encs3mV2Version.V12), V2(Encs3mV2Version.V13), Encs3mV2Version.V13);
+            return FromInitializer(new Encs3mV2V13Initializer(), V2(Encs3mV2Version.V13), Encs3mV2Version.V13);
         }
     }
 
@@ -96,7 +96,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
     {
         public override List<string> GetDefaultSetting()
         {
-            return FromPrevious(new Encs3mV2V13DefaultSetting(), V2(Encs3mV2Version.V13), V2(Encs3mV2Version.V14), Encs3mV2Version.V14);
+            return FromInitializer(new Encs3mV2V14Initializer(), V2(Encs3mV2Version.V14), Encs3mV2Version.V14);
         }
     }
 
@@ -104,7 +104,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
     {
         public override List<string> GetDefaultSetting()
         {
-            return FromPrevious(new Encs3mV2V14DefaultSetting(), V2(Encs3mV2Version.V14), V2(Encs3mV2Version.V15), Encs3mV2Version.V15);
+            return FromInitializer(new Encs3mV2V15Initializer(), V2(Encs3mV2Version.V15), Encs3mV2Version.V15);
         }
     }
 
@@ -112,7 +112,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
     {
         public override List<string> GetDefaultSetting()
         {
-            return FromPrevious(new Encs3mV2V15DefaultSetting(), V2(Encs3mV2Version.V15), V2(Encs3mV2Version.V16), Encs3mV2Version.V16);
+            return FromInitializer(new Encs3mV2V16Initializer(), V2(Encs3mV2Version.V16), Encs3mV2Version.V16);
         }
     }
 

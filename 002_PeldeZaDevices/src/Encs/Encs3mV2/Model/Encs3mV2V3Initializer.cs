@@ -241,6 +241,12 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         public virtual void InitGroups()
         {
             _model.Group_descriptor = Defaults.Group_descriptor;
+            // From version 5 a group also packs two more TI channels (frame types and channel
+            // mask), which the V2 default lacks: they start with no frame types and no channels.
+            foreach (var group in _model.Group_descriptor)
+            {
+                group.chanel_TI = Enumerable.Range(0, 2).Select(i => new Tchanel_TI { TiList = new List<byte>(new byte[5]), mask = new List<byte>(new byte[16]) }).ToList();
+            }
         }
 
         /// <summary>
