@@ -159,12 +159,13 @@ namespace PeldeZa.Devices
         }
 
         /// <summary>
-        /// Called after the unit's identification was accepted. A write builds its image now, so
-        /// the settings carry the identity of the unit they go to.
+        /// Called after the unit's identification was accepted (the serial-number read, or the
+        /// Identify a family inserts after it). A write builds its image now, so the settings carry
+        /// the identity of the unit they go to.
         /// </summary>
         public override void Continue()
         {
-            if (IsWriteSettingsCommand() && StackCommands.Count > 0 && StackCommands[0] == (byte)Command.ReadSerialNumber)
+            if (IsWriteSettingsCommand() && StackCommands.Count > 0 && (StackCommands[0] == (byte)Command.ReadSerialNumber || StackCommands[0] == (byte)Command.Identify))
                 BuildSettingsImage();
 
             SendNextCommand();
