@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Connection.Protocols.EnkmProtocol;
 using PeldeZa;
 using PeldeZa.Devices;
 using PeldeZa.Devices.Encm.Encm3V5;
@@ -97,24 +98,43 @@ namespace PeldeZaDevices.Tests
         }
 
         // Job 2/3: every version's default settings (built from its initializer and serializer on
-        // hardware 5) read into a model and write back the same bytes; the image ends with the
-        // heap at the version's HeapOffset, which is the length the identity gives hardware 5.
+        // hardware 5; V15's stored image, of hardware 6, with its IEC 61850 part, which comes back
+        // whole) read into a model and write back the same bytes; the hardware 5 image ends with the heap at the version's
+        // HeapOffset, which is the length the identity gives hardware 5. On hardware 6 the
+        // initializer's empty IEC 61850 settings fill the version's configuration length.
         [Fact]
         public void Default_settings_round_trip_per_version()
         {
             foreach (Encm3V5Version version in Enumerable.Range(1, 21).Select(v => (Encm3V5Version)v))
             {
-                if (version == Encm3V5Version.V15)
-                    continue;
                 var driver = Encm3V5Driver.GetDriver(version);
                 var image = DefaultImage(driver);
                 var model = (Encm3V5Model)driver.GetDeviceModel(image);
                 Assert.Equal((uint)version, model.deviceInfo.version.ver_proshivka);
-                Assert.Equal(image, driver.CreateSettingsSerializer().Serialize(model));
+                var bytes = driver.CreateSettingsSerializer().Serialize(model);
+                if (version == Encm3V5Version.V15)
+                {
+                    // The stored image closes with the flash_CRC of its settings, which a write
+                    // appends; the IEC 61850 part after the heap comes back byte for byte.
+                    Assert.Equal(EnkmStatic.flash_CRC(image.Take(bytes.Length).ToList()), BitConverter.ToUInt32(image, bytes.Length));
+                    Assert.Equal(image.Skip(V15HeapOffset + 32768).Take(bytes.Length - V15HeapOffset - 32768), bytes.Skip(V15HeapOffset + 32768));
+                    Assert.Equal(new[] { "ENCM3", "A1", "1,1,999,1,1" }, new[] { model.Iec61850.Common.IedName, model.Iec61850.Common.ApName, model.Iec61850.Mms.AP_Title });
+                    Assert.Equal(5000u, model.Iec61850.GoosePublishers.TimerT0);
+                }
+                else
+                    Assert.Equal(image, bytes);
                 if (version >= Encm3V5Version.V17 && version <= Encm3V5Version.V18)
                 {
                     var info = new Encm3V5Information(new DeviceVersion(6, 1, 0, (uint)version)) { deviceId = 0xF427EC35 };
                     Assert.Equal(info.GetConfigurationLength(), image.Length);
+                }
+                if (version >= Encm3V5Version.V16 && version <= Encm3V5Version.V18)
+                {
+                    model = driver.CreateSettingsInitializer().Init();
+                    model.deviceInfo = new DeviceInfo(model.deviceInfo.version, DevicesHelper.DeviceID_Encm3V6);
+                    image = driver.CreateSettingsSerializer().Serialize(model);
+                    Assert.Equal(driver.ConfigurationLength, image.Length);
+                    Assert.Equal(image, driver.CreateSettingsSerializer().Serialize((Encm3V5Model)driver.GetDeviceModel(image)));
                 }
             }
         }

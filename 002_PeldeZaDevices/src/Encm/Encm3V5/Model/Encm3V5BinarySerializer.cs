@@ -260,12 +260,12 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         }
 
         /// <summary>
-        /// Добавить строку в кучу МЭК 61850 (с нулем, с границы 4 байт); возвращает ее смещение в куче
+        /// Добавить строку в кучу МЭК 61850 (с нулем, сразу за предыдущей: the stored V15 image holds
+        /// its three names at 0, 6 and 9); возвращает ее смещение в куче
         /// </summary>
         public virtual ushort SetStringToHeapIec61850(string value)
         {
             var heap = _model.Iec61850.Heap;
-            while (heap.Count % 4 != 0) heap.Add(0xFF);
             ushort index = Convert.ToUInt16(heap.Count);
             heap.AddRange(SetStringToArray(value));
             return index;

@@ -26,7 +26,26 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             // list lays out anew without them.
             if (_model.TU_ON_chanels_mask == null)
                 InitTuChannelMasks();
+            InitIec61850();
             return _model;
+        }
+
+        /// <summary>
+        /// МЭК 61850 без имен, модели, наборов данных, отчетов и GoCB (a hardware 6 image writes it)
+        /// </summary>
+        public virtual void InitIec61850()
+        {
+            _model.Iec61850 = new TIec61850Settings
+            {
+                Standart = new TIec61850SettingsStandart(),
+                Common = new TIec61850SettingsCommon { IedName = string.Empty, ApName = string.Empty },
+                Mms = new TIec61850SettingsMms { AP_Title = string.Empty },
+                Model = new TIec61850SettingsModel { ModelHeap = new List<byte>(), Ld_Settings = new List<TIec61850Model_LogicalDevice>() },
+                DataSets = new List<TIec61850SettingsDataSet>(),
+                Reports = new List<TIec61850SettingsReport>(),
+                GoosePublishers = new TIec61850SettingsGooosePublishers { GoCBs = new List<TIec61850SettingsGooosePublisher>() },
+                Heap = new List<byte>(),
+            };
         }
 
         public virtual void InitList()

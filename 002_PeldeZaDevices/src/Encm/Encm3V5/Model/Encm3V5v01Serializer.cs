@@ -2226,88 +2226,159 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         #region IEC 61850
 
         /// <summary>
-        /// МЭК 61850 целиком (версии с раскладкой МЭК 61850 пишут его по частям)
+        /// Часть МЭК 61850 (the stored V15 image, hardware 6, from offset 209212): the IEC 61850 heap
+        /// (IEC61850_MAX_HEAP), common (8), MMS (12), model (4, then the model heap of
+        /// IEC61850_MODEL_HEAP_COUNT), then fixed tables of data sets (IEC61850_MAX_DATASET records
+        /// of 8 + 4 per member), reports (IEC61850_MAX_RCB of 24), the four GOOSE timers and the
+        /// GoCBs (IEC61850_MAX_GoCB of 24): 560392 bytes, then the image's flash_CRC. The stored
+        /// tables are erased (0xFF), so their records' layout is not known: they are kept erased.
         /// </summary>
         public virtual void PackIec61850()
         {
             _iec61850startOffset = _bytes.Count;
-            PackValue(_bytes, _model.Iec61850, typeof(TIec61850Settings));
+            _model.Iec61850.Heap = new List<byte>();
+            PackIec61850Common();
+            PackIec61850Mms();
+            PackIec61850Model();
+            PackIec61850DataSets();
+            PackIec61850Reports();
+            PackIec61850GoosePublishers();
+            PackIec61850Heap();
         }
 
         /// <summary>
-        /// The parts are set on the model as they are read, so the model nodes read later see the
-        /// standard edition read before them.
+        /// The heap comes first: the parts after it name their strings by heap index.
         /// </summary>
         public virtual void UnPackIec61850()
         {
-            if (_reader.ReadByte() == 0)
-            {
-                _model.Iec61850 = null;
-                return;
-            }
             _model.Iec61850 = new TIec61850Settings();
-            foreach (var property in typeof(TIec61850Settings).GetProperties().Where(p => p.CanRead && p.CanWrite).OrderBy(p => p.MetadataToken))
-                property.SetValue(_model.Iec61850, UnPackValue(_reader, property.PropertyType));
+            UnPackIec61850Heap();
+            UnPackIec61850Common();
+            UnPackIec61850Mms();
+            UnPackIec61850Model();
+            UnPackIec61850DataSets();
+            UnPackIec61850Reports();
+            UnPackIec61850GoosePublishers();
         }
 
+        /// <summary>
+        /// IED and access point names (heap indexes), mode, 3 bytes 0
+        /// </summary>
         public virtual void PackIec61850Common()
         {
-            PackValue(_bytes, _model.Iec61850.Common, typeof(TIec61850SettingsCommon));
+            var common = _model.Iec61850.Common;
+            _bytes.AddRange(BitConverter.GetBytes(SetStringToHeapIec61850(common.IedName)));
+            _bytes.AddRange(BitConverter.GetBytes(SetStringToHeapIec61850(common.ApName)));
+            _bytes.Add(common.Mode);
+            _bytes.AddRange(new byte[3]);
         }
 
         public virtual void UnPackIec61850Common()
         {
-            _model.Iec61850.Common = (TIec61850SettingsCommon)UnPackValue(_reader, typeof(TIec61850SettingsCommon));
+            _model.Iec61850.Common = new TIec61850SettingsCommon
+            {
+                IedName = GetStingFromHeapIec61850(_reader.ReadUInt16(), Encm3V5Constants.IEC61850_MAX_IDENTIFIER),
+                ApName = GetStingFromHeapIec61850(_reader.ReadUInt16(), Encm3V5Constants.IEC61850_MAX_IDENTIFIER),
+                Mode = _reader.ReadByte(),
+            };
+            _reader.ReadBytes(3);
         }
 
+        /// <summary>
+        /// P, S and T selectors, AP title (heap index), AE qualifier
+        /// </summary>
         public virtual void PackIec61850Mms()
         {
-            PackValue(_bytes, _model.Iec61850.Mms, typeof(TIec61850SettingsMms));
+            var mms = _model.Iec61850.Mms;
+            _bytes.AddRange(BitConverter.GetBytes(mms.P_Selector));
+            _bytes.AddRange(BitConverter.GetBytes(mms.S_Selector));
+            _bytes.AddRange(BitConverter.GetBytes(mms.T_Selector));
+            _bytes.AddRange(BitConverter.GetBytes(SetStringToHeapIec61850(mms.AP_Title)));
+            _bytes.AddRange(BitConverter.GetBytes(mms.AE_Qualifer));
         }
 
         public virtual void UnPackIec61850Mms()
         {
-            _model.Iec61850.Mms = (TIec61850SettingsMms)UnPackValue(_reader, typeof(TIec61850SettingsMms));
+            _model.Iec61850.Mms = new TIec61850SettingsMms
+            {
+                P_Selector = _reader.ReadUInt32(),
+                S_Selector = _reader.ReadUInt16(),
+                T_Selector = _reader.ReadUInt16(),
+                AP_Title = GetStingFromHeapIec61850(_reader.ReadUInt16(), Encm3V5Constants.IEC61850_OSI_OBJECT_IDENTIFIER_MAX_LENGTH),
+                AE_Qualifer = _reader.ReadUInt16(),
+            };
         }
 
+        /// <summary>
+        /// 4 bytes (0 in the stored image, which has no logical device: the layout of logical
+        /// devices and nodes is not known, so none is written), then the model heap, erased past
+        /// its bytes
+        /// </summary>
         public virtual void PackIec61850Model()
         {
-            PackValue(_bytes, _model.Iec61850.Model, typeof(TIec61850SettingsModel));
+            _bytes.AddRange(new byte[4]);
+            int size = Encm3V5Constants.IEC61850_MODEL_HEAP_COUNT(Version);
+            var heap = (_model.Iec61850.Model.ModelHeap ?? new List<byte>()).Take(size).ToList();
+            _bytes.AddRange(heap);
+            _bytes.AddRange(Enumerable.Repeat((byte)0xFF, size - heap.Count));
         }
 
         public virtual void UnPackIec61850Model()
         {
-            _model.Iec61850.Model = (TIec61850SettingsModel)UnPackValue(_reader, typeof(TIec61850SettingsModel));
+            _reader.ReadBytes(4);
+            _model.Iec61850.Model = new TIec61850SettingsModel
+            {
+                Ld_Settings = new List<TIec61850Model_LogicalDevice>(),
+                ModelHeap = _reader.ReadBytes(Encm3V5Constants.IEC61850_MODEL_HEAP_COUNT(Version)).ToList(),
+            };
         }
+
+        private int DataSetsTableLength => Encm3V5Constants.IEC61850_MAX_DATASET(Version) * (8 + 4 * Encm3V5Constants.IEC61850_MAX_DATASET_PARAMETERS(Version));
 
         public virtual void PackIec61850DataSets()
         {
-            PackValue(_bytes, _model.Iec61850.DataSets, typeof(List<TIec61850SettingsDataSet>));
+            _bytes.AddRange(Enumerable.Repeat((byte)0xFF, DataSetsTableLength));
         }
 
         public virtual void UnPackIec61850DataSets()
         {
-            _model.Iec61850.DataSets = (List<TIec61850SettingsDataSet>)UnPackValue(_reader, typeof(List<TIec61850SettingsDataSet>));
+            _reader.ReadBytes(DataSetsTableLength);
+            _model.Iec61850.DataSets = new List<TIec61850SettingsDataSet>();
         }
 
         public virtual void PackIec61850Reports()
         {
-            PackValue(_bytes, _model.Iec61850.Reports, typeof(List<TIec61850SettingsReport>));
+            _bytes.AddRange(Enumerable.Repeat((byte)0xFF, Encm3V5Constants.IEC61850_MAX_RCB(Version) * 24));
         }
 
         public virtual void UnPackIec61850Reports()
         {
-            _model.Iec61850.Reports = (List<TIec61850SettingsReport>)UnPackValue(_reader, typeof(List<TIec61850SettingsReport>));
+            _reader.ReadBytes(Encm3V5Constants.IEC61850_MAX_RCB(Version) * 24);
+            _model.Iec61850.Reports = new List<TIec61850SettingsReport>();
         }
 
+        /// <summary>
+        /// Timers T0-T3 (5000, 1000, 2000, 3000 in the stored image), then the GoCB table
+        /// </summary>
         public virtual void PackIec61850GoosePublishers()
         {
-            PackValue(_bytes, _model.Iec61850.GoosePublishers, typeof(TIec61850SettingsGooosePublishers));
+            var goose = _model.Iec61850.GoosePublishers;
+            foreach (var timer in new[] { goose.TimerT0, goose.TimerT1, goose.TimerT2, goose.TimerT3 })
+                _bytes.AddRange(BitConverter.GetBytes(timer));
+            _bytes.AddRange(Enumerable.Repeat((byte)0xFF, Encm3V5Constants.IEC61850_MAX_GoCB(Version) * 24));
         }
 
         public virtual void UnPackIec61850GoosePublishers()
         {
-            _model.Iec61850.GoosePublishers = (TIec61850SettingsGooosePublishers)UnPackValue(_reader, typeof(TIec61850SettingsGooosePublishers));
+            _model.Iec61850.GoosePublishers = new TIec61850SettingsGooosePublishers
+            {
+                TimerT0 = _reader.ReadUInt32(),
+                TimerT1 = _reader.ReadUInt32(),
+                TimerT2 = _reader.ReadUInt32(),
+                TimerT3 = _reader.ReadUInt32(),
+                GoCBs = new List<TIec61850SettingsGooosePublisher>(),
+            };
+            _reader.ReadBytes(Encm3V5Constants.IEC61850_MAX_GoCB(Version) * 24);
         }
 
         /// <summary>
