@@ -115,6 +115,31 @@ namespace PeldeZaDevices.Tests
             }
         }
 
+        // Job 3: a unit's image of the version's ConfigurationLength reads through to the heap,
+        // the 10240-byte block (erased here) that the layouts from V4 end with. V07's length
+        // holds 4 bytes after its heap, which its serializer doesn't write (left out).
+        [Theory]
+        [InlineData(4)]
+        [InlineData(5)]
+        [InlineData(6)]
+        [InlineData(8)]
+        [InlineData(9)]
+        [InlineData(10)]
+        [InlineData(11)]
+        [InlineData(12)]
+        [InlineData(13)]
+        [InlineData(14)]
+        [InlineData(15)]
+        public void Configuration_length_image_ends_with_the_heap(int version)
+        {
+            var driver = Driver(false, version);
+            var image = new byte[driver.ConfigurationLength];
+            for (int i = image.Length - 10240; i < image.Length; i++) image[i] = 0xFF;
+            new DeviceInfo(new DeviceVersion(3, 20, 5, (uint)version), new DeviceDate()).GetBytes().CopyTo(image, 0);
+            var model = (Encs3mV2Model)driver.GetDeviceModel(image);
+            Assert.Equal(Enumerable.Repeat((byte)0xFF, 10240), model.heap);
+        }
+
         // Job 3: a project is saved as the model's JSON (Encs3mV2ViewModel.GetJsonStream) and
         // opened through the driver.
         [Fact]

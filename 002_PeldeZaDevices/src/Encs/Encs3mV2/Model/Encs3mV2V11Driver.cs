@@ -14,8 +14,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public override int ConfigurationLength
         {
-            // Same 144412 bytes as V07 to V12.
-            get { return 144412; }
+            // Same 156696 bytes as V10 to V13: groups of 108 bytes, 3072 more than V09.
+            get { return 156696; }
         }
 
         public override Encs3mV2BinarySerializer CreateSettingsSerializer()

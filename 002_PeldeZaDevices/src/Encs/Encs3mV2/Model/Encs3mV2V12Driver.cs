@@ -15,8 +15,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public override int ConfigurationLength
         {
-            // 144412 is shared by V07 through V12, so the size alone cannot pick the version.
-            get { return 144412; }
+            // 156696 is shared by V10 through V13, so the size alone cannot pick the version.
+            get { return 156696; }
         }
 
         public override Encs3mV2BinarySerializer CreateSettingsSerializer()

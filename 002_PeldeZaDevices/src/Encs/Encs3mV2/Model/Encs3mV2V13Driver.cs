@@ -14,7 +14,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public override int ConfigurationLength
         {
-            // 12284 bytes longer than V12 (156696 against 144412).
+            // Same 156696 bytes as V10 to V12.
             get { return 156696; }
         }
 

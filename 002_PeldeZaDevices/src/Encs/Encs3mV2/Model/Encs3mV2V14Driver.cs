@@ -14,8 +14,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public override int ConfigurationLength
         {
-            // 155736 is 960 bytes shorter than V13's 156696, so this version's layout shrank.
-            get { return 155736; }
+            // 2112 bytes longer than V13 (158808 against 156696): the channels' SP start address
+            // and the main and reserve SP tables.
+            get { return 158808; }
         }
 
         public override Encs3mV2BinarySerializer CreateSettingsSerializer()

@@ -14,7 +14,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public override int ConfigurationLength
         {
-            // 19456 bytes longer than V14 (175192 against 155736).
+            // 16384 bytes longer than V14 (175192 against 158808).
             get { return 175192; }
         }
 

@@ -14,8 +14,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public override int ConfigurationLength
         {
-            // 2040 bytes longer than V04 (109584 against 107544).
-            get { return 109584; }
+            // 2048 bytes longer than V04 (109592 against 107544): two TI channels in each of the
+            // 128 groups (84 bytes a group against 68).
+            get { return 109592; }
         }
 
         public override Encs3mV2BinarySerializer CreateSettingsSerializer()

@@ -16,8 +16,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public override int ConfigurationLength
         {
-            // Same 109584 bytes as V05.
-            get { return 109584; }
+            // Same 109592 bytes as V05.
+            get { return 109592; }
         }
 
         public override Encs3mV2BinarySerializer CreateSettingsSerializer()

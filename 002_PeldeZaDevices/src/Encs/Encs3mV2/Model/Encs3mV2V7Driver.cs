@@ -2,7 +2,7 @@
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 {
     /// <summary>
-    /// Driver for V07. It is the first version with the 144412-byte layout.
+    /// Driver for V07. It is the only version with the 144412-byte layout.
     /// </summary>
     public class Encs3mV2V7Driver : Encs3mV2V6Driver
     {
@@ -13,7 +13,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public override int ConfigurationLength
         {
-            // 34828 bytes longer than V06 (144412 against 109584).
+            // 34820 bytes longer than V06 (144412 against 109592).
             get { return 144412; }
         }
 

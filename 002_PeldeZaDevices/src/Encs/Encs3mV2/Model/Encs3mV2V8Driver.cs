@@ -16,8 +16,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public override int ConfigurationLength
         {
-            // Same 144412 bytes as V07 to V12.
-            get { return 144412; }
+            // Same 153624 bytes as V08 and V09: V07's sections and a 9216-byte coefficient block.
+            get { return 153624; }
         }
 
         public override Encs3mV2BinarySerializer CreateSettingsSerializer()
