@@ -128,12 +128,14 @@ namespace PeldeZaDevices.Tests
                     var info = new Encm3V5Information(new DeviceVersion(6, 1, 0, (uint)version)) { deviceId = 0xF427EC35 };
                     Assert.Equal(info.GetConfigurationLength(), image.Length);
                 }
-                if (version >= Encm3V5Version.V16 && version <= Encm3V5Version.V18)
+                if (version <= Encm3V5Version.V06 || version >= Encm3V5Version.V16 && version <= Encm3V5Version.V18)
                 {
+                    // Before V07 (no IEC 61850) hardware 6 writes as much as hardware 5.
+                    var length = version <= Encm3V5Version.V06 ? image.Length : driver.ConfigurationLength;
                     model = driver.CreateSettingsInitializer().Init();
                     model.deviceInfo = new DeviceInfo(model.deviceInfo.version, DevicesHelper.DeviceID_Encm3V6);
                     image = driver.CreateSettingsSerializer().Serialize(model);
-                    Assert.Equal(driver.ConfigurationLength, image.Length);
+                    Assert.Equal(length, image.Length);
                     Assert.Equal(image, driver.CreateSettingsSerializer().Serialize((Encm3V5Model)driver.GetDeviceModel(image)));
                 }
             }

@@ -27,6 +27,13 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         protected override Encm3V5Version Version => Encm3V5Version.V01;
 
+        /// <summary>
+        /// IEC 61850 comes with V07 (the parsers before it have none, and the lengths of V01-V06,
+        /// 144412-170664, have no room for its part) on hardware that supports it
+        /// </summary>
+        protected bool HasIec61850 => Version >= Encm3V5Version.V07
+            && PeldeZa.Devices.Encm.Encm3V5.ViewModel.Encm3V5Features.Iec61850_IsSupport(_model.deviceInfo.DeviceID);
+
         public override void DeserializeList()
         {
             UnPackHeap();
@@ -64,7 +71,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             UnPackCoeff();
             UnPackHeapStructures();
 
-            if (PeldeZa.Devices.Encm.Encm3V5.ViewModel.Encm3V5Features.Iec61850_IsSupport(_model.deviceInfo.DeviceID))
+            if (HasIec61850)
             {
                 UnPackIec61850();
             }
@@ -106,7 +113,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             PackCoeff();
             PackHeap();
 
-            if (PeldeZa.Devices.Encm.Encm3V5.ViewModel.Encm3V5Features.Iec61850_IsSupport(_model.deviceInfo.DeviceID))
+            if (HasIec61850)
             {
                 PackIec61850();
             }
