@@ -78,15 +78,18 @@ namespace PeldeZaDevices.Tests
             Assert.Null(v3.InitDriver(new DeviceVersion(4, 0x1E, 6, 29)));
         }
 
-        // Job 2: the default configuration reads into a model of the version (V2 ships its image,
-        // V3 writes its initializer's model).
+        // Job 2: the default configuration, an image of the version's ConfigurationLength, reads
+        // into a model of the version (V2 ships its image, V3 writes its initializer's model; the
+        // later defaults are written through the version-4 heap, which names WPF).
         [Theory]
         [InlineData(2)]
         [InlineData(3)]
         public void Default_setting_reads_into_a_model_of_the_version(int version)
         {
             var driver = Driver(false, version);
-            var model = (Encs3mV2Model)driver.GetDeviceModel(DefaultImage(driver));
+            var image = DefaultImage(driver);
+            Assert.Equal(driver.ConfigurationLength, image.Length);
+            var model = (Encs3mV2Model)driver.GetDeviceModel(image);
             Assert.Equal((uint)version, model.deviceInfo.version.ver_proshivka);
         }
 
