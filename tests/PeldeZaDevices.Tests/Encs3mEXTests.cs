@@ -7,6 +7,7 @@ using System.Runtime.Serialization.Json;
 using System.Text;
 using Connection.Protocols.IEC101;
 using Connection.Protocols.IEC104;
+using PeldeZa;
 using PeldeZa.Devices;
 using PeldeZa.Devices.Encs.Encs3mEX.Model;
 using Xunit;
@@ -64,6 +65,67 @@ namespace PeldeZaDevices.Tests
                 Assert.Equal(16u, loaded.deviceInfo.version.ver_proshivka);
                 Assert.IsType<TIec61850ModelLN_GGIO_Settings>(loaded.Iec61850.Model.Ld_Settings.Single().ListLn.Single());
             }
+        }
+
+        // Job 2: a version's default configuration is its blank image of ConfigurationLength, read
+        // by the driver into a model of that version; the reader ends at the image's end. Left out:
+        // V01-V06 (their fixed IEC 61850 tables end 4220 to 19580 bytes past the image), V07 (ends
+        // 4 bytes before it), V08-V14 (V07's length, but a 32K device heap), V16-V17 (80 bytes past).
+        [Theory]
+        [InlineData(Encs3mEXVersion.V15)]
+        public void Default_configuration_reads_to_the_end_of_its_image(Encs3mEXVersion version)
+        {
+            var driver = Encs3mEXDriver.GetDriver(version);
+            var image = new byte[driver.ConfigurationLength];
+            BitConverter.GetBytes(new DeviceVersion(7, 1, 0, (uint)version).GetVersion()).CopyTo(image, 0);
+            var model = (Encs3mEXModel)driver.GetDeviceModel(image);
+            Assert.Equal((uint)version, model.deviceInfo.version.ver_proshivka);
+            Assert.Equal(version, (Encs3mEXVersion)driver.CreateDefaultSetting().GetDefaultModel().deviceInfo.version.ver_proshivka);
+            using (var reader = new ByteReader(image))
+            {
+                driver.CreateSettingsSerializer().Deserialize(reader);
+                Assert.Equal(image.Length, reader.BaseStream.Position);
+            }
+        }
+
+        // The IEC 61850 section alone (the whole image's write stops at a WPF MessageBox under Mono).
+        private class V15Iec61850 : Encs3mEXV15Serializer
+        {
+            public byte[] Write(Encs3mEXModel model)
+            {
+                _model = model;
+                _bytes = new List<byte>();
+                PackIec61850();
+                return _bytes.ToArray();
+            }
+
+            public Encs3mEXModel Read(byte[] section)
+            {
+                _model = new Encs3mEXModel { deviceInfo = new DeviceInfo(new DeviceVersion(7, 1, 0, 15), new DeviceDate(DateTime.Now)) };
+                _reader = new ByteReader(section);
+                UnPackIec61850();
+                Assert.Equal(section.Length, _reader.BaseStream.Position);
+                return _model;
+            }
+        }
+
+        // Job 3: from V07 the model section holds the LD count and the heap index of the LD records
+        // (name, LN count, LN offsets), then the model heap: the V15 section fills the image from
+        // the device heap's end (0x2B538 + 32K) to 761488, and reads back to the same bytes.
+        [Fact]
+        public void Iec61850_section_keeps_its_logical_devices_and_length()
+        {
+            var model = Encs3mEXDriver.GetDriver(Encs3mEXVersion.V15).CreateDefaultSetting().GetDefaultModel();
+            model.Iec61850.Common.IedName = "IED1";
+            model.Iec61850.Model.Ld_Settings.Add(new TIec61850Model_LogicalDevice { Name = "LD0", ListLn = new List<TIec61850ModelCDC_NodeLN>() });
+            model.Iec61850.Model.Ld_Settings.Add(new TIec61850Model_LogicalDevice { Name = "LD1", ListLn = new List<TIec61850ModelCDC_NodeLN>() });
+
+            var bytes = new V15Iec61850().Write(model);
+            Assert.Equal(761488 - 0x2B538 - 32768, bytes.Length);
+            var read = new V15Iec61850().Read(bytes);
+            Assert.Equal("IED1", read.Iec61850.Common.IedName);
+            Assert.Equal(new[] { "LD0", "LD1" }, read.Iec61850.Model.Ld_Settings.Select(ld => ld.Name));
+            Assert.Equal(bytes, new V15Iec61850().Write(read));
         }
 
         // Job 7: the limit tables switch at the firmware builds the enum names, in version order.

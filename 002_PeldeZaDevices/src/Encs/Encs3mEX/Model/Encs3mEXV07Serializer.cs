@@ -694,6 +694,77 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		}
 
 		/// <summary>
+		/// The model section has no fixed LD table: the LD count and the IEC 61850 heap index of
+		/// the LD records, then the model heap (the ENMU layout from its V02). The fixed table of
+		/// 16 x (4 + 4 * IEC61850_MAX_LN_COUNT) bytes put the end of V07 16440 bytes past its
+		/// 729532-byte image, and that of V15 8252 bytes past its 761488.
+		/// </summary>
+		public override void UnPackIec61850ModelHeap()
+		{
+			var position = _reader.BaseStream.Position;
+			_reader.BaseStream.Position += 4;
+			_iec61850heapModelStartOffset = _reader.BaseStream.Position;
+			_model.Iec61850.Model.ModelHeap = _reader.ReadBytes(Encs3mEXConstants.IEC61850_MODEL_HEAP_COUNT(Version)).ToList();
+			_reader.BaseStream.Position = position;
+		}
+
+		/// <summary>
+		/// An LD record in the IEC 61850 heap is 8 bytes: name reference, LN count, heap index of
+		/// the LN offsets (32 bits each, into the model heap).
+		/// </summary>
+		public override void UnPackIec61850ModelLds()
+		{
+			_model.Iec61850.Model.Ld_Settings = new List<TIec61850Model_LogicalDevice>();
+			var count = _reader.ReadUInt16();
+			int record = _reader.ReadUInt16();
+			var heap = _model.Iec61850.Heap.ToArray();
+			for (int i = 0; i < count && i < Encs3mEXConstants.IEC61850_MAX_LD_COUNT(Version) && record + 8 <= heap.Length; i++, record += 8)
+			{
+				var ld = new TIec61850Model_LogicalDevice { ListLn = new List<TIec61850ModelCDC_NodeLN>() };
+				ld.Name = GetStingFromHeapIec61850(BitConverter.ToUInt16(heap, record), 32);
+				int lnCount = BitConverter.ToUInt16(heap, record + 2);
+				int lnData = (int)BitConverter.ToUInt32(heap, record + 4);
+				for (int j = 0; j < lnCount && lnData + 4 * j + 4 <= heap.Length; j++)
+				{
+					var ln = UnPackIec61850ModelHeapLn(BitConverter.ToInt32(heap, lnData + 4 * j));
+					if (ln != null)
+						ld.ListLn.Add(ln);
+				}
+				if (!string.IsNullOrEmpty(ld.Name))
+					_model.Iec61850.Model.Ld_Settings.Add(ld);
+			}
+		}
+
+		/// <summary>
+		/// Mirror of UnPackIec61850ModelHeap and UnPackIec61850ModelLds.
+		/// </summary>
+		public override void PackIec61850Model()
+		{
+			if (_model.Iec61850.Model == null)
+				_model.Iec61850.Model = new TIec61850SettingsModel();
+			_model.Iec61850.Model.ModelHeap = new List<byte>();
+			var lds = (_model.Iec61850.Model.Ld_Settings ?? new List<TIec61850Model_LogicalDevice>())
+				.Take(Encs3mEXConstants.IEC61850_MAX_LD_COUNT(Version)).ToList();
+			var records = new List<byte>();
+			foreach (var ld in lds)
+			{
+				var lns = (ld.ListLn ?? new List<TIec61850ModelCDC_NodeLN>()).Take(Encs3mEXConstants.IEC61850_MAX_LN_COUNT(Version)).ToList();
+				var offsets = new List<byte>();
+				foreach (var ln in lns)
+					offsets.AddRange(BitConverter.GetBytes(PackIec61850ModelHeapLn(ln)));
+				records.AddRange(BitConverter.GetBytes(SetStringToHeapIec61850(ld.Name)));
+				records.AddRange(BitConverter.GetBytes((ushort)lns.Count));
+				records.AddRange(BitConverter.GetBytes((uint)Iec61850HeapAdd(offsets)));
+			}
+			_bytes.AddRange(BitConverter.GetBytes((ushort)lds.Count));
+			_bytes.AddRange(BitConverter.GetBytes(lds.Count == 0 ? (ushort)0 : Iec61850HeapAdd(records)));
+			var heapSize = Encs3mEXConstants.IEC61850_MODEL_HEAP_COUNT(Version);
+			var modelHeap = _model.Iec61850.Model.ModelHeap.Take(heapSize).ToList();
+			_bytes.AddRange(modelHeap);
+			_bytes.AddRangeMask(heapSize - modelHeap.Count, (byte)0xFF);
+		}
+
+		/// <summary>
 		/// The heap is read before any section because every section after it resolves its records
 		/// through indexes into that heap.
 		/// </summary>
