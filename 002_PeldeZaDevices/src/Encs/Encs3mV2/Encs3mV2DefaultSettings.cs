@@ -32,7 +32,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
     {
         public override List<string> GetDefaultSetting()
         {
-            return FromPrevious(new Encs3mV2V5DefaultSetting(), V2(Encs3mV2Version.V05), V2(Encs3mV2Version.V06), Encs3mV2Version.V06);
+            return FromInitializer(new Encs3mV2V6Initializer(), V2(Encs3mV2Version.V06), Encs3mV2Version.V06);
         }
     }
 
