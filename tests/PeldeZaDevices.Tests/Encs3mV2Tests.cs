@@ -9,6 +9,7 @@ using PeldeZa;
 using PeldeZa.Devices;
 using PeldeZa.Devices.Encs.Encs3mV2.Driver;
 using PeldeZa.Devices.Encs.Encs3mV2.Model;
+using Connection.Protocols.EnkmProtocol;
 using Connection.Protocols.IEC101;
 using Connection.Protocols.IEC104;
 using Connection.Protocols.ProtocolEventArgs;
@@ -95,8 +96,10 @@ namespace PeldeZaDevices.Tests
 
         // Job 3: the image of each version reads into a model and writes back to the same bytes,
         // at the version's ConfigurationLength (the V2 chain from V4 on packs its heap through a
-        // WPF message box, so only V3 of it runs here).
+        // WPF message box, so only V2 and V3 of it run here). The stored V2 image closes with the
+        // flash_CRC that the unit keeps after the settings it was written.
         [Theory]
+        [InlineData(false, 2)]
         [InlineData(false, 3)]
         [InlineData(true, 29)]
         [InlineData(true, 30)]
@@ -108,6 +111,11 @@ namespace PeldeZaDevices.Tests
             var image = Image(v3, version);
             var model = (Encs3mV2Model)driver.GetDeviceModel(image);
             var bytes = Serializer(driver).Serialize(model);
+            if (!v3 && version == 2)
+            {
+                Assert.Equal(EnkmStatic.flash_CRC(bytes.ToList()), BitConverter.ToUInt32(image, bytes.Length));
+                bytes = bytes.Concat(image.Skip(bytes.Length)).ToArray();
+            }
             Assert.Equal(driver.ConfigurationLength, bytes.Length);
             Assert.Equal(image, bytes);
             // From version 15 on the parsers read the TU table as ON and OFF tables.
