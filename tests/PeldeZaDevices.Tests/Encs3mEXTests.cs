@@ -70,8 +70,15 @@ namespace PeldeZaDevices.Tests
         // Job 2: a version's default configuration is its blank image of ConfigurationLength, read
         // by the driver into a model of that version; the reader ends at the image's end. Left out:
         // V01-V06 (their fixed IEC 61850 tables end 4220 to 19580 bytes past the image), V07 (ends
-        // 4 bytes before it), V08-V14 (V07's length, but a 32K device heap), V16-V17 (80 bytes past).
+        // 4 bytes before it), V16-V17 (80 bytes past).
         [Theory]
+        [InlineData(Encs3mEXVersion.V08)]
+        [InlineData(Encs3mEXVersion.V09)]
+        [InlineData(Encs3mEXVersion.V10)]
+        [InlineData(Encs3mEXVersion.V11)]
+        [InlineData(Encs3mEXVersion.V12)]
+        [InlineData(Encs3mEXVersion.V13)]
+        [InlineData(Encs3mEXVersion.V14)]
         [InlineData(Encs3mEXVersion.V15)]
         public void Default_configuration_reads_to_the_end_of_its_image(Encs3mEXVersion version)
         {

@@ -1,11 +1,15 @@
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {
     /// <summary>
-    /// Driver for V10 images: the chain link that CreateDriver names; it keeps the V09 image length.
+    /// Driver for V10 images: the chain link that CreateDriver names;
+    /// its heap starts 212 bytes later than V09's.
     /// </summary>
     public class Encs3mEXV10Driver : Encs3mEXV09Driver
     {
         public override Encs3mEXVersion Version => Encs3mEXVersion.V10;
+
+        // 752268 bytes: 212 more than V09, the heap at 168244.
+        public override int ConfigurationLength => 752268;
 
         public override Encs3mEXSerializer CreateSettingsSerializer() => new Encs3mEXV10Serializer();
 

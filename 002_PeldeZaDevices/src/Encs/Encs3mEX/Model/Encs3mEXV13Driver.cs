@@ -1,11 +1,15 @@
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {
     /// <summary>
-    /// Driver for V13 images: the chain link that CreateDriver names; it keeps the V12 image length.
+    /// Driver for V13 images: the chain link that CreateDriver names;
+    /// its heap starts 8192 bytes later than V12's.
     /// </summary>
     public class Encs3mEXV13Driver : Encs3mEXV12Driver
     {
         public override Encs3mEXVersion Version => Encs3mEXVersion.V13;
+
+        // 761484 bytes: 8192 more than V12, the heap at 0x2B534.
+        public override int ConfigurationLength => 761484;
 
         public override Encs3mEXSerializer CreateSettingsSerializer() => new Encs3mEXV13Serializer();
 
