@@ -70,7 +70,7 @@ namespace PeldeZaDevices.Tests
         // Job 2: a version's default configuration is its blank image of ConfigurationLength, read
         // by the driver into a model of that version; the reader ends at the image's end. Left out:
         // V01-V06 (their fixed IEC 61850 tables end 4220 to 19580 bytes past the image), V07 (ends
-        // 4 bytes before it), V16-V17 (80 bytes past).
+        // 4 bytes before it).
         [Theory]
         [InlineData(Encs3mEXVersion.V08)]
         [InlineData(Encs3mEXVersion.V09)]
@@ -80,6 +80,8 @@ namespace PeldeZaDevices.Tests
         [InlineData(Encs3mEXVersion.V13)]
         [InlineData(Encs3mEXVersion.V14)]
         [InlineData(Encs3mEXVersion.V15)]
+        [InlineData(Encs3mEXVersion.V16)]
+        [InlineData(Encs3mEXVersion.V17)]
         public void Default_configuration_reads_to_the_end_of_its_image(Encs3mEXVersion version)
         {
             var driver = Encs3mEXDriver.GetDriver(version);
@@ -144,8 +146,8 @@ namespace PeldeZaDevices.Tests
             // serial ports, then two places per LAN, then the internal port
             Assert.Equal(new[] { 15, 17, 21 }, new[] { 2, 3, 11 }.Select(v => Encs3mEXConstants.deviceInternalPort((Encs3mEXVersion)v)));
             Assert.Equal(new[] { 10240, 32768 }, new[] { 7, 8 }.Select(v => (int)Encs3mEXConstants.max_heap_length((Encs3mEXVersion)v)));
-            // the IEC 61850 heap: 50K where the image grows by 41000 (V06); V15-V17 (761488) keep V07's,
-            // they grow by the device heap alone
+            // the IEC 61850 heap: 50K where the image grows by 41000 (V06); V15-V17 (761488, 761568)
+            // keep V07's, they grow by the device heap alone
             Assert.Equal(new[] { 10240, 10240, 51200, 51200 }, new[] { 1, 5, 6, 17 }.Select(v => Encs3mEXConstants.IEC61850_MAX_HEAP((Encs3mEXVersion)v)));
             Assert.Equal(new[] { 32, 32, 128 }, new[] { 1, 7, 8 }.Select(v => Encs3mEXConstants.IEC61850_MAX_DATASET_PARAMETERS((Encs3mEXVersion)v)));
             Assert.Equal(new[] { 108, 116 }, new[] { 9, 10 }.Select(v => Encs3mEXConstants.TGroup_descriptor_length((Encs3mEXVersion)v)));

@@ -1,14 +1,15 @@
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {
     /// <summary>
-    /// Driver for V16 images; it keeps the V15 image length and swaps in the V16 serializer,
+    /// Driver for V16 images; its image is 80 bytes longer than V15's (the heap at 177544 against
+    /// 177464, then the same IEC 61850 part) and it swaps in the V16 serializer,
     /// parser, defaults, checker and report.
     /// </summary>
     public class Encs3mEXV16Driver : Encs3mEXV15Driver
     {
         public override Encs3mEXVersion Version => Encs3mEXVersion.V16;
 
-        public override int ConfigurationLength => 0xB9E90;
+        public override int ConfigurationLength => 0xB9EE0;
 
         public override Encs3mEXSerializer CreateSettingsSerializer() => new Encs3mEXV16Serializer();
 

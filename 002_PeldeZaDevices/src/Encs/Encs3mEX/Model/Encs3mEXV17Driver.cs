@@ -8,7 +8,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
     {
         public override Encs3mEXVersion Version => Encs3mEXVersion.V17;
 
-        public override int ConfigurationLength => 0xB9E90;
+        public override int ConfigurationLength => 0xB9EE0;
 
         public override Encs3mEXSerializer CreateSettingsSerializer() => new Encs3mEXV17Serializer();
 

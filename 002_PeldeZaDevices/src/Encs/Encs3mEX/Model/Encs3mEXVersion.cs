@@ -79,8 +79,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         // common). Behind v72_190528_kl02_DCB its data-set limits are never reached.
         v93_97_005_150623 = V09,
         // The 64K IEC 61850 heap of this build is in no settings version the drivers give a
-        // length for: V15-V17 (761488) hold V07's IEC 61850 part and grow only by the device heap
-        // (10K to 32K), so it comes after V17.
+        // length for: V15-V17 (761488, 761568) hold V07's IEC 61850 part and grow only by the
+        // device heap (10K to 32K), so it comes after V17.
         v88_tz_05_p27_150_ = V17 + 1,
         v100_eure_190815 = V10,
         v101_tz01_190906_s05 = V11,
