@@ -304,11 +304,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 {
                     if (address.Enable)
                     {
-                        // With the short element address flag set the limit is 0xFFFF (65535),
-                        // otherwise 0xFFFFFF (16777215); an enabled address of 70000 passes only
-                        // without the flag.
+                        // The element address flag set means three-byte addresses (as IEC 104's,
+                        // which the parser sets for TCP devices): the limit is then 0xFFFFFF
+                        // (16777215), otherwise 0xFFFF (65535).
                         if (address.BaseAddress >
-                        (channel.LenElementAddress ? 0xffff : 0xffffff))
+                        (channel.LenElementAddress ? 0xffffff : 0xffff))
                         {
                             CheckResult = string.Format(Localization.AddressExceedTheMaximumSetForTheChannel,
                                 address.ChannelName, address.ParentParameter.ParentDevice.Name,
