@@ -67,10 +67,9 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 2: a version's default configuration is its blank image of ConfigurationLength, read
-        // by the driver into a model of that version; the reader ends at the image's end. Left out:
-        // V01-V06 (their fixed IEC 61850 tables end 4220 to 19580 bytes past the image), V07 (ends
-        // 4 bytes before it).
+        // Job 3: a unit's image of the driver's ConfigurationLength is read by the driver into a
+        // model of its version, to the image's end. Left out: V01-V06 (their serializers read
+        // 696664, 712024 and 752984 bytes, 4220 to 19580 past it), V07 (ends 4 bytes before it).
         [Theory]
         [InlineData(Encs3mEXVersion.V08)]
         [InlineData(Encs3mEXVersion.V09)]
@@ -82,14 +81,13 @@ namespace PeldeZaDevices.Tests
         [InlineData(Encs3mEXVersion.V15)]
         [InlineData(Encs3mEXVersion.V16)]
         [InlineData(Encs3mEXVersion.V17)]
-        public void Default_configuration_reads_to_the_end_of_its_image(Encs3mEXVersion version)
+        public void Unit_image_of_configuration_length_reads_to_its_end(Encs3mEXVersion version)
         {
             var driver = Encs3mEXDriver.GetDriver(version);
             var image = new byte[driver.ConfigurationLength];
             BitConverter.GetBytes(new DeviceVersion(7, 1, 0, (uint)version).GetVersion()).CopyTo(image, 0);
             var model = (Encs3mEXModel)driver.GetDeviceModel(image);
             Assert.Equal((uint)version, model.deviceInfo.version.ver_proshivka);
-            Assert.Equal(version, (Encs3mEXVersion)driver.CreateDefaultSetting().GetDefaultModel().deviceInfo.version.ver_proshivka);
             using (var reader = new ByteReader(image))
             {
                 driver.CreateSettingsSerializer().Deserialize(reader);

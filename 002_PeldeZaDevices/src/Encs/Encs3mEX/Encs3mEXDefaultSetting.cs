@@ -7,9 +7,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
     /// Default configuration of a version as Intel HEX lines. No factory image of the device is
-    /// at hand, so the defaults are the version's own blank image: an image of the driver's
-    /// ConfigurationLength that carries only the version header, read by the version's serializer
-    /// into a model and written back by it.
+    /// at hand, so the defaults are the driver's initializer model with the version's head,
+    /// written by the version's serializer.
     /// </summary>
     public abstract class Encs3mEXDefaultSetting
     {
@@ -21,16 +20,19 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         protected abstract Encs3mEXVersion Version { get; }
 
         /// <summary>
-        /// The blank model of the version: device id 7, microprogram 1 (what InitDriver accepts)
-        /// and the version number as firmware version.
+        /// The initializer's model of the version: device id 7, microprogram 1 (what InitDriver
+        /// accepts) and the version number as firmware version.
         /// </summary>
         public virtual Encs3mEXModel GetDefaultModel()
         {
-            var driver = Encs3mEXDriver.GetDriver(Version);
-            var image = new byte[driver.ConfigurationLength];
-            BitConverter.GetBytes(new DeviceVersion(7, 1, 0, (uint)Version).GetVersion()).CopyTo(image, 0);
-            var model = driver.CreateSettingsSerializer().Deserialize(image);
+            var model = Encs3mEXDriver.GetDriver(Version).CreateSettingsInitializer().Init();
             model.deviceInfo = new DeviceInfo(new DeviceVersion(7, 1, 0, (uint)Version), new DeviceDate(DateTime.Now));
+            // A record per serial port and per LAN of the version: the serializer writes a missing
+            // one as 0xFF bytes, which read back as a record of other settings.
+            while (model.uart_roms.Count < Encs3mEXConstants.port_number(Version))
+                model.uart_roms.Add(new TXR16L788_config());
+            while (model.Port_udp.Count < Encs3mEXConstants.Num_Ethernet(Version))
+                model.Port_udp.Add(new TPORT_udp { MAC_broadcast = new MAC_adr(), IP_broadcast = new IpAddress2(), tuning = new Ttuning() });
             return model;
         }
 

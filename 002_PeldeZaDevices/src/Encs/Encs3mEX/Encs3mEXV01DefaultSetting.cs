@@ -3,7 +3,8 @@ using PeldeZa.Devices.Encs.Encs3mEX.Model;
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
-    /// Default configuration of V01: the blank V01 image (see Encs3mEXDefaultSetting).
+    /// Default configuration of V01: the initializer's model written by the V01 serializer (see
+    /// Encs3mEXDefaultSetting).
     /// </summary>
     public class Encs3mEXV01DefaultSetting : Encs3mEXDefaultSetting
     {

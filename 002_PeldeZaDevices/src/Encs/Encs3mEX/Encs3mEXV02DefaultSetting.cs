@@ -3,7 +3,8 @@ using PeldeZa.Devices.Encs.Encs3mEX.Model;
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
-    /// Default configuration of V02: the blank V02 image (see Encs3mEXDefaultSetting).
+    /// Default configuration of V02: the initializer's model written by the V02 serializer (see
+    /// Encs3mEXDefaultSetting).
     /// </summary>
     public class Encs3mEXV02DefaultSetting : Encs3mEXV01DefaultSetting
     {

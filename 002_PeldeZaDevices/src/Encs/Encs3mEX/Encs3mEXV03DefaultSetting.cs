@@ -3,7 +3,8 @@ using PeldeZa.Devices.Encs.Encs3mEX.Model;
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
-    /// Default configuration of V03: the blank V03 image (see Encs3mEXDefaultSetting).
+    /// Default configuration of V03: the initializer's model written by the V03 serializer (see
+    /// Encs3mEXDefaultSetting).
     /// </summary>
     public class Encs3mEXV03DefaultSetting : Encs3mEXV02DefaultSetting
     {

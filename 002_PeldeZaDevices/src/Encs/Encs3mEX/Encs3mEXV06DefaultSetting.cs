@@ -3,7 +3,8 @@ using PeldeZa.Devices.Encs.Encs3mEX.Model;
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
-    /// Default configuration of V06: the blank V06 image (see Encs3mEXDefaultSetting).
+    /// Default configuration of V06: the initializer's model written by the V06 serializer (see
+    /// Encs3mEXDefaultSetting).
     /// </summary>
     public class Encs3mEXV06DefaultSetting : Encs3mEXV05DefaultSetting
     {

@@ -3,7 +3,8 @@ using PeldeZa.Devices.Encs.Encs3mEX.Model;
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
-    /// Default configuration of V08: the blank V08 image (see Encs3mEXDefaultSetting).
+    /// Default configuration of V08: the initializer's model written by the V08 serializer (see
+    /// Encs3mEXDefaultSetting).
     /// </summary>
     public class Encs3mEXV08DefaultSetting : Encs3mEXV07DefaultSetting
     {

@@ -3,7 +3,8 @@ using PeldeZa.Devices.Encs.Encs3mEX.Model;
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
-    /// Default configuration of V10: the blank V10 image (see Encs3mEXDefaultSetting).
+    /// Default configuration of V10: the initializer's model written by the V10 serializer (see
+    /// Encs3mEXDefaultSetting).
     /// </summary>
     public class Encs3mEXV10DefaultSetting : Encs3mEXV07DefaultSetting
     {

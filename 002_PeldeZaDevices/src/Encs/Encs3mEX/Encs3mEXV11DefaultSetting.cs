@@ -3,7 +3,8 @@ using PeldeZa.Devices.Encs.Encs3mEX.Model;
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
-    /// Default configuration of V11: the blank V11 image (see Encs3mEXDefaultSetting).
+    /// Default configuration of V11: the initializer's model written by the V11 serializer (see
+    /// Encs3mEXDefaultSetting).
     /// </summary>
     public class Encs3mEXV11DefaultSetting : Encs3mEXV07DefaultSetting
     {

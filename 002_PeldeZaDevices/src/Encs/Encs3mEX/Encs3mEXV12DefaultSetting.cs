@@ -3,7 +3,8 @@ using PeldeZa.Devices.Encs.Encs3mEX.Model;
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
-    /// Default configuration of V12: the blank V12 image (see Encs3mEXDefaultSetting).
+    /// Default configuration of V12: the initializer's model written by the V12 serializer (see
+    /// Encs3mEXDefaultSetting).
     /// </summary>
     public class Encs3mEXV12DefaultSetting : Encs3mEXV07DefaultSetting
     {

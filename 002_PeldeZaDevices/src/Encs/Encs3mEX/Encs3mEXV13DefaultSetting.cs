@@ -3,7 +3,8 @@ using PeldeZa.Devices.Encs.Encs3mEX.Model;
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
-    /// Default configuration of V13: the blank V13 image (see Encs3mEXDefaultSetting).
+    /// Default configuration of V13: the initializer's model written by the V13 serializer (see
+    /// Encs3mEXDefaultSetting).
     /// </summary>
     public class Encs3mEXV13DefaultSetting : Encs3mEXV07DefaultSetting
     {

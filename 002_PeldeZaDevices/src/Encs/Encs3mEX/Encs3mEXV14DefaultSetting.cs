@@ -3,7 +3,8 @@ using PeldeZa.Devices.Encs.Encs3mEX.Model;
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
-    /// Default configuration of V14: the blank V14 image (see Encs3mEXDefaultSetting).
+    /// Default configuration of V14: the initializer's model written by the V14 serializer (see
+    /// Encs3mEXDefaultSetting).
     /// </summary>
     public class Encs3mEXV14DefaultSetting : Encs3mEXV07DefaultSetting
     {

@@ -3,7 +3,8 @@ using PeldeZa.Devices.Encs.Encs3mEX.Model;
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
-    /// Default configuration of V15: the blank V15 image (see Encs3mEXDefaultSetting).
+    /// Default configuration of V15: the initializer's model written by the V15 serializer (see
+    /// Encs3mEXDefaultSetting).
     /// </summary>
     public class Encs3mEXV15DefaultSetting : Encs3mEXV07DefaultSetting
     {

@@ -3,7 +3,8 @@ using PeldeZa.Devices.Encs.Encs3mEX.Model;
 namespace PeldeZa.Devices.Encs.Encs3mEX
 {
     /// <summary>
-    /// Default configuration of V17: the blank V17 image (see Encs3mEXDefaultSetting).
+    /// Default configuration of V17: the initializer's model written by the V17 serializer (see
+    /// Encs3mEXDefaultSetting).
     /// </summary>
     public class Encs3mEXV17DefaultSetting : Encs3mEXV16DefaultSetting
     {
