@@ -695,9 +695,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
 		/// <summary>
 		/// The model section has no fixed LD table: the LD count and the IEC 61850 heap index of
-		/// the LD records, then the model heap (the ENMU layout from its V02). The fixed table of
-		/// 16 x (4 + 4 * IEC61850_MAX_LN_COUNT) bytes put the end of V07 16440 bytes past its
-		/// 729532-byte image, and that of V15 8252 bytes past its 761488.
+		/// the LD records, then the model heap (the ENMU layout from its V02).
 		/// </summary>
 		public override void UnPackIec61850ModelHeap()
 		{
