@@ -75,9 +75,12 @@ namespace ConnectionProtocols.Tests
         }
 
         // Job 6: the IEC 101 master drains old data, resends on silence, sends the queued sync and
-        // reports its confirmation, against a scripted secondary station.
-        [Fact]
-        public void Iec101_master_synchronizes_through_the_poll_cycle()
+        // reports its confirmation (a refused one, cause 7 with the negative bit, as an error), against
+        // a scripted secondary station.
+        [Theory]
+        [InlineData(false, IEC101ReceivedType.TimeSynchSuccess)]
+        [InlineData(true, IEC101ReceivedType.TimeSynchError)]
+        public void Iec101_master_synchronizes_through_the_poll_cycle(bool refused, IEC101ReceivedType result)
         {
             var settings = new AsduSettings();
             var link = new ScriptedLink();
@@ -102,7 +105,7 @@ namespace ConnectionProtocols.Tests
                         return new FT12Packet(new ControlByte(false, 0), 1, Link).GetBytes();  // ACK
                     case 11:
                         var confirm = new Asdu(settings, Asdu.TypeIdentification.SynchronizationCommand,
-                            new CaseOfTransmition(Asdu.CaseOfTransmitionEnum.ActivationConfirm),
+                            new CaseOfTransmition(Asdu.CaseOfTransmitionEnum.ActivationConfirm, refused),
                             new Timestamp56Bit(new DateTime(2021, 5, 6, 7, 8, 9)).GetBytes());
                         return new FT12Packet(new ControlByte(false, 8), 1, Link, confirm.GetBytes()).GetBytes();
                 }
@@ -117,7 +120,7 @@ namespace ConnectionProtocols.Tests
 
             master.GetUserData();
             var answer = Wait.For(received);
-            Assert.Equal(IEC101ReceivedType.TimeSynchSuccess, answer.Type);
+            Assert.Equal(result, answer.Type);
             Assert.Equal(new DateTime(2021, 5, 6, 7, 8, 9), answer.Object);
             master.Stop();
         }

@@ -222,6 +222,8 @@ namespace ConnectionProtocols.Tests
             Assert.Equal("XCBR", xcbr.ClassName.Name);
             Assert.Equal(1, xcbr.InstanceID);
             Assert.False(xcbr.AddData("ZZ$Pos"));                          // no such functional constraint
+            Assert.True(device.AddData("PDIF1$ST$Op"));
+            Assert.Equal("PDIF1", Assert.IsType<LogicalNodePDIF>(device.LogicalNodes[3]).Name);
         }
     }
 }

@@ -213,14 +213,14 @@ namespace Connection.Protocols.IEC101
                 {
                     if (_sendAsdu.COT.COT == Asdu.CaseOfTransmitionEnum.Activation)
                     {
-                        if (asdu.COT.COT == Asdu.CaseOfTransmitionEnum.ActivationConfirm)
+                        if (asdu.COT.COT == Asdu.CaseOfTransmitionEnum.ActivationConfirm && !asdu.COT.Negative)
                         {
                             Timestamp timestamp = new Timestamp56Bit(asdu.Data);
 
                             receivedType = (goodReceived == true) ? IEC101ReceivedType.TimeSynchSuccess : IEC101ReceivedType.None;
                             receivedObject = timestamp.DateTime;
                         }
-                        else if (asdu.COT.COT == Asdu.CaseOfTransmitionEnum.Error)
+                        else if ((Asdu.CaseOfTransmitionEnum)asdu.COT.GetByte() == Asdu.CaseOfTransmitionEnum.Error)
                         {
                             Timestamp timestamp = new Timestamp56Bit(asdu.Data);
 

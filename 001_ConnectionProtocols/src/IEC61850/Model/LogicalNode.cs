@@ -22,6 +22,7 @@ namespace Connection.Protocols.IEC61850.Model
             new LogicalNodeClassName(LogicalNodeTypeEnum.LTMS, "LTMS"),    //Time master supervision
             new LogicalNodeClassName(LogicalNodeTypeEnum.LTRK, "LTRK"),    //Service tracking
 
+            new LogicalNodeClassName(LogicalNodeTypeEnum.PDIF, "PDIF"),    //Differential
             new LogicalNodeClassName(LogicalNodeTypeEnum.PDIR, "PDIR"),    //Directional comparison
             new LogicalNodeClassName(LogicalNodeTypeEnum.PDIS, "PDIS"),    //Distance
             new LogicalNodeClassName(LogicalNodeTypeEnum.PDOP, "PDOP"),    //Directional overpower
