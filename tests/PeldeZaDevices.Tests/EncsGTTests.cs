@@ -1,7 +1,14 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Json;
+using System.Threading;
+using Connection.Connection;
+using Connection.ConnectionServices;
+using Connection.Protocols.EnkmProtocol;
 using PeldeZa.Devices;
+using PeldeZa.Devices.Encs;
 using PeldeZa.Devices.Encs.EncsGT.Model;
 using Xunit;
 
@@ -60,6 +67,65 @@ namespace PeldeZaDevices.Tests
 
             Assert.IsType<EncsGTV1Driver>(opener);
             Assert.Equal(driver.CreateSettingsSerializer().Serialize(saved), driver.CreateSettingsSerializer().Serialize(opened));
+        }
+
+        // A GT module on USB: the controller's UsbDevice opens the terminal end of a raw
+        // pseudo-terminal, and the module answers Enkm frames on its master end.
+        private sealed class UsbModule : IDisposable
+        {
+            [DllImport("libc")] private static extern int grantpt(int fd);
+            [DllImport("libc")] private static extern int unlockpt(int fd);
+            [DllImport("libc")] private static extern IntPtr ptsname(int fd);
+            [DllImport("libc")] private static extern int tcgetattr(int fd, byte[] termios);
+            [DllImport("libc")] private static extern void cfmakeraw(byte[] termios);
+            [DllImport("libc")] private static extern int tcsetattr(int fd, int when, byte[] termios);
+
+            private readonly FileStream _master = new FileStream("/dev/ptmx", FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+            public readonly string Path;
+
+            public UsbModule(Func<byte[], byte[]> reply)
+            {
+                var fd = (int)_master.SafeFileHandle.DangerousGetHandle();
+                var termios = new byte[256];
+                grantpt(fd);
+                unlockpt(fd);
+                tcgetattr(fd, termios);
+                cfmakeraw(termios);
+                tcsetattr(fd, 0, termios);
+                Path = Marshal.PtrToStringAnsi(ptsname(fd));
+                new Thread(() => EnkmV2Tests.EnkmPeer.Serve(_master, reply)) { IsBackground = true }.Start();
+            }
+
+            public void Dispose() => _master.Dispose();
+        }
+
+        // Device I/O over the USB option: the controller as DevicesFlasherView builds enkm, pointed
+        // at the module as Encs3mUsbOptions does, identifies a GT module (26.1.1.1) by the GT
+        // driver and reads its settings into a GT model. It goes on after identifying with
+        // NextCommand, as Continue does without a view model.
+        [Fact]
+        public void Usb_option_identifies_a_GT_module_and_reads_its_settings()
+        {
+            var driver = EncsGTDriver.GetDriver(EncsGTVersion.V1);
+            var serializer = driver.CreateSettingsSerializer();
+            var image = serializer.Serialize(driver.CreateSettingsInitializer().Init());
+            var flash = image.Concat(BitConverter.GetBytes(EnkmStatic.flash_CRC(image.ToList()))).Concat(new byte[128]).ToArray();
+            using (var module = new UsbModule(EnkmV2Tests.FlashUnit(flash, new DeviceVersion(26, 1, 1, 1).GetVersion())))
+            {
+                var controller = new EncmController(new EnkmProtocol(new UsbConnectionService()));
+                controller.SetConnection(new UsbConnection { Path = module.Path });
+                DeviceInformation info = null;
+                byte[] read = null;
+                controller.ReadSerialNumberEvent += (o, e) => { info = (DeviceInformation)e.Object; controller.NextCommand(); };
+                controller.ReadSettingsEvent += (o, e) => read = (byte[])e.Object;
+                controller.ReadSettings();
+
+                Assert.True(SpinWait.SpinUntil(() => read != null, TimeSpan.FromSeconds(10)));
+                Assert.Equal((uint)driver.ConfigurationLength, controller.deviceLength);
+                var model = (EncsGTModel)DevicesHelper.InitDriver(new DeviceInfo(info.firmwareVersion, info.deviceId)).GetDeviceModel(read);
+                Assert.Equal(image, read.Take(image.Length));
+                Assert.Equal(serializer.Serialize((EncsGTModel)driver.GetDeviceModel(image)), serializer.Serialize(model));
+            }
         }
     }
 }

@@ -184,7 +184,7 @@ namespace PeldeZaDevices.Tests
         // An Enkm unit on 127.0.0.1: takes each request frame and answers it with Reply (no reply
         // when Reply gives null); every connection is served, since the controller closes its link
         // after each request sequence.
-        private sealed class EnkmPeer : IDisposable
+        internal sealed class EnkmPeer : IDisposable
         {
             private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
             public readonly ConcurrentQueue<byte[]> Requests = new ConcurrentQueue<byte[]>();
@@ -213,29 +213,34 @@ namespace PeldeZaDevices.Tests
             private void Serve(TcpClient client)
             {
                 using (client)
+                    Serve(client.GetStream(), frame => { Requests.Enqueue(frame); return Reply(frame); });
+            }
+
+            // Answers each request frame read from the stream with reply, until the stream ends.
+            internal static void Serve(Stream stream, Func<byte[], byte[]> reply)
+            {
+                var buffer = new List<byte>();
+                var chunk = new byte[4096];
+                try
                 {
-                    var stream = client.GetStream();
-                    var buffer = new List<byte>();
-                    var chunk = new byte[4096];
-                    try
+                    int count;
+                    while ((count = stream.Read(chunk, 0, chunk.Length)) > 0)
                     {
-                        int count;
-                        while ((count = stream.Read(chunk, 0, chunk.Length)) > 0)
+                        buffer.AddRange(chunk.Take(count));
+                        while (buffer.Count >= 3 && buffer.Count >= buffer[2] + 4)
                         {
-                            buffer.AddRange(chunk.Take(count));
-                            while (buffer.Count >= 3 && buffer.Count >= buffer[2] + 4)
+                            var frame = buffer.Take(buffer[2] + 4).ToArray();
+                            buffer.RemoveRange(0, frame.Length);
+                            var answer = reply(frame);
+                            if (answer != null)
                             {
-                                var frame = buffer.Take(buffer[2] + 4).ToArray();
-                                buffer.RemoveRange(0, frame.Length);
-                                Requests.Enqueue(frame);
-                                var answer = Reply(frame);
-                                if (answer != null)
-                                    stream.Write(answer, 0, answer.Length);
+                                stream.Write(answer, 0, answer.Length);
+                                stream.Flush();
                             }
                         }
                     }
-                    catch (IOException) { }
                 }
+                catch (IOException) { }
             }
 
             public void Dispose() => _listener.Stop();
@@ -318,9 +323,10 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // A unit's flash: written blocks are kept, read blocks answered from it (serial number,
-        // address, 128 bytes), every other command answered with an empty reply.
-        private static Func<byte[], byte[]> FlashUnit(byte[] flash)
+        // A unit of the given firmware and its flash: written blocks are kept, read blocks
+        // answered from it (serial number, address, 128 bytes), every other command answered with
+        // an empty reply.
+        internal static Func<byte[], byte[]> FlashUnit(byte[] flash, uint firmware)
         {
             return frame =>
             {
@@ -329,7 +335,7 @@ namespace PeldeZaDevices.Tests
                 switch (function)
                 {
                     case 1:
-                        return InformationAnswer(Firmware(EnkmV2Version.V02));
+                        return InformationAnswer(firmware);
                     case 3:
                         Array.Copy(frame, 15, flash, address, 128);
                         return Answer(3, new byte[0]);
@@ -350,7 +356,7 @@ namespace PeldeZaDevices.Tests
             var driver = EnkmV2Driver.GetDriver(EnkmV2Version.V02);
             var image = driver.CreateSettingsSerializer().Serialize(FilledModel(driver));
             var flash = new byte[driver.ConfigurationLength + 128];
-            using (var peer = new EnkmPeer(FlashUnit(flash)))
+            using (var peer = new EnkmPeer(FlashUnit(flash, Firmware(EnkmV2Version.V02))))
             {
                 var writer = Controller(peer, new List<LogEventArgs>());
                 writer.WriteSettings(image);
@@ -397,7 +403,7 @@ namespace PeldeZaDevices.Tests
         [InlineData(nameof(EncmController.ResetController), 11)]
         public void Through_mode_and_resets_go_to_the_identified_unit(string operation, byte function)
         {
-            using (var peer = new EnkmPeer(FlashUnit(new byte[16])))
+            using (var peer = new EnkmPeer(FlashUnit(new byte[16], Firmware(EnkmV2Version.V02))))
             {
                 var controller = Controller(peer, new List<LogEventArgs>());
                 typeof(EncmController).GetMethod(operation).Invoke(controller, null);

@@ -6,7 +6,6 @@ using Connection.Protocols.ProtocolEventArgs;
 using Connection.Protocols.Terminal;
 using PeldeZa.Devices.Encs.Diagnostic;
 using PeldeZa.Devices.Enkm.EnkmV2;
-using PeldeZa.Devices.Enkm.EnkmV2.Model;
 using PeldeZa.Extensions;
 using PeldeZa.HexFormat;
 using PeldeZa.Properties;
@@ -657,7 +656,7 @@ namespace PeldeZa.Devices.Encs
             if (pack.data.Length >= 28)
                 this._devInfo.ErrorCode = BitConverter.ToUInt32(pack.data, 24);
 
-            _driver = EnkmV2Driver.GetDriver(EnkmV2Version.V02).InitDriver(_devInfo.firmwareVersion);
+            _driver = DevicesHelper.InitDriver(new DeviceInfo(_devInfo.firmwareVersion, _devInfo.deviceId));
             if (_driver == null)
             {
                 this.StopProtocol(LogMessageStatus.Request, LogMessageType.Error, String.Format("Unknown Ied ({0})", this._devInfo.firmwareVersion));

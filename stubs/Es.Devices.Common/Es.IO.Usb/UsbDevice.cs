@@ -20,7 +20,9 @@ namespace Es.IO.Usb
         {
             if (_stream != null)
                 return;
-            _stream = new FileStream(Path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
+            // Unbuffered (size 1): Mono's buffered FileStream, on a device that cannot seek, writes
+            // the bytes it last read back to the device ahead of the next write.
+            _stream = new FileStream(Path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
         }
 
         public void Close()
