@@ -1,8 +1,6 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using PeldeZa.Devices.Common;
 
@@ -137,20 +135,38 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         }
 
         /// <summary>
-        /// Куча сразу за секциями: записи кучи, стертый остаток (0xFF), в последних 8 байтах
-        /// дважды занятая длина (the stored V15 image: 168 bytes used, 0xA8 twice)
+        /// Куча сразу за секциями: структуры кучи, описания устройств, стертый остаток (0xFF); в
+        /// последних 8 байтах начало строк и начало описаний (the ENMU V02 heap; strings stand
+        /// among the structures here, so both give the structures' length: the stored V15 image,
+        /// 0xA8 twice, its descriptions erased)
         /// </summary>
         public virtual void PackHeap()
         {
             if (_bytes.Count != HeapOffset)
                 throw new InvalidOperationException($"Settings sections end at {_bytes.Count}, the heap of {Version} starts at {HeapOffset}");
             int length = Encm3V5Constants.max_heap_length(Version);
-            var heap = _heapClass.GetBytes().Take(length - 8).ToList();
+            var structures = _heapClass.GetBytes();
+            var heap = structures.Concat(PackHeapStringsDevicesDescription()).Take(length - 8).ToList();
             _model.heap = heap.ToList();
             _bytes.AddRange(heap);
             _bytes.AddRange(Enumerable.Repeat((byte)0xFF, length - 8 - heap.Count));
-            _bytes.AddRange(BitConverter.GetBytes((uint)heap.Count));
-            _bytes.AddRange(BitConverter.GetBytes((uint)heap.Count));
+            _bytes.AddRange(BitConverter.GetBytes((uint)structures.Length));
+            _bytes.AddRange(BitConverter.GetBytes((uint)structures.Length));
+        }
+
+        /// <summary>
+        /// Описания устройств по порядку: код 1251, до 16 байт, с нулем, если короче 16
+        /// </summary>
+        public virtual List<byte> PackHeapStringsDevicesDescription()
+        {
+            var bytes = new List<byte>();
+            foreach (var device in _model.heading_devices ?? new List<Theading_device>())
+            {
+                var text = Win1251.GetBytes(device.Description ?? string.Empty).Take(16).ToArray();
+                bytes.AddRange(text);
+                if (text.Length < 16) bytes.Add(0);
+            }
+            return bytes;
         }
 
         /// <summary>
@@ -269,170 +285,6 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             ushort index = Convert.ToUInt16(heap.Count);
             heap.AddRange(SetStringToArray(value));
             return index;
-        }
-
-        #endregion
-
-        #region Records field by field
-
-        protected void Write(List<byte> bytes, ushort value) => bytes.AddRange(BitConverter.GetBytes(value));
-
-        /// <summary>
-        /// Записать запись поле за полем (порядок объявления в классе модели)
-        /// </summary>
-        protected void PackObject(object value)
-        {
-            PackValue(_bytes, value, value?.GetType() ?? typeof(object));
-        }
-
-        protected T UnPackObject<T>()
-        {
-            return (T)UnPackValue(_reader, typeof(T));
-        }
-
-        /// <summary>
-        /// Записать объект в отдельный массив (для кучи)
-        /// </summary>
-        protected static List<byte> PackObjectBytes(object value, Type type)
-        {
-            var bytes = new List<byte>();
-            PackValue(bytes, value, type);
-            return bytes;
-        }
-
-        private static IEnumerable<PropertyInfo> RecordProperties(Type type)
-        {
-            return type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0)
-                .OrderBy(p => p.MetadataToken);
-        }
-
-        private static IEnumerable<FieldInfo> RecordFields(Type type)
-        {
-            return type.GetFields(BindingFlags.Public | BindingFlags.Instance).OrderBy(f => f.MetadataToken);
-        }
-
-        protected static void PackValue(List<byte> bytes, object value, Type type)
-        {
-            if (type.IsEnum) type = Enum.GetUnderlyingType(type);
-            if (type == typeof(byte)) { bytes.Add(Convert.ToByte(value ?? 0)); return; }
-            if (type == typeof(sbyte)) { bytes.Add(unchecked((byte)Convert.ToSByte(value ?? 0))); return; }
-            if (type == typeof(bool)) { bytes.Add((bool)(value ?? false) ? (byte)1 : (byte)0); return; }
-            if (type == typeof(ushort)) { bytes.AddRange(BitConverter.GetBytes(Convert.ToUInt16(value ?? 0))); return; }
-            if (type == typeof(short)) { bytes.AddRange(BitConverter.GetBytes(Convert.ToInt16(value ?? 0))); return; }
-            if (type == typeof(uint)) { bytes.AddRange(BitConverter.GetBytes(Convert.ToUInt32(value ?? 0))); return; }
-            if (type == typeof(int)) { bytes.AddRange(BitConverter.GetBytes(Convert.ToInt32(value ?? 0))); return; }
-            if (type == typeof(ulong)) { bytes.AddRange(BitConverter.GetBytes(Convert.ToUInt64(value ?? 0))); return; }
-            if (type == typeof(long)) { bytes.AddRange(BitConverter.GetBytes(Convert.ToInt64(value ?? 0))); return; }
-            if (type == typeof(float)) { bytes.AddRange(BitConverter.GetBytes(Convert.ToSingle(value ?? 0f))); return; }
-            if (type == typeof(double)) { bytes.AddRange(BitConverter.GetBytes(Convert.ToDouble(value ?? 0d))); return; }
-            if (type == typeof(string))
-            {
-                var data = Win1251.GetBytes((string)value ?? string.Empty);
-                bytes.AddRange(BitConverter.GetBytes((ushort)data.Length));
-                bytes.AddRange(data);
-                return;
-            }
-            if (type == typeof(IpAddress2))
-            {
-                var ip = ((IpAddress2)value)?.IP ?? new byte[4];
-                bytes.AddRange(ip.Concat(new byte[4]).Take(4));
-                return;
-            }
-            if (type == typeof(MAC_adr))
-            {
-                var mac = ((MAC_adr)value)?.MAC ?? new byte[6];
-                bytes.AddRange(mac.Concat(new byte[6]).Take(6));
-                return;
-            }
-            if (type == typeof(byte[]))
-            {
-                var data = (byte[])value ?? new byte[0];
-                bytes.AddRange(BitConverter.GetBytes((ushort)data.Length));
-                bytes.AddRange(data);
-                return;
-            }
-            var itemType = ListItemType(type);
-            if (itemType != null)
-            {
-                var list = (IList)value;
-                int count = list?.Count ?? 0;
-                bytes.AddRange(BitConverter.GetBytes((ushort)count));
-                for (int i = 0; i < count; i++)
-                    PackValue(bytes, list[i], itemType);
-                return;
-            }
-            if (type == typeof(object) || type.IsAbstract || type.IsInterface)
-                return;
-            // Nested record: presence byte (0 none, 1 the declared class, 2 a derived class named
-            // next), then its members.
-            if (value == null) { bytes.Add(0); return; }
-            if (value.GetType() != type)
-            {
-                bytes.Add(2);
-                PackValue(bytes, value.GetType().FullName, typeof(string));
-                type = value.GetType();
-            }
-            else
-                bytes.Add(1);
-            foreach (var property in RecordProperties(type))
-                PackValue(bytes, property.GetValue(value), property.PropertyType);
-            foreach (var field in RecordFields(type))
-                PackValue(bytes, field.GetValue(value), field.FieldType);
-        }
-
-        protected object UnPackValue(ByteReader reader, Type type)
-        {
-            if (type.IsEnum) return Enum.ToObject(type, UnPackValue(reader, Enum.GetUnderlyingType(type)));
-            if (type == typeof(byte)) return reader.ReadByte();
-            if (type == typeof(sbyte)) return unchecked((sbyte)reader.ReadByte());
-            if (type == typeof(bool)) return reader.ReadByte() != 0;
-            if (type == typeof(ushort)) return reader.ReadUInt16();
-            if (type == typeof(short)) return reader.ReadInt16();
-            if (type == typeof(uint)) return reader.ReadUInt32();
-            if (type == typeof(int)) return reader.ReadInt32();
-            if (type == typeof(ulong)) return reader.ReadUInt64();
-            if (type == typeof(long)) return reader.ReadInt64();
-            if (type == typeof(float)) return reader.ReadSingle();
-            if (type == typeof(double)) return reader.ReadDouble();
-            if (type == typeof(string)) return Win1251.GetString(reader.ReadBytes(reader.ReadUInt16()));
-            if (type == typeof(IpAddress2)) return new IpAddress2(reader.ReadBytes(4));
-            if (type == typeof(MAC_adr)) return new MAC_adr(reader.ReadBytes(6));
-            if (type == typeof(byte[])) return reader.ReadBytes(reader.ReadUInt16());
-            var itemType = ListItemType(type);
-            if (itemType != null)
-            {
-                var list = (IList)Activator.CreateInstance(type);
-                int count = reader.ReadUInt16();
-                for (int i = 0; i < count; i++)
-                    list.Add(UnPackValue(reader, itemType));
-                return list;
-            }
-            if (type == typeof(object) || type.IsAbstract || type.IsInterface)
-                return null;
-            byte presence = reader.ReadByte();
-            if (presence == 0)
-                return null;
-            if (presence == 2)
-                type = type.Assembly.GetType((string)UnPackValue(reader, typeof(string)), true);
-            // Records of the IEC 61850 model are built for the model they belong to.
-            var value = type.GetConstructor(Type.EmptyTypes) != null
-                ? Activator.CreateInstance(type)
-                : Activator.CreateInstance(type, _model);
-            foreach (var property in RecordProperties(type))
-                property.SetValue(value, UnPackValue(reader, property.PropertyType));
-            foreach (var field in RecordFields(type))
-                field.SetValue(value, UnPackValue(reader, field.FieldType));
-            return value;
-        }
-
-        private static Type ListItemType(Type type)
-        {
-            if (!type.IsGenericType) return null;
-            var definition = type.GetGenericTypeDefinition();
-            if (definition == typeof(List<>) || definition == typeof(System.Collections.ObjectModel.ObservableCollection<>))
-                return type.GetGenericArguments()[0];
-            return null;
         }
 
         #endregion

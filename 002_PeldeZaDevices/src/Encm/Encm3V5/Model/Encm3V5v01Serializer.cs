@@ -7,11 +7,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 {
     /// <summary>
     /// Layout of settings version 1, which the later versions extend: the sections in the order of
-    /// DeserializeList, each record field by field (see Encm3V5BinarySerializer), then the named
+    /// DeserializeList, each record field by field in the firmware's layout, then the named
     /// parts that later versions give their own byte layout (the Pack*/UnPack* hooks, written
-    /// symmetrically: here most of them add nothing, because the record they belong to is already
-    /// written whole). The heap is read first and written after the sections; the IEC 61850 part
-    /// follows it on devices that support IEC 61850.
+    /// symmetrically). Devices whose settings stand in the heap keep heap addresses in their
+    /// records: the heap is read first, its structures decoded after the sections, and written
+    /// after the sections; the IEC 61850 part follows it on devices that support IEC 61850.
     /// </summary>
     public class Encm3V5v01Serializer : Encm3V5BinarySerializer
     {
@@ -1698,11 +1698,33 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             return heading_device;
         }
 
+        /// <summary>
+        /// Devices whose settings stand in the heap keep their heap addresses in the start address
+        /// fields (the dispatch of the V16 serializer, without the types of later versions)
+        /// </summary>
         public virtual void PackDeviceParametersStartAndCountAddress(Theading_device heading_device)
         {
-            PackDeviceParametersTsStartAddress(heading_device);
-            PackDeviceParametersTsOprosaStartAddress(heading_device);
-            PackDeviceParametersTiStartAddress(heading_device);
+            switch ((Encm3V5Constants.c_devicetype)heading_device.type_device)
+            {
+                case Encm3V5Constants.c_devicetype.GOOSE_SUBSCRIBE: PackDeviceGooseSubscriberExternalDI(heading_device); break;
+                case Encm3V5Constants.c_devicetype.IEC103: PackDeviceIec103AsduTs(heading_device); break;
+                case Encm3V5Constants.c_devicetype.SUMINTERNAL: PackDeviceSumInternalTs(heading_device); break;
+                case Encm3V5Constants.c_devicetype.IO_INTERNAL: PackDeviceInternalDIO(heading_device); break;
+                case Encm3V5Constants.c_devicetype.LOGIC_DO: PackDeviceLogicDOLogicTuTs(heading_device); break;
+                default: PackDeviceParametersTsStartAddress(heading_device); break;
+            }
+            if (heading_device.type_device == (byte)Encm3V5Constants.c_devicetype.LOGIC_DO)
+                PackDeviceLogicDOTuTs(heading_device);
+            else
+                PackDeviceParametersTsOprosaStartAddress(heading_device);
+            switch ((Encm3V5Constants.c_devicetype)heading_device.type_device)
+            {
+                case Encm3V5Constants.c_devicetype.GOOSE_SUBSCRIBE: PackDeviceGooseSubscriberExternalAI(heading_device); break;
+                case Encm3V5Constants.c_devicetype.IEC103: PackDeviceIec103AsduTi(heading_device); break;
+                case Encm3V5Constants.c_devicetype.SUMINTERNAL: PackDeviceSumInternalTi(heading_device); break;
+                case Encm3V5Constants.c_devicetype.LOGIC_DO: PackDeviceLogicDOTiTs(heading_device); break;
+                default: PackDeviceParametersTiStartAddress(heading_device); break;
+            }
             PackDeviceParametersNumTs(heading_device);
             PackDeviceParametersNumTsOprosa(heading_device);
             PackDeviceParametersNumTi(heading_device);
@@ -1711,9 +1733,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void UnPackDeviceParametersStartAndCountAddress(Theading_device heading_device)
         {
-            UnPackDeviceParametersTsStartAddress(heading_device);
+            bool goose = heading_device.type_device == (byte)Encm3V5Constants.c_devicetype.GOOSE_SUBSCRIBE;
+            if (goose) UnPackDeviceGooseSubscriberExternalDI(heading_device); else UnPackDeviceParametersTsStartAddress(heading_device);
             UnPackDeviceParametersTsOprosaStartAddress(heading_device);
-            UnPackDeviceParametersTiStartAddress(heading_device);
+            if (goose) UnPackDeviceGooseSubscriberExternalAI(heading_device); else UnPackDeviceParametersTiStartAddress(heading_device);
             UnPackDeviceParametersNumTs(heading_device);
             UnPackDeviceParametersNumTsOprosa(heading_device);
             UnPackDeviceParametersNumTi(heading_device);
@@ -1725,6 +1748,15 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         public virtual void PackDeviceTuning(Theading_device heading_device)
         {
             var tuning = heading_device.link_tuning ?? new Tlink_tuning();
+            // A CE device's ASCII address is a zero-terminated heap string at its device address
+            // (the ENMU layout of CE6850m; CE30x keeps its address in the same field)
+            if (IsCeDevice(heading_device) && heading_device.addressAscii != null)
+            {
+                var heap = new HeapStructureLite();
+                heap.data.AddRange(Win1251.GetBytes(heading_device.addressAscii));
+                heap.data.Add(0);
+                tuning.address_device = _heapClass.AddHeap(heap);
+            }
             _bytes.AddRange(BitConverter.GetBytes(tuning.address_device));
             _bytes.AddRange(BitConverter.GetBytes(tuning.ASDU_address));
             _bytes.AddRange(BitConverter.GetBytes(TuningWord(tuning.tuning)));
@@ -1889,46 +1921,67 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             _reader.ReadUInt16();
         }
 
+        // A GOOSE subscriber (the record of the sibling ENCS families): the heap addresses of its
+        // external DI and AI lists in the TS and TI start fields, the destination address, VLAN
+        // and APPID in the link tuning, ConfRev in the IP field, the heap address of its
+        // subscriber record and the source MAC in the password field.
+
         public virtual void PackDeviceGooseSubscriberExternalDI(Theading_device heading_device)
         {
-            _bytes.AddRange(BitConverter.GetBytes(heading_device.TC_start_adr));
+            var goose = heading_device.GooseSubscriber;
+            if (goose != null) goose.ExternalDI_HeapIndex = PackHeapGooseSubscriberExternalParameters(goose.ExternalDI);
+            _bytes.AddRange(BitConverter.GetBytes(goose?.ExternalDI_HeapIndex ?? heading_device.TC_start_adr));
         }
 
         public virtual void UnPackDeviceGooseSubscriberExternalDI(Theading_device heading_device)
         {
-            heading_device.TC_start_adr = _reader.ReadUInt16();
+            GooseSubscriber(heading_device).ExternalDI_HeapIndex = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceGooseSubscriberExternalAI(Theading_device heading_device)
         {
-            _bytes.AddRange(BitConverter.GetBytes(heading_device.TI_start_adr));
+            var goose = heading_device.GooseSubscriber;
+            if (goose != null) goose.ExternalAI_HeapIndex = PackHeapGooseSubscriberExternalParameters(goose.ExternalAI);
+            _bytes.AddRange(BitConverter.GetBytes(goose?.ExternalAI_HeapIndex ?? heading_device.TI_start_adr));
         }
 
         public virtual void UnPackDeviceGooseSubscriberExternalAI(Theading_device heading_device)
         {
-            heading_device.TI_start_adr = _reader.ReadUInt16();
+            GooseSubscriber(heading_device).ExternalAI_HeapIndex = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceGooseSubscriberSrcAddr(Theading_device heading_device)
         {
-            _bytes.AddRange((heading_device.GooseSubscriber?.SrcAddr?.MAC ?? new byte[6]).Concat(new byte[6]).Take(6));
-            _bytes.AddRange(new byte[2]);
+            var goose = heading_device.GooseSubscriber;
+            if (goose != null)
+            {
+                var heap = new HeapStructure(1);
+                PackGooseSubscriber(heap, goose);
+                goose.GooseSubscriberSetting_HeapIndex = _heapClass.AddHeap(heap);
+            }
+            _bytes.AddRange(BitConverter.GetBytes(goose?.GooseSubscriberSetting_HeapIndex ?? 0));
+            _bytes.AddRange((goose?.SrcAddr?.MAC ?? new byte[6]).Concat(new byte[6]).Take(6));
         }
 
         public virtual void UnPackDeviceGooseSubscriberSrcAddr(Theading_device heading_device)
         {
-            GooseSubscriber(heading_device).SrcAddr = new MAC_adr(_reader.ReadBytes(6));
-            _reader.ReadUInt16();
+            GooseSubscriber(heading_device).GooseSubscriberSetting_HeapIndex = _reader.ReadUInt16();
+            heading_device.GooseSubscriber.SrcAddr = new MAC_adr(_reader.ReadBytes(6));
         }
 
         public virtual void PackDeviceGooseSubscriberDstAddr(Theading_device heading_device)
         {
-            _bytes.AddRange((heading_device.GooseSubscriber?.DstAddress?.MAC?.MAC ?? new byte[6]).Concat(new byte[6]).Take(6));
+            var address = heading_device.GooseSubscriber?.DstAddress ?? new TDstAddress();
+            foreach (var value in new[] { address.Addr, address.VLAN, address.APPID })
+                _bytes.AddRange(BitConverter.GetBytes(value));
         }
 
         public virtual void UnPackDeviceGooseSubscriberDstAddr(Theading_device heading_device)
         {
-            GooseSubscriber(heading_device).DstAddress.MAC = new MAC_adr(_reader.ReadBytes(6));
+            var address = GooseSubscriber(heading_device).DstAddress;
+            address.Addr = _reader.ReadUInt16();
+            address.VLAN = _reader.ReadUInt16();
+            address.APPID = _reader.ReadUInt16();
         }
 
         public virtual void PackDeviceGooseSubscriberConfRev(Theading_device heading_device)
@@ -1951,8 +2004,19 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             heading_device.TC_start_adr = _reader.ReadUInt16();
         }
 
+        /// <summary>
+        /// МЭК 103: ASDU 1/2 (структура 5: ASDU, резерв, адрес элемента) по адресу ТС, ASDU 3/9
+        /// (структура 4: ASDU, число ТИ, адрес элемента, 32-битная маска) по адресу ТИ
+        /// </summary>
         public virtual void PackDeviceIec103AsduTs(Theading_device heading_device)
         {
+            var settings = heading_device.Iec103Device?.asduTsSettings;
+            if (settings != null)
+            {
+                var entries = (settings.ASDU103_1_2 ?? new List<TASDU_103_1_2>()).Take(settings.num_ASDU12).ToList();
+                heading_device.TC_start_adr = AddHeapStructure((byte)entries.Count, 5,
+                    entries.SelectMany(e => new[] { e.ASDU, (byte)0xFF }.Concat(BitConverter.GetBytes(e.Adr_element))));
+            }
             _bytes.AddRange(BitConverter.GetBytes(heading_device.TC_start_adr));
         }
 
@@ -1963,6 +2027,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackDeviceIec103AsduTi(Theading_device heading_device)
         {
+            var settings = heading_device.Iec103Device?.asduTiSettings;
+            if (settings != null)
+            {
+                var entries = (settings.ASDU103_3_9 ?? new List<TASDU_103_3_9>()).Take(settings.num_ASDU39).ToList();
+                heading_device.TI_start_adr = AddHeapStructure((byte)entries.Count, 4, entries.SelectMany(e => new[] { e.ASDU, e.num_TI }
+                    .Concat(BitConverter.GetBytes(e.Adr_element))
+                    .Concat(BitConverter.GetBytes((e.mask ?? new List<byte>()).Take(32).Select((bit, i) => bit != 0 ? 1u << i : 0u).Aggregate(0u, (m, b) => m | b)))));
+            }
             _bytes.AddRange(BitConverter.GetBytes(heading_device.TI_start_adr));
         }
 
@@ -1971,8 +2043,20 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             heading_device.TI_start_adr = _reader.ReadUInt16();
         }
 
+        /// <summary>
+        /// Суммирующее устройство: по адресу ТС таблица (структура 8) адресов суммируемых ТС
+        /// (структура 9), по адресу ТИ таблица (структура 6) адресов расчетных ТИ (7, у поздних
+        /// версий и 16)
+        /// </summary>
         public virtual void PackDeviceSumInternalTs(Theading_device heading_device)
         {
+            var summ = heading_device.SumDevice?.summ_TC;
+            if (summ != null)
+            {
+                var addresses = (summ.index_Sequence_internal_TC ?? new List<TSequence_internal_TC>()).Take(summ.num_summ_TC)
+                    .Select(p => AddHeapLite(PackDeviceSumInternalTsSetting(p))).ToList();
+                heading_device.TC_start_adr = AddHeapStructure((byte)addresses.Count, 8, addresses.SelectMany(a => BitConverter.GetBytes(a)));
+            }
             _bytes.AddRange(BitConverter.GetBytes(heading_device.TC_start_adr));
         }
 
@@ -1983,6 +2067,13 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackDeviceSumInternalTi(Theading_device heading_device)
         {
+            var summ = heading_device.SumDevice?.summ_parameters;
+            if (summ != null)
+            {
+                var addresses = (summ.index_Sequence_internal_parameters ?? new List<TSequence_internal_parameters>()).Take(summ.num_summ_parameters)
+                    .Select(p => AddHeapLite(PackDeviceSumInternalTiSetting(p))).ToList();
+                heading_device.TI_start_adr = AddHeapStructure((byte)addresses.Count, 6, addresses.SelectMany(a => BitConverter.GetBytes(a)));
+            }
             _bytes.AddRange(BitConverter.GetBytes(heading_device.TI_start_adr));
         }
 
@@ -1991,8 +2082,17 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             heading_device.TI_start_adr = _reader.ReadUInt16();
         }
 
+        /// <summary>
+        /// Встроенные входы-выходы: адреса ТУ (структура 10) по адресу ТС
+        /// </summary>
         public virtual void PackDeviceInternalDIO(Theading_device heading_device)
         {
+            var tu = heading_device.InternalDioDevice?.sequence_internal_TU;
+            if (tu != null)
+            {
+                var addresses = (tu.Adr_element ?? new List<ushort>()).Take(tu.num_internal_TU).ToList();
+                heading_device.TC_start_adr = AddHeapStructure((byte)addresses.Count, 10, addresses.SelectMany(a => BitConverter.GetBytes(a)));
+            }
             _bytes.AddRange(BitConverter.GetBytes(heading_device.TC_start_adr));
         }
 
@@ -2001,9 +2101,35 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             heading_device.TC_start_adr = _reader.ReadUInt16();
         }
 
+        /// <summary>
+        /// Логика ТУ: пускатели ТУ (структура 12, 4 слова на запись) по адресу ТС, ТС по ТУ с
+        /// временами (структура 14) по адресу ТС опроса, ТС по уставкам ТИ (структура 15, 16 байт
+        /// на запись) по адресу ТИ
+        /// </summary>
         public virtual void PackDeviceLogicDOLogicTuTs(Theading_device heading_device)
         {
+            var starter = heading_device.LogicDODeviceIntrnlStarterTU;
+            if (starter != null)
+            {
+                var records = (starter.starterTU ?? new List<TstarterTU>()).Take(starter.num_summ_TC).ToList();
+                heading_device.TC_start_adr = AddHeapStructure((byte)records.Count, 12, records.SelectMany(s => new[]
+                {
+                    (ushort)((s.out_adr_TCdevice & 0x7FFF) | (s.invert_TCdevice & 1) << 15),
+                    (ushort)((s.out_adr_TCmust_be & 0x7FFF) | (s.invert_TCmust_be & 1) << 15),
+                    TuWord(s.adr_TU_on, s.ignore_TUon, s.use_reserv_table_TUon, s.use_table_TUon_TABLEoff, s.invert_TUon, s.use_ustavka_when_TUon),
+                    TuWord(s.adr_TU_off, s.ignore_TUoff, s.use_reserv_table_TUoff, s.use_table_TUoff_TABLEon, s.invert_TUoff, s.use_ustavka_when_TUoff),
+                }.SelectMany(w => BitConverter.GetBytes(w))));
+            }
             _bytes.AddRange(BitConverter.GetBytes(heading_device.TC_start_adr));
+        }
+
+        /// <summary>
+        /// Слово ТУ пускателя: адрес (биты 0-10), игнорировать, резервная таблица, таблица
+        /// ВКЛ/ОТКЛ, инверсия, уставка (биты 11-15)
+        /// </summary>
+        protected static ushort TuWord(ushort address, ushort ignore, ushort reserve, ushort table, ushort invert, ushort setpoint)
+        {
+            return (ushort)((address & 0x7FF) | (ignore & 1) << 11 | (reserve & 1) << 12 | (table & 1) << 13 | (invert & 1) << 14 | (setpoint & 1) << 15);
         }
 
         public virtual void UnPackDeviceLogicDOLogicTuTs(Theading_device heading_device)
@@ -2013,6 +2139,12 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackDeviceLogicDOTuTs(Theading_device heading_device)
         {
+            var ts = heading_device.LogicDODeviceIntrnlTsFromTU;
+            if (ts != null)
+            {
+                var times = (ts.time_of_set_ts ?? new List<ushort>()).Take(ts.num_TU_TC).ToList();
+                heading_device.TCoprosa_start_adr = AddHeapStructure((byte)times.Count, 14, times.SelectMany(t => BitConverter.GetBytes(t)));
+            }
             _bytes.AddRange(BitConverter.GetBytes(heading_device.TCoprosa_start_adr));
         }
 
@@ -2023,6 +2155,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackDeviceLogicDOTiTs(Theading_device heading_device)
         {
+            var ti = heading_device.LogicDODeviceIntrnlTiFromTU;
+            if (ti != null)
+            {
+                var configs = (ti.SPConfig ?? new List<TSPConfig>()).Take(ti.num_TI_TC).ToList();
+                heading_device.TI_start_adr = AddHeapStructure((byte)configs.Count, 15, configs.SelectMany(c => BitConverter.GetBytes(c.out_adr)
+                    .Concat(new[] { (byte)((c.module & 1) | (c.float_group & 1) << 1 | (c.sign & 1) << 2), c.mode })
+                    .Concat(new[] { c.thershold_hi, c.thershold, c.histeresis }.SelectMany(f => BitConverter.GetBytes(f)))));
+            }
             _bytes.AddRange(BitConverter.GetBytes(heading_device.TI_start_adr));
         }
 
@@ -2048,7 +2188,37 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         #region Heap structures
 
         /// <summary>
-        /// Структуры устройств в куче (их содержимое уже прочитано с записями устройств)
+        /// Структура кучи: 0x6405 (тег 5, stat 100), счетчик, вид, данные; адрес в 4-байтных
+        /// единицах
+        /// </summary>
+        protected ushort AddHeapStructure(byte count, byte kind, IEnumerable<byte> data)
+        {
+            var bytes = new List<byte> { 5, 100, count, kind };
+            bytes.AddRange(data);
+            return AddHeapLite(bytes);
+        }
+
+        protected ushort AddHeapLite(List<byte> data)
+        {
+            var heap = new HeapStructureLite();
+            heap.data.AddRange(data);
+            return _heapClass.AddHeap(heap);
+        }
+
+        /// <summary>
+        /// Данные структуры вида kind по адресу кучи; null, если ее там нет
+        /// </summary>
+        protected ByteReader HeapStructureReader(ushort heapAddress, byte kind, out byte count)
+        {
+            var header = (_model.heap ?? new List<byte>()).Skip(heapAddress * 4).Take(4).ToArray();
+            count = header.Length == 4 ? header[2] : (byte)0;
+            if (header.Length < 4 || header[0] != 5 || header[1] != 100 || header[3] != kind)
+                return null;
+            return new ByteReader(_model.heap.Skip(heapAddress * 4 + 4).ToArray());
+        }
+
+        /// <summary>
+        /// Структуры устройств в куче, по адресам из записей устройств
         /// </summary>
         public virtual void UnPackHeapStructures()
         {
@@ -2067,76 +2237,294 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             UnPackHeap_SnmpTraps();
         }
 
+        /// <summary>
+        /// Описания устройств, по одному на устройство в их порядке, с позиции, которую дает
+        /// последнее слово кучи: код 1251, до 16 байт, с нулем, если короче (the ENMU V02 heap,
+        /// written by PackHeap). Erased flash there (0xFF: the stored V15 image) holds none.
+        /// </summary>
         public virtual void UnPackHeapStringsDevicesDescription()
         {
+            var heap = _model.heap;
+            if (heap == null || heap.Count < 8) return;
+            int offset = BitConverter.ToInt32(heap.ToArray(), heap.Count - 4);
+            foreach (var device in _model.heading_devices)
+            {
+                if (offset < 0 || offset >= heap.Count - 8 || heap[offset] == 0xFF) break;
+                var text = heap.Skip(offset).Take(16).TakeWhile(b => b != 0).ToArray();
+                offset += text.Length < 16 ? text.Length + 1 : 16;
+                device.Description = Win1251.GetString(text);
+            }
         }
 
+        /// <summary>
+        /// Подписчик GOOSE: запись подписчика (структура 1) и списки внешних DI и AI (структура 3)
+        /// по адресам из записи устройства
+        /// </summary>
         public virtual void UnPackHeapGooseSubscribers()
         {
+            foreach (var device in _model.heading_devices.Where(d => d.type_device == (byte)Encm3V5Constants.c_devicetype.GOOSE_SUBSCRIBE))
+            {
+                var goose = GooseSubscriber(device);
+                var reader = HeapStructureReader(goose.GooseSubscriberSetting_HeapIndex, 1, out byte length);
+                if (reader != null)
+                    UnPackGooseSubscriber(goose, reader, length);
+                goose.ExternalDI = UnPackHeapGooseSubscriberExternalParameters(goose.ExternalDI_HeapIndex);
+                goose.ExternalAI = UnPackHeapGooseSubscriberExternalParameters(goose.ExternalAI_HeapIndex);
+            }
+        }
+
+        /// <summary>
+        /// Внешний параметр, 4 байта: идентификатор, затем индекс структуры в наборе данных (SPS,
+        /// DPC) или индексы stVal (f, i), q и t
+        /// </summary>
+        public virtual List<TExternalParameter> UnPackHeapGooseSubscriberExternalParameters(ushort heapAddress)
+        {
+            var parameters = new List<TExternalParameter>();
+            var reader = HeapStructureReader(heapAddress, 3, out byte length);
+            for (int i = 0; reader != null && i < length / 4; i++)
+            {
+                var parameter = new TExternalParameter { Id = reader.ReadByte() };
+                var indexes = reader.ReadBytes(3);
+                if (IsStructureParameter(parameter.Id))
+                    parameter.Structure_DataSetParameterIndex = indexes[0];
+                else
+                {
+                    parameter.StVal_DataSetParameterIndex = indexes[0];
+                    parameter.q_DataSetParameterIndex = indexes[1];
+                    parameter.t_DataSetParameterIndex = indexes[2];
+                }
+                parameters.Add(parameter);
+            }
+            return parameters;
+        }
+
+        public virtual ushort PackHeapGooseSubscriberExternalParameters(List<TExternalParameter> parameters)
+        {
+            var heap = new HeapStructure(3);
+            foreach (var parameter in parameters ?? new List<TExternalParameter>())
+            {
+                heap.data.Add(parameter.Id);
+                heap.data.AddRange(IsStructureParameter(parameter.Id)
+                    ? new byte[] { parameter.Structure_DataSetParameterIndex, 0, 0 }
+                    : new[] { parameter.StVal_DataSetParameterIndex, parameter.q_DataSetParameterIndex, parameter.t_DataSetParameterIndex });
+            }
+            return _heapClass.AddHeap(heap);
+        }
+
+        private static bool IsStructureParameter(byte id)
+        {
+            return id == (byte)IdExternalParameter.idExtDi_SPS || id == (byte)IdExternalParameter.idExtDi_DPC;
         }
 
         public virtual void UnPackHeapIec103Devices()
         {
+            foreach (var device in _model.heading_devices.Where(d => d.type_device == (byte)Encm3V5Constants.c_devicetype.IEC103))
+            {
+                var ts = new TASDU_103TC { ASDU103_1_2 = new List<TASDU_103_1_2>() };
+                var ti = new TASDU_103TI { ASDU103_3_9 = new List<TASDU_103_3_9>() };
+                device.Iec103Device = new TIec103Device { asduTsSettings = ts, asduTiSettings = ti };
+                var reader = HeapStructureReader(device.TC_start_adr, 5, out byte count);
+                for (int i = 0; reader != null && i < count; i++)
+                {
+                    var asdu = new TASDU_103_1_2 { ASDU = reader.ReadByte() };
+                    reader.ReadByte();
+                    asdu.Adr_element = reader.ReadUInt16();
+                    ts.ASDU103_1_2.Add(asdu);
+                }
+                ts.num_ASDU12 = (byte)ts.ASDU103_1_2.Count;
+                reader = HeapStructureReader(device.TI_start_adr, 4, out count);
+                for (int i = 0; reader != null && i < count; i++)
+                {
+                    var asdu = new TASDU_103_3_9 { ASDU = reader.ReadByte(), num_TI = reader.ReadByte(), Adr_element = reader.ReadUInt16() };
+                    uint mask = reader.ReadUInt32();
+                    asdu.mask = Enumerable.Range(0, 32).Select(bit => (byte)(mask >> bit & 1)).ToList();
+                    ti.ASDU103_3_9.Add(asdu);
+                }
+                ti.num_ASDU39 = (byte)ti.ASDU103_3_9.Count;
+            }
         }
 
         public virtual void UnPackHeapSumInternalDevices()
         {
+            foreach (var device in _model.heading_devices.Where(d => d.type_device == (byte)Encm3V5Constants.c_devicetype.SUMINTERNAL))
+            {
+                var sum = device.SumDevice = new TSumInternalDevice { summ_TC = new Tsumm_TC(), summ_parameters = new Tsumm_parameters() };
+                var reader = HeapStructureReader(device.TC_start_adr, 8, out byte count);
+                for (int i = 0; reader != null && i < count; i++)
+                {
+                    var ts = HeapStructureReader(reader.ReadUInt16(), 9, out byte inputs);
+                    if (ts != null)
+                        sum.summ_TC.index_Sequence_internal_TC.Add(UnPackDeviceSumInternalTsSetting(ts, inputs));
+                }
+                sum.summ_TC.num_summ_TC = (byte)sum.summ_TC.index_Sequence_internal_TC.Count;
+                reader = HeapStructureReader(device.TI_start_adr, 6, out count);
+                for (int i = 0; reader != null && i < count; i++)
+                    UnPackDeviceSumInternalTiSettings(sum.summ_parameters, reader.ReadUInt16());
+                sum.summ_parameters.num_summ_parameters = (byte)sum.summ_parameters.index_Sequence_internal_parameters.Count;
+            }
+        }
+
+        /// <summary>
+        /// Суммируемый ТС (структура 9, счетчик - число входов): признаки (бит 0 начальное
+        /// значение, 1 инверсия входов, 2-4 действие, 5 инверсия выхода, 6 ТС опроса, 7 действие
+        /// по времени), резервный байт, адреса входов
+        /// </summary>
+        public virtual List<byte> PackDeviceSumInternalTsSetting(TSequence_internal_TC parameter)
+        {
+            var bytes = new List<byte> { 5, 100, parameter.num_internal_TC, 9,
+                (byte)((parameter.init_TC & 1) | (parameter.invert_input_TC & 1) << 1 | (parameter.deistvie & 7) << 2 | (parameter.invert_output_TC & 1) << 5
+                    | (parameter.get_TC_from_TC_oprosa & 1) << 6 | (parameter.time_deistvie & 1) << 7), 0xFF };
+            foreach (var address in parameter.Adr_element ?? new List<ushort>())
+                bytes.AddRange(BitConverter.GetBytes(address));
+            return bytes;
+        }
+
+        public virtual TSequence_internal_TC UnPackDeviceSumInternalTsSetting(ByteReader byteReader, byte inputs)
+        {
+            byte option = byteReader.ReadByte();
+            byteReader.ReadByte();
+            var parameter = new TSequence_internal_TC
+            {
+                num_internal_TC = inputs,
+                init_TC = (byte)(option & 1),
+                invert_input_TC = (byte)(option >> 1 & 1),
+                deistvie = (byte)(option >> 2 & 7),
+                invert_output_TC = (byte)(option >> 5 & 1),
+                get_TC_from_TC_oprosa = (byte)(option >> 6 & 1),
+                time_deistvie = (byte)(option >> 7 & 1),
+            };
+            for (int i = 0; i < inputs; i++)
+                parameter.Adr_element.Add(byteReader.ReadUInt16());
+            return parameter;
         }
 
         public virtual void UnPackHeapInternalDioDevices()
         {
+            foreach (var device in _model.heading_devices.Where(d => d.type_device == (byte)Encm3V5Constants.c_devicetype.IO_INTERNAL))
+            {
+                var reader = HeapStructureReader(device.TC_start_adr, 10, out byte count);
+                if (reader == null) continue;
+                var tu = new TSequence_internal_TU { num_internal_TU = count };
+                for (int i = 0; i < count; i++)
+                    tu.Adr_element.Add(reader.ReadUInt16());
+                device.InternalDioDevice = new TInternalDioDevice { sequence_internal_TU = tu };
+            }
         }
 
         public virtual void UnPackHeapLogicalDODevices()
         {
+            foreach (var device in _model.heading_devices.Where(d => d.type_device == (byte)Encm3V5Constants.c_devicetype.LOGIC_DO))
+            {
+                var reader = HeapStructureReader(device.TC_start_adr, 12, out byte count);
+                if (reader != null)
+                    device.LogicDODeviceIntrnlStarterTU = new Tintrnl_starterTU { num_summ_TC = count, starterTU = Enumerable.Range(0, count).Select(_ => UnPackLogicDOStarterTU(reader)).ToList() };
+                reader = HeapStructureReader(device.TCoprosa_start_adr, 14, out count);
+                if (reader != null)
+                    device.LogicDODeviceIntrnlTsFromTU = new Tintrnl_TC_fromTU { num_TU_TC = count, time_of_set_ts = Enumerable.Range(0, count).Select(_ => reader.ReadUInt16()).ToList() };
+                reader = HeapStructureReader(device.TI_start_adr, 15, out count);
+                if (reader != null)
+                    device.LogicDODeviceIntrnlTiFromTU = new Tintrnl_TI_fromTU
+                    {
+                        num_TI_TC = count,
+                        SPConfig = Enumerable.Range(0, count).Select(_ =>
+                        {
+                            var config = new TSPConfig { out_adr = reader.ReadUInt16() };
+                            byte flags = reader.ReadByte();
+                            config.module = (byte)(flags & 1);
+                            config.float_group = (byte)(flags >> 1 & 1);
+                            config.sign = (byte)(flags >> 2 & 1);
+                            config.mode = reader.ReadByte();
+                            config.thershold_hi = reader.ReadSingle();
+                            config.thershold = reader.ReadSingle();
+                            config.histeresis = reader.ReadSingle();
+                            return config;
+                        }).ToList(),
+                    };
+            }
+        }
+
+        protected static TstarterTU UnPackLogicDOStarterTU(ByteReader reader)
+        {
+            ushort device = reader.ReadUInt16(), mustBe = reader.ReadUInt16(), on = reader.ReadUInt16(), off = reader.ReadUInt16();
+            return new TstarterTU
+            {
+                out_adr_TCdevice = (ushort)(device & 0x7FFF), invert_TCdevice = (ushort)(device >> 15),
+                out_adr_TCmust_be = (ushort)(mustBe & 0x7FFF), invert_TCmust_be = (ushort)(mustBe >> 15),
+                adr_TU_on = (ushort)(on & 0x7FF), ignore_TUon = (ushort)(on >> 11 & 1), use_reserv_table_TUon = (ushort)(on >> 12 & 1),
+                use_table_TUon_TABLEoff = (ushort)(on >> 13 & 1), invert_TUon = (ushort)(on >> 14 & 1), use_ustavka_when_TUon = (ushort)(on >> 15),
+                adr_TU_off = (ushort)(off & 0x7FF), ignore_TUoff = (ushort)(off >> 11 & 1), use_reserv_table_TUoff = (ushort)(off >> 12 & 1),
+                use_table_TUoff_TABLEon = (ushort)(off >> 13 & 1), invert_TUoff = (ushort)(off >> 14 & 1), use_ustavka_when_TUoff = (ushort)(off >> 15),
+            };
         }
 
         public virtual void UnPackHeapIec61850Clients()
         {
+            // No layout: the tree gives the client's control record only, not the record of the
+            // client (report, mapping) nor its structure kind; its TS start address stays as read.
         }
 
         public virtual void UnPackHeapSnmpDevices()
         {
+            // No layout: no serializer in the tree reads or writes an SNMP device's TI table.
         }
 
         public virtual void UnPackHeapCe30xDevices()
         {
+            UnPackHeapCeAddresses(Encm3V5Constants.c_devicetype.CE30X);
         }
 
         public virtual void UnPackHeapCe6850mDevices()
         {
+            UnPackHeapCeAddresses(Encm3V5Constants.c_devicetype.CE6850M);
+        }
+
+        protected static bool IsCeDevice(Theading_device device)
+        {
+            return device.type_device == (byte)Encm3V5Constants.c_devicetype.CE6850M || device.type_device == (byte)Encm3V5Constants.c_devicetype.CE30X;
+        }
+
+        protected void UnPackHeapCeAddresses(Encm3V5Constants.c_devicetype type)
+        {
+            foreach (var device in _model.heading_devices.Where(d => d.type_device == (byte)type && d.link_tuning != null))
+                device.addressAscii = Win1251.GetString(_model.heap.Skip(device.link_tuning.address_device * 4).Take(20).TakeWhile(b => b != 0).ToArray());
         }
 
         public virtual void UnPackHeap_SnmpTraps()
         {
+            // No layout: the stored V15 image holds one trap record (structure 0x12: IP addresses,
+            // community, special code, enterprise OID), but the parts of the trap and the index
+            // tables after them can't be told apart; the trap references stay as read.
         }
 
         /// <summary>
-        /// Подписчик GOOSE в структуре кучи (версии с кучей подписчиков задают раскладку)
+        /// Запись подписчика GOOSE (структура 1): ссылки кучи на строки IED, LD, имени, набора
+        /// данных и GoID (в 4-байтных единицах)
         /// </summary>
         public virtual void PackGooseSubscriber(HeapStructure heapGooseSubscriber, TGooseSubscriber gooseSubscriber)
         {
-            heapGooseSubscriber.data.AddRange(PackObjectBytes(gooseSubscriber, typeof(TGooseSubscriber)));
+            foreach (var text in new[] { gooseSubscriber.Ied, gooseSubscriber.Ld, gooseSubscriber.Name, gooseSubscriber.DataSet, gooseSubscriber.GoID })
+                heapGooseSubscriber.data.AddRange(BitConverter.GetBytes(PackHeapGooseString(text)));
         }
 
         public virtual void UnPackGooseSubscriber(TGooseSubscriber gooseSubscriber, ByteReader byteReader, byte length)
         {
-            var read = (TGooseSubscriber)UnPackValue(byteReader, typeof(TGooseSubscriber));
-            if (read == null) return;
-            foreach (var property in typeof(TGooseSubscriber).GetProperties().Where(p => p.CanRead && p.CanWrite))
-                property.SetValue(gooseSubscriber, property.GetValue(read));
+            gooseSubscriber.Ied = UnPackHeapGooseString((ushort)(byteReader.ReadUInt16() * 4));
+            gooseSubscriber.Ld = UnPackHeapGooseString((ushort)(byteReader.ReadUInt16() * 4));
+            gooseSubscriber.Name = UnPackHeapGooseString((ushort)(byteReader.ReadUInt16() * 4));
+            gooseSubscriber.DataSet = UnPackHeapGooseString((ushort)(byteReader.ReadUInt16() * 4));
+            gooseSubscriber.GoID = UnPackHeapGooseString((ushort)(byteReader.ReadUInt16() * 4));
         }
 
         /// <summary>
-        /// Настройки расчетного параметра ТИ (коэффициенты) в структуре кучи
+        /// Расчетный ТИ (структура 7; бит 6 вида - коэффициент float, бит 7 - делитель, счетчик -
+        /// число слагаемых): коэффициент, адреса слагаемых
         /// </summary>
         public virtual List<byte> PackDeviceSumInternalTiSetting(TSequence_internal_parameters parameter)
         {
-            var bytes = new List<byte>();
-            if (parameter.float_group == 0)
-                bytes.AddRange(BitConverter.GetBytes(parameter.long_koeff));
-            else
-                bytes.AddRange(BitConverter.GetBytes(parameter.float_koeff));
+            var bytes = new List<byte> { 5, 100, parameter.num_internal_parameters, (byte)(7 | (parameter.float_group & 1) << 6 | (parameter.delitel & 1) << 7) };
+            bytes.AddRange(parameter.float_group == 0 ? BitConverter.GetBytes(parameter.long_koeff) : BitConverter.GetBytes(parameter.float_koeff));
+            foreach (var address in parameter.Adr_element ?? new List<ushort>())
+                bytes.AddRange(BitConverter.GetBytes(address));
             return bytes;
         }
 
@@ -2146,13 +2534,22 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
                 parameter.long_koeff = byteReader.ReadInt32();
             else
                 parameter.float_koeff = byteReader.ReadSingle();
+            parameter.Adr_element = parameter.Adr_element ?? new List<ushort>();
+            for (int i = 0; i < parameter.num_internal_parameters; i++)
+                parameter.Adr_element.Add(byteReader.ReadUInt16());
         }
 
         /// <summary>
-        /// Расчетные параметры ТИ из кучи по адресу (версии с кучей расчетных параметров его читают)
+        /// Расчетный ТИ из кучи по адресу (later versions add the kind with two coefficients)
         /// </summary>
         public virtual void UnPackDeviceSumInternalTiSettings(Tsumm_parameters summ_parameters, UInt16 heapAddress)
         {
+            var header = _model.heap.Skip(heapAddress * 4).Take(4).ToArray();
+            if (header.Length < 4 || header[0] != 5 || header[1] != 100 || (header[3] & 0x3F) != 7)
+                return;
+            var parameter = new TSequence_internal_parameters { num_internal_parameters = header[2], float_group = (byte)(header[3] >> 6 & 1), delitel = (byte)(header[3] >> 7) };
+            UnPackDeviceSumInternalTiSetting(new ByteReader(_model.heap.Skip(heapAddress * 4 + 4).ToArray()), parameter);
+            summ_parameters.index_Sequence_internal_parameters.Add(parameter);
         }
 
         #endregion

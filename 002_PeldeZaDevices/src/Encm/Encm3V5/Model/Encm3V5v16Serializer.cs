@@ -115,13 +115,12 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             else
                 UnPackDeviceParametersTsStartAddress(heading_device);
 
-            // Logic DO devices (type 30) carry an extra TU/TS field that comes right after the TS
-            // slot.
+            // Logic DO devices (type 30) keep the heap address of their TS set by TU in the TS
+            // polling slot (PackDeviceParametersStartAndCountAddress writes one field there).
             if (heading_device.type_device == 30)
                 UnPackDeviceLogicDOTuTs(heading_device);
-
-            // The TS polling start address is read for every device type, including type 30.
-            UnPackDeviceParametersTsOprosaStartAddress(heading_device);
+            else
+                UnPackDeviceParametersTsOprosaStartAddress(heading_device);
 
             if (heading_device.type_device == 16)
                 UnPackDeviceGooseSubscriberExternalAI(heading_device);

@@ -203,13 +203,16 @@ public class Encm3V5v18Serializer : Encm3V5v17Serializer
 
     public virtual void UnPackDeviceParametersTsOprosaStartAddressSpecial(Theading_device heading_device)
     {
-        // For LOGICAL_DO, the extra block is read and then the common start address is also read;
-        // there is no else here.
+        // For LOGICAL_DO the slot holds the heap address of its TS set by TU, one field as
+        // PackDeviceParametersTsOprosaStartAddressSpecial writes it.
         if (heading_device.type_device == const_LOGICAL_DO)
         {
             UnPackDeviceLogicDOTuTs(heading_device);
         }
-        UnPackDeviceParametersTsOprosaStartAddress(heading_device);
+        else
+        {
+            UnPackDeviceParametersTsOprosaStartAddress(heading_device);
+        }
     }
 
     public virtual void UnPackDeviceParametersTiStartAddressSpecial(Theading_device heading_device)
