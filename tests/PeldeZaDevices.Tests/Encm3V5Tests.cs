@@ -6,6 +6,7 @@ using PeldeZa;
 using PeldeZa.Devices;
 using PeldeZa.Devices.Encm.Encm3V5;
 using PeldeZa.Devices.Encm.Encm3V5.Model;
+using PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850;
 using PeldeZa.HexFormat;
 using Xunit;
 
@@ -139,6 +140,88 @@ namespace PeldeZaDevices.Tests
                     Assert.Equal(image, driver.CreateSettingsSerializer().Serialize((Encm3V5Model)driver.GetDeviceModel(image)));
                 }
             }
+        }
+
+        // Job 2/3: a V16 hardware 6 configuration with a GOOSE subscriber, an IEC 103 device, a
+        // summation device, a logic DO device and an IEC 61850 logical device (LLN0, GGIO) is
+        // written and read back: the heap structures the device records point at, the
+        // descriptions and the model section.
+        [Fact]
+        public void Heap_devices_and_Iec61850_model_round_trip()
+        {
+            var driver = Encm3V5Driver.GetDriver(Encm3V5Version.V16);
+            var model = driver.CreateSettingsInitializer().Init();
+            model.deviceInfo = new DeviceInfo(model.deviceInfo.version, DevicesHelper.DeviceID_Encm3V6);
+            model.Iec61850.Standart = new TIec61850SettingsStandart { Edition = Iec61850EditionEnum.Edition_2_0 };
+            model.heading_devices.Add(new Theading_device { type_device = 16, Description = "GOOSE 1", GooseSubscriber = new TGooseSubscriber
+            {
+                Ied = "IED1", Ld = "LD0", Name = "gcb01", DataSet = "DS1", GoID = "GO1", ConfRev = 3, SrcAddr = new MAC_adr(new byte[] { 0, 1, 2, 3, 4, 5 }),
+                DstAddress = new TDstAddress { MAC = new MAC_adr(new byte[] { 1, 0x0C, 0xCD, 1, 0, 7 }), VLAN = 0xA064, APPID = 0x3001 },
+                ExternalDI = new List<TExternalParameter> { new TExternalParameter { Id = 0, StVal_DataSetParameterIndex = 1, q_DataSetParameterIndex = 2, t_DataSetParameterIndex = 255 } },
+                ExternalAI = new List<TExternalParameter> { new TExternalParameter { Id = 3, StVal_DataSetParameterIndex = 4, q_DataSetParameterIndex = 5, t_DataSetParameterIndex = 6 } },
+            } });
+            model.heading_devices.Add(new Theading_device { type_device = 21, Iec103Device = new TIec103Device
+            {
+                asduTsSettings = new TASDU_103TC { num_ASDU12 = 2, ASDU103_1_2 = new List<TASDU_103_1_2> { new TASDU_103_1_2 { ASDU = 1, Adr_element = 10 }, new TASDU_103_1_2 { ASDU = 2, Adr_element = 11 } } },
+                asduTiSettings = new TASDU_103TI { num_ASDU39 = 1, ASDU103_3_9 = new List<TASDU_103_3_9> { new TASDU_103_3_9 { ASDU = 9, num_TI = 2, Adr_element = 20, mask = Enumerable.Range(0, 32).Select(i => (byte)(i == 0 || i == 5 ? 1 : 0)).ToList() } } },
+            } });
+            var sum = new TSumInternalDevice { summ_TC = new Tsumm_TC { num_summ_TC = 1 }, summ_parameters = new Tsumm_parameters { num_summ_parameters = 1 } };
+            sum.summ_TC.index_Sequence_internal_TC.Add(new TSequence_internal_TC { num_internal_TC = 2, deistvie = 2, invert_output_TC = 1, Adr_element = { 3, 4 } });
+            sum.summ_parameters.index_Sequence_internal_parameters.Add(new TSequence_internal_parameters { num_internal_parameters = 2, float_group = 1, float_koeff = 0.5f, Adr_element = new List<ushort> { 5, 6 } });
+            model.heading_devices.Add(new Theading_device { type_device = 26, SumDevice = sum });
+            model.heading_devices.Add(new Theading_device { type_device = 30, num_TI = 5, LogicDODeviceIntrnlTsFromTU = new Tintrnl_TC_fromTU { num_TU_TC = 1, time_of_set_ts = new List<ushort> { 100 } } });
+
+            // Diag of LLN0 with its ctlModel as a value, Ind1 of GGIO with its stVal as a reference
+            TIec61850ModelCDC_NodeDA Map(TIec61850ModelCDC_Node node, string name, MappingValueTypeEnum source)
+            {
+                var da = (TIec61850ModelCDC_NodeDA)node.Nodes.First(n => n.Name == name);
+                node.ParametersList = new List<uint> { 1u << node.Nodes.IndexOf(da) };
+                da.Settings.Source = (byte)source;
+                return da;
+            }
+            var lln0 = new TIec61850ModelLN_LLN0_Settings(model) { LN_Type = (byte)LogicalNodeType.LLN0 };
+            var ggio = new TIec61850ModelLN_GGIO_Settings(model) { LN_Type = (byte)LogicalNodeType.GGIO, LN_Index = 1, Prefix = "Bay", IndParameters = 1 };
+            foreach (var ln in new TIec61850ModelCDC_NodeLN[] { lln0, ggio })
+            {
+                ln.Common.ParametersList = new List<uint>(new uint[ln.Common.ParametersCount]);
+                ln.ParametersList = new List<uint>(new uint[ln.ParametersCount]);
+            }
+            lln0.ParametersList[0] = 1u << lln0.Nodes.Where(n => n.Index == 0).ToList().IndexOf(lln0.Diag);
+            Map(lln0.Diag, "ctlModel", MappingValueTypeEnum.Value).Value.Value = new List<byte> { 1, 0, 0, 0 };
+            Map(ggio.Ind[0], "stVal", MappingValueTypeEnum.ValueRef).Value.Index = 7;
+            model.Iec61850.Model.Ld_Settings = new List<TIec61850Model_LogicalDevice> { new TIec61850Model_LogicalDevice { Name = "LD0", ListLn = new List<TIec61850ModelCDC_NodeLN> { lln0, ggio } } };
+
+            var read = (Encm3V5Model)driver.GetDeviceModel(driver.CreateSettingsSerializer().Serialize(model));
+
+            var devices = read.heading_devices.Skip(read.heading_devices.Count - 4).ToList();
+            var goose = devices[0].GooseSubscriber;
+            Assert.Equal("GOOSE 1", devices[0].Description);
+            Assert.Equal(new[] { "IED1", "LD0", "gcb01", "DS1", "GO1" }, new[] { goose.Ied, goose.Ld, goose.Name, goose.DataSet, goose.GoID });
+            Assert.Equal(("01:0C:CD:01:00:07", 0xA064, 0x3001, "00:01:02:03:04:05", 3u),
+                (goose.DstAddress.MAC.MACstring, (int)goose.DstAddress.VLAN, (int)goose.DstAddress.APPID, goose.SrcAddr.MACstring, goose.ConfRev));
+            Assert.Equal(new[] { 0, 1, 2, 255, 3, 4, 5, 6 }, goose.ExternalDI.Concat(goose.ExternalAI)
+                .SelectMany(p => new[] { p.Id, p.StVal_DataSetParameterIndex, p.q_DataSetParameterIndex, p.t_DataSetParameterIndex }.Select(b => (int)b)));
+            var iec103 = devices[1].Iec103Device;
+            Assert.Equal(new[] { 1, 10, 2, 11 }, iec103.asduTsSettings.ASDU103_1_2.SelectMany(a => new[] { a.ASDU, a.Adr_element }.Select(v => (int)v)));
+            var asduTi = Assert.Single(iec103.asduTiSettings.ASDU103_3_9);
+            Assert.Equal(new[] { 9, 2, 20 }, new[] { asduTi.ASDU, asduTi.num_TI, asduTi.Adr_element }.Select(v => (int)v));
+            Assert.Equal(new[] { 0, 5 }, Enumerable.Range(0, asduTi.mask.Count).Where(i => asduTi.mask[i] == 1));
+            var ts = Assert.Single(devices[2].SumDevice.summ_TC.index_Sequence_internal_TC);
+            Assert.Equal(new[] { 2, 1, 3, 4 }, new[] { ts.deistvie, ts.invert_output_TC }.Select(v => (int)v).Concat(ts.Adr_element.Select(v => (int)v)));
+            var ti = Assert.Single(devices[2].SumDevice.summ_parameters.index_Sequence_internal_parameters);
+            Assert.Equal((1, 0.5f), ((int)ti.float_group, ti.float_koeff));
+            Assert.Equal(new ushort[] { 5, 6 }, ti.Adr_element);
+            // A logic DO record keeps one heap address in its TS polling field; its counts follow.
+            Assert.Equal((100, 5), (devices[3].LogicDODeviceIntrnlTsFromTU.time_of_set_ts.Single(), (int)devices[3].num_TI));
+
+            var ld = Assert.Single(read.Iec61850.Model.Ld_Settings);
+            Assert.Equal("LD0", ld.Name);
+            var readLln0 = Assert.IsType<TIec61850ModelLN_LLN0_Settings>(ld.ListLn[0]);
+            var readGgio = Assert.IsType<TIec61850ModelLN_GGIO_Settings>(ld.ListLn[1]);
+            Assert.Equal((1, "Bay", 1u), ((int)readGgio.LN_Index, readGgio.Prefix, readGgio.IndParameters));
+            Assert.Equal(new byte[] { 1, 0, 0, 0 }, ((TIec61850ModelCDC_NodeDA)readLln0.Diag.Nodes.First(n => n.Name == "ctlModel")).Value.Value);
+            var stVal = (TIec61850ModelCDC_NodeDA)readGgio.Ind[0].Nodes.First(n => n.Name == "stVal");
+            Assert.Equal(((int)MappingValueTypeEnum.ValueRef, 7), ((int)stVal.Settings.Source, (int)stVal.Value.Index));
         }
     }
 }

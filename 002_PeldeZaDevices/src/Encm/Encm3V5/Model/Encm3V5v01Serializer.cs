@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PeldeZa.Devices.Common;
+using PeldeZa.Extensions;
+using MappingValueTypeEnum = PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850.MappingValueTypeEnum;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.Model
 {
@@ -21,6 +23,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         public static class TIec61850ModelLNTypeEnum
         {
             public const byte None = 0;
+            public const byte LPHD = (byte)PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850.LogicalNodeType.LPHD;
             public const byte CSWI = (byte)PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850.LogicalNodeType.CSWI;
             public const byte GGIO = (byte)PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850.LogicalNodeType.GGIO;
         }
@@ -2631,8 +2634,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         /// <summary>
         /// Часть МЭК 61850 (the stored V15 image, hardware 6, from offset 209212): the IEC 61850 heap
-        /// (IEC61850_MAX_HEAP), common (8), MMS (12), model (4, then the model heap of
-        /// IEC61850_MODEL_HEAP_COUNT), then fixed tables of data sets (IEC61850_MAX_DATASET records
+        /// (IEC61850_MAX_HEAP), common (8), MMS (12), model (LD count and index, then the model heap
+        /// of IEC61850_MODEL_HEAP_COUNT), then fixed tables of data sets (IEC61850_MAX_DATASET records
         /// of 8 + 4 per member), reports (IEC61850_MAX_RCB of 24), the four GOOSE timers and the
         /// GoCBs (IEC61850_MAX_GoCB of 24): 560392 bytes, then the image's flash_CRC. The stored
         /// tables are erased (0xFF), so their records' layout is not known: they are kept erased.
@@ -2714,27 +2717,109 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         }
 
         /// <summary>
-        /// 4 bytes (0 in the stored image, which has no logical device: the layout of logical
-        /// devices and nodes is not known, so none is written), then the model heap, erased past
-        /// its bytes
+        /// Модель: число LD и индекс их записей в куче МЭК 61850, затем куча модели, стертая за
+        /// ее байтами (the ENMU V02 layout, as the sibling ENCS-3M EX V07 writes it; the stored
+        /// image: 0 LD). Запись LD, 8 байт: ссылка на имя, число LN, индекс таблицы смещений LN
+        /// (по 4 байта, в куче модели); LN: тип, номер, префикс (6 байт), затем его параметры.
         /// </summary>
         public virtual void PackIec61850Model()
         {
-            _bytes.AddRange(new byte[4]);
+            var model = _model.Iec61850.Model ?? (_model.Iec61850.Model = new TIec61850SettingsModel());
+            model.ModelHeap = new List<byte>();
+            var lds = (model.Ld_Settings ?? new List<TIec61850Model_LogicalDevice>()).Take(Encm3V5Constants.IEC61850_MAX_LD_COUNT(Version)).ToList();
+            var records = new List<byte>();
+            foreach (var ld in lds)
+            {
+                var lns = (ld.ListLn ?? new List<TIec61850ModelCDC_NodeLN>()).Take(Encm3V5Constants.IEC61850_MAX_LN_COUNT(Version)).ToList();
+                var offsets = new List<byte>();
+                foreach (var ln in lns)
+                {
+                    offsets.AddRange(BitConverter.GetBytes(model.ModelHeap.Count));
+                    model.ModelHeap.Add(ln.LN_Type);
+                    model.ModelHeap.Add(ln.LN_Index);
+                    model.ModelHeap.AddRange(EncodingStringToArray(ln.Prefix, 6, false));
+                    PackIec61850ModelHeapLnNodeAllParameters(ln);
+                }
+                records.AddRange(BitConverter.GetBytes(SetStringToHeapIec61850(ld.Name)));
+                records.AddRange(BitConverter.GetBytes((ushort)lns.Count));
+                records.AddRange(BitConverter.GetBytes((uint)Iec61850HeapAdd(offsets)));
+            }
+            _bytes.AddRange(BitConverter.GetBytes((ushort)lds.Count));
+            _bytes.AddRange(BitConverter.GetBytes(lds.Count == 0 ? (ushort)0 : Iec61850HeapAdd(records)));
             int size = Encm3V5Constants.IEC61850_MODEL_HEAP_COUNT(Version);
-            var heap = (_model.Iec61850.Model.ModelHeap ?? new List<byte>()).Take(size).ToList();
+            var heap = model.ModelHeap.Take(size).ToList();
             _bytes.AddRange(heap);
             _bytes.AddRange(Enumerable.Repeat((byte)0xFF, size - heap.Count));
         }
 
         public virtual void UnPackIec61850Model()
         {
-            _reader.ReadBytes(4);
-            _model.Iec61850.Model = new TIec61850SettingsModel
+            int count = _reader.ReadUInt16(), record = _reader.ReadUInt16();
+            var model = _model.Iec61850.Model = new TIec61850SettingsModel
             {
                 Ld_Settings = new List<TIec61850Model_LogicalDevice>(),
                 ModelHeap = _reader.ReadBytes(Encm3V5Constants.IEC61850_MODEL_HEAP_COUNT(Version)).ToList(),
             };
+            var heap = _model.Iec61850.Heap.ToArray();
+            for (int i = 0; i < count && i < Encm3V5Constants.IEC61850_MAX_LD_COUNT(Version) && record + 8 <= heap.Length; i++, record += 8)
+            {
+                var ld = new TIec61850Model_LogicalDevice { Name = GetStingFromHeapIec61850(BitConverter.ToUInt16(heap, record), Encm3V5Constants.IEC61850_MAX_IDENTIFIER), ListLn = new List<TIec61850ModelCDC_NodeLN>() };
+                int lns = BitConverter.ToUInt16(heap, record + 2), offsets = (int)BitConverter.ToUInt32(heap, record + 4);
+                for (int j = 0; j < lns && offsets + 4 * j + 4 <= heap.Length; j++)
+                {
+                    int index = BitConverter.ToInt32(heap, offsets + 4 * j);
+                    if (index >= 0 && index + 8 <= model.ModelHeap.Count)
+                        ld.ListLn.Add(UnPackIec61850ModelHeapLn(index));
+                }
+                model.Ld_Settings.Add(ld);
+            }
+        }
+
+        /// <summary>
+        /// LN в куче модели: тип (класс настроек этого LN, иначе общий), номер, префикс
+        /// </summary>
+        public virtual TIec61850ModelCDC_NodeLN UnPackIec61850ModelHeapLn(int heapIndex)
+        {
+            var heap = _model.Iec61850.Model.ModelHeap;
+            var type = typeof(TIec61850ModelCDC_NodeLN).Assembly.GetType(
+                $"{typeof(TIec61850ModelCDC_NodeLN).Namespace}.TIec61850ModelLN_{(PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850.LogicalNodeType)heap[heapIndex]}_Settings");
+            var ln = type != null && typeof(TIec61850ModelCDC_NodeLN).IsAssignableFrom(type)
+                ? (TIec61850ModelCDC_NodeLN)Activator.CreateInstance(type, _model)
+                : new TIec61850ModelCDC_NodeLN(_model);
+            ln.LN_Type = heap[heapIndex];
+            ln.LN_Index = heap[heapIndex + 1];
+            ln.Prefix = GetStingFromList(heap, heapIndex + 2, 6);
+            UnPackIec61850ModelHeapLnNodeParameters(heapIndex + 8, ln);
+            return ln;
+        }
+
+        /// <summary>
+        /// Pads the IEC 61850 heap with 0xFF bytes until its length is a multiple of 4. For
+        /// example, a length of 13 gets 3 bytes added and ends at 16. A length of 16 gets nothing.
+        /// </summary>
+        public void Iec61850AlignHeap()
+        {
+            // Remainder 0 means the heap is already aligned. Adding 4 - 0 bytes here would insert
+            // a needless 4-byte gap.
+            var x = (this._model.Iec61850.Heap.Count % 4);
+            if (x > 0)
+                this._model.Iec61850.Heap.AddRangeMask(4 - x, 0xFF);
+        }
+
+        /// <summary>
+        /// Appends a block to the IEC 61850 heap on a 4-byte boundary and returns the byte index
+        /// where the block starts. The caller stores that index as a 16-bit reference in the image.
+        /// </summary>
+        public ushort Iec61850HeapAdd(List<byte> bytes)
+        {
+            // Alignment has to happen before the index is taken, so the returned index points at
+            // the first byte of the block and not at the padding.
+            Iec61850AlignHeap();
+            // Convert.ToUInt16 throws OverflowException once the heap passes 65535 bytes.
+            // References are 16-bit, so a block beyond that point could not be addressed anyway.
+            ushort index = Convert.ToUInt16(_model.Iec61850.Heap.Count);
+            _model.Iec61850.Heap.AddRange(bytes);
+            return index;
         }
 
         private int DataSetsTableLength => Encm3V5Constants.IEC61850_MAX_DATASET(Version) * (8 + 4 * Encm3V5Constants.IEC61850_MAX_DATASET_PARAMETERS(Version));
@@ -2786,47 +2871,158 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         }
 
         /// <summary>
-        /// Параметры узлов модели в куче модели (части записи модели)
+        /// Параметры LN в куче модели (V07: the model the V07 parser fills, in the layout of the
+        /// sibling ENCS-3M EX V01 reader): общая часть (кроме LPHD), затем узлы LN или группы GGIO
+        /// (AnIn, SPCSO, DPCSO, ISCSO, IntIn, Alm, Ind). Каждый список - 32-битная маска выбранных
+        /// узлов, затем выбранные узлы: DO - его список (у Pos узла CSWI перед ним ссылки на имена
+        /// LN блокировки и переключения и индекс значения), DA - байт настроек (источник, тип
+        /// сверху) и значение (4 байта) или ссылка (2 байта, под DPC/DPS еще 2)
         /// </summary>
-        public virtual void PackIec61850ModelHeapNode(TIec61850ModelCDC_NodeDA node, TIec61850ModelCDC_Node parentNode)
-        {
-        }
-
-        public virtual void PackIec61850ModelHeapNodeValue(TIec61850ModelCDC_NodeDA node)
-        {
-        }
-
-        public virtual void PackIec61850ModelHeapNodeValue2Ref(TIec61850ModelCDC_NodeDA node)
-        {
-        }
-
-        public virtual int UnPackIec61850ModelHeapNodeValue2Ref(int heapIndex, TIec61850ModelCDC_NodeDA node)
-        {
-            return heapIndex;
-        }
-
-        public virtual void PackIec61850ModelHeapNode_GGIO_SPCSO(TIec61850ModelCDC_SPC_Settings node)
-        {
-        }
-
-        public virtual void PackIec61850ModelHeapNode_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings node)
-        {
-        }
-
-        public virtual void PackIec61850ModelHeapNode_CSWI_Pos(TIec61850ModelCDC_DPC_Settings node)
-        {
-        }
-
-        public virtual void PackIec61850ModelHeapLnNodeGGIO_Parameters(TIec61850ModelLN_GGIO_Settings ln)
-        {
-        }
-
         public virtual void PackIec61850ModelHeapLnNodeAllParameters(TIec61850ModelCDC_NodeLN ln)
         {
+            if (ln.LN_Type != TIec61850ModelLNTypeEnum.LPHD && ln.Common != null)
+                PackIec61850ModelHeapNodes(ln.Common.Parameters, ln.Common.Nodes, ln.Common);
+            if (ln is TIec61850ModelLN_GGIO_Settings ggio)
+                PackIec61850ModelHeapLnNodeGGIO_Parameters(ggio);
+            else
+                PackIec61850ModelHeapNodes(ln.Parameters, ln.Nodes, ln);
         }
 
         public virtual void UnPackIec61850ModelHeapLnNodeParameters(int heapIndex, TIec61850ModelCDC_NodeLN ln)
         {
+            if (ln.LN_Type != TIec61850ModelLNTypeEnum.LPHD && ln.Common != null)
+                ln.Common.Parameters = UnPackIec61850ModelHeapNodes(ref heapIndex, ln.Common.Nodes, ln.Common);
+            if (ln is TIec61850ModelLN_GGIO_Settings ggio)
+                foreach (var group in GgioGroups)
+                    GgioGroupParameters(group).SetValue(ggio, UnPackIec61850ModelHeapNodes(ref heapIndex, ggio.Nodes.Where(n => n.Name == group).ToList(), ggio));
+            else
+                ln.Parameters = UnPackIec61850ModelHeapNodes(ref heapIndex, ln.Nodes, ln);
+        }
+
+        public virtual void PackIec61850ModelHeapLnNodeGGIO_Parameters(TIec61850ModelLN_GGIO_Settings ln)
+        {
+            foreach (var group in GgioGroups)
+                PackIec61850ModelHeapNodes((uint)GgioGroupParameters(group).GetValue(ln), ln.Nodes.Where(n => n.Name == group).ToList(), ln);
+        }
+
+        protected static readonly string[] GgioGroups = { "AnIn", "SPCSO", "DPCSO", "ISCSO", "IntIn", "Alm", "Ind" };
+
+        protected static System.Reflection.PropertyInfo GgioGroupParameters(string group)
+        {
+            return typeof(TIec61850ModelLN_GGIO_Settings).GetProperty(group + "Parameters");
+        }
+
+        protected void PackIec61850ModelHeapNodes(uint parameters, List<TIec61850ModelCDC_Node> nodes, TIec61850ModelCDC_Node parent)
+        {
+            _model.Iec61850.Model.ModelHeap.AddRange(BitConverter.GetBytes(parameters));
+            for (int i = 0; i < nodes.Count && i < 32; i++)
+            {
+                if ((parameters >> i & 1) == 0) continue;
+                if (nodes[i] is TIec61850ModelCDC_NodeDA da)
+                    PackIec61850ModelHeapNode(da, parent);
+                else
+                {
+                    if (IsCswiPos(parent, nodes[i]))
+                        PackIec61850ModelHeapNode_CSWI_Pos((TIec61850ModelCDC_DPC_Settings)nodes[i]);
+                    PackIec61850ModelHeapNodes(nodes[i].Parameters, nodes[i].Nodes, nodes[i]);
+                }
+            }
+        }
+
+        protected uint UnPackIec61850ModelHeapNodes(ref int heapIndex, List<TIec61850ModelCDC_Node> nodes, TIec61850ModelCDC_Node parent)
+        {
+            var heap = _model.Iec61850.Model.ModelHeap;
+            uint parameters = (uint)(heap[heapIndex] | heap[heapIndex + 1] << 8 | heap[heapIndex + 2] << 16 | heap[heapIndex + 3] << 24);
+            heapIndex += 4;
+            for (int i = 0; i < nodes.Count && i < 32; i++)
+            {
+                if ((parameters >> i & 1) == 0) continue;
+                if (nodes[i] is TIec61850ModelCDC_NodeDA da)
+                {
+                    byte setting = heap[heapIndex++];
+                    da.Settings = new TIec61850Mapping_NodeBase { Source = (byte)(setting & 0xF), Type = (byte)(setting >> 4) };
+                    da.Value = new TIec61850Mapping_NodeValue();
+                    if (da.Settings.Source == (byte)MappingValueTypeEnum.Value)
+                    {
+                        da.Value.Value = heap.Skip(heapIndex).Take(4).ToList();
+                        heapIndex += 4;
+                    }
+                    else if (da.Settings.Source == (byte)MappingValueTypeEnum.ValueRef)
+                    {
+                        da.Value.Index = (ushort)(heap[heapIndex] | heap[heapIndex + 1] << 8);
+                        heapIndex += 2;
+                        if (parent is TIec61850ModelCDC_DPC_Settings || parent is TIec61850ModelCDC_DPS_Settings)
+                            heapIndex = UnPackIec61850ModelHeapNodeValue2Ref(heapIndex, da);
+                    }
+                }
+                else
+                {
+                    if (IsCswiPos(parent, nodes[i]))
+                    {
+                        var pos = (TIec61850ModelCDC_DPC_Settings)nodes[i];
+                        pos.InterlockingLnName = GetStingFromHeapIec61850((ushort)(heap[heapIndex] | heap[heapIndex + 1] << 8), Encm3V5Constants.IEC61850_MAX_IDENTIFIER);
+                        pos.SwitchingLnName = GetStingFromHeapIec61850((ushort)(heap[heapIndex + 2] | heap[heapIndex + 3] << 8), Encm3V5Constants.IEC61850_MAX_IDENTIFIER);
+                        pos.ValueIndex = (ushort)(heap[heapIndex + 4] | heap[heapIndex + 5] << 8);
+                        heapIndex += 6;
+                    }
+                    nodes[i].Parameters = UnPackIec61850ModelHeapNodes(ref heapIndex, nodes[i].Nodes, nodes[i]);
+                }
+            }
+            return parameters;
+        }
+
+        private static bool IsCswiPos(TIec61850ModelCDC_Node parent, TIec61850ModelCDC_Node node)
+        {
+            return parent is TIec61850ModelCDC_NodeLN ln && ln.LN_Type == TIec61850ModelLNTypeEnum.CSWI && node.Name.StartsWith("Pos");
+        }
+
+        public virtual void PackIec61850ModelHeapNode(TIec61850ModelCDC_NodeDA node, TIec61850ModelCDC_Node parentNode)
+        {
+            _model.Iec61850.Model.ModelHeap.Add((byte)(node.Settings.Source & 0xF | node.Settings.Type << 4));
+            if (node.Settings.Source == (byte)MappingValueTypeEnum.Value)
+                PackIec61850ModelHeapNodeValue(node);
+            else if (node.Settings.Source == (byte)MappingValueTypeEnum.ValueRef)
+            {
+                _model.Iec61850.Model.ModelHeap.AddRange(BitConverter.GetBytes(node.Value.Index));
+                if (parentNode is TIec61850ModelCDC_DPC_Settings || parentNode is TIec61850ModelCDC_DPS_Settings)
+                    PackIec61850ModelHeapNodeValue2Ref(node);
+            }
+        }
+
+        public virtual void PackIec61850ModelHeapNodeValue(TIec61850ModelCDC_NodeDA node)
+        {
+            _model.Iec61850.Model.ModelHeap.AddRange((node.Value.Value ?? new List<byte>()).Concat(new byte[4]).Take(4));
+        }
+
+        /// <summary>
+        /// Вторая ссылка значения (положение DPC/DPS)
+        /// </summary>
+        public virtual void PackIec61850ModelHeapNodeValue2Ref(TIec61850ModelCDC_NodeDA node)
+        {
+            _model.Iec61850.Model.ModelHeap.AddRange(BitConverter.GetBytes(node.Value.Index2));
+        }
+
+        public virtual int UnPackIec61850ModelHeapNodeValue2Ref(int heapIndex, TIec61850ModelCDC_NodeDA node)
+        {
+            var heap = _model.Iec61850.Model.ModelHeap;
+            node.Value.Index2 = (ushort)(heap[heapIndex] | heap[heapIndex + 1] << 8);
+            return heapIndex + 2;
+        }
+
+        public virtual void PackIec61850ModelHeapNode_GGIO_SPCSO(TIec61850ModelCDC_SPC_Settings node)
+        {
+            // V07 has no control block before a GGIO control (the V16 layout adds it)
+        }
+
+        public virtual void PackIec61850ModelHeapNode_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings node)
+        {
+            // V07 has no control block before a GGIO control (the V16 layout adds it)
+        }
+
+        public virtual void PackIec61850ModelHeapNode_CSWI_Pos(TIec61850ModelCDC_DPC_Settings node)
+        {
+            foreach (var value in new[] { SetStringToHeapIec61850(node.InterlockingLnName), SetStringToHeapIec61850(node.SwitchingLnName), node.ValueIndex })
+                _model.Iec61850.Model.ModelHeap.AddRange(BitConverter.GetBytes(value));
         }
 
         #region Client control (one command of an IEC 61850 client device)

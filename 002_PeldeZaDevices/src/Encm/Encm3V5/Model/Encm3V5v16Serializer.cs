@@ -23,35 +23,6 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         /// </summary>
         protected override int HeapOffset => 176444;
 
-        /// <summary>
-        /// Pads the IEC 61850 heap with 0xFF bytes until its length is a multiple of 4. For
-        /// example, a length of 13 gets 3 bytes added and ends at 16. A length of 16 gets nothing.
-        /// </summary>
-        public void Iec61850AlignHeap()
-        {
-            // Remainder 0 means the heap is already aligned. Adding 4 - 0 bytes here would insert
-            // a needless 4-byte gap.
-            var x = (this._model.Iec61850.Heap.Count % 4);
-            if (x > 0)
-                this._model.Iec61850.Heap.AddRangeMask(4 - x, 0xFF);
-        }
-
-        /// <summary>
-        /// Appends a block to the IEC 61850 heap on a 4-byte boundary and returns the byte index
-        /// where the block starts. The caller stores that index as a 16-bit reference in the image.
-        /// </summary>
-        public ushort Iec61850HeapAdd(List<byte> bytes)
-        {
-            // Alignment has to happen before the index is taken, so the returned index points at
-            // the first byte of the block and not at the padding.
-            Iec61850AlignHeap();
-            // Convert.ToUInt16 throws OverflowException once the heap passes 65535 bytes.
-            // References are 16-bit, so a block beyond that point could not be addressed anyway.
-            ushort index = Convert.ToUInt16(_model.Iec61850.Heap.Count);
-            _model.Iec61850.Heap.AddRange(bytes);
-            return index;
-        }
-
         #region UnPack
 
         #region UnPackGprs
@@ -1351,7 +1322,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         /// </summary>
         public override void PackIec61850ModelHeapLnNodeAllParameters(TIec61850ModelCDC_NodeLN ln)
         {
-            if (ln.LN_Type != TIec61850ModelLNTypeEnum.None)
+            if (ln.LN_Type != TIec61850ModelLNTypeEnum.None && ln.Common != null)
             {
                 PackIec61850ModelHeap_LnNode_ParametersCommon(ln);
             }

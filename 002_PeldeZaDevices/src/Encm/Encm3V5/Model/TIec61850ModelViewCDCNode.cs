@@ -1,6 +1,10 @@
 namespace PeldeZa.Devices.Encm.Encm3V5.Model
 {
-    public enum TIec61850ModelCDC_NodeTypeEnum { DO, DA, General, ConstructObject };
+    /// <summary>
+    /// General is the later serializers' name of a data object (a node with children): the V16
+    /// model heap walks the children of General nodes, and every data object here is a DO.
+    /// </summary>
+    public enum TIec61850ModelCDC_NodeTypeEnum { DO, DA, General = DO, ConstructObject = 3 };
     /// <summary>
     /// Same members and order as MappingDataTypeEnum, from None at 0 to Currency at 19.
     /// </summary>
