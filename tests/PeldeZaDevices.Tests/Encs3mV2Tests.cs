@@ -95,12 +95,13 @@ namespace PeldeZaDevices.Tests
         }
 
         // Job 3: the image of each version reads into a model and writes back to the same bytes,
-        // at the version's ConfigurationLength (the V2 chain from V4 on packs its heap through a
-        // WPF message box, so only V2 and V3 of it run here). The stored V2 image closes with the
+        // at the version's ConfigurationLength (the chain from V4 to V3's V26 packs its heap
+        // through a WPF message box, so only V2, V3 and V3's V27 on run here). The stored V2 image closes with the
         // flash_CRC that the unit keeps after the settings it was written.
         [Theory]
         [InlineData(false, 2)]
         [InlineData(false, 3)]
+        [InlineData(true, 27)]
         [InlineData(true, 29)]
         [InlineData(true, 30)]
         [InlineData(true, 31)]
@@ -124,6 +125,34 @@ namespace PeldeZaDevices.Tests
                 Assert.Equal(2048, model.convert_table_TU_ON.convert_adress_TU.Count);
                 Assert.Equal(2048, model.convert_adress_table.reserv_convert_adress_TU_OFF.convert_adress_TU.Count);
             }
+        }
+
+        // Job 3: a V28 image holds its IEC 61850 part after the 32768-byte heap at V27's
+        // HeapOffset (177356): its string heap leads it, and a logical device with a GGIO node and
+        // a data set read back into the model.
+        [Fact]
+        public void V28_image_reads_its_IEC_61850_logical_device_and_data_set()
+        {
+            var driver = Driver(true, 28);
+            var model = (Encs3mV2Model)driver.GetDeviceModel(Image(true, 28));
+            var ggio = new TIec61850ModelLN_GGIO_Settings(model) { LN_Type = (byte)Encs3mV2ModelCDC_LnType.GGIO, LN_Index = 1, Prefix = "", IndParameters = 1 };
+            ggio.Common.ParametersList.AddRange(new uint[ggio.Common.ParametersCount]);
+            ggio.Ind[0].ParametersList.AddRange(new uint[ggio.Ind[0].ParametersCount]);
+            model.Iec61850.Model.Ld_Settings.Add(new TIec61850Model_LogicalDevice { Name = "LD0", ListLn = new List<TIec61850ModelCDC_NodeLN> { ggio } });
+            var parameter = new TIec61850SettingsDataSetParameter { Path = "LD0/GGIO1$ST$Ind1$stVal" };
+            model.Iec61850.DataSets.Add(new TIec61850SettingsDataSet { Enable = true, Name = "DS1", Parameters = new List<TIec61850SettingsDataSetParameter> { parameter } });
+
+            var image = Serializer(driver).Serialize(model);
+            Assert.Equal(driver.ConfigurationLength, image.Length);
+            Assert.Contains("DS1", Encoding.ASCII.GetString(image, 177356 + 32768 + 4, BitConverter.ToInt32(image, 177356 + 32768)));
+            var read = (Encs3mV2Model)driver.GetDeviceModel(image);
+            var ld = Assert.Single(read.Iec61850.Model.Ld_Settings);
+            Assert.Equal("LD0", ld.Name);
+            var ln = Assert.IsType<TIec61850ModelLN_GGIO_Settings>(Assert.Single(ld.ListLn));
+            Assert.Equal(1u, ln.IndParameters);
+            var dataSet = Assert.Single(read.Iec61850.DataSets);
+            Assert.Equal("DS1", dataSet.Name);
+            Assert.Equal(parameter.Path, Assert.Single(dataSet.Parameters).Path);
         }
 
         // Job 3: a unit's image of the version's ConfigurationLength reads through to the heap,

@@ -52,10 +52,15 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
     {
         protected override Encs3mV2Version Version => Encs3mV2Version.V17;
 
-        // The IEC 61850 sections (model heap, data sets, reports, GOOSE publishers, client
-        // controls) and the summation TI settings in the heap. Up to version 26 this layout keeps
-        // them in the image's erased fill, so the hooks read and write nothing; version 27 gives
-        // them their layout.
+        // The IEC 61850 part (string heap, common, MMS, model heap, data sets, reports, GOOSE
+        // publishers), the client controls and the summation TI settings in the heap. Version 27
+        // gives them their layout and overrides each hook; the lists of versions 17 to 26 (those
+        // of version 16) call none of them. Their images hold the part after the heap, but its
+        // layout before version 27 is not in this tree: version 27 overrides these hooks with its
+        // own, adds the edition and keeps the data-set, report and GOOSE records in the IEC 61850
+        // heap, and version 26's image is 9136 bytes longer than version 27's under the same
+        // limits. Nor is its place: these versions read version 16's sections, while their
+        // lengths grow by steps the tree doesn't lay out in full (V18 +2048, V24 +36, V25 +128).
 
         public virtual void UnPackIec61850()
         {

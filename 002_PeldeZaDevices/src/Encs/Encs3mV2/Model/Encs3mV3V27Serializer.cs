@@ -991,6 +991,15 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public override void PackIec61850()
         {
+            // A model of a version whose IEC 61850 part is not read (a configuration carried over
+            // from version 26 or lower) is written with an empty one.
+            _model.Iec61850 ??= new TIec61850Settings();
+            _model.Iec61850.Standart ??= new TIec61850SettingsStandart();
+            _model.Iec61850.Model ??= new TIec61850SettingsModel { Ld_Settings = new List<TIec61850Model_LogicalDevice>() };
+            _model.Iec61850.DataSets ??= new List<TIec61850SettingsDataSet>();
+            _model.Iec61850.Reports ??= new List<TIec61850SettingsReport>();
+            _model.Iec61850.GoosePublishers ??= new TIec61850SettingsGooosePublishers();
+            _model.Iec61850.GoosePublishers.GoCBs ??= new List<TIec61850SettingsGooosePublisher>();
             // Recorded so later code can locate where this section begins in the image.
             _iec61850startOffset = _bytes.Count;
             // Both heaps are rebuilt from scratch, so offsets start at 0 and nothing from a

@@ -7,14 +7,175 @@ using PeldeZa.Extensions;
 namespace PeldeZa.Devices.Encs.Encs3mV2.Model;
 
 /// <summary>
-/// The sections that version 29 adds to the V3 layout (NAT, RSTP, PTP, SNMP ports, TU channel
-/// masks, the device TCP keep-alive), the device heap at HeapOffset and the device settings kept
-/// in it. Every number is little-endian; a device-heap structure starts with the tag 0x6405, a
-/// count byte and its kind (HeapStructureDescriptionList), and a device entry keeps its heap
-/// address (in 4-byte units) in one of its start-address fields.
+/// The V3 layout of versions 27 and 28: the lists of version 29 without the two SNMP community
+/// blocks and the SPODES heap settings that V29 adds (V29's HeapOffset, 177396, lies the blocks'
+/// 40 bytes past V27's 177356). Beyond the version-16 sections: NAT, RSTP, PTP, SNMP ports, TU
+/// channel masks, the device TCP keep-alive, the device heap at HeapOffset and the device settings
+/// kept in it, then the IEC 61850 part. Every number is little-endian; a device-heap structure
+/// starts with the tag 0x6405, a count byte and its kind (HeapStructureDescriptionList), and a
+/// device entry keeps its heap address (in 4-byte units) in one of its start-address fields.
 /// </summary>
-public partial class Encs3mV3V29Serializer
+public partial class Encs3mV3V27Serializer
 {
+    #region Lists
+
+    /// <inheritdoc />
+    public override void DeserializeList()
+    {
+        UnPackHeap();
+        UnPackDeviceInfo();
+        UnPackMyIp();
+        UnPackGlobalEnableDisable();
+        UnPackPassword();
+        UnPackInfoString();
+        UnPackEthernetDefine();
+        UnPackRoutingTable();
+        UnPackNatTable();
+        UnPackRstp();
+        UnPackPtp();
+        UnPackGlobal104();
+        UnPackTuWaitRingModem();
+        UnPackEphemeralPort();
+        UnPackChannels();
+        UnPackUarts();
+        UnPackUdp();
+        UnPackUdpSnmpPorts();
+        UnPackCommonAskTime();
+        UnPackDevices();
+        UnPackTsOprosDescripter();
+        UnPackNtp();
+        UnPackAvr();
+        UnPackParametersTi();
+        UnPackParametersTs();
+        UnPackParametersTsOprosa();
+        UnPackParametersTu();
+        UnPackParametersSp();
+        UnPackGroupTiParameters();
+        UnPackGroupTsParameters();
+        UnPackGroups();
+        UnPackReserveParametersAdressing();
+        UnPackCoeff();
+        UnPackTuChannels();
+        UnPackHeapStructures();
+        UnPackIec61850();
+    }
+
+    /// <inheritdoc />
+    public override void SerializeList()
+    {
+        PackDeviceInfo();
+        PackMyIp();
+        PackGlobalEnableDisable();
+        PackPassword();
+        PackInfoString();
+        PackEthernetDefine();
+        PackRoutingTable();
+        PackNatTable();
+        PackRstp();
+        PackPtp();
+        PackGlobal104();
+        PackTuWaitRingModem();
+        PackEphemeralPort();
+        PackChannels();
+        PackUarts();
+        PackUdp();
+        PackUdpSnmpPorts();
+        PackCommonAskTime();
+        PackDevices();
+        PackTsOprosDescripter();
+        PackNtp();
+        PackAvr();
+        PackParametersTi();
+        PackParametersTs();
+        PackParametersTsOprosa();
+        PackParametersTu();
+        PackParametersSp();
+        PackGroupTiParameters();
+        PackGroupTsParameters();
+        PackGroups();
+        PackReserveParametersAdressing();
+        PackCoeff();
+        PackTuChannels();
+        PackHeap();
+        PackIec61850();
+    }
+
+    /// <summary>
+    /// The heap (read at HeapOffset by UnPackHeap) is passed over, then the device settings kept
+    /// in it are read, in V29's order.
+    /// </summary>
+    public override void UnPackHeapStructures()
+    {
+        _reader.ReadBytes(Encs3mV3Constants.max_heap_length(Version));
+        UnPackHeapGooseSubscribers();
+        UnPackHeapIec61850Clients();
+        UnPackHeapIec103Devices();
+        UnPackHeapSumInternalDevices();
+        UnPackHeapCe6850mDevices();
+        UnPackHeapCe30xDevices();
+        UnPackHeapLogicalDODevices();
+        UnPackHeapSnmpDevices();
+        UnPackHeapSpaBusDevices();
+        UnPackHeapModbusNewDevices();
+        UnPackHeapIec101NewDevices();
+        UnPackHeapStringsDevicesDescription();
+    }
+
+    /// <summary>
+    /// The start addresses of a device, or the heap addresses of the settings its type keeps in
+    /// the heap, as V29 writes them.
+    /// </summary>
+    public override void PackDeviceParametersStartAndCountAddress(Theading_device heading_device)
+    {
+        if (heading_device.type_device == 16)
+            PackDeviceGooseSubscriberExternalDI(heading_device);
+        else if (heading_device.type_device == 31)
+            PackDeviceIec61850Client(heading_device);
+        else if (heading_device.type_device == 21)
+            PackDeviceIec103AsduTs(heading_device);
+        else if (heading_device.type_device == 25)
+            PackDeviceSumInternalTs(heading_device);
+        else if (heading_device.type_device == 33)
+            PackDeviceLogicDOLogicTuTs(heading_device);
+        else if (IsIec101New(heading_device))
+            PackDevice_Iec101New_DI(heading_device);
+        else if (heading_device.type_device == 40)
+            PackDeviceSpaBus(heading_device);
+        else
+            PackDeviceParametersTsStartAddress(heading_device);
+
+        if (heading_device.type_device == 33)
+            PackDeviceLogicDOTuTs(heading_device);
+        else if (heading_device.type_device == 39)
+            PackDeviceModbusNew(heading_device);
+        else if (IsIec101New(heading_device))
+            PackDevice_Iec101New_DIpoll(heading_device);
+        else
+            PackDeviceParametersTsOprosaStartAddress(heading_device);
+
+        if (heading_device.type_device == 16)
+            PackDeviceGooseSubscriberExternalAI(heading_device);
+        else if (heading_device.type_device == 21)
+            PackDeviceIec103AsduTi(heading_device);
+        else if (heading_device.type_device == 25)
+            PackDeviceSumInternalTi(heading_device);
+        else if (heading_device.type_device == 33)
+            PackDeviceLogicDOTiTs(heading_device);
+        else if (heading_device.type_device == 38)
+            PackDeviceSnmpTi(heading_device);
+        else if (IsIec101New(heading_device))
+            PackDevice_Iec101New_AI(heading_device);
+        else
+            PackDeviceParametersTiStartAddress(heading_device);
+
+        PackDeviceParametersNumTs(heading_device);
+        PackDeviceParametersNumTsOprosa(heading_device);
+        PackDeviceParametersNumTi(heading_device);
+        PackDeviceParametersNumTu(heading_device);
+    }
+
+    #endregion
+
     #region Network
 
     /// <summary>
@@ -250,26 +411,6 @@ public partial class Encs3mV3V29Serializer
     public virtual void PackDeviceTcpKeepAlive(Theading_device heading_device)
     {
         _bytes.AddRange(BitConverter.GetBytes(heading_device.TCP_Keep_alive_timer));
-    }
-
-    #endregion
-
-    #region IEC 61850
-
-    /// <summary>
-    /// A model of a version without the IEC 61850 part (a configuration carried over from
-    /// version 28) is written with an empty one.
-    /// </summary>
-    public override void PackIec61850()
-    {
-        _model.Iec61850 ??= new TIec61850Settings();
-        _model.Iec61850.Standart ??= new TIec61850SettingsStandart();
-        _model.Iec61850.Model ??= new TIec61850SettingsModel { Ld_Settings = new List<TIec61850Model_LogicalDevice>() };
-        _model.Iec61850.DataSets ??= new List<TIec61850SettingsDataSet>();
-        _model.Iec61850.Reports ??= new List<TIec61850SettingsReport>();
-        _model.Iec61850.GoosePublishers ??= new TIec61850SettingsGooosePublishers();
-        _model.Iec61850.GoosePublishers.GoCBs ??= new List<TIec61850SettingsGooosePublisher>();
-        base.PackIec61850();
     }
 
     #endregion
