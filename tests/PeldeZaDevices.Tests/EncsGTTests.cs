@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Json;
+using System.Text;
 using System.Threading;
 using Connection.Connection;
 using Connection.ConnectionServices;
@@ -70,7 +71,7 @@ namespace PeldeZaDevices.Tests
         }
 
         // A GT module on USB: the controller's UsbDevice opens the terminal end of a raw
-        // pseudo-terminal, and the module answers Enkm frames on its master end.
+        // pseudo-terminal, and the module serves its master end.
         private sealed class UsbModule : IDisposable
         {
             [DllImport("libc")] private static extern int grantpt(int fd);
@@ -83,7 +84,7 @@ namespace PeldeZaDevices.Tests
             private readonly FileStream _master = new FileStream("/dev/ptmx", FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
             public readonly string Path;
 
-            public UsbModule(Func<byte[], byte[]> reply)
+            public UsbModule(Action<Stream> serve)
             {
                 var fd = (int)_master.SafeFileHandle.DangerousGetHandle();
                 var termios = new byte[256];
@@ -93,7 +94,7 @@ namespace PeldeZaDevices.Tests
                 cfmakeraw(termios);
                 tcsetattr(fd, 0, termios);
                 Path = Marshal.PtrToStringAnsi(ptsname(fd));
-                new Thread(() => EnkmV2Tests.EnkmPeer.Serve(_master, reply)) { IsBackground = true }.Start();
+                new Thread(() => serve(_master)) { IsBackground = true }.Start();
             }
 
             public void Dispose() => _master.Dispose();
@@ -110,7 +111,8 @@ namespace PeldeZaDevices.Tests
             var serializer = driver.CreateSettingsSerializer();
             var image = serializer.Serialize(driver.CreateSettingsInitializer().Init());
             var flash = image.Concat(BitConverter.GetBytes(EnkmStatic.flash_CRC(image.ToList()))).Concat(new byte[128]).ToArray();
-            using (var module = new UsbModule(EnkmV2Tests.FlashUnit(flash, new DeviceVersion(26, 1, 1, 1).GetVersion())))
+            var unit = EnkmV2Tests.FlashUnit(flash, new DeviceVersion(26, 1, 1, 1).GetVersion());
+            using (var module = new UsbModule(master => EnkmV2Tests.EnkmPeer.Serve(master, unit)))
             {
                 var controller = new EncmController(new EnkmProtocol(new UsbConnectionService()));
                 controller.SetConnection(new UsbConnection { Path = module.Path });
@@ -125,6 +127,51 @@ namespace PeldeZaDevices.Tests
                 var model = (EncsGTModel)DevicesHelper.InitDriver(new DeviceInfo(info.firmwareVersion, info.deviceId)).GetDeviceModel(read);
                 Assert.Equal(image, read.Take(image.Length));
                 Assert.Equal(serializer.Serialize((EncsGTModel)driver.GetDeviceModel(image)), serializer.Serialize(model));
+            }
+        }
+
+        // The module's modem terminal on the USB option: each AT command reaches the module once
+        // while the link's read thread is reading (a short one went out twice), and the answer
+        // comes back. Each run starts the wiring afresh, as the doubling came on a fresh link.
+        [Fact]
+        public void Usb_option_terminal_sends_each_command_once()
+        {
+            for (int run = 0; run < 10; run++)
+            {
+                var heard = new StringBuilder();
+                using (var module = new UsbModule(master =>
+                {
+                    var chunk = new byte[64];
+                    int count;
+                    try
+                    {
+                        while ((count = master.Read(chunk, 0, chunk.Length)) > 0)
+                        {
+                            lock (heard)
+                                heard.Append(Encoding.ASCII.GetString(chunk, 0, count));
+                            master.Write(Encoding.ASCII.GetBytes("OK\r\n"), 0, 4);
+                            master.Flush();
+                        }
+                    }
+                    catch (IOException) { }
+                    catch (ObjectDisposedException) { }
+                }))
+                {
+                    var controller = new EncmController(new EnkmProtocol(new UsbConnectionService()));
+                    controller.SetConnection(new UsbConnection { Path = module.Path });
+                    int answers = 0;
+                    controller.Terminal.Controller.ReadPacket += (o, e) => Interlocked.Add(ref answers, ((byte[])e.Object).Length);
+                    foreach (var command in new[] { "AT+CSQ\r\n", "ATZZ\r\n" })
+                    {
+                        var expected = answers + 4;
+                        controller.Terminal.Controller.SendCommand(Encoding.ASCII.GetBytes(command));
+                        Assert.True(SpinWait.SpinUntil(() => answers >= expected, TimeSpan.FromSeconds(5)));
+                    }
+                    Thread.Sleep(50);
+                    controller.Terminal.Controller.DisConnect();
+                    lock (heard)
+                        Assert.Equal("AT+CSQ\r\nATZZ\r\n", heard.ToString());
+                }
             }
         }
     }

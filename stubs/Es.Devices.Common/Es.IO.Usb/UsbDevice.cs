@@ -1,6 +1,6 @@
 // Stand-in for Es.IO.Usb.UsbDevice of the maker's shared library (not shipped). No USB stack here:
-// it opens the path it is given (a HID device node such as /dev/hidraw0, or any file) and reads and
-// writes that path as a stream.
+// it opens the path it is given (a HID device node such as /dev/hidraw0, or any character device) and
+// reads and writes that path as a stream.
 using System;
 using System.IO;
 
@@ -10,8 +10,11 @@ namespace Es.IO.Usb
     {
         private const int ReportSize = 4096;
         private FileStream _stream;
+        // Writes go through a write-only stream of their own: the read thread sits in a read of
+        // _stream, and a FileStream shared by a reader and a writer can send a short write twice.
+        private FileStream _writer;
 
-        /// <summary>Path of the device node (or file) to open.</summary>
+        /// <summary>Path of the device node to open.</summary>
         public string Path { get; set; }
 
         public bool IsOpen => _stream != null;
@@ -20,15 +23,19 @@ namespace Es.IO.Usb
         {
             if (_stream != null)
                 return;
-            // Unbuffered (size 1): Mono's buffered FileStream, on a device that cannot seek, writes
-            // the bytes it last read back to the device ahead of the next write.
-            _stream = new FileStream(Path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+            // Both unbuffered (size 1), one for reading and one for writing: Mono's buffered FileStream,
+            // on a device that cannot seek, writes the bytes it last read back to the device.
+            _stream = new FileStream(Path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
+            _writer = new FileStream(Path, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
         }
 
         public void Close()
         {
             var stream = _stream;
+            var writer = _writer;
             _stream = null;
+            _writer = null;
+            writer?.Dispose();
             stream?.Dispose();
         }
 
@@ -66,9 +73,9 @@ namespace Es.IO.Usb
 
         public void Write(byte[] bytes)
         {
-            var stream = Stream();
-            stream.Write(bytes, 0, bytes.Length);
-            stream.Flush();
+            var writer = _writer ?? throw new InvalidOperationException("The device is not open: " + Path);
+            writer.Write(bytes, 0, bytes.Length);
+            writer.Flush();
         }
 
         private FileStream Stream()
