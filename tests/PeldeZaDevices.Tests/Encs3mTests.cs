@@ -88,6 +88,10 @@ namespace PeldeZaDevices.Tests
             catch (ObjectDisposedException)
             {
             }
+            catch (InvalidOperationException)
+            {
+                // Stopped between two clients.
+            }
         }
 
         public void Dispose()

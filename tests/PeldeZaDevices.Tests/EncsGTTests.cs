@@ -15,6 +15,12 @@ using Xunit;
 
 namespace PeldeZaDevices.Tests
 {
+    // The USB tests wait on pseudo-terminals from threads of their own; they run alone, after the
+    // tests that use sockets.
+    [CollectionDefinition("USB", DisableParallelization = true)]
+    public class UsbCollection { }
+
+    [Collection("USB")]
     public class EncsGTTests
     {
         // Job 3: a GT module's default model packs to the version's configuration length. The
@@ -136,28 +142,33 @@ namespace PeldeZaDevices.Tests
         [Fact]
         public void Usb_option_terminal_sends_each_command_once()
         {
-            for (int run = 0; run < 10; run++)
+            for (int run = 0; run < 20; run++)
             {
                 var heard = new StringBuilder();
-                using (var module = new UsbModule(master =>
+                var module = new UsbModule(master =>
                 {
+                    // Answers each chunk until the last command, then stops reading, so that
+                    // closing the module hangs up the link's end at once.
                     var chunk = new byte[64];
                     int count;
                     try
                     {
-                        while ((count = master.Read(chunk, 0, chunk.Length)) > 0)
+                        do
                         {
+                            count = master.Read(chunk, 0, chunk.Length);
                             lock (heard)
                                 heard.Append(Encoding.ASCII.GetString(chunk, 0, count));
                             master.Write(Encoding.ASCII.GetBytes("OK\r\n"), 0, 4);
                             master.Flush();
                         }
+                        while (count > 0 && !heard.ToString().EndsWith("ATZZ\r\n"));
                     }
                     catch (IOException) { }
                     catch (ObjectDisposedException) { }
-                }))
+                });
+                var controller = new EncmController(new EnkmProtocol(new UsbConnectionService()));
+                try
                 {
-                    var controller = new EncmController(new EnkmProtocol(new UsbConnectionService()));
                     controller.SetConnection(new UsbConnection { Path = module.Path });
                     int answers = 0;
                     controller.Terminal.Controller.ReadPacket += (o, e) => Interlocked.Add(ref answers, ((byte[])e.Object).Length);
@@ -167,11 +178,16 @@ namespace PeldeZaDevices.Tests
                         controller.Terminal.Controller.SendCommand(Encoding.ASCII.GetBytes(command));
                         Assert.True(SpinWait.SpinUntil(() => answers >= expected, TimeSpan.FromSeconds(5)));
                     }
-                    Thread.Sleep(50);
-                    controller.Terminal.Controller.DisConnect();
-                    lock (heard)
-                        Assert.Equal("AT+CSQ\r\nATZZ\r\n", heard.ToString());
                 }
+                finally
+                {
+                    // The link closes while its read thread waits in a read; the module, which has
+                    // stopped reading, then hangs up and that read ends.
+                    controller.Terminal.Controller.DisConnect();
+                    module.Dispose();
+                }
+                lock (heard)
+                    Assert.Equal("AT+CSQ\r\nATZZ\r\n", heard.ToString());
             }
         }
     }

@@ -207,6 +207,7 @@ namespace PeldeZaDevices.Tests
                     }
                     catch (SocketException) { }
                     catch (ObjectDisposedException) { }
+                    catch (InvalidOperationException) { } // stopped between two clients
                 }) { IsBackground = true }.Start();
             }
 

@@ -13,6 +13,11 @@ namespace Es.IO.Usb
         // Writes go through a write-only stream of their own: the read thread sits in a read of
         // _stream, and a FileStream shared by a reader and a writer can send a short write twice.
         private FileStream _writer;
+        // Reads in progress (the link's read thread waits in one). Close leaves their stream open
+        // and the read closes it when it returns: a stream closed under a waiting read frees its
+        // handle, and the read could go on in whatever the system opens next under that handle.
+        private int _reads;
+        private readonly object _gate = new object();
 
         /// <summary>Path of the device node to open.</summary>
         public string Path { get; set; }
@@ -31,10 +36,14 @@ namespace Es.IO.Usb
 
         public void Close()
         {
-            var stream = _stream;
-            var writer = _writer;
-            _stream = null;
-            _writer = null;
+            FileStream stream, writer;
+            lock (_gate)
+            {
+                stream = _reads == 0 ? _stream : null;
+                writer = _writer;
+                _stream = null;
+                _writer = null;
+            }
             writer?.Dispose();
             stream?.Dispose();
         }
@@ -47,15 +56,22 @@ namespace Es.IO.Usb
         /// <summary>Reads count bytes, fewer if the device ends first.</summary>
         public byte[] Read(int count)
         {
-            var stream = Stream();
+            var stream = BeginRead();
             var buffer = new byte[count];
             int done = 0;
-            while (done < count)
+            try
             {
-                int n = stream.Read(buffer, done, count - done);
-                if (n <= 0)
-                    break;
-                done += n;
+                while (done < count)
+                {
+                    int n = stream.Read(buffer, done, count - done);
+                    if (n <= 0)
+                        break;
+                    done += n;
+                }
+            }
+            finally
+            {
+                EndRead(stream);
             }
             if (done < count)
                 Array.Resize(ref buffer, done);
@@ -66,7 +82,16 @@ namespace Es.IO.Usb
         public byte[] ReadAll()
         {
             var buffer = new byte[ReportSize];
-            int n = Stream().Read(buffer, 0, buffer.Length);
+            var stream = BeginRead();
+            int n;
+            try
+            {
+                n = stream.Read(buffer, 0, buffer.Length);
+            }
+            finally
+            {
+                EndRead(stream);
+            }
             Array.Resize(ref buffer, Math.Max(n, 0));
             return buffer;
         }
@@ -78,9 +103,26 @@ namespace Es.IO.Usb
             writer.Flush();
         }
 
-        private FileStream Stream()
+        private FileStream BeginRead()
         {
-            return _stream ?? throw new InvalidOperationException("The device is not open: " + Path);
+            lock (_gate)
+            {
+                var stream = _stream ?? throw new InvalidOperationException("The device is not open: " + Path);
+                _reads++;
+                return stream;
+            }
+        }
+
+        private void EndRead(FileStream stream)
+        {
+            bool closed;
+            lock (_gate)
+            {
+                _reads--;
+                closed = stream != _stream;
+            }
+            if (closed)
+                stream.Dispose();
         }
     }
 }
