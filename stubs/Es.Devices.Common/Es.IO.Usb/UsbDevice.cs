@@ -40,6 +40,10 @@ namespace Es.IO.Usb
             lock (_gate)
             {
                 stream = _reads == 0 ? _stream : null;
+                // A stream left to its read is closed by that read alone: were the runtime to
+                // finalize it too as the program ends, the handle would be closed twice.
+                if (_reads > 0 && _stream != null)
+                    GC.SuppressFinalize(_stream);
                 writer = _writer;
                 _stream = null;
                 _writer = null;
