@@ -41,9 +41,12 @@ namespace Connection.ConnectionServices
 
         public override event EventHandler<ConnectionServiceEventArgs> EventDataReceived;
 
+        // Set by DoClose; while its close is still running the port counts as closed.
+        private System.Threading.Thread _stopThread;
+
         public override bool IsOpen
         {
-            get { return _port.IsOpen; }
+            get { return _port.IsOpen && (_stopThread == null || !_stopThread.IsAlive); }
         }
 
         public override void Dispose()
@@ -80,6 +83,8 @@ namespace Connection.ConnectionServices
 
         protected override void DoOpen()
         {
+            // An open right after a close waits for that close to finish.
+            _stopThread?.Join();
             SetPortProperties();
             try
             {
@@ -108,10 +113,12 @@ namespace Connection.ConnectionServices
         {
             try
             {
-                // Close runs on a separate thread and the disconnect event fires without waiting
-                // for it, so listeners may see the event before the port is actually closed.
-                System.Threading.Thread stopThread = new System.Threading.Thread(new System.Threading.ThreadStart(ClosePort));
-                stopThread.Start();
+                // Close runs on a separate thread, since SerialPort.Close waits for a running
+                // DataReceived handler, which may be the caller itself or be waiting on the
+                // caller's thread. The disconnect event fires without waiting for it; IsOpen
+                // already reports the port closed.
+                _stopThread = new System.Threading.Thread(new System.Threading.ThreadStart(ClosePort));
+                _stopThread.Start();
                 EventDisconnected?.Invoke(null, new MessageEventArgs(Localization.ConnectionClose));
             }
             catch (Exception e)
