@@ -17,6 +17,7 @@ namespace Connection.ConnectionServices
 
 		private System.Threading.Thread ConnectThread;
 		private System.Threading.Thread ReadThread;
+		private volatile bool _closedByService;
 
 		#endregion
 
@@ -98,6 +99,7 @@ namespace Connection.ConnectionServices
 
 				if (!lastStatus)
 				{
+					_closedByService = false;
 					if (EventConnected != null)
 						EventConnected(null, null);
 
@@ -139,6 +141,7 @@ namespace Connection.ConnectionServices
 		{
 			try
 			{
+				_closedByService = true;
 				_hid.Close();
 				if (EventDisconnected != null)
 					EventDisconnected(null, new MessageEventArgs(Localization.ConnectionClose));
@@ -158,7 +161,7 @@ namespace Connection.ConnectionServices
 			catch (Exception ex)
 			{
 				LogEvent(LogMessageStatus.BothLogAndStatus, LogMessageType.Error, Localization.UnavailableReadData + ": " + ex.Message);
-				DoClose();
+				Close();
 				// A failed read returns an empty array, not null.
 				return new byte[0];
 			}
@@ -173,7 +176,7 @@ namespace Connection.ConnectionServices
 			catch (Exception ex)
 			{
 				LogEvent(LogMessageStatus.BothLogAndStatus, LogMessageType.Error, Localization.UnavailableReadData + ": " + ex.Message);
-				if (!KeepConnection) DoClose(); 
+				if (!KeepConnection) Close(); 
 				return new byte[0];
 			}	
 		}
@@ -187,7 +190,7 @@ namespace Connection.ConnectionServices
 			catch (Exception ex)
 			{
 				LogEvent(LogMessageStatus.BothLogAndStatus, LogMessageType.Error, Localization.UnavailableWriteData + ": " + ex.Message);
-				DoClose();
+				Close();
 			}
 		}
 		
@@ -196,8 +199,8 @@ namespace Connection.ConnectionServices
 		#region Private methods
 
 		/// <summary>
-		/// Returns only once the device reports closed, then raises EventDisconnected with null
-		/// arguments.
+		/// Returns only once the device reports closed, then, unless DoClose already raised it,
+		/// raises EventDisconnected with null arguments.
 		/// </summary>
 		private void UsbConnect()
 		{
@@ -207,7 +210,7 @@ namespace Connection.ConnectionServices
 			}
 			while (_hid.IsOpen);
 			
-			if (EventDisconnected != null)
+			if (!_closedByService && EventDisconnected != null)
 				EventDisconnected(null, null);
 		}
 		
