@@ -34,7 +34,7 @@ namespace Connection.Protocols.FT12
 	public enum ClassServiceType: byte
 	{
 		S1 = 1,
-		S2 = 1,
-		S3 = 1		
+		S2 = 2,
+		S3 = 3		
 	}
 }
