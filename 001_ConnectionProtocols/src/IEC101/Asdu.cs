@@ -630,8 +630,8 @@ namespace Connection.Protocols.IEC101
                             i += asduSettings.InfoObjAddressLength;
                             ObjectAddress = objectAddress;//Базовый объект 
                                                           //Получить значение объекта
-                                                          //Временная метка
-                            time = new Timestamp56Bit(data.Skip(i + VarStructQualifier.ElementCount * 2).ToArray());
+                                                          //Метка времени в этом типе отсутствует
+                            time = null;
                             //Пользоваться количеством переданных объектов: целое число от 1 до 127
                             for (int j = 0; j < VarStructQualifier.ElementCount; j++)
                             {
@@ -675,8 +675,8 @@ namespace Connection.Protocols.IEC101
                             i += asduSettings.InfoObjAddressLength;
                             ObjectAddress = objectAddress;//Базовый объект 
                                                           //Получить значение объекта
-                                                          //Временная метка
-                            time = new Timestamp56Bit(data.Skip(i + VarStructQualifier.ElementCount * 2).ToArray());
+                                                          //Метка времени в этом типе отсутствует
+                            time = null;
                             //Пользоваться количеством переданных объектов: целое число от 1 до 127
                             for (int j = 0; j < VarStructQualifier.ElementCount; j++)
                             {
@@ -721,8 +721,8 @@ namespace Connection.Protocols.IEC101
                             i += asduSettings.InfoObjAddressLength;
                             ObjectAddress = objectAddress;//Базовый объект 
                                                           //Получить значение объекта
-                                                          //Временная метка
-                            time = new Timestamp56Bit(data.Skip(i + VarStructQualifier.ElementCount * 2).ToArray());
+                                                          //Метка времени в этом типе отсутствует
+                            time = null;
                             //Пользоваться количеством переданных объектов: целое число от 1 до 127
                             for (int j = 0; j < VarStructQualifier.ElementCount; j++)
                             {
@@ -768,8 +768,8 @@ namespace Connection.Protocols.IEC101
                             i += asduSettings.InfoObjAddressLength;
                             ObjectAddress = objectAddress;//Базовый объект 
                                                           //Получить значение объекта
-                                                          //Временная метка
-                            time = new Timestamp56Bit(data.Skip(i + VarStructQualifier.ElementCount * 2).ToArray());
+                                                          //Метка времени в этом типе отсутствует
+                            time = null;
                             //Пользоваться количеством переданных объектов: целое число от 1 до 127
                             for (int j = 0; j < VarStructQualifier.ElementCount; j++)
                             {
@@ -815,8 +815,8 @@ namespace Connection.Protocols.IEC101
                             i += asduSettings.InfoObjAddressLength;
                             ObjectAddress = objectAddress;//Базовый объект 
                                                           //Получить значение объекта
-                                                          //Временная метка
-                            time = new Timestamp56Bit(data.Skip(i + VarStructQualifier.ElementCount * 2).ToArray());
+                                                          //Метка времени в этом типе отсутствует
+                            time = null;
                             //Пользоваться количеством переданных объектов: целое число от 1 до 127
                             for (int j = 0; j < VarStructQualifier.ElementCount; j++)
                             {
@@ -862,8 +862,8 @@ namespace Connection.Protocols.IEC101
                             i += asduSettings.InfoObjAddressLength;
                             ObjectAddress = objectAddress;//Базовый объект 
                                                           //Получить значение объекта
-                                                          //Временная метка
-                            time = new Timestamp56Bit(data.Skip(i + VarStructQualifier.ElementCount * 2).ToArray());
+                                                          //Метка времени в этом типе отсутствует
+                            time = null;
                             //Пользоваться количеством переданных объектов: целое число от 1 до 127
                             for (int j = 0; j < VarStructQualifier.ElementCount; j++)
                             {
@@ -909,8 +909,8 @@ namespace Connection.Protocols.IEC101
                             i += asduSettings.InfoObjAddressLength;
                             ObjectAddress = objectAddress;//Базовый объект 
                                                           //Получить значение объекта
-                                                          //Временная метка
-                            time = new Timestamp56Bit(data.Skip(i + VarStructQualifier.ElementCount * 2).ToArray());
+                                                          //Метка времени в этом типе отсутствует
+                            time = null;
                             //Пользоваться количеством переданных объектов: целое число от 1 до 127
                             for (int j = 0; j < VarStructQualifier.ElementCount; j++)
                             {
@@ -956,8 +956,8 @@ namespace Connection.Protocols.IEC101
                             i += asduSettings.InfoObjAddressLength;
                             ObjectAddress = objectAddress;//Базовый объект 
                                                           //Получить значение объекта
-                                                          //Временная метка
-                            time = new Timestamp56Bit(data.Skip(i + VarStructQualifier.ElementCount * 2).ToArray());
+                                                          //Метка времени в этом типе отсутствует
+                            time = null;
                             //Пользоваться количеством переданных объектов: целое число от 1 до 127
                             for (int j = 0; j < VarStructQualifier.ElementCount; j++)
                             {
