@@ -53,14 +53,10 @@ namespace Connection.Protocols.IEC101
 
             _asduSettings = AsduSettings;
             readOldData = true;
-            // notReceivedTimerEnable is still false while the constructor runs, so this timer is
-            // never created here; the Stop and PacketReceived guards must stay in place or they
-            // would hit a null timer.
-            if (notReceivedTimerEnable == true)
-            {
-                notReceivedTimer = new System.Timers.Timer(1000);
-                this.notReceivedTimer.Elapsed += new ElapsedEventHandler((o, e) => { notReceivedTimerTick(); });
-            }
+            // notReceivedTimerEnable may be set after the constructor runs, so this timer is always
+            // created here; the Stop and PacketReceived guards decide whether it runs.
+            notReceivedTimer = new System.Timers.Timer(1000);
+            this.notReceivedTimer.Elapsed += new ElapsedEventHandler((o, e) => { notReceivedTimerTick(); });
 
             // Fires every 1.5 s after a send until a reply arrives; each tick counts a retry and
             // resends the last packet.
@@ -125,7 +121,8 @@ namespace Connection.Protocols.IEC101
             _receivePacket = new FT12Packet(ft12Settings.AddressChannelLevelLength, data);
 
             // Every classification below depends on _sendPacket, so a reply that arrives before
-            // anything has been sent dereferences null.
+            // anything has been sent is ignored.
+            if (_sendPacket == null) return;
             goodReceived = IsGoodReceived(_receivePacket.controlByte.FunctionCode);
 
             switch (_receivePacket.controlByte.FunctionCode)
@@ -375,6 +372,7 @@ namespace Connection.Protocols.IEC101
         public void GetUserData()
         {
             _needSendCommand = GetPacket((byte)FunctionCode.RESPOND_STATUS_OF_LINK, ft12Settings.AddressChannelLevelArray);
+            _needSendTypeId = default(Asdu.TypeIdentification);
             SendCommand();
         }
 
@@ -409,6 +407,7 @@ namespace Connection.Protocols.IEC101
             _sendAsdu = ads;
 
             _needSendCommand = GetPacket((byte)FunctionCode.UserData, ft12Settings.AddressChannelLevelArray, ads.GetBytes());
+            _needSendTypeId = Asdu.TypeIdentification.SynchronizationCommand;
 
             SendCommand();
         }
@@ -420,6 +419,7 @@ namespace Connection.Protocols.IEC101
             _sendAsdu = asdu;
 
             _needSendCommand = GetPacket((byte)FunctionCode.UserData, ft12Settings.AddressChannelLevelArray, asdu.GetBytes());
+            _needSendTypeId = asdu.TypeId;
 
             SendCommand();
         }
