@@ -3,7 +3,7 @@ using System;
 namespace Connection.Protocols.IEC101
 {
     /// <summary>
-    /// Step position held in one byte as a 6-bit magnitude plus a sign bit.
+    /// Step position held in one byte as a 7-bit two's-complement value.
     /// </summary>
     public class ObjectInformation005 : ObjectInformation
     {
@@ -17,9 +17,9 @@ namespace Connection.Protocols.IEC101
         {
             get
             {
-                // Bits 0 to 5 give the magnitude and bit 6 the sign, so 0x45 shows "-5" and the
-                // range is -63 to 63; bit 7 is ignored here.
-                string res = string.Format("{0}", ((Value & 0x3f) * (Convert.ToBoolean(Value & 0x40) ? -1 : 1)));
+                // Bits 0 to 6 hold a two's-complement value, so 0x7F shows "-1" and the
+                // range is -64 to 63; bit 7 is ignored here.
+                string res = string.Format("{0}", ((Value & 0x3f) - (Value & 0x40)));
                 return res;
             }
         }
