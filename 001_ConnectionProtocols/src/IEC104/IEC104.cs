@@ -82,7 +82,7 @@ namespace Connection.Protocols.IEC104
             t3.Elapsed += (sender, e) =>
             {
                 // The link has been silent for t3, so a test frame is sent to probe it.
-                Send(new ApciPacket(ApciUFormatType.TESTFRact));
+                SendUFormatAct(ApciUFormatType.TESTFRact);
             };
         }
 
