@@ -693,7 +693,9 @@ namespace Connection.Protocols.IEC61850
                     }
 
                     AcseAareEvent?.Invoke(null, new OSI.ACSE.AcseAareEventArgs(pdu_aare));
-                    MmsDataReceived(pdu_aare.userInformation.externals.First().encoding.encodingData);
+                    var aareExternal = pdu_aare.userInformation?.externals?.FirstOrDefault();
+                    if (aareExternal != null)
+                        MmsDataReceived(aareExternal.encoding.encodingData);
                     break;
                 case OSI.ACSE.ApduAcseType.rlre:
                     OSI.ACSE.ApduRlre pdu_rlre = new OSI.ACSE.ApduRlre();
