@@ -107,10 +107,10 @@ namespace Connection.Protocols.IEC61850.Model
                 {
                     foreach (MmsTypeDescriptionStructureComponent c in ComponentType.structure.components)
                     {
-                        List<DataAttribute> das = DataAttributes.Where(d => d.Name == component.componentName.Value).ToList();
+                        List<DataAttribute> das = DataAttributes.Where(d => d.Name == c.componentName.Value).ToList();
                         if (das.Count > 0)
                         {
-                            das.First().AddData(fc, component);
+                            das.First().AddData(fc, c);
                         }
                         else
                         {
