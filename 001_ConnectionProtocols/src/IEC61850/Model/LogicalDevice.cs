@@ -44,7 +44,7 @@ namespace Connection.Protocols.IEC61850.Model
                 // specialised data objects.
                 var logicalNode = new LogicalNode(LnName);
 
-                switch (logicalNode.ClassName.Type)
+                switch (logicalNode.ClassName?.Type)
                 {
                     case LogicalNodeTypeEnum.PDIF: logicalNode = new LogicalNodePDIF(LnName); break;
                     case LogicalNodeTypeEnum.MHAI: logicalNode = new LogicalNodeMHAI(LnName); break;

@@ -177,7 +177,7 @@ namespace Connection.Protocols.IEC61850.Model
                 // string it was given. For example, "Q0XCBR1" gives Prefix "Q0", class "XCBR" and
                 // instance 1, and reads back as "Q0XCBR1". "XCBR01" reads back as "XCBR1". LLN0
                 // never shows an instance number.
-                return $"{Prefix}{ClassName.Name}{(ClassName?.Type == LogicalNodeTypeEnum.LLN0 ? "" : InstanceID.ToString())}";
+                return $"{Prefix}{ClassName?.Name}{(ClassName?.Type == LogicalNodeTypeEnum.LLN0 ? "" : InstanceID.ToString())}";
             }
             set
             {
