@@ -13,17 +13,17 @@ namespace Connection.Protocols.IEC61850.Model
             "PPPst",
             "PPPlt",
             "PPPiMax",
-            "PhPiMax",
             "PPPiLoFil",
-            "PhPiLoFil",
-            "PPPiRoot",
-            "PhPiRoot"
+            "PPPiRoot"
         };
 
         protected override List<string> ListWYE => new List<string>()
         {
             "PhPst",
-            "PhPlt"
+            "PhPlt",
+            "PhPiMax",
+            "PhPiLoFil",
+            "PhPiRoot"
         };
 
         /// <summary>
