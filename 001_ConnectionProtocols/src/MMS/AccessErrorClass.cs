@@ -6,8 +6,8 @@ using System.Linq;
 namespace Connection.Protocols.MMS
 {
     /// <summary>
-    /// Access error class, holding one value from 0 to 4; its Parse reads a bare value byte, not a
-    /// tagged element.
+    /// Access error class, holding one value from 0 to 4; its Parse reads a tagged element with
+    /// identifier, length and value.
     /// </summary>
     public class AccessErrorClass : ErrorClass
     {
@@ -39,31 +39,31 @@ namespace Connection.Protocols.MMS
         }
 
         /// <summary>
-        /// data must already be positioned at the value byte itself, because this Parse reads no
-        /// identifier or length.
+        /// data must be positioned at the identifier byte of the element, followed by the length
+        /// and the value byte.
         /// </summary>
         public override bool Parse(ref string message, ref List<byte> data)
 		{
 			message = string.Format("{0}->AccessErrorClass", message);
 
-			// An empty list is rejected so that First() below cannot throw.
-			if (data.Count < 1)
+			// A list shorter than identifier, length and value is rejected so that indexing below cannot throw.
+			if (data.Count < 3)
 			{
-				message = string.Format("{0}: {1}", message, "Значение не может быть меньше 1 байта");
+				message = string.Format("{0}: {1}", message, "Значение не может быть меньше 3 байт");
 				return false;
 			}
-			// Values 0 through 4 pass; a first byte of 5 fails with 4 quoted as the limit.
-			if (data.First() > 4)
+			// Values 0 through 4 pass; a value byte of 5 fails with 4 quoted as the limit.
+			if (data[2] > 4)
 			{
 				message = string.Format("{0}: {1} {2}", message, "Значение не может быть больше", (byte)4);
 				return false;
 			}
 
-			Error = (AccessErrorClassParameters)data.First();
+			Error = (AccessErrorClassParameters)data[2];
 
-			// Consumes everything left in data, not just one byte; the caller receives an empty
-			// list.
-			data = data.Skip(data.Count).ToList();
+			// Consumes only this element (identifier, length and contents); the caller receives the
+			// rest.
+			data = data.Skip(2 + data[1]).ToList();
 			return true;
 		}
 	}

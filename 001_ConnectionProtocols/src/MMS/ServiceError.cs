@@ -218,9 +218,9 @@ namespace Connection.Protocols.MMS
                 berObj.Identifier.Class, berObj.Identifier.Type);
             if (res == string.Empty)
             {
-                // The chosen class parses the same element again from its content, so each class
-                // sees a tag equal to its own Type.
-                var tmp = berObj.Data;
+                // The chosen class parses the same element again, so each class sees a tag equal
+                // to its own Type.
+                var tmp = data;
                 switch ((ErrorClassType)berObj.Identifier.TagNumber)
                 {
                     case ErrorClassType.vmdState: errorClass = new VmdStateErrorClass(); if (!errorClass.Parse(ref message, ref tmp)) return false; break;
