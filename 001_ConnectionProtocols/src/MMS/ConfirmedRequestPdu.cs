@@ -88,7 +88,7 @@ namespace Connection.Protocols.MMS {
             // fails here, even though ParseParameters sent it to this method using the tag number
             // alone.
             string result = BER.CompareIdentifier(
-                Asn1BerClassOfTag.Universal, Asn1BerType.Primitive, (int)Asn1BerUniversalTag.SequenceAndSequenceOf,
+                Asn1BerClassOfTag.Universal, Asn1BerType.Constructed, (int)Asn1BerUniversalTag.SequenceAndSequenceOf,
                 ber.Identifier.Class, ber.Identifier.Type, ber.Identifier.TagNumber
             );
             if (result != string.Empty) {
