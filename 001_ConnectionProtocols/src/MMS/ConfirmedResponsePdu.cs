@@ -106,8 +106,8 @@ namespace Connection.Protocols.MMS
 				return false;
 			}
 
-			// A class other than Universal or ContextSpecific matches no case and returns true
-			// without consuming any bytes. The caller's loop then sees the same data again.
+			// A class other than Universal or ContextSpecific is rejected as a parse error, so the
+			// caller's loop never sees the same data again.
 			switch (BerElement.Identifier.Class)
 			{
 				case Asn1BerClassOfTag.Universal:
@@ -645,6 +645,7 @@ namespace Connection.Protocols.MMS
 					}
 
 					break;
+				default: message = string.Format("{0}: {1}", message, Localization.Asn1ParseError); return false;
 			}
 
 			return true;
