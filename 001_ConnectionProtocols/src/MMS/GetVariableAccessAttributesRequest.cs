@@ -107,15 +107,24 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            var comp = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, ber.Identifier.Class, ber.Identifier.Type);
+            // The parameter element may arrive inside the outer service element that GetBytes writes.
+            var pBer = ber.Identifier.TagNumber == (int)Type ? new BER(ber.Data) : ber;
+
+            if (pBer.InvalidStructure)
+            {
+                message = string.Format("{0}: {1}", message, global::Connection.Properties.Localization.Asn1ParseError);
+                return false;
+            }
+
+            var comp = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, pBer.Identifier.Class, pBer.Identifier.Type);
 
             // An empty string from CompareIdentifier means class and type both matched.
             if (comp == string.Empty)
             {
                 // Casts the tag number to the parameter kind, matching the tags GetBytes writes;
                 // unknown values fail below.
-                ParameterType = (GetVariableAccessAttributesRequestParameters)ber.Identifier.TagNumber;
-                var nData = ber.Data;
+                ParameterType = (GetVariableAccessAttributesRequestParameters)pBer.Identifier.TagNumber;
+                var nData = pBer.Data;
 
                 switch (ParameterType)
                 {
