@@ -289,8 +289,8 @@ namespace Connection.Protocols.MMS
         }
 
         /// <summary>
-        /// Only one parameter is read from the response content; any bytes after it are left
-        /// unread, but data still skips the whole outer tag.
+        /// Parameters are read from the response content until it is used up, and data skips the
+        /// whole outer tag.
         /// </summary>
         public override bool Parse(ref string message, ref List<byte> data)
         {
@@ -315,8 +315,11 @@ namespace Connection.Protocols.MMS
             {
                 var dataCopy = resp.Data;
 
-                message = savedMessage;
-                if (!(ParseParameters(ref message, ref dataCopy))) return false;
+                do
+                {
+                    message = savedMessage;
+                    if (!(ParseParameters(ref message, ref dataCopy))) return false;
+                } while (dataCopy.Count > 0);
             }
             else
             {
