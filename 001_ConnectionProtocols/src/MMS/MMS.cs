@@ -48,12 +48,24 @@ namespace Connection.Protocols.MMS
         }
 
         /// <summary>
-        /// The packet length is taken as 2 plus the length byte at index 1, which covers only
-        /// short-form lengths up to 255. Data shorter than 2 bytes throws.
+        /// The packet length is taken as the header plus the BER length starting at index 1, in
+        /// short or long form. Data shorter than 2 bytes throws.
         /// </summary>
         public override PacketResult AnalyzePacket(byte[] data)
         {
-            return new PacketResult(AnalyzePacketResult.Full, (byte)(data[1] + 2)); ;
+            int length = data[1];
+            int headerLength = 2;
+            if ((length & 0x80) != 0)
+            {
+                int count = length & 0x7F;
+                length = 0;
+                for (int i = 0; i < count; i++)
+                {
+                    length = (length << 8) | data[2 + i];
+                }
+                headerLength += count;
+            }
+            return new PacketResult(AnalyzePacketResult.Full, headerLength + length); ;
         }
 
         protected override void PacketReceived(byte[] data)
