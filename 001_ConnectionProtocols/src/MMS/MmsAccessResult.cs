@@ -35,7 +35,7 @@ namespace Connection.Protocols.MMS
         {
             // The failure is encoded as a context tag 0 wrapping the error code. The final
             // argument appears to give the number of value bytes, here 1.
-            var berFailure = new ASN_1.BER(ASN_1.Asn1BerClassOfTag.ContextSpecific, ASN_1.Asn1BerType.Constructed, 0, (long)(int)failure, 1);
+            var berFailure = new ASN_1.BER(ASN_1.Asn1BerClassOfTag.ContextSpecific, ASN_1.Asn1BerType.Primitive, 0, (long)(int)failure, 1);
             return berFailure.GetBytes();
         }
 
@@ -61,8 +61,8 @@ namespace Connection.Protocols.MMS
         }
 
         /// <summary>
-        /// data is the contents of the failure element and must be a primitive context tag 0
-        /// holding the error code. On success the consumed bytes are removed.
+        /// data starts at the failure element, a primitive context tag 0 holding the error code.
+        /// On success the consumed bytes are removed.
         /// </summary>
         public bool ParseFailure(ref string message, ref List<byte> data)
         {
@@ -115,18 +115,14 @@ namespace Connection.Protocols.MMS
             // failure is treated as success.
             Type = (MmsAccessResultType)ber.Identifier.TagNumber;
 
-            var berData = ber.Data;
             switch(Type)
             {
                 case MmsAccessResultType.failure:
-                    if (!ParseFailure(ref message, ref berData))
+                    // ParseFailure and MmsData.Parse each read the element itself and consume it.
+                    if (!ParseFailure(ref message, ref data))
                     {
                         return false;
                     }
-                    // For a failure, the whole outer element is skipped. For a success,
-                    // MmsData.Parse consumes the bytes itself, so the outer header is not skipped
-                    // here.
-                    data = data.Skip(ber.Length).ToList();
                     break;
 
                 default: // success
