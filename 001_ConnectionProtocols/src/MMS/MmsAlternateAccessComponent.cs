@@ -143,16 +143,16 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            // Only the class and primitive/constructed flag are checked here. The tag number is
-            // then cast to MmsAlternateAccessParameters to choose the branch.
-            string result = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive,
+            // Only the class is checked here. The tag number then chooses the branch: named for
+            // its tag, unnamed for the tags of the selection choice.
+            string result = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, ber.Identifier.Type,
                 ber.Identifier.Class, ber.Identifier.Type);
 
-            // When the identifier does not match, or the tag number matches neither case, the
-            // method returns true without consuming any bytes.
+            // When the identifier does not match, the method returns false with the message
+            // extended.
             if (result == string.Empty)
             {
-                Type = (MmsAlternateAccessParameters)ber.Identifier.TagNumber;
+                Type = ber.Identifier.TagNumber == (int)MmsAlternateAccessParameters.named ? MmsAlternateAccessParameters.named : MmsAlternateAccessParameters.unnamed;
 
                 switch (Type)
                 {
@@ -174,6 +174,11 @@ namespace Connection.Protocols.MMS
 
                         break;
                 }
+            }
+            else
+            {
+                message = string.Format("{0}: {1}", message, result);
+                return false;
             }
 
             return true;
