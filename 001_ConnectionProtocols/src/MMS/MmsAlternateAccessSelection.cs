@@ -181,16 +181,19 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            string strValidSelectAlternateAccess = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, oItem.Identifier.Class,
-                               oItem.Identifier.Type);
+            // Select-alternate-access is constructed; a select-access element has the form of its
+            // own choice, which the select-access parser checks.
+            string strValidSelectAlternateAccess = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific,
+                               (MmsAlternateAccessSelectionType)oItem.Identifier.TagNumber == MmsAlternateAccessSelectionType.selectAlternateAccess ? Asn1BerType.Constructed : oItem.Identifier.Type,
+                               oItem.Identifier.Class, oItem.Identifier.Type);
 
             if (strValidSelectAlternateAccess == string.Empty)
             {
-                // The tag number is cast straight to the enum, so any tag becomes a Type value
-                // even when it has no named member.
+                // The tag number is cast straight to the enum; the select-access branch below sets
+                // its own Type, whatever the tag of its choice.
                 Type = (MmsAlternateAccessSelectionType)oItem.Identifier.TagNumber;
-                // The branch parsers get only the content of this outer element, and consume a
-                // copy of it rather than the caller's list.
+                // The select-alternate-access parser gets only the content of this outer element;
+                // each branch consumes a copy rather than the caller's list.
                 List<byte> tempData = oItem.Data;
 
                 switch (Type)
@@ -206,6 +209,8 @@ namespace Connection.Protocols.MMS
                     // Every tag other than selectAlternateAccess is treated as select-access, so
                     // an unknown tag number fails inside that parser instead of here.
                     default:
+                        Type = MmsAlternateAccessSelectionType.selectAccess;
+                        tempData = new List<byte>(data);
                         if (!ParseSelectAccess(ref message, ref tempData))
                         {
                             return false;
