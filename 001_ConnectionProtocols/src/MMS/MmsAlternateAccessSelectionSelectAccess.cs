@@ -166,8 +166,10 @@ namespace Connection.Protocols.MMS
             {
                 this.component = new MmsIdentifier();
 
-                // The child parser receives the full element, including its header.
-                if (!this.component.Parse(ref message, ref data))
+                // The child parser receives the content of the element, without its header.
+                List<byte> dataComponent = component.Data;
+
+                if (!this.component.Parse(ref message, ref dataComponent))
                 {
                     return false;
                 }
@@ -207,7 +209,9 @@ namespace Connection.Protocols.MMS
             {
                 this.index = new MmsUnsigned32();
 
-                if (!this.index.Parse(ref message, ref data))
+                List<byte> dataIndex = index.Data;
+
+                if (!this.index.Parse(ref message, ref dataIndex))
                 {
                     return false;
                 }
@@ -246,7 +250,9 @@ namespace Connection.Protocols.MMS
             {
                 this.indexRange = new MmsAlternateAccessSelectionSelectAccessIndexRange();
 
-                if (!this.indexRange.Parse(ref message, ref data))
+                List<byte> dataIndexRange = indexRange.Data;
+
+                if (!this.indexRange.Parse(ref message, ref dataIndexRange))
                 {
                     return false;
                 }
@@ -311,9 +317,9 @@ namespace Connection.Protocols.MMS
             // The tag number is cast directly to the enum and then dispatched on; tags that are
             // not in the switch are rejected.
             Type = (MmsAlternateAccessSelectionSelectAccessType)oItem.Identifier.TagNumber;
-            // Each branch works on a copy of the element's content, so that only the final skip
-            // changes the caller's data.
-            List<byte> tempData = oItem.Data;
+            // Each branch works on a copy of the whole element, header included, so that only the
+            // final skip changes the caller's data.
+            List<byte> tempData = data.ToList();
 
             switch (Type)
             {

@@ -103,7 +103,9 @@ namespace Connection.Protocols.MMS
             {
                 this.lowIndex = new MmsUnsigned32();
 
-                if (!this.lowIndex.Parse(ref message, ref data))
+                List<byte> dataLowIndex = lowIndex.Data;
+
+                if (!this.lowIndex.Parse(ref message, ref dataLowIndex))
                 {
                     return false;
                 }
@@ -143,7 +145,9 @@ namespace Connection.Protocols.MMS
             {
                 this.numberOfElements = new MmsUnsigned32();
 
-                if (!this.numberOfElements.Parse(ref message, ref data))
+                List<byte> dataNumberOfElements = numberOfElements.Data;
+
+                if (!this.numberOfElements.Parse(ref message, ref dataNumberOfElements))
                 {
                     return false;
                 }
