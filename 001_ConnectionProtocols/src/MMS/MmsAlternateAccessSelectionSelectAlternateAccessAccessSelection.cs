@@ -168,9 +168,10 @@ namespace Connection.Protocols.MMS
             {
                 this.component = new MmsIdentifier();
 
-                // MmsIdentifier.Parse gets data from the start of this element, so it decodes its
-                // own tag and length.
-                if (!this.component.Parse(ref message, ref data))
+                // MmsIdentifier.Parse gets the content of this element, without its tag and length.
+                List<byte> dataComponent = component.Data;
+
+                if (!this.component.Parse(ref message, ref dataComponent))
                 {
                     return false;
                 }
@@ -210,7 +211,9 @@ namespace Connection.Protocols.MMS
             {
                 this.index = new MmsUnsigned32();
 
-                if (!this.index.Parse(ref message, ref data))
+                List<byte> dataIndex = index.Data;
+
+                if (!this.index.Parse(ref message, ref dataIndex))
                 {
                     return false;
                 }
@@ -249,7 +252,9 @@ namespace Connection.Protocols.MMS
             {
                 this.indexRange = new MmsAlternateAccessSelectionSelectAccessIndexRange();
 
-                if (!this.indexRange.Parse(ref message, ref data))
+                List<byte> dataIndexRange = indexRange.Data;
+
+                if (!this.indexRange.Parse(ref message, ref dataIndexRange))
                 {
                     return false;
                 }
@@ -314,9 +319,9 @@ namespace Connection.Protocols.MMS
             // The tag number picks the alternative; any tag that is not a known kind falls through
             // to the default case and fails.
             Type = (MmsAlternateAccessSelectionSelectAlternateAccessAccessSelectionType)oItem.Identifier.TagNumber;
-            // The branch parsers get a copy of the content, so their own advancing does not touch
+            // The branch parsers get a copy of the whole element, so their own advancing does not touch
             // the caller's data.
-            List<byte> tempData = oItem.Data;
+            List<byte> tempData = data.ToList();
 
             switch (Type)
             {
