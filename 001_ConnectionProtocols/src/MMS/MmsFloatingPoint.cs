@@ -14,20 +14,14 @@ namespace Connection.Protocols.MMS
         public MmsFloatingPoint(double val) { Value = val; }
 
         /// <summary>
-        /// Takes the double's bytes in big-endian order and drops leading zero bytes. The loop
-        /// stops before the last byte, so at least one byte is always returned; 0.0 gives a single
-        /// 0x00.
+        /// Writes a leading 0x08, then the value as a 4-byte big-endian single-precision number,
+        /// the same 5-byte layout that Parse expects.
         /// </summary>
         public List<byte> GetBytes()
         {
-            List<byte> reversedBytes = BitConverter.GetBytes(Value).Reverse().ToList();
-            int pos = 0;
-            for (pos = 0; pos < reversedBytes.Count - 1; pos++)
-            {
-                if (reversedBytes[pos] != 0)
-                    break;
-            }
-            return reversedBytes.Skip(pos).ToList();
+            List<byte> reversedBytes = BitConverter.GetBytes((float)Value).Reverse().ToList();
+            reversedBytes.Insert(0, 8);
+            return reversedBytes;
         }
         public List<byte> UniversalGetBytes()
         {
