@@ -14,7 +14,8 @@ namespace Connection.Protocols.MMS
         public MmsInteger(int val) { Value = val; }
 
         /// <summary>
-        /// Big-endian two's-complement bytes with leading 0x00 bytes removed; 300 gives 01 2C, and
+        /// Big-endian two's-complement bytes with leading 0x00 bytes removed unless the next byte has
+        /// its top bit set (200 gives 00 C8); 300 gives 01 2C, and
         /// 0 gives a single 00. Negative values keep all 4 bytes, because their top byte is never
         /// zero.
         /// </summary>
@@ -24,7 +25,7 @@ namespace Connection.Protocols.MMS
             int pos = 0;
             for (pos = 0; pos < reversedBytes.Count - 1; pos++)
             {
-                if (reversedBytes[pos] != 0)
+                if (reversedBytes[pos] != 0 || (reversedBytes[pos + 1] & 0x80) != 0)
                     break;
             }
             return reversedBytes.Skip(pos).ToList();
@@ -50,13 +51,13 @@ namespace Connection.Protocols.MMS
                 message = string.Format("{0}: длина параметра не может быть больше 4", message);
                 return false;
             }
-            // Shorter inputs are left-padded with 0x00 to 4 bytes before conversion, so 01 2C
+            // Shorter inputs are sign-extended to 4 bytes before conversion, so 01 2C
             // becomes 00 00 01 2C, which is 300.
             if (data.Count < 4)
             {
                 List<byte> k = new List<byte>();
                 for (int i = 0; i < 4 - data.Count; i++)
-                    k.Add(0x00);
+                    k.Add((data[0] & 0x80) != 0 ? (byte)0xFF : (byte)0x00);
                 k.AddRange(data);
                 Value = BitConverter.ToInt32(k.ToArray().Reverse().ToArray(), 0);
             }
