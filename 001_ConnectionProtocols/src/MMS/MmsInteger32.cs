@@ -30,10 +30,11 @@ namespace Connection.Protocols.MMS
             // Удаляем лишние байты
             int offset = 0;
             // Strips leading zero bytes but stops before the last, so zero encodes as one byte
-            // 0x00. Example: 300 becomes 00 00 01 2C, then 01 2C.
+            // 0x00, and keeps a zero byte that precedes a byte with its top bit set.
+            // Example: 300 becomes 00 00 01 2C, then 01 2C.
             for (offset = 0; offset < result.Count - 1; offset++)
             {
-                if (result[offset] != 0)
+                if (result[offset] != 0 || (result[offset + 1] & 0x80) != 0)
                 {
                     break;
                 }
@@ -70,8 +71,8 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            // Short input is padded with zero high bytes, never sign-extended: a single byte FF
-            // reads as 255, not -1.
+            // Short input is sign-extended into the high bytes: a single byte FF
+            // reads as -1.
             if (data.Count < 4)
             {
                 List<byte> tempData = new List<byte>();
@@ -79,7 +80,7 @@ namespace Connection.Protocols.MMS
                 // Если длина не 4 - дополняем старшие байты
                 for (int i = 0; i < 4 - data.Count; i++)
                 {
-                    tempData.Add(0);
+                    tempData.Add((byte)((data[0] & 0x80) != 0 ? 0xFF : 0));
                 }
 
                 tempData.AddRange(data);
