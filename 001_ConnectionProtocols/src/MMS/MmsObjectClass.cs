@@ -41,8 +41,12 @@ namespace Connection.Protocols.MMS
             message = string.Format("{0}->ObjectClass", message);
 
             BER ber = new BER(data);
-            // No InvalidStructure check here, so malformed input reaches Identifier and Data
-            // directly.
+            // Malformed input is rejected before Identifier and Data are read.
+            if (ber.InvalidStructure)
+            {
+                message = string.Format("{0}: неверная структура", message);
+                return false;
+            }
             string error = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, ber.Identifier.Class, ber.Identifier.Type);
             if (error == string.Empty)
             {
