@@ -14,8 +14,8 @@ namespace Connection.Protocols.MMS
         public virtual MmsObjectNameType Type { get; set; }
 
         /// <summary>
-        /// Parse expects this constructed/primitive type. With no override it is the enum default,
-        /// so subclasses pick which form they accept.
+        /// Not read by Parse, which expects the form from the tag number: constructed for
+        /// domain-specific, primitive for the other two.
         /// </summary>
         protected virtual Asn1BerType asn1BerType { get; set; }
 
@@ -110,7 +110,7 @@ namespace Connection.Protocols.MMS
 
             // Only class and constructed/primitive are checked here. The tag number is read
             // afterwards as the choice selector.
-            string error = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, asn1BerType, ber.Identifier.Class, ber.Identifier.Type);
+            string error = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, (MmsObjectNameType)ber.Identifier.TagNumber == MmsObjectNameType.domainSpecific ? Asn1BerType.Constructed : Asn1BerType.Primitive, ber.Identifier.Class, ber.Identifier.Type);
             if (error == string.Empty)
             {
                 Type = (MmsObjectNameType)ber.Identifier.TagNumber;
