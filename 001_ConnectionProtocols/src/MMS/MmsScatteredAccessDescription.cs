@@ -40,9 +40,9 @@ namespace Connection.Protocols.MMS
         }
 
         /// <summary>
-        /// This reads a single [1] element and parses components from its contents until none
-        /// remain, so every component in the list comes from that one element. Zero content bytes
-        /// yields an empty list, not null.
+        /// This reads consecutive [1] elements and parses components from each element's contents
+        /// until none remain, so the list holds the components of all those elements. Zero content
+        /// bytes yields an empty list, not null.
         /// </summary>
         public bool Parse(ref string message, ref List<byte> data)
         {
@@ -85,6 +85,23 @@ namespace Connection.Protocols.MMS
             // The outer buffer advances past the whole [1] element only after all of its contents
             // have parsed.
             data = data.Skip(ber.Length).ToList();
+
+            if (data.Count > 0)
+            {
+                BER next = new BER(data);
+
+                if (!next.InvalidStructure && BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 1,
+                    next.Identifier.Class, next.Identifier.Type, next.Identifier.TagNumber) == string.Empty)
+                {
+                    MmsScatteredAccessDescription rest = new MmsScatteredAccessDescription();
+                    if (!rest.Parse(ref message, ref data))
+                    {
+                        return false;
+                    }
+
+                    components.AddRange(rest.components);
+                }
+            }
 
             return true;
         }
