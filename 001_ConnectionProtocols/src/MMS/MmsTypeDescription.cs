@@ -437,10 +437,9 @@ namespace Connection.Protocols.MMS
                 {
                     case MmsTypeDescriptionType.array:
                         {
-                            // Each case hands the whole outer buffer, not paramData, to the member
-                            // parser, so the member parser reads from the start of this element's
-                            // own tag; the outer tag is skipped by ber.Length only afterwards.
-                            if (!ParseArray(ref message, ref data))
+                            // Each case hands paramData, the content of this element, to the member
+                            // parser; the outer tag is skipped by ber.Length only afterwards.
+                            if (!ParseArray(ref message, ref paramData))
                             {
                                 return false;
                             }
@@ -448,7 +447,7 @@ namespace Connection.Protocols.MMS
                         }
                     case MmsTypeDescriptionType.structure:
                         {
-                            if (!ParseStructure(ref message, ref data))
+                            if (!ParseStructure(ref message, ref paramData))
                             {
                                 return false;
                             }
@@ -456,7 +455,7 @@ namespace Connection.Protocols.MMS
                         }
                     case MmsTypeDescriptionType.boolean:
                         {
-                            if (!ParseBoolean(ref message, ref data))
+                            if (!ParseBoolean(ref message, ref paramData))
                             {
                                 return false;
                             }
@@ -464,7 +463,7 @@ namespace Connection.Protocols.MMS
                         }
                     case MmsTypeDescriptionType.bitString:
                         {
-                            if (!ParseBitString(ref message, ref data))
+                            if (!ParseBitString(ref message, ref paramData))
                             {
                                 return false;
                             }
@@ -472,7 +471,7 @@ namespace Connection.Protocols.MMS
                         }
                     case MmsTypeDescriptionType.integer:
                         {
-                            if (!ParseInteger(ref message, ref data))
+                            if (!ParseInteger(ref message, ref paramData))
                             {
                                 return false;
                             }
@@ -480,7 +479,7 @@ namespace Connection.Protocols.MMS
                         }
                     case MmsTypeDescriptionType.unsigned:
                         {
-                            if (!ParseUnsigned(ref message, ref data))
+                            if (!ParseUnsigned(ref message, ref paramData))
                             {
                                 return false;
                             }
@@ -488,7 +487,7 @@ namespace Connection.Protocols.MMS
                         }
                     case MmsTypeDescriptionType.floatingPoint:
                         {
-                            if (!ParseFloatingPoint(ref message, ref data))
+                            if (!ParseFloatingPoint(ref message, ref paramData))
                             {
                                 return false;
                             }
@@ -496,7 +495,7 @@ namespace Connection.Protocols.MMS
                         }
                     case MmsTypeDescriptionType.octetString:
                         {
-                            if (!ParseOctetString(ref message, ref data))
+                            if (!ParseOctetString(ref message, ref paramData))
                             {
                                 return false;
                             }
@@ -504,7 +503,7 @@ namespace Connection.Protocols.MMS
                         }
                     case MmsTypeDescriptionType.visibleString:
                         {
-                            if (!ParseVisibleString(ref message, ref data))
+                            if (!ParseVisibleString(ref message, ref paramData))
                             {
                                 return false;
                             }
@@ -512,7 +511,7 @@ namespace Connection.Protocols.MMS
                         }
                     case MmsTypeDescriptionType.generalizedTime:
                         {
-                            if (!ParseGeneralizedTime(ref message, ref data))
+                            if (!ParseGeneralizedTime(ref message, ref paramData))
                             {
                                 return false;
                             }
@@ -520,7 +519,7 @@ namespace Connection.Protocols.MMS
                         }
                     case MmsTypeDescriptionType.binaryTime:
                         {
-                            if (!ParseBinaryTime(ref message, ref data))
+                            if (!ParseBinaryTime(ref message, ref paramData))
                             {
                                 return false;
                             }
@@ -528,7 +527,7 @@ namespace Connection.Protocols.MMS
                         }
                     case MmsTypeDescriptionType.bcd:
                         {
-                            if (!ParseBcd(ref message, ref data))
+                            if (!ParseBcd(ref message, ref paramData))
                             {
                                 return false;
                             }
@@ -536,7 +535,7 @@ namespace Connection.Protocols.MMS
                         }
                     case MmsTypeDescriptionType.objId:
                         {
-                            if (!ParseObjId(ref message, ref data))
+                            if (!ParseObjId(ref message, ref paramData))
                             {
                                 return false;
                             }
@@ -544,7 +543,7 @@ namespace Connection.Protocols.MMS
                         }
                     case MmsTypeDescriptionType.mMSString:
                         {
-                            if (!ParseMmsString(ref message, ref data))
+                            if (!ParseMmsString(ref message, ref paramData))
                             {
                                 return false;
                             }
@@ -552,7 +551,7 @@ namespace Connection.Protocols.MMS
                         }
                     case MmsTypeDescriptionType.utcTime:
                         {
-                            if (!ParseUtcTime(ref message, ref data))
+                            if (!ParseUtcTime(ref message, ref paramData))
                             {
                                 return false;
                             }
@@ -846,23 +845,22 @@ namespace Connection.Protocols.MMS
             return ber.GetBytes();
         }
         /// <summary>
-        /// Each component is wrapped in its own tag 1 element, so n components give n tag 1
-        /// elements. ParseComponents reads one tag 1 element and loops over the components inside
-        /// it. A list with several components therefore does not decode back the same way. A null
-        /// list throws here.
+        /// All components are written back to back inside one tag 1 element, matching
+        /// ParseComponents, which reads one tag 1 element and loops over the components inside
+        /// it. A null list throws here.
         /// </summary>
         private List<byte> GetBytesComponents()
         {
             List<byte> result = new List<byte>();
             foreach (var i in components)
             {
-                var ber = new BER(Asn1BerClassOfTag.ContextSpecific,
+                result.AddRange(i.GetBytes());
+            }
+            var ber = new BER(Asn1BerClassOfTag.ContextSpecific,
                               Asn1BerType.Primitive,
                               1,
-                              i.GetBytes());
-                result.AddRange(ber.GetBytes());
-            }
-            return result;
+                              result);
+            return ber.GetBytes();
         }
 
         public List<byte> GetBytes()
@@ -892,7 +890,7 @@ namespace Connection.Protocols.MMS
             {
                 var paramData = ber.Data;
                 packed = new MmsBoolean();
-                if (!packed.Parse(ref message, ref data))
+                if (!packed.Parse(ref message, ref paramData))
                 {
                     return false;
                 }
@@ -1047,7 +1045,7 @@ namespace Connection.Protocols.MMS
             {
                 var paramData = ber.Data;
                 componentName = new MmsIdentifier();
-                if (!componentName.Parse(ref message, ref data))
+                if (!componentName.Parse(ref message, ref paramData))
                 {
                     return false;
                 }
