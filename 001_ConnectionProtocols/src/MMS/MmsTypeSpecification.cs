@@ -36,9 +36,11 @@ namespace Connection.Protocols.MMS
         /// </summary>
         private List<byte> GetBytesTypeDescription()
         {
-            // A type description is written as it encodes itself, without an extra wrapper tag
-            // from this class.
-            return typeDescription?.GetBytes();
+            // A type description is wrapped in a context-specific tag taken from Type, as the
+            // parser expects.
+            ASN_1.BER berTypeDescription = new ASN_1.BER(ASN_1.Asn1BerClassOfTag.ContextSpecific, ASN_1.Asn1BerType.Primitive, (int)Type, typeDescription?.GetBytes());
+
+            return berTypeDescription.GetBytes();
         }
 
         /// <summary>
