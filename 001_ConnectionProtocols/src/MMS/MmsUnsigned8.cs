@@ -26,7 +26,11 @@ namespace Connection.Protocols.MMS
         {
             List<byte> result = new List<byte>();
 
-            // Always exactly one byte, even for zero, with no sign handling.
+            // One byte, with a leading zero byte when the high bit is set.
+            if (Value >= 0x80)
+            {
+                result.Add(0);
+            }
             result.Add(Value);
 
             return result;
@@ -48,20 +52,20 @@ namespace Connection.Protocols.MMS
         /// </summary>
         public bool Parse(ref string message, ref List<byte> data)
         {
-            // Exactly one content byte is accepted; a 0x00 prefix that some encoders add before
-            // values of 128 or more is rejected.
+            // One content byte is accepted, or two when a 0x00 prefix precedes
+            // a value of 128 or more.
             if (data.Count < 1)
             {
                 message = string.Format("{0}: длина параметра не может быть меньше 1", message);
                 return false;
             }
-            else if (data.Count > 1)
+            else if (data.Count > 2 || (data.Count == 2 && (data[0] != 0 || data[1] < 0x80)))
             {
                 message = string.Format("{0}: длина параметра не может быть больше 1", message);
                 return false;
             }
 
-            Value = data.First();
+            Value = data.Last();
 
             return true;
         }
