@@ -52,16 +52,8 @@ namespace Connection.Protocols.MMS
         /// </summary>
         public bool Parse(ref string message, ref List<byte> data)
         {
-            // An empty string is rejected, so zero-length content never parses, though GetBytes
-            // can write it.
-            if (data.Count < 1)
-            {
-                message = string.Format("{0}: размер VisibleString меньше допустимого значения {1}", 
-                                        message, 
-                                        1);
-                return false;
-            }
-            else if (data.Count > 255)
+            // An empty string is accepted, matching the zero-length content GetBytes can write.
+            if (data.Count > 255)
             {
                 message = string.Format("{0}: размер VisibleString превышает допустимое значений - {1}",
                                         message,
