@@ -761,7 +761,7 @@ namespace Connection.Protocols.MMS
 				message = string.Format("{0}: {1}", message, Localization.Asn1ParseError);
 				return false;
 			}
-			string err = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, ber.Identifier.Class, ber.Identifier.Type);
+			string err = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, ber.Identifier.Class, ber.Identifier.Type);
 			if (err == string.Empty)
 			{
 				Type = (MmsVariableAccessSpecificationType)ber.Identifier.TagNumber;
@@ -770,7 +770,7 @@ namespace Connection.Protocols.MMS
 				{
 					case MmsVariableAccessSpecificationType.listOfVariable:
 						{
-							if (!ParseListOfVariable(ref message, ref data))
+							if (!ParseListOfVariable(ref message, ref newData))
 							{
 								return false;
 							}
@@ -778,7 +778,7 @@ namespace Connection.Protocols.MMS
 						}
 					case MmsVariableAccessSpecificationType.variableListName:
 						{
-							if (!ParseVariableListName(ref message, ref data))
+							if (!ParseVariableListName(ref message, ref newData))
 							{
 								return false;
 							}
@@ -882,7 +882,7 @@ namespace Connection.Protocols.MMS
 				message = string.Format("{0}: {1}", message, Localization.Asn1ParseError);
 				return false;
 			}
-			string err = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, ber.Identifier.Class, ber.Identifier.Type);
+			string err = BER.CompareIdentifier(Asn1BerClassOfTag.Universal, Asn1BerType.Constructed, ber.Identifier.Class, ber.Identifier.Type);
 			if (err == string.Empty)
 			{
 				List<byte> newData = ber.Data;

@@ -72,8 +72,9 @@ namespace Connection.Protocols.MMS
             string error = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 0, ber.Identifier.Class, ber.Identifier.Type, ber.Identifier.TagNumber);
             if (error == string.Empty)
             {
-                // This receives the whole data, tag included, not the element content.
-                if (!specificationWithResult.Parse(ref message, ref data)) return false;
+                // This receives the element content only.
+                List<byte> content = ber.Data;
+                if (!specificationWithResult.Parse(ref message, ref content)) return false;
             }
             else
             {
@@ -96,11 +97,13 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            // Checks tag 0, while encoding writes tag 1.
-            string error = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, 0, ber.Identifier.Class, ber.Identifier.Type, ber.Identifier.TagNumber);
+            // Checks tag 1, as encoding writes tag 1.
+            string error = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, 1, ber.Identifier.Class, ber.Identifier.Type, ber.Identifier.TagNumber);
             if (error == string.Empty)
             {
-                if (!variableAccessSpecification.Parse(ref message, ref data)) return false;
+                List<byte> content = ber.Data;
+                variableAccessSpecification = new MmsVariableAccessSpecification();
+                if (!variableAccessSpecification.Parse(ref message, ref content)) return false;
             }
             else
             {
@@ -126,8 +129,9 @@ namespace Connection.Protocols.MMS
 
             List<byte> apdu = ber.Data;
 
-            // The selector is the outer element's tag number, not the first inner element.
-            if ((ber.Identifier.TagNumber == 0) && (!ParseSpecificationWithResult(ref message, ref apdu))) return false;
+            // The selector is the first inner element's tag number.
+            BER first = new BER(apdu);
+            if (!first.InvalidStructure && (first.Identifier.TagNumber == 0) && (!ParseSpecificationWithResult(ref message, ref apdu))) return false;
             message = tmpMessage;
             if (!ParseVariableAccessSpecification(ref message, ref apdu)) return false;
 
