@@ -108,7 +108,9 @@ namespace Connection.Protocols.MMS
                                                     tag.Identifier.TagNumber);
             if (checkCompareIdentifier == String.Empty)
             {
-                if (!variableAccessSpecification.Parse(ref message, ref data))
+                variableAccessSpecification = new MmsVariableAccessSpecification();
+                var dataCopy = tag.Data;
+                if (!variableAccessSpecification.Parse(ref message, ref dataCopy))
                     return false;
             }
             else
@@ -196,8 +198,9 @@ namespace Connection.Protocols.MMS
 
             var dataCopy = resp.Data;
 
-            // The branch depends on the outer tag number, not on the first inner tag.
-            if(resp.Identifier.TagNumber == 0)
+            // The branch depends on the first inner tag number, not on the outer tag.
+            var first = new ASN_1.BER(dataCopy);
+            if(!first.InvalidStructure && first.Identifier.TagNumber == 0)
                 if (!ParseVariableAccessSpecification(ref message, ref dataCopy))
                     return false;
 
