@@ -9,7 +9,7 @@ namespace Connection.Protocols.MMS
 {
     public class OthersErrorClass : ErrorClass
     {
-        public override ErrorClassType Type { get { return ErrorClassType.vmdState; } }
+        public override ErrorClassType Type { get { return ErrorClassType.others; } }
 
         public MmsInteger Error { get; set; }
 
