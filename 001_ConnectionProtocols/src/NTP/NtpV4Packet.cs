@@ -326,14 +326,19 @@ namespace Connection.Protocols.NTP
 
         private List<byte> GetBytesRootDelay()
         {
-            // BitConverter gives host-order IEEE float bytes, so these 4 bytes match Parse on the
-            // same host.
-            return BitConverter.GetBytes(RootDelay).ToList();
+            // 16.16 fixed point, most significant byte first, as ParseRootDelay reads it.
+            return GetBytesFixedPoint(RootDelay);
         }
 
         private List<byte> GetBytesRootDispersion()
         {
-            return BitConverter.GetBytes(RootDispersion).ToList();
+            return GetBytesFixedPoint(RootDispersion);
+        }
+
+        private static List<byte> GetBytesFixedPoint(float value)
+        {
+            uint v = (uint)(value * 65536.0);
+            return new List<byte>() { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
         }
 
         private List<byte> GetBytesReferenceIdentifier()
@@ -425,13 +430,13 @@ namespace Connection.Protocols.NTP
 
         private void ParseRootDelay(ref List<byte> data)
         {
-            RootDelay = BitConverter.ToSingle(data.ToArray(), 0);
+            RootDelay = (float)((((uint)data[0] << 24) | ((uint)data[1] << 16) | ((uint)data[2] << 8) | data[3]) / 65536.0);
             data = data.Skip(4).ToList();
         }
 
         private void ParseRootDispersion(ref List<byte> data)
         {
-            RootDispersion = BitConverter.ToSingle(data.ToArray(), 0);
+            RootDispersion = (float)((((uint)data[0] << 24) | ((uint)data[1] << 16) | ((uint)data[2] << 8) | data[3]) / 65536.0);
             data = data.Skip(4).ToList();
         }
 
