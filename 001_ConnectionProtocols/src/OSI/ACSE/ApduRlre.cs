@@ -7,7 +7,7 @@ namespace Connection.Protocols.OSI.ACSE
 {
     /// <summary>
     /// Release response message: a reason under context tag 0 and optional user information under
-    /// context tag 30, wrapped in application tag 2.
+    /// context tag 30, wrapped in application tag 3.
     /// </summary>
     public class ApduRlre : ApduAcse
     {
@@ -58,7 +58,7 @@ namespace Connection.Protocols.OSI.ACSE
             _data.AddRange(GetBytesReason());
             // userInformation
             _data.AddRange(GetBytesUserInformation());
-            BER _ber = new BER(Asn1BerClassOfTag.Application, Asn1BerType.Constructed, 2, _data);
+            BER _ber = new BER(Asn1BerClassOfTag.Application, Asn1BerType.Constructed, 3, _data);
             return _ber.GetBytes();
         }
         /// <summary>
@@ -79,7 +79,7 @@ namespace Connection.Protocols.OSI.ACSE
             }
             // сравниваем характеристики объекта с данными характеристиками
             string _compareErrorMessage = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific,
-                Asn1BerType.Constructed, 0, _ber.Identifier.Class, _ber.Identifier.Type,
+                Asn1BerType.Primitive, 0, _ber.Identifier.Class, _ber.Identifier.Type,
                 _ber.Identifier.TagNumber);
             // если все соответствует - присваиваем значения полям класса
             if (_compareErrorMessage == string.Empty)
