@@ -78,7 +78,7 @@ namespace Connection.Protocols.OSI.ACSE
             }
             // сравниваем характеристики объекта с данными характеристиками
             string _compareErrorMessage = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific,
-                Asn1BerType.Constructed, 0, _ber.Identifier.Class, _ber.Identifier.Type,
+                Asn1BerType.Primitive, 0, _ber.Identifier.Class, _ber.Identifier.Type,
                 _ber.Identifier.TagNumber);
             // если все соответствует - присваиваем значения полям класса
             if (_compareErrorMessage == string.Empty)
