@@ -677,7 +677,7 @@ namespace Connection.Protocols.OSI.Presentation
                 return false;
             }
 
-            string errmsg = BER.CompareIdentifier(Asn1BerClassOfTag.Universal, Asn1BerType.Constructed, 16, ber.Identifier.Class, ber.Identifier.Type, ber.Identifier.TagNumber);
+            string errmsg = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, (int)NormalModeParametersArContextSpesificType.presentationContextIdentifierList, ber.Identifier.Class, ber.Identifier.Type, ber.Identifier.TagNumber);
             if (errmsg == string.Empty)
             {
                 presentationContextIdentifierList = new PresentationContextIdentifierList();
