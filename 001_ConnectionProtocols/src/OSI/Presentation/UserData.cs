@@ -121,7 +121,7 @@ namespace Connection.Protocols.OSI.Presentation
             // must stay 0 for simply and 1 for fully.
             var userDataAsn1 = new BER(
                         Asn1BerClassOfTag.Application,
-                        Asn1BerType.Constructed,
+                        encodedDataType == EncodedDataType.simply ? Asn1BerType.Primitive : Asn1BerType.Constructed,
                         (int)encodedDataType,
                         data);
             return userDataAsn1.GetBytes();
@@ -207,7 +207,10 @@ namespace Connection.Protocols.OSI.Presentation
 
             // Only class and type are checked here, because the tag selects the encoding variant
             // and is validated separately below.
-            string code = BER.CompareIdentifier(Asn1BerClassOfTag.Application, Asn1BerType.Constructed, 
+            var expectedType = berUserData.Identifier.TagNumber == (int)EncodedDataType.simply
+                ? Asn1BerType.Primitive
+                : Asn1BerType.Constructed;
+            string code = BER.CompareIdentifier(Asn1BerClassOfTag.Application, expectedType, 
                 berUserData.Identifier.Class, berUserData.Identifier.Type);
             if (code == string.Empty)
             {
