@@ -21,31 +21,31 @@ namespace Connection.Protocols.OSI.Session {
 		/// <summary>
 		/// Селектор сеанса неизвестен SPM
 		/// </summary>
-		SessionSelectorUnknown = 81,
+		SessionSelectorUnknown = 0x81,
 
 		/// <summary>
 		/// Обычный SS-пользователь не привязан к вызываемой SSAP на SPM
 		/// </summary>
-		SSuserNotAttachedToSSAP = 82,
+		SSuserNotAttachedToSSAP = 0x82,
 
 		/// <summary>
 		/// Перегрузка SPM во время установки соединения
 		/// </summary>
-		SPMcongestionAtConnectTime = 83,
+		SPMcongestionAtConnectTime = 0x83,
 
 		/// <summary>
 		/// Предложенные версии протокола сеанса SPM не поддерживаются
 		/// </summary>
-		ProposedPprotocolVersionsNotSupported = 84,
+		ProposedPprotocolVersionsNotSupported = 0x84,
 
 		/// <summary>
 		/// Причина отказа со стороны ДСС не указана
 		/// </summary>
-		RejectionByTheSPM_reasonNotSpecified = 85,
+		RejectionByTheSPM_reasonNotSpecified = 0x85,
 
 		/// <summary>
 		/// Отказ со стороны ДСС, заявленный в СРС
 		/// </summary>
-		RejectionByTheSPM_implementationRestrictionStatedInThePICS = 86,
+		RejectionByTheSPM_implementationRestrictionStatedInThePICS = 0x86,
 	}
 }
