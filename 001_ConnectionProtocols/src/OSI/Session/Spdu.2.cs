@@ -276,8 +276,9 @@ namespace Connection.Protocols.OSI.Session
                 return false;
             }
             // Unlike Connection Identifier, the Protocol Options and Version Number PIs found here
-            // are added to the unit's own PI list through AddPiUnit.
+            // go into the group's own PI list, so GetBytes writes them once, inside the group.
             List<byte> buffer = PgiUnits.Last().Value;
+            List<PI> groupPiUnits = PgiUnits.Last().PiUnits = new List<PI>();
             while (buffer.Count > 0)
             {
                 SpduPiPgi spduPiPgiType = (SpduPiPgi)buffer[0];
@@ -290,16 +291,22 @@ namespace Connection.Protocols.OSI.Session
                 switch (spduPiPgiType)
                 {
                     case SpduPiPgi.PI_ProtocolOptions:
-                        if (!ParseProtocolOptions(ref message, ref buffer))
+                        message = string.Format("{0}->PI Protocol Options", message);
+                        ProtocolOptions protocolOptions = new ProtocolOptions();
+                        if (!protocolOptions.Parse(ref message, ref buffer))
                         {
                             return false;
                         }
+                        groupPiUnits.Add(protocolOptions);
                         break;
                     case SpduPiPgi.PI_VersionNumber:
-                        if (!ParseVersionNumber(ref message, ref buffer))
+                        message = string.Format("{0}->PI Version Number", message);
+                        VersionNumber versionNumber = new VersionNumber();
+                        if (!versionNumber.Parse(ref message, ref buffer))
                         {
                             return false;
                         }
+                        groupPiUnits.Add(versionNumber);
                         break;
                     default:
                         UnPackUnSupportPgiPi(ref buffer);
