@@ -142,6 +142,15 @@ namespace Connection.Protocols.OSI.Transport
                         }
                         VariablePart.Add(dstTSAP);
                         break;
+                    // Invalid TPDU parameter (code 1100 0001) carrying the rejected header bytes.
+                    case (CotpVariableParameterCode)0xC1:
+                        CotpVariablePart invalidTpdu = new CotpVariablePart();
+                        if (!invalidTpdu.Parse(ref message, ref data))
+                        {
+                            return false;
+                        }
+                        VariablePart.Add(invalidTpdu);
+                        break;
                     // A checksum is skipped over and not kept, so GetBytes never writes it back
                     // out.
                     case CotpVariableParameterCode.Checksum:
