@@ -36,7 +36,7 @@ namespace PeldeZa.Devices.Bkv
         BkvViewModel Parse(BkvViewModel viewModel, BkvModel model)
         {
             _model = model;
-            _viewModel = new BkvViewModel(_model.deviceInfo.version);
+            _viewModel = viewModel;
             ModelToVModelInfo();
             ModelToVModelCommon();
             ModelToVModelNetWork();
@@ -78,6 +78,7 @@ namespace PeldeZa.Devices.Bkv
             VModelToModelTimeNtp();
             VModelToModelEphemeralPort();
             VModelToModelPortUarts();
+            VModelToModelPortInterval();
             VModelToModelChannels();
             return _model;
         }
