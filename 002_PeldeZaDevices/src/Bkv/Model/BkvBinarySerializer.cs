@@ -357,7 +357,7 @@ namespace PeldeZa.Devices.Bkv.Model
             bytes.Add(password_lenth);
             // Code page 1251 is one byte per character, so Length counts bytes here. For example
             // "admin" is 5 bytes plus 26 zero bytes, which fills 31.
-            bytes.AddRange(System.Text.Encoding.GetEncoding(1251).GetBytes(_model.password));
+            bytes.AddRange(System.Text.Encoding.GetEncoding(1251).GetBytes(_model.password).Take(31).ToArray());
             if (_model.password.Length < 31)
                 bytes.AddRangeMask(31 - _model.password.Length, (byte)0); //выравнивание размера - паддинг. Хотя в документации про него ничего написано не было!!!
 
@@ -372,7 +372,7 @@ namespace PeldeZa.Devices.Bkv.Model
             // A null string becomes empty on the model itself and is written as 256 zero bytes.
             if (_model.info_string == null)
                 _model.info_string = "";
-            bytes.AddRange(System.Text.Encoding.GetEncoding(1251).GetBytes(_model.info_string));
+            bytes.AddRange(System.Text.Encoding.GetEncoding(1251).GetBytes(_model.info_string).Take(256).ToArray());
             if (_model.info_string.Length < 256)
                 bytes.AddRangeMask(256 - _model.info_string.Length, (byte)0); //выравнивание размера - паддинг. Хотя в документации про него ничего написано не было!!!
         }
@@ -472,10 +472,10 @@ namespace PeldeZa.Devices.Bkv.Model
                     uint chanel_protocol_eth_port = 0;
                     if (_model.head_chanels[i].enable.overwrite_default_port)
                         chanel_protocol_eth_port += 16;
-                    chanel_protocol_eth_port += ((uint)_model.head_chanels[i].enable.select_protocol & 1) << 8;
+                    chanel_protocol_eth_port += ((uint)_model.head_chanels[i].enable.select_protocol & 7) << 8;
                     if (_model.head_chanels[i].enable.disable_socket)
                         chanel_protocol_eth_port += 2048;
-                    chanel_protocol_eth_port += ((uint)_model.head_chanels[i].enable.Select_eth_port & 1) << 12;
+                    chanel_protocol_eth_port += ((uint)_model.head_chanels[i].enable.Select_eth_port & 3) << 12;
                     bytes.AddRange(System.BitConverter.GetBytes(chanel_protocol_eth_port));
                 }
                 else
