@@ -88,11 +88,11 @@ namespace PeldeZa.Devices.Bkv.Model
         }
         public virtual void InitNtp()
         {
-            _model.Ntp = new List<NtpSettings>();
+            _model.Ntp = new List<TNtp>();
             // The slot count comes from deviceInformation, so InitInfo must run before this.
             for (int i = 0; i < BkvConstants.MyIP_count((BkvVersion)(int)_model.deviceInformation.firmwareVersion.ver_proshivka); ++i)
             {
-                var ntp = new NtpSettings();
+                var ntp = new TNtp();
                 ntp.NtpEnableDisable = new TNtpEnableDisable();
                 ntp.NTP_multicast = new IpAddress2();
                 ntp.MAC_multicast = new MAC_adr();
