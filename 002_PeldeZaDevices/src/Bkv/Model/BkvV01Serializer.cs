@@ -197,8 +197,7 @@ namespace PeldeZa.Devices.Bkv.Model
         }
 
         /// <summary>
-        /// A missing entry writes nothing, unlike the uart and device blocks, so fewer than three
-        /// entries makes the image shorter and moves every later field.
+        /// Missing port entries are filled with 12 bytes of 0xFF so the block always takes 36 bytes.
         /// </summary>
         public virtual void PackPortConfig(ref List<byte> bytes)
         {
@@ -232,6 +231,10 @@ namespace PeldeZa.Devices.Bkv.Model
                     // into bit 3; for example 2 becomes 0.
                     value32port += ((Convert.ToUInt32(_model.ports_config[i].option.broadcast_232_on_port)&0b1) << 3);
                     bytes.AddRange(BitConverter.GetBytes(value32port));
+                }
+                else
+                {
+                    bytes.AddRangeMask(12, 255);
                 }
             }
         }
