@@ -134,8 +134,8 @@ namespace PeldeZa.Devices.Bkv.Model
         {
             for (int i = 0; i < 3; i++)
             {
-                // A record is written only for entries that exist, and entries past the third are
-                // ignored.
+                // Missing entries are padded to a full 12-byte record, and entries past the third
+                // are ignored.
                 if (_model.ports_config.Count > i)
                 {
                     bytes.AddRange(BitConverter.GetBytes(_model.ports_config[i].interval_send_broadcast_synh101));
@@ -156,6 +156,10 @@ namespace PeldeZa.Devices.Bkv.Model
                     // bit that is read back.
                     r += ((UInt32)(_model.ports_config[i].option.broadcast_232_on_port & 0x01) << 3);
                     bytes.AddRange(BitConverter.GetBytes(r));
+                }
+                else
+                {
+                    bytes.AddRangeMask(12, 0xFF);
                 }
             }
         }
