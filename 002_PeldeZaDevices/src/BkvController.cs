@@ -861,23 +861,25 @@ namespace PeldeZa.Devices
                         break;
                     }
                 case BkvCommand.WRITE_IED_MAC_ADDRESS:
+                case BkvCommand.WRITE_IED_MAC_ADDRESS_2:
                     {
+                        bool second = (BkvCommand)command.Command == BkvCommand.WRITE_IED_MAC_ADDRESS_2;
                         if (command.Data == null || command.Data.Length == 0)
                         {
                             if (command.COT.COT == Asdu.CaseOfTransmitionEnum.ACTIVATION_TERMINATION)
                             {
-                                Log(LogMessageStatus.IN_PROGRESS, LogMessageType.INFO, string.Format(Localization.WriteFirstMacAddressSuccess));
+                                Log(LogMessageStatus.IN_PROGRESS, LogMessageType.INFO, string.Format(second ? Localization.WriteSecondMacAddressSuccess : Localization.WriteFirstMacAddressSuccess));
 
                                 SendNextCommand();
                             }
                             else
                             {
-                                StopProtocol(LogMessageStatus.IN_PROGRESS, LogMessageType.ERROR, string.Format(Localization.WriteFirstMacAddressError));
+                                StopProtocol(LogMessageStatus.IN_PROGRESS, LogMessageType.ERROR, string.Format(second ? Localization.WriteSecondMacAddressError : Localization.WriteFirstMacAddressError));
                             }
                         }
                         else
                         {
-                            StopProtocol(LogMessageStatus.IN_PROGRESS, LogMessageType.ERROR, string.Format(Localization.WriteFirstMacAddressError));
+                            StopProtocol(LogMessageStatus.IN_PROGRESS, LogMessageType.ERROR, string.Format(second ? Localization.WriteSecondMacAddressError : Localization.WriteFirstMacAddressError));
                         }
 
                         break;
