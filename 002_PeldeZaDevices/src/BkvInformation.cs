@@ -73,9 +73,10 @@ namespace PeldeZa.Devices
 
         public override string GetAdditionInformation()
         {
-            // Unlike GetAdditionalProperties, there is no null check here, so a missing or non-Bkv
-            // hardware object throws.
+            // A missing hardware object gives an empty string; a non-Bkv hardware object throws.
             var hw = (BkvHardware)hardware;
+            if (hw == null)
+                return string.Empty;
 
             string _quartz = hw.Quarz < hw.QuarzList.Count ? hw.QuarzList[(int)hw.Quarz] : "-";
             string quartz = $"{Localization.Quartz} - {_quartz}";
