@@ -138,6 +138,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             ModelToVModelDeviceStartAdrTs(device, heading_device);
             ModelToVModelDeviceStartAdrTsOprosa(device, heading_device);
             ModelToVModelDeviceStartAdrTi(device, heading_device);
+            ModelToVModelDeviceStartAdrTu(device, heading_device);
         }
         public virtual void ModelToVModelDeviceIP(Device device, Theading_device heading_device)
         {
