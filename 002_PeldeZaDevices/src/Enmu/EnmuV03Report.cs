@@ -45,8 +45,8 @@ namespace PeldeZa.Devices.Enmu
             var row = new TableRow();
 
             // BridgePriority is used as an index into its display list; a value outside that list
-            // throws.
-            RSTPGR.Rows.Add(CreateRow(_viewModel.RstpSettings.BridgePriorityDescription, _viewModel.RstpSettings.BridgePriorityList[(int)_viewModel.RstpSettings.BridgePriority]));
+            // prints an empty value.
+            RSTPGR.Rows.Add(CreateRow(_viewModel.RstpSettings.BridgePriorityDescription, _viewModel.RstpSettings.BridgePriority < _viewModel.RstpSettings.BridgePriorityList.Count ? _viewModel.RstpSettings.BridgePriorityList[(int)_viewModel.RstpSettings.BridgePriority] : string.Empty));
             RSTPGR.Rows.Add(CreateRow(_viewModel.RstpSettings.HelloTimeDescription, _viewModel.RstpSettings.HelloTimeString));
             RSTPGR.Rows.Add(CreateRow(_viewModel.RstpSettings.ForwardingDelayDescription, _viewModel.RstpSettings.ForwardingDelayString));
             RSTPGR.Rows.Add(CreateRow(_viewModel.RstpSettings.MaxAgeDescription, _viewModel.RstpSettings.MaxAgeString));

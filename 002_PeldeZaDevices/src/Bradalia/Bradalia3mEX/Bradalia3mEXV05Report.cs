@@ -57,9 +57,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // This row is never added to the table.
             var row = new TableRow();
 
-            // BridgePriority is used directly as an index into BridgePriorityList with no range
-            // check, so a value outside the list throws here.
-            rowGroup.Rows.Add(CreateRow(_viewModel.RstpSettings.BridgePriorityDescription,(_viewModel.RstpSettings.BridgePriorityList[(int)_viewModel.RstpSettings.BridgePriority]),10));
+            // BridgePriority is used as an index into BridgePriorityList; a value outside the
+            // list prints an empty value.
+            rowGroup.Rows.Add(CreateRow(_viewModel.RstpSettings.BridgePriorityDescription,((int)_viewModel.RstpSettings.BridgePriority >= 0 && _viewModel.RstpSettings.BridgePriorityList.Count > (int)_viewModel.RstpSettings.BridgePriority) ? _viewModel.RstpSettings.BridgePriorityList[(int)_viewModel.RstpSettings.BridgePriority].ToString() : string.Empty,10));
             rowGroup.Rows.Add(CreateRow(_viewModel.RstpSettings.HelloTimeDescription,_viewModel.RstpSettings.HelloTimeString,10));
             rowGroup.Rows.Add(CreateRow(_viewModel.RstpSettings.ForwardingDelayDescription, _viewModel.RstpSettings.ForwardingDelayString,10));
             rowGroup.Rows.Add(CreateRow(_viewModel.RstpSettings.MaxAgeDescription,_viewModel.RstpSettings.MaxAgeString,10));

@@ -153,9 +153,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
             System.Windows.Documents.TableRow row = new TableRow();
 
-            // BridgePriority is cast to int and used as an index into BridgePriorityList, so it
-            // must be within range. The last argument, 10, is passed through to CreateRow.
-            currentRowGroup.Rows.Add(CreateRow(_viewModel.NetWorkLans.Rstp.BridgePriorityDescription, _viewModel.NetWorkLans.Rstp.BridgePriorityList[(int)_viewModel.NetWorkLans.Rstp.BridgePriority], 10));
+            // BridgePriority is cast to int and used as an index into BridgePriorityList; a value
+            // outside the list prints an empty value. The last argument, 10, is passed through to
+            // CreateRow.
+            currentRowGroup.Rows.Add(CreateRow(_viewModel.NetWorkLans.Rstp.BridgePriorityDescription, _viewModel.NetWorkLans.Rstp.BridgePriority < _viewModel.NetWorkLans.Rstp.BridgePriorityList.Count ? _viewModel.NetWorkLans.Rstp.BridgePriorityList[(int)_viewModel.NetWorkLans.Rstp.BridgePriority] : string.Empty, 10));
             currentRowGroup.Rows.Add(CreateRow(_viewModel.NetWorkLans.Rstp.HelloTimeDescription, _viewModel.NetWorkLans.Rstp.HelloTimeString, 10));
             currentRowGroup.Rows.Add(CreateRow(_viewModel.NetWorkLans.Rstp.ForwardingDelayDescription, _viewModel.NetWorkLans.Rstp.ForwardingDelayString, 10));
             currentRowGroup.Rows.Add(CreateRow(_viewModel.NetWorkLans.Rstp.MaxAgeDescription, _viewModel.NetWorkLans.Rstp.MaxAgeString, 10));
