@@ -37,6 +37,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
         }
         public VisibleStringDescription(ModelNode parentNode, string name, bool mandatory, bool isLLN0, bool isExLN) : base(parentNode, name, mandatory)
         {
+            IsExLN = isExLN;
             // val and d are created with the flag set to true, while dU has it unset. The same
             // applies to dataNs versus cdcName.
             Value = new DA_VISIBLE_STRING(this, TypeFunctionalConstrain.DC, "val", true);
