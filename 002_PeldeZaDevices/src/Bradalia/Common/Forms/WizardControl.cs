@@ -95,7 +95,7 @@ namespace Bradalia.Common.Forms
     internal void Reset()
     {
       Page = Page.FirstPage;
-      Page.Reset();
+      if (Page != EmptyPage) Page.Reset();
     }
 
     private class DummyPage : WizardPage { }
