@@ -45,7 +45,7 @@ namespace Bradalia.Common.Iec61850.Cid
                        Prefix = fcda.prefix,
                        LogicalNodeInstance = fcda.lnInst,
                        DataObjectName = fcda.doName,
-                       DataObjectTypeCdc = doType.cdc,
+                       DataObjectTypeCdc = doType?.cdc,
                        DataAttributeName = fcda.daName,
                        DataAttributeType = bda == null ? da?.bType : bda?.bType
                    };

@@ -56,7 +56,7 @@ namespace Bradalia.Common.Iec61850.Cid
                     IED = ied,
                     FCDA = fcda,
                     DataObjectName = fcda.doName,
-                    DataObjectTypeCdc = doType.cdc,
+                    DataObjectTypeCdc = doType?.cdc,
                     DataAttributeName = fcda.daName,
                     DataAttributeType = (bda != null) ? bda.bType : da?.bType,
                 };
