@@ -20,7 +20,7 @@ namespace Bradalia.Common.Iec61850.Cid
                     from s in a.Items.OfType<tServer>()
                     from d in s.LDevice
                     where d.inst == fcda.ldInst
-                    from ln in (new tAnyLN[] { d.LN0 }).Concat(d.LN)
+                    from ln in (new tAnyLN[] { d.LN0 }).Concat((IEnumerable<tAnyLN>)d.LN ?? Enumerable.Empty<tAnyLN>())
                     where Matches(ln, fcda)
                     from t in scl.DataTypeTemplates.LNodeType
                     where t.id == ln.lnType
@@ -51,7 +51,7 @@ namespace Bradalia.Common.Iec61850.Cid
             // doName is a dotted path, and its first segment names the DO. A null or empty name
             // yields null.
             var doPath = !string.IsNullOrEmpty(fcda.doName) ? fcda.doName.Split('.') : null;
-            if (doPath == null)
+            if (doPath == null || lNodeType == null)
                 return null;
 
             return lNodeType.DO.OfType<tDO>().Where(x => x.name == doPath.First()).FirstOrDefault();
@@ -59,7 +59,7 @@ namespace Bradalia.Common.Iec61850.Cid
         private static tSDO GetSdo(SCL scl, tDO do_, tFCDA fcda)
         {
             var sdoPath = !string.IsNullOrEmpty(fcda.doName) ? fcda.doName.Split('.') : null;
-            if (sdoPath == null)
+            if (sdoPath == null || do_ == null)
                 return null;
 
             // The SDO walk resumes after the first segment equal to the DO's name. If the DO name
@@ -102,7 +102,7 @@ namespace Bradalia.Common.Iec61850.Cid
         private static tDA GetDa(SCL scl, tDOType doType, tFCDA fcda)
         {
             var daPath = !string.IsNullOrEmpty(fcda.daName) ? fcda.daName.Split('.') : null;
-            if (daPath == null)
+            if (daPath == null || doType == null)
                 return null;
 
             return doType.Items.OfType<tDA>().Where(x => x.name == daPath.First()).FirstOrDefault();
@@ -122,7 +122,7 @@ namespace Bradalia.Common.Iec61850.Cid
         private static tBDA GetBda(SCL scl, tDA da, tFCDA fcda)
         {
             var bdaPath = !string.IsNullOrEmpty(fcda.daName) ? fcda.daName.Split('.') : null;
-            if (bdaPath == null)
+            if (bdaPath == null || da == null)
                 return null;
 
             var daIndex = bdaPath.ToList().IndexOf(da.name);
