@@ -73,6 +73,7 @@ namespace Bradalia.Common.Iec61850.Cid
                        from accessPoint in ied.AccessPoint
                        from server in accessPoint.Items.OfType<tServer>()
                        from lDevice in server.LDevice
+                       where lDevice.LN != null
                        from ln in lDevice.LN
                        where ln.DOI != null
                        from doi in ln.DOI
@@ -83,7 +84,7 @@ namespace Bradalia.Common.Iec61850.Cid
                        {
                            LnType = ln.lnType,
                            DoiName = doi.name,
-                           SdiName = GetSdiName(doi),
+                           SdiName = GetItemsOfType<tSDI>(doi).Where(x => GetItemsOfType<tDAI>(x).Contains(dai)).Select(x => x.name).FirstOrDefault(),
                            Value = val.Value
                        };
 
@@ -156,9 +157,19 @@ namespace Bradalia.Common.Iec61850.Cid
 
             var firstIndexOfDoNameToken = 3;
 
-            LogicalNodeClass = ldAndLn.Substring(0, ldAndLn.Length - 1);
-            // Only the last character is taken as the instance.
-            LogicalNodeInstance = ldAndLn.Substring(ldAndLn.Length - 1);
+            var instanceStart = ldAndLn.Length;
+            while (instanceStart > 0 && char.IsDigit(ldAndLn[instanceStart - 1]))
+            {
+                instanceStart--;
+            }
+            if (instanceStart == ldAndLn.Length)
+            {
+                instanceStart--;
+            }
+
+            LogicalNodeClass = ldAndLn.Substring(0, instanceStart);
+            // The trailing digits are taken as the instance, or the last character if there are none.
+            LogicalNodeInstance = ldAndLn.Substring(instanceStart);
 
             // Throws if the constraint text is not a tFCEnum member.
             FunctionalConstraint = (tFCEnum)Enum.Parse(typeof(tFCEnum), fc);
