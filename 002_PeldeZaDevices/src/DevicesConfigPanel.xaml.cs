@@ -211,7 +211,7 @@ namespace PeldeZa.Devices
 
         public ContextMenuItem AddEncs3mV3()
         {
-            var encs3m = new ContextMenuItem(Properties.OEM.Encs3m_v3, new DelegateCommand((p) => { AddEncs3mV2Version(Encs3mV2Version.V32); }));
+            var encs3m = new ContextMenuItem(Properties.OEM.Encs3m_v3, new DelegateCommand((p) => { AddEncs3mV3Version(Encs3mV2Version.V32); }));
 
             var versionList = new List<Encs3mV2Version>();
             // The loop bounds are inclusive, so every enum value from V16 through V32 is listed.
@@ -495,7 +495,15 @@ namespace PeldeZa.Devices
             // and JSON files adds one device per recognised file.
             for (int i = 0; i < filesArray.Length; i++)
             {
-                AddDevice(filesArray[i]);
+                try
+                {
+                    AddDevice(filesArray[i]);
+                }
+                catch (Exception ex)
+                {
+                    AppServices.Log.Write(ex);
+                    MessageBox.Show("Ошибка открытия файлы - " + filesArray[i] + "\r\n" + ex.Message);
+                }
             }
         }
 
