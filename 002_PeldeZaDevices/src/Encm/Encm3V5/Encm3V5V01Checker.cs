@@ -120,9 +120,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             }
 
             // The IEC 61850 result is not checked here, so it never blocks the returned result; a
-            // failing IEC 61850 check can still leave its message in CheckResult, which is
-            // returned as is.
+            // failing IEC 61850 check may set CheckResult, but the earlier value is restored
+            // before it is returned.
+            var checkResult = CheckResult;
             CheckViewModelIec61850(); // do not activate errors of IEC-61850 during Programming proccess
+            CheckResult = checkResult;
 
             return CheckResult;
         }
