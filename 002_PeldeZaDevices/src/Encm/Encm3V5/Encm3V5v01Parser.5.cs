@@ -249,10 +249,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 {
                     state.Index = i + 1;
                     // A raw value of 0 means no command; a non-zero value n refers to
-                    // Commands[n-1]. The upper check compares against the length of command_doing,
-                    // not of Commands, so the lookup relies on Commands holding at least as many
-                    // entries as command_doing has slots.
-                    state.Command = ((mgprs.programming_Wismo.command_doing[i] == 0) || (mgprs.programming_Wismo.command_doing[i] >= mgprs.programming_Wismo.command_doing.Count)) ? null : gprs.commands.Commands[mgprs.programming_Wismo.command_doing[i]-1];
+                    // Commands[n-1]. The upper check compares against the length of Commands, so a
+                    // number past the end gives no command.
+                    state.Command = ((mgprs.programming_Wismo.command_doing[i] == 0) || (mgprs.programming_Wismo.command_doing[i] > gprs.commands.Commands.Count)) ? null : gprs.commands.Commands[mgprs.programming_Wismo.command_doing[i]-1];
                 }
                 gprs.commands.States.states.Add(state);
             }
@@ -266,7 +265,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 if (reCreate == false)
                     state = gprs.commands.States.states[i];
                 state.Index = i + 1;
-                state.Command = ((mgprs.programming_Wismo.command_doing[i] == 0) || (mgprs.programming_Wismo.command_doing[i] >= mgprs.programming_Wismo.command_doing.Count)) ? null : gprs.commands.Commands[mgprs.programming_Wismo.command_doing[i] - 1];
+                state.Command = ((mgprs.programming_Wismo.command_doing[i] == 0) || (mgprs.programming_Wismo.command_doing[i] > gprs.commands.Commands.Count)) ? null : gprs.commands.Commands[mgprs.programming_Wismo.command_doing[i] - 1];
                 if (reCreate)
                     gprs.commands.States.states.Add(state);
             }

@@ -230,9 +230,9 @@ namespace PeldeZa.Devices.Encs.EncsGT
                 if (i < _model.programming_Wismo.command_doing.Count)
                 {
                     cs.Index = i + 1;
-                    // A slot value is a 1-based command number; 0 or a value not below the slot
+                    // A slot value is a 1-based command number; 0 or a value past the command
                     // count gives no command.
-                    cs.Command = (_model.programming_Wismo.command_doing[i] == 0) || (_model.programming_Wismo.command_doing[i] >= _model.programming_Wismo.command_doing.Count) ? null : _viewModel.commandsSettings.Commands[_model.programming_Wismo.command_doing[i] - 1];
+                    cs.Command = (_model.programming_Wismo.command_doing[i] == 0) || (_model.programming_Wismo.command_doing[i] > _viewModel.commandsSettings.Commands.Count) ? null : _viewModel.commandsSettings.Commands[_model.programming_Wismo.command_doing[i] - 1];
                 }
                 _viewModel.commandsSettings.statesSettings.states.Add(cs);
             }
@@ -254,7 +254,7 @@ namespace PeldeZa.Devices.Encs.EncsGT
                 }
 
                 cs.Index = i + 1;
-                cs.Command = (_model.programming_Wismo.command_doing[i] == 0) || (_model.programming_Wismo.command_doing[i] >= _model.programming_Wismo.command_doing.Count) ? null : _viewModel.commandsSettings.Commands[_model.programming_Wismo.command_doing[i] - 1];
+                cs.Command = (_model.programming_Wismo.command_doing[i] == 0) || (_model.programming_Wismo.command_doing[i] > _viewModel.commandsSettings.Commands.Count) ? null : _viewModel.commandsSettings.Commands[_model.programming_Wismo.command_doing[i] - 1];
                 if(reCreate)
                     _viewModel.commandsSettings.statesSettings.states.Add(cs);
             }

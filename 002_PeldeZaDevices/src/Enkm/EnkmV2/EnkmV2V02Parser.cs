@@ -885,7 +885,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2
                 if (i < _model.programming_Wismo.command_doing.Count)
                 {
                     state.Index = i + 1;
-                    state.Command = _model.programming_Wismo.command_doing[i] == 0 || _model.programming_Wismo.command_doing[i] >= _model.programming_Wismo.command_doing.Count
+                    state.Command = _model.programming_Wismo.command_doing[i] == 0 || _model.programming_Wismo.command_doing[i] > _viewModel.States.Commands.ListCommands.Count
                   ? null : _viewModel.States.Commands.ListCommands[_model.programming_Wismo.command_doing[i] - 1];
                 }
                 _viewModel.States.States.ListStates.Add(state);
