@@ -351,19 +351,6 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 VModelToModelDeviceParameterGroup(device, ParameterTypeEnum.Ts, _model.groupTC_parameters);
                 VModelToModelDeviceParameterGroup(device, ParameterTypeEnum.Ti, _model.groupTI_parameters);
             }
-            // Reserve devices contribute only to the simultaneous-poll TS table. Their TS, TI and
-            // TU addresses and their groups are not mapped.
-            foreach (Device device in _viewModel.Devices.ListReserveDevices)
-            {
-                VModelToModelDeviceParametersTsOprosa(device, _model.convert_table_TC_opr);
-            }
-            // This is a separate pass that runs after all main and reserve devices have been
-            // processed. The additional simultaneous-poll parameters of every device are handled
-            // only after that.
-            foreach (Device device in _viewModel.Devices.ListDevices)
-            {
-                VModelToModelDeviceParametersAdditionalTsOprosa(device, _model.convert_table_TC_opr);
-            }
         }
 
         /// <summary>
