@@ -59,16 +59,18 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                     if (same_in_other.Count > 0)
                     {
                         //  take exists from other
-                        List<ParameterAddress> hasParProperty =
+                        List<ParameterAddressTu> hasParProperty =
                                             Parameters
+                                                .OfType<ParameterAddressTuDouble>()
+                                                .Select(p => p.ListTu[tu_seq])
                                                 .Where(p => p.Address == parameter.Address)
                                                 .ToList();
                         // Position of this parameter among the parameters sharing its command
                         // address, so the Nth duplicate picks the Nth matching reserve row. For
                         // example, if three parameters share address 10 and this is the second,
-                        // count_same is 1 and it takes same_in_other[1]. Parameters holds the
-                        // double parameters while parameter is one inner entry, so IndexOf can
-                        // return -1; that case falls back to index 0.
+                        // count_same is 1 and it takes same_in_other[1]. The list holds the same
+                        // command (tu_seq) of each double parameter; if IndexOf still returns -1,
+                        // that case falls back to index 0.
                         int count_same = hasParProperty.IndexOf(parameter);
                         if (same_in_other.Count > count_same)
                         {
