@@ -126,20 +126,21 @@ namespace PeldeZa.Devices.Enmu
         public virtual void VModelToModelDeviceSumInternalTsSetting(SumInternalDevice device, Theading_device heading_device)
         {
             heading_device.summ_TC = new Tsumm_TC();
-            // num_summ_TC counts only used parameters, but the list below holds every parameter up
-            // to 64, used or not, so the count and the list length can differ.
+            // num_summ_TC counts only used parameters, and the list below holds only those, up to
+            // 64, in order, so the reader reaches every used parameter.
             heading_device.summ_TC.num_summ_TC = (byte)(device.ParametersDI.Count(x => x.IsUse) & 0xFF);
             heading_device.summ_TC.index_Sequence_internal_TC = new System.Collections.Generic.List<TSequence_internal_TC>();
             // Unlike the IEC 103 tables, this list is not padded to 64 entries; it holds
             // min(Count, 64) entries.
+            var usedDI = device.ParametersDI.Where(x => x.IsUse).ToList();
             for (int parameter_index = 0; parameter_index < 64; parameter_index++)
             {
-                if (parameter_index < device.ParametersDI.Count)
+                if (parameter_index < usedDI.Count)
                 {
                     TSequence_internal_TC tc = new TSequence_internal_TC();
                     // The cast throws InvalidCastException if ParametersDI holds any other
                     // parameter type.
-                    VModelToModelDeviceSumInternalTsSettingInternalParameter((SumInternalDeviceParameterAddressTs)device.ParametersDI[parameter_index], tc);
+                    VModelToModelDeviceSumInternalTsSettingInternalParameter((SumInternalDeviceParameterAddressTs)usedDI[parameter_index], tc);
                     heading_device.summ_TC.index_Sequence_internal_TC.Add(tc);
                 }
             }

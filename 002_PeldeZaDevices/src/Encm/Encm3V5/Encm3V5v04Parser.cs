@@ -92,13 +92,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 foreach (ushort address in tc.Adr_element)
                 {
                     isFind = false;
-                    // Here the stored address is an ordinal, not an RTU address. j counts only the
-                    // used parameters of the source type, in order across main devices and then
-                    // reserve devices. For example, address 3 selects the fourth such parameter in
-                    // that combined order.
-                    ushort j = 0;
-                    // The combined main-plus-reserve list is rebuilt for every address. Its order
-                    // must match the order used when the ordinals were written.
+                    // The stored address is the first RTU address of a used parameter of the source
+                    // type, searched across main devices and then reserve devices.
+                    // The combined main-plus-reserve list is rebuilt for every address.
                     var devices = _viewModel.Devices.ListDevices.Concat(_viewModel.Devices.ListReserveDevices).ToList();
                     foreach (Device dev in devices)
                     {
@@ -109,13 +105,12 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                             // The first match ends the search for this address. An address with no
                             // match adds nothing, so ListInputParameters can end up shorter than
                             // Adr_element.
-                            if (address == j)
+                            if (p.AddressesRtu[0] == address)
                             {
                                 parameterVM.ListInputParameters.Add(new SumInternalDeviceInputParameter { InputParameter = p });
                                 isFind = true;
                                 break;
                             }
-                            j++;
                         }
                         if (isFind) break;
                     }
@@ -270,8 +265,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             for (int i = 0; i < Encm3V5Constants.max_support_device(_viewModel.SettingsVersion); i++)
             {
                 if (i >= parameterVM.ListInputParameters.Count) break;
-                // The first RTU address is stored here. The reader for TS resolves Adr_element as
-                // an ordinal among used parameters, not as an RTU address.
+                // The first RTU address is stored here. The reader for TS resolves Adr_element by
+                // the same RTU address.
                 parameterM.Adr_element.Add(parameterVM.ListInputParameters[i].InputParameter.AddressesRtu[0]);
             }
         }
@@ -284,19 +279,20 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             heading_device.SumDevice ??= new TSumInternalDevice();
             heading_device.SumDevice.summ_TC = new Tsumm_TC();
             heading_device.SumDevice.summ_TC.zagolovok = 25605;
-            // The count includes only used entries, but the list below holds every entry up to 64,
-            // used or not. A reader that takes the first num_summ_TC entries therefore relies on
-            // used entries coming first.
+            // The count includes only used entries, and the list below holds only the used entries
+            // up to 64, in order, as num_TC counts only used TS. A reader that takes the first
+            // num_summ_TC entries therefore reaches every used entry.
             heading_device.SumDevice.summ_TC.num_summ_TC =
                 (byte)(device.ParametersLogicDI.Count(x => x.IsUse) & 0xFF);
             heading_device.SumDevice.summ_TC.identifikator = 8;
             heading_device.SumDevice.summ_TC.index_Sequence_internal_TC = new List<TSequence_internal_TC>();
             // At most 64 logic entries are written. Any entries past 64 are not stored.
+            var usedLogicDI = device.ParametersLogicDI.Where(x => x.IsUse).ToList();
             for (int i = 0; i < 64; i++)             
             {
-                if (i >= device.ParametersLogicDI.Count)  break;
+                if (i >= usedLogicDI.Count)  break;
                 var parameterM = new TSequence_internal_TC();
-                VModelToModelDeviceSumInternalTsSettingInternalParameter((SumInternalDeviceParameterAddressTs)device.ParametersLogicDI[i], parameterM);
+                VModelToModelDeviceSumInternalTsSettingInternalParameter((SumInternalDeviceParameterAddressTs)usedLogicDI[i], parameterM);
                 heading_device.SumDevice.summ_TC.index_Sequence_internal_TC.Add(parameterM);
             }            
         }

@@ -197,18 +197,20 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 				heading_device.SumDevice = new TSumInternalDevice();
 			}
 			heading_device.SumDevice.summ_TC = new Tsumm_TC();
-			// The count covers only used parameters, but the list below holds every parameter up
-			// to 64. Both are reduced to a byte, so 256 used parameters would be stored as 0.
+			// The count covers only used parameters, and the list below holds only the used
+			// parameters up to 64. The count is reduced to a byte, so 256 used parameters would be
+			// stored as 0.
 			heading_device.SumDevice.summ_TC.num_summ_TC = (byte)(device.ParametersDI.Count(x => x.IsUse) & 0xFF);
 			heading_device.SumDevice.summ_TC.index_Sequence_internal_TC = new System.Collections.Generic.List<TSequence_internal_TC>();
 
 			// At most 64 rules are written. Entries beyond 64 are dropped.
+			var usedDI = device.ParametersDI.Where(x => x.IsUse).ToList();
 			for (int i = 0; i < 64; i++)
 			{
-				if (i < device.ParametersDI.Count)
+				if (i < usedDI.Count)
 				{
 					TSequence_internal_TC parameter = new TSequence_internal_TC();
-					var parameterVM = (SumInternalDeviceParameterAddressTs)device.ParametersDI[i];
+					var parameterVM = (SumInternalDeviceParameterAddressTs)usedDI[i];
 					VModelToModelDeviceSumInternalTsSettingInternalParameter(parameterVM, parameter);
 
 					heading_device.SumDevice?.summ_TC.index_Sequence_internal_TC.Add(parameter);

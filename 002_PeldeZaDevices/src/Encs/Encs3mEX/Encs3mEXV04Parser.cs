@@ -957,17 +957,18 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             }
 
             heading_device.SumDevice.summ_TC = new Tsumm_TC();
-            // The count includes only the parameters in use, but every parameter up to 64 is
-            // serialized below. The count and the list length can therefore differ.
+            // The count includes only the parameters in use, and only those, up to 64, are
+            // serialized below, in order, so the reader reaches every used parameter.
             heading_device.SumDevice.summ_TC.num_summ_TC = (byte)(device.ParametersDI.Count(x => x.IsUse) & 255);
             heading_device.SumDevice.summ_TC.index_Sequence_internal_TC = new List<TSequence_internal_TC>();
             // At most 64 entries are written. Parameters past index 63 are dropped.
+            var usedDI = device.ParametersDI.Where(x => x.IsUse).ToList();
             for (int index = 0; index < 64; index++)
             {
-                if (index < device.ParametersDI.Count)
+                if (index < usedDI.Count)
                 {
                     TSequence_internal_TC parameterTsM = new TSequence_internal_TC();
-                    VModelToModelDeviceSumInternalTsSettingInternalParameter((SumInternalDeviceParameterAddressTs)device.ParametersDI[index], parameterTsM);
+                    VModelToModelDeviceSumInternalTsSettingInternalParameter((SumInternalDeviceParameterAddressTs)usedDI[index], parameterTsM);
                     heading_device.SumDevice.summ_TC.index_Sequence_internal_TC.Add(parameterTsM);
                 }
             }

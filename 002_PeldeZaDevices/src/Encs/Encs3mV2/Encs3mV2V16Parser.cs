@@ -336,19 +336,19 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             // existing, so the discrete step must run first.
             smd.SumDevice = smd.SumDevice ?? new TSumInternalDevice();
             heading_device.SumDevice.summ_TC = new Tsumm_TC();
-            // The header count holds only parameters in use. The entry list below still holds one
-            // entry per parameter, up to 64, in use or not, so entries stay aligned with on-screen
-            // indexes.
+            // The header count holds only parameters in use, and the entry list below holds only
+            // those, up to 64, in order, so the reader reaches every used parameter.
             heading_device.SumDevice.summ_TC.num_summ_TC = (byte)(device.ParametersDI.Count(x => x.IsUse) & 0xFF);
             heading_device.SumDevice.summ_TC.index_Sequence_internal_TC = new System.Collections.Generic.List<TSequence_internal_TC>();
             // At most 64 entries are written. Any parameters past the 64th are left out of the
             // stored list.
+            var usedDI = device.ParametersDI.Where(x => x.IsUse).ToList();
             for (int i = 0; i < 64; i++)
             {
-                if (i < device.ParametersDI.Count)
+                if (i < usedDI.Count)
                 {
                     var index_Sequence_internal_TC = new TSequence_internal_TC();
-                    VModelToModelDeviceSumInternalTsSettingInternalParameter((SumInternalDeviceParameterAddressTs)device.ParametersDI[i], index_Sequence_internal_TC);
+                    VModelToModelDeviceSumInternalTsSettingInternalParameter((SumInternalDeviceParameterAddressTs)usedDI[i], index_Sequence_internal_TC);
                     heading_device.SumDevice.summ_TC.index_Sequence_internal_TC.Add(index_Sequence_internal_TC);
                 }
             }
