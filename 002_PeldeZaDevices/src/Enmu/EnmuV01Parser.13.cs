@@ -79,22 +79,22 @@ namespace PeldeZa.Devices.Enmu
                 return new TIec61850ModelLN_MSQI_Settings(_viewModel.SettingsVersion);
             }
 
-            if (EnmuConstants.IEC61850_MODEL_LN_SUPPORT_XCBR(_viewModel.SettingsVersion) && lnVM.LnType == LogicalNodeType.TCTR)
+            if (EnmuConstants.IEC61850_MODEL_LN_SUPPORT_TCTR(_viewModel.SettingsVersion) && lnVM.LnType == LogicalNodeType.TCTR)
             {
                 return new TIec61850ModelLN_TCTR_Settings(_viewModel.SettingsVersion);
             }
 
-            if (EnmuConstants.IEC61850_MODEL_LN_SUPPORT_XSWI(_viewModel.SettingsVersion) && lnVM.LnType == LogicalNodeType.TVTR)
+            if (EnmuConstants.IEC61850_MODEL_LN_SUPPORT_TVTR(_viewModel.SettingsVersion) && lnVM.LnType == LogicalNodeType.TVTR)
             {
                 return new TIec61850ModelLN_TVTR_Settings(_viewModel.SettingsVersion);
             }
 
-            if (EnmuConstants.IEC61850_MODEL_LN_SUPPORT_TCTR(_viewModel.SettingsVersion) && lnVM.LnType == LogicalNodeType.XCBR)
+            if (EnmuConstants.IEC61850_MODEL_LN_SUPPORT_XCBR(_viewModel.SettingsVersion) && lnVM.LnType == LogicalNodeType.XCBR)
             {
                 return new TIec61850ModelLN_XCBR_Settings(_viewModel.SettingsVersion);
             }
 
-            if (EnmuConstants.IEC61850_MODEL_LN_SUPPORT_TVTR(_viewModel.SettingsVersion) && lnVM.LnType == LogicalNodeType.XSWI)
+            if (EnmuConstants.IEC61850_MODEL_LN_SUPPORT_XSWI(_viewModel.SettingsVersion) && lnVM.LnType == LogicalNodeType.XSWI)
             {
                 return new TIec61850ModelLN_XSWI_Settings(_viewModel.SettingsVersion);
             }
@@ -184,11 +184,10 @@ namespace PeldeZa.Devices.Enmu
             // Only the first RTU address is used, so AddressesRtu must hold at least one entry.
             nodeM.Value.Index = nodeVM.ValueRef.AddressesRtu[0];
 
-            // A double-point stVal needs a second address, so Value2Ref must be set for such
-            // nodes.
+            // A double-point stVal takes a second address when Value2Ref is set.
             if (nodeVM.ParentNode is DPC || nodeVM.ParentNode is DoublePointStatus)
             {
-                if (nodeVM.Name.Contains("stVal"))
+                if (nodeVM.Name.Contains("stVal") && nodeVM.Value2Ref != null)
                 {
                     nodeM.Value.Index2 = nodeVM.Value2Ref.AddressesRtu[0];
                 }

@@ -638,10 +638,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                     // StartsWith matches any name that begins with "stVal", not only the exact
                     // name. The comparison is culture-sensitive because no StringComparison is
                     // passed.
-                    if (nodeVM.Name.StartsWith("stVal"))
+                    if (nodeVM.Name.StartsWith("stVal") && nodeVM.Value2Ref != null)
                     {
-                        // Value2Ref must be set, with at least one RTU address, for double-point
-                        // stVal nodes. A null Value2Ref throws NullReferenceException.
                         nodeM.Value.Index2 = nodeVM.Value2Ref.AddressesRtu[0];
                     }
                 }

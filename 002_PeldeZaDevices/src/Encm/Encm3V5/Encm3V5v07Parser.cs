@@ -300,12 +300,12 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             List<TIec61850ModelCDC_Node> NodesM = lnM.Nodes.Where(n => (n.Name == attrName)).ToList();
             List<Iec61850DataObject> NodesVM = lnVM.Nodes.Select(n => (Iec61850DataObject)n).Where(n => (n.BaseName == attrName)).ToList();
             // GGIO masks are 32-bit, so every bit is scanned. For each set bit beyond the current
-            // view instances, one DO is added and the list is rebuilt before use.
+            // view instances, DOs are added until the index exists and the list is rebuilt before use.
             for (int i = 0; i < 32; i++)
             {
                 if (Convert.ToBoolean((Parameters >> i) & 0x00000001))
                 {
-                    if (i >= NodesVM.Count)
+                    while (i >= NodesVM.Count)
                     {
                         lnVM.AddDO(attrName);
                         NodesVM = lnVM.Nodes.Select(n => (Iec61850DataObject)n).Where(n => (n.BaseName == attrName)).ToList();
@@ -558,9 +558,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             _viewModel.Iec61850Model.DataSets.ListDataSets.Clear();
             foreach (TIec61850SettingsDataSet dataSetM in _model.Iec61850.DataSets)
             {
-                // Data sets without parameters are not shown. Report and GOOSE DataSet indices are
+                // Trailing data sets without parameters are not shown. Report and GOOSE DataSet indices are
                 // positions in ListDataSets as built here.
-                if (dataSetM.Parameters.Count == 0) 
+                if (dataSetM.Parameters.Count == 0 && _model.Iec61850.DataSets.SkipWhile(d => d != dataSetM).Skip(1).All(d => d.Parameters.Count == 0)) 
                     continue;
                 DataSet dataSetVM = new DataSet(dataSetM.Name, _viewModel.Iec61850Model);
                 ModelToVModelIec61850DataSet(dataSetM, dataSetVM);
@@ -798,19 +798,19 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             {
                 return new TIec61850ModelLN_MSQI_Settings(_model);
             }
-            if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_XCBR(_viewModel.SettingsVersion) && (lnVM.LnType == LogicalNodeType.TCTR))
+            if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_TCTR(_viewModel.SettingsVersion) && (lnVM.LnType == LogicalNodeType.TCTR))
             {
                 return new TIec61850ModelLN_TCTR_Settings(_model);
             }
-            if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_XSWI(_viewModel.SettingsVersion) && (lnVM.LnType == LogicalNodeType.TVTR))
+            if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_TVTR(_viewModel.SettingsVersion) && (lnVM.LnType == LogicalNodeType.TVTR))
             {
                 return new TIec61850ModelLN_TVTR_Settings(_model);
             }
-            if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_TCTR(_viewModel.SettingsVersion) && (lnVM.LnType == LogicalNodeType.XCBR))
+            if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_XCBR(_viewModel.SettingsVersion) && (lnVM.LnType == LogicalNodeType.XCBR))
             {
                 return new TIec61850ModelLN_XCBR_Settings(_model);
             }
-            if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_TVTR(_viewModel.SettingsVersion) && (lnVM.LnType == LogicalNodeType.XSWI))
+            if (Encm3V5Constants.IEC61850_MODEL_LN_SUPPORT_XSWI(_viewModel.SettingsVersion) && (lnVM.LnType == LogicalNodeType.XSWI))
             {
                 return new TIec61850ModelLN_XSWI_Settings(_model);
             }
@@ -885,7 +885,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 {
                     // Double-point stVal writes the second address to Index2, mirroring the load
                     // side.
-                    nodeM.Value.Index2 = nodeVM.Value2Ref.AddressesRtu[0];
+                    if (nodeVM.Value2Ref != null)
+                        nodeM.Value.Index2 = nodeVM.Value2Ref.AddressesRtu[0];
                 }
             }
             nodeM.Settings.Type = (byte)nodeVM.ValueRef.ParameterType;

@@ -430,25 +430,25 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             }
             #endregion
             #region IEC61850model XCBR
-            if ((Model.Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_XCBR(_viewModel.SettingsVersion)) && (lnVM.LnType == LogicalNodeType.TCTR))
+            if ((Model.Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_TCTR(_viewModel.SettingsVersion)) && (lnVM.LnType == LogicalNodeType.TCTR))
             {
                 return new TIec61850ModelLN_TCTR_Settings(_model);
             }
             #endregion
             #region IEC61850model XSWI
-            if ((Model.Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_XSWI(_viewModel.SettingsVersion)) && (lnVM.LnType == LogicalNodeType.TVTR))
+            if ((Model.Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_TVTR(_viewModel.SettingsVersion)) && (lnVM.LnType == LogicalNodeType.TVTR))
             {
                 return new TIec61850ModelLN_TVTR_Settings(_model);
             }
             #endregion
             #region IEC61850model TCTR
-            if ((Model.Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_TCTR(_viewModel.SettingsVersion)) && (lnVM.LnType == LogicalNodeType.XCBR))
+            if ((Model.Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_XCBR(_viewModel.SettingsVersion)) && (lnVM.LnType == LogicalNodeType.XCBR))
             {
                 return new TIec61850ModelLN_XCBR_Settings(_model);
             }
             #endregion
             #region IEC61850model TVTR
-            if ((Model.Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_TVTR(_viewModel.SettingsVersion)) && (lnVM.LnType == LogicalNodeType.XSWI))
+            if ((Model.Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_XSWI(_viewModel.SettingsVersion)) && (lnVM.LnType == LogicalNodeType.XSWI))
             {
                 return new TIec61850ModelLN_XSWI_Settings(_model);
             }
@@ -668,8 +668,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             if (nodeVM.ParentNode is DoublePointControl dPC)
             {
                 // This is a substring match, so any attribute name that contains stVal also takes
-                // the second address. Value2Ref and its AddressesRtu must then be set.
-                if (nodeVM.Name.Contains("stVal")) // second parameter
+                // the second address when Value2Ref is set.
+                if (nodeVM.Name.Contains("stVal") && nodeVM.Value2Ref != null) // second parameter
                 {
                     nodeM.Value.Index2 = nodeVM.Value2Ref.AddressesRtu[0];
                 }
@@ -678,7 +678,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             // DPS status nodes follow the same two-parameter rule as double-point controls.
             if (nodeVM.ParentNode is DPS dPS)
             {
-                if (nodeVM.Name.Contains("stVal")) // second parameter
+                if (nodeVM.Name.Contains("stVal") && nodeVM.Value2Ref != null) // second parameter
                 {
                     nodeM.Value.Index2 = nodeVM.Value2Ref.AddressesRtu[0];
                 }
