@@ -221,13 +221,14 @@ public partial class EnmuV01Parser : EnmuParser
 
             // Each Adr_element word holds an RTU address in the low 15 bits and an inversion flag
             // in bit 15. 0xFFFF marks an empty slot. Example: 0x8005 is address 5, inverted.
+            var q = -1;
             foreach (var list in model.Adr_element)
             {
+                q++;
                 // With a timed action (time_deistvie == 1), the second word holds the delay
-                // instead of an input, and nothing after it is read. IndexOf returns the first
-                // equal value, so a repeat of the first word at position 1 would not be treated as
-                // the delay.
-                if (model.time_deistvie == 1 && model.Adr_element.IndexOf(list) == 1)
+                // instead of an input, and nothing after it is read. The position is taken from
+                // the loop counter q.
+                if (model.time_deistvie == 1 && q == 1)
                 {
                     parameterVM.DelayTime = list;
                     break;

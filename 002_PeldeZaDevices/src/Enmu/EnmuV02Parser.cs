@@ -148,8 +148,10 @@ namespace PeldeZa.Devices.Enmu
 
                 bool isAddedFirstParameter = false;
                 int k = -1;
+                int q = -1;
                 foreach (ushort adr in parameterM.Adr_element)
                 {
+                    q++;
                     // A logical element with deistvie 4 takes only one input: once the first
                     // address has been seen (k stays -1 here), no more inputs are read.
                     if ((parameterM.time_deistvie == 0) && (parameterM.deistvie == 4) && (k == 0))
@@ -165,10 +167,9 @@ namespace PeldeZa.Devices.Enmu
                             parameterVM.DelayType = 4;
                         }
                         // In a delay element the list is [input, delay]; the second entry is the
-                        // delay time, not an address. IndexOf returns the first match, so an input
-                        // address equal to the delay value is found at index 0 and is not mistaken
-                        // for it.
-                        if (parameterM.Adr_element.IndexOf(adr) == 1)
+                        // delay time, not an address. The position is taken from the loop counter
+                        // q.
+                        if (q == 1)
                         {
                             parameterVM.DelayTime = adr;
                             break;

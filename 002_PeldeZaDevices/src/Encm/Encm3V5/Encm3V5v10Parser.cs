@@ -112,9 +112,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 
 					// With a timed rule (time_deistvie 1), Adr_element holds the input at index 0
 					// and the delay at index 1, so the second element is read as DelayTime and the
-					// loop stops. IndexOf returns the first equal value, so if the input address
-					// equals the delay value, this branch fires at index 0 instead.
-					if (parameterM.time_deistvie == 1 && parameterM.Adr_element.IndexOf(item) == 1)
+					// loop stops. The position is taken from the loop counter q.
+					if (parameterM.time_deistvie == 1 && q == 1)
 					{
 						parameterVM.DelayTime = item;
 						break;
@@ -624,9 +623,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 var parameterM = new TSPConfig();
                 var parameterVM = parametersVM[j];
 
-                // An unlinked signal is written as 0, while reading treats 65535 as unlinked. So 0
-                // is read back as a lookup of address 0.
-                parameterM.out_adr = parameterVM.Ti == null ? (ushort)0 : parameterVM.Ti.AddressesRtu[0];
+                // An unlinked signal is written as 65535, which reading treats as unlinked.
+                parameterM.out_adr = parameterVM.Ti == null ? (ushort)65535 : parameterVM.Ti.AddressesRtu[0];
 
                 parameterM.module = Convert.ToByte(parameterVM.Module);
                 parameterM.float_group = (byte)parameterVM.ValueTypeIndex;
@@ -664,21 +662,21 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 var parameterM = new TstarterTU();
                 var parameterVM = parametersVM[j];
 
-                parameterM.out_adr_TCdevice = parameterVM.TsDevice == null ? (ushort)0 : parameterVM.TsDevice.AddressesRtu[0];
+                parameterM.out_adr_TCdevice = parameterVM.TsDevice == null ? (ushort)65535 : parameterVM.TsDevice.AddressesRtu[0];
                 parameterM.invert_TCdevice = Convert.ToByte(parameterVM.InvertTsDevice);
-                parameterM.out_adr_TCmust_be = parameterVM.TsMustBe == null ? (ushort)0 : parameterVM.TsMustBe.AddressesRtu[0];
+                parameterM.out_adr_TCmust_be = parameterVM.TsMustBe == null ? (ushort)65535 : parameterVM.TsMustBe.AddressesRtu[0];
                 parameterM.invert_TCmust_be = Convert.ToByte(parameterVM.InvertTsMustBe);
                 
                 // A command's address is taken from the column given by its stored table index, so
                 // that index must be a valid position in AddressesRtu.
-                parameterM.adr_TU_on = parameterVM.TuOn == null ? (ushort)0 : parameterVM.TuOn.AddressesRtu[parameterVM.TuOnAddressRtuTableIndex];
+                parameterM.adr_TU_on = parameterVM.TuOn == null ? (ushort)65535 : parameterVM.TuOn.AddressesRtu[parameterVM.TuOnAddressRtuTableIndex];
                 parameterM.ignore_TUon = Convert.ToByte(!parameterVM.UseTuOn);
                 parameterM.use_reserv_table_TUon = parameterVM.TuOnAddressRtuTableIndex;
                 parameterM.use_table_TUon_TABLEoff = parameterVM.TuOnTableIndex;
                 parameterM.invert_TUon = Convert.ToByte(parameterVM.InvertTuOn);
                 parameterM.use_ustavka_when_TUon = Convert.ToByte(parameterVM.TuOnOutTypeIndex);
                 
-                parameterM.adr_TU_off = parameterVM.TuOff == null ? (ushort)0 : parameterVM.TuOff.AddressesRtu[parameterVM.TuOffAddressRtuTableIndex];
+                parameterM.adr_TU_off = parameterVM.TuOff == null ? (ushort)65535 : parameterVM.TuOff.AddressesRtu[parameterVM.TuOffAddressRtuTableIndex];
                 parameterM.ignore_TUoff = Convert.ToByte(!parameterVM.UseTuOff);
                 parameterM.use_reserv_table_TUoff = parameterVM.TuOffAddressRtuTableIndex;
                 parameterM.use_table_TUoff_TABLEon = (ushort)(parameterVM.TuOffTableIndex > 0 ? 0 : 1);

@@ -525,8 +525,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 				{
 					Model.TSPConfig             parameterM                          =  new Model.TSPConfig();
 					ViewModel.LogicDODeviceParameterAddressTiTs parameterVM         =  parametersVM[index];
-					// An unbound measurement is stored as address 0.
-					parameterM.out_adr                  =  (parameterVM.Ti == null ? (ushort)0 : parameterVM.Ti.AddressesRtu[0]);
+					// An unbound measurement is stored as address 0xffff, which reading treats as unbound.
+					parameterM.out_adr                  =  (parameterVM.Ti == null ? (ushort)0xffff : parameterVM.Ti.AddressesRtu[0]);
 					parameterM.module                   =  Convert.ToByte(parameterVM.Module);
 					parameterM.float_group              =  (byte)                         parameterVM.ValueTypeIndex;
 					parameterM.sign                     =  (byte)                         parameterVM.SignIndex;
@@ -557,19 +557,19 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 				{
 					Model.TstarterTU            parameterM                          =  new Model.TstarterTU();
 					ViewModel.LogicDODeviceParameterAddressLogicTuTs parameterVM    =  parametersVM[index];
-					// Unbound links are stored as 0. Bound ones use the RTU address from the table
+					// Unbound links are stored as 0xffff. Bound ones use the RTU address from the table
 					// slot chosen in the view model.
-					parameterM.out_adr_TCdevice         =  parameterVM.TsDevice == null    ? (ushort)0 : parameterVM.TsDevice.AddressesRtu[ 0 ];
+					parameterM.out_adr_TCdevice         =  parameterVM.TsDevice == null    ? (ushort)0xffff : parameterVM.TsDevice.AddressesRtu[ 0 ];
 					parameterM.invert_TCdevice          =  Convert.ToByte(parameterVM.InvertTsDevice);
-					parameterM.out_adr_TCmust_be        =  parameterVM.TsMustBe == null    ? (ushort)0 : parameterVM.TsMustBe.AddressesRtu[ 0 ];
+					parameterM.out_adr_TCmust_be        =  parameterVM.TsMustBe == null    ? (ushort)0xffff : parameterVM.TsMustBe.AddressesRtu[ 0 ];
 					parameterM.invert_TCmust_be         =  Convert.ToByte(parameterVM.InvertTsMustBe);
-					parameterM.adr_TU_on                =  parameterVM.TuOn == null        ? (ushort)0 : parameterVM.TuOn.AddressesRtu[ parameterVM.TuOnAddressRtuTableIndex ];
+					parameterM.adr_TU_on                =  parameterVM.TuOn == null        ? (ushort)0xffff : parameterVM.TuOn.AddressesRtu[ parameterVM.TuOnAddressRtuTableIndex ];
 					parameterM.ignore_TUon              =  Convert.ToByte(!parameterVM.UseTuOn);
 					parameterM.use_reserv_table_TUon    =  parameterVM.TuOnAddressRtuTableIndex;
 					parameterM.use_table_TUon_TABLEoff  =  parameterVM.TuOnTableIndex;
 					parameterM.invert_TUon              =  Convert.ToByte(parameterVM.InvertTuOn);
 					parameterM.use_ustavka_when_TUon    =  Convert.ToByte(parameterVM.TuOnOutTypeIndex);
-					parameterM.adr_TU_off               =  parameterVM.TuOff == null       ? (ushort)0 : parameterVM.TuOff.AddressesRtu[ parameterVM.TuOffAddressRtuTableIndex ];
+					parameterM.adr_TU_off               =  parameterVM.TuOff == null       ? (ushort)0xffff : parameterVM.TuOff.AddressesRtu[ parameterVM.TuOffAddressRtuTableIndex ];
 					parameterM.ignore_TUoff             =  Convert.ToByte(!parameterVM.UseTuOff);
 					parameterM.use_reserv_table_TUoff   =  parameterVM.TuOffAddressRtuTableIndex;
 					// Mirror of the load mapping: table index 0 is stored as 1, any other index as
