@@ -42,7 +42,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                         // name.
                         CreateRowAndAddCurrentRowGroup(address.TsDeviceDescription, address.TsDevice?.FullName, currentRowGroup);
                         CreateRowAndAddCurrentRowGroup(address.InvertTsDeviceDescription, GetBooleanSymbol(address.InvertTsDevice), currentRowGroup);
-                        CreateRowAndAddCurrentRowGroup(address.TsMustBeDescription, address.FullName, currentRowGroup);
+                        CreateRowAndAddCurrentRowGroup(address.TsMustBeDescription, address.TsMustBe?.FullName, currentRowGroup);
 
                         // A missing on-command is still listed, and reads as "not chosen" because
                         // the helper turns a null value into that mark.

@@ -43,8 +43,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
                                 CreateRowAndAddCurrentRowGroup(_parameter.TsDeviceDescription, _parameter.TsDevice?.FullName, currentRowGroup);
                                 CreateRowAndAddCurrentRowGroup(_parameter.InvertTsDeviceDescription, GetBooleanSymbol(_parameter.InvertTsDevice), currentRowGroup);
-                                // The TsMustBe row shows the parameter's own full name.
-                                CreateRowAndAddCurrentRowGroup(_parameter.TsMustBeDescription, _parameter.FullName, currentRowGroup);
+                                CreateRowAndAddCurrentRowGroup(_parameter.TsMustBeDescription, _parameter.TsMustBe?.FullName, currentRowGroup);
 
                                 CreateRowAndAddCurrentRowGroup("ON", _parameter.TuOn?.FullName, currentRowGroup);
                                 // An inversion row appears only when the command is a
