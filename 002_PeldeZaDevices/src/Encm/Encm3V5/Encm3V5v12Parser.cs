@@ -726,11 +726,13 @@ namespace PeldeZa.Devices.Encm.Encm3V5 {
         }
 
         /// <summary>
-        /// Throws NullReferenceException when CtlModel is null. Load leaves it null when no listed
-        /// model matches the stored index.
+        /// Leaves the stored CtlModel at its default when CtlModel is null. Load leaves it null
+        /// when no listed model matches the stored index.
         /// </summary>
         public virtual void VModelToModelIec61850Client_Control(TIec61850Settings_ClientControl controlM, Iec61850ParameterAddressTuDouble controlVM) {
-            controlM.CtlModel = (byte)controlVM.CtlModel.Index;
+            if (controlVM.CtlModel != null) {
+                controlM.CtlModel = (byte)controlVM.CtlModel.Index;
+            }
             controlM.Ld = controlVM.Ld;
             controlM.Name = controlVM.Object;
             controlM.orCat = controlVM.OrCat;
