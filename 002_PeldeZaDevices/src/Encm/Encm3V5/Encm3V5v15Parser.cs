@@ -142,8 +142,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 
         public virtual void ModelToVModelUdpSnmpPortVlan(UdpSnmpPort udpPort, TPORT_udp_snmp udp)
         {
-            udp.use_vlan = 0;
-            udp.VLAN = 0;
+            udpPort.UseVlan = Convert.ToBoolean(udp.use_vlan);
+            udpPort.Vlan = udp.VLAN;
         }
 
         public virtual void ModelToVModelUdpSnmpPortPortOpros(UdpSnmpPort udpPort, TPORT_udp_snmp udp)
@@ -245,7 +245,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         {
             // The password bytes are decoded with the same code page 1251 used when saving the
             // community.
-            device.Community = Encoding.GetEncoding(1251).GetString(heading_device.password.ToArray());
+            device.Community = Encoding.GetEncoding(1251).GetString(heading_device.password.ToArray()).TrimEnd('\0');
         }
 
         public virtual void ModelToVModelDeviceSnmp(SnmpDevice device, Theading_device heading_device)

@@ -168,7 +168,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         {
             // All bytes of the password field are decoded, so the zero padding written on save
             // appears in the string as trailing null characters.
-            device.Community = System.Text.Encoding.GetEncoding(1251).GetString(heading_device.password.ToArray());
+            device.Community = System.Text.Encoding.GetEncoding(1251).GetString(heading_device.password.ToArray()).TrimEnd('\0');
         }
         public virtual void ModelToVModelDeviceSnmp(SnmpDevice device, Theading_device heading_device)
         {

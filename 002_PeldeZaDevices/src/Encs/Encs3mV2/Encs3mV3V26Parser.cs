@@ -212,7 +212,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         public virtual void ModelToVModelDeviceSnmp_community(SnmpDevice device, Theading_device heading_device)
         {
             // 1251
-            device.Community = Encoding.GetEncoding(1251).GetString(heading_device.password.ToArray());
+            device.Community = Encoding.GetEncoding(1251).GetString(heading_device.password.ToArray()).TrimEnd('\0');
         }
 
         public virtual void ModelToVModelDeviceSnmp(SnmpDevice device, Theading_device heading_device)
