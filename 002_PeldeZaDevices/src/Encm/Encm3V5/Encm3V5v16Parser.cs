@@ -586,7 +586,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             // Common nodes come from the Common block. Other nodes are limited to Index 0, and
             // they are paired by position with the view-model data objects of the same kind.
             List<TIec61850ModelCDC_Node> nodesM = isCommon ? lnM.Common.Nodes : lnM.Nodes.Where(x => x.Index == 0).ToList();
-            List<Iec61850DataObject> nodesVM = lnVM.Nodes.Select(n => (Iec61850DataObject)n).Where(n => n.IsCommon == isCommon).ToList();
+            List<Iec61850DataObject> nodesVM = lnVM.Nodes.Select(n => (Iec61850DataObject)n).Where(n => n.IsCommon == isCommon && n.Index == 0).ToList();
             List<uint> parametersList = isCommon ? lnM.Common.ParametersList : lnM.ParametersList;
 
             for (int i = 0; i < nodesVM.Count; i++)

@@ -500,7 +500,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         public virtual void ModelToVModelIec61850Model_LogicalNodeParameters(TIec61850ModelCDC_NodeLN lnM, LogicalNode lnVM, bool isCommon)
         {
             var nodesM = isCommon ? lnM.Common.Nodes : lnM.Nodes.Where(x => x.Index == 0).ToList();
-            var nodesVM = lnVM.Nodes.Select(n => (Iec61850DataObject)n).Where(n => n.IsCommon == isCommon).ToList();
+            var nodesVM = lnVM.Nodes.Select(n => (Iec61850DataObject)n).Where(n => n.IsCommon == isCommon && n.Index == 0).ToList();
             var parameters = isCommon ? lnM.Common.ParametersList : lnM.ParametersList;
 
             for (int i = 0; i < nodesVM.Count; i++)

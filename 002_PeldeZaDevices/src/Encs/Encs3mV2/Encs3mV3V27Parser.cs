@@ -294,7 +294,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             // Only the Index 0 nodes take part, so the i-th enabled editor node pairs with the
             // i-th stored node of that filtered list.
             List<TIec61850ModelCDC_Node> nodesM = isCommon ? lnM.Common.Nodes : lnM.Nodes.Where(x => x.Index == 0).ToList();
-            List<Iec61850DataObject> nodesVm = lnVM.Nodes.Select(n => (Iec61850DataObject)n).Where(n => n.IsCommon == isCommon).ToList();
+            List<Iec61850DataObject> nodesVm = lnVM.Nodes.Select(n => (Iec61850DataObject)n).Where(n => n.IsCommon == isCommon && n.Index == 0).ToList();
             List<uint> parametersList = isCommon ? lnM.Common.ParametersList : lnM.ParametersList;
 
             for (int i = 0; i < nodesVm.Count; i++)
