@@ -106,10 +106,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 return;
             }
             var list = new List<ViewModel.ParameterAddressTuDouble>();
-            // Every parameter of type Tu is cast to the double command type, so each one must
-            // actually be that type or the cast throws.
+            // Only parameters of type Tu that are double commands are collected; single commands
+            // are skipped.
             foreach (var device in _viewModel.Devices.ListDevices)
-                list.AddRange(device.Parameters.Where(p => p.ParameterType == ViewModel.ParameterTypeEnum.Tu).Select(p => (ViewModel.ParameterAddressTuDouble)p));
+                list.AddRange(device.Parameters.Where(p => p.ParameterType == ViewModel.ParameterTypeEnum.Tu).OfType<ViewModel.ParameterAddressTuDouble>());
             // The command is found by matching the stored address against the chosen table (main
             // or reserve) of the chosen direction (on or off) across all devices' double command
             // parameters; the first match wins, and none leaves both fields null.
@@ -248,9 +248,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 
         public virtual void VModelToModelDeviceInternalPD_Tu(Model.TInternalPdDevice_adr_TU tuM, ViewModel.InternalPdDeviceTu tuVM)
         {            
-            // With no command selected the address is written as zero, not 65535, so reading it
-            // back searches the tables for address zero rather than taking the unassigned path.
-            tuM.adr_TU = (tuVM.Tu == null)?(ushort)0x0000:tuVM.Tu.AddressesRtu[tuVM.TableTypeIndex];                
+            // With no command selected the address is written as 65535, so reading it back takes
+            // the unassigned path.
+            tuM.adr_TU = (tuVM.Tu == null)?(ushort)0xFFFF:tuVM.Tu.AddressesRtu[tuVM.TableTypeIndex];                
             tuM.ignore_TU = 0x00;
             tuM.use_reserv_table_TU = tuVM.TableTypeIndex;
             tuM.use_table_TUon_off_TABLEoff_on = tuVM.TuTypeIndex;
@@ -287,15 +287,19 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         public virtual void VModelToModelDeviceSpodes(Model.Theading_device heading_device, ViewModel.SpodesDevice device)
         {
             // The block is always replaced, so fields not set here fall back to defaults; a null
-            // selection makes the byte cast throw.
+            // selection leaves its field at the default.
             heading_device.SpodesDevice = new Model.TSPODES();
             heading_device.SpodesDevice.addressSN = device.SpodesAddressSn;
             heading_device.SpodesDevice.addressLN = device.SpodesAddressLn;
             heading_device.SpodesDevice.waitAnswerTime = device.SpodesWaitAnswerTime;
-            heading_device.SpodesDevice.version = (byte)device.SpodesVersion?.Index;
-            heading_device.SpodesDevice.authType = (byte)device.SpodesAuthType?.Index;
-            heading_device.SpodesDevice.priority = (byte)device.SpodesPriority?.Index;
-            heading_device.SpodesDevice.serviceClass = (byte)device.SpodesServiceClass?.Index;
+            if (device.SpodesVersion != null)
+                heading_device.SpodesDevice.version = (byte)device.SpodesVersion.Index;
+            if (device.SpodesAuthType != null)
+                heading_device.SpodesDevice.authType = (byte)device.SpodesAuthType.Index;
+            if (device.SpodesPriority != null)
+                heading_device.SpodesDevice.priority = (byte)device.SpodesPriority.Index;
+            if (device.SpodesServiceClass != null)
+                heading_device.SpodesDevice.serviceClass = (byte)device.SpodesServiceClass.Index;
             heading_device.SpodesDevice.password = device.SpodesPassword;
         }
 
