@@ -392,14 +392,13 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model {
             data.AddRange(BitConverter.GetBytes((ushort)0x6405));
 
             // добавляем количество запросов
-            data.Add((byte)device.modbComp_zapros.Count);
+            data.Add((byte)Math.Min(device.modbComp_zapros.Count, 128));
 
             // номер источника
             data.Add(0x14);
 
-            // The header count byte is the full list Count cast to byte, not capped at 128. So
-            // over 128 requests, or over 255 after wrapping, gives a header that disagrees with
-            // the records that follow.
+            // The header count byte is capped at 128, the same limit as the records that
+            // follow.
             data.AddRange(this.PackHeapDevice_ModbusNewSettingsStructure(device));
 
             return data;
@@ -480,9 +479,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model {
             List<byte> data = new List<byte>();
             for (int i = 0; i < adressing.address_pools.Count; i++) {
                 // ограничение по количеству запросов
-                if (i >= 256) {
-                    // At most 256 pools, but the header count is a byte, so 256 pools are
-                    // announced as 0.
+                if (i >= 255) {
+                    // At most 255 pools, the largest count the header byte can hold.
                     break;
                 }
 
@@ -503,7 +501,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model {
             data.AddRange(BitConverter.GetBytes((ushort)0x6405));
 
             // добавляем количество запросов
-            data.Add((byte)adressing.address_pools.Count);
+            data.Add((byte)Math.Min(adressing.address_pools.Count, 255));
 
             // номер источника
             if (type == ParameterTypeEnum.Ts) {
