@@ -301,7 +301,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             numPts = new TIec61850ModelCDC_NodeDA() { Name = "numPts", DataType = TIec61850ModelCDC_DataTypeEnum.INT16U };
             // hstRangeC holds indexed cell entries as children. The shown Name string is what
             // tools that go by node names will see.
-            hstRangeC = new TIec61850ModelCDC_NodeDO() { Name = "stVal" };
+            hstRangeC = new TIec61850ModelCDC_NodeDO() { Name = "hstRangeC" };
             // With a bound of 1 this adds one cell named "[0]", which is built from the model like
             // the unit children.
             for (int i = 0; i < 1; i++)
