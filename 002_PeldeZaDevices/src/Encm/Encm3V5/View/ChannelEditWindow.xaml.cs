@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel;
@@ -13,8 +14,15 @@ namespace PeldeZa.Devices.Encm.Encm3V5.View
     /// <summary>
     ///     Interaction logic for ChannelEditWindow.xaml
     /// </summary>
-    public partial class ChannelEditWindow
+    public partial class ChannelEditWindow : INotifyPropertyChanged
     {
+        public event PropertyChangedEventHandler PropertyChanged;
+        private void OnPropertyChanged(string propertyName)
+        {
+            var handler = PropertyChanged;
+            if (handler != null) { handler(this, new PropertyChangedEventArgs(propertyName)); }
+        }
+        private byte _selectAdrOutTable;
         private readonly Encm3V5ViewModel _viewModel;
         private readonly Channel _parentChannel;
         private uint _tsAddressOffset;
@@ -138,7 +146,16 @@ namespace PeldeZa.Devices.Encm.Encm3V5.View
         /// This is bound to the ComboBox SelectedIndex, so it holds a position in ListAddressTable,
         /// not a table value.
         /// </summary>
-        public byte SelectAdrOutTable { get; set; }
+        public byte SelectAdrOutTable
+        {
+            get { return _selectAdrOutTable; }
+            set
+            {
+                _selectAdrOutTable = value;
+                OnPropertyChanged("SelectAdrOutTable");
+                OnPropertyChanged("AddressTypeVisibility");
+            }
+        }
         public Visibility AddressTypeVisibility
         {
             // This is computed from the chosen table, so the checkbox visibility depends on

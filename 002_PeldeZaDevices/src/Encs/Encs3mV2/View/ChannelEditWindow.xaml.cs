@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using PeldeZa.Devices.Encs.Encs3mV2.ViewModel;
@@ -9,8 +10,15 @@ using PeldeZa.Properties;
 
 namespace PeldeZa.Devices.Encs.Encs3mV2.View
 {
-    public partial class ChannelEditWindow
+    public partial class ChannelEditWindow : INotifyPropertyChanged
     {
+        public event PropertyChangedEventHandler PropertyChanged;
+        private void OnPropertyChanged(string propertyName)
+        {
+            var handler = PropertyChanged;
+            if (handler != null) { handler(this, new PropertyChangedEventArgs(propertyName)); }
+        }
+        private byte _selectAdrOutTable;
         private Encs3mV2ViewModel _viewModel;
 
         private Channel _parentChannel;
@@ -142,12 +150,20 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.View
         /// Bound to the table combo box by SelectedIndex, so the value is the position in
         /// ListAddressTable.
         /// </summary>
-        public byte SelectAdrOutTable { get; set; }
+        public byte SelectAdrOutTable
+        {
+            get { return _selectAdrOutTable; }
+            set
+            {
+                _selectAdrOutTable = value;
+                OnPropertyChanged("SelectAdrOutTable");
+                OnPropertyChanged("AddressTypeVisibility");
+            }
+        }
         
         public Visibility AddressTypeVisibility
         {
-            // Read once when bindings are set up; the property raises no change notice, so the
-            // visibility does not follow later table changes.
+            // Computed from the chosen table; SelectAdrOutTable announces it when the table changes.
             get { return Encs3mV2Features.ChannelAddressTypeVisibility(_viewModel, SelectAdrOutTable); }
         }
 
