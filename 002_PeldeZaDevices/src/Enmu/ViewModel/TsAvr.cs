@@ -40,6 +40,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             {
                 _device = value;
                 OnPropertyChanged("DeviceRef");
+                OnPropertyChanged("TsList");
                 // Changing the device changes which Ts entries are valid, so the Ts binding must
                 // re-evaluate too.
                 OnPropertyChanged("Ts");

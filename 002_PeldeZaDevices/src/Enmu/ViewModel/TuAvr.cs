@@ -49,6 +49,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             {
                 _device = value;
                 OnPropertyChanged("DeviceRef");
+                OnPropertyChanged("TuList");
                 // Tu validity depends on the selected device, so its binding is refreshed with the
                 // device.
                 OnPropertyChanged("Tu");

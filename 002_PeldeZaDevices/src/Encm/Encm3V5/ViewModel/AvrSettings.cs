@@ -68,6 +68,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 _device = value;
                 OnPropertyChanged("DeviceRef");
+                OnPropertyChanged("TsList");
                 OnPropertyChanged("Ts");
             }
         }
@@ -197,6 +198,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 _device = value;
                 OnPropertyChanged("DeviceRef");
+                OnPropertyChanged("TuList");
                 OnPropertyChanged("Tu");
             }
         }

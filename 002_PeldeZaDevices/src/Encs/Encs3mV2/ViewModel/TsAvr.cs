@@ -38,6 +38,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 _device = value;
 
                 OnPropertyChanged("DeviceRef");
+                OnPropertyChanged("TsList");
                 OnPropertyChanged("Ts");
             }
         }

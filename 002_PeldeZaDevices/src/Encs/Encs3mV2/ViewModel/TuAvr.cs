@@ -40,6 +40,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 _device = value;
 
                 OnPropertyChanged("DeviceRef");
+                OnPropertyChanged("TuList");
                 OnPropertyChanged("Tu");
             }
         }
