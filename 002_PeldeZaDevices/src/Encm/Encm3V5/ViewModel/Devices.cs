@@ -135,6 +135,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         }
 
         List<Device> _removeDevices;
+        Action _restoreRemovedCounts;
 
         void RemoveDevicesCommandFunction()
         {
@@ -147,6 +148,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             // This is cleared before the dialog, so a cancelled removal leaves nothing for
             // CancelRemoveDevices to restore.
             _removeDevices = null;
+            _restoreRemovedCounts = null;
 
             DialogResult result = MessageBox.Show(string.Format(Localization.RemoveIedsConfirmation),
                 string.Format(Localization.Warning), MessageBoxButtons.OKCancel
@@ -160,7 +162,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             // dropped.
             _removeDevices = SortSelectDevice(me.Cast<Device>().ToList());
 
-            foreach (var item in _removeDevices)
+            foreach (var item in _removeDevices.ToList())
             {
                 // A negative index stops the whole loop. Items already removed stay removed, and
                 // the names and settings below are not refreshed.
@@ -173,6 +175,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 {
                     ListReserveDevices.Remove(rd);
                 }
+                _removeDevices.AddRange(RemoveReserve);
                 ListDevices.Remove(item);
             }
             foreach (Device d in ListDevices)
@@ -215,6 +218,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 return;
 
             _removeDevices = null;
+            _restoreRemovedCounts = null;
 
             DialogResult result = MessageBox.Show(string.Format(Localization.RemoveIedsConfirmation),
                 string.Format(Localization.Warning), MessageBoxButtons.OKCancel
@@ -233,6 +237,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 int index = ListReserveDevices.IndexOf(item);
                 if (index < 0)
                     return;
+                var numTs = item.NumTs;
+                var numTi = item.NumTi;
+                var numTu = item.NumTu;
+                _restoreRemovedCounts += () => { item.NumTs = numTs; item.NumTi = numTi; item.NumTu = numTu; };
                 item.NumTs = 0;
                 item.NumTi = 0;
                 item.NumTu = 0;
@@ -259,6 +267,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 
         void CancelRemoveDevicesCommandFunction()
         {
+            _restoreRemovedCounts?.Invoke();
+            _restoreRemovedCounts = null;
             foreach (var item in _removeDevices)
             {
                 // Restoring stops at the device limit. Here only main devices count, and the limit
@@ -266,10 +276,22 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 if (ListDevices.Count >= Encm3V5Constants.max_support_device(_viewModel.SettingsVersion))
                     break;
 
-                ListDevices.Add(item);
+                if (item.IsReserving)
+                    ListReserveDevices.Add(item);
+                else
+                    ListDevices.Add(item);
                 item.UpdateName();
             }
             _removeDevices = null;
+
+            foreach (Device d in ListDevices)
+            {
+                d.RefreshName();
+            }
+            UpdateParametersAdressing();
+            UpdateChannelSettings();
+            UpdateIec61850Settings();
+            UpdateDeviceContextMenu();
 
         }
 
