@@ -2,6 +2,7 @@ using PeldeZa.Encs.Common;
 using PeldeZa.Properties;
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 {
@@ -142,7 +143,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         public DelegateCommand AddStateSocket { get; set; }
         private void AddNewStateSocket()
         {
-            // A new condition starts on the first answer, so the answer list must not be empty.
+            // A new condition starts on the first answer, so nothing is added while the answer list is empty.
+            if (!_parentEncm3V5GprsCommands.Answers.Any())
+                return;
             SocketNextStates.Add(new Encm3V5GprsSocketNextState(_parentEncm3V5GprsCommands.Answers[0], this));
         }
 

@@ -271,8 +271,10 @@ public class GprsCommand : NotifyPropertyChanged
 
     private void AddNewStateSocket()
     {
-        // A new rule starts on the first answer in the shared list, which the removal guard keeps
-        // non-empty.
+        // A new rule starts on the first answer in the shared list, so nothing is added while the
+        // list is empty (new settings start with no answers).
+        if (_gprs.commands.Answers.Count == 0)
+            return;
         SocketNextStates.Add(new GprsSocketNextState(_gprs.commands.Answers[0], this));
     }
 
