@@ -98,11 +98,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 newAnswer = Answers[1];
 
             //Для всех последующих состояний сокета которые имеют команду с данным ответом изменить ответ на другой
-            States.states.Where(x => x.Command != null).ForEach(x =>
+            Commands.ToList().ForEach(x =>
             {
                 // Socket conditions on the removed answer switch to the replacement and close
                 // their editor, so they keep a valid answer.
-                x.Command.SocketNextStates.Where(s => s.Answer == ra).ForEach(s =>
+                x.SocketNextStates.Where(s => s.Answer == ra).ForEach(s =>
                 {
                     s.RemoveAnswer(newAnswer);
                 });

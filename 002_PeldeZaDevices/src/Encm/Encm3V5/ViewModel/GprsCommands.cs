@@ -117,10 +117,10 @@ public class GprsCommands : NotifyPropertyChanged
                 newAnswer = Answers[1];
             }
             // Next-state rules that used the removed answer are switched to the replacement
-            // instead of being deleted. States with no command are skipped.
-            States.states.Where((GprsState x) => x.Command != null).ForEach(delegate (GprsState x)
+            // instead of being deleted, in every command, whether or not a state uses it.
+            Commands.ForEach(delegate (GprsCommand x)
             {
-                x.Command.SocketNextStates.Where((GprsSocketNextState s) => s.Answer == answer).ForEach(delegate (GprsSocketNextState s)
+                x.SocketNextStates.Where((GprsSocketNextState s) => s.Answer == answer).ForEach(delegate (GprsSocketNextState s)
                 {
                     s.RemoveAnswer(newAnswer);
                 });
