@@ -168,7 +168,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             set
             {
                 _defaultNetBiosName = value;
-                this.OnPropertyChanged("EnableNetBiosName");
+                this.OnPropertyChanged("DefaultNetBiosName");
                 // NetBiosNameEnable depends on this flag, so the name box becomes enabled or
                 // disabled as soon as the checkbox changes.
                 this.OnPropertyChanged("NetBiosNameEnable");
