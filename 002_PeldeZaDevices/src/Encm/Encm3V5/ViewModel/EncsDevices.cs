@@ -235,7 +235,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 if (ListDevices.Count >= Encm3V5Constants.max_support_device(_viewModel.Version))
                     break;
-                ListDevices.Add(device);
+                if (device.IsReserving)
+                    ListReserveDevices.Add(device);
+                else
+                    ListDevices.Add(device);
                 device.UpdateName();
             }
             _removeDevices = null;
