@@ -168,6 +168,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 this._val2ParameterIndex = value;
                 this.OnPropertyChanged("Val2ParameterIndex");
                 this.OnPropertyChanged("Val2ParameterAvailable");
+                this.OnPropertyChanged("Val2ParameterVisibility");
             }
         }
 
