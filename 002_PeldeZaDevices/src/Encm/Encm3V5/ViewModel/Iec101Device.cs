@@ -101,7 +101,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             get => _mode;
             set
             {
-                // Every assignment runs UpdateMode, even when the value is unchanged.
+                // Every assignment runs UpdateMode, except re-assigning mode 1 while requests already exist.
+                if (value == 1 && _mode == 1 && RequestList.Count > 0)
+                    return;
                 _mode = value;
                 UpdateMode();
             }
