@@ -164,9 +164,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             _parametersCount = param;
             if (num + param > usedNum)
             {
-                // If the other devices already hold more than the limit, this goes negative and
-                // wraps when cast to ushort.
-                _parametersCount = (ushort)(usedNum - num);
+                // If the other devices already hold more than the limit, the count is kept at 0.
+                _parametersCount = (ushort)Math.Max(0, usedNum - num);
             }
         }
 
