@@ -59,8 +59,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         public BinaryCounter(ModelNode parentNode, string name, bool mandatory, bool isExLN) : base(parentNode, name, mandatory)
         {
             // Status Information
-            actVal = new DA_INT32(this, TypeFunctionalConstrain.ST, "actVal", true);
-            // The later-edition actVal has dchg set, while the 32-bit one has no trigger flag.
+            actVal = new DA_INT32(this, TypeFunctionalConstrain.ST, "actVal", true){dchg = true};
+            // Both the later-edition actVal and the 32-bit one have dchg set.
             actVal_ed2_0 = new DA_INT64(this, TypeFunctionalConstrain.ST, "actVal", true){dchg = true};
             frVal = new DA_INT32(this, TypeFunctionalConstrain.ST, "frVal");
             // The later-edition frVal triggers on data update (dupd), not on data change. The

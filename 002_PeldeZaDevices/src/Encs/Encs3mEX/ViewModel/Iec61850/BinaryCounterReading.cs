@@ -82,7 +82,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
                   mandatory)
         {
 
-            actVal = new DA_INT32(this, TypeFunctionalConstrain.ST, "actVal", true);
+            actVal = new DA_INT32(this, TypeFunctionalConstrain.ST, "actVal", true) { dchg = true };
 
             // Shares the name "actVal" with the INT32 attribute. Only one of the two is ever in
             // Nodes, so name lookups in Nodes find a single match.

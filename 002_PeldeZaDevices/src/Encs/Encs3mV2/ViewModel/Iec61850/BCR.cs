@@ -139,7 +139,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             // actVal and actVal_ed2_0 carry the same attribute name "actVal"; InitNodes adds only
             // one of them, so the edition decides whether the counter is 32-bit (ed1) or 64-bit
             // (every later edition).
-            this.actVal = new DA_INT32(this, TypeFunctionalConstrain.ST, "actVal", true);
+            this.actVal = new DA_INT32(this, TypeFunctionalConstrain.ST, "actVal", true) { dchg = true };
             this.actVal_ed2_0 = new DA_INT64(this, TypeFunctionalConstrain.ST, "actVal", true) { dchg = true };
             this.frVal = new DA_INT32(this, TypeFunctionalConstrain.ST, "frVal");
             // The 64-bit frVal also sets dupd, while the ed1 INT32 frVal above has no trigger
