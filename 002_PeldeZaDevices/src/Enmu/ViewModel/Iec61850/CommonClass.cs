@@ -31,13 +31,15 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
         { 
             get { return _edition; } 
             // The new value is stored only when the user answers Yes; No or Cancel leave the
-            // edition unchanged and raise no change notification.
+            // edition unchanged and announce it again, so the view shows it back.
             set
             {
                 var messageBoxResult = MessageBox.Show(Properties.Localization.Iec61850EditionChangeAttention,
                                          Properties.Localization.Attention, MessageBoxButton.YesNoCancel, MessageBoxImage.Warning, MessageBoxResult.Yes);
                 if (messageBoxResult == MessageBoxResult.Yes)
                     SetEdition(value);
+                else
+                    OnPropertyChanged("Edition");
             }
         }
         /// <summary>

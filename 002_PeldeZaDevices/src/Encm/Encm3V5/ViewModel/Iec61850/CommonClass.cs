@@ -46,6 +46,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
                                 MessageBoxImage.Warning, MessageBoxResult.Yes);
                 if (msgResult == MessageBoxResult.Yes)
                     SetEdition(value);
+                else
+                    OnPropertyChanged("Edition");
             }
         }
         public void SetEdition(EnumDescriptor ed)

@@ -35,12 +35,13 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
         public EnumDescriptor Edition
         {
             // The binding setter asks for confirmation first. Only Yes applies the edition; No or
-            // Cancel leave _edition unchanged. Code that must set the edition without a dialog
-            // calls SetEdition.
+            // Cancel leave _edition unchanged and announce it again, so the view shows it back.
+            // Code that must set the edition without a dialog calls SetEdition.
             set
             {
                 MessageBoxResult a = MessageBox.Show(Localization.Iec61850EditionChangeAttention, Localization.Attention, MessageBoxButton.YesNoCancel, MessageBoxImage.Exclamation, MessageBoxResult.Yes);
                 if (a == MessageBoxResult.Yes) SetEdition(value);
+                else OnPropertyChanged("Edition");
             }
             get { return _edition; }
         }
