@@ -897,7 +897,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 			}
 			else if (node is DA_ENUMERATED)
 			{
-				_tEnumType.Add(CreateDataTemplateEnumType2003(selfId, (DA_ENUMERATED)node));
+				if (_tEnumType.Where(x => x.id == selfId).ToList().Count == 0)
+				{
+					_tEnumType.Add(CreateDataTemplateEnumType2003(selfId, (DA_ENUMERATED)node));
+				}
 				return new tBDA
 				{
 					bType = ((Iec61850DataAttribute)node).bType.FirstName(),

@@ -1045,7 +1045,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             }
             else if (node is DA_ENUMERATED)
             {
-                _tEnumType.Add(CreateDataTemplateEnumType2007(node_id, (DA_ENUMERATED)node));
+                if (_tEnumType.Where(x => x.id == node_id).ToList().Count == 0)
+                {
+                    _tEnumType.Add(CreateDataTemplateEnumType2007(node_id, (DA_ENUMERATED)node));
+                }
 
                 return new tBDA
                 {
