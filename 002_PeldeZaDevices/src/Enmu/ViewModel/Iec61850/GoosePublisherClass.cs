@@ -134,6 +134,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
             {
                 ListGoosePublishers.Remove(goosePublisher);
             }
+            UpdateModelContextMenu();
         }
         #endregion
     }

@@ -100,6 +100,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             {
                 ListGoosePublishers.Remove(goosePublisher);
             }
+            UpdateModelContextMenu();
         }
     }
 }

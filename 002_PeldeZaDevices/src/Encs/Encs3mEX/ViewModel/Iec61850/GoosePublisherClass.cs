@@ -108,6 +108,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 			{
 				ListGoosePublishers.Remove(item);
 			}
+			UpdateModelContextMenu();
 		}
 	}
 }
