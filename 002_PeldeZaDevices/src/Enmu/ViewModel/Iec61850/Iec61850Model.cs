@@ -88,16 +88,18 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
         }
 
         /// <summary>
-        /// File.CreateText overwrites an existing file. Errors are only logged, so a failed export
-        /// shows nothing to the user.
+        /// File.CreateText overwrites an existing file. Errors are logged and shown to the user,
+        /// and a file this export created is removed.
         /// </summary>
         void CreateCID()
         {
             var viewModel = ViewModel;
+            bool created = false;
             try
             {
                 using (StreamWriter writer = File.CreateText(_saveFileDialog.FileName))
                 {
+                    created = true;
                     // The main window title is passed as text, with "" used when it is null.
                     DeviceScl.Export(writer, viewModel, System.Windows.Application.Current.MainWindow.Title ?? "");
                 }
@@ -105,6 +107,13 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
             catch (Exception e)
             {                
                 AppServices.Log.Write(e);
+                if (created)
+                {
+                    try { File.Delete(_saveFileDialog.FileName); }
+                    catch (IOException) { }
+                    catch (UnauthorizedAccessException) { }
+                }
+                System.Windows.MessageBox.Show(e.Message, "", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
             }
         }
         #endregion

@@ -55,12 +55,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         private void CreateCID()
         {
             var device = ViewModel;
+            bool created = false;
             try
             {
                 // CreateText overwrites an existing file, and the using block closes it even when
                 // the export throws.
                 using (var writer = File.CreateText(_saveFileDialog.FileName))
                 {
+                    created = true;
                     // The main window title goes into the export, with an empty string used when
                     // it is null.
                     DeviceScl.Export(writer, device, Application.Current.MainWindow.Title ?? "");
@@ -68,9 +70,15 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             }
             catch (Exception e)
             {
-                // Failures are only logged, so a write or export error gives the user no message
-                // and may leave a partial file.
+                // Failures are logged and shown to the user, and a file this export created is removed.
                 AppServices.Log.Write(e);
+                if (created)
+                {
+                    try { File.Delete(_saveFileDialog.FileName); }
+                    catch (IOException) { }
+                    catch (UnauthorizedAccessException) { }
+                }
+                MessageBox.Show(e.Message, "", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
     }

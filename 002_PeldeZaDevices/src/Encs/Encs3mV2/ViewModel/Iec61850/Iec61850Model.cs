@@ -211,20 +211,29 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
     private void CreateCID()
     {
       var g = ViewModel;
+      bool created = false;
       try
       {
         // File.CreateText overwrites an existing file; the using block closes it even when the
         // export throws.
         using (var sclWriter = File.CreateText(_saveFileDialog.FileName))
         {
+          created = true;
           // The main window title is passed to the export, with an empty string when it is null.
           DeviceScl.Export(sclWriter, g, Application.Current.MainWindow.Title ?? "");
         }
       }
       catch (Exception ex)
       {
-        // Failures are only logged; the user gets no message here.
+        // Failures are logged and shown to the user, and a file this export created is removed.
         AppServices.Log.Write(ex);
+        if (created)
+        {
+          try { File.Delete(_saveFileDialog.FileName); }
+          catch (IOException) { }
+          catch (UnauthorizedAccessException) { }
+        }
+        MessageBox.Show(ex.Message, "", MessageBoxButton.OK, MessageBoxImage.Error);
       }
     }
   }
