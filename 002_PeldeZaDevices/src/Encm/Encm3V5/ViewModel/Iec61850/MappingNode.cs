@@ -309,9 +309,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         {
             get
             {
-                // Index 2 of ListSource is taken as the value-reference source; this holds only
-                // when the device offers all three sources in order.
-                return ListSource.IndexOf(Source) == 2 && bType == tBasicTypeEnum.Dbpos;
+                // Index 2 of ListMappingValueType is the value-reference source, whichever sources
+                // the device offers.
+                return ListMappingValueType.IndexOf(Source) == 2 && bType == tBasicTypeEnum.Dbpos;
             }
         }
 
@@ -362,7 +362,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         {
             get
             {
-                return ListSource.IndexOf(Source) == 2;
+                return ListMappingValueType.IndexOf(Source) == 2;
             }
         }
 
