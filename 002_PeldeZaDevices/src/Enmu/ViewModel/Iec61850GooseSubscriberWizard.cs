@@ -471,11 +471,10 @@ namespace PeldeZa.Devices.Enmu.ViewModel
                             ApplyParameter_Stuct(IdExternalParameter.idExtDi_SPS, input, parameter);
                         }
                     }
-
-                    // This check is separate from the SPS branch. A non-DPS object with a value
-                    // index therefore reaches the else branch and is written with
-                    // ApplyParameter_Sqt. A standalone DPS/DPC object is written as empty.
-                    if (input.DataObject.Cdc == "DPS" || input.DataObject.Cdc == "DPC")
+                    // Checked only when the SPS branch did not apply. Another object with a value
+                    // index reaches the else branch and is written with ApplyParameter_Sqt. A
+                    // standalone DPS/DPC object is written as empty.
+                    else if (input.DataObject.Cdc == "DPS" || input.DataObject.Cdc == "DPC")
                     {
                         if (input.DataObject.ObjectIndex == IndexNotSet)
                         {

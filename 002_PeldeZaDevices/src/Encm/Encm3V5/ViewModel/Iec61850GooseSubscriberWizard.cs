@@ -329,9 +329,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 for (var i = 0; i < _importer.ListPreconfiguredDI.Count; ++i)
                 {
-                    // Stored entry i goes to slot i + 2. The first two slots are not filled from
-                    // stored settings, and more than MaxCount - 2 stored entries would run past
-                    // the list.
+                    // Stored entry i goes to slot i + 2: ListDI starts with the shared NotSet
+                    // and New entries, followed by the MaxCount slots.
                     var _input = _importer.ListDI[i + 2];
                     var _pred = _importer.ListPreconfiguredDI[i];
                     // The slot is marked Set even if no imported object matches. In that case its
@@ -408,10 +407,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                         ApplyParameter_Stuct(PeldeZa.Devices.Encm.Encm3V5.Model.IdExternalParameter.idExtDi_SPS, _input, _di.Base);
                     }
                 }
-                // DPS/DPC without a structure index are cleared. This branch is checked
-                // independently of the SPS branch above, so an SPS object falls through to the
-                // else branch here too.
-                if (_input.DataObject.Cdc == "DPS" || _input.DataObject.Cdc == "DPC")
+                // DPS/DPC without a structure index are cleared. This branch is checked only
+                // when the SPS branch above did not apply.
+                else if (_input.DataObject.Cdc == "DPS" || _input.DataObject.Cdc == "DPC")
                 {
                     if (_input.DataObject.ObjectIndex == -1)
                     {

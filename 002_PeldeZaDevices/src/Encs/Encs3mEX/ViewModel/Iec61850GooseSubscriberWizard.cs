@@ -505,8 +505,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                             ApplyParameter_Stuct(Model.IdExternalParameter.idExtDi_SPS, input, di);
                         }
                     }
-
-                    if (input.DataObject.Cdc == "DPS" || input.DataObject.Cdc == "DPC")
+                    else if (input.DataObject.Cdc == "DPS" || input.DataObject.Cdc == "DPC")
                     {
                         // A DPS or DPC input can only be addressed as a whole structure, so
                         // without a structure index the slot is written as empty.
