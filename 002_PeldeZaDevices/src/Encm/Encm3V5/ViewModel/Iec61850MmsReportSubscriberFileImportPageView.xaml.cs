@@ -52,6 +52,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                     // The list is cleared before parsing. If parsing then fails, the list is left
                     // empty or partly filled.
                     Reports.Clear();
+                    _selectedReport = null;
                     foreach (var item in dataImporter.LoadReports(stream))
                     {
                         Reports.Add(item);

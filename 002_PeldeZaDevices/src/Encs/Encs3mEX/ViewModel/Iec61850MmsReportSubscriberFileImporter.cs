@@ -59,6 +59,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                     // Cleared before parsing, so a failed or empty load leaves no reports from an
                     // earlier file.
                     Reports.Clear();
+                    _selectedReport = null;
                     foreach(var report in importer.LoadReports(streamReader))
                     {
                         Reports.Add(report);
