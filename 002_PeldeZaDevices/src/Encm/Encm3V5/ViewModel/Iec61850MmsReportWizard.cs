@@ -312,7 +312,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             // at the same position.
             if (preconfigured.ValueNestingLevel != imported.BasicValue.PathIndices.Length) return false;
 
-            for (int iCount = 0; iCount < preconfigured.ValueNestingIndices.Count; iCount++)
+            for (int iCount = 0; iCount < preconfigured.ValueNestingLevel; iCount++)
             {
                 if (preconfigured.ValueNestingIndices[iCount] != imported.BasicValue.PathIndices[iCount]) return false;
             }
@@ -768,10 +768,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             var qValue = parameterProxy.QValue;
             var timeValue = parameterProxy.TValue;
 
-            // Stores the channel's position in the selected report list; this is the index that
-            // ReportSettingsIndex holds when the wizard is opened again, and it is cut to one
-            // byte.
-            parameter.ReportIndex = (byte)_importer.SelectedReports.IndexOf(_importer.SelectedReports.Where(x => x.ReportProxy.Report == parameterProxy.Report).First());
+            // Stores the channel's position among the selected entries that have a report proxy,
+            // as written to the device; this is the index that ReportSettingsIndex holds when the
+            // wizard is opened again, and it is cut to one byte.
+            parameter.ReportIndex = (byte)_importer.SelectedReports.Where(x => x.ReportProxy != null).ToList().FindIndex(x => x.ReportProxy.Report == parameterProxy.Report);
 
             if (basicValue != null)
             {

@@ -725,9 +725,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             var qValue = parameterProxy.QValue;
             var tValue = parameterProxy.TValue;
 
-            // ReportIndex is the position of the slot's report in SelectedReports, stored as a
-            // byte.
-            parameter.ReportIndex = (byte)_importer.SelectedReports.IndexOf(_importer.SelectedReports.Where(x => x.ReportProxy.Report == parameterProxy.Report).First());
+            // ReportIndex is the position of the slot's report among the selected reports that
+            // have a report proxy, as written to the device, stored as a byte.
+            parameter.ReportIndex = (byte)_importer.SelectedReports.Where(x => x.ReportProxy != null).ToList().FindIndex(x => x.ReportProxy.Report == parameterProxy.Report);
             // With no value, the stored value path and type are left unchanged.
             if (value != null)
             {

@@ -645,9 +645,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 			var basicValue = parameterProxy.BasicValue;
 			var qualityValue = parameterProxy.QValue;
 			var timeValue = parameterProxy.TValue;
-			// ReportIndex is the position of the slot's report among the selected reports, stored
-			// as a byte. First throws if the report is not among them.
-			parameter.ReportIndex = (byte)_importer.SelectedReports.IndexOf(_importer.SelectedReports.Where(x => x.ReportProxy.Report == parameterProxy.Report).First());
+			// ReportIndex is the position of the slot's report among the selected reports that
+			// have a report proxy, as written to the device, stored as a byte.
+			parameter.ReportIndex = (byte)_importer.SelectedReports.Where(x => x.ReportProxy != null).ToList().FindIndex(x => x.ReportProxy.Report == parameterProxy.Report);
 			if (basicValue != null)
 			{
 				parameter.ValuePath = basicValue.Path;
