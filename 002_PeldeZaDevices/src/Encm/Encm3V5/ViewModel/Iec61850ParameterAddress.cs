@@ -672,7 +672,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             Ld = par.Ld;
             Object = par.Object;
             OrCat = par.OrCat;
+            OrIdent.Clear();
             OrIdent.AddRange(par.OrIdent);
+            _orIdentPart = par._orIdentPart;
             Synchrocheck = par.Synchrocheck;
             Interlockcheck = par.Interlockcheck;
             Test = par.Test;

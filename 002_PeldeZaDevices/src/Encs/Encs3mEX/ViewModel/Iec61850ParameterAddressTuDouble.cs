@@ -396,10 +396,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             Ld = par.Ld;
             Object = par.Object;
             OrCat = par.OrCat;
-            // The bytes are appended to the existing list, not substituted. Any orIdent already
-            // held is kept in front of the copied bytes. _orIdentPart is not copied, so an
-            // odd-length source prints its last byte padded to two digits here.
+            OrIdent.Clear();
             OrIdent.AddRange(par.OrIdent);
+            this._orIdentPart = par._orIdentPart;
             Synchrocheck = par.Synchrocheck;
             Interlockcheck = par.Interlockcheck;
             Test = par.Test;

@@ -359,9 +359,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             Ld = par.Ld;
             Object = par.Object;
             OrCat = par.OrCat;
-            // The bytes are appended, not replaced, and _orIdentPart is not copied, so the
-            // target's own odd-nibble state is kept.
+            OrIdent.Clear();
             OrIdent.AddRange(par.OrIdent);
+            _orIdentPart = par._orIdentPart;
             Synchrocheck = par.Synchrocheck;
             Interlockcheck =par.Interlockcheck;
             Test = par.Test;
