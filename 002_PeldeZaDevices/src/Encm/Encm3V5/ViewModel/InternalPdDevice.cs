@@ -527,7 +527,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 // Input is divided by 100 with integer division and then clamped, so "1050" gives
                 // 10 (shown as 1000), and "250" gives 2, which becomes 4 (shown as 400). Input
                 // that cannot be parsed keeps the old value as the fallback.
-                MaxWorkTime = (ushort)((InputValueValidator.ConvertToUint32Valid(value, MaxWorkTime)/100) & 0xFFFF);
+                MaxWorkTime = (ushort)((InputValueValidator.ConvertToUint32Valid(value, (uint)(MaxWorkTime*100))/100) & 0xFFFF);
                 OnPropertyChanged("MaxWorkTimeString");
             }
         }
@@ -614,7 +614,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 // Input is whole units times 100, and the product is masked to 16 bits before the
                 // clamp: "12" gives 1200, and "700" gives 70000 & 0xFFFF = 4464. Fractional input
                 // has no path through this integer conversion.
-                BatteryVoltageLow = (ushort)((InputValueValidator.ConvertToUint32Valid(value, BatteryVoltageLow) * 100) & 0xFFFF);
+                var v = InputValueValidator.ConvertToUint32Valid(value, uint.MaxValue);
+                BatteryVoltageLow = v == uint.MaxValue ? BatteryVoltageLow : (ushort)((v * 100) & 0xFFFF);
                 OnPropertyChanged("BatteryVoltageLow");
                 OnPropertyChanged("BatteryVoltageLowString");
             }
@@ -641,7 +642,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 // The 16-bit mask runs before the 2500 cap, so a large input can wrap to a small
                 // value instead of being capped.
-                BatteryVoltageHigh = (ushort)((InputValueValidator.ConvertToUint32Valid(value, BatteryVoltageHigh) * 100) & 0xFFFF);
+                var v = InputValueValidator.ConvertToUint32Valid(value, uint.MaxValue);
+                BatteryVoltageHigh = v == uint.MaxValue ? BatteryVoltageHigh : (ushort)((v * 100) & 0xFFFF);
                 OnPropertyChanged("BatteryVoltageHigh");
                 OnPropertyChanged("BatteryVoltageHighString");
             }
@@ -696,7 +698,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 // Input in whole degrees is multiplied by 10 and cast to short; for example "-25"
                 // gives -250. The cast happens before the clamp, so a result outside the short
                 // range wraps.
-                TemperatureLow = (short)(InputValueValidator.ConvertToInt16Valid(value, TemperatureLow) * 10);
+                var t = InputValueValidator.ConvertToInt16Valid(value, short.MinValue);
+                TemperatureLow = t == short.MinValue ? TemperatureLow : (short)(t * 10);
                 OnPropertyChanged("TemperatureLowString");
             }
         }
@@ -721,7 +724,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             get { return $"{TemperatureHigh*0.1}"; }
             set
             {
-                TemperatureHigh = (short)(InputValueValidator.ConvertToInt16Valid(value, TemperatureHigh) * 10);
+                var t = InputValueValidator.ConvertToInt16Valid(value, short.MinValue);
+                TemperatureHigh = t == short.MinValue ? TemperatureHigh : (short)(t * 10);
                 OnPropertyChanged("TemperatureHighString");
             }
         }
