@@ -173,10 +173,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             get { return _tuTypeIndex; }
             set
             {
-                // Changing the type does not raise ListTu, so the offered list keeps the previous
-                // type until TuDevice is set again.
+                // Changing the type also raises ListTu, so the offered list follows the selected
+                // type.
                 _tuTypeIndex = value;
                 OnPropertyChanged("TuTypeIndex");
+                OnPropertyChanged("ListTu");
             }
         }
 
