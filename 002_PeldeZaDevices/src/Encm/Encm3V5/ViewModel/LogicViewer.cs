@@ -47,7 +47,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             // the diagram is built, so entries must not be reordered.
             List<LogicViewTimerType> timerTypes = new List<LogicViewTimerType>()
             {
-                LogicViewTimerType.OnDelayTimer, LogicViewTimerType.OnDelayDurationTimer,LogicViewTimerType.OffDelayTimer, LogicViewTimerType.PulseTimer
+                LogicViewTimerType.OnDelayTimer, LogicViewTimerType.OnDelayDurationTimer,LogicViewTimerType.OffDelayTimer, LogicViewTimerType.FlashTimer
 
             };
             // The fifth timer type is only offered when the device supports it. Without it, a
