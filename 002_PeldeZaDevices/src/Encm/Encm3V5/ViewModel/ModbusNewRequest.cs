@@ -89,17 +89,17 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 // The limit is 64 per base type across the whole device. num is the count of
                 // same-type parameters on the device minus this request's old count, so other
-                // requests holding 60 Ti cap this one at 4. It uses the raw field, not the getter,
-                // so a stored 0 subtracts 0.
+                // requests holding 60 Ti cap this one at 4. It subtracts the entries actually held
+                // in ParametersList, so a stored 0 reported as 1 subtracts 1.
                 byte param = value > 64 ? (byte)64 : value;
                 int num = _device.Parameters
                                  .Where(x => x.ParameterType == BaseType)
-                                 .Count() - _parametersCount;
+                                 .Count() - ParametersList.Count;
                 _parametersCount = param;
                 if (num + param > 64)
                 {
-                    // If num is above 64, the byte cast wraps.
-                    _parametersCount = (byte)(64 - num);
+                    // If num is 64 or above, nothing is left and the count is 0.
+                    _parametersCount = (byte)Math.Max(0, 64 - num);
                 }
                 UpdateParametersCount();
                 _device.UpdateRequestContextMenu();

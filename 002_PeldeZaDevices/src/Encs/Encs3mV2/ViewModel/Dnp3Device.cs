@@ -130,7 +130,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 				#region Если превышен лимит параметров заменить на вввод
 
 				//Расчет сколько занято кроме этого устройства
-				var taked = _device.Parameters.Where(p => p.ParameterType == BaseType).Count() - _parametersCount;
+				var taked = _device.Parameters.Where(p => p.ParameterType == BaseType).Count() - ParametersList.Count;
 				//Присвоение нового значения параметрам устройства
 				_parametersCount = x;
 
@@ -138,10 +138,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 				if (taked + x > 64)
 				{
 					// Clamps so this device's parameters of this base type total at most 64.
-					// Example: 60 taken elsewhere and x = 16 gives 4. Taken is counted before
-					// _parametersCount is overwritten, because it subtracts the old value from the
-					// device total.
-					_parametersCount = (byte)(64 - taked);
+					// Example: 60 taken elsewhere and x = 16 gives 4. Taken subtracts the entries
+					// this request holds from the device total, so it counts the other requests only.
+					_parametersCount = (byte)Math.Max(0, 64 - taked);
 				}
 
 				#endregion
