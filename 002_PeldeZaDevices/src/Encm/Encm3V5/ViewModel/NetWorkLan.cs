@@ -46,6 +46,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         private void UpdateIp()
         {
             OnPropertyChanged("MyIP");
+            OnPropertyChanged("MyIpText");
             // Polling channels depend on the local address and are recalculated on every IP
             // change.
             _viewModel.ChannelsAdressing.UpdatePollingChannels();
