@@ -90,11 +90,12 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 // The limit is 64 per base type across the whole device. num is the count of
                 // same-type parameters on the device minus this request's old count, so other
                 // requests holding 60 Ti cap this one at 4. It subtracts the entries actually held
-                // in ParametersList, so a stored 0 reported as 1 subtracts 1.
+                // in ParametersList, so a stored 0 reported as 1 subtracts 1, and only once this
+                // request is in RequestList, as before that its entries are not counted.
                 byte param = value > 64 ? (byte)64 : value;
                 int num = _device.Parameters
                                  .Where(x => x.ParameterType == BaseType)
-                                 .Count() - ParametersList.Count;
+                                 .Count() - (_device.RequestList.Contains(this) ? ParametersList.Count : 0);
                 _parametersCount = param;
                 if (num + param > 64)
                 {

@@ -88,13 +88,13 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 var answerParametersCount = value > 64 ? (ushort)64 : value;
                 // Counts device parameters of the same base type, excluding this request's current
                 // share, so the total across requests stays at 64 or below.
-                var count = _device.Parameters.Count(x => x.ParameterType == BaseType) - _answerParametersCount;
+                var count = _device.Parameters.Count(x => x.ParameterType == BaseType) - (_device.RequestList.Contains(this) ? _answerParametersCount : 0);
                 _answerParametersCount = answerParametersCount;
 
                 // For example, with 60 taken elsewhere and 10 asked for, the count is cut to 4.
                 if ((count + answerParametersCount) > 64)
                 {
-                    _answerParametersCount = (ushort)(64 - count);
+                    _answerParametersCount = (ushort)(count < 64 ? 64 - count : 0);
                 }
                 UpdateAnswerParametersCount();
                 _device.UpdateRequestContextMenu();
