@@ -312,7 +312,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 				}
 				else
 				{
-					DelayTime = (UInt16)(InputValueValidator.ConvertToUint16Valid(value, DelayTime) / 16);
+					DelayTime = (UInt16)(InputValueValidator.ConvertToUint16Valid(value, (UInt16)(DelayTime * 16)) / 16);
 				}
 				
 			}

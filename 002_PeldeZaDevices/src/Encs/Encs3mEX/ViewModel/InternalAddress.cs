@@ -659,7 +659,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                 {
                     // Input is divided by 16 with truncation: entering 100 stores 6, which then
                     // reads back as 96.
-                    DelayTime = (UInt16)(InputValueValidator.ConvertToUint16Valid(value, DelayTime) / 16);
+                    DelayTime = (UInt16)(InputValueValidator.ConvertToUint16Valid(value, (UInt16)(DelayTime * 16)) / 16);
                 }
             }
         }

@@ -260,7 +260,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 }
                 else
                 {
-                    DelayTime = (ushort)(InputValueValidator.ConvertToUint16Valid(value, DelayTime) / 16);
+                    DelayTime = (ushort)(InputValueValidator.ConvertToUint16Valid(value, (ushort)(DelayTime * 16)) / 16);
                 }
             }
         }
