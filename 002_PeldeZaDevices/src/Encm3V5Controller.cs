@@ -357,6 +357,7 @@ namespace PeldeZa.Devices
                 if (command.COT.COT == CaseOfTransmitionEnum._7)
                 {
                     ProtocolGetUserData();
+                    return;
                 }
                 else if (command.COT.COT == CaseOfTransmitionEnum._10)
                 {
@@ -386,6 +387,7 @@ namespace PeldeZa.Devices
                 if (command.COT.COT == CaseOfTransmitionEnum._7)
                 {
                     ProtocolGetUserData();
+                    return;
                 }
                 else if (command.COT.COT == CaseOfTransmitionEnum._10)
                 {
@@ -1268,14 +1270,14 @@ namespace PeldeZa.Devices
             {
                 switch (in_error)
                 {
-                    // The device is looked up by in_error, which here is also the sub-code, so the
-                    // name comes from the device at the sub-code's position in the list.
-                    case 0x00: result = "Ошибка настройки устройства - " + _vm.Devices.ListDevices[in_error].Name; break;
-                    case 0x01: result = "Ошибка настройки устройства - " + _vm.Devices.ListDevices[in_error].Name + ": количество ТС опроса не равно нулю"; break;
-                    case 0x02: result = "Ошибка настройки устройства - " + _vm.Devices.ListDevices[in_error].Name + ": ошибка порта"; break;
-                    case 0x03: result = "Ошибка настройки устройства - " + _vm.Devices.ListDevices[in_error].Name + ": адрес канального уровня больше заявленного"; break;
-                    case 0x04: result = "Ошибка настройки устройства - " + _vm.Devices.ListDevices[in_error].Name + ": адрес ASDU больше заявленного"; break;
-                    default: result = "Ошибка настройки устройства - " + _vm.Devices.ListDevices[in_error].Name; break;
+                    // As in group 0x08, in_error is the sub-code and the device is looked up by
+                    // obj_error.
+                    case 0x00: result = "Ошибка настройки устройства - " + _vm.Devices.ListDevices[obj_error].Name; break;
+                    case 0x01: result = "Ошибка настройки устройства - " + _vm.Devices.ListDevices[obj_error].Name + ": количество ТС опроса не равно нулю"; break;
+                    case 0x02: result = "Ошибка настройки устройства - " + _vm.Devices.ListDevices[obj_error].Name + ": ошибка порта"; break;
+                    case 0x03: result = "Ошибка настройки устройства - " + _vm.Devices.ListDevices[obj_error].Name + ": адрес канального уровня больше заявленного"; break;
+                    case 0x04: result = "Ошибка настройки устройства - " + _vm.Devices.ListDevices[obj_error].Name + ": адрес ASDU больше заявленного"; break;
+                    default: result = "Ошибка настройки устройства - " + _vm.Devices.ListDevices[obj_error].Name; break;
                 }
 
                 return result;
