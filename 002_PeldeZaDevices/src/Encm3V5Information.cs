@@ -260,7 +260,7 @@ namespace PeldeZa.Devices
         {
             var encsHardware = (Encm3V5Hardware) hardware;
             //Информация о типе GSM модема устройств Encm3
-            string gsmModem = string.IsNullOrEmpty(encsHardware.GsmBoardVersion) ? "-" : encsHardware.GsmBoardVersion;
+            string gsmModem = string.IsNullOrEmpty(encsHardware?.GsmBoardVersion) ? "-" : encsHardware.GsmBoardVersion;
             return "GSM " + Localization.Modem + " - " + gsmModem;
         }
 

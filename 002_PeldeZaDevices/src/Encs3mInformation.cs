@@ -82,9 +82,9 @@ namespace PeldeZa.Devices
         /// <returns></returns>
         public override string GetAdditionInformation()
         {
-            // Unlike GetAdditionalProperties, this has no null check, so it needs hardware to be
-            // set before it is called.
+            // Before the hardware block is read there is nothing to describe.
             Encs3mHardware encsHardware = (Encs3mHardware) hardware;
+            if (encsHardware == null) return string.Empty;
             //Версия платы, объём памяти
             uint memoryValue = encsHardware.MemorySize/1024;
             string memory = memoryValue > 0 ? memoryValue.ToString() : "?";
