@@ -193,7 +193,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
             for (int i = 8; i < 10; i++)
             {
                 TXR16L788_config rs232Uart = model.uart_roms[i];
-                if (!CheckModelRs232Baudrate(rs232Uart, i - 6))
+                if (!CheckModelRs232Baudrate(rs232Uart, i))
                 {
                     return false;
                 }
