@@ -102,6 +102,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.View
                 string cellStyleString =
                     $"<Style " +
                       $"xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' " +
+                      $"xmlns:res='clr-namespace:{typeof(Localization).Namespace};assembly={typeof(Localization).Assembly.GetName().Name}' " +
                       $"TargetType='{{x:Type DataGridCell}}' BasedOn='{{StaticResource EncsDataGridCellStyle}}'>";
                 cellStyleString +=
                         $"<Setter Property='ContextMenu'>";
