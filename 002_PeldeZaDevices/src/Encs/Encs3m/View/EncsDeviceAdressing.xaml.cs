@@ -88,6 +88,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.View
                 // trigger comes after the Enable triggers.
                 string cellStyle = string.Format(
                     @"<Style xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' " +
+                    @"xmlns:res='clr-namespace:{1};assembly={2}' " +
                     @"TargetType='{{x:Type DataGridCell}}' BasedOn='{{StaticResource EncsDataGridCellStyle}}'>" +
                     @"<Setter Property='Background' Value='LightGray'/>" +
                     @"<Setter Property='BorderBrush' Value='LightGray'/>" +
@@ -136,7 +137,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.View
                     @"</Trigger>" +
 
                     @"</Style.Triggers>" +
-                    @"</Style>", i);
+                    @"</Style>", i, typeof(Localization).Namespace, typeof(Localization).Assembly.GetName().Name);
 
                 // The header shows the channel name and interface name, taken by index from the
                 // grid's DataContext.
