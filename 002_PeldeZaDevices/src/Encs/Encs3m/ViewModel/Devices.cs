@@ -141,6 +141,9 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
                 var reserveDevices = ListReserveDevices.Where((d) => d.ReserveDevice == device).ToList();
                 foreach (Device d in reserveDevices)
                 {
+                    d.num_TC = 0;
+                    d.num_TI = 0;
+                    d.num_TU = 0;
                     ListReserveDevices.Remove(d);
                 }
                 ListDevices.RemoveAt(ind);
@@ -161,8 +164,8 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
         public DelegateCommand RemoveReserveDevice { get; set; }
         private bool CanRemoveCurrentReserveDevice()
         {
-            // The last backup device can't be removed.
-            return ListReserveDevices.Count > 1;
+            // Backup devices are optional, so any of them can be removed.
+            return ListReserveDevices.Count > 0;
         }
         private void RemoveCurrentReserveDevice()
         {
@@ -199,8 +202,8 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
         public DelegateCommand CopyDevice { get; set; }
         private bool CanCopyCurrentDevice()
         {
-            // Unlike adding, this limit counts only main devices, not backup devices.
-            return ListDevices.Count < Encs3mConstants.max_support_device(_encsViewModel.SettingsVersion);
+            // Like adding, this limit counts both main and backup devices.
+            return ListDevices.Count + ListReserveDevices.Count < Encs3mConstants.max_support_device(_encsViewModel.SettingsVersion);
         }
         private void CopyCurrentDevice()
         {

@@ -121,6 +121,9 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
                 List<EncsDevice> reserve_device = ListReserveDevices.Where(d=>d.ReserveDevice==device).ToList();
                 foreach(var reserve in reserve_device)
                 {
+                    reserve.num_TC = 0;
+                    reserve.num_TI = 0;
+                    reserve.num_TU = 0;
                     ListReserveDevices.Remove(reserve);
                 }
                 ListDevices.RemoveAt(index);
