@@ -380,13 +380,13 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
 
                 ushort max = 0;
 
-                // Sums every device's count, this one included after its assignment; the sum is
-                // ushort and wraps on overflow.
-                _viewModel.Devices.ListDevices.ForEach((d) => max += d.num_TC);
-                max = (ushort)(4096 - max);
+                // Sums the counts of the other devices; the sum is ushort and wraps on overflow.
+                _viewModel.Devices.ListDevices.ForEach((d) => { if (d != this) max += d.num_TC; });
+                max = (ushort)(max < 4096 ? 4096 - max : 0);
 
                 // Values up to 4096 are kept as given and only larger ones are replaced by the
-                // remaining budget, so the total over all devices is not bounded here.
+                // remaining budget (0 once the others use it up), so the total over all devices
+                // is not bounded here.
                 if (_numTC > 4096) _numTC = max;
 
                 // Adds or removes address rows so this device owns exactly _numTC Ts rows.
@@ -425,9 +425,9 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
 
                 ushort max = 0;
 
-                _viewModel.Devices.ListDevices.ForEach((d) => max += d.num_TI);
+                _viewModel.Devices.ListDevices.ForEach((d) => { if (d != this) max += d.num_TI; });
 
-                max = (ushort)(8192 - max);
+                max = (ushort)(max < 8192 ? 8192 - max : 0);
 
                 // Same rule as num_TC with a budget of 8192.
                 if (_numTI > 8192) _numTI = max;
@@ -467,9 +467,9 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
 
                 ushort max = 0;
 
-                _viewModel.Devices.ListDevices.ForEach((d) => max += d.num_TU);
+                _viewModel.Devices.ListDevices.ForEach((d) => { if (d != this) max += d.num_TU; });
 
-                max = (ushort)(256 - max);
+                max = (ushort)(max < 256 ? 256 - max : 0);
 
                 // Same rule as num_TC with a budget of 256.
                 if (_numTU > 256) _numTU = max;

@@ -347,11 +347,11 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
             {
                 _numTC = value;
                 ushort max = 0;
-                _parentViewModel.Devices.ListDevices.ForEach((d) => { max += d.num_TC; });
-                max = (ushort)(4096 - max);
+                _parentViewModel.Devices.ListDevices.ForEach((d) => { if (d != this) max += d.num_TC; });
+                max = (ushort)(max < 4096 ? 4096 - max : 0);
                 // Values up to 4096 are kept as given. A larger value is replaced by 4096 minus
-                // the sum of num_TC over ListDevices, taken after _numTC already holds the new
-                // value.
+                // the sum of num_TC over the other devices in ListDevices, or 0 if that sum
+                // reaches 4096.
                 if (_numTC > 4096)
                     _numTC = max;
                 // Brings the number of this device's Ts entries in the channel table to the new
@@ -377,8 +377,8 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
             {
                 _numTI = value;
                 ushort max = 0;
-                _parentViewModel.Devices.ListDevices.ForEach((d) => { max += d.num_TI; });
-                max = (ushort)(8192 - max);
+                _parentViewModel.Devices.ListDevices.ForEach((d) => { if (d != this) max += d.num_TI; });
+                max = (ushort)(max < 8192 ? 8192 - max : 0);
                 // Same rule as num_TC, with a limit of 8192 and Ti entries.
                 if (_numTI > 8192)
                     _numTI = max;
@@ -403,8 +403,8 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
             {
                 _numTU = value;
                 ushort max = 0;
-                _parentViewModel.Devices.ListDevices.ForEach((d) => { max += d.num_TU; });
-                max = (ushort)(256 - max);
+                _parentViewModel.Devices.ListDevices.ForEach((d) => { if (d != this) max += d.num_TU; });
+                max = (ushort)(max < 256 ? 256 - max : 0);
                 // Same rule as num_TC, with a limit of 256 and Tu entries.
                 if (_numTU > 256)
                     _numTU = max;
@@ -478,7 +478,8 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
 
                 // Entries of every type except Ts, Ti and AnalogIn come first. For Ti, all Ts
                 // entries are skipped as well; for AnalogIn, both Ts and Ti entries are.
-                index += _parentViewModel.ChannelsAdressing.ParametersAdressing.Where((c) => c.ParameterType != EncsParameterType.Ts &&
+                index += _parentViewModel.ChannelsAdressing.ParametersAdressing.Where((c) => c.ParameterType != type &&
+                                                                                             c.ParameterType != EncsParameterType.Ts &&
                                                                                              c.ParameterType != EncsParameterType.Ti &&
                                                                                              c.ParameterType != EncsParameterType.AnalogIn).ToList().Count;
                 if(type==EncsParameterType.Ti)
@@ -519,7 +520,8 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
                 ////////////////////////////////////////////////////////////////////////////////
                 //index - обозначает индекс первого устройства, которое этот прибор может удалить
                 int index = 0;
-                index += _parentViewModel.ChannelsAdressing.ParametersAdressing.Where((c) => c.ParameterType != EncsParameterType.Ts &&
+                index += _parentViewModel.ChannelsAdressing.ParametersAdressing.Where((c) => c.ParameterType != type &&
+                                                                                             c.ParameterType != EncsParameterType.Ts &&
                                                                                              c.ParameterType != EncsParameterType.Ti &&
                                                                                              c.ParameterType != EncsParameterType.AnalogIn).ToList().Count;
                 if (type == EncsParameterType.Ti)
