@@ -140,8 +140,8 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
         public DelegateCommand RemoveReserveDevice { get; set; }
         bool CanRemoveCurrentReserveDevice()
         {
-            // The remove command is disabled once only one reserve device is left.
-            if (ListReserveDevices.Count <= 1) return false;
+            // The remove command is disabled once no reserve device is left.
+            if (ListReserveDevices.Count <= 0) return false;
             return true;
         }
         void RemoveCurrentReserveDevice()
@@ -167,8 +167,8 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
         public DelegateCommand CopyDevice { get; set; }
         bool CanCopyCurrentDevice()
         {
-            // Only main devices count against the limit here.
-            if (ListDevices.Count >= Encs3mConstants.max_support_device(_encsViewModel.Version)) return false;
+            // Main and reserve devices together count against the limit here.
+            if (ListDevices.Count + ListReserveDevices.Count >= Encs3mConstants.max_support_device(_encsViewModel.Version)) return false;
             return true;
         }
         void CopyCurrentDevice()
