@@ -168,7 +168,7 @@ namespace PeldeZa.Devices.Enmu {
         public virtual void VModelToModelAvrTu(Model.AvrTelecontrolOutput TU_avr, TuAvr tuAvr)
         {
             if (tuAvr.DeviceRef != null && tuAvr.Tu != null)
-                TU_avr.TU_out_adr = (Byte)(tuAvr.Tu.ParentDevice.Parameters.IndexOf(tuAvr.Tu) < 0 ? 0 : tuAvr.Tu.AddressesRtu[0]);
+                TU_avr.TU_out_adr = (UInt16)(tuAvr.Tu.ParentDevice.Parameters.IndexOf(tuAvr.Tu) < 0 ? 0 : tuAvr.Tu.AddressesRtu[0]);
             else
                 TU_avr.TU_out_adr = 0;
             // A type not in TypeList is stored as command 0.

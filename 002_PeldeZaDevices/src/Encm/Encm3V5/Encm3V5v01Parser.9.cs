@@ -67,9 +67,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         public virtual void VModelToModelAvrTu(TTU_avr TU_avr, TuAvr tuAvr)
         {
             // The output address is 0 when no device or TU is chosen, or when the TU no longer
-            // belongs to its parent's parameter list. Otherwise it is the first RTU address
-            // truncated to a byte.
-            TU_avr.TU_out_adr = (byte)(tuAvr.DeviceRef == null ? 0 : tuAvr.Tu == null ? 0 : tuAvr.Tu.ParentDevice.Parameters.IndexOf(tuAvr.Tu) < 0 ? 0 : tuAvr.Tu.AddressesRtu[0]);
+            // belongs to its parent's parameter list. Otherwise it is the first RTU address.
+            TU_avr.TU_out_adr = (ushort)(tuAvr.DeviceRef == null ? 0 : tuAvr.Tu == null ? 0 : tuAvr.Tu.ParentDevice.Parameters.IndexOf(tuAvr.Tu) < 0 ? 0 : tuAvr.Tu.AddressesRtu[0]);
             // The command code is the position of the selected type in TypeList, with 0 when the
             // type is not in the list.
             TU_avr.command = (byte)(tuAvr.TypeList.IndexOf(tuAvr.Type) < 0 ? 0 : tuAvr.TypeList.IndexOf(tuAvr.Type));

@@ -697,9 +697,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         public virtual void VModelToModelAvrTu(AvrTuSettings TU_avr, TuAvr tuAvr)
         {
             // The address is taken only when the TU is still in its parent's parameter list;
-            // otherwise it is 0. It passes through a byte, so only the low 8 bits survive. For
-            // example, 300 is stored as 44.
-            TU_avr.TU_out_adr = (ushort)((tuAvr.DeviceRef == null || tuAvr.Tu == null) ? 0 : (byte)(tuAvr.Tu.ParentDevice.Parameters.IndexOf(tuAvr.Tu) >= 0 ? tuAvr.Tu.AddressesRtu[0] : 0));
+            // otherwise it is 0.
+            TU_avr.TU_out_adr = (ushort)((tuAvr.DeviceRef == null || tuAvr.Tu == null) ? 0 : (ushort)(tuAvr.Tu.ParentDevice.Parameters.IndexOf(tuAvr.Tu) >= 0 ? tuAvr.Tu.AddressesRtu[0] : 0));
             TU_avr.command = (byte)(tuAvr.TypeList.IndexOf(tuAvr.Type) < 0 ? 0 : tuAvr.TypeList.IndexOf(tuAvr.Type));
             var ind = tuAvr.StateList.IndexOf(tuAvr.State);
             if (TU_avr.command == 0)
