@@ -37,9 +37,9 @@ namespace PeldeZa.Devices.Enmu
                     var tuReserv = ListTu.Where(t => t.adress_TU == parameter.Address).ToList();
                     if (tuReserv.Count > 0)
                     {
-                        List<ParameterAddress> a = Parameters.Where(p => p.Address == parameter.Address).ToList();
-                        // IndexOf compares against ParameterAddress items; a result of -1 falls
-                        // back to the first match.
+                        List<ParameterAddressTu> a = Parameters.OfType<ParameterAddressTuDouble>().Select(p => p.ListTu[tu_seq]).Where(p => p.Address == parameter.Address).ToList();
+                        // The list holds the same command (tu_seq) of each double parameter; a
+                        // result of -1 falls back to the first match.
                         int index = a.IndexOf(parameter);
                         if (tuReserv.Count > index)
                             return tuReserv[index < 0 ? 0 : index];

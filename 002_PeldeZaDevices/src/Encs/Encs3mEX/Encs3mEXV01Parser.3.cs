@@ -163,7 +163,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 // Если мы нашли номер TУ в указанном диапазоне, мы возвращаем первый найденный TУ
                 if (filter.Count > 0)
                 {
-                    List<ParameterAddress> filter_parameter = Parameters.Where(p => p.Address == parameter.Address).ToList();
+                    List<ParameterAddressTu> filter_parameter = Parameters.Select(p => ((ParameterAddressTuDouble)p).ListTu[tu_seq]).Where(p => p.Address == parameter.Address).ToList();
                     int index = filter_parameter.IndexOf(parameter);
 
                     if (filter.Count > index)

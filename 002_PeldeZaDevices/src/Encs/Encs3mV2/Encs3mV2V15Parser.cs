@@ -63,7 +63,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                     if (tu.Count > 0)
                     {
                         var list =
-                            Parameters.Where(p => p.Address == parameter.Address).ToList();
+                            Parameters.OfType<ParameterAddressTuDouble>().Select(p => p.ListTu[tu_seq]).Where(p => p.Address == parameter.Address).ToList();
                         var idx =
                             list.IndexOf(parameter);
                         // The reserve-table search picks the record by the parameter's position
