@@ -205,9 +205,9 @@ namespace PeldeZa.Devices.Enmu
             {
                 if (Convert.ToBoolean((Parameters >> o) & 1))
                 {
-                    // Bits are visited in order, so a single AddDO call makes room for one missing
-                    // position; the list is rebuilt afterwards to pick up the added object.
-                    if (o >= NodesVM.Count)
+                    // Earlier bits may be clear, so data objects are added until position o
+                    // exists; the list is rebuilt after each one to pick up the added object.
+                    while (o >= NodesVM.Count)
                     {
                         lnVM.AddDO(attrName);
                         NodesVM = lnVM.Nodes.Select(n => (ESC.Iec61850DataObject)n).Where(n => n.BaseName == attrName).ToList();

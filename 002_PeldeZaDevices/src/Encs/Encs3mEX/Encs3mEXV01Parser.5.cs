@@ -251,10 +251,10 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             {
                 if (System.Convert.ToBoolean((Parameters >> i) & 0x01))
                 {
-                    // Each time bit i is set past the end of the current list, one data object is
-                    // added and the list is re-queried; this keeps nodesVM[i] valid without
-                    // assuming the earlier bits were set.
-                    if (i >= nodesVM.Count)
+                    // Each time bit i is set past the end of the current list, data objects are
+                    // added and the list is re-queried until it reaches i; this keeps nodesVM[i]
+                    // valid without assuming the earlier bits were set.
+                    while (i >= nodesVM.Count)
                     {
                         lnVM.AddDO(attrName);
                         nodesVM = lnVM.Nodes.Select(n => (Iec61850DataObject)n).Where(n => n.BaseName == attrName).ToList();

@@ -125,10 +125,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             {
                 if (Convert.ToBoolean((Parameters >> i) & 0x1))
                 {
-                    // A set bit past the shown objects adds one data object. The list is then
-                    // rebuilt so that index i resolves. If AddDO does not add a matching object,
-                    // NodesVM[i] is still out of range.
-                    if (i >= NodesVM.Count)
+                    // A set bit past the shown objects adds data objects until index i exists,
+                    // rebuilding the list after each one, since earlier bits may be clear.
+                    while (i >= NodesVM.Count)
                     {
                        lnVM.AddDO(attrName);
                        NodesVM = lnVM.Nodes.Select(n => (Iec61850DataObject)n).Where(n => n.BaseName == attrName).ToList();
