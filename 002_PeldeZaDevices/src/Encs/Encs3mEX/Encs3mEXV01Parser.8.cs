@@ -416,6 +416,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             VModelToModelDeviceStartAdrTs(heading_device, device, mainDevice);
             VModelToModelDeviceStartAdrTsOprosa(heading_device, device, mainDevice);
             VModelToModelDeviceStartAdrTi(heading_device, device, mainDevice);
+            VModelToModelDeviceStartAdrTu(heading_device, device, mainDevice);
         }
         #endregion
     }
