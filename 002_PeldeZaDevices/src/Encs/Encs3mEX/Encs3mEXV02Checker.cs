@@ -20,7 +20,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             int lastIndex = Encs3mEXConstants.port_number(_viewModel.SettingsVersion)
                 + Encs3mEXConstants.Num_Ethernet(_viewModel.SettingsVersion)
                 + Encs3mEXConstants.Num_Ethernet(_viewModel.SettingsVersion) + 1;
-            if (device.Port.Index > lastIndex)
+            if (device.Port.Index >= lastIndex)
             {
                 CheckResult = GetErrorMessage(device.Name, DevicePortError
                     , (device.Port == null ? 0 : device.Port.Index).ToString()
@@ -37,7 +37,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             int lastIndex = Encs3mEXConstants.port_number(_viewModel.SettingsVersion)
                 + Encs3mEXConstants.Num_Ethernet(_viewModel.SettingsVersion)
                 + Encs3mEXConstants.Num_Ethernet(_viewModel.SettingsVersion) + 1;
-            if (device.Port.Index > lastIndex)
+            if (device.Port.Index >= lastIndex)
             {
                 CheckResult = GetErrorMessage(device.Name, DevicePortError
                     , (device.Port == null ? 0 : device.Port.Index).ToString()
