@@ -26,7 +26,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // lastIndex 13, so the limit shown is 12.
             int lastIndex = Encs3mEXConstants.DeviceTcpPortStartIndex(_viewModel.SettingsVersion)
                 + Encs3mEXConstants.Num_Ethernet(_viewModel.SettingsVersion) + 1;
-            if (device.Port.Index > lastIndex)
+            if (device.Port.Index >= lastIndex)
             {
                 CheckResult = GetErrorMessage(device.Name, DevicePortError
                     , (device.Port == null ? 0 : device.Port.Index).ToString()
