@@ -858,8 +858,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             // to the total in the order TS, double TS, TI. Later groups are cut first.
             ushort index = 0;
             var Tsrequests = device.RequestList.Where(x => x.Type == SpaBusRequestTypeEnum.Ts).ToList();
-            // The stored count is the full number of requests of this type, even when some of them
-            // fall past the 64 limit.
+            // Each stored count is set again after its loop to the number actually written.
             heading_device.SpaBusDevice.num_Zaprosov_TC = (byte)Tsrequests.Count();
             heading_device.SpaBusDevice.TsRequests = new List<TASDU_SPAbus_zapros>();
             foreach (var request in Tsrequests)
@@ -870,6 +869,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 }
                 index++;
             }
+            heading_device.SpaBusDevice.num_Zaprosov_TC = (byte)heading_device.SpaBusDevice.TsRequests.Count;
 
             var TsDoublerequests = device.RequestList.Where(x => x.Type == SpaBusRequestTypeEnum.DoubleTs).ToList();
             heading_device.SpaBusDevice.num_Zaprosov_2TC = (byte)TsDoublerequests.Count();
@@ -882,6 +882,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 }
                 index++;
             }
+            heading_device.SpaBusDevice.num_Zaprosov_2TC = (byte)heading_device.SpaBusDevice.DoubleTsRequests.Count;
 
             var Tirequests = device.RequestList.Where(x => x.Type == SpaBusRequestTypeEnum.Ti).ToList();
             heading_device.SpaBusDevice.num_Zaprosov_TI = (byte)Tirequests.Count();
@@ -894,6 +895,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 }
                 index++;
             }
+            heading_device.SpaBusDevice.num_Zaprosov_TI = (byte)heading_device.SpaBusDevice.TiRequests.Count;
         }
         #endregion
         public virtual void VModelToModelDeviceBmrz(Theading_device heading_device, BmrzDevice device)

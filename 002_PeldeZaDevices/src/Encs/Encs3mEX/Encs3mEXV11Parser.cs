@@ -155,7 +155,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
             var tsRequestList =
                 device.RequestList.Where(x => x.Type == SpaBusRequestTypeEnum.Ts).ToList();
-            // The byte cast wraps above 255, for example 300 becomes 44.
+            // The stored count is set again after the loop to the number actually written.
             heading_device.SpaBusDevice.num_Zaprosov_TC = (byte)tsRequestList.Count();
             heading_device.SpaBusDevice.TsRequests = new List<TASDU_SPAbus_zapros>();
             foreach (var request in tsRequestList)
@@ -173,6 +173,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 reqCount++;
             }
 
+            heading_device.SpaBusDevice.num_Zaprosov_TC = (byte)heading_device.SpaBusDevice.TsRequests.Count;
+
             var ts2RequestList =
                 device.RequestList.Where(x => x.Type == SpaBusRequestTypeEnum.DoubleTs).ToList();
             heading_device.SpaBusDevice.num_Zaprosov_2TC = (byte)ts2RequestList.Count();
@@ -186,6 +188,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 reqCount++;
             }
 
+            heading_device.SpaBusDevice.num_Zaprosov_2TC = (byte)heading_device.SpaBusDevice.DoubleTsRequests.Count;
+
             var tiRequestList =
                 device.RequestList.Where(x => x.Type == SpaBusRequestTypeEnum.Ti).ToList();
             heading_device.SpaBusDevice.num_Zaprosov_TI = (byte)tiRequestList.Count();
@@ -198,6 +202,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 }
                 reqCount++;
             }
+            heading_device.SpaBusDevice.num_Zaprosov_TI = (byte)heading_device.SpaBusDevice.TiRequests.Count;
         }
         /// <summary>
         /// Every device type is dispatched here, without calling the base, so a new type must be

@@ -493,8 +493,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             // the load side reads them back.
             var SpaBusTsQueryList = device.RequestList.Where(x => x.Type == SpaBusRequestTypeEnum.Ts).ToList();
 
-            // The stored count is the full list size cut to a byte, not the number actually
-            // written.
+            // The stored count is set again after the loop to the number actually written.
             heading_device.SpaBusDevice.num_Zaprosov_TC = (byte)SpaBusTsQueryList.Count();
 
             heading_device.SpaBusDevice.TsRequests = new List<TASDU_SPAbus_zapros>();
@@ -510,6 +509,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
                 n++;
             }
+
+            heading_device.SpaBusDevice.num_Zaprosov_TC = (byte)heading_device.SpaBusDevice.TsRequests.Count;
 
             #endregion
 
@@ -531,6 +532,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                 n++;
             }
 
+            heading_device.SpaBusDevice.num_Zaprosov_2TC = (byte)heading_device.SpaBusDevice.DoubleTsRequests.Count;
+
             #endregion
 
             #region Сериализуем запросы TI
@@ -550,6 +553,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
                 n++;
             }
+
+            heading_device.SpaBusDevice.num_Zaprosov_TI = (byte)heading_device.SpaBusDevice.TiRequests.Count;
 
             #endregion
 
