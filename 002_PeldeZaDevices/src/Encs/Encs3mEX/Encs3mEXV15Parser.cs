@@ -413,8 +413,8 @@ public class Encs3mEXV15Parser : Encs3mEXV14Parser
     {
         TDnp3_address_pool pool = new TDnp3_address_pool();
         pool.num = request.ParametersCount;
-        // If Group is null, casting the null to byte throws InvalidOperationException.
-        pool.group = (byte) request.Group?.Index;
+        // If Group is null, the group keeps the default value of a new pool.
+        if (request.Group != null) pool.group = (byte) request.Group.Index;
         pool.variation = request.Variation;
         pool.starting_address = request.StartAddress;
         return pool;
