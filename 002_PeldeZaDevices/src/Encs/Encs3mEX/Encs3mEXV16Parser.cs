@@ -216,7 +216,10 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         public virtual void VModelToModelVirtualUart(TVirtual_Uart_IP uart, VirtualPort virtualPort)
         {
             uart.enable_uart = Convert.ToByte(virtualPort.Enable);
-            uart.Select_port = (byte)virtualPort.EthPort.Index;
+            if (virtualPort.EthPort != null)
+            {
+                uart.Select_port = (byte)virtualPort.EthPort.Index;
+            }
             uart.active_socket = (byte)virtualPort.SocketState;
             uart.IP = new IpAddress2();
             uart.IP.IPstring = virtualPort.IP.IPstring;
