@@ -376,7 +376,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 			List<TIec61850ModelCDC_Node> specificParameters = ln.Nodes.Where(x => x.Index == 0).ToList();
 			for (int cdcIndex = 0; cdcIndex < specificParameters.Count; cdcIndex++)
 			{
-				if (Convert.ToBoolean((parametersIndex[cdcIndex/32] >> cdcIndex) & 1))
+				if (Convert.ToBoolean((parametersIndex[cdcIndex/32] >> cdcIndex) & 1) &&
+				    (specificParameters[cdcIndex].Type == TIec61850ModelCDC_NodeTypeEnum.DO))
 				{
 					UnPackIec61850ModelHeap_LnNode_ParameterSpesific(ref heapIndex, ln, specificParameters[cdcIndex]);
 					UnPackIec61850ModelHeap_Node_Parameters(ref heapIndex, specificParameters[cdcIndex]);
@@ -397,7 +398,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
 			for (int cdcIndex = 0; cdcIndex < ln.Common.Nodes.Count; cdcIndex++)
 			{
-				if (Convert.ToBoolean((parametersIndex[cdcIndex/32] >> cdcIndex) & 1))
+				if (Convert.ToBoolean((parametersIndex[cdcIndex/32] >> cdcIndex) & 1) &&
+				    (ln.Common.Nodes[cdcIndex].Type == TIec61850ModelCDC_NodeTypeEnum.DO))
 				{
 					UnPackIec61850ModelHeap_Node_Parameters(ref heapIndex, ln.Common.Nodes[cdcIndex]);
 				}
@@ -414,8 +416,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		{
 			if (ln.LN_Type != (byte)ViewModel.Iec61850.LogicalNodeType.LPHD && ln.Common != null)
 			{
-				// Common.ParametersList is appended to and not cleared, unlike ln.ParametersList
-				// below, so reading the same LN twice leaves the old entries in front.
+				// Common.ParametersList is cleared before it is filled, like ln.ParametersList
+				// below.
+				ln.Common.ParametersList.Clear();
 				ln.Common.ParametersList.AddRange(UnPackIec61850ModelHeap_LnNode_ParametersCommon(ref heapIndex, ln));
 			}
 
@@ -1022,8 +1025,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 			List<TIec61850ModelCDC_Node> specificParameters = ln.Nodes.Where(x => x.Index == 0).ToList();
 			for (int cdcIndex = 0; cdcIndex < specificParameters.Count; cdcIndex++)
 			{
-				// Unlike the read side, only Container nodes are written here. A selected
-				// non-container node is not written, but it is still read back.
+				// Only DO nodes are written here. A selected node of another type is not
+				// written, and the read side skips it the same way.
 				if ((Convert.ToBoolean((ln.ParametersList[cdcIndex/32] >> cdcIndex) & 1) == true) &&
 				    (specificParameters[cdcIndex].Type == TIec61850ModelCDC_NodeTypeEnum.DO))
 				{
