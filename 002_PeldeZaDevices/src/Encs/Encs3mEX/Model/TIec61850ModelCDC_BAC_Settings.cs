@@ -90,7 +90,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             {
                 Name = "mxVal"
             };
-            // q, t, tOpOk, subQ and operTimeout are created with only a Name and no DataType. They
+            // q, t, tOpOk and subQ are created with only a Name and no DataType. They
             // keep whatever DataType the NodeDA type gives by default.
             q = new TIec61850ModelCDC_NodeDA()
             {
@@ -193,10 +193,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                 Name = "stepSize",
                 DataType = TIec61850ModelCDC_DataTypeEnum.INT32U
             };
-            // Unlike the ENC settings, operTimeout gets no DataType here.
+            // As in the ENC settings, operTimeout is INT32U.
             operTimeout = new TIec61850ModelCDC_NodeDA()
             {
-                Name = "operTimeout"
+                Name = "operTimeout",
+                DataType = TIec61850ModelCDC_DataTypeEnum.INT32U
             };
             d = new TIec61850ModelCDC_NodeDA()
             {

@@ -146,7 +146,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                 Name = "sboClass",
                 DataType = TIec61850ModelCDC_DataTypeEnum.ENUMERATED
             };
-            // operTimeout is INT32U here, while in the BAC settings it has no type.
+            // operTimeout is INT32U here, as in the BAC settings.
             operTimeout = new TIec61850ModelCDC_NodeDA()
             {
                 Name = "operTimeout",
