@@ -47,9 +47,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model {
       t = new TIec61850ModelCDC_NodeDA { Name = "t" };
       // numPts and maxPts are typed INT16U, so they hold values from 0 to 65535.
       numPts = new TIec61850ModelCDC_NodeDA { Name = "numPts", DataType = TIec61850ModelCDC_DataTypeEnum.INT16U };
-      hstRangeC = new TIec61850ModelCDC_NodeDO { Name = "stVal" };
+      hstRangeC = new TIec61850ModelCDC_NodeDO { Name = "hstRangeC" };
       for (int i = 0; i < 1; i++)
-        hstVal.Nodes.Add(new TIec61850ModelCDC_Cell_Settings(model) { Name = string.Format("[{0}]", i) });
+        hstRangeC.Nodes.Add(new TIec61850ModelCDC_Cell_Settings(model) { Name = string.Format("[{0}]", i) });
       // The three unit nodes are separate instances built from the same model. They differ only by
       // the Name set here.
       xUnits = new TIec61850ModelCDC_Unit_Settings(model) { Name = "xUnits" };

@@ -54,10 +54,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             t = new TIec61850ModelCDC_NodeDA { Name = "t" };
             numPts = new TIec61850ModelCDC_NodeDA { Name = "numPts", DataType = TIec61850ModelCDC_DataTypeEnum.INT16U };
 
-            hstRangeC = new TIec61850ModelCDC_NodeDO { Name = "stVal" };
+            hstRangeC = new TIec61850ModelCDC_NodeDO { Name = "hstRangeC" };
             for (int i = 0; i < 1; i++)
             {
-                hstVal.Nodes.Add(new TIec61850ModelCDC_Cell_Settings(model) { Name = string.Format(@"[{0}]", i) });
+                hstRangeC.Nodes.Add(new TIec61850ModelCDC_Cell_Settings(model) { Name = string.Format(@"[{0}]", i) });
             }
 
             // The three unit nodes are built from the model, unlike the plain attributes below,
