@@ -76,13 +76,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.View
             }
         }
 
-        /// <summary>
-        /// Unlike the other setters, this one does not filter by panel type, so it writes to every
-        /// selected group, whatever its type.
-        /// </summary>
         private void TiiTypeComboBoxChanged()
         {
-            foreach (var item in SelectedItems)
+            foreach (var item in SelectedItems.Where(g => g.GroupType.EnumIndex == (int)_type))
             {
                 item.TiiType = (EnumDescriptor)TiiTypeComboBox.SelectedItem;
             }

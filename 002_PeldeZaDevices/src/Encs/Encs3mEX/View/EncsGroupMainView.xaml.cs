@@ -96,11 +96,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
 
         /// <summary>
         /// The editors are bound OneWay and show only the first matching group. Each handler writes
-        /// the control's current value to every group in the grid selection.
+        /// the control's current value to every group of this view's type in the grid selection.
         /// </summary>
         private void TiiTypeComboBoxChanged()
         {
-            foreach (var group in SelectedItems)
+            foreach (var group in SelectedItems.Where(g => g.GroupType.EnumIndex == (int) _type))
             {
                 group.TiiType = (EnumDescriptor) TiiTypeComboBox.SelectedItem;
             }

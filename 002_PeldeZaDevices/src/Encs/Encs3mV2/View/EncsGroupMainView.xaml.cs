@@ -107,9 +107,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.View
 
     private void TiiTypeComboBoxChanged()
     {
-      foreach (EncsGroup group in SelectedItems)
+      foreach (EncsGroup group in SelectedItems.Where(g => g.GroupType.EnumIndex == (int) _type))
       {
-        // Unlike the other handlers, this applies to every selected group, whatever its type.
         group.TiiType = (EnumDescriptor) TiiTypeComboBox.SelectedItem;
       }
     }
