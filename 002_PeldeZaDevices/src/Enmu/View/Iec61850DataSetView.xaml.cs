@@ -53,12 +53,15 @@ namespace PeldeZa.Devices.Enmu.View
             {
                 e.Handled = true;
                 // Re-add the rows that were selected before the click, so the whole group is
-                // dragged.
-                foreach (var item in _selected)
+                // dragged, when the pressed row was among them.
+                if (_selected.Contains(row.DataContext as DataSetParameter))
                 {
-                    if (!dataGrid.SelectedItems.Contains(item))
-                    { 
-                        dataGrid.SelectedItems.Add(item);
+                    foreach (var item in _selected)
+                    {
+                        if (!dataGrid.SelectedItems.Contains(item))
+                        { 
+                            dataGrid.SelectedItems.Add(item);
+                        }
                     }
                 }
                 var data = new DataObject();

@@ -102,12 +102,15 @@ namespace PeldeZa.Devices.Encm.Encm3V5.View
             // selection.
             e.Handled = true;
 
-            // add mising parameters to use all datagrid
-            foreach (var selectedItem in this._selected)
+            // add mising parameters to use all datagrid, when the pressed row was among them
+            if (this._selected.Contains(dataGridRow.DataContext as DataSetParameter))
             {
-                if (!dataGrid.SelectedItems.Contains(selectedItem))
+                foreach (var selectedItem in this._selected)
                 {
-                    dataGrid.SelectedItems.Add(selectedItem);
+                    if (!dataGrid.SelectedItems.Contains(selectedItem))
+                    {
+                        dataGrid.SelectedItems.Add(selectedItem);
+                    }
                 }
             }
 

@@ -69,10 +69,12 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
 
                     e.Handled = true;
                     // Re-adds rows the click deselected so the drag carries the whole earlier
-                    // selection.
-                    foreach (DataSetParameter kv in _selected) {
-                        if (!datagrid.SelectedItems.Contains(kv))
-                            datagrid.SelectedItems.Add(kv);
+                    // selection, when the pressed row was part of it.
+                    if (_selected.Contains(row.DataContext as DataSetParameter)) {
+                        foreach (DataSetParameter kv in _selected) {
+                            if (!datagrid.SelectedItems.Contains(kv))
+                                datagrid.SelectedItems.Add(kv);
+                        }
                     }
 
                     var data = new DataObject();

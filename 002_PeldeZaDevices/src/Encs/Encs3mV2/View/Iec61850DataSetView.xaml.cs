@@ -64,13 +64,16 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.View
                 if (dataGrid.SelectedItems.Contains(row.DataContext))
                 {
                     // Marking the event handled and restoring the snapshot puts back rows the
-                    // click deselected before the drag begins.
+                    // click deselected before the drag begins, when the pressed row was among them.
                     e.Handled = true;
-                    foreach (var item in _selected)
+                    if (_selected.Contains(row.DataContext as DataSetParameter))
                     {
-                        if(!dataGrid.SelectedItems.Contains(item))
+                        foreach (var item in _selected)
                         {
-                            dataGrid.SelectedItems.Add(item);
+                            if(!dataGrid.SelectedItems.Contains(item))
+                            {
+                                dataGrid.SelectedItems.Add(item);
+                            }
                         }
                     }
                     var dataObject = new DataObject();
