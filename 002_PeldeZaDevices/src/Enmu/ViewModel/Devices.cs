@@ -134,11 +134,12 @@ namespace PeldeZa.Devices.Enmu.ViewModel
 
             // Cleared before the prompt so that a cancelled prompt leaves nothing to restore.
             _removeDevices = null;
+            _restoreRemovedCounts = null;
             var result = System.Windows.Forms.MessageBox.Show(String.Format(Localization.RemoveIedsConfirmation), String.Format(Localization.Warning), System.Windows.Forms.MessageBoxButtons.OKCancel);
             if (result != System.Windows.Forms.DialogResult.OK) return;
 
             _removeDevices = SortSelectDevice(_devices.Cast<Device>().ToList());
-            foreach (var device in _removeDevices)
+            foreach (var device in _removeDevices.ToList())
             {
                 // A negative index ends the whole loop, so later selected devices stay and the
                 // refresh below is skipped.
@@ -146,6 +147,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
                 var _reserveDevicesForRemove = ListReserveDevices.Where(d => { return (d.ReserveDevice == device); }).ToList();
                 foreach (var d in _reserveDevicesForRemove)
                     ListReserveDevices.Remove(d);
+                _removeDevices.AddRange(_reserveDevicesForRemove);
 
                 ListDevices.Remove(device);
             }
@@ -189,6 +191,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             if (_devices == null) return;
 
             _removeDevices = null;
+            _restoreRemovedCounts = null;
             var result = System.Windows.Forms.MessageBox.Show(String.Format(Localization.RemoveIedsConfirmation), String.Format(Localization.Warning), System.Windows.Forms.MessageBoxButtons.OKCancel);
             if (result != System.Windows.Forms.DialogResult.OK) return;
 
@@ -197,6 +200,11 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             {
                 var index = ListReserveDevices.IndexOf(device);
                 if (index < 0) return;
+
+                var numTs = device.NumTs;
+                var numTi = device.NumTi;
+                var numTu = device.NumTu;
+                _restoreRemovedCounts += () => { device.NumTs = numTs; device.NumTi = numTi; device.NumTu = numTu; };
 
                 device.NumTs = 0;
                 device.NumTi = 0;
@@ -216,18 +224,30 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             return (_removeDevices?.Count >= 0) ? true : false;
         }
         /// <summary>
-        /// Restores the removed devices to the end of the main list until the device limit is
-        /// reached. Their reserve units are not restored.
+        /// Restores the removed devices, with their signal counts, to the end of their list (main
+        /// or reserve) until the main list reaches the device limit.
         /// </summary>
         private void CancelRemoveDevicesCommandFunction()
         {
+            _restoreRemovedCounts?.Invoke();
+            _restoreRemovedCounts = null;
             foreach (var device in _removeDevices)
             {
                 if (ListDevices.Count >= EnmuConstants.max_support_device(_viewModel.SettingsVersion)) break;
-                ListDevices.Add(device);
+                if (device.IsReserving)
+                    ListReserveDevices.Add(device);
+                else
+                    ListDevices.Add(device);
                 device.UpdateName();
             }
             _removeDevices = null;
+
+            foreach (var dev in ListDevices)
+                dev.RefreshName();
+            UpdateParametersAdressing();
+            UpdateChannelSettings();
+            UpdateIec61850Settings();
+            UpdateDeviceContextMenu();
         }
 
         List<Device> _copyDevices;
@@ -247,6 +267,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
         }
 
         List<Device> _removeDevices;
+        Action _restoreRemovedCounts;
         public DelegateCommand PasteDevicesCommand { get; set; }
         /// <summary>
         /// Splits "Name(3)" into "Name" and 3. If the text in the last parentheses is not a number,

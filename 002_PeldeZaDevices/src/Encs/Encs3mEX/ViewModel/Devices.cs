@@ -24,6 +24,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         private ObservableCollection<Device> _listReserveDevices;
         private List<Device> _copyDevices;
         private List<Device> _removeDevices;
+        private Action _restoreRemovedCounts;
 
         #endregion
 
@@ -130,6 +131,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             // Cleared before the prompt, so a cancelled prompt leaves nothing behind for the undo
             // command.
             _removeDevices = null;
+            _restoreRemovedCounts = null;
 
             var result = MessageBox.Show(string.Format(Localization.RemoveIedsConfirmation),
                 string.Format(Localization.Warning), MessageBoxButtons.OKCancel);
@@ -140,7 +142,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             // from the list order.
             _removeDevices = SortSelectDevice(devices.Cast<Device>().ToList());
 
-            foreach (var device in _removeDevices)
+            foreach (var device in _removeDevices.ToList())
             {
                 if (device.DeviceIndex < 0)
                 {
@@ -155,6 +157,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                 {
                     ListReserveDevices.Remove(reserveDevice);
                 }
+                _removeDevices.AddRange(reserveDevices);
 
                 ListDevices.Remove(device);
             }
@@ -195,6 +198,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                 return;
 
             _removeDevices = null;
+            _restoreRemovedCounts = null;
 
             var result = MessageBox.Show(string.Format(Localization.RemoveIedsConfirmation),
                 string.Format(Localization.Warning), MessageBoxButtons.OKCancel);
@@ -212,6 +216,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                 {
                     return;
                 }
+
+                var numTs = device.NumTs;
+                var numTi = device.NumTi;
+                var numTu = device.NumTu;
+                _restoreRemovedCounts += () => { device.NumTs = numTs; device.NumTi = numTi; device.NumTu = numTu; };
 
                 // Signal counts are zeroed before removal. The object stays in _removeDevices
                 // afterwards.
@@ -239,6 +248,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 
         private void CancelRemoveDevicesCommandFunction()
         {
+            _restoreRemovedCounts?.Invoke();
+            _restoreRemovedCounts = null;
             foreach (var device in _removeDevices)
             {
                 // Restored devices are added back only while polled devices alone stay under the
@@ -247,10 +258,23 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                 {
                     break;
                 }
-                ListDevices.Add(device);
+                if (device.IsReserving)
+                    ListReserveDevices.Add(device);
+                else
+                    ListDevices.Add(device);
                 device.UpdateName();
             }
             _removeDevices = null;
+
+            foreach (var dev in ListDevices)
+            {
+                dev.RefreshName();
+            }
+
+            UpdateParametersAdressing();
+            UpdateChannelSettings();
+            UpdateIec61850Settings();
+            UpdateDeviceContextMenu();
         }
 
         public DelegateCommand CopyDevicesCommand { get; set; }

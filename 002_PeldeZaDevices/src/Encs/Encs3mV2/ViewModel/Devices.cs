@@ -21,6 +21,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
         private ObservableCollection<Device> _listReserveDevices;
         private List<Device> _copyDevices;
         private List<Device> _removeDevices;
+        private Action _restoreRemovedCounts;
 
         /// <summary>
         /// Список устройств
@@ -137,6 +138,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 return;
             }
             _removeDevices = null;
+            _restoreRemovedCounts = null;
             var result = System.Windows.Forms.MessageBox.Show(string.Format(Localization.RemoveIedsConfirmation), string.Format(Localization.Warning), System.Windows.Forms.MessageBoxButtons.OKCancel);
             if (result != System.Windows.Forms.DialogResult.OK)
             {
@@ -145,7 +147,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             // Confirmation comes first. _removeDevices is set only after OK and is null after a
             // cancel, so CancelRemoveDevices has nothing to restore.
             _removeDevices = SortSelectDevice(obj.Cast<Device>().ToList());
-            foreach (var device in _removeDevices)
+            foreach (var device in _removeDevices.ToList())
             {
                 // A negative DeviceIndex ends the whole removal here. Devices removed before it
                 // stay removed, and the name refresh and updates below are skipped.
@@ -161,6 +163,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 {
                     ListReserveDevices.Remove(reserveDevice);
                 }
+                _removeDevices.AddRange(reserveDevices);
                 
                 ListDevices.Remove(device);
             }
@@ -208,6 +211,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 return;
             }
             _removeDevices = null;
+            _restoreRemovedCounts = null;
             var result = System.Windows.Forms.MessageBox.Show(string.Format(Localization.RemoveIedsConfirmation), string.Format(Localization.Warning), System.Windows.Forms.MessageBoxButtons.OKCancel);
             if (result != System.Windows.Forms.DialogResult.OK)
             {
@@ -221,6 +225,11 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 {
                     return;
                 }
+
+                var numTs = device.NumTs;
+                var numTi = device.NumTi;
+                var numTu = device.NumTu;
+                _restoreRemovedCounts += () => { device.NumTs = numTs; device.NumTi = numTi; device.NumTu = numTu; };
 
                 // The signal counts are cleared before removal, so the removed object no longer
                 // contributes TS/TI/TU if it is referenced elsewhere.
@@ -251,6 +260,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 
         private void CancelRemoveDevicesCommandFunction()
         {
+            _restoreRemovedCounts?.Invoke();
+            _restoreRemovedCounts = null;
             foreach (var device in _removeDevices)
             {
                 // Restoring stops once polled devices alone reach the limit. Restored devices are
@@ -259,10 +270,23 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 {
                     break;
                 }
-                ListDevices.Add(device);
+                if (device.IsReserving)
+                    ListReserveDevices.Add(device);
+                else
+                    ListDevices.Add(device);
                 device.UpdateName();
             }
             _removeDevices = null;
+
+            foreach (var dev in ListDevices)
+            {
+                dev.RefreshName();
+            }
+
+            UpdateParametersAdressing();
+            UpdateChannelSettings();
+            UpdateIec61850Settings();
+            UpdateDeviceContextMenu();
         }
 
         /// <summary>
