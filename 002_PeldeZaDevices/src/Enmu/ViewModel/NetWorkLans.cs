@@ -78,6 +78,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
 		private void UpdateIp()
 		{
 			OnPropertyChanged( "MyIP" );
+			OnPropertyChanged( "MyIpText" );
 			// Changing the address has to refresh the polling channels, whose source address
 			// follows it.
 			_viewModel.ChannelsAdressing.UpdatePollingChannels();//т.к. там есть IpSrc, который надо обновить при изменении MyIP

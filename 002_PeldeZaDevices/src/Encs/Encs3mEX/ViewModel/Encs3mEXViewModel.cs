@@ -483,6 +483,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         private void UpdateIp()
         {
             OnPropertyChanged(nameof(MyIP));
+            OnPropertyChanged(nameof(MyIpText));
             // Polling channels are derived from this port's address, so they are rebuilt after
             // every address change.
             _viewModel.ChannelsAdressing.UpdatePollingChannels();

@@ -61,8 +61,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 return MyIP.IPstring;
             }
             // This writes into the current MyIP object in place, so MyIP must be set before any
-            // text is assigned. No new instance is created, and UpdateIp only signals that MyIP
-            // changed.
+            // text is assigned. No new instance is created, and UpdateIp signals that MyIP and
+            // MyIpText changed.
             set
             {
                 MyIP.IPstring = value;
@@ -78,6 +78,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
         private void UpdateIp()
         {
             OnPropertyChanged("MyIP");
+            OnPropertyChanged("MyIpText");
             _viewModel.ChannelsAdressing.UpdatePollingChannels();
         }
 
