@@ -127,5 +127,6 @@ public class EnipDevice : Device
     {
         var copyDevice = (EnipDevice)device;
         FilterAmpVolt = copyDevice.FilterAmpVolt;
+        FreqTwoSignAfterDot = copyDevice.FreqTwoSignAfterDot;
     }
 }
