@@ -93,7 +93,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             deviceParameter.StructureDataSetIndex = gooseParameter.ParameterMapping.StructureParameterIndex;
 
             // The device has a single StVal slot. Val wins over Val2, and if neither is used the
-            // slot keeps its old values.
+            // slot is disabled and takes the Val index.
             if (gooseParameter.ValParameterUse)
             {
                 deviceParameter.StValDataSetIndexEnable = gooseParameter.ValParameterUse;
@@ -103,6 +103,11 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             {
                 deviceParameter.StValDataSetIndexEnable = gooseParameter.Val2ParameterUse;
                 deviceParameter.StValDataSetIndex = gooseParameter.ParameterMapping.Val2ParameterIndex;
+            }
+            else
+            {
+                deviceParameter.StValDataSetIndexEnable = false;
+                deviceParameter.StValDataSetIndex = gooseParameter.ParameterMapping.ValParameterIndex;
             }
 
             deviceParameter.qDataSetIndexEnable = gooseParameter.QParameterUse;

@@ -88,8 +88,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             deviceParameter.Id = GetDeviceParameterId(gooseParameter);
             deviceParameter.StructureDataSetIndexEnable = gooseParameter.StructureParameterUse;
             deviceParameter.StructureDataSetIndex = gooseParameter.ParameterMapping.StructureParameterIndex;
-            // Val takes precedence over Val2. If neither is used, the StVal enable flag and index
-            // keep their previous values.
+            // Val takes precedence over Val2. If neither is used, the StVal enable flag is cleared
+            // and the index takes the Val index.
             if (gooseParameter.ValParameterUse)
             {
                 deviceParameter.StValDataSetIndexEnable = gooseParameter.ValParameterUse;
@@ -99,6 +99,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             {
                 deviceParameter.StValDataSetIndexEnable = gooseParameter.Val2ParameterUse;
                 deviceParameter.StValDataSetIndex = gooseParameter.ParameterMapping.Val2ParameterIndex;
+            }
+            else
+            {
+                deviceParameter.StValDataSetIndexEnable = false;
+                deviceParameter.StValDataSetIndex = gooseParameter.ParameterMapping.ValParameterIndex;
             }
 
             deviceParameter.qDataSetIndexEnable = gooseParameter.QParameterUse;

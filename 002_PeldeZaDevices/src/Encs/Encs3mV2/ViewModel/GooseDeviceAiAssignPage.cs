@@ -83,8 +83,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 			deviceParameter.StructureDataSetIndexEnable = gooseParameter.StructureParameterUse;
 			deviceParameter.StructureDataSetIndex = gooseParameter.ParameterMapping.StructureParameterIndex;
 
-			// Val and Val2 share one device slot; when both are off, the StVal fields are left as
-			// they were.
+			// Val and Val2 share one device slot; when both are off, the StVal flag is cleared and
+			// the index takes the Val index.
 			if (gooseParameter.ValParameterUse)
 			{
 				deviceParameter.StValDataSetIndexEnable = gooseParameter.ValParameterUse;
@@ -94,6 +94,11 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 			{
 				deviceParameter.StValDataSetIndexEnable = gooseParameter.Val2ParameterUse;
 				deviceParameter.StValDataSetIndex = gooseParameter.ParameterMapping.Val2ParameterIndex;
+			}
+			else
+			{
+				deviceParameter.StValDataSetIndexEnable = false;
+				deviceParameter.StValDataSetIndex = gooseParameter.ParameterMapping.ValParameterIndex;
 			}
 
 			deviceParameter.qDataSetIndexEnable = gooseParameter.QParameterUse;
