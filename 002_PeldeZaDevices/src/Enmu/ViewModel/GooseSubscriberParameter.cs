@@ -45,7 +45,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             }
         }
 
-        public bool StructureParameterAvailable => ParameterMapping != null && ParameterMapping.StructureParameterAvailable && !ValParameterUse && !QParameterUse && !TParameterUse;
+        public bool StructureParameterAvailable => ParameterMapping != null && ParameterMapping.StructureParameterAvailable && !ValParameterUse && !Val2ParameterUse && !QParameterUse && !TParameterUse;
 
         public bool StructureParameterUse
         {

@@ -21,10 +21,10 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 
         public string Name { get; set; }
         /// <summary>
-        /// Structure can be chosen only while value, quality and time are all off; they are
+        /// Structure can be chosen only while value, second value, quality and time are all off; they are
         /// mutually exclusive with it.
         /// </summary>
-        public bool StructureParameterAvailable => ParameterMapping != null && ParameterMapping.StructureParameterAvailable && (!ValParameterUse && !QParameterUse && !TParameterUse);
+        public bool StructureParameterAvailable => ParameterMapping != null && ParameterMapping.StructureParameterAvailable && (!ValParameterUse && !Val2ParameterUse && !QParameterUse && !TParameterUse);
 
         public bool StructureParameterUse
         {

@@ -23,9 +23,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 
         public bool StructureParameterAvailable
         {
-            // Structure is exclusive of value, quality and time; enabling it also disables those
-            // boxes.
-            get { return ParameterMapping != null && ParameterMapping.StructureParameterAvailable && !ValParameterUse && !QParameterUse && !TParameterUse; }
+            // Structure is exclusive of value, second value, quality and time; enabling it also
+            // disables those boxes.
+            get { return ParameterMapping != null && ParameterMapping.StructureParameterAvailable && !ValParameterUse && !Val2ParameterUse && !QParameterUse && !TParameterUse; }
         }
 
         public bool StructureParameterUse
