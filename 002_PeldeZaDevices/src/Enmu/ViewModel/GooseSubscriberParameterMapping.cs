@@ -137,6 +137,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
                 _val2ParameterIndex = value;
                 OnPropertyChanged("Val2ParameterIndex");
                 OnPropertyChanged("Val2ParameterAvailable");
+                OnPropertyChanged("Val2ParameterVisibility");
             }
         }
 

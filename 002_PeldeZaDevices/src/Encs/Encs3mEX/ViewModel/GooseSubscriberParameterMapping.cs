@@ -167,6 +167,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 				_val2ParameterIndex = value;
 				OnPropertyChanged("Val2ParameterIndex");
 				OnPropertyChanged("Val2ParameterAvailable");
+				OnPropertyChanged("Val2ParameterVisibility");
 			}
 		}
 

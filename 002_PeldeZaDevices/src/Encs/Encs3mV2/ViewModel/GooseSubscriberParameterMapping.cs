@@ -117,6 +117,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 _val2ParameterIndex = value;
                 OnPropertyChanged("Val2ParameterIndex");
                 OnPropertyChanged("Val2ParameterAvailable");
+                OnPropertyChanged("Val2ParameterVisibility");
             }
         }
 
