@@ -221,6 +221,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
         {
             // Throws InvalidCastException if the source device is not an Iec101Device.
             Enable100Group = ((Iec101Device)device).Enable100Group;
+            Number100Group = ((Iec101Device)device).Number100Group;
         }
     }
 }

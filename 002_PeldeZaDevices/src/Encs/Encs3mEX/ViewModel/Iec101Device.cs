@@ -708,6 +708,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         {
             var iec101Device = (Iec101Device)device;
             Enable100Group = iec101Device.Enable100Group;
+            Number100Group = iec101Device.Number100Group;
             UserProcessReset = iec101Device.UserProcessReset;
             EnableGI = iec101Device.EnableGI;
 

@@ -724,6 +724,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
         {
             Iec101Device sDevice = (Iec101Device)device;
             Enable100Group = sDevice.Enable100Group;
+            Number100Group = sDevice.Number100Group;
             UserProcessReset = sDevice.UserProcessReset;
             EnableGI = sDevice.EnableGI;
             SetModeWithoutUpdate(sDevice.Mode);
