@@ -119,7 +119,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             if (num2 + val2 > num) {
                 // Cut down to the room that remains. For example, with a Ti limit of 8192, 8000
                 // points used elsewhere and 500 asked for, the count becomes 192.
-                _parametersCount = (ushort)(num - num2);
+                _parametersCount = (ushort)Math.Max(0, num - num2);
             }else{
                 _parametersCount = val2;
             }

@@ -141,10 +141,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                  select x).Count();
 
             _parametersCount = val2;
-            // If other devices already hold more than the limit, the subtraction goes negative and
-            // the ushort cast wraps it to a large value.
+            // If other devices already hold more than the limit, the count is kept at 0.
             if (usedTypeOfParameterList + val2 > maxCount)
-                _parametersCount = (ushort)(maxCount - usedTypeOfParameterList);
+                _parametersCount = (ushort)Math.Max(0, maxCount - usedTypeOfParameterList);
         }
 
         public string GetParameterName(int index)
