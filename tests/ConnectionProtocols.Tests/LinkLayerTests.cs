@@ -74,6 +74,18 @@ namespace ConnectionProtocols.Tests
             Assert.Equal("IV", points.Information[1].ValidString);
         }
 
+        // Job 5: objects in sequence (SQ set) carry no time tag; a step position is a 7-bit
+        // two's-complement value (0x7F is -1).
+        [Fact]
+        public void Asdu_decodes_objects_in_sequence_and_negative_step_positions()
+        {
+            var points = new Asdu(new AsduSettings(), new byte[] { 0x01, 0x82, 0x03, 0x01, 0x05, 0x00, 0x01, 0x80 });
+            Assert.Equal(new[] { 5u, 6u }, points.Information.Select(o => o.Address));
+            Assert.Equal(new[] { "ON", "OFF" }, points.Information.Select(o => o.ValueString));
+            var steps = new Asdu(new AsduSettings(), new byte[] { 0x05, 0x81, 0x03, 0x01, 0x07, 0x00, 0x7F, 0x00 });
+            Assert.Equal("-1", steps.Information.Single().ValueString);
+        }
+
         // Job 6: the IEC 101 master drains old data, resends on silence, sends the queued sync and
         // reports its confirmation (a refused one, cause 7 with the negative bit, as an error), against
         // a scripted secondary station.

@@ -92,6 +92,21 @@ namespace ConnectionProtocols.Tests
             }
         }
 
+        // Job 2: closing the USB link (here on /dev/null) raises one disconnect, with its message.
+        [Fact]
+        public void Usb_link_close_raises_one_disconnect()
+        {
+            var service = new UsbConnectionService();
+            var events = new BlockingCollection<MessageEventArgs>();
+            service.EventDisconnected += (o, e) => events.Add(e);
+            service.SetConnectionSettings(new UsbConnection { Path = "/dev/null" });
+            service.Open();
+            Assert.True(service.IsOpen);
+            service.Close();
+            Assert.NotNull(Wait.For(events));
+            Assert.False(events.TryTake(out _, 500));
+        }
+
         // Job 3: frame cutting in Protocol (here under the Enkm frames), Send, ReSend, Read and LogEvent.
         [Fact]
         public void Protocol_cuts_frames_out_of_the_stream()

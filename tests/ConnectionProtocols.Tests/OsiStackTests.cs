@@ -116,6 +116,39 @@ namespace ConnectionProtocols.Tests
             Assert.Equal(ApduAcseType.aarq, ApduAcse.GetType(ref message, ref aarq));
         }
 
+        // Job 12: release and abort APDUs (primitive reason, source and diagnostic; release
+        // response under application tag 3) and simply-encoded user data (primitive) parse what
+        // they write.
+        [Fact]
+        public void Acse_release_abort_and_simple_user_data_parse_what_they_write()
+        {
+            string message = "";
+            var rlrq = new ApduRlrq(ReleaseRequestReason.urgent).GetBytes();
+            Assert.Equal(ApduAcseType.rlrq, ApduAcse.GetType(ref message, ref rlrq));
+            var parsedRlrq = new ApduRlrq();
+            Assert.True(parsedRlrq.Parse(ref message, ref rlrq), message);
+            Assert.Equal(ReleaseRequestReason.urgent, parsedRlrq.reason);
+
+            var rlre = new ApduRlre(ReleaseResponseReason.not_finished).GetBytes();
+            Assert.Equal(ApduAcseType.rlre, ApduAcse.GetType(ref message, ref rlre));
+            var parsedRlre = new ApduRlre();
+            Assert.True(parsedRlre.Parse(ref message, ref rlre), message);
+            Assert.Equal(ReleaseResponseReason.not_finished, parsedRlre.reason);
+
+            var abrt = new ApduAbrt(AbortSource.acseServiceProvider, AbortDiagnostic.protocolError).GetBytes();
+            Assert.Equal(ApduAcseType.abrt, ApduAcse.GetType(ref message, ref abrt));
+            var parsedAbrt = new ApduAbrt();
+            Assert.True(parsedAbrt.Parse(ref message, ref abrt), message);
+            Assert.Equal(AbortSource.acseServiceProvider, parsedAbrt.abortSource);
+            Assert.Equal(AbortDiagnostic.protocolError, parsedAbrt.abortDiagnostic);
+
+            var simple = new Connection.Protocols.OSI.Presentation.UserData(new List<byte> { 1, 2 }).GetBytes();
+            Assert.Equal(Hex("40 02 01 02"), simple);
+            var parsedSimple = new Connection.Protocols.OSI.Presentation.UserData();
+            Assert.True(parsedSimple.Parse(ref message, ref simple), message);
+            Assert.Equal(new List<byte> { 1, 2 }, parsedSimple.GetEncodedData());
+        }
+
         // Job 13: the IEC 61850 client over MMS against a scripted server on 127.0.0.1.
         [Fact]
         public void Iec61850_client_talks_to_a_server()

@@ -108,6 +108,19 @@ namespace ConnectionProtocols.Tests
             }
         }
 
+        // Job 9: root delay and root dispersion are big-endian 16.16 fixed point (1.5 s, 0.25 s).
+        [Fact]
+        public void Ntp_reply_reads_root_delay_and_dispersion_as_fixed_point()
+        {
+            var reply = new byte[48];
+            reply[0] = 0x24;
+            new byte[] { 0x00, 0x01, 0x80, 0x00, 0x00, 0x00, 0x40, 0x00 }.CopyTo(reply, 4);
+            var packet = new NtpV4Packet();
+            packet.Parse(reply.ToList());
+            Assert.Equal(1.5f, packet.RootDelay);
+            Assert.Equal(0.25f, packet.RootDispersion);
+        }
+
         // Job 15: the command-code tables carry their descriptions from the Localization resources.
         [Fact]
         public void Command_codes_describe_themselves()
