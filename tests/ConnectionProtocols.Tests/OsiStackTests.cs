@@ -74,6 +74,64 @@ namespace ConnectionProtocols.Tests
             Assert.StartsWith("->ConfirmedResponsePdu", message.Substring(message.IndexOf("->")));
         }
 
+        // Job 11: read results as a server sends them (issue 31): failure [0] primitive, sign of
+        // integers, empty string, floating point 08 + single; the client's read request parses back.
+        [Fact]
+        public void Mms_read_results_and_request_decode()
+        {
+            string message = "";
+            var data = Hex("A1 12 02 01 05 A4 0D A1 0B 80 01 0A 85 01 FF 8A 00 83 01 01").ToList();
+            var pdu = new ConfirmedResponsePdu();
+            Assert.True(pdu.Parse(ref message, ref data), message);
+            var results = ((ReadResponse)pdu.service).listOfAccessResult;
+            Assert.Equal(MmsDataAccessError.objectNonExistent, results[0].failure);
+            Assert.Equal(-1, results[1].success.integer.Value);
+            Assert.Equal("", results[2].success.visibleString.Value);
+            Assert.True(results[3].success.boolean.Value);
+
+            var encoded = new ConfirmedResponsePdu(5, new ReadResponse(new List<MmsAccessResult> {
+                new MmsAccessResult(MmsDataAccessError.objectNonExistent), new MmsAccessResult(new MmsData(new MmsInteger(200))),
+                new MmsAccessResult(new MmsData(new MmsFloatingPoint(1.5))) })).GetBytes();
+            Assert.Equal(Hex("80 01 0A 85 02 00 C8 87 05 08 3F C0 00 00"), encoded.Skip(9).ToArray());
+            Assert.True(pdu.Parse(ref message, ref encoded), message);
+            results = ((ReadResponse)pdu.service).listOfAccessResult;
+            Assert.Equal(MmsDataAccessError.objectNonExistent, results[0].failure);
+            Assert.Equal(200, results[1].success.integer.Value);
+            Assert.Equal(1.5, results[2].success.floatingPoint.Value);
+
+            var read = new MMS().PackRead(new MmsIdentifier("LD0"), new List<MmsIdentifier> { new MmsIdentifier("LLN0$ST$Mod") }).GetBytes();
+            var request = new ConfirmedRequestPdu();
+            Assert.True(request.Parse(ref message, ref read), message);
+            var name = ((ReadRequest)request.service).variableAccessSpecification.listOfVariable.Single().variableSpecification.name;
+            Assert.Equal("LLN0$ST$Mod", name.domainSpecific.itemID.Value);
+        }
+
+        // Job 11: type descriptions and service errors (issue 31).
+        [Fact]
+        public void Mms_type_description_and_service_error_decode()
+        {
+            Func<MmsTypeDescription, MmsTypeSpecification> spec = t => new MmsTypeSpecification { Type = MmsTypeSpecificationType.typeDescription, typeDescription = t };
+            var structure = new MmsTypeDescription(new MmsTypeDescriptionStructure(new MmsBoolean(false), new List<MmsTypeDescriptionStructureComponent> {
+                new MmsTypeDescriptionStructureComponent(new MmsIdentifier("stVal"), spec(new MmsTypeDescription(MmsTypeDescriptionType.integer, new MmsUnsigned8(8)))),
+                new MmsTypeDescriptionStructureComponent(new MmsIdentifier("t"), spec(new MmsTypeDescription { Type = MmsTypeDescriptionType.utcTime })) }));
+            var data = new ConfirmedResponsePdu(5, new GetVariableAccessAttributesResponse { mmsDeletable = new MmsBoolean(false), typeDescription = structure }).GetBytes();
+            string message = "";
+            var pdu = new ConfirmedResponsePdu();
+            Assert.True(pdu.Parse(ref message, ref data), message);
+            var components = ((GetVariableAccessAttributesResponse)pdu.service).typeDescription.structure.components;
+            Assert.Equal(new[] { "stVal", "t" }, components.Select(c => c.componentName.Value));
+            Assert.Equal(8, components[0].componentType.typeDescription.integer.Value);
+            Assert.Equal(MmsTypeDescriptionType.utcTime, components[1].componentType.typeDescription.Type);
+
+            var error = new ServiceError();
+            data = Hex("A0 03 87 01 02").ToList();                      // access: object-non-existent
+            Assert.True(error.Parse(ref message, ref data), message);
+            Assert.Equal(AccessErrorClassParameters.objectNonExistent, ((AccessErrorClass)error.errorClass).Error);
+            data = Hex("A0 03 8C 01 03").ToList();                      // others [12]: 3
+            Assert.True(error.Parse(ref message, ref data), message);
+            Assert.Equal(3, ((OthersErrorClass)error.errorClass).Error.Value);
+        }
+
         // Job 12: TPKT, COTP, session, presentation and ACSE encode and parse.
         [Fact]
         public void Osi_layers_encode_and_parse()
