@@ -81,6 +81,24 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(image.Take(bytes.Length), bytes);
         }
 
+        // Job 3: an info text longer than its 256-byte field is cut to the field, so the image
+        // keeps its length, and a channel's 3-bit protocol number is written back as it was read.
+        [Fact]
+        public void Long_info_text_and_channel_protocol_keep_the_image_layout()
+        {
+            var driver = BkvDriver.GetDriver(BkvVersion.V04);
+            var model = (BkvModel)driver.GetDeviceModel(DefaultImage(driver));
+            model.info_string = new string('i', 300);
+            model.head_chanels[0].enable.select_protocol = 2;
+
+            var bytes = driver.CreateSettingsSerializer().Serialize(model);
+
+            Assert.Equal(driver.ConfigurationLength - 4, bytes.Length);
+            var read = (BkvModel)driver.GetDeviceModel(bytes);
+            Assert.Equal(new string('i', 256), read.info_string);
+            Assert.Equal(2, read.head_chanels[0].enable.select_protocol);
+        }
+
         // Job 3: a project is saved as the model's JSON (BkvViewModel.GetJsonStream) and opened
         // through the driver the saved device info names (DevicesConfigPanel.AddDeviceJson).
         [Fact]
