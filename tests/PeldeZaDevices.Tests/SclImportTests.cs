@@ -45,5 +45,20 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(new[] { "stVal", "q" }, goose.DataUnits.Select(u => u.DataAttributeName));
             Assert.All(goose.DataUnits, u => Assert.Equal("SPS", u.DataObjectTypeCdc));
         }
+
+        // Job 8: a logical device with only LLN0 (no other logical nodes) whose data set names
+        // LLN0's own data gives the same data units.
+        [Fact]
+        public void Cid_import_of_a_device_with_only_lln0_gives_its_data_set()
+        {
+            var scl = Scl.Replace("<LN lnClass=\"GGIO\" inst=\"1\" lnType=\"GGIO_T\" prefix=\"\"/>", "")
+                .Replace("prefix=\"\" lnClass=\"GGIO\" lnInst=\"1\"", "lnClass=\"LLN0\"")
+                .Replace("<LNodeType id=\"LLN0_T\" lnClass=\"LLN0\"/>", "<LNodeType id=\"LLN0_T\" lnClass=\"LLN0\"><DO name=\"Ind1\" type=\"SPS_T\"/></LNodeType>");
+
+            var goose = Assert.Single(new Enip2MCidImporter().LoadGooses(new StringReader(scl)).ToList());
+
+            Assert.Equal(new[] { "stVal", "q" }, goose.DataUnits.Select(u => u.DataAttributeName));
+            Assert.All(goose.DataUnits, u => Assert.Equal("SPS", u.DataObjectTypeCdc));
+        }
     }
 }
