@@ -223,5 +223,33 @@ namespace PeldeZaDevices.Tests
             var stVal = (TIec61850ModelCDC_NodeDA)readGgio.Ind[0].Nodes.First(n => n.Name == "stVal");
             Assert.Equal(((int)MappingValueTypeEnum.ValueRef, 7), ((int)stVal.Settings.Source, (int)stVal.Value.Index));
         }
+
+        // Job 2/3 (issue 31): a V17 ModbusNew device with more than 128 requests and an IEC101New
+        // device with 256 address pools are written: the header counts agree with the records
+        // written (128 and 255), so the read gives those records and no more.
+        [Fact]
+        public void Heap_counts_of_ModbusNew_and_Iec101New_match_their_records()
+        {
+            var driver = Encm3V5Driver.GetDriver(Encm3V5Version.V17);
+            var model = driver.CreateSettingsInitializer().Init();
+            model.deviceInfo = new DeviceInfo(model.deviceInfo.version, DevicesHelper.DeviceID_Encm3V6);
+            model.heading_devices.Add(new Theading_device { type_device = 35, ModbusNewDevice = new TModbComp_zapros
+            {
+                modbComp_zapros = Enumerable.Range(0, 130).Select(i => new Tmodbus_composit { num_TCTI_in_zapros = 1, starting_address = (ushort)i }).ToList(),
+            } });
+            var iec101 = new Theading_device { type_device = 0, Iec101NewDevice = new TIec101NewDevice
+            {
+                DI = new T101_adressing { address_pools = Enumerable.Range(0, 256).Select(i => new T101_address_pool { num_TCTI = 1, starting_address = (ushort)i }).ToList() },
+            } };
+            iec101.password = new System.Collections.ObjectModel.ObservableCollection<byte>(new byte[] { 0x74, 0xB2 });
+            model.heading_devices.Add(iec101);
+
+            var read = (Encm3V5Model)driver.GetDeviceModel(driver.CreateSettingsSerializer().Serialize(model));
+
+            var requests = read.heading_devices.Single(d => d.type_device == 35).ModbusNewDevice.modbComp_zapros;
+            Assert.Equal(Enumerable.Range(0, 128), requests.Select(r => (int)r.starting_address));
+            var pools = read.heading_devices.Single(d => d.Iec101NewDevice?.DI?.address_pools.Count > 0).Iec101NewDevice.DI.address_pools;
+            Assert.Equal(Enumerable.Range(0, 255), pools.Select(p => (int)p.starting_address));
+        }
     }
 }
