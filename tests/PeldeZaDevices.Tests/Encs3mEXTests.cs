@@ -67,6 +67,16 @@ namespace PeldeZaDevices.Tests
             }
         }
 
+        // Job 3: an HST data object keeps its cell under hstRangeC, and hstVal only its value.
+        [Fact]
+        public void Hst_model_keeps_the_cell_under_hstRangeC()
+        {
+            var hst = new TIec61850ModelCDC_HST_Settings(new Encs3mEXModel());
+            Assert.Equal("hstRangeC", hst.hstRangeC.Name);
+            Assert.IsType<TIec61850ModelCDC_Cell_Settings>(Assert.Single(hst.hstRangeC.Nodes));
+            Assert.Single(hst.hstVal.Nodes);
+        }
+
         // Job 3: a unit's image of the driver's ConfigurationLength is read by the driver into a
         // model of its version, to the image's end. Left out: V01-V06 (their serializers read
         // 696664, 712024 and 752984 bytes, 4220 to 19580 past it), V07 (ends 4 bytes before it).
