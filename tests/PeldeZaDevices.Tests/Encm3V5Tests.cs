@@ -8,6 +8,7 @@ using PeldeZa.Devices.Encm.Encm3V5;
 using PeldeZa.Devices.Encm.Encm3V5.Model;
 using PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850;
 using PeldeZa.HexFormat;
+using Vm = PeldeZa.Devices.Encm.Encm3V5.ViewModel;
 using Xunit;
 
 namespace PeldeZaDevices.Tests
@@ -250,6 +251,29 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(Enumerable.Range(0, 128), requests.Select(r => (int)r.starting_address));
             var pools = read.heading_devices.Single(d => d.Iec101NewDevice?.DI?.address_pools.Count > 0).Iec101NewDevice.DI.address_pools;
             Assert.Equal(Enumerable.Range(0, 255), pools.Select(p => (int)p.starting_address));
+        }
+
+        // Job 2: GPRS start-up commands. With new settings (no answers) adding a socket rule adds
+        // nothing; removing an answer moves the rules of every command, also of one that no state
+        // uses, to the replacement answer, so the answer number written stays valid.
+        [Fact]
+        public void Gprs_answer_edits_keep_socket_rules_on_listed_answers()
+        {
+            var gprs = new Vm.Gprs { modem = new Vm.GprsModem(null) };
+            gprs.commands = new Vm.GprsCommands(gprs) { States = new Vm.GprsStates() };
+            var command = new Vm.GprsCommand(gprs);
+            gprs.commands.Commands.Add(command);
+            command.AddStateSocket.Execute(null);
+            Assert.Empty(command.SocketNextStates);
+
+            var ok = new Vm.GprsAnswer("OK");
+            var error = new Vm.GprsAnswer("ERROR");
+            gprs.commands.Answers.Add(ok);
+            gprs.commands.Answers.Add(error);
+            command.AddStateSocket.Execute(null);
+            command.SocketNextStates[0].Answer = error;
+            gprs.commands.RemoveAnswer.Execute(error);
+            Assert.Same(ok, command.SocketNextStates.Single().Answer);
         }
     }
 }
