@@ -235,7 +235,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
                 new EnumDescriptor(57,  67, 57, "Volts squared", "volt squared (W²/A²): Volt squared (V²)"),
                 new EnumDescriptor(58,  68, 58, "Amp seconds", "amp second (As): Amp second (As)"),
                 new EnumDescriptor(59,  69, 59, "Amps squared", "amp square (A²): Amp squared (A²)"),
-                new EnumDescriptor(50,  70, 60, "Amps squared time", "amp squared time (A²t): Amps squared time (A²t)"),
+                new EnumDescriptor(60,  70, 60, "Amps squared time", "amp squared time (A²t): Amps squared time (A²t)"),
                 new EnumDescriptor(61,  71, 61, "Apparent energy", "volt ampere hours: Apparent energy (VAh)"),
                 new EnumDescriptor(62,  72, 62, "Real energy", "watt hours: Real energy (Wh)"),
                 new EnumDescriptor(63,  73, 63, "Reactive energy", "volt ampere reactive hours: Reactive energy (VArh)"),
