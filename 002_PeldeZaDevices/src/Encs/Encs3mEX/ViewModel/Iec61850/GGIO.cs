@@ -60,58 +60,58 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             CntRs = new List<BinaryCounterReading>();
 
             // Each list gets as many objects as the settings-version limit allows, capped by the
-            // loop at 32. The objects are indexed from 0.
+            // loop at 32. The objects are indexed from 1.
             for (int i = 0; i < 32; i++)
             {
                 if (i < Encs3mEXConstants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "AnIn"))
                 {
-                    AnIn.Add(new MeasuredValue(this, "AnIn", true) { Index = (byte)i });
+                    AnIn.Add(new MeasuredValue(this, "AnIn", true) { Index = (byte)(i + 1) });
                 }
 
                 if (i < Encs3mEXConstants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "SPCSO"))
                 {
-                    SPCSO.Add(new SPC(this, "SPCSO", true) { Index = (byte)i });
+                    SPCSO.Add(new SPC(this, "SPCSO", true) { Index = (byte)(i + 1) });
                 }
 
                 if (i < Encs3mEXConstants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "DPCSO"))
                 {
-                    DPCSO.Add(new DoublePointControl(this, "DPCSO", true) { Index = (byte)i });
+                    DPCSO.Add(new DoublePointControl(this, "DPCSO", true) { Index = (byte)(i + 1) });
                 }
 
                 if (i < Encs3mEXConstants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "ISCSO"))
                 {
-                    ISCSO.Add(new INC(this, "ISCSO", true) { Index = (byte)i });
+                    ISCSO.Add(new INC(this, "ISCSO", true) { Index = (byte)(i + 1) });
                 }
 
                 if (i < Encs3mEXConstants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "IntIn"))
                 {
-                    IntIn.Add(new IntegerStatus(this, "IntIn", true) { Index = (byte)i });
+                    IntIn.Add(new IntegerStatus(this, "IntIn", true) { Index = (byte)(i + 1) });
                 }
 
                 if (i < Encs3mEXConstants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "Alm"))
                 {
-                    Alm.Add(new SinglePointStatus(this, "Alm", true) { Index = (byte)i });
+                    Alm.Add(new SinglePointStatus(this, "Alm", true) { Index = (byte)(i + 1) });
                 }
 
                 if (i < Encs3mEXConstants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "Ind"))
                 {
-                    Ind.Add(new SinglePointStatus(this, "Ind", true) { Index = (byte)i });
+                    Ind.Add(new SinglePointStatus(this, "Ind", true) { Index = (byte)(i + 1) });
                 }
 
                 // Edition 2.0
                 if (i < Encs3mEXConstants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "Wrn"))
                 {
-                    Wrn.Add(new SinglePointStatus(this, "Wrn", true) { Index = (byte)i });
+                    Wrn.Add(new SinglePointStatus(this, "Wrn", true) { Index = (byte)(i + 1) });
                 }
 
                 if (i < Encs3mEXConstants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "AnOut"))
                 {
-                    AnOut.Add(new ControllableAnalogueSetPoint(this, "AnOut", true) { Index = (byte)i });
+                    AnOut.Add(new ControllableAnalogueSetPoint(this, "AnOut", true) { Index = (byte)(i + 1) });
                 }
 
                 if (i < Encs3mEXConstants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "CntRs"))
                 {
-                    CntRs.Add(new BinaryCounterReading(this, "CntRs", true) { Index = (byte)i });
+                    CntRs.Add(new BinaryCounterReading(this, "CntRs", true) { Index = (byte)(i + 1) });
                 }
             }
 
@@ -197,7 +197,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             var lastNode = nodes.Count > 0 ? nodes.Last() : null;
             Iec61850DataObject dataObject = new Iec61850DataObject(null, string.Empty);
             // A new object's Index is the last same-named node's Index plus one, or 1 when none
-            // exists yet. The constructor numbers its objects from 0, so a list built there and
+            // exists yet. The constructor numbers its objects from 1, so a list built there and
             // then extended continues from its highest index.
             byte index = (byte)(lastNode == null ? 1 : ((Iec61850DataObject)lastNode).Index + 1);
             int indexInList = 0;
