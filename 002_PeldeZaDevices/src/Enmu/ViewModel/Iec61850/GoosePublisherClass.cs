@@ -133,8 +133,11 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
             foreach (var goosePublisher in goosePublisherList)
             {
                 ListGoosePublishers.Remove(goosePublisher);
+                if (goosePublisher == _selectedGoosePublisher)
+                    _selectedGoosePublisher = null;
             }
             UpdateModelContextMenu();
+            OnPropertyChanged("SelectedGoosePublisher");
         }
         #endregion
     }

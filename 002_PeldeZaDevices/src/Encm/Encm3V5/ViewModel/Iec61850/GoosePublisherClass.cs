@@ -99,8 +99,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             foreach (var goosePublisher in listGoosePublishers)
             {
                 ListGoosePublishers.Remove(goosePublisher);
+                if (goosePublisher == _selectedGoosePublisher)
+                    _selectedGoosePublisher = null;
             }
             UpdateModelContextMenu();
+            OnPropertyChanged(nameof(SelectedGoosePublisher));
         }
     }
 }

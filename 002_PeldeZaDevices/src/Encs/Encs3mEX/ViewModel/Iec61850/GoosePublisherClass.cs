@@ -107,8 +107,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 			foreach (var item in source)
 			{
 				ListGoosePublishers.Remove(item);
+				if (item == _selectedGoosePublisher)
+					_selectedGoosePublisher = null;
 			}
 			UpdateModelContextMenu();
+			OnPropertyChanged(nameof(SelectedGoosePublisher));
 		}
 	}
 }
