@@ -143,15 +143,16 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         }
 
         /// <summary>
-        /// Only isLLN0 is stored. isExLN is accepted but not read, so the lnNs availability comes
-        /// from the IsExLN value the base class exposes.
+        /// isLLN0 and isExLN are stored as IsLLN0 and IsExLN, which give the ldNs and lnNs
+        /// availability.
         /// </summary>
         public LogicalNodeNamePlate(ModelNode parentNode, string name, bool mandatory,
             bool isLLN0, bool isExLN) : base(parentNode, name, mandatory)
         {
-            // IsLLN0 must be set before Init runs, because InitNodes uses it to decide whether
-            // ldNs is available.
+            // IsLLN0 and IsExLN must be set before Init runs, because InitNodes uses them to
+            // decide whether ldNs and lnNs are available.
             IsLLN0 = isLLN0;
+            IsExLN = isExLN;
             vendor = new DA_VISIBLE_STRING(this, TypeFunctionalConstrain.DC, nameof(vendor), true);
             swRev = new DA_VISIBLE_STRING(this, TypeFunctionalConstrain.DC, nameof(swRev), true);
             d = new DA_VISIBLE_STRING(this, TypeFunctionalConstrain.DC, nameof(d), true);

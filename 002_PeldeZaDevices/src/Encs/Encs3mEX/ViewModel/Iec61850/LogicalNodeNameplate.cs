@@ -45,13 +45,14 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             : this(parentNode, name, mandatory, isLLN0, false)
         { }
         /// <summary>
-        /// IsLLN0 must be set before Init, because InitNodes reads it for ldNs. isExLN is accepted
-        /// here, but InitNodes uses the IsExLN property instead.
+        /// IsLLN0 and IsExLN must be set before Init, because InitNodes reads them for ldNs and
+        /// lnNs.
         /// </summary>
         public LogicalNodeNameplate(ModelNode parentNode, string name, bool mandatory, bool isLLN0, bool isExLN)
             : base(parentNode, name, mandatory)
         {
             IsLLN0 = isLLN0;
+            IsExLN = isExLN;
             vendor = new DA_VISIBLE_STRING(this, TypeFunctionalConstrain.DC, "vendor", true);
             SoftwareRevision = new DA_VISIBLE_STRING(this, TypeFunctionalConstrain.DC, "swRev", true);
             Description = new DA_VISIBLE_STRING(this, TypeFunctionalConstrain.DC, "d", true);

@@ -48,9 +48,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 
         public LPL(ModelNode parentNode, string name, bool mandatory, bool isLLN0, bool isExLN) : base(parentNode, name, mandatory)
         {
-            // This is stored before Init, because InitNodes reads IsLLN0 to decide whether ldNs is
-            // available.
+            // These are stored before Init, because InitNodes reads IsLLN0 and IsExLN to decide
+            // whether ldNs and lnNs are available.
             IsLLN0 = isLLN0;
+            IsExLN = isExLN;
 
             vendor = new DA_VISIBLE_STRING(this, TypeFunctionalConstrain.DC, "vendor", true);
             swRev = new DA_VISIBLE_STRING(this, TypeFunctionalConstrain.DC, "swRev", true);
@@ -86,7 +87,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             if (Edition == tEdition.First)
             {
                 // ldNs stays in the list but is marked unavailable unless this is LLN0. lnNs
-                // follows IsExLN from the base class, not the constructor argument.
+                // follows IsExLN, set from the constructor argument.
                 ldNs.IsUnAvailable = !IsLLN0;
                 lnNs.IsUnAvailable = !IsExLN;
                 cdcNs.IsUnAvailable = !IsExCDC;
