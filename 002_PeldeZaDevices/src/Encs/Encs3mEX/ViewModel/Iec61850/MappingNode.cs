@@ -241,7 +241,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
                         OnPropertyChanged(nameof(ValueString));
                         break;
                     case MappingDataTypeEnum.INT24U:
-                        UIntValue = InputValueValidator.ConvertToUInt16Valid(value, (ushort)UIntValue);
+                        UIntValue = InputValueValidator.ConvertToUint32Valid(value, UIntValue);
                         OnPropertyChanged(nameof(ValueString));
                         break;
                     case MappingDataTypeEnum.INT32U:
