@@ -81,7 +81,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         {
             base.AfterNavigate();
             UpdateDevice();
-            OnPropertyChanged("Iec61850MmsReportSubscriberParameter");
+            subscriberParameter = null;
             OnPropertyChanged("Importer");
         }
 

@@ -97,7 +97,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             base.AfterNavigate();
             // Called on every arrival so rows pick up the report chosen on the previous page.
             UpdateDevice();
-            OnPropertyChanged("Iec61850MmsReportSubscriberParameter");
+            subscriberParameter = null;
             OnPropertyChanged("Importer");
         }
 

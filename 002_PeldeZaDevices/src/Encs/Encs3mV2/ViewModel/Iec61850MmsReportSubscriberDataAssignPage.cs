@@ -77,6 +77,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             base.AfterNavigate();
             // Rows take the report chosen on the page before.
             UpdateDevice();
+            subscriberParameter = null;
             OnPropertyChanged(nameof(Importer));
         }
 
