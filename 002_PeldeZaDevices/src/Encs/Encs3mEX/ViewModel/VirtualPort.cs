@@ -189,7 +189,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             {
                 // Milliseconds are divided by 50 with truncation and then clamped: "120" stores 2
                 // (shown as 100), and "1000" stores 15 (shown as 750).
-                TimeBetweenFrame = (UInt16)(Com.InputValueValidator.ConvertToUint16Valid(value, TimeBetweenFrame)/50);
+                TimeBetweenFrame = (UInt16)(Com.InputValueValidator.ConvertToUint16Valid(value, (UInt16)(TimeBetweenFrame * 50))/50);
                 OnPropertyChanged(nameof(TimeBetweenFrameString));
             }
         }

@@ -233,7 +233,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             {
                 // Input in milliseconds is divided by 50 with the remainder dropped: 120 becomes
                 // 2, which reads back as 100; anything from 800 up is capped at 15, shown as 750.
-                TimeBetweenFrame = (ushort)(InputValueValidator.ConvertToUint16Valid(value, TimeBetweenFrame) / 50);
+                TimeBetweenFrame = (ushort)(InputValueValidator.ConvertToUint16Valid(value, (ushort)(TimeBetweenFrame * 50)) / 50);
 
                 OnPropertyChanged(nameof(TimeBetweenFrameString));
             }
