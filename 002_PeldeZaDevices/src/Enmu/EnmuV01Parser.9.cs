@@ -382,7 +382,7 @@ namespace PeldeZa.Devices.Enmu
             // byte order (little-endian on Windows). For example, ...:01:0C gives 0x0C01. The MAC
             // must have at least 6 bytes, otherwise BitConverter throws ArgumentException.
             heading_device.GooseSubscriber.DstAddress.Addr = BitConverter.ToUInt16(Device.DstAddressAddr.MAC.ToArray(), 4);
-            heading_device.GooseSubscriber.DstAddress.VLAN = Device.DstAddressVLAN;
+            heading_device.GooseSubscriber.DstAddress.VLAN = (UInt16)((Device.DstAddressVLAN & 0x0fff) | ((Device.DstAddressPriority & 7) << 13));
             heading_device.GooseSubscriber.DstAddress.APPID = Device.DstAddressAPPID;
             heading_device.GooseSubscriber.ignorVLAN = Convert.ToByte(Device.IgnoreVlan);
             heading_device.GooseSubscriber.useSrcAddr = Convert.ToByte(Device.UseSrcAddr);

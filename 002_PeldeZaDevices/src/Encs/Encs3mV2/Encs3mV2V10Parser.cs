@@ -156,9 +156,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             // Only bytes 4 and 5 of the MAC are kept, because the load path adds the fixed
             // four-byte prefix back. The MAC must have at least six bytes, or ToUInt16 throws.
             heading_device.GooseSubscriber.DstAddress.Addr = System.BitConverter.ToUInt16(Device.DstAddressAddr.MAC.ToArray(), 4);
-            // The priority is not packed into bits 13-15 here. A value written as it stands comes
-            // back on the next load with bits 0-11 as the VLAN id and bits 13-15 as the priority.
-            heading_device.GooseSubscriber.DstAddress.VLAN = Device.DstAddressVLAN;
+            // The VLAN id is packed into bits 0-11 and the priority into bits 13-15, the same
+            // layout the load path reads back.
+            heading_device.GooseSubscriber.DstAddress.VLAN = (ushort)((Device.DstAddressVLAN & 0xFFF) | ((Device.DstAddressPriority & 7) << 13));
             heading_device.GooseSubscriber.DstAddress.APPID = Device.DstAddressAPPID;
             heading_device.GooseSubscriber.ignorVLAN = Convert.ToByte(Device.IgnoreVlan);
             heading_device.GooseSubscriber.useSrcAddr = Convert.ToByte(Device.UseSrcAddr);
