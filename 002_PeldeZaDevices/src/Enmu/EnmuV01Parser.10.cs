@@ -363,7 +363,7 @@ namespace PeldeZa.Devices.Enmu
         {
             // The reserve's own IP is only written when its port index is 0; otherwise the IP
             // copied from the main device stays.
-            if (device.Port.EnumIndex == 0)
+            if (device.Port?.EnumIndex == 0)
             {
                 VModelToModelDeviceIP(heading_device, device);
             }

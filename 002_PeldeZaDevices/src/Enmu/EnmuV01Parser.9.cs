@@ -303,9 +303,9 @@ namespace PeldeZa.Devices.Enmu
             heading_device.num_TC = (UInt16)mainDevice.Parameters.Where(c => c.ParameterType == ParameterTypeEnum.Ts).Where(p => p.IsUse).ToList().Count;
 
             // Количество параметров от Ts опроса
-            var t = (UInt16)mainDevice.Parameters.Where(c => c.ParameterType == ParameterTypeEnum.TsOprosa).ToList().Count;
-            // The TsOprosa count includes unused parameters and is stored one lower, so 5 such
-            // parameters give 4. An empty list stays 0 instead of wrapping to 65535.
+            var t = (UInt16)mainDevice.Parameters.Where(c => c.ParameterType == ParameterTypeEnum.TsOprosa).Where(p => p.IsUse).ToList().Count;
+            // The used TsOprosa count is stored one lower, so 5 such parameters give 4. An empty
+            // list stays 0 instead of wrapping to 65535.
             heading_device.num_TCoprosa = (UInt16)(t == 0 ? 0 : t - 1);
 
 

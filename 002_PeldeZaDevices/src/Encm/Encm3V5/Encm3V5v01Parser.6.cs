@@ -258,9 +258,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             // Only Ts parameters marked IsUse are counted, while select_TC gets one flag for every
             // Ts parameter. The count and the mask length differ when some parameters are unused.
             heading_device.num_TC = (ushort)(mainDevice.Parameters.Where(x => x.ParameterType == ParameterTypeEnum.Ts).Where(p => p.IsUse).ToList().Count);
-            ushort tcOpros = (ushort)(mainDevice.Parameters.Where(x => x.ParameterType == ParameterTypeEnum.TsOprosa).ToList().Count);
-            // The TsOprosa count is written as count minus one, counting unused entries too. Zero
-            // entries also give 0, so one entry and none produce the same value.
+            ushort tcOpros = (ushort)(mainDevice.Parameters.Where(x => x.ParameterType == ParameterTypeEnum.TsOprosa).Where(p => p.IsUse).ToList().Count);
+            // The TsOprosa count is written as the used count minus one. Zero entries also give
+            // 0, so one entry and none produce the same value.
             heading_device.num_TCoprosa = (ushort)(tcOpros == 0 ? 0 : tcOpros - 1);
             heading_device.num_TI = (ushort)(mainDevice.Parameters.Where(x => x.ParameterType == ParameterTypeEnum.Ti).Where(p => p.IsUse).ToList().Count);
             heading_device.num_TU = (ushort)(mainDevice.Parameters.Where(x => x.ParameterType == ParameterTypeEnum.Tu).Where(p => p.IsUse).ToList().Count);

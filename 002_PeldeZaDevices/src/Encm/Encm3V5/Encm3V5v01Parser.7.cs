@@ -256,7 +256,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         {
             // The IP is only overwritten when the first port option is chosen; otherwise the
             // primary's IP set by VModelToModelDeviceMain stays.
-            if (device.Port.EnumIndex == 0)
+            if (device.Port?.EnumIndex == 0)
                 VModelToModelDeviceIP(heading_device, device);
         }
 

@@ -10,14 +10,14 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
     {
         public virtual void VModelToModelDeviceNumParameters(Theading_device heading_device, Device device, Device mainDevice)
         {
-            // Counts only TS, TI and TU parameters marked as used; TsOprosa is counted whether
-            // used or not. Counts above 65535 wrap when cast to ushort.
+            // Counts only parameters marked as used. Counts above 65535 wrap when cast to ushort.
             heading_device.num_TC = (ushort)mainDevice.Parameters
                 .Where(p => p.ParameterType == ParameterTypeEnum.Ts)
                 .Where(p => p.IsUse == true)
                 .ToList().Count;
             heading_device.num_TCoprosa = (ushort)mainDevice.Parameters
                 .Where(p => p.ParameterType == ParameterTypeEnum.TsOprosa)
+                .Where(p => p.IsUse == true)
                 .ToList().Count;
             if (heading_device.num_TCoprosa == 0)
             {
@@ -423,7 +423,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         {
             // The reserve's own IP replaces the copied one only when its port index is 0. For
             // other ports the IP stays the one copied from the reserved device.
-            if (device.Port.EnumIndex == 0)
+            if (device.Port?.EnumIndex == 0)
             {
                 VModelToModelDeviceIP(heading_device, device);
             }

@@ -1897,10 +1897,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         }
         public virtual void VModelToModelDeviceNumParameters(PeldeZa.Devices.Encs.Encs3mV2.Model.Theading_device heading_device, Device device, Device mainDevice)
         {
-            // num_TCoprosa counts all TS-polling parameters minus one, since the first is the
+            // num_TCoprosa counts the used TS-polling parameters minus one, since the first is the
             // device's own row. For example, 4 parameters give 3, and 0 gives 0.
             heading_device.num_TC = (ushort)mainDevice.Parameters.Where(c => c.ParameterType == ParameterTypeEnum.Ts).Where(p => p.IsUse).ToList().Count;
-            var num_TCoprosa = (ushort)mainDevice.Parameters.Where(c => c.ParameterType == ParameterTypeEnum.TsOprosa).ToList().Count;
+            var num_TCoprosa = (ushort)mainDevice.Parameters.Where(c => c.ParameterType == ParameterTypeEnum.TsOprosa).Where(p => p.IsUse).ToList().Count;
             heading_device.num_TCoprosa = (ushort)(num_TCoprosa == 0 ? 0 : num_TCoprosa - 1);
             heading_device.num_TI = (ushort)mainDevice.Parameters.Where(c => c.ParameterType == ParameterTypeEnum.Ti).Where(p => p.IsUse).ToList().Count;
             heading_device.num_TU = (ushort)mainDevice.Parameters.Where(c => c.ParameterType == ParameterTypeEnum.Tu).Where(p => p.IsUse).ToList().Count;
@@ -2015,7 +2015,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
         public virtual void VModelToModelDeviceReservingDeviceIP(PeldeZa.Devices.Encs.Encs3mV2.Model.Theading_device heading_device, Device device)
         {
-            if (device.Port.EnumIndex == 0)
+            if (device.Port?.EnumIndex == 0)
             {
                 VModelToModelDeviceIP(heading_device, device);
             }
