@@ -159,6 +159,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             {
                 // The node receives ldVM at construction, before its content is filled in.
                 var lnVM = ModelToVModelIec61850ModelLogicalNodeCreate(lnM, ldVM);
+                if (lnVM == null) continue;
                 // Content is filled before the node is attached, so the parent collection never
                 // holds a half-built node.
                 ModelToVModelIec61850ModelLogicalNode(lnM, lnVM);
