@@ -66,9 +66,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                 if (nodeVM.Nodes[i].Enable)
                 {
                     // Each enabled child sets bit i, where i is its position in the view-model's
-                    // list. The mask is added to, not reset, so enabling the children at positions
-                    // 0 and 2 adds 5 to whatever value was already there.
-                    nodeM.Parameters += 1u << i;
+                    // list. The mask is OR-ed into, not reset, so enabling the children at positions
+                    // 0 and 2 sets bits 0 and 2 in whatever value was already there.
+                    nodeM.Parameters |= 1u << i;
                     // This runs once per enabled child with the same arguments, so the CSWI Pos
                     // references are rewritten on each pass.
                     VModelToModelIec61850ModelCDC_NodeDOSpecific(nodeM, nodeVM);
@@ -138,7 +138,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                     // Bit i stands for the entry's position in the filtered list. With 32 or more
                     // entries the shift wraps around, because C# masks the shift count to its low
                     // five bits.
-                    Parameters += 1u << i;
+                    Parameters |= 1u << i;
                     VModelToModelIec61850ModelCDC_Node(NodesM[i], NodesVM[i]);
                 }
 
