@@ -178,10 +178,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                             parameterVM.DelayType = 4;
                         }
 
-                        // IndexOf returns the first matching value, not the current position. If
-                        // the input address equals the delay value, this test looks at the wrong
-                        // element and the delay is not read.
-                        if (internal_TC.Adr_element.IndexOf(addr) == 1)
+                        // Element 1 is the delay time.
+                        if (index_adr_element == 1)
                         {
                             parameterVM.DelayTime = addr;
                             break;

@@ -70,9 +70,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                             {
                                 parameterVM.DelayType = 4;
                             }
-                            // IndexOf returns the first match, so this test looks at the position
-                            // of the first element equal to this value, not at the current index.
-                            if (parameterModel.Adr_element.IndexOf(parameterAddress) == 1)
+                            // The test looks at the current index, so element 1 is always taken
+                            // as the delay time.
+                            if (index == 1)
                             {
                                 parameterVM.DelayTime = parameterAddress;
                                 break;
