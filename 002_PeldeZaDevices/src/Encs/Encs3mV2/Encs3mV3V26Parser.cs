@@ -395,7 +395,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                 {
                     var oidString = parameters[i].Oid;
                     // Dropping the trailing dot keeps Split from producing an empty last part.
-                    if (oidString.Last().Equals('.'))
+                    if (oidString.EndsWith("."))
                     {
                         oidString = oidString.Remove(oidString.Length - 1);
                     }
