@@ -259,9 +259,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         {
             TDnp3_address_pool pool = new TDnp3_address_pool();
             pool.num = request.ParametersCount;
-            // A request with no group makes the cast of a null byte? throw
-            // InvalidOperationException, so groups must be set before saving.
-            pool.group = (byte)request.Group?.Index;
+            // A request with no group leaves the pool's group at its default value.
+            if (request.Group != null)
+                pool.group = (byte)request.Group.Index;
             pool.variation = request.Variation;
             pool.starting_address = request.StartAddress;
             return pool;
@@ -284,7 +284,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                 if (p >= parameterVM.ListSumParameters.Count)
                     break;
                 TSequence_internal_parameters_Adr_element element = new TSequence_internal_parameters_Adr_element();
-                // As with DNP3 groups, a null OperationType throws on the byte cast.
+                // A null OperationType throws on the byte cast.
                 element.descriptor = (byte)parameterVM.ListSumParameters[p].OperationType?.Index;
                 element.Adr_element = parameterVM.ListSumParameters[p].Parameter.AddressesRtu[0];
                 parameterM.Adr_element2.Add(element);
