@@ -160,8 +160,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             virtualPort.TimeBetweenFrame = uart.time_between_rx_tcp_frame;
         }
         /// <summary>
-        /// The i-th stored virtual UART binds to ListAsyncPorts[i + 10]. This requires at least i +
-        /// 11 entries in that list, or the indexer throws.
+        /// The i-th stored virtual UART binds to ListAsyncPorts[i + 10], or to none when the list is
+        /// shorter.
         /// </summary>
         public virtual void ModelToVModelVirtualPorts()
         {
@@ -174,7 +174,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             for (int i = 0; i < _model.Virtual_Uart_IP.Count; i++)
             {
                 var modelUart = _model.Virtual_Uart_IP[i];
-                var virtualPort = new VirtualPort(_viewModel,_viewModel.AsyncPorts.ListAsyncPorts[i + 10]);
+                var virtualPort = new VirtualPort(_viewModel,_viewModel.AsyncPorts.ListAsyncPorts.ElementAtOrDefault(i + 10));
                 // This name is only set when there is a matching virtual async port; otherwise the
                 // async port keeps its name.
                 var virtualList = _viewModel.AsyncPorts.ListAsyncPorts.Where(x => x.IsVirtual).ToList();

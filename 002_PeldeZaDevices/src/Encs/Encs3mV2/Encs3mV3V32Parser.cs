@@ -172,7 +172,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             {
                 PeldeZa.Devices.Encs.Encs3mV2.Model.TVirtual_Uart_IP virtualPort = this._model.Virtual_Uart_IP[i];
                 PeldeZa.Devices.Encs.Encs3mV2.ViewModel.VirtualPort virtualPortViewModel = new VirtualPort(this._viewModel, 
-                    _viewModel.AsyncPorts.ListAsyncPorts[i + 10]);
+                    _viewModel.AsyncPorts.ListAsyncPorts.ElementAtOrDefault(i + 10));
                 var TcpPorts = _viewModel.AsyncPorts.ListAsyncPorts.Where(x => x.IsVirtual == true).ToList();
                 
                 // When there are fewer async ports flagged IsVirtual than virtual port records,
