@@ -957,6 +957,9 @@ namespace PeldeZa.Devices.Enmu.Model
                 case IdExternalParameter.idExtAi_iqt:
                     UnPackGooseSubscriberExternalAI_fqt(byteReader, extAI);
                     break;
+                default:
+                    byteReader.ReadBytes(3);
+                    break;
             }
             gooseSubscriber.ExternalAI.Add(extAI);
         }

@@ -24,6 +24,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                 case IdExternalParameter.idExtAi_iqt:
                     UnPackGooseSubscriberExternalAI_fqt(byteReader, extAi);
                     break;
+                default:
+                    byteReader.ReadBytes(3);
+                    break;
             }
 
             gooseSubscriber.ExternalAI.Add(extAi);

@@ -50,7 +50,11 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
                 case IdExternalParameter.idExtAi_fqt:
                     UnPackGooseSubscriberExternalAI_fqt(byteReader, extAI);
                     break;
-
+                default:
+                    byteReader.ReadByte();
+                    byteReader.ReadByte();
+                    byteReader.ReadByte();
+                    break;
             }
             gooseSubscriber.ExternalAI.Add(extAI);
         }
