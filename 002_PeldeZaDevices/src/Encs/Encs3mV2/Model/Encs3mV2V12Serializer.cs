@@ -59,12 +59,17 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             var parameter = (IdExternalParameter)extAI.Id;
             switch (parameter)
             {
-                // Both ids use the same 3-byte layout. Any other id reads no payload here.
+                // Both ids use the same 3-byte layout. Any other id skips its 3 padding bytes.
                 case IdExternalParameter.idExtAi_fqt:
                     UnPackGooseSubscriberExternalAI_fqt(byteReader, extAI);
                     break;
                 case IdExternalParameter.idExtAi_iqt:
                     UnPackGooseSubscriberExternalAI_fqt(byteReader, extAI);
+                    break;
+                default:
+                    byteReader.ReadByte();
+                    byteReader.ReadByte();
+                    byteReader.ReadByte();
                     break;
             }
             gooseSubscriber.ExternalAI.Add(extAI);
