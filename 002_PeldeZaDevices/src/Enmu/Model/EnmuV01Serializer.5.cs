@@ -163,7 +163,7 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public virtual void PackAvrTs(AvrTelecommandConfig ts)
         {
-            _bytes.Add(ts.lokal_adr_device);
+            _bytes.Add((byte)PackLokalAdr(ts.lokal_adr_device));
             _bytes.Add(ts.lokal_TC_of_device);
 
             // Bit 0 is XorMask, bit 1 AndMask, bit 2 OrMask, bit 3 UseMask. Example: Xor and Use
@@ -283,15 +283,31 @@ namespace PeldeZa.Devices.Enmu.Model
             }
         }
 
+        /// <summary>
+        /// Reverses the read-time adjustment of a local device address: every reserve slot
+        /// (IsReserving) up to the address raises it by one, so it points at the same slot again.
+        /// </summary>
+        protected int PackLokalAdr(int adress)
+        {
+            for (int i = 0; i <= adress && i < _model.heading_devices.Count; i++)
+            {
+                if (_model.heading_devices[i].IsReserving(i))
+                {
+                    adress++;
+                }
+            }
+            return adress;
+        }
+
         public virtual void PackParameterTu(Tconvert_adress_TU convert_adress)
         {
-            _bytes.AddRange(BitConverter.GetBytes(convert_adress.lokal_adr));
+            _bytes.AddRange(BitConverter.GetBytes(convert_adress.lokal_adr == 0xFFFF ? convert_adress.lokal_adr : (ushort)PackLokalAdr(convert_adress.lokal_adr)));
             _bytes.AddRange(BitConverter.GetBytes(convert_adress.adress_TU));
         }
 
         public virtual void PackParameterTu(Tconvert_adress_TU_V2 convert_adress)
         {
-            _bytes.Add(convert_adress.lokal_adr);
+            _bytes.Add(convert_adress.lokal_adr == 0xFF ? convert_adress.lokal_adr : (byte)PackLokalAdr(convert_adress.lokal_adr));
             // The pair 0xFF/0xFFFF marks an unused entry. Its flag byte is also forced to 0xFF so
             // the whole record reads as empty.
             if (convert_adress.lokal_adr == 0xFF && convert_adress.adress_TU == 0xFFFF)
@@ -328,7 +344,7 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public virtual void PackParameterSp(Tconvert_adress_SP convert_adress)
         {
-            _bytes.AddRange(BitConverter.GetBytes(convert_adress.lokal_adr));
+            _bytes.AddRange(BitConverter.GetBytes(convert_adress.lokal_adr == 0xFFFF ? convert_adress.lokal_adr : (ushort)PackLokalAdr(convert_adress.lokal_adr)));
             _bytes.AddRange(BitConverter.GetBytes(convert_adress.adress_TU));
         }
 

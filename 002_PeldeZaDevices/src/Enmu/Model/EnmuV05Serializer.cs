@@ -356,7 +356,8 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public override void PackParameterSp(Tconvert_adress_SP convert_adress)
         {
-            _bytes.Add((byte)convert_adress.lokal_adr);
+            // This reverses the adjustment made in UnPackParameterSp.
+            _bytes.Add((byte)(convert_adress.lokal_adr >= 0xFF ? convert_adress.lokal_adr : PackLokalAdr(convert_adress.lokal_adr)));
             _bytes.Add(0);
             _bytes.AddRange(BitConverter.GetBytes(convert_adress.adress_TU));
             _bytes.AddRange(BitConverter.GetBytes(convert_adress.ustavka_to_device));

@@ -792,7 +792,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         /// </summary>
         public virtual void PackAvrTs(AvrTcConfig ts)
         {
-            _bytes.Add(ts.lokal_adr_device);
+            _bytes.Add((byte)PackLokalAdr(ts.lokal_adr_device));
             _bytes.Add(ts.lokal_TC_of_device);
             ushort properties = 0;
             properties += Convert.ToByte(ts.Xor);
@@ -896,9 +896,25 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             }
         }
 
+        /// <summary>
+        /// Reverses the read-time adjustment of a local device address: every reserve slot
+        /// (IsReserving) up to the address raises it by one, so it points at the same slot again.
+        /// </summary>
+        protected int PackLokalAdr(int adress)
+        {
+            for (int i = 0; i <= adress && i < _model.heading_devices.Count; i++)
+            {
+                if (_model.heading_devices[i].IsReserving(i))
+                {
+                    adress++;
+                }
+            }
+            return adress;
+        }
+
         public virtual void PackParameterTu(Tconvert_adress_TU convert_adress)
         {
-            _bytes.AddRange(BitConverter.GetBytes(convert_adress.lokal_adr));
+            _bytes.AddRange(BitConverter.GetBytes(convert_adress.lokal_adr == 0xffff ? convert_adress.lokal_adr : (ushort)PackLokalAdr(convert_adress.lokal_adr)));
             _bytes.AddRange(BitConverter.GetBytes(convert_adress.adress_TU));
         }
 
@@ -908,7 +924,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         /// </summary>
         public virtual void PackParameterTu(Tconvert_adress_TU_V2 convert_adress)
         {
-            _bytes.Add(convert_adress.lokal_adr);
+            _bytes.Add(convert_adress.lokal_adr == 0xff ? convert_adress.lokal_adr : (byte)PackLokalAdr(convert_adress.lokal_adr));
             if (convert_adress.lokal_adr == 0xff && convert_adress.adress_TU == 0xffff)
             {
                 _bytes.Add(0xff);

@@ -54,7 +54,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		/// </summary>
 		virtual public void PackParameterSp(Tconvert_adress_SP convert_adress)
 		{
-			_bytes.AddRange(BitConverter.GetBytes(convert_adress.lokal_adr));
+			_bytes.AddRange(BitConverter.GetBytes(convert_adress.lokal_adr == 0xffff ? convert_adress.lokal_adr : (ushort)PackLokalAdr(convert_adress.lokal_adr)));
 			_bytes.AddRange(BitConverter.GetBytes(convert_adress.adress_TU));
 		}
 		/// <summary>

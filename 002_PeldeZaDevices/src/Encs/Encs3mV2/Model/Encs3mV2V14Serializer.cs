@@ -200,9 +200,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public virtual void PackParameterSp(Tconvert_adress_SP convert_adress)
         {
-            // This writes lokal_adr as stored in the model, with no reverse of the adjustment made
-            // in UnPackParameterSp.
-            _bytes.AddRange(BitConverter.GetBytes(convert_adress.lokal_adr));
+            // This reverses the adjustment made in UnPackParameterSp.
+            var lokal_adr = convert_adress.lokal_adr == ushort.MaxValue ? convert_adress.lokal_adr : (ushort)PackLokalAdr(convert_adress.lokal_adr);
+            _bytes.AddRange(BitConverter.GetBytes(lokal_adr));
             _bytes.AddRange(BitConverter.GetBytes(convert_adress.adress_TU));
         }
 

@@ -106,7 +106,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         /// </summary>
         public virtual void PackParameterTu(Tconvert_adress_TU_V2 convert_adress)
         {
-            _bytes.Add(convert_adress.lokal_adr);
+            _bytes.Add(convert_adress.lokal_adr == 0xFF ? convert_adress.lokal_adr : (byte)PackLokalAdr(convert_adress.lokal_adr));
             if (convert_adress.lokal_adr == 0xFF && convert_adress.adress_TU == 0xFFFF)
                 _bytes.Add(0xFF);
             else

@@ -1918,12 +1918,28 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             }
         }
 
+        /// <summary>
+        /// Reverses the read-time adjustment of a local device address: every reserve slot
+        /// (IsReserving) up to the address raises it by one, so it points at the same slot again.
+        /// </summary>
+        protected int PackLokalAdr(int adress)
+        {
+            for (int i = 0; i <= adress && i < _model.heading_devices.Count; i++)
+            {
+                if (_model.heading_devices[i].IsReserving(i))
+                {
+                    adress++;
+                }
+            }
+            return adress;
+        }
+
         public virtual void PackParameterTu(
                                  Tconvert_adress_TU convert_adress)
         {
-            // lokal_adr is written exactly as stored in the model. No reverse of the read-time
-            // adjustment is applied here.
-            _bytes.AddRange(BitConverter.GetBytes(convert_adress.lokal_adr));
+            // An unused entry (0xFFFF) is written as it is; any other lokal_adr gets the
+            // read-time adjustment reversed.
+            _bytes.AddRange(BitConverter.GetBytes(convert_adress.lokal_adr == 0xFFFF ? convert_adress.lokal_adr : (ushort)PackLokalAdr(convert_adress.lokal_adr)));
             _bytes.AddRange(BitConverter.GetBytes(convert_adress.adress_TU));
         }
 

@@ -263,8 +263,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
                     continue;
                 }
 
-                // The adjusted value is what ends up in lokal_adr_device. PackAvrTs writes it back
-                // as is, so a stored byte that was changed here does not round-trip unchanged.
+                // The adjusted value is what ends up in lokal_adr_device. PackAvrTs reverses it.
                 ts.lokal_adr_device--;
             }
 
@@ -609,7 +608,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public virtual void PackAvrTs(AvrTcSettings ts)
         {
-            _bytes.Add(ts.lokal_adr_device);
+            _bytes.Add((byte)PackLokalAdr(ts.lokal_adr_device));
             _bytes.Add(ts.lokal_TC_of_device);
             UInt16 words = 0;
             words = (UInt16)(words + Convert.ToByte(ts.xor));
