@@ -904,6 +904,9 @@ namespace PeldeZa.Devices.Enmu.Model
                 case IdExternalParameter.idExtDi_Sqt:
                     UnPackGooseSubscriberExternalDI_Sqt(byteReader, extDI);
                     break;
+                default:
+                    byteReader.ReadBytes(3);
+                    break;
             }
             gooseSubscriber.ExternalDI.Add(extDI);
         }

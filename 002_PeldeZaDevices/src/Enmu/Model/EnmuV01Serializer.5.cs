@@ -779,7 +779,7 @@ namespace PeldeZa.Devices.Enmu.Model
                     _model.heap.Add(0);
                     continue;
                 }
-                _model.heap.AddRange(Encoding.GetEncoding(1251).GetBytes(device.Description));
+                _model.heap.AddRange(Encoding.GetEncoding(1251).GetBytes(device.Description).Take(16));
                 // The terminator is added only below 16 characters. A description of 16 or more
                 // characters is written with no terminating zero. Code page 1251 is one byte per
                 // character, so characters and bytes match.

@@ -929,6 +929,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                 case IdExternalParameter.idExtDi_Sqt:
                     UnPackGooseSubscriberExternalDI_Sqt(byteReader, extDI);
                     break;
+                default:
+                    byteReader.ReadBytes(3);
+                    break;
             }
             gooseSubscriber.ExternalDI.Add(extDI);
         }

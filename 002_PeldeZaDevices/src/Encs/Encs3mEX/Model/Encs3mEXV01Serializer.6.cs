@@ -553,7 +553,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 				}
 				else
 				{
-					_model.heap.AddRange(Encoding.GetEncoding(1251).GetBytes(item.Description));
+					_model.heap.AddRange(Encoding.GetEncoding(1251).GetBytes(item.Description).Take(16));
 					if (item.Description.Length < 16)
 					{
 						_model.heap.Add(0x00);

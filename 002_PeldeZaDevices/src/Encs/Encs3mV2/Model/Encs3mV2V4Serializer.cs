@@ -501,6 +501,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
                     UnPackGooseSubscriberExternalDI_Sqt(byteReader, extDI);
                     break;
                 default:
+                    byteReader.ReadBytes(3);
                     break;
             }
             gooseSubscriber.ExternalDI.Add(extDI);
@@ -996,7 +997,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
                     _model.heap.Add((byte)0x00);
                 else
                 {
-                    _model.heap.AddRange(Encoding.GetEncoding(1251).GetBytes(item.Description));
+                    _model.heap.AddRange(Encoding.GetEncoding(1251).GetBytes(item.Description).Take(16));
                     if (item.Description.Length < 16) _model.heap.Add((byte)0x00);
                 }
             }
