@@ -137,9 +137,9 @@ namespace PeldeZa.Devices.Enmu.View
 
         private void TitTypeComboBoxChanged()
         {
-            // Unlike the other setters, this one does not filter by _type and applies to every
-            // selected group that is not IsTsOprosa.
-            foreach (Group group in SelectedItems)
+            // Like the other setters, this one filters by _type and applies to every selected
+            // group of this panel's type that is not IsTsOprosa.
+            foreach (Group group in SelectedItems.Where(g => g.GroupType.EnumIndex == (int)_type))
             {
                 // SelectedItem is null when nothing is picked, and that null is then written to
                 // every group.

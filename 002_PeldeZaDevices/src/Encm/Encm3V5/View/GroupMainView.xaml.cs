@@ -86,12 +86,12 @@ namespace PeldeZa.Devices.Encm.Encm3V5.View
     }
 
     /// <summary>
-    /// Unlike the other editors, this one is not filtered by type, so it writes the measurement
-    /// type to every selected group.
+    /// Like the other editors, this one writes the measurement type only to selected groups of
+    /// this panel's type.
     /// </summary>
     private void TitTypeComboBoxChanged()
     {
-      foreach (Group selectedItem in this.SelectedItems)
+      foreach (Group selectedItem in this.SelectedItemsOfType())
         selectedItem.TitType = (EnumDescriptor) this.TitTypeComboBox.SelectedItem;
     }
 

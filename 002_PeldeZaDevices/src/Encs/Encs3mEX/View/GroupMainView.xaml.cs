@@ -81,9 +81,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
 
         private void TitTypeComboBoxChanged()
         {
-            // Unlike the other setters this does not filter by _type, so any selected group that
-            // is not IsTsOprosa receives the chosen TIT type.
-            foreach (Group g in SelectedItems)
+            // Like the other setters it filters by _type, so only selected groups of this panel's
+            // type that are not IsTsOprosa receive the chosen TIT type.
+            foreach (Group g in SelectedItems.Where(g => g.GroupType.EnumIndex == (int)_type))
             {
                 g.TitType = (EnumDescriptor)TitTypeComboBox.SelectedItem;
             }

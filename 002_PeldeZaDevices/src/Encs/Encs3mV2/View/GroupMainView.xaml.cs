@@ -97,9 +97,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.View
 
         private void TitTypeComboBoxChanged()
         {
-            // This is the only editor that does not filter by type, so it writes the type to every
-            // selected group except IsTsOprosa ones.
-            foreach (var group in SelectedItems)
+            // Like the other editors, it writes the type only to selected groups of this panel's
+            // type, except IsTsOprosa ones.
+            var list = SelectedItems.Where(g => g.GroupType.EnumIndex == (int)_type);
+            foreach (var group in list)
             {                                
                 // A null SelectedItem casts to null and is written as null.
                 group.TitType = (EnumDescriptor)TitTypeComboBox.SelectedItem;
