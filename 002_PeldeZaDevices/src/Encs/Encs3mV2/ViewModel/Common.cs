@@ -219,11 +219,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             get => GetHoldoverDuration(HoldoverDurationIec101).ToString();
             set
             {
-                // The fallback passed here is the raw stored units, not the displayed minutes.
-                // Input that cannot be converted is therefore still run through
-                // SetHoldoverDuration.
+                // The fallback passed here is the displayed minutes, so input that cannot be
+                // converted is run through SetHoldoverDuration as the current minutes.
                 HoldoverDurationIec101 = SetHoldoverDuration(PeldeZa.Encs.Common.InputValueValidator.ConvertToUint32Valid(value,
-                    HoldoverDurationIec101));
+                    GetHoldoverDuration(HoldoverDurationIec101)));
                 OnPropertyChanged(nameof(HoldoverDurationIec101String));
             }
         }
@@ -251,7 +250,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             {
                 // The same conversion as for IEC 101/104, applied to the SNTP holdover.
                 HoldoverDurationSntp = SetHoldoverDuration(PeldeZa.Encs.Common.InputValueValidator.ConvertToUint32Valid(value,
-                    HoldoverDurationSntp));
+                    GetHoldoverDuration(HoldoverDurationSntp)));
                 OnPropertyChanged(nameof(HoldoverDurationSntpString));
             }
         }
@@ -397,7 +396,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 // input of 10 s is stored as 2 and shown as 8 s. Results above 15 are then limited
                 // by the HoldOverTimeout setter.
                 HoldOverTimeout = Convert.ToByte(PeldeZa.Encs.Common.InputValueValidator.ConvertToByteValid(value,
-                    HoldOverTimeout) / this._holdOverTimeoutScale);
+                    (byte)(HoldOverTimeout * this._holdOverTimeoutScale)) / this._holdOverTimeoutScale);
                 OnPropertyChanged(nameof(HoldOverTimeoutString));
             }
         }
