@@ -261,7 +261,6 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 			new EnumDescriptor(0, 0, 0, "IEC104", "IEC104"),
 			new EnumDescriptor(1, 1, 0, "Modbus TCP", "Modbus TCP"),
 			new EnumDescriptor(2, 2, 0, "RS-TCP", Localization.ThroughMode),
-			new EnumDescriptor(3, 3, 0, "IEC61850 (MMS)", "IEC61850 (MMS)"),
 			new EnumDescriptor(4, 3, 0, "IEC104 Master", "IEC104 Master"),
 			new EnumDescriptor(5, 4, 0, "Modbus TCP Master", "Modbus TCP Master"),
 			new EnumDescriptor(3, 5, 0, "IEC61850 (MMS)", "IEC61850 (MMS)"),
