@@ -238,7 +238,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             OnPropertyChanged("AddressString");
             // This also refreshes every sibling channel address of the same parameter, including
             // the current one, so the whole row stays consistent.
-            _parentEncsParameterAddress.EncsChannelAddresses.ForEach(c => { c.UpdateAddressString(); });
+            _parentEncsParameterAddress.EncsChannelAddresses.ForEach(c => { c.UpdateAddressing(); });
             _parentEncsParameterAddress.UpdateMonitoringAddresString();
         }
 
