@@ -343,7 +343,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             }
 
             // _removeDevices is shared with main-device removal. Whatever this method leaves here
-            // is what CancelRemoveDevicesCommandFunction later appends to ListDevices.
+            // is what CancelRemoveDevicesCommandFunction later restores.
             this._removeDevices = null;
 
             DialogResult dialogResult = MessageBox.Show($"{Localization.RemoveIedsConfirmation}", $"{Localization.Warning}", MessageBoxButtons.OKCancel);
@@ -390,9 +390,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 
         private void CancelRemoveDevicesCommandFunction()
         {
-            // Restored devices are appended at the end of the list, not put back at their old
-            // positions. Only main devices are re-added, and the limit checked here ignores
-            // reserve devices.
+            // Restored devices are appended at the end of their list, not put back at their old
+            // positions. Reserve devices go back to the reserve list, and the limit checked here
+            // ignores reserve devices.
             foreach(EncsDevice device in this._removeDevices)
             {
                 if(this.ListDevices.Count >= Encs3mV2Constants.max_support_device(this._encsViewModel.Version))
@@ -400,12 +400,22 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                     break;
                 }
 
-                this.ListDevices.Add(device);
+                if(device.IsReserving)
+                {
+                    this.ListReserveDevices.Add(device);
+                }
+                else
+                {
+                    this.ListDevices.Add(device);
+                }
                 device.UpdateName();
             }
 
             // Cleared so the same removal cannot be restored twice.
             this._removeDevices = null;
+
+            this.UpdateParametersAdressing();
+            this.UpdateDeviceContextMenu();
         }
         #endregion
 
