@@ -135,6 +135,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         /// </summary>
         protected virtual void ApplyParameter(GooseSubscriberParameterAddress deviceParameter, GooseSubscriberParameter gooseParameter)
         {
+            if (gooseParameter.ParameterMapping == null)
+                return;
             deviceParameter.Id = GetDeviceParameterId(gooseParameter);
             //Структура
             deviceParameter.StructureDataSetIndexEnable = gooseParameter.StructureParameterUse;

@@ -133,6 +133,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 
 		protected virtual void ApplyParameter(GooseSubscriberParameterAddress deviceParameter, GooseSubscriberParameter gooseParameter)
 		{
+			if (gooseParameter.ParameterMapping is null)
+				return;
 			deviceParameter.Id = GetDeviceParameterId(gooseParameter);
 			deviceParameter.StructureDataSetIndexEnable = gooseParameter.StructureParameterUse;
 			deviceParameter.StructureDataSetIndex = gooseParameter.ParameterMapping.StructureParameterIndex;
