@@ -172,7 +172,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                     var newReq = new Iec101Request(RequestList.Count, Iec101RequestTypeEnum.TsState, this, _viewModel);
                     newReq.StartAddress = StartAdrTsOprosa;
                     newReq.SetParametersCountWithoutUpdate(NumTsOprosa);
-                    newReq.ParametersList.AddRange(Parameters.Where(x => x.ParameterType == ParameterTypeEnum.TsOprosa));
+                    newReq.ParametersList.AddRange(Parameters.Where(x => x.ParameterType == ParameterTypeEnum.TsOprosa).Skip(1));
                     AddRequest(newReq);
                 }
                 UpdateParameters();

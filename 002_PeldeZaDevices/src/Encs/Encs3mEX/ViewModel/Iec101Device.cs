@@ -302,7 +302,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                     var request = new Iec101Request(RequestList.Count, Iec101RequestTypeEnum.TsState, this, _viewModel);
                     request.StartAddress = StartAdrTsOprosa;
                     request.SetParametersCountWithoutUpdate(NumTsOprosa);
-                    request.ParametersList.AddRange(Parameters.Where(x => x.ParameterType == ParameterTypeEnum.TsOprosa));
+                    request.ParametersList.AddRange(Parameters.Where(x => x.ParameterType == ParameterTypeEnum.TsOprosa).Skip(1));
                     AddRequest(request);
                 }
                 // Must run after the requests are added. It flattens them back into Parameters and

@@ -296,7 +296,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                     Iec101Request diStart = new Iec101Request(RequestList.Count, Iec101RequestTypeEnum.TsState, this, _viewModel);
                     diStart.StartAddress = StartAdrTsOprosa;
                     diStart.SetParametersCountWithoutUpdate(NumTsOprosa);
-                    diStart.ParametersList.AddRange(Parameters.Where(x => x.ParameterType == ParameterTypeEnum.TsOprosa));
+                    diStart.ParametersList.AddRange(Parameters.Where(x => x.ParameterType == ParameterTypeEnum.TsOprosa).Skip(1));
                     AddRequest(diStart);
                 }
 
@@ -450,7 +450,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             set
             {
                 SetNumTsOprosaWithoutUpdate(value);
-                UpdateDynamicParameters(_numTCoprosa, ParameterTypeEnum.TsOprosa);
+                // The state signal stays first, so the list holds one more TsOprosa parameter.
+                UpdateDynamicParameters((ushort)(_numTCoprosa + 1), ParameterTypeEnum.TsOprosa);
                 OnPropertyChanged("NumTsOprosa");
                 OnPropertyChanged("NumTsOprosaString");
             }
