@@ -26,16 +26,16 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
     /// <param name="mandatory">Mandatory attribute.</param>
 	public DA_Mod_stVal(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory)  : base(parentNode, fc, name, mandatory) 
 	{
-		// Unlike the other lists here, the third argument runs 1 to 5, one above the first two.
+		// Unlike the other lists here, the second and third arguments run 1 to 5, one above the first.
 		// IEC 61850 numbers Mod and Beh as on 1, blocked 2, test 3, test/blocked 4 and off 5. This
 		// type derives from DA_INT32, not DA_ENUMERATED.
 		ListValues = new List<EnumDescriptor>()
 		{
-			new EnumDescriptor(0, 0, 1, "ON", "ON"),
-			new EnumDescriptor(1, 1, 2, "BLOCKED", "BLOCKED"),
-			new EnumDescriptor(2, 2, 3, "TEST", "TEST"),
-			new EnumDescriptor(3, 3, 4, "TEST/BLOCKED", "TEST/BLOCKED"),
-			new EnumDescriptor(4, 4, 5, "OFF", "OFF"),
+			new EnumDescriptor(0, 1, 1, "ON", "ON"),
+			new EnumDescriptor(1, 2, 2, "BLOCKED", "BLOCKED"),
+			new EnumDescriptor(2, 3, 3, "TEST", "TEST"),
+			new EnumDescriptor(3, 4, 4, "TEST/BLOCKED", "TEST/BLOCKED"),
+			new EnumDescriptor(4, 5, 5, "OFF", "OFF"),
 		};
 	}
   }

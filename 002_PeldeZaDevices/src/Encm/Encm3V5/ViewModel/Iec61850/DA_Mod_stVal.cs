@@ -17,14 +17,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 
         public DA_Mod_stVal(ModelNode parentNode, TypeFunctionalConstrain fc, string name, bool mandatory) : base(parentNode, fc, name, mandatory)
         {
-            // List indices run from 0 to 4 while the codes run from 1 to 5, so ON is code 1 and
-            // OFF is code 5, the same as CommonClass modes.
+            // Index and code run from 1 to 5, so ON is 1 and OFF is 5, the same as CommonClass
+            // modes.
             ListValues = new List<EnumDescriptor>(){
-                    new EnumDescriptor(0, 0, 1, "ON", "ON"),
-                    new EnumDescriptor(1, 1, 2, "BLOCKED", "BLOCKED"),
-                    new EnumDescriptor(2, 2, 3, "TEST", "TEST"),
-                    new EnumDescriptor(3, 3, 4, "TEST/BLOCKED", "TEST/BLOCKED"),
-                    new EnumDescriptor(4, 4, 5, "OFF", "OFF")
+                    new EnumDescriptor(0, 1, 1, "ON", "ON"),
+                    new EnumDescriptor(1, 2, 2, "BLOCKED", "BLOCKED"),
+                    new EnumDescriptor(2, 3, 3, "TEST", "TEST"),
+                    new EnumDescriptor(3, 4, 4, "TEST/BLOCKED", "TEST/BLOCKED"),
+                    new EnumDescriptor(4, 5, 5, "OFF", "OFF")
                 };
         }
     }

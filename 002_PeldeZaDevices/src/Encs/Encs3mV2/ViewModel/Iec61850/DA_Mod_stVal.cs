@@ -17,11 +17,11 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             // five modes are the only choices offered.
             ListValues = new List<EnumDescriptor>()
             {
-                new EnumDescriptor(0, 0, 1, "ON","ON"),
-                new EnumDescriptor(1, 1, 2, "BLOCKED","BLOCKED"),
-                new EnumDescriptor(2, 2, 3, "TEST","TEST"),
-                new EnumDescriptor(3, 3, 4, "TEST/BLOCKED","TEST/BLOCKED"),
-                new EnumDescriptor(4, 4, 5, "OFF","OFF"),
+                new EnumDescriptor(0, 1, 1, "ON","ON"),
+                new EnumDescriptor(1, 2, 2, "BLOCKED","BLOCKED"),
+                new EnumDescriptor(2, 3, 3, "TEST","TEST"),
+                new EnumDescriptor(3, 4, 4, "TEST/BLOCKED","TEST/BLOCKED"),
+                new EnumDescriptor(4, 5, 5, "OFF","OFF"),
             };
         }
     }
