@@ -108,6 +108,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             {
                 ListDataSets.Remove(rs);
             }
+            UpdateModelContextMenu();
         }
         /// <summary>
         /// Each node and constraint pair is added to the full list once; a repeated pair is ignored

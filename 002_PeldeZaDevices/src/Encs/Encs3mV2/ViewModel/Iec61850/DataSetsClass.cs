@@ -95,6 +95,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             {
                 ListDataSets.Remove(dataSet);
             }
+            UpdateModelContextMenu();
         }
 
         void AddNodeListDataSetParameter(ModelNode node, TypeFunctionalConstrain type)
