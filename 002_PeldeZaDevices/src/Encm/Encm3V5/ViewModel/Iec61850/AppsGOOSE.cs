@@ -323,6 +323,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
                 _octet5 = value;
 
                 OnPropertyChanged("Octet5");
+                OnPropertyChanged("Octet5String");
                 OnPropertyChanged("FullAddressString");
             }
         }
@@ -348,6 +349,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
                 _octet6 = value;
 
                 OnPropertyChanged("Octet6");
+                OnPropertyChanged("Octet6String");
                 OnPropertyChanged("FullAddressString");
             }
         }

@@ -58,6 +58,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             {
                 _octet5 = value;
                 OnPropertyChanged(nameof(Octet5));
+                OnPropertyChanged(nameof(Octet5String));
                 OnPropertyChanged(nameof(FullAddressString));
             }
         }
@@ -100,6 +101,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             {
                 _octet6 = value;
                 OnPropertyChanged(nameof(Octet6));
+                OnPropertyChanged(nameof(Octet6String));
                 OnPropertyChanged(nameof(FullAddressString));
             }
         }
