@@ -72,49 +72,49 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             CntRs = new List<BCR>();
 
             // At most 32 objects of each group are created here, whatever the maximum is. Each
-            // group gets min(32, max) objects, indexed from 0. Example: a maximum of 8 gives
-            // indexes 0 to 7, and a maximum of 0 leaves the list empty.
+            // group gets min(32, max) objects, indexed from 1. Example: a maximum of 8 gives
+            // indexes 1 to 8, and a maximum of 0 leaves the list empty.
             for (int i = 0; i < 32; i++)
             {
                 if (i < Encs3mV3Constants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "AnIn"))
                 {
-                    AnIn.Add(new MV(this, "AnIn", true) { Index = (byte)i });
+                    AnIn.Add(new MV(this, "AnIn", true) { Index = (byte)(i + 1) });
                 }
                 if (i < Encs3mV3Constants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "SPCSO"))
                 {
-                    SPCSO.Add(new SPC(this, "SPCSO", true) { Index = (byte)i });
+                    SPCSO.Add(new SPC(this, "SPCSO", true) { Index = (byte)(i + 1) });
                 }
                 if (i < Encs3mV3Constants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "DPCSO"))
                 {
-                    DPCSO.Add(new DoublePointControl(this, "DPCSO", true) { Index = (byte)i });
+                    DPCSO.Add(new DoublePointControl(this, "DPCSO", true) { Index = (byte)(i + 1) });
                 }
                 if (i < Encs3mV3Constants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "ISCSO"))
                 {
-                    ISCSO.Add(new INC(this, "ISCSO", true) { Index = (byte)i });
+                    ISCSO.Add(new INC(this, "ISCSO", true) { Index = (byte)(i + 1) });
                 }
                 if (i < Encs3mV3Constants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "IntIn"))
                 {
-                    IntIn.Add(new INS(this, "IntIn", true) { Index = (byte)i });
+                    IntIn.Add(new INS(this, "IntIn", true) { Index = (byte)(i + 1) });
                 }
                 if (i < Encs3mV3Constants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "Alm"))
                 {
-                    Alm.Add(new SinglePointStatus(this, "Alm", true) { Index = (byte)i });
+                    Alm.Add(new SinglePointStatus(this, "Alm", true) { Index = (byte)(i + 1) });
                 }
                 if (i < Encs3mV3Constants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "Ind"))
                 {
-                    Ind.Add(new SinglePointStatus(this, "Ind", true) { Index = (byte)i });
+                    Ind.Add(new SinglePointStatus(this, "Ind", true) { Index = (byte)(i + 1) });
                 }
                 if (i < Encs3mV3Constants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "Wrn"))
                 {
-                    Wrn.Add(new SinglePointStatus(this, "Wrn", true) { Index = (byte)i });
+                    Wrn.Add(new SinglePointStatus(this, "Wrn", true) { Index = (byte)(i + 1) });
                 }
                 if (i < Encs3mV3Constants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "AnOut"))
                 {
-                    AnOut.Add(new ControllableAnalogueSetpoint(this, "AnOut", true) { Index = (byte)i });
+                    AnOut.Add(new ControllableAnalogueSetpoint(this, "AnOut", true) { Index = (byte)(i + 1) });
                 }
                 if (i < Encs3mV3Constants.IEC61850_MODEL_LN_GGIO_DO_MAX_COUNT(ParentNode.Model.ViewModel.SettingsVersion, "CntRs"))
                 {
-                    CntRs.Add(new BCR(this, "CntRs", true) { Index = (byte)i});
+                    CntRs.Add(new BCR(this, "CntRs", true) { Index = (byte)(i + 1)});
                 }
             }
 
