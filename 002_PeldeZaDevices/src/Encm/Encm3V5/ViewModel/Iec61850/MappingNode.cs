@@ -229,10 +229,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
                         OnPropertyChanged("ValueString");
                         break;
 
-                    // INT24U goes through the 16-bit unsigned converter, so entries are limited to
-                    // that range.
+                    // INT24U goes through the 32-bit unsigned converter, as INT32U does.
                     case MappingDataTypeEnum.INT24U:
-                        UIntValue = InputValueValidator.ConvertToUInt16Valid(value, (ushort)UIntValue);
+                        UIntValue = InputValueValidator.ConvertToUint32Valid(value, UIntValue);
                         OnPropertyChanged("ValueString");
                         break;
 

@@ -149,9 +149,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
         {
             get
             {
-                // This compares the descriptor's EnumIndex, while ValueRefAvailable compares the
-                // position in ListSource. The two agree only when ListSource holds every type in
-                // enum order.
+                // This compares the descriptor's EnumIndex, as ValueRefAvailable does.
                 return Source?.EnumIndex == (int)MappingValueTypeEnum.Value;
             }
         }
@@ -238,9 +236,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                         OnPropertyChanged("ValueString");
                         break;
                     case MappingDataTypeEnum.INT24U:
-                        // INT24U is parsed with the 16-bit converter, so accepted values stop at
-                        // 65535.
-                        UIntValue = InputValueValidator.ConvertToUInt16Valid(value, (UInt16)UIntValue);
+                        // INT24U is parsed with the 32-bit converter, as INT24 is.
+                        UIntValue = InputValueValidator.ConvertToUint32Valid(value, UIntValue);
                         OnPropertyChanged("ValueString");
                         break;
                     case MappingDataTypeEnum.INT32U:
@@ -311,9 +308,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             get
             {
                 // A time stamp bound to a parameter reference may use two source parameters, ON
-                // and OFF. This uses the position in ListSource, so it needs Source to be in that
-                // list.
-                return ListSource.IndexOf(Source) == (int)MappingValueTypeEnum.ValueRef && bType == tBasicTypeEnum.TIME_STAMP;
+                // and OFF. This compares the descriptor's EnumIndex.
+                return Source?.EnumIndex == (int)MappingValueTypeEnum.ValueRef && bType == tBasicTypeEnum.TIME_STAMP;
             }
         }
 
@@ -361,7 +357,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
         {
             get
             {
-                return ListSource.IndexOf(Source) == (int)MappingValueTypeEnum.ValueRef;
+                return Source?.EnumIndex == (int)MappingValueTypeEnum.ValueRef;
             }
         }
 
