@@ -300,9 +300,10 @@ namespace PeldeZa.Devices.Enmu.ViewModel
         {
             LogicDODevice parameters = device as LogicDODevice;
 
-            // The counts are assigned one by one through the clamping setters. Each one is checked
-            // against this device's other counts as they stand at that moment, so the order of
-            // these assignments affects the result.
+            // The counts are assigned one by one through the clamping setters. The other counts are
+            // cleared first, so each one is checked only against the counts already copied.
+            _numTuTs = 0;
+            _numLogicTuTs = 0;
             NumTiTs = parameters.NumTiTs;
             NumTuTs = parameters.NumTuTs;
             NumLogicTuTs = parameters.NumLogicTuTs;

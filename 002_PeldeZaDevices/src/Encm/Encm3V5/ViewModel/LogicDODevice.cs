@@ -511,14 +511,16 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         }
 
         /// <summary>
-        /// Counts are copied in the order setpoints, virtual outputs, automatic outputs. Each one
-        /// is clamped against this device's current other counts, so a copied value can come out
-        /// smaller than the source.
+        /// Counts are copied in the order setpoints, virtual outputs, automatic outputs. The other
+        /// counts are cleared first, so each one is clamped only against the counts already
+        /// copied and a source within the limit of 64 is copied unchanged.
         /// </summary>
         public override void CopySpecific(Device device)
         {
             LogicDODevice newDevice = (device as LogicDODevice);
 
+            _numTuTs = 0;
+            _numLogicTuTs = 0;
             NumTiTs = newDevice.NumTiTs;
             NumTuTs = newDevice.NumTuTs;
             NumLogicTuTs = newDevice.NumLogicTuTs;

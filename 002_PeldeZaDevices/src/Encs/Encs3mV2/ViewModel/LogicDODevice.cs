@@ -345,8 +345,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
         /// </summary>
         public LogicDODevice(Encs3mV2ViewModel viewModel) : base(viewModel)
         {
-            // The list always starts with the polling state item. Dynamic blocks are added after
-            // it.
+            // The list starts with the polling state item. Dynamic blocks are inserted from index
+            // 0, so they come before it.
             Parameters = new ObservableCollection<ParameterAddress>
             {
                 new ParameterAddress(Localization.TsState, ParameterTypeEnum.TsOprosa, this, viewModel)
@@ -368,9 +368,11 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
         public override void CopySpecific(Device device)
         {
             // Counts are copied in a fixed order through the setters, and each setter clamps
-            // against the counts already set. If the source is near 64, a different order can give
-            // different results.
+            // against the counts already set. The target's own counts are cleared first, so a
+            // source within the limit of 64 is copied unchanged.
             LogicDODevice d = device as LogicDODevice;
+            _numTuTs = 0;
+            _numLogicTuTs = 0;
             this.NumTiTs = d.NumTiTs;
             this.NumTuTs = d.NumTuTs;
             this.NumLogicTuTs = d.NumLogicTuTs;
