@@ -274,7 +274,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                         // Clamped to ushort: with an interval of 70000, 65535 is stored.
                         parTS.DelayTime = (ushort)(interval <= ushort.MaxValue ? interval : ushort.MaxValue);
                         // These codes must mirror the TimerTypes order used when loading, except
-                        // that None is written as 3. Any other type, such as Followup, leaves the
+                        // that None is written as 3. Any other type leaves the
                         // previous DelayType in place.
                         switch (lvTimer.TimerType)
                         {
@@ -290,6 +290,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                                 parTS.DelayType = 2;
                                 break;
 
+                            case LogicViewTimerType.Followup:
                             case LogicViewTimerType.None:
                                 parTS.DelayType = 3;
                                 break;
