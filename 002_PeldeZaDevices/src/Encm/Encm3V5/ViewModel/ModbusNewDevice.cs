@@ -439,6 +439,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             TuType = newModbusDevice.TuType;
             TuMode = newModbusDevice.TuMode;
             TuInverse = newModbusDevice.TuInverse;
+            ProtocolType = newModbusDevice.ProtocolType;
         }
         /// <summary>
         /// Обновление параметрров

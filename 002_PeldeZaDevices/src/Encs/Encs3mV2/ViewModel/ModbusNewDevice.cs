@@ -728,6 +728,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             TuType = modbusDevice.TuType;
             TuMode = modbusDevice.TuMode;
             TuInverse = modbusDevice.TuInverse;
+            ProtocolType = modbusDevice.ProtocolType;
         }
 
         public override void UpdateParameters()
