@@ -252,9 +252,9 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 		{
 			// Null is stored back into the model as an empty string.
 			if (_model.string_of_location == null) _model.string_of_location = "";
-			_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.string_of_location));
+			_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.string_of_location).Take(128));
 			// Padding uses the character count, which equals the byte count in code page 1251. A
-			// string of 128 characters or more gets no padding and a longer one widens the image.
+			// string of 128 characters or more gets no padding and a longer one is cut to 128 bytes.
 			if (_model.string_of_location.Length < 128) _bytes.AddRangeMask(128 - _model.string_of_location.Length, 0x00);
 		}
 

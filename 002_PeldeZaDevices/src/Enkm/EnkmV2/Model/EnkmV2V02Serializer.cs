@@ -853,8 +853,8 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.Model
             if (this._model.string_of_location == null) this._model.string_of_location = string.Empty;
             // Padding is computed from the character count. In code page 1251 each character
             // encodes to one byte, so text up to 128 characters fills the field exactly. Longer
-            // text is written in full, with no truncation.
-            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(this._model.string_of_location));
+            // text is cut to 128 bytes.
+            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(this._model.string_of_location).Take(128));
             if (this._model.string_of_location.Length < 128)
             {
                 this._bytes.AddRangeMask(128 - this._model.string_of_location.Length, 0);
