@@ -68,9 +68,9 @@ public class GprsCommand : NotifyPropertyChanged
                     string[] tempArray = _name.Split(',');
                     if (tempArray.Length == 1)
                     {
-                        // Index 9 is the second digit after "AT+CNMP=". For AT+CNMP=13 that is
-                        // '3', which gives not-auto.
-                        var tempString = tempArray[0].Substring(9, 1);
+                        // Index 8 is the character just after "AT+CNMP=". For AT+CNMP=13 that is
+                        // '1', which gives not-auto.
+                        var tempString = tempArray[0].Substring(8, 1);
                         bool temp = tempString.Equals("2") ? true : false;
                         _gprs.common.isAuto = temp;
                     }

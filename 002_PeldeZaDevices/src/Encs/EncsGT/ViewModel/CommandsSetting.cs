@@ -100,9 +100,9 @@ namespace PeldeZa.Devices.Encs.EncsGT.ViewModel{
 
                         if (split.Length == 1)
                         {
-                            // Index 9 is the character just after "AT+CNMP=", and here "2" means
+                            // Index 8 is the character just after "AT+CNMP=", and here "2" means
                             // auto. This encoding differs from the AT^SXRAT branch.
-                            string mode = split[0].Substring(9, 1);
+                            string mode = split[0].Substring(8, 1);
                             bool isAuto = mode.Equals("2") ? true : false;
 
                             _viewModel.commonSettings.isAuto = isAuto;
