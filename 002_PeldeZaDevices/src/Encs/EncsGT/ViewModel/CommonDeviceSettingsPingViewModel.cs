@@ -158,12 +158,12 @@ namespace PeldeZa.Devices.Encs.EncsGT.ViewModel
         public static bool PingAvailabilityForDevice(EncsGTViewModel viewModel)
         {
             DeviceVersion version = viewModel.deviceInfo.version;
-            // Each of the three version parts must be at least 1 on its own; the check is not an
-            // ordered version comparison. For example, version 2.0.5 fails because its sub-version
-            // is 0.
-            if (version.ver_microprogramms >= 1 &&
-                version.subver_microprogramms >= 1 &&
-                version.ver_proshivka >= 1)
+            // The ping section is in the image from firmware part 1 on (the V1 layout), and the
+            // program version is compared in order against 1.1. For example, version 2.0.1 passes
+            // because its major version is higher, and 2.0.0 fails, as its V0 image has no ping.
+            if (version.ver_proshivka >= 1 &&
+                (version.ver_microprogramms > 1 ||
+                 (version.ver_microprogramms == 1 && version.subver_microprogramms >= 1)))
                 return true;
             else
                 return false;
