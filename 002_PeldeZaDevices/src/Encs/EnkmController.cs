@@ -107,9 +107,12 @@ namespace PeldeZa.Devices.Encs
                 // The CRC covers only the settings bytes and is appended after them. With 1024
                 // settings bytes the image becomes 1028 bytes, and the CRC sits at offsets
                 // 1024..1027.
-                SettingsBytes.Clear();
-                SettingsBytes.AddRange(_viewModel.GetBytes());
-                SettingsBytes.AddRange(BitConverter.GetBytes(EnkmStatic.flash_CRC(SettingsBytes)));
+                if (_viewModel != null)
+                {
+                    SettingsBytes.Clear();
+                    SettingsBytes.AddRange(_viewModel.GetBytes());
+                    SettingsBytes.AddRange(BitConverter.GetBytes(EnkmStatic.flash_CRC(SettingsBytes)));
+                }
             }
 
             SendNextCommand();
@@ -434,15 +437,21 @@ namespace PeldeZa.Devices.Encs
         }
 
         /// <summary>
-        /// Runs on a separate thread started by the addressed SendCommand overload. It compares the
-        /// elapsed time since _startTime once, as soon as the thread starts. TimeSpan.Seconds is
-        /// the seconds component only, from 0 to 59, not total seconds.
+        /// Runs on a separate thread started by the addressed SendCommand overload. It keeps
+        /// checking the elapsed time since _startTime, and returns once _startTime changes or the
+        /// queue empties.
         /// </summary>
         private void ClosePort()
         {
-            if (DateTime.Now.Subtract(_startTime).Seconds > 3)
+            var start = _startTime;
+            while (_startTime == start && _stackCommands.Count > 0)
             {
-                StopProtocol(LogMessageStatus.Default, LogMessageType.Default, Localization.FinishProtocol);
+                if (DateTime.Now.Subtract(start).TotalSeconds > 3)
+                {
+                    StopProtocol(LogMessageStatus.Default, LogMessageType.Default, Localization.FinishProtocol);
+                    return;
+                }
+                Thread.Sleep(100);
             }
         }
 
@@ -567,10 +576,9 @@ namespace PeldeZa.Devices.Encs
                             SettingsBytes.Add(pack.data[8 + i]);
                         }
 
-                        // The block at or past deviceLength - 128 is treated as the last one. Both
-                        // values are uint, so a deviceLength below 128 wraps the subtraction to a
-                        // very large value.
-                        if (addr >= deviceLength - 128)
+                        // The read ends once the settings and their 4-byte CRC have all been
+                        // stored.
+                        if (SettingsBytes.Count >= deviceLength + 4)
                         {
                             // The stored CRC is read from the 4 bytes right after the settings.
                             // BitConverter uses the machine's byte order.
@@ -863,8 +871,9 @@ namespace PeldeZa.Devices.Encs
             _driver = _driver.InitDriver(deviceInformation.hardwareVersion);
             if (_driver == null)
             {
-                Log(LogMessageStatus.Info, LogMessageType.Error,
+                StopProtocol(LogMessageStatus.Info, LogMessageType.Error,
                     string.Format("Unknown Ied ({0})", deviceInformation.hardwareVersion));
+                return;
             }
             // deviceLength comes from the driver chosen by the hardware version. It sets the block
             // limits for both reading and writing settings.
