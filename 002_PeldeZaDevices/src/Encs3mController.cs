@@ -374,6 +374,7 @@ namespace PeldeZa.Devices
                 if (command.COT.COT == CaseOfTransmitionEnum.ActivationTermination)
                 {
                     OnLogCommandReceive(command);
+                    ProtocolGetUserData();
                 }
                 else
                 {
@@ -515,6 +516,10 @@ namespace PeldeZa.Devices
                     AnalyzeReadMacAddress2Command(command);
                     break;
                 case EncsStatic.EncsCommand.WriteMacAddress:
+                    AnalyzeWriteMacAddressCommand(command);
+                    break;
+                // The second MAC address write is confirmed the same way as the first.
+                case EncsStatic.EncsCommand.WriteMacAddress2:
                     AnalyzeWriteMacAddressCommand(command);
                     break;
                 case EncsStatic.EncsCommand.WriteFrequencyQuartz:

@@ -132,6 +132,7 @@ namespace PeldeZa.Devices
                     AnalyzeReadMacAddress2Command(command);
                     break;
                 case EncsStatic.EncsCommand.WriteMacAddress:
+                case EncsStatic.EncsCommand.WriteMacAddress2:
                     AnalyzeWriteMacAddressCommand(command);
                     break;
                 case EncsStatic.EncsCommand.WriteFrequencyQuartz:
