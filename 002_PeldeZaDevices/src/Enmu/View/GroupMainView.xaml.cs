@@ -275,8 +275,12 @@ namespace PeldeZa.Devices.Enmu.View
         /// <param name="e">Аргументы</param>
         private void KadrTypeComboBox_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {
-            // Only marks the change; the groups are updated in SelectionChanged.
-            _kadrTypeChanged = true;
+            // Only marks the change; the groups are updated in SelectionChanged. A wheel over a
+            // combo box without keyboard focus does not change it, so sets no flag.
+            if (((ComboBox)sender).IsKeyboardFocusWithin)
+            {
+                _kadrTypeChanged = true;
+            }
         }
 
         /// <summary>

@@ -164,7 +164,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.View
     /// Wheel and key input mark the next selection change as a user edit. Changes made by the
     /// one-way binding when the shown group switches leave the flag clear and are not written back.
     /// </summary>
-    private void KadrTypeComboBox_PreviewMouseWheel(object sender, MouseWheelEventArgs e) => this._kadrTypeChanged = true;
+    // A wheel over a combo box without keyboard focus does not change it, so sets no flag.
+    private void KadrTypeComboBox_PreviewMouseWheel(object sender, MouseWheelEventArgs e) => this._kadrTypeChanged |= ((ComboBox) sender).IsKeyboardFocusWithin;
 
     private void KadrTypeComboBox_PreviewKeyDown(object sender, KeyEventArgs e) => this._kadrTypeChanged = true;
 

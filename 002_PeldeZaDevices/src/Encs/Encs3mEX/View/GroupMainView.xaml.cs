@@ -178,7 +178,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
         {
             // Set before SelectionChanged fires, so the handler below can tell a wheel or key
             // change from a selection pushed by the OneWay binding when another group is shown.
-            _kadrTypeChanged = true;
+            // A wheel over a combo box without keyboard focus does not change it, so sets no flag.
+            if (((ComboBox)sender).IsKeyboardFocusWithin)
+            {
+                _kadrTypeChanged = true;
+            }
         }
 
         /// <summary>

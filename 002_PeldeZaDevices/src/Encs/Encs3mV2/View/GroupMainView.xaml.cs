@@ -207,7 +207,11 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.View
         /// <param name="e">MouseWheelEventArgs</param>
         private void KadrTypeComboBox_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {
-            _kadrTypeChanged = true;
+            // A wheel over a combo box without keyboard focus does not change it, so sets no flag.
+            if (((ComboBox)sender).IsKeyboardFocusWithin)
+            {
+                _kadrTypeChanged = true;
+            }
         }
         /// <summary>
         /// Событие, вызывающееся клавиатурой при пролистывании ComboBox

@@ -149,7 +149,10 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.View
         /// </summary>
         private void KadrTypeComboBox_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {
-            _kadrTypeChanged = true;
+            if (((ComboBox)sender).IsKeyboardFocusWithin)
+            {
+                _kadrTypeChanged = true;
+            }
         }
 
         private void KadrTypeComboBox_PreviewKeyDown(object sender, KeyEventArgs e)
