@@ -456,12 +456,12 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
         #region Методы
 
         /// <summary>
-        /// Only the transmit interval is copied here. TimeShift on this instance keeps its previous
-        /// value.
+        /// The transmit interval and the time shift are both copied here.
         /// </summary>
         public void Copy(AlgoritmPeriodicSettings algoritmPeriodic)
         {
             TimeTransmit = algoritmPeriodic.TimeTransmit;
+            TimeShift = algoritmPeriodic.TimeShift;
         }
 
         #endregion Методы
