@@ -125,6 +125,8 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
                 d.UpdateName();
             }
             _removeDevices = null;
+            UpdateParametersAdressing();
+            UpdateDeviceContextMenu();
         }
 
         public DelegateCommand CopyDevicesCommand { get; set; }
