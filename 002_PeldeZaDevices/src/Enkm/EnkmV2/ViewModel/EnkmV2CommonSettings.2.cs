@@ -107,6 +107,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
 			{
 				_repeatAnswer = value;
 				OnPropertyChanged("RepeatAnswer");
+				OnPropertyChanged("RepeatAnswerString");
 			}
 		}
 		private byte _repeatAnswer;
