@@ -167,6 +167,14 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             }
 
             _removeDevices = null;
+
+            foreach (var device in ListDevices)
+            {
+                device.RefreshName();
+            }
+
+            UpdateParametersAdressing();
+            UpdateDeviceContextMenu();
         }
 
         public DelegateCommand CopyDevicesCommand { get; set; }
