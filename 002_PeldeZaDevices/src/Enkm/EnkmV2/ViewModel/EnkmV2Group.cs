@@ -310,6 +310,8 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             OnPropertyChanged("AdaptiveRelativeAlgoritmAvailable");
             OnPropertyChanged("AdaptiveLimitAlgoritmAvailable");
             OnPropertyChanged("PeriodicSettingsAvailable");
+            OnPropertyChanged("Command100Available");
+            OnPropertyChanged("Command101Available");
             // Состав кадра
             KadrTypes.Update();
 
