@@ -239,6 +239,8 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
                 int groupIndex = ListGroups.IndexOf(group);
                 if (groupIndex < 0)
                     return;
+                if (ListGroups.Count <= 1)
+                    break;
                 // The group is cleared from use while it is still in ListGroups, then removed.
                 group.ClearGroupFromUse();
                 ListGroups.Remove(group);
