@@ -125,13 +125,14 @@ namespace PeldeZa.Devices.Enkm.EnkmV2
             foreach (var c in _viewModel.States.Commands.ListCommands)
             {
                 // The APN is taken from the last comma-separated field of an AT+CGDCONT command,
-                // with its first and last characters removed. For example, a last field "x" gives
+                // when it is quoted, with the quotes removed. For example, a last field "x" gives
                 // x. If several such commands exist, the last one wins.
                 if (c._name.Length > 10 && c._name.Substring(0, 10) == "AT+CGDCONT")
                 {
                     var arrayOfString = c._name.Split(',');
                     string apnString = arrayOfString[arrayOfString.Length - 1];
-                    if (apnString.Substring(1, apnString.Length - 2) != _viewModel.Common.GsmAPNString)
+                    if (apnString.Length >= 2 && apnString[0] == '"' && apnString[apnString.Length - 1] == '"'
+                        && apnString.Substring(1, apnString.Length - 2) != _viewModel.Common.GsmAPNString)
                         _viewModel.Common.GsmAPNString = apnString.Substring(1, apnString.Length - 2);
                 }
             }

@@ -32,13 +32,14 @@ public class GprsCommand : NotifyPropertyChanged
             {
                 if (_name.StartsWith("AT+CGDCONT"))
                 {
-                    // The last comma-separated field is taken as the quoted APN. ,"net" yields
-                    // net, and the first and last characters are always dropped.
+                    // The last comma-separated field is taken as the APN when it is quoted.
+                    // ,"net" yields net; any other last field is left alone.
                     string[] tempArray = _name.Split(',');
                     if (tempArray.Length > 1)
                     {
                         string tempApn = tempArray[tempArray.Length - 1];
-                        var tempApnString = tempApn.Substring(1, tempApn.Length - 2);
+                        var tempApnString = tempApn.Length >= 2 && tempApn[0] == '"' && tempApn[tempApn.Length - 1] == '"'
+                            ? tempApn.Substring(1, tempApn.Length - 2) : _gprs.common.GsmAPNString;
                         if (tempApnString != _gprs.common.GsmAPNString)
                         {
                             _gprs.common.GsmAPNString = tempApnString;

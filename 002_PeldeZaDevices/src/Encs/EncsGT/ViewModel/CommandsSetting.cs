@@ -63,10 +63,11 @@ namespace PeldeZa.Devices.Encs.EncsGT.ViewModel{
                         {
                             string newValue = split[split.Length - 1];
 
-                            // The last comma field is taken as a quoted APN, and its first and
-                            // last characters are dropped. For example, "\"internet\"" becomes
-                            // internet. A last field shorter than 2 characters throws.
-                            if (newValue.Substring(1, newValue.Length - 2) != _viewModel.commonSettings.GsmAPNString)
+                            // The last comma field is taken as the APN when it is quoted, and
+                            // its quotes are dropped. For example, "\"internet\"" becomes
+                            // internet. Any other last field is left alone.
+                            if (newValue.Length >= 2 && newValue[0] == '"' && newValue[newValue.Length - 1] == '"'
+                                && newValue.Substring(1, newValue.Length - 2) != _viewModel.commonSettings.GsmAPNString)
                             {
                                 _viewModel.commonSettings.GsmAPNString = newValue.Substring(1, newValue.Length - 2);
                             }
@@ -319,8 +320,10 @@ namespace PeldeZa.Devices.Encs.EncsGT.ViewModel{
         #region Methods 
         private void AddNewStateSocket()
         {
-            // New states default to the first shared answer, so the Answers list must not be empty
-            // or this throws.
+            // New states default to the first shared answer, so nothing is added while the Answers
+            // list is empty.
+            if (_viewModel.commandsSettings.Answers.Count == 0)
+                return;
             SocketNextStates.Add(new SocketNextState( _viewModel.commandsSettings.Answers[0] , this));
         }        
         public CommandSettings(EncsGTViewModel viewModel)

@@ -114,13 +114,14 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
 				{
 					// Example: AT+CGDCONT=1,"IP","internet" has the last comma part "internet" in
 					// quotes, and removing its first and last character gives internet. That last
-					// part must be at least two characters long, or Substring throws. A name of
+					// part is used only when it is quoted, and is otherwise left alone. A name of
 					// exactly "AT+CGDCONT" is left alone, and setting null throws at _name.Length.
 					string[] tmpAPNArray = _name.Split(',');
 					string tmpAPN = tmpAPNArray[tmpAPNArray.Length - 1];
 					// The APN is written only when it differs, so the GPRS setting is not
 					// reassigned with the same text.
-					if (tmpAPN.Substring(1, tmpAPN.Length - 2) != _parentEncmV2GprsCommands.viewModel.Common.GsmAPNString)
+					if (tmpAPN.Length >= 2 && tmpAPN[0] == '"' && tmpAPN[tmpAPN.Length - 1] == '"'
+						&& tmpAPN.Substring(1, tmpAPN.Length - 2) != _parentEncmV2GprsCommands.viewModel.Common.GsmAPNString)
 					{
 						_parentEncmV2GprsCommands.viewModel.Common.GsmAPNString = tmpAPN.Substring(1, tmpAPN.Length - 2); ;
 					}
@@ -285,8 +286,10 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
 		public DelegateCommand AddStateSocket { get; set; }
 		private void AddNewStateSocket()
 		{
-			// Needs at least one entry in Answers.ListAnswers, or the index throws. A new
+			// Does nothing until Answers.ListAnswers has at least one entry. A new
 			// condition starts at the first answer with next state 1.
+			if (_statesSettings == null || _statesSettings.Answers == null || _statesSettings.Answers.ListAnswers == null || _statesSettings.Answers.ListAnswers.Count == 0)
+				return;
 			SocketNextStates.Add(new EnkmV2SocketNextState(_statesSettings.Answers.ListAnswers[0], this));
 		}
 		#endregion

@@ -88,10 +88,11 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
                 {
                     var splitValues = _name.Split(',');
                     var lastValue = splitValues[splitValues.Length - 1];
-                    // The field must have at least 2 characters for the cut. The APN is written
-                    // only when it differs, so an unchanged command does not raise a change on the
-                    // common settings.
-                    if (lastValue.Length >= 2 && lastValue.Substring(1, lastValue.Length - 2) != _parentEncmV2GprsCommands.viewModel.Common.GsmAPNString)
+                    // The field is used only when it is quoted. The APN is written only when it
+                    // differs, so an unchanged command does not raise a change on the common
+                    // settings.
+                    if (lastValue.Length >= 2 && lastValue[0] == '"' && lastValue[lastValue.Length - 1] == '"'
+                        && lastValue.Substring(1, lastValue.Length - 2) != _parentEncmV2GprsCommands.viewModel.Common.GsmAPNString)
                     {
                         _parentEncmV2GprsCommands.viewModel.Common.GsmAPNString = lastValue.Substring(1, lastValue.Length - 2);
                     }
@@ -197,8 +198,10 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
         public DelegateCommand AddStateSocket { get; set; }
         private void AddNewStateSocket()
         {
-            // A new next state always starts with the first answer in the list, so that list must
-            // not be empty.
+            // A new next state always starts with the first answer in the list, so nothing is
+            // added while that list is empty (the default settings have no answers).
+            if (_statesSettings.Answers.ListAnswers.Count == 0)
+                return;
             SocketNextStates.Add(new SocketNextState(_statesSettings.Answers.ListAnswers[0], this));
         }
         public ObservableCollection<ContextMenuItem> ContextMenuItems { get; set; }
