@@ -354,6 +354,8 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             OnPropertyChanged("AdaptiveRelativeAlgoritmAvailable");
             OnPropertyChanged("AdaptiveLimitAlgoritmAvailable");
             OnPropertyChanged("PeriodicSettingsAvailable");
+            OnPropertyChanged("Command100Available");
+            OnPropertyChanged("Command101Available");
             // Refreshes the frame types for the new group type, then lets the device list rebuild.
             // The device step is skipped while Devices is null.
             KadrTypes.Update();
@@ -507,14 +509,14 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
         {
             // The set belonging to the channel is found by reference to the Channel object.
             AbsoluteAdaptiveAlgoritmSet.Remove(AbsoluteAdaptiveAlgoritmSet.Where(a => a.Channel == channel).ToList()
-                ?.First());
+                ?.FirstOrDefault());
             RelativeAdaptiveAlgoritmSet.Remove(RelativeAdaptiveAlgoritmSet.Where(a => a.Channel == channel).ToList()
-                ?.First());
+                ?.FirstOrDefault());
             LimitAdaptiveAlgoritmSet.Remove(LimitAdaptiveAlgoritmSet.Where(a => a.Channel == channel).ToList()
-                ?.First());
-            PeriodicAlgoritmSet.Remove(PeriodicAlgoritmSet.Where(a => a.Channel == channel).ToList()?.First());
+                ?.FirstOrDefault());
+            PeriodicAlgoritmSet.Remove(PeriodicAlgoritmSet.Where(a => a.Channel == channel).ToList()?.FirstOrDefault());
             BackgroundAlgoritmSet.Remove(BackgroundAlgoritmSet.Where(a => a.Channel == channel).ToList()
-                ?.First());
+                ?.FirstOrDefault());
             const int command101SetsCount = 17;
             const int command102SetsCount = 5;
             for (int i = 0; i < command101SetsCount; i++)
@@ -522,14 +524,14 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
                 // The count check allows removal before the command groups have been created.
                 if (i < Command100SetsAlgoritm.Count)
                     Command100SetsAlgoritm[i].ListSetAlgoritm.Remove(Command100SetsAlgoritm[i].ListSetAlgoritm
-                        .Where(a => a.Channel == channel).ToList()?.First());
+                        .Where(a => a.Channel == channel).ToList()?.FirstOrDefault());
             }
 
             for (int i = 0; i < command102SetsCount; i++)
             {
                 if (i < Command101SetsAlgoritm.Count)
                     Command101SetsAlgoritm[i].ListSetAlgoritm.Remove(Command101SetsAlgoritm[i].ListSetAlgoritm
-                        .Where(a => a.Channel == channel).ToList()?.First());
+                        .Where(a => a.Channel == channel).ToList()?.FirstOrDefault());
             }
         }
 
