@@ -189,6 +189,8 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
                 // A group not found in the list stops the whole loop, and the device updates below
                 // are skipped too.
                 if (index < 0) return;
+                // At least one group must always remain.
+                if (ListGroups.Count <= 1) break;
                 // The group is released from its uses before it leaves the list.
                 g.ClearGroupFromUse();
                 ListGroups.Remove(g);
@@ -218,6 +220,9 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
                 }
             }
             UpdateGroupsOnDevices();
+            AddGroupCommand.RaiseCanExecuteChanged();
+            CopyGroupCommand.RaiseCanExecuteChanged();
+            RemoveGroupCommand.RaiseCanExecuteChanged();
         }
 
         public GroupsSettings(EnkmV2ViewModel viewModel)
