@@ -65,6 +65,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
             {
                 _repeatAnswer = value;
                 OnPropertyChanged("RepeatAnswer");
+                OnPropertyChanged("RepeatAnswerString");
             }
         }
         public string RepeatAnswerString
