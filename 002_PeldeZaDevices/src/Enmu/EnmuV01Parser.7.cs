@@ -398,6 +398,7 @@ namespace PeldeZa.Devices.Enmu
         // The create step only builds an empty node of the right class for ldVM. Its content comes
         // from the following call.
         LogicalNode lnVM = ModelToVModelIec61850ModelLogicalNodeCreate(lnM, ldVM);
+        if (lnVM == null) continue;
         ModelToVModelIec61850ModelLogicalNode(lnM, lnVM);
         // The node is added to its parent's collection only after it has been filled, so the
         // collection never holds a half-built node.
