@@ -392,7 +392,7 @@ namespace PeldeZa.Devices.Enmu.Model
             {
                 this._model.info_string = "";
             }
-            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(this._model.info_string));
+            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(this._model.info_string).Take(256));
             // Pads the info field to 256 bytes, counted in characters. This matches bytes because
             // 1251 encodes one byte per character.
             if (this._model.info_string.Length < 256)
