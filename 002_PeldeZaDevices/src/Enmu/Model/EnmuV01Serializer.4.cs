@@ -174,14 +174,14 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public virtual void PackUdp()
         {
-            // Always three UDP slots; a missing port is 18 bytes of 0xFF, which must equal the
-            // packed port size.
+            // Always three UDP slots; a missing port is 10 bytes of 0xFF, the packed port size
+            // that UnPackUdpPort reads.
             for (int index = 0; index < 3; index++)
             {
                 if (_model.Port_udp.Count > index)
                     this.PackUdpPort(_model.Port_udp[index]);
                 else
-                    _bytes.AddRangeMask(18, (byte)0xFF);
+                    _bytes.AddRangeMask(10, (byte)0xFF);
 
             }
         }
