@@ -496,7 +496,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 {
                     // Missing entries are filled as 16 bytes, matching the entry size the reader
                     // consumes.
-                    result.AddRangeMask(2, 16);
+                    result.AddRange(new byte[16]);
                 }
             }
 
