@@ -167,6 +167,7 @@ namespace PeldeZa.Devices.Enmu.View
 			_tiAddressOffset        = _parentChannel.StartAdressTi;
 			_tsOprosaAddressOffset  = _parentChannel.StartAdressTsOprosa;
 			_tuAddressOffset        = _parentChannel.StartAdressTu;
+			_spAddressOffset        = _parentChannel.StartAdressSp;
 
 			// выбор таблицы метрологических параметров
 			SelectAdrOutTable = _parentChannel.SelectAdrOutTable;
