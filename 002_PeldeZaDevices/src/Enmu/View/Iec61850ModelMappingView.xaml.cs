@@ -32,9 +32,9 @@ namespace PeldeZa.Devices.Enmu.View
                 return;
             ModelMappingDataGrid.SelectedItem = ModelMappingDataGrid.Items[currentRow];
 
-            // Indexes the view model list with the grid's row index, so this holds only while the
-            // grid's item order matches ListModelAttributes.
-            var target = ((ModelClass)DataContext).ListModelAttributes[currentRow];
+            // Looks up the view model attribute that is shown in the grid row under the cursor.
+            var rowItem = ModelMappingDataGrid.Items[currentRow];
+            var target = ((ModelClass)DataContext).ListModelAttributes.First(a => Equals(a, rowItem));
             // Reads the first format the drag data offers. Data that is not a ParameterAddress
             // ends the drop with no change.
             var parameter = e.Data.GetData(e.Data.GetFormats()[0]) as ParameterAddress;

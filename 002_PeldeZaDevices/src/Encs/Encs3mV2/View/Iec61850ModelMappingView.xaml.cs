@@ -39,9 +39,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.View
                 return;
             }
             ModelMappingDataGrid.SelectedItem = ModelMappingDataGrid.Items[index];
-            // Indexes the view model list with the grid index, so both must keep the same order,
-            // with no sorting or filtering in the view.
-            MappingNode mappingNode = ((ModelClass)DataContext).ListModelAttributes[index];
+            // Takes the node shown in the grid row, so a sorted view maps the row under the cursor.
+            MappingNode mappingNode = (MappingNode)ModelMappingDataGrid.Items[index];
             // Only the first format offered is read; any payload that is not a ParameterAddress is
             // ignored.
             ParameterAddress parameterAddress = e.Data.GetData(e.Data.GetFormats()[0]) as ParameterAddress;
