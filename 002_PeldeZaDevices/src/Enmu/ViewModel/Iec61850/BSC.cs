@@ -63,11 +63,11 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
             Nodes.Add(new DA_CtlModels(this, TypeFunctionalConstrain.CF, "ctlModel", true));
             Nodes.Add(new DA_INT32U(this, TypeFunctionalConstrain.CF, "sboTimeout"));
             Nodes.Add(new DA_SboClasses(this, TypeFunctionalConstrain.CF, "sboClass"));
-            // minVal and maxVal are signed 8-bit values, while stepSize is an unsigned 32-bit
-            // value, so the two kinds of range setting differ in width and sign.
+            // minVal and maxVal are signed 8-bit values, while stepSize is an unsigned 8-bit
+            // value, so the two kinds of range setting differ in sign.
             Nodes.Add(new DA_INT8(this, TypeFunctionalConstrain.CF, "minVal"));
             Nodes.Add(new DA_INT8(this, TypeFunctionalConstrain.CF, "maxVal"));
-            Nodes.Add(new DA_INT32U(this, TypeFunctionalConstrain.CF, "stepSize"));
+            Nodes.Add(new DA_INT8U(this, TypeFunctionalConstrain.CF, "stepSize"));
 
             // The description attributes follow the configuration, before any EX attributes.
             Nodes.Add(new DA_VISIBLE_STRING(this, TypeFunctionalConstrain.DC, "d"));

@@ -39,7 +39,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         public DA_SboClasses sboClass { get; set; }
         public DA_INT8 minVal { get; set; }
         public DA_INT8 maxVal { get; set; }
-        public DA_INT32U stepSize { get; set; }
+        public DA_INT8U stepSize { get; set; }
         public DA_INT32U operTimeout { get; set; }
         public DA_VISIBLE_STRING d { get; set; }
         public DA_UNICODE_STRING dU { get; set; }
@@ -137,7 +137,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
                 dchg = true
             };
             // stepSize is the only CF attribute here without dchg.
-            this.stepSize = new DA_INT32U(this, TypeFunctionalConstrain.CF, "stepSize");
+            this.stepSize = new DA_INT8U(this, TypeFunctionalConstrain.CF, "stepSize");
             this.operTimeout = new DA_INT32U(this, TypeFunctionalConstrain.CF, "operTimeout")
             {
                 dchg = true
