@@ -22,7 +22,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
             // code minus 9, for example volt is code 29 at ordinal 20. From ordinal 41 on, the
             // first argument equals the ordinal, not the position. Ordinal 40 is followed by an
             // entry whose first argument is 41, and the Amps squared time entry has a first
-            // argument of 50, which repeats the value used by Specific heat. The labels "Plane
+            // argument of 60. The labels "Plane
             // angle", "Time" and "Magnetic flux" each appear more than once, so a lookup by label
             // alone can match the wrong unit.
             ListValues = new List<EnumDescriptor>()
@@ -86,7 +86,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
                         new EnumDescriptor(57, 67, (int)57, "Volts squared", "volt squared (W²/A²): Volt squared (V²)") ,
                 new EnumDescriptor(58, 68, (int)58, "Amp seconds", "amp second (As): Amp second (As)") ,
                         new EnumDescriptor(59, 69, (int)59, "Amps squared", "amp square (A²): Amp squared (A²)") ,
-                new EnumDescriptor(50, 70, (int)60, "Amps squared time", "amp squared time (A²t): Amps squared time (A²t)") ,
+                new EnumDescriptor(60, 70, (int)60, "Amps squared time", "amp squared time (A²t): Amps squared time (A²t)") ,
                         new EnumDescriptor(61, 71, (int)61, "Apparent energy", "volt ampere hours: Apparent energy (VAh)") ,
                 new EnumDescriptor(62, 72, (int)62, "Real energy", "watt hours: Real energy (Wh)") ,
                         new EnumDescriptor(63, 73, (int)63, "Reactive energy", "volt ampere reactive hours: Reactive energy (VArh)") ,
