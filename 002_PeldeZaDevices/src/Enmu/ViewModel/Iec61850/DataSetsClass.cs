@@ -90,6 +90,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
             var removeCollection = list.Cast<DataSet>().ToList();
             foreach (var item in removeCollection)
                 ListDataSets.Remove(item);
+            UpdateModelContextMenu();
         }
 
         /// <summary>
