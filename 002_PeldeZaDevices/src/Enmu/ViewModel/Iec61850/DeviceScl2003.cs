@@ -396,11 +396,11 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
         /// <returns>string</returns>
         private string GetValueDA(Iec61850DataAttribute da)
         {
-            // For an enumerated attribute, the enum entry's description is used as the value. A
+            // For an enumerated attribute, the enum entry's short description is used as the value. A
             // missing entry gives null, which IsShowDAI treats as nothing to write.
             if (da is DA_ENUMERATED)
             {
-                return da.EnumValue?.Description;
+                return da.EnumValue?.ShortDescription;
             }
 
 
@@ -914,11 +914,12 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
                 tBaseElements.Add(CreateDataTemplateDOTypeItem2003(id, subNode));
             }
 
-            if (sudDoHasСtlModel)
+            var stValNode = subNodes.Where(x => x.Name == "stVal").FirstOrDefault();
+            if (sudDoHasСtlModel && stValNode != null)
             {
                 // The control structures are appended after the regular attributes. Their ctlVal
-                // type is taken from the sibling stVal, which may be null.
-                tBaseElements.AddRange(CreateDataTemplateDA_CO_Item2003(id, ctlModelValue, subNodes.Where(x => x.Name == "stVal").FirstOrDefault()));
+                // type is taken from the sibling stVal, so they are added only when stVal exists.
+                tBaseElements.AddRange(CreateDataTemplateDA_CO_Item2003(id, ctlModelValue, stValNode));
             }
 
             return tBaseElements.ToArray();

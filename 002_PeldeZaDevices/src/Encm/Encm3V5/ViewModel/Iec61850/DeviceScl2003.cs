@@ -300,14 +300,15 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 		}
 
 		/// <summary>
-		/// Enumerations export their description text; NamPlt and PhyNam attributes listed here are
-		/// overridden with fixed device identity instead of the model value.
+		/// Enumerations export their short description, the text of their EnumVal; NamPlt and
+		/// PhyNam attributes listed here are overridden with fixed device identity instead of the
+		/// model value.
 		/// </summary>
 		string GetValueDA(Iec61850DataAttribute da)
 		{
 			if (da is DA_ENUMERATED)
 			{
-				return (da.EnumValue?.Description);
+				return (da.EnumValue?.ShortDescription);
 			}
 
 			if (da.ParentNode.Name == "NamPlt")

@@ -325,15 +325,15 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         }
 
         /// <summary>
-        /// Enumerated values are written by description. A few name plate fields are fixed by the
-        /// exporter instead of coming from the model.
+        /// Enumerated values are written by short description, the text of their EnumVal. A few
+        /// name plate fields are fixed by the exporter instead of coming from the model.
         /// </summary>
         private string GetValueDA(Iec61850DataAttribute da)
         {
             if (da is DA_ENUMERATED)
             {
                 // A missing enum value gives null, which IsShowDAI then treats as nothing to show.
-                return da.EnumValue?.Description;
+                return da.EnumValue?.ShortDescription;
             }
 
             if (da.ParentNode.Name == "NamPlt")

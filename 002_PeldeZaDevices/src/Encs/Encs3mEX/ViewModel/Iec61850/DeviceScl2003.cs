@@ -296,11 +296,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 
         private string GetValueDA(Iec61850DataAttribute da)
         {
-            // An enumerated attribute is written by its description. A missing EnumValue yields
-            // null, which IsShowDAI then treats as no value.
+            // An enumerated attribute is written by its short description, the text of its EnumVal.
+            // A missing EnumValue yields null, which IsShowDAI then treats as no value.
             if (da is DA_ENUMERATED)
             {
-                return ((DA_ENUMERATED)da).EnumValue?.Description;
+                return ((DA_ENUMERATED)da).EnumValue?.ShortDescription;
             }
             else
             {

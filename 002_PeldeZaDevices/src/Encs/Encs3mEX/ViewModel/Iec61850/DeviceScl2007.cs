@@ -340,9 +340,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
         {
             if (da is DA_ENUMERATED)
             {
-                // Enumerated values are written as their descriptions, which may be null. A null
-                // drops the DAI in IsShowDAI.
-                return ((DA_ENUMERATED) da).EnumValue?.Description;
+                // Enumerated values are written as their short descriptions, the text of their
+                // EnumVal, which may be null. A null drops the DAI in IsShowDAI.
+                return ((DA_ENUMERATED) da).EnumValue?.ShortDescription;
             }
 
             // NamPlt and PhyNam fields are fixed or derived here rather than read from the stored

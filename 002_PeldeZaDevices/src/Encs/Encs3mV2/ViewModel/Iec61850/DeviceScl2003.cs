@@ -399,15 +399,15 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
         }
 
         /// <summary>
-        /// Enumerations export their description. NamPlt and PhyNam attributes listed below get
-        /// fixed texts. Any other attribute uses ValueString, which may be null or empty and then
-        /// gets filtered out by IsShowDAI.
+        /// Enumerations export their short description, the text of their EnumVal. NamPlt and
+        /// PhyNam attributes listed below get fixed texts. Any other attribute uses ValueString,
+        /// which may be null or empty and then gets filtered out by IsShowDAI.
         /// </summary>
         string GetValueDA(Iec61850DataAttribute da)
         {
             if (da is DA_ENUMERATED)
             {
-                return da.EnumValue?.Description;
+                return da.EnumValue?.ShortDescription;
             }
             else
             {

@@ -358,10 +358,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 
         private string GetValueDA(Iec61850DataAttribute da)
         {
-            // An enumerated attribute yields its Description, or null when it has no value. A null
-            // result keeps the DAI from being emitted.
+            // An enumerated attribute yields its ShortDescription, the text of its EnumVal, or null
+            // when it has no value. A null result keeps the DAI from being emitted.
             if (da is DA_ENUMERATED)
-                return ((DA_ENUMERATED)da).EnumValue?.Description;
+                return ((DA_ENUMERATED)da).EnumValue?.ShortDescription;
 
             string value;
             // The fixed nameplate values override the model values. Only the listed attribute
