@@ -49,6 +49,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
             {
                 _octet5 = value;
                 OnPropertyChanged("Octet5");
+                OnPropertyChanged("Octet5String");
                 OnPropertyChanged("FullAddressString");
             }
         }
@@ -89,6 +90,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
             {
                 _octet6 = value;
                 OnPropertyChanged("Octet6");
+                OnPropertyChanged("Octet6String");
                 OnPropertyChanged("FullAddressString");
             }
         }
