@@ -3,7 +3,7 @@ using Es.Devices.Common.Protocols.Iec61850.Scl2007;
 namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 {
     /// <summary>
-    /// Harmonic delta data class. Only phsAHar is a mandatory harmonic array; the other two phases
+    /// Harmonic delta data class. Only phsABHar is a mandatory harmonic array; the other two phases
     /// are optional.
     /// </summary>
     public class HDEL : CDC
@@ -21,9 +21,9 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
         {
             Nodes.Add(new DA_Quality(this, TypeFunctionalConstrain.MX, "q", true));
             Nodes.Add(new DA_TimeStamp(this, TypeFunctionalConstrain.MX, "t", true));
-            Nodes.Add(new ARRAY(this, TypeFunctionalConstrain.MX, "phsAHar", true));
-            Nodes.Add(new ARRAY(this, TypeFunctionalConstrain.MX, "phsBHar"));
-            Nodes.Add(new ARRAY(this, TypeFunctionalConstrain.MX, "phsCHar"));
+            Nodes.Add(new ARRAY(this, TypeFunctionalConstrain.MX, "phsABHar", true));
+            Nodes.Add(new ARRAY(this, TypeFunctionalConstrain.MX, "phsBCHar"));
+            Nodes.Add(new ARRAY(this, TypeFunctionalConstrain.MX, "phsCAHar"));
             // numHar, numCyc and evalTm are mandatory configuration, together with frequency,
             // since they define how the arrays are evaluated.
             Nodes.Add(new DA_INT16U(this, TypeFunctionalConstrain.CF, "numHar", true));
