@@ -19,10 +19,10 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
         public HWYE(ModelNode parentNode, string name, bool mandatory, bool isExLN) :
            base(parentNode, name, mandatory)
         {
-            // q and t are generic data attributes here, not the DA_Quality and DA_TimeStamp types
+            // q and t use the same DA_Quality and DA_TimeStamp types
             // used by HDEL and HMV.
-            Nodes.Add(new Iec61850DataAttribute(this, TypeFunctionalConstrain.MX, "q", true));
-            Nodes.Add(new Iec61850DataAttribute(this, TypeFunctionalConstrain.MX, "t", true));
+            Nodes.Add(new DA_Quality(this, TypeFunctionalConstrain.MX, "q", true));
+            Nodes.Add(new DA_TimeStamp(this, TypeFunctionalConstrain.MX, "t", true));
             Nodes.Add(new ARRAY(this, TypeFunctionalConstrain.MX, "phsAHar", true));
             Nodes.Add(new ARRAY(this, TypeFunctionalConstrain.MX, "phsBHar"));
             Nodes.Add(new ARRAY(this, TypeFunctionalConstrain.MX, "phsCHar"));
