@@ -235,9 +235,9 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 						OnPropertyChanged(nameof(ValueString));
 						break;
 					case MappingDataTypeEnum.INT24U:
-						// INT24U input is limited to the 16-bit unsigned range, and INT24 to the
+						// INT24U input is limited to the 32-bit unsigned range, and INT24 to the
 						// 32-bit signed range.
-						UIntValue = InputValueValidator.ConvertToUInt16Valid(value, (ushort)UIntValue);
+						UIntValue = InputValueValidator.ConvertToUint32Valid(value, UIntValue);
 						OnPropertyChanged(nameof(ValueString));
 						break;
 					case MappingDataTypeEnum.INT32U:
