@@ -90,7 +90,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
                         case SumInternalDeviceParameterAddressLogicalType.RsTrigger: item = LogicViewItem.CreateRsFfItem(240); break;
                     }
                     // Index is the 1-based position in ParametersDI, so Index - 1 == position.
-                    // ClosedViewer and ItemRemoved both rely on this.
+                    // ClosedViewer orders the functions by it, and ItemRemoved keeps it gapless.
                     item.Index = index + 1;
                     TsItemList.Add(new LogicViewItemMapping(item, Parameter));
                     ItemList.Add(TsItemList.Last());
@@ -196,7 +196,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
                                 case LogicViewTimerType.On: { ts.DelayType = 0; break; }
                                 case LogicViewTimerType.Off: { ts.DelayType = 1; break; }
                                 case LogicViewTimerType.OnDelayOff: { ts.DelayType = 2; break; }
-                                case LogicViewTimerType.None: { ts.DelayType = 3; break; }
+                                case LogicViewTimerType.OffDelayOn: { ts.DelayType = 3; break; }
                                 case LogicViewTimerType.TimeReleaseInput: { ts.DelayType = 4; break; }
                             }
                             break;
@@ -210,7 +210,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
                 SumInternalDeviceParameterAddressTs ts = (SumInternalDeviceParameterAddressTs)device.ParametersDI[i];
                 ts.InversionResult = false;
                 IEnumerable<LogicViewItemConnection> Conn = _logicEditor.Connections.Where(c =>
-                    c.Destination?.Function == logicViewItemFunction && c.Destination?.Index - 1 == i);
+                    c.Destination?.Function == logicViewItemFunction && c.Destination == functionitems[i]);
                 if (functionitems[i].Function == LogicViewItemFunction.RsFf) Conn = Conn.OrderByDescending(x => x.ArgumentIndex);
                 else Conn = Conn.OrderBy(x => x.ArgumentIndex);
                 foreach (LogicViewItemConnection item in Conn)
@@ -227,7 +227,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
                     {
                         ts.ListInputParameters.Add(new SumInternalDeviceInputParameter
                         {
-                            InputParameter = device.ParametersDI[item.Source.Index - 1],
+                            InputParameter = device.ParametersDI[functionitems.IndexOf(item.Source)],
                             IsInverse = item.Inverted
                         });
                     }

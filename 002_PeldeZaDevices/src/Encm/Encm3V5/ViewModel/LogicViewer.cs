@@ -297,10 +297,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 // diagram was built, so it is cleared here.
                 ts.InversionResult = false;
 
-                // A connection belongs to this function when both the function kind and the
-                // 1-based index match.
+                // A connection belongs to this function when its destination is this item.
                 var connectionsFunctions = _logicEditor.Connections.Where(c => c.Destination?.Function == itemFunction.Function &&
-                    c.Destination?.Index - 1 == nIndex);
+                    c.Destination == itemFunction);
 
                 // Compare inputs go back in descending argument order, undoing the reversal made
                 // when the diagram was built. Other functions keep ascending argument order.
@@ -324,7 +323,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                     {
                         SumInternalDeviceInputParameter input = new SumInternalDeviceInputParameter()
                         {
-                            InputParameter = device.ParametersLogicDI[item.Source.Index - 1],
+                            InputParameter = device.ParametersLogicDI[listLogicFunctions.IndexOf(item.Source)],
                             IsInverse = item.Inverted
                         };
                         ts.ListInputParameters.Add(input);

@@ -313,7 +313,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 p.InversionResult = false; // KL_ENCS_32 (ПС_ЭНЦС_33): НЕ узла НЕТ
                 // -----
                 var connections = _logicEditor.Connections.Where(c => c.Destination?.Function == func &&
-                    c.Destination?.Index - 1 == i);
+                    c.Destination == funList[i]);
                 // XOR arguments are written in reverse order, matching the reversal done when
                 // loading, so arguments stay numbered from the bottom up.
                 if (funList[i].Function == LogicViewItemFunction.Xor)
@@ -341,7 +341,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                     {
                         p.ListInputParameters.Add(new SumInternalDeviceInputParameter()
                         {
-                            InputParameter = device.ParametersLogicDI[con.Source.Index - 1],
+                            InputParameter = device.ParametersLogicDI[funList.IndexOf(con.Source)],
                             IsInverse = con.Inverted
                         });
                     }
