@@ -248,6 +248,12 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             FactorType             = par.FactorType;
             CoefficientInt         = par.CoefficientInt;
             CoefficientFloat       = par.CoefficientFloat;
+            var sumParameters = par.ListSumParameters.ToList();
+            ListSumParameters.Clear();
+            foreach (ParameterAddress p in sumParameters)
+            {
+                ListSumParameters.Add(p);
+            }
 
             
             base.Copy(parameter);
