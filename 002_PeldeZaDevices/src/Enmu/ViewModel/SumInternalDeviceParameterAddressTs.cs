@@ -69,6 +69,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             set
             {
                 _logicalType = value;
+                UpdateSumParameters();
                 OnPropertyChanged("LogicalType");
             }
         }

@@ -158,6 +158,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 						ListInputParameters.Add(new SumInternalDeviceInputParameter());
 					}
 				}
+				UpdateSumParameters();
 				OnPropertyChanged("LogicalType");
 
 			}

@@ -129,8 +129,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             {
                 _logicalType = value;
 
-                // A double DI needs two inputs, so the input list is padded up to 2 but never
-                // shrunk here.
+                // A double DI needs two inputs, so the input list is padded up to 2, then
+                // trimmed to what the operation allows.
                 if(_logicalType == 5)
                 {
                     for(int i = ListInputParameters.Count; i <2; i++)
@@ -138,6 +138,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                         ListInputParameters.Add(new SumInternalDeviceInputParameter());
                     }
                 }
+                UpdateSumParameters();
                 OnPropertyChanged("LogicalType");
             }
         }
