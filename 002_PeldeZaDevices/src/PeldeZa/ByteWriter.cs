@@ -13,11 +13,7 @@ namespace PeldeZa
 
     public byte[] GetBuffer()
     {
-      var bytes = ((MemoryStream) BaseStream).GetBuffer();
-      // The stream's buffer includes unused capacity. Trimming to Length means 5 bytes written
-      // into a 256-byte capacity return 5 bytes.
-      System.Array.Resize(ref bytes, (int) BaseStream.Length);
-      return bytes;
+      return ((MemoryStream) BaseStream).ToArray();
     }
   }
 }
