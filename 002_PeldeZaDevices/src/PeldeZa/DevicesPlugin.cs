@@ -69,8 +69,15 @@ namespace PeldeZa
     /// </summary>
     private static bool ReflectionLoadFrom(string file)
     {
-      var assembly = Assembly.ReflectionOnlyLoadFrom(file);
-      return assembly.HasAttribute<DevicePluginAttribute>();
+      try
+      {
+        var assembly = Assembly.ReflectionOnlyLoadFrom(file);
+        return assembly.HasAttribute<DevicePluginAttribute>();
+      }
+      catch (BadImageFormatException)
+      {
+        return false;
+      }
     }
 
     private static IEnumerable<DeviceOption> LoadFrom(string file)
