@@ -7,7 +7,20 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
     /// </summary>
     public partial class Iec61850MmsReportSubscriberDataAssignPageView : UserControl
     {
-        public Iec61850MmsReportSubscriberDataAssignPage parameterAssignPage { get; set; }
+        private Iec61850MmsReportSubscriberDataAssignPage _parameterAssignPage;
+
+        public Iec61850MmsReportSubscriberDataAssignPage parameterAssignPage
+        {
+            get { return _parameterAssignPage; }
+            set
+            {
+                _parameterAssignPage = value;
+                // Reassign the DataContext so bindings through parameterAssignPage pick up the
+                // new value.
+                DataContext = null;
+                DataContext = this;
+            }
+        }
 
         public Iec61850MmsReportSubscriberDataAssignPageView()
         {

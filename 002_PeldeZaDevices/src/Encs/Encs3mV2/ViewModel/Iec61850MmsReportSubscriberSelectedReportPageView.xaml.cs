@@ -7,7 +7,20 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
     /// </summary>
     public partial class Iec61850MmsReportSubscriberSelectedReportPageView : UserControl
     {
-        public Iec61850MmsReportSubscriberSelectedReportPage subscriberSelectedReportPage { get; set; }
+        private Iec61850MmsReportSubscriberSelectedReportPage _subscriberSelectedReportPage;
+
+        public Iec61850MmsReportSubscriberSelectedReportPage subscriberSelectedReportPage
+        {
+            get { return _subscriberSelectedReportPage; }
+            set
+            {
+                _subscriberSelectedReportPage = value;
+                // Reassign the DataContext so bindings through subscriberSelectedReportPage pick
+                // up the new value.
+                DataContext = null;
+                DataContext = this;
+            }
+        }
 
         public Iec61850MmsReportSubscriberSelectedReportPageView()
         {

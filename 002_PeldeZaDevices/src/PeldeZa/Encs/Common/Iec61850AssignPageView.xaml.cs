@@ -8,7 +8,19 @@ namespace PeldeZa.Encs.Common
     /// </summary>
     public partial class Iec61850AssignPageView : UserControl
     {
-        public Iec61850AssignPage assignPage { get; set; }
+        private Iec61850AssignPage _assignPage;
+
+        public Iec61850AssignPage assignPage
+        {
+            get { return _assignPage; }
+            set
+            {
+                _assignPage = value;
+                // Reassign the DataContext so bindings through assignPage pick up the new value.
+                DataContext = null;
+                DataContext = this;
+            }
+        }
 
         public Iec61850AssignPageView()
         {
