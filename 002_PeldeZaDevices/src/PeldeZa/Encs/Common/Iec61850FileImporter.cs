@@ -126,6 +126,7 @@ namespace PeldeZa.Encs.Common
             Gooses.Clear();
             ReportsProxy.Clear();
             Controls.Clear();
+            _selectedGoose = null;
 
             if (SelectedIed != null)
             {
@@ -482,6 +483,7 @@ namespace PeldeZa.Encs.Common
 
         private void InitScl()
         {
+            _selectedIed = null;
             foreach (Ied ied in Ieds)
             {
                 // If several IEDs share the stored name, the last one wins.
