@@ -139,9 +139,9 @@ namespace PeldeZa.Encs.Common
                     }
                     // не осталось таких
                     List<Iec61850MappingParameter> lastMaps = TargetValues.Where(x => x != this).Where(x => x.SelectedParameter == _lastSelectedParameter).ToList();
-                    // When nobody else holds the old slot its DataObject is cleared, which empties
-                    // its paths and disables index editing.
-                    if (lastMaps.Count == 0)
+                    // When nobody else holds the old slot and it was left for another one, its
+                    // DataObject is cleared, which empties its paths and disables index editing.
+                    if (lastMaps.Count == 0 && _lastSelectedParameter != _selectedParameter)
                     {
                         // отключаем возможность редактировать structureValueDataSetIndexValue
                         _lastSelectedParameter.DataObject = null;
