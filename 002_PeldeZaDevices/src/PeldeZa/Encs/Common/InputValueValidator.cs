@@ -159,16 +159,14 @@ namespace PeldeZa.Encs.Common
         }
 
         //321
-        public static ushort ConvertToUint32HexValid(string stringValue, uint value)
+        public static uint ConvertToUint32HexValid(string stringValue, uint value)
         {
             if (stringValue?.Length > 2)
             {
                 stringValue = stringValue.Substring(0, 2) == "0x" ? stringValue.Substring(2, stringValue.Length - 2) : stringValue;
             }
 
-            // The range passed here is the full uint range, while Convert.ToUInt16 accepts at most
-            // 65535.
-            return Convert.ToUInt16(UnsignedHexDigitValid(stringValue, value, uint.MinValue, uint.MaxValue));
+            return Convert.ToUInt32(UnsignedHexDigitValid(stringValue, value, uint.MinValue, uint.MaxValue));
         }
 
         //32
