@@ -1826,7 +1826,7 @@ namespace SNMPDiagWPF
                 //synch
                 if (!this.GPS.GpsBkvSyncStatusBool)
                 {
-                    if (LastErrorTimeArray[5].LastValue == null || (!this.GPS.GpsBkvSyncStatusBool) != bool.Parse(LastErrorTimeArray[5].LastValue))
+                    if (LastErrorTimeArray[5].LastValue == null || (this.GPS.GpsBkvSyncStatusBool ? String.Empty : "NT") != LastErrorTimeArray[5].LastValue)
                     {
                         LastErrorTimeArray[5] = new LastErrorTime(date, this.GPS.GpsBkvSyncStatusBool ? String.Empty : "NT", "SYNH");
                         WriteLog(5);
