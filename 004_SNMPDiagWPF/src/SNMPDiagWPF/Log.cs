@@ -15,9 +15,9 @@ namespace SNMPDiagWPF
 
         /// <summary>
         /// Recomputed on every access, so rows written after midnight go to a new file. The name
-        /// follows the current culture's short date format.
+        /// follows the current culture's short date format, with slashes replaced by dashes.
         /// </summary>
-        public static string LogPath { get { return System.IO.Path.Combine("Log", DateTime.Now.ToShortDateString() + ".csv"); } }
+        public static string LogPath { get { return System.IO.Path.Combine("Log", DateTime.Now.ToShortDateString().Replace('/', '-') + ".csv"); } }
 
         public static string ExceptionsLogPath { get { return System.IO.Path.Combine("Log", "Exceptions.txt"); } }
 
@@ -58,6 +58,8 @@ namespace SNMPDiagWPF
 
         internal static List<ExceptionsLog> ExceptionsList = new List<ExceptionsLog>();
 
+        private static bool exceptionsLoaded = false;
+
         public static bool AddExceptionLog(Exception e, ExceptionEnum excType = ExceptionEnum.Information)
         {
             try
@@ -76,9 +78,8 @@ namespace SNMPDiagWPF
         {
             try
             {
-                // Newest first by the Date text. Date is a string, so the order is textual, not by
-                // time.
-                var exc = ExceptionsList.OrderByDescending(x => x.Date).ToList();
+                // Newest first by the time parsed from the Date text. Unparseable dates go last.
+                var exc = ExceptionsList.OrderByDescending(x => { DateTime d; DateTime.TryParse(x.Date, out d); return d; }).ToList();
                 return exc;
             }
             catch (Exception e)
@@ -90,9 +91,10 @@ namespace SNMPDiagWPF
 
         internal static void Save()
         {
-            // Merges the saved entries into memory first, so the file keeps earlier sessions.
-            // Entries already in both places are not de-duplicated.
-            Load(false);
+            // Merges the saved entries into memory first, unless they were already read, so the
+            // file keeps earlier sessions.
+            if (!exceptionsLoaded)
+                Load(false);
 
             ExceptionsListClass date = new ExceptionsListClass();
             date.ExcList = ExceptionsList;
@@ -105,6 +107,7 @@ namespace SNMPDiagWPF
             x.Serialize(sw, date);
 
             sw.Close();
+            exceptionsLoaded = true;
         }
 
         internal static void Load(bool ReOpen = true)
@@ -133,6 +136,7 @@ namespace SNMPDiagWPF
                 ExceptionsList.Add(new ExceptionsLog(DateTime.Now, new Exception("Список ошибок пуст")));
 
             se.Close();
+            exceptionsLoaded = true;
         }
     }
 
