@@ -21,7 +21,7 @@ namespace SNMPDiagWPF
             get
             {
                 // Reads both strings, so it throws if either has been set to null.
-                return Time.Contains("!") || Parameter.Contains("!");
+                return !(Time.Contains("!") || Parameter.Contains("!"));
             }
         }
     }
