@@ -1023,7 +1023,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             }
             else if (node is DA_ENUMERATED)
             {
-                _tEnumType.Add(CreateDataTemplateEnumType2003(_id, (DA_ENUMERATED)node));
+                if (_tEnumType.Where(x => x.id == _id).ToList().Count == 0)
+                {
+                    _tEnumType.Add(CreateDataTemplateEnumType2003(_id, (DA_ENUMERATED)node));
+                }
                 return new tBDA()
                 {
                     bType = ((Iec61850DataAttribute)node).bType.FirstName(),
