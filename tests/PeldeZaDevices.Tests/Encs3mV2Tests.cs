@@ -193,6 +193,60 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(driver.CreateSettingsSerializer().Serialize(model), driver.CreateSettingsSerializer().Serialize(opened));
         }
 
+        // A GOOSE subscriber slot as the V27 layout writes it (MACs and lists set, strings empty).
+        private static Theading_device GooseSlot(ushort name, string description = null)
+        {
+            return new Theading_device
+            {
+                type_device = 16, name_device = name, Description = description, port = new TDevice(),
+                GooseSubscriber = new TGooseSubscriber
+                {
+                    DstAddress = new TDstAddress { MAC = new MAC_adr() }, SrcAddr = new MAC_adr(),
+                    ExternalDI = new List<TExternalParameter>(), ExternalAI = new List<TExternalParameter>(),
+                },
+            };
+        }
+
+        // Job 3: a V27 image reads back what its heap holds: a description of more than 16
+        // characters keeps its first 16 and leaves the next device's own, and an external AI entry
+        // of another id skips its 3 filler bytes, so the fqt entry after it keeps its indexes.
+        [Fact]
+        public void V27_heap_reads_back_long_descriptions_and_goose_inputs_after_another_id()
+        {
+            var driver = Driver(true, 27);
+            var model = (Encs3mV2Model)driver.GetDeviceModel(Image(true, 27));
+            var goose = GooseSlot(0, "Feeder 1 bay GOOSE 20");
+            goose.GooseSubscriber.ExternalAI.Add(new TExternalParameter { Id = (byte)IdExternalParameter.idExtDi_Sqt });
+            goose.GooseSubscriber.ExternalAI.Add(new TExternalParameter { Id = (byte)IdExternalParameter.idExtAi_fqt, StVal_DataSetParameterIndex = 5, q_DataSetParameterIndex = 6, t_DataSetParameterIndex = 7 });
+            model.heading_devices = new List<Theading_device> { goose, GooseSlot(0, "B") };
+
+            var read = (Encs3mV2Model)driver.GetDeviceModel(Serializer(driver).Serialize(model));
+            Assert.Equal(new[] { "Feeder 1 bay GOO", "B" }, read.heading_devices.Select(d => d.Description));
+            var fqt = read.heading_devices[0].GooseSubscriber.ExternalAI[1];
+            Assert.Equal(new byte[] { 3, 5, 6, 7 }, new[] { fqt.Id, fqt.StVal_DataSetParameterIndex, fqt.q_DataSetParameterIndex, fqt.t_DataSetParameterIndex });
+        }
+
+        // Job 3: TU and SP entries of a device behind a reserve slot (name_device naming another
+        // slot) are read as the device's place among the main devices and written back to the
+        // same bytes.
+        [Fact]
+        public void Image_with_a_reserve_slot_ahead_round_trips_its_TU_and_SP_addresses()
+        {
+            var driver = Driver(true, 27);
+            var model = (Encs3mV2Model)driver.GetDeviceModel(Image(true, 27));
+            model.heading_devices = new List<Theading_device> { GooseSlot(1), GooseSlot(1), GooseSlot(0), GooseSlot(0) };
+            model.convert_table_SP.convert_adress_SP[0].lokal_adr = 2;
+            model.convert_table_SP.convert_adress_SP[0].adress_TU = 5;
+            model.convert_table_TU_ON.convert_adress_TU[0].lokal_adr = 2;
+            model.convert_table_TU_ON.convert_adress_TU[0].adress_TU = 6;
+
+            var image = Serializer(driver).Serialize(model);
+            var read = (Encs3mV2Model)driver.GetDeviceModel(image);
+            Assert.Equal(2, read.convert_table_SP.convert_adress_SP[0].lokal_adr);
+            Assert.Equal(2, read.convert_table_TU_ON.convert_adress_TU[0].lokal_adr);
+            Assert.Equal(image, Serializer(driver).Serialize(read));
+        }
+
         // Job 6: identifying a unit over Ethernet (Encs3mV2104 on the ENCS-3m controller): the
         // serial-number answer names no device id, so the firmware's microprogram version and
         // subversion tell a V3 unit (from 30.6 on) from a V2 one.
