@@ -707,12 +707,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 			}
 
 			// Control structures are appended after the status attributes and typed from the DO's
-			// stVal, which may be null if the DO has none.
-			if (_controlable)
+			// stVal, so they are left out if the DO has none.
+			var stVal = nodeList.Where(x => x.Name == "stVal").FirstOrDefault();
+			if (_controlable && stVal != null)
 			{
-				bes.AddRange(CreateDataTemplateDA_CO_Item2003(id, _ctlModel,
-					nodeList.Where(x => x.Name == "stVal").FirstOrDefault()
-					));
+				bes.AddRange(CreateDataTemplateDA_CO_Item2003(id, _ctlModel, stVal));
 			}
 
 			return bes.ToArray();

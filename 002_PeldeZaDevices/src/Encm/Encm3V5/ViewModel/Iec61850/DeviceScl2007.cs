@@ -806,12 +806,12 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
                 items.Add(CreateDataTemplateDOTypeItem2007(id, n));
             }
 
-            if (addCO)
+            var stVal = nodes.Where(x => x.Name == "stVal").FirstOrDefault();
+            if (addCO && stVal != null)
             {
-                // stVal may be null when the DO has no enabled stVal. The ctlVal builders then
-                // cast a null node.
-                items.AddRange(CreateDataTemplateDA_CO_Item2007(id, _ctlModel, 
-                    nodes.Where(x=>x.Name == "stVal").FirstOrDefault()));
+                // The ctlVal builders are typed after stVal, so a DO without an enabled stVal gets
+                // no control structures.
+                items.AddRange(CreateDataTemplateDA_CO_Item2007(id, _ctlModel, stVal));
             }
 
             return items.ToArray();

@@ -701,10 +701,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             }
             if (flagCODAI)
             {
-                // stVal supplies the ctlVal type of the control structures. If it is absent, stVal
-                // is null and building ctlVal will fail.
+                // stVal supplies the ctlVal type of the control structures. If it is absent, no
+                // control structures are added.
                 var stVal = lGOs.Where(x => x.Name == "stVal").FirstOrDefault();
-                items.AddRange(CreateDataTemplateDA_CO_Item2003(id, typeCtlModel, stVal));
+                if (stVal != null)
+                    items.AddRange(CreateDataTemplateDA_CO_Item2003(id, typeCtlModel, stVal));
             }
             return items.ToArray();
         }

@@ -766,11 +766,12 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             // Control structures are appended after all the DAs. The set depends on the configured
             // ctlModel: status_only adds none, direct adds Oper, SBO adds SBO, Oper and Cancel,
             // and enhanced SBO adds SBOw, Oper and Cancel.
-            if (isHasCtlModel)
+            var stVal = nodes.Where(x => x.Name == "stVal").FirstOrDefault();
+            if (isHasCtlModel && stVal != null)
             {
-                // ctlVal is typed after stVal. If the DO has no enabled stVal, a null is passed
-                // on, and the casts in CreateDataTemplateDA_CO_ctlVal_2007 would throw.
-                dois.AddRange(CreateDataTemplateDA_CO_Item2007(id, ctlModel, nodes.Where(x => x.Name == "stVal").FirstOrDefault()));
+                // ctlVal is typed after stVal, so a DO without an enabled stVal gets no control
+                // structures.
+                dois.AddRange(CreateDataTemplateDA_CO_Item2007(id, ctlModel, stVal));
             }
 
             return dois.ToArray();

@@ -813,7 +813,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             var nodes = node.Nodes.Where(x => x.Enable).ToList();
 
             // A DO containing ctlModel gets extra CO attributes chosen by its model. Their ctlVal
-            // type is derived from the sibling stVal, which may be absent and then null.
+            // type is derived from the sibling stVal; without one they are not added.
             bool isCtlModel = false;
             DA_CtlModels_Value_Enum ctlModel = DA_CtlModels_Value_Enum.status_only;
             foreach (var item in nodes)
@@ -825,10 +825,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                 }
                 list.Add(CreateDataTemplateDOTypeItem2003(id, item));
             }
-            if (isCtlModel)
+            var stVal = nodes.Where(x => x.Name == "stVal").FirstOrDefault();
+            if (isCtlModel && stVal != null)
             {
-                list.AddRange(CreateDataTemplateDA_CO_Item2003(id, ctlModel,
-                    nodes.Where(x => x.Name == "stVal").FirstOrDefault()));
+                list.AddRange(CreateDataTemplateDA_CO_Item2003(id, ctlModel, stVal));
             }
 
             return list.ToArray();

@@ -810,11 +810,12 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                 }
                 items.Add(CreateDataTemplateDOTypeItem2007(id, nd));
             }
-            if (isCO)
+            var stVal = tmnds.Where(x => x.Name == "stVal").FirstOrDefault();
+            if (isCO && stVal != null)
             {
-                // If the DO has no "stVal", a null stVal reaches
-                // CreateDataTemplateDA_CO_ctlVal_2007 and GetNodeId throws NullReferenceException.
-                items.AddRange(CreateDataTemplateDA_CO_Item2007(id, ctlModel, tmnds.Where(x => x.Name == "stVal").FirstOrDefault()));
+                // ctlVal is typed after stVal, so a DO without an enabled "stVal" gets no control
+                // structures.
+                items.AddRange(CreateDataTemplateDA_CO_Item2007(id, ctlModel, stVal));
             }
             return items.ToArray();
         }
