@@ -45,14 +45,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             try
             {
                 FileName = Path.GetFileName(path);
+                // The list is cleared before opening. If opening or parsing then fails, the list
+                // is left empty or partly filled.
+                Reports.Clear();
+                _selectedReport = null;
                 using (var stream = File.OpenText(path))
                 {
                     var dataImporter = new Enip2MCidImporter();
 
-                    // The list is cleared before parsing. If parsing then fails, the list is left
-                    // empty or partly filled.
-                    Reports.Clear();
-                    _selectedReport = null;
                     foreach (var item in dataImporter.LoadReports(stream))
                     {
                         Reports.Add(item);

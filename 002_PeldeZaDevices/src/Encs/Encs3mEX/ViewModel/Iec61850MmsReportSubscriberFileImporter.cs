@@ -53,13 +53,13 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             {
                 // FileName is set before opening, so it names the file even when loading fails.
                 FileName = Path.GetFileName(path);
+                // Cleared before opening, so a failed or empty load leaves no reports from an
+                // earlier file.
+                Reports.Clear();
+                _selectedReport = null;
                 using (var streamReader = File.OpenText(path))
                 {
                     Enip2MCidImporter importer = new Enip2MCidImporter();
-                    // Cleared before parsing, so a failed or empty load leaves no reports from an
-                    // earlier file.
-                    Reports.Clear();
-                    _selectedReport = null;
                     foreach(var report in importer.LoadReports(streamReader))
                     {
                         Reports.Add(report);

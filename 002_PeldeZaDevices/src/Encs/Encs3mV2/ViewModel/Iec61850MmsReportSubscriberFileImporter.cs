@@ -55,10 +55,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             try
             {
                 FileName = Path.GetFileName(path);
+                Reports.Clear();
+                _selectedReport = null;
                 using (var streamReader = File.OpenText(path))
                 {
-                    Reports.Clear();
-                    _selectedReport = null;
                     foreach (var report in new Enip2MCidImporter().LoadReports(streamReader))
                     {
                         Reports.Add(report);
