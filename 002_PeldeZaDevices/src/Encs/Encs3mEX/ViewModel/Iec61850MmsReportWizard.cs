@@ -540,6 +540,10 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             for (int i = 0; i < _importer.ListPreconfiguredDO.Count; ++i)
             {
                 // Configured control i goes to DO slot 2 + i, the same offset as DI and AI.
+                if (2 + i >= _importer.ListDO.Count)
+                {
+                    break;
+                }
                 var input = _importer.ListDO[2 + i];
                 var preconfigured = _importer.ListPreconfiguredDO[i];
                 // The slot is marked Set even when no imported control matches it; ApplyParameters

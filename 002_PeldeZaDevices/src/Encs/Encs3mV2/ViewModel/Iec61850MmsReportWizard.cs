@@ -462,6 +462,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             {
                 // Preconfigured control i goes to DO slot i + 2, the same offset used for the DI
                 // and AI slots. The slot is marked Set even when no imported control matches it.
+                if (i + 2 >= _importer.ListDO.Count)
+                    break;
                 Iec61850InputParameterProxy input = _importer.ListDO[i + 2];
                 Iec61850InputParameterProxy parameter = _importer.ListPreconfiguredDO[i];
                 input.Type = Iec61850InputParameterProxyTypeEnum.Set;
