@@ -299,14 +299,16 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             }
         }
         /// <summary>
-        /// Changing the type also changes whether the value and padding fields apply, so their
-        /// availability is announced together with the type.
+        /// Changing the type also changes whether the value and padding fields apply and what the
+        /// ON/OFF values read, so these are announced together with the type.
         /// </summary>
         private void UpdateControlValueType()
         {
             OnPropertyChanged("ControlValueType");
             OnPropertyChanged("ControlValueAvailable");
             OnPropertyChanged("ControlValuePaddingAvailable");
+            OnPropertyChanged("ControlValueOn");
+            OnPropertyChanged("ControlValueOff");
         }
         /// <summary>
         /// Padding applies only to the BIT-STRING type (EnumIndex 4).

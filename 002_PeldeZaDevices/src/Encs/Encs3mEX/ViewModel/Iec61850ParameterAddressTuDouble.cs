@@ -66,14 +66,16 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         }
 
         /// <summary>
-        /// Changing the type changes whether the value and padding editors apply, so their
-        /// availability is re-announced along with the type itself.
+        /// Changing the type changes whether the value and padding editors apply and what the
+        /// ON/OFF values read, so these are re-announced along with the type itself.
         /// </summary>
         void UpdateControlValueType()
         {
             OnPropertyChanged(nameof(ControlValueType));
             OnPropertyChanged(nameof(ControlValueAvailable));
             OnPropertyChanged(nameof(ControlValuePaddingAvailable));
+            OnPropertyChanged(nameof(ControlValueOn));
+            OnPropertyChanged(nameof(ControlValueOff));
         }
 
         /// <summary>

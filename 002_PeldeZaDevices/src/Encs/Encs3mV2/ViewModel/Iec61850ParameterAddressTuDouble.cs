@@ -41,14 +41,16 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             }
         }
         /// <summary>
-        /// Padding and the ON/OFF value fields depend on the value type, so all three bindings are
-        /// refreshed when it changes.
+        /// Padding and the ON/OFF value fields and values depend on the value type, so their
+        /// bindings are refreshed when it changes.
         /// </summary>
         void UpdateControlValueType()
         {
             OnPropertyChanged("ControlValueType");
             OnPropertyChanged("ControlValueAvailable");
             OnPropertyChanged("ControlValuePaddingAvailable");
+            OnPropertyChanged("ControlValueOn");
+            OnPropertyChanged("ControlValueOff");
         }
 
 
