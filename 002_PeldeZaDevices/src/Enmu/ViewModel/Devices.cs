@@ -225,7 +225,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
         }
         /// <summary>
         /// Restores the removed devices, with their signal counts, to the end of their list (main
-        /// or reserve) until the main list reaches the device limit.
+        /// or reserve) until main and reserve devices together reach the device limit.
         /// </summary>
         private void CancelRemoveDevicesCommandFunction()
         {
@@ -233,7 +233,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             _restoreRemovedCounts = null;
             foreach (var device in _removeDevices)
             {
-                if (ListDevices.Count >= EnmuConstants.max_support_device(_viewModel.SettingsVersion)) break;
+                if (ListDevices.Count + ListReserveDevices.Count >= EnmuConstants.max_support_device(_viewModel.SettingsVersion)) break;
                 if (device.IsReserving)
                     ListReserveDevices.Add(device);
                 else

@@ -271,9 +271,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             _restoreRemovedCounts = null;
             foreach (var item in _removeDevices)
             {
-                // Restoring stops at the device limit. Here only main devices count, and the limit
-                // is not compared with reserve devices.
-                if (ListDevices.Count >= Encm3V5Constants.max_support_device(_viewModel.SettingsVersion))
+                // Restoring stops at the device limit, which main and reserve devices share.
+                if (ListDevices.Count + ListReserveDevices.Count >= Encm3V5Constants.max_support_device(_viewModel.SettingsVersion))
                     break;
 
                 if (item.IsReserving)

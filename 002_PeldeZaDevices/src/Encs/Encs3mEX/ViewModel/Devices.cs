@@ -252,9 +252,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             _restoreRemovedCounts = null;
             foreach (var device in _removeDevices)
             {
-                // Restored devices are added back only while polled devices alone stay under the
-                // limit. Any devices that do not fit are dropped.
-                if (ListDevices.Count >= Encs3mEXConstants.max_support_device(_viewModel.SettingsVersion))
+                // Restored devices are added back only while polled and reserve devices together
+                // stay under the limit. Any devices that do not fit are dropped.
+                if (ListDevices.Count + ListReserveDevices.Count >= Encs3mEXConstants.max_support_device(_viewModel.SettingsVersion))
                 {
                     break;
                 }

@@ -264,9 +264,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             _restoreRemovedCounts = null;
             foreach (var device in _removeDevices)
             {
-                // Restoring stops once polled devices alone reach the limit. Restored devices are
+                // Restoring stops at the limit shared by polled and reserve devices. Restored devices are
                 // appended at the end of the list rather than returned to their former positions.
-                if (ListDevices.Count >= Encs3mV2Constants.max_support_device(_viewModel.SettingsVersion))
+                if (ListDevices.Count + ListReserveDevices.Count >= Encs3mV2Constants.max_support_device(_viewModel.SettingsVersion))
                 {
                     break;
                 }
