@@ -564,6 +564,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         {
             var iec = (Iec101Device)device;
             Enable100Group = iec.Enable100Group;
+            Number100Group = iec.Number100Group;
             UserProcessReset = iec.UserProcessReset;
             EnableGI = iec.EnableGI;
 
