@@ -105,9 +105,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 					// input address, so it is skipped.
 					if(parameterM.time_deistvie        == 0 && parameterM.deistvie == 4 && index_TC == 0) { continue; }
 					// With a delay (time_deistvie 1) the list is [input, delay time], so position
-					// 1 is read as the delay in ms units of the device and ends the scan. IndexOf
-					// returns the first position of that value, not necessarily index_TC.
-					if(parameterM.time_deistvie        == 1 && parameterM.Adr_element.IndexOf(tc) == 1)
+					// 1 is read as the delay in ms units of the device and ends the scan.
+					if(parameterM.time_deistvie        == 1 && index_TC == 1)
 					{
 						parameterVM.DelayTime       = tc;
 						break;
