@@ -472,12 +472,12 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                     }
                     else
                     {
-                        if (nodeM.Type == TIec61850ModelCDC_NodeTypeEnum.DA)
+                        if (nodeM.Nodes.Any(n => n.Type == TIec61850ModelCDC_NodeTypeEnum.DA))
                         {
-                            // The fallback by name plus index is used only when the parent model
-                            // node is itself a data attribute.
+                            // The fallback by name plus index is used only for data attribute
+                            // children, as on load.
                             modelNode = nodeM.Nodes
-                                           .Where(n => $"{n.Name}{n.Index}" == nodeVM.Nodes[i].Name).FirstOrDefault();
+                                           .Where(n => n.Type == TIec61850ModelCDC_NodeTypeEnum.DA && $"{n.Name}{n.Index}" == nodeVM.Nodes[i].Name).FirstOrDefault();
                         }
                         if (modelNode != null)
                         {

@@ -514,12 +514,12 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                     }
                     else
                     {
-                        if (nodeM.Type == TIec61850ModelCDC_NodeType.DataAttribute)
+                        if (nodeM.Nodes.Any(n => n.Type == TIec61850ModelCDC_NodeType.DataAttribute))
                         {
                             // For a data attribute the stored node may carry its number
                             // separately, so Name and Index are joined to compare against the
                             // editor name.
-                            mNode = nodeM.Nodes.FirstOrDefault(n => $"{n.Name}{n.Index}" == nodeVM.Nodes[i].Name);
+                            mNode = nodeM.Nodes.FirstOrDefault(n => n.Type == TIec61850ModelCDC_NodeType.DataAttribute && $"{n.Name}{n.Index}" == nodeVM.Nodes[i].Name);
                         }
 
                         if (mNode != null)
