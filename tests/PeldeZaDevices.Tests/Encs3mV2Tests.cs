@@ -289,6 +289,17 @@ namespace PeldeZaDevices.Tests
             }
         }
 
+        // Job 2 (view model): text that is not a number leaves the shown holdover as it was.
+        [Fact]
+        public void Holdover_text_that_is_not_a_number_keeps_the_holdover()
+        {
+            var common = new PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Common(null) { HoldoverDurationIec101 = 1000, HoldoverDurationSntp = 1000 };
+            common.HoldoverDurationIec101String = "abc";
+            common.HoldoverDurationSntpString = "";
+            Assert.Equal("9", common.HoldoverDurationIec101String);
+            Assert.Equal("9", common.HoldoverDurationSntpString);
+        }
+
         private static Asdu Reply(AsduSettings settings, Asdu request, byte[] data,
             Asdu.CaseOfTransmitionEnum cot = Asdu.CaseOfTransmitionEnum.ActivationTerminate)
         {
