@@ -76,6 +76,39 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(Json(model), Json((EnmuModel)opener.GetDeviceModel(new MemoryStream(saved))));
         }
 
+        // Job 2: the V01 image keeps its 256-byte info field when the description is longer, so
+        // the sections after it stay in place. The heap packers name WPF's MessageBox, which Mono
+        // cannot load, so this image leaves them out.
+        [Fact]
+        public void V01_image_cuts_a_long_info_string_to_its_field()
+        {
+            var driver = EnmuDriver.GetDriver(EnmuVersion.V01);
+            var model = (EnmuModel)driver.GetDeviceModel(DefaultBytes(driver));
+            model.info_string = "";
+            var image = ImageWithoutHeaps(model);
+            model.info_string = new string('a', 300);
+            var longImage = ImageWithoutHeaps(model);
+            Assert.Equal(image.Length, longImage.Length);
+            var infoAt = Enumerable.Range(0, image.Length).First(i => image[i] != longImage[i]);
+            Assert.Equal(Enumerable.Repeat((byte)'a', 256), longImage.Skip(infoAt).Take(256));
+            Assert.Equal(image.Skip(infoAt + 256), longImage.Skip(infoAt + 256));
+        }
+
+        private static byte[] ImageWithoutHeaps(EnmuModel model)
+        {
+            using (var writer = new PeldeZa.ByteWriter())
+            {
+                new V01SerializerWithoutHeaps().Serialize(writer, model);
+                return writer.GetBuffer();
+            }
+        }
+
+        private class V01SerializerWithoutHeaps : EnmuV01Serializer
+        {
+            public override void PackHeap() { }
+            public override void PackIec61850() { }
+        }
+
         // Job 7: the per-version limits: LogicDO (type 28) from V05, 256 logical nodes of a type
         // from V02 (16 before), and the limits built on that count.
         [Theory]
