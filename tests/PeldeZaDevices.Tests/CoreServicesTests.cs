@@ -55,5 +55,14 @@ namespace PeldeZaDevices.Tests
             var logs = Directory.GetFiles(root, "*.exceptions.log", SearchOption.AllDirectories);
             Assert.Contains(logs, f => File.ReadAllText(f).Contains(marker));
         }
+
+        // Settings entry: a meter address typed in hex (Mercury 20x devices hold 32-bit addresses)
+        // is taken whole; bad hex text keeps the previous address, even one above 65535.
+        [Fact]
+        public void Hex_address_input_keeps_32_bit_values()
+        {
+            Assert.Equal(0x12345678u, PeldeZa.Encs.Common.InputValueValidator.ConvertToUint32HexValid("0x12345678", 5));
+            Assert.Equal(70000u, PeldeZa.Encs.Common.InputValueValidator.ConvertToUint32HexValid("0xZZ", 70000));
+        }
     }
 }

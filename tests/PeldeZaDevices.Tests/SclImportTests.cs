@@ -1,6 +1,8 @@
 using System.IO;
 using System.Linq;
 using Bradalia.Common.Iec61850.Cid;
+using Es.Devices.Common.Protocols.Iec61850.Import;
+using PeldeZa.Encs.Common;
 using Xunit;
 
 namespace PeldeZaDevices.Tests
@@ -59,6 +61,26 @@ namespace PeldeZaDevices.Tests
 
             Assert.Equal(new[] { "stVal", "q" }, goose.DataUnits.Select(u => u.DataAttributeName));
             Assert.All(goose.DataUnits, u => Assert.Equal("SPS", u.DataObjectTypeCdc));
+        }
+
+        // Job 8: in the mapping step of the GOOSE wizard, "set new parameters" on a data object
+        // that already holds the last free input keeps it bound to that input.
+        [Fact]
+        public void Mapping_new_parameter_with_no_free_input_keeps_the_bound_one()
+        {
+            var importer = new Iec61850FileImporter(Iec61850FileImporterType.goose);
+            importer.ListDI.Add(new Iec61850InputParameterProxy { Type = Iec61850InputParameterProxyTypeEnum.UnUse, Name = "ТС 01" });
+            var group = new FcdaGroup { DataObjectName = "Ind1" };
+            var mapping = new Iec61850MappingParameter(importer, Iec61850MappingParameterTypeEnum.DI, group);
+            importer.ObjectsDI.Add(mapping);
+
+            mapping.SetSelectedParameterNew();
+            var input = mapping.SelectedParameter;
+            mapping.SetSelectedParameterNew();
+
+            Assert.Equal(Iec61850InputParameterProxyTypeEnum.Set, input.Type);
+            Assert.Same(input, mapping.SelectedParameter);
+            Assert.Same(group, input.DataObject);
         }
     }
 }
