@@ -441,8 +441,8 @@ namespace PeldeZa.Devices.Enkm.EnkmV2
 
         public virtual void ModelToVModelDevicePort(Device device, Theading_device heading_device)
         {
-            // The stored port is one-based, and the ports must already be loaded.
-            device.Port = _viewModel.Ports.ListPorts[heading_device.port.port - 1];
+            // The stored port is one-based, and 0 means no port; the ports must already be loaded.
+            device.Port = heading_device.port.port > 0 ? _viewModel.Ports.ListPorts[heading_device.port.port - 1] : null;
         }
 
         public virtual void ModelToVModelDeviceDisablePoll(Device device, Theading_device heading_device)
@@ -1595,10 +1595,15 @@ namespace PeldeZa.Devices.Enkm.EnkmV2
 
         public virtual void VModelToModelChannelGroupsAlgoritmsTransmit(Channel Channel)
         {
-            // Four transmit elements are always appended. Positions with no channel get the
-            // all-empty default, so the stored table keeps a fixed length.
+            // Each channel appends the element at its own position, and the last channel also
+            // appends the all-empty default for positions with no channel, so the stored table
+            // keeps a fixed length of four.
+            int channelIndex = _viewModel.Channels.ListChannels.IndexOf(Channel);
             for (int i = 0; i < 4; i++)
             {
+                if (i < _viewModel.Channels.ListChannels.Count ? i != channelIndex : channelIndex != _viewModel.Channels.ListChannels.Count - 1)
+                    continue;
+
                 var adj_tx_element = new Tadj_tx_element();
 
                 if (i < _viewModel.Channels.ListChannels.Count)
