@@ -53,6 +53,23 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(image, serializer.Serialize((EncsGTModel)driver.GetDeviceModel(image)));
         }
 
+        // Job 3: a location description longer than its 128-byte field is cut to the field, so
+        // the image keeps the version's length and the sections after it stay in place.
+        [Fact]
+        public void Long_location_description_is_cut_to_its_field()
+        {
+            var driver = EncsGTDriver.GetDriver(EncsGTVersion.V1);
+            var model = driver.CreateSettingsInitializer().Init();
+            model.string_of_location = new string('a', 200);
+
+            var image = driver.CreateSettingsSerializer().Serialize(model);
+
+            Assert.Equal(driver.ConfigurationLength, image.Length);
+            var read = (EncsGTModel)driver.GetDeviceModel(image);
+            Assert.Equal(new string('a', 128), read.string_of_location);
+            Assert.Equal(model.Commands.Select(c => c.command_send), read.Commands.Select(c => c.command_send));
+        }
+
         // Job 3: a module saved as JSON (EncsGTViewModel.GetJsonStream's form) opens as
         // DevicesConfigPanel.AddDeviceJson opens it: id 26 in the saved device info picks the GT
         // driver of the module's version, which reads the whole model.
