@@ -155,6 +155,37 @@ namespace PeldeZaDevices.Tests
             }
         }
 
+        // Job 6 (production panel): the second MAC address write goes after identification and
+        // the password, and its confirmation ends the request with the second address's success.
+        [Fact]
+        public void Second_mac_address_write_is_confirmed_and_finishes()
+        {
+            var settings = new AsduSettings(1, 2, 2, 3);
+            using (var unit = new Iec104Unit(settings))
+            {
+                unit.Answer = request => new[]
+                {
+                    request.ObjectAddress == 7 ? Answer(settings, 7, 123456u) : Reply(settings, request, new byte[0])
+                };
+
+                var controller = new Encs104(new IEC104(settings, new Iec104Settings()));
+                controller.tcpIPConnection.IPAddress = "127.0.0.1";
+                controller.tcpIPConnection.Port = unit.Port;
+                controller.MacAddress2 = "02-00-00-00-00-01";
+                controller.ReadSerialNumberEvent += (o, e) => controller.Continue();
+                var finished = new ManualResetEventSlim();
+                controller.RefreshProgressBarEvent += (o, e) => finished.Set();
+
+                controller.WriteMacAddress2();
+
+                // The request ends, and with every command done (a refused one stays queued).
+                Assert.True(finished.Wait(5000));
+                Assert.Empty(controller.StackCommands);
+                Assert.Equal(new uint[] { 7, 17, 11 }, unit.Commands.ToArray());
+                controller.Disconnect();
+            }
+        }
+
         private static Asdu Answer(AsduSettings settings, uint command, uint serial)
         {
             var data = BitConverter.GetBytes(serial).Concat(new byte[16]).ToArray();
