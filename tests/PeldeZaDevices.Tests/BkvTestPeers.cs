@@ -37,8 +37,11 @@ namespace PeldeZaDevices.Tests
         {
             try
             {
+                // A unit takes a new connection after the controller closes the last one.
+                while (true)
                 using (var client = _listener.AcceptSocket())
                 {
+                    _ns = 0;
                     var buffer = new List<byte>();
                     var chunk = new byte[1024];
                     int read;

@@ -155,7 +155,12 @@ namespace PeldeZaDevices.Tests
         // As EnmuIec104Options hands it on, pointed at the peer by its connection settings.
         private static Enmu104 Controller(Bkv104Unit unit)
         {
-            var controller = new Enmu104(new IEC104(Asdu104, new Connection.Protocols.IEC104.Iec104Settings()));
+            return Controller(unit, new IEC104(Asdu104, new Connection.Protocols.IEC104.Iec104Settings()));
+        }
+
+        private static Enmu104 Controller(Bkv104Unit unit, IEC104 iec104)
+        {
+            var controller = new Enmu104(iec104);
             controller.asduSettings = Asdu104;
             controller.tcpIPConnection.IPAddress = "127.0.0.1";
             controller.tcpIPConnection.Port = unit.Port;
@@ -204,7 +209,8 @@ namespace PeldeZaDevices.Tests
                     }
                     return new[] { Done(request) };
                 };
-                var controller = Controller(unit);
+                var iec104 = new IEC104(Asdu104, new Connection.Protocols.IEC104.Iec104Settings());
+                var controller = Controller(unit, iec104);
                 // The flasher view goes on once the unit is identified.
                 controller.ReadSerialNumberEvent += (o, e) => controller.Continue();
                 var finished = new BlockingCollection<bool>();
@@ -212,10 +218,15 @@ namespace PeldeZaDevices.Tests
                 controller.frequencyQuartz = 12000000;
                 controller.MacAddress2 = "02-00-00-00-00-07";
 
+                // Each exchange ends and its link is closed before the panel starts the next one.
+                var stopped = new System.Threading.AutoResetEvent(false);
+                controller.RefreshProgressBarEvent += (o, e) => stopped.Set();
+                Func<bool> ended = () => stopped.WaitOne(5000) && System.Threading.SpinWait.SpinUntil(() => !iec104.connectionService.IsOpen, 5000);
                 controller.WriteFrequencyQuartz();
-                var sent = Enumerable.Range(0, 3).Select(i => unit.Requests.TryTake(out var r, 5000) ? r : null).ToArray();
+                Assert.True(ended());
                 controller.WriteMacAddress2();
-                sent = sent.Concat(Enumerable.Range(0, 3).Select(i => unit.Requests.TryTake(out var r, 5000) ? r : null)).ToArray();
+                Assert.True(ended());
+                var sent = Enumerable.Range(0, 6).Select(i => unit.Requests.TryTake(out var r, 5000) ? r : null).ToArray();
                 controller.ReadMacAddress1();
 
                 Assert.True(finished.TryTake(out _, 5000));
