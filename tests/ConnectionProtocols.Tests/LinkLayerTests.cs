@@ -14,7 +14,7 @@ namespace ConnectionProtocols.Tests
     {
         private static readonly byte[] Link = { 1 };
 
-        // Job 4: FT1.2 fixed and variable frames, checksum, FCB/FCV.
+        // FT1.2 fixed and variable frames, checksum, FCB/FCV.
         [Fact]
         public void Ft12_frames_encode_parse_and_toggle_the_frame_count_bit()
         {
@@ -43,7 +43,7 @@ namespace ConnectionProtocols.Tests
             Assert.False(master.GetNextControlByte(second, 9).FCV);   // only 3, 10 and 11 count frames
         }
 
-        // Job 5: the IEC 101 ASDU codec with CP56Time2a and information objects.
+        // The IEC 101 ASDU codec with CP56Time2a and information objects.
         [Fact]
         public void Asdu_encodes_a_time_sync_and_decodes_information_objects()
         {
@@ -74,7 +74,7 @@ namespace ConnectionProtocols.Tests
             Assert.Equal("IV", points.Information[1].ValidString);
         }
 
-        // Job 5: objects in sequence (SQ set) carry no time tag; a step position is a 7-bit
+        // Objects in sequence (SQ set) carry no time tag; a step position is a 7-bit
         // two's-complement value (0x7F is -1).
         [Fact]
         public void Asdu_decodes_objects_in_sequence_and_negative_step_positions()
@@ -86,7 +86,7 @@ namespace ConnectionProtocols.Tests
             Assert.Equal("-1", steps.Information.Single().ValueString);
         }
 
-        // Job 6: the IEC 101 master drains old data, resends on silence, sends the queued sync and
+        // The IEC 101 master drains old data, resends on silence, sends the queued sync and
         // reports its confirmation (a refused one, cause 7 with the negative bit, as an error), against
         // a scripted secondary station.
         [Theory]
@@ -137,7 +137,7 @@ namespace ConnectionProtocols.Tests
             master.Stop();
         }
 
-        // Job 7: the IEC 104 client starts data transfer before its first I frame, acknowledges every
+        // The IEC 104 client starts data transfer before its first I frame, acknowledges every
         // W frames and dispatches received ASDUs by type, against a 104 peer on 127.0.0.1.
         [Fact]
         public void Iec104_client_starts_sends_acknowledges_and_dispatches()

@@ -15,7 +15,7 @@ namespace ConnectionProtocols.Tests
 {
     public class LinkTests
     {
-        // Job 1: link settings and their IsValid rules.
+        // Link settings and their IsValid rules.
         [Fact]
         public void Settings_are_valid_only_with_what_each_link_needs()
         {
@@ -35,7 +35,7 @@ namespace ConnectionProtocols.Tests
             Assert.False(new UsbConnection { Path = "" }.IsValid());
         }
 
-        // Job 2: the TCP client link against a peer on 127.0.0.1.
+        // The TCP client link against a peer on 127.0.0.1.
         [Fact]
         public void Tcp_link_connects_writes_receives_and_sees_the_peer_close()
         {
@@ -63,7 +63,7 @@ namespace ConnectionProtocols.Tests
             }
         }
 
-        // Job 2: the UDP client link against a responder on 127.0.0.1; bad settings are logged and ignored.
+        // The UDP client link against a responder on 127.0.0.1; bad settings are logged and ignored.
         [Fact]
         public void Udp_link_sends_a_datagram_and_raises_the_answer()
         {
@@ -92,7 +92,7 @@ namespace ConnectionProtocols.Tests
             }
         }
 
-        // Job 2: closing the USB link (here on /dev/null) raises one disconnect, with its message.
+        // Closing the USB link (here on /dev/null) raises one disconnect, with its message.
         [Fact]
         public void Usb_link_close_raises_one_disconnect()
         {
@@ -107,7 +107,7 @@ namespace ConnectionProtocols.Tests
             Assert.False(events.TryTake(out _, 500));
         }
 
-        // Job 3: frame cutting in Protocol (here under the Enkm frames), Send, ReSend, Read and LogEvent.
+        // Frame cutting in Protocol (here under the Enkm frames), Send, ReSend, Read and LogEvent.
         [Fact]
         public void Protocol_cuts_frames_out_of_the_stream()
         {
@@ -138,7 +138,7 @@ namespace ConnectionProtocols.Tests
             Assert.Equal("hello", Wait.For(logs).Message);
         }
 
-        // Job 16: log plumbing; the Localization strings are found at run time.
+        // Log plumbing; the Localization strings are found at run time.
         [Fact]
         public void Log_types_read_their_text_from_the_embedded_resources()
         {

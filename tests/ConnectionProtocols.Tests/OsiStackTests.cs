@@ -20,7 +20,7 @@ namespace ConnectionProtocols.Tests
     {
         private static byte[] Hex(string hex) => hex.Split(' ').Select(h => Convert.ToByte(h, 16)).ToArray();
 
-        // Job 10: BER encode and decode, lengths and tag numbers of 31 and above.
+        // BER encode and decode, lengths and tag numbers of 31 and above.
         [Fact]
         public void Ber_encodes_and_decodes_lengths_and_high_tags()
         {
@@ -45,7 +45,7 @@ namespace ConnectionProtocols.Tests
             Assert.Equal(Hex("06 80 40"), BerStatic.BitString(10, new List<byte> { 0, 9 }).ToArray());
         }
 
-        // Job 11: MMS requests and responses, encoded and parsed.
+        // MMS requests and responses, encoded and parsed.
         [Fact]
         public void Mms_requests_and_responses_round_trip()
         {
@@ -74,7 +74,7 @@ namespace ConnectionProtocols.Tests
             Assert.StartsWith("->ConfirmedResponsePdu", message.Substring(message.IndexOf("->")));
         }
 
-        // Job 11: read results as a server sends them (issue 31): failure [0] primitive, sign of
+        // Read results as a server sends them: failure [0] primitive, sign of
         // integers, empty string, floating point 08 + single; the client's read request parses back.
         [Fact]
         public void Mms_read_results_and_request_decode()
@@ -106,7 +106,7 @@ namespace ConnectionProtocols.Tests
             Assert.Equal("LLN0$ST$Mod", name.domainSpecific.itemID.Value);
         }
 
-        // Job 11: type descriptions and service errors (issue 31).
+        // Type descriptions and service errors.
         [Fact]
         public void Mms_type_description_and_service_error_decode()
         {
@@ -132,7 +132,7 @@ namespace ConnectionProtocols.Tests
             Assert.Equal(3, ((OthersErrorClass)error.errorClass).Error.Value);
         }
 
-        // Job 12: TPKT, COTP, session, presentation and ACSE encode and parse.
+        // TPKT, COTP, session, presentation and ACSE encode and parse.
         [Fact]
         public void Osi_layers_encode_and_parse()
         {
@@ -174,7 +174,7 @@ namespace ConnectionProtocols.Tests
             Assert.Equal(ApduAcseType.aarq, ApduAcse.GetType(ref message, ref aarq));
         }
 
-        // Job 12: release and abort APDUs (primitive reason, source and diagnostic; release
+        // Release and abort APDUs (primitive reason, source and diagnostic; release
         // response under application tag 3) and simply-encoded user data (primitive) parse what
         // they write.
         [Fact]
@@ -207,7 +207,7 @@ namespace ConnectionProtocols.Tests
             Assert.Equal(new List<byte> { 1, 2 }, parsedSimple.GetEncodedData());
         }
 
-        // Job 13: the IEC 61850 client over MMS against a scripted server on 127.0.0.1.
+        // The IEC 61850 client over MMS against a scripted server on 127.0.0.1.
         [Fact]
         public void Iec61850_client_talks_to_a_server()
         {
@@ -293,7 +293,7 @@ namespace ConnectionProtocols.Tests
         private static byte[] Wrap(List<byte> spdu) =>
             Tpkt.TpktPacket(Cotp.GetDataTransferPackets(TpduSize.max1024, spdu).Single().GetBytes()).GetBytes();
 
-        // Job 14: the IEC 61850 data model built from MMS names.
+        // The IEC 61850 data model built from MMS names.
         [Fact]
         public void Logical_device_builds_its_tree_from_names()
         {

@@ -18,7 +18,7 @@ namespace ConnectionProtocols.Tests
 {
     public class ServiceProtocolTests
     {
-        // Job 8: Enkm frames (build, CRC, parse, analyse) and EnkmProtocol over TCP on 127.0.0.1.
+        // Enkm frames (build, CRC, parse, analyse) and EnkmProtocol over TCP on 127.0.0.1.
         [Fact]
         public void Enkm_frames_go_out_and_replies_come_back()
         {
@@ -75,7 +75,7 @@ namespace ConnectionProtocols.Tests
             }
         }
 
-        // Job 9: SNTP v4 request and reply against a UDP responder on 127.0.0.1.
+        // SNTP v4 request and reply against a UDP responder on 127.0.0.1.
         [Fact]
         public void Ntp_asks_a_responder_and_reads_its_transmit_time()
         {
@@ -108,7 +108,7 @@ namespace ConnectionProtocols.Tests
             }
         }
 
-        // Job 9: root delay and root dispersion are big-endian 16.16 fixed point (1.5 s, 0.25 s).
+        // Root delay and root dispersion are big-endian 16.16 fixed point (1.5 s, 0.25 s).
         [Fact]
         public void Ntp_reply_reads_root_delay_and_dispersion_as_fixed_point()
         {
@@ -121,7 +121,7 @@ namespace ConnectionProtocols.Tests
             Assert.Equal(0.25f, packet.RootDispersion);
         }
 
-        // Job 15: the command-code tables carry their descriptions from the Localization resources.
+        // The command-code tables carry their descriptions from the Localization resources.
         [Fact]
         public void Command_codes_describe_themselves()
         {

@@ -28,7 +28,7 @@ namespace PeldeZaDevices.Tests
             return hexFile.GetBytes();
         }
 
-        // Job 1: the ENCS-2 driver comes from the full device id or the short code 28, with the
+        // The ENCS-2 driver comes from the full device id or the short code 28, with the
         // firmware number as the settings version and its image length; an unknown number has none.
         [Theory]
         [InlineData(0, 780)]
@@ -46,7 +46,7 @@ namespace PeldeZaDevices.Tests
             Assert.Null(BkvDriver.GetDriver((BkvVersion)5));
         }
 
-        // Job 2: each version's default configuration reads into a model of that version.
+        // Each version's default configuration reads into a model of that version.
         [Theory]
         [InlineData(0)]
         [InlineData(1)]
@@ -62,7 +62,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal("admin", model.password);
         }
 
-        // Job 3: an image of each version reads into a model and its own serializer writes it
+        // An image of each version reads into a model and its own serializer writes it
         // back byte for byte. The unit's image (ConfigurationLength; the factory records where a
         // version has them) ends in the unit's 4-byte closing word, which the layout leaves out.
         [Theory]
@@ -81,7 +81,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(image.Take(bytes.Length), bytes);
         }
 
-        // Job 3: an info text longer than its 256-byte field is cut to the field, so the image
+        // An info text longer than its 256-byte field is cut to the field, so the image
         // keeps its length, and a channel's 3-bit protocol number is written back as it was read.
         [Fact]
         public void Long_info_text_and_channel_protocol_keep_the_image_layout()
@@ -99,7 +99,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(2, read.head_chanels[0].enable.select_protocol);
         }
 
-        // Job 3: a project is saved as the model's JSON (BkvViewModel.GetJsonStream) and opened
+        // A project is saved as the model's JSON (BkvViewModel.GetJsonStream) and opened
         // through the driver the saved device info names (DevicesConfigPanel.AddDeviceJson).
         [Fact]
         public void Json_save_and_open_keep_the_model()
@@ -140,7 +140,7 @@ namespace PeldeZaDevices.Tests
             return controller;
         }
 
-        // Job 6: identify: the unit's identity answer (device id, firmware, serial, hardware,
+        // Identify: the unit's identity answer (device id, firmware, serial, hardware,
         // activation options) becomes the controller's device information.
         [Fact]
         public void Identify_over_iec104_reports_the_unit_the_peer_describes()
@@ -173,7 +173,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 6, error path: an identity answer shorter than the 16 bytes of the identity block
+        // Error path: an identity answer shorter than the 16 bytes of the identity block
         // ends the exchange with an error; the unit's identity stays unset.
         [Fact]
         public void Short_identify_answer_stops_the_exchange()
@@ -195,7 +195,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 6: a serial-number read of firmware older than 1.8.2 (no identify command) gives the
+        // A serial-number read of firmware older than 1.8.2 (no identify command) gives the
         // serial, firmware and hardware word the unit sends and the ENCS-2 identity the code fixes
         // for it, without asking for identify. The hardware word (quartz 26 MHz, 110 V, aerial
         // 3.3 V, TCXO) is the one the production write sends back.
@@ -225,7 +225,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 6: time sync: the unit's clock is set with the local time (ms of the minute,
+        // Time sync: the unit's clock is set with the local time (ms of the minute,
         // minute, hour, day with weekday, month, year) and its confirmation ends the exchange.
         [Fact]
         public void Time_sync_sends_the_local_time_and_takes_the_confirmation()
@@ -257,7 +257,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 6: error parsing: a unit's 4-byte error code is shown in hex, and codes 1, 2 and 4
+        // Error parsing: a unit's 4-byte error code is shown in hex, and codes 1, 2 and 4
         // (authorization, CRC, version mismatch) have their own text; any other is unknown.
         [Fact]
         public void Error_codes_of_the_unit_are_named()
@@ -271,7 +271,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(unknown, controller.AnalyzeError(0x0104));
         }
 
-        // Job 7: the NTP diagnostic panel's request: a version 4 client request to the address
+        // The NTP diagnostic panel's request: a version 4 client request to the address
         // and port of the SNTP connection settings, and the server's reply raised as NtpEvent.
         [Fact]
         public void Sntp_request_gets_the_servers_reply()

@@ -87,7 +87,7 @@ namespace PeldeZaDevices.Tests
 
     public class ControllerTests
     {
-        // Job 6: identifying a unit over Ethernet: the ENCS-3M controller sends the serial-number
+        // Identifying a unit over Ethernet: the ENCS-3M controller sends the serial-number
         // command, reads the unit's answer (serial, firmware, settings version and time, hardware)
         // and hands the identified unit to the flasher view.
         [Fact]
@@ -126,7 +126,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 6: a reply is taken only for the command in flight; the unit may set the top bit of
+        // A reply is taken only for the command in flight; the unit may set the top bit of
         // the code, and a reply for another command is passed over.
         [Fact]
         public void Only_the_reply_to_the_command_in_flight_is_taken_top_bit_or_not()
@@ -155,7 +155,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 6 (production panel): the second MAC address write goes after identification and
+        // Production panel: the second MAC address write goes after identification and
         // the password, and its confirmation ends the request with the second address's success.
         [Fact]
         public void Second_mac_address_write_is_confirmed_and_finishes()

@@ -10,7 +10,7 @@ namespace PeldeZaDevices.Tests
 {
     public class CoreServicesTests
     {
-        // Job 1: the access block a unit reports tells why programming is refused, on which channel
+        // The access block a unit reports tells why programming is refused, on which channel
         // and for how long; a short block means not refused.
         [Fact]
         public void DeviceAccess_tells_why_and_by_whom_programming_is_locked()
@@ -40,7 +40,7 @@ namespace PeldeZaDevices.Tests
             Assert.False(shortBlock.accessDenied);
         }
 
-        // Job 8: every catch block logs through AppServices once the start has set it up; the
+        // Every catch block logs through AppServices once the start has set it up; the
         // exception lands in the exception log beside the program.
         [Fact]
         public void Logged_exceptions_land_in_the_exception_log()

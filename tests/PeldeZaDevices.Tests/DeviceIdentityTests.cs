@@ -8,7 +8,7 @@ namespace PeldeZaDevices.Tests
 {
     public class DeviceIdentityTests
     {
-        // Job 1: the driver comes from the full device id when it is known, else from the short
+        // The driver comes from the full device id when it is known, else from the short
         // code in the version; an unknown device has none.
         [Fact]
         public void InitDriver_picks_the_family_from_the_device_id_or_the_short_code()
@@ -18,7 +18,7 @@ namespace PeldeZaDevices.Tests
             Assert.Null(DevicesHelper.InitDriver(new DeviceInfo(new DeviceVersion(99, 1, 0, 1), 0)));
         }
 
-        // Job 1: versions travel as one decimal-packed little-endian word.
+        // Versions travel as one decimal-packed little-endian word.
         [Fact]
         public void DeviceVersion_unpacks_and_packs_the_decimal_fields()
         {

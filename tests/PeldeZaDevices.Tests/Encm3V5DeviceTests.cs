@@ -11,7 +11,7 @@ namespace PeldeZaDevices.Tests
 {
     public class Encm3V5DeviceTests
     {
-        // Job 1: DevicesHelper gives the cached driver of the firmware number for both hardware ids
+        // DevicesHelper gives the cached driver of the firmware number for both hardware ids
         // and for the short code 6; a driver's InitDriver takes code 6 from microprogram 1 on and
         // gives a fresh one. The flasher's length is the driver's, but hardware 5 has its own for
         // firmware 17 and 18.
@@ -41,7 +41,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(hw5Length, new Encm3V5Information(version) { deviceId = DevicesHelper.DeviceID_Encm3V5 }.GetConfigurationLength());
         }
 
-        // Job 3: the model saved as JSON (the view model's GetJsonStream) opens as
+        // The model saved as JSON (the view model's GetJsonStream) opens as
         // DevicesConfigPanel.AddDeviceJson opens it: its device info picks the driver, which reads
         // the whole model back; the model opened writes the same settings image.
         [Theory]
@@ -71,7 +71,7 @@ namespace PeldeZaDevices.Tests
             return stream.ToArray();
         }
 
-        // Job 7: the identity the flasher shows: hardware 5 or 6 from the device id ("2/4" for
+        // The identity the flasher shows: hardware 5 or 6 from the device id ("2/4" for
         // any other), the board variant that identification gives hardware 6 ("-" when none), and
         // IEC 61850 as active while bit 1 of the options is clear.
         [Theory]

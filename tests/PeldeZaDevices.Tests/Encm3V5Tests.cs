@@ -59,7 +59,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 2/3: the stored V15 default image (Intel HEX of a hardware 6 device) is read section by
+        // The stored V15 default image (Intel HEX of a hardware 6 device) is read section by
         // section at the firmware's offsets: the values it holds come out, the heap stands at
         // HeapOffset, and the sections written back give the image's bytes.
         [Fact]
@@ -99,7 +99,7 @@ namespace PeldeZaDevices.Tests
                 Assert.True(image.Skip(start).Take(end - start).SequenceEqual(bytes.Skip(start).Take(end - start)), $"bytes {start:X}-{end:X}");
         }
 
-        // Job 2/3: every version's default settings (built from its initializer and serializer on
+        // Every version's default settings (built from its initializer and serializer on
         // hardware 5; V15's stored image, of hardware 6, with its IEC 61850 part, which comes back
         // whole) read into a model and write back the same bytes; the hardware 5 image ends with the heap at the version's
         // HeapOffset, which is the length the identity gives hardware 5. On hardware 6 the
@@ -143,7 +143,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 2/3: a V16 hardware 6 configuration with a GOOSE subscriber, an IEC 103 device, a
+        // A V16 hardware 6 configuration with a GOOSE subscriber, an IEC 103 device, a
         // summation device, a logic DO device and an IEC 61850 logical device (LLN0, GGIO) is
         // written and read back: the heap structures the device records point at, the
         // descriptions and the model section.
@@ -225,7 +225,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(((int)MappingValueTypeEnum.ValueRef, 7), ((int)stVal.Settings.Source, (int)stVal.Value.Index));
         }
 
-        // Job 2/3 (issue 31): a V17 ModbusNew device with more than 128 requests and an IEC101New
+        // A V17 ModbusNew device with more than 128 requests and an IEC101New
         // device with 256 address pools are written: the header counts agree with the records
         // written (128 and 255), so the read gives those records and no more.
         [Fact]
@@ -253,7 +253,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(Enumerable.Range(0, 255), pools.Select(p => (int)p.starting_address));
         }
 
-        // Job 2: GPRS start-up commands. With new settings (no answers) adding a socket rule adds
+        // GPRS start-up commands. With new settings (no answers) adding a socket rule adds
         // nothing; removing an answer moves the rules of every command, also of one that no state
         // uses, to the replacement answer, so the answer number written stays valid.
         [Fact]

@@ -16,7 +16,7 @@ namespace PeldeZaDevices.Tests
 {
     public class Encs3mEXTests
     {
-        // Job 1: one cached driver per version, chosen by DevicesHelper from the device id or the
+        // One cached driver per version, chosen by DevicesHelper from the device id or the
         // short code 7; InitDriver takes the firmware number and gives a fresh driver.
         [Fact]
         public void Driver_is_chosen_per_version()
@@ -38,7 +38,7 @@ namespace PeldeZaDevices.Tests
                 new[] { 4, 5, 6, 7, 15 }.Select(v => Encs3mEXDriver.GetDriver((Encs3mEXVersion)v).ConfigurationLength));
         }
 
-        // Job 3: JSON as the view model saves it (DataContractJsonSerializer of the model) and as the
+        // JSON as the view model saves it (DataContractJsonSerializer of the model) and as the
         // driver opens it: the short wire names of files saved before the renames stay, and the
         // IEC 61850 tree keeps its logical-node types.
         [Fact]
@@ -67,7 +67,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 3: an HST data object keeps its cell under hstRangeC, and hstVal only its value.
+        // An HST data object keeps its cell under hstRangeC, and hstVal only its value.
         [Fact]
         public void Hst_model_keeps_the_cell_under_hstRangeC()
         {
@@ -77,7 +77,7 @@ namespace PeldeZaDevices.Tests
             Assert.Single(hst.hstVal.Nodes);
         }
 
-        // Job 3: a unit's image of the driver's ConfigurationLength is read by the driver into a
+        // A unit's image of the driver's ConfigurationLength is read by the driver into a
         // model of its version, to the image's end. Left out: V01-V06 (their serializers read
         // 696664, 712024 and 752984 bytes, 4220 to 19580 past it), V07 (ends 4 bytes before it).
         [Theory]
@@ -126,7 +126,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 3: from V07 the model section holds the LD count and the heap index of the LD records
+        // From V07 the model section holds the LD count and the heap index of the LD records
         // (name, LN count, LN offsets), then the model heap: the V15 section fills the image from
         // the device heap's end (0x2B538 + 32K) to 761488, and reads back to the same bytes.
         [Fact]
@@ -145,7 +145,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(bytes, new V15Iec61850().Write(read));
         }
 
-        // Job 7: the limit tables switch at the firmware builds the enum names, in version order.
+        // The limit tables switch at the firmware builds the enum names, in version order.
         [Fact]
         public void Limit_tables_follow_the_version()
         {
@@ -164,7 +164,7 @@ namespace PeldeZaDevices.Tests
                 new[] { 1, 2, 6, 7, 9, 12, 13, 14 }.Select(v => Encs3mEXConstants.max_support_type((Encs3mEXVersion)v)));
         }
 
-        // Job 6: the EX controller on IEC 104 (Encs3mEX104) identifies the unit that a peer on
+        // The EX controller on IEC 104 (Encs3mEX104) identifies the unit that a peer on
         // 127.0.0.1 describes, as an EX whose driver is the one of its settings version.
         [Fact]
         public void Controller_over_iec104_identifies_an_ex_unit()
@@ -199,7 +199,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 6: channel polling as the IEC 104 polling view runs it on DeviceMonitor104: a station
+        // Channel polling as the IEC 104 polling view runs it on DeviceMonitor104: a station
         // interrogation, then a single command selected and executed; the replies come back as
         // measured values and command confirmations.
         [Fact]

@@ -164,7 +164,7 @@ namespace PeldeZaDevices.Tests
             return model;
         }
 
-        // Job 1: an ENCS-3M unit (full id or short code 3 with firmware below 2) gets the driver of
+        // An ENCS-3M unit (full id or short code 3 with firmware below 2) gets the driver of
         // its firmware version, and its GT module (id 26) the GT driver of its own version.
         [Theory]
         [InlineData(0)]
@@ -180,7 +180,7 @@ namespace PeldeZaDevices.Tests
             Assert.Null(Encs3mDriver.GetDriver(Encs3mVersion.V0).InitDriver(new DeviceVersion(3, 8, 0, (uint)version)));
         }
 
-        // Job 3: each version's default model packs to the version's configuration length, and the
+        // Each version's default model packs to the version's configuration length, and the
         // image reads back into a model that packs to the same bytes.
         [Theory]
         [InlineData(Encs3mVersion.V0)]
@@ -197,7 +197,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(bytes, serializer.Serialize(model));
         }
 
-        // Job 3: a configuration saved as JSON (GetJsonStream's form) opens as AddDeviceJson opens
+        // A configuration saved as JSON (GetJsonStream's form) opens as AddDeviceJson opens
         // it: the device info picks the driver, which reads the whole model, GT module included.
         [Fact]
         public void Json_file_opens_with_the_driver_its_device_info_names()
@@ -223,7 +223,7 @@ namespace PeldeZaDevices.Tests
                 EncsGTDriver.CreateSerializer(EncsGTVersion.V1).Serialize(opened.EncsGTModel));
         }
 
-        // Job 5: the version's checker passes the defaults and names the first broken rule: the
+        // The version's checker passes the defaults and names the first broken rule: the
         // baud rate in the version's unit (hundreds in V0, bit/s in V1), a device naming another
         // that is no main device, a TI address used twice.
         [Fact]
@@ -250,7 +250,7 @@ namespace PeldeZaDevices.Tests
             Assert.Contains("09: 3 - ", duplicate);
         }
 
-        // Job 6: over Ethernet the unit's identification brings its quartz frequency, board and
+        // Over Ethernet the unit's identification brings its quartz frequency, board and
         // memory (the hardware block after the first 16 bytes) to the production panel.
         [Fact]
         public void Identification_over_iec104_reads_the_quartz_frequency_and_hardware()
@@ -273,7 +273,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 6: the user-access reset asks the unit for its key (no programming mode), then sends
+        // The user-access reset asks the unit for its key (no programming mode), then sends
         // the key back; a refused reset stops with an error.
         [Fact]
         public void User_access_reset_asks_for_the_key_and_sends_it_back()

@@ -51,7 +51,7 @@ namespace PeldeZaDevices.Tests
             return Serializer(driver).Serialize((Encs3mV2Model)driver.GetDeviceModel(empty));
         }
 
-        // Job 1: the family's driver comes from the device id, or from the short code with the
+        // The family's driver comes from the device id, or from the short code with the
         // microprogram version and subversion (below 30.6 V2, from 30.6 on V3).
         [Fact]
         public void InitDriver_picks_V2_or_V3_by_device_id_or_microprogram_version()
@@ -65,7 +65,7 @@ namespace PeldeZaDevices.Tests
             Assert.Null(DevicesHelper.InitDriver(new DeviceInfo(new DeviceVersion(3, 20, 0, 20), DevicesHelper.DeviceID_Encs3mV2)));
         }
 
-        // Job 1: the flasher re-picks the driver from the identified firmware through the current
+        // The flasher re-picks the driver from the identified firmware through the current
         // driver: the V2 drivers from microprogram version 10, the V3 drivers from 30.
         [Fact]
         public void Driver_InitDriver_follows_the_identified_firmware()
@@ -79,7 +79,7 @@ namespace PeldeZaDevices.Tests
             Assert.Null(v3.InitDriver(new DeviceVersion(4, 0x1E, 6, 29)));
         }
 
-        // Job 2: the default configuration, an image of the version's ConfigurationLength, reads
+        // The default configuration, an image of the version's ConfigurationLength, reads
         // into a model of the version (V2 ships its image, V3 writes its initializer's model; the
         // later defaults are written through the version-4 heap, which names WPF).
         [Theory]
@@ -94,7 +94,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal((uint)version, model.deviceInfo.version.ver_proshivka);
         }
 
-        // Job 3: the image of each version reads into a model and writes back to the same bytes,
+        // The image of each version reads into a model and writes back to the same bytes,
         // at the version's ConfigurationLength (the chain from V4 to V3's V26 packs its heap
         // through a WPF message box, so only V2, V3 and V3's V27 on run here). The stored V2 image closes with the
         // flash_CRC that the unit keeps after the settings it was written.
@@ -127,7 +127,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 3: a V28 image holds its IEC 61850 part after the 32768-byte heap at V27's
+        // A V28 image holds its IEC 61850 part after the 32768-byte heap at V27's
         // HeapOffset (177356): its string heap leads it, and a logical device with a GGIO node and
         // a data set read back into the model.
         [Fact]
@@ -155,7 +155,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(parameter.Path, Assert.Single(dataSet.Parameters).Path);
         }
 
-        // Job 3: a unit's image of the version's ConfigurationLength reads through to the heap,
+        // A unit's image of the version's ConfigurationLength reads through to the heap,
         // the 10240-byte block (erased here) that the layouts from V4 end with. V07's length
         // holds 4 bytes after its heap, which its serializer doesn't write (left out).
         [Theory]
@@ -180,7 +180,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(Enumerable.Repeat((byte)0xFF, 10240), model.heap);
         }
 
-        // Job 3: a project is saved as the model's JSON (Encs3mV2ViewModel.GetJsonStream) and
+        // A project is saved as the model's JSON (Encs3mV2ViewModel.GetJsonStream) and
         // opened through the driver.
         [Fact]
         public void Json_save_and_open_keep_the_model()
@@ -207,7 +207,7 @@ namespace PeldeZaDevices.Tests
             };
         }
 
-        // Job 3: a V27 image reads back what its heap holds: a description of more than 16
+        // A V27 image reads back what its heap holds: a description of more than 16
         // characters keeps its first 16 and leaves the next device's own, and an external AI entry
         // of another id skips its 3 filler bytes, so the fqt entry after it keeps its indexes.
         [Fact]
@@ -226,7 +226,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(new byte[] { 3, 5, 6, 7 }, new[] { fqt.Id, fqt.StVal_DataSetParameterIndex, fqt.q_DataSetParameterIndex, fqt.t_DataSetParameterIndex });
         }
 
-        // Job 3: TU and SP entries of a device behind a reserve slot (name_device naming another
+        // TU and SP entries of a device behind a reserve slot (name_device naming another
         // slot) are read as the device's place among the main devices and written back to the
         // same bytes.
         [Fact]
@@ -247,7 +247,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(image, Serializer(driver).Serialize(read));
         }
 
-        // Job 6: identifying a unit over Ethernet (Encs3mV2104 on the ENCS-3m controller): the
+        // Identifying a unit over Ethernet (Encs3mV2104 on the ENCS-3m controller): the
         // serial-number answer names no device id, so the firmware's microprogram version and
         // subversion tell a V3 unit (from 30.6 on) from a V2 one.
         [Theory]
@@ -289,7 +289,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 2 (view model): text that is not a number leaves the shown holdover as it was.
+        // View model: text that is not a number leaves the shown holdover as it was.
         [Fact]
         public void Holdover_text_that_is_not_a_number_keeps_the_holdover()
         {

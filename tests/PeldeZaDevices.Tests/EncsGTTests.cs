@@ -23,7 +23,7 @@ namespace PeldeZaDevices.Tests
     [Collection("USB")]
     public class EncsGTTests
     {
-        // Job 3: a GT module's default model packs to the version's configuration length. The
+        // A GT module's default model packs to the version's configuration length. The
         // image reads back with each command's next states up to the first end marker (answer 0
         // or 255), and the image a unit then holds reads and packs to the same bytes.
         [Theory]
@@ -53,7 +53,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(image, serializer.Serialize((EncsGTModel)driver.GetDeviceModel(image)));
         }
 
-        // Job 3: a location description longer than its 128-byte field is cut to the field, so
+        // A location description longer than its 128-byte field is cut to the field, so
         // the image keeps the version's length and the sections after it stay in place.
         [Fact]
         public void Long_location_description_is_cut_to_its_field()
@@ -70,7 +70,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(model.Commands.Select(c => c.command_send), read.Commands.Select(c => c.command_send));
         }
 
-        // Job 3: a module saved as JSON (EncsGTViewModel.GetJsonStream's form) opens as
+        // A module saved as JSON (EncsGTViewModel.GetJsonStream's form) opens as
         // DevicesConfigPanel.AddDeviceJson opens it: id 26 in the saved device info picks the GT
         // driver of the module's version, which reads the whole model.
         [Fact]

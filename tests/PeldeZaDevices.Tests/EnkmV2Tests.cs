@@ -84,7 +84,7 @@ namespace PeldeZaDevices.Tests
             return model;
         }
 
-        // Job 1: device 25 takes the EnkmV2 driver of its firmware number, from the device list
+        // Device 25 takes the EnkmV2 driver of its firmware number, from the device list
         // (DevicesHelper) and from the driver itself (what EncmController asks after identifying).
         [Theory]
         [InlineData(EnkmV2Version.V02)]
@@ -105,7 +105,7 @@ namespace PeldeZaDevices.Tests
             Assert.Null(EnkmV2Driver.GetDriver(EnkmV2Version.V02).InitDriver(new DeviceVersion(25, 1, 0, 2)));
         }
 
-        // Job 2: the default settings read as an empty configuration of the version, at its length.
+        // The default settings read as an empty configuration of the version, at its length.
         [Theory]
         [InlineData(EnkmV2Version.V02)]
         [InlineData(EnkmV2Version.V03)]
@@ -124,7 +124,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(4, model.transmit_elements.Count);
         }
 
-        // Job 3: bytes -> model -> bytes, with every table holding an entry, at the version's length.
+        // Bytes -> model -> bytes, with every table holding an entry, at the version's length.
         [Theory]
         [InlineData(EnkmV2Version.V02)]
         [InlineData(EnkmV2Version.V03)]
@@ -155,7 +155,7 @@ namespace PeldeZaDevices.Tests
             Assert.Single(model.transmit_elements[0].group_100);
         }
 
-        // Job 3: JSON as the device is saved (EnkmV2ViewModel.GetJsonStream) and opened again
+        // JSON as the device is saved (EnkmV2ViewModel.GetJsonStream) and opened again
         // (DevicesConfigPanel.AddDeviceJson: device info first, then the driver it names).
         [Theory]
         [InlineData(EnkmV2Version.V02)]
@@ -292,7 +292,7 @@ namespace PeldeZaDevices.Tests
             return SpinWait.SpinUntil(condition, TimeSpan.FromSeconds(10));
         }
 
-        // Job 6: identification reads the unit's serial number and firmware and sizes the
+        // Identification reads the unit's serial number and firmware and sizes the
         // settings by the driver of that firmware; an unknown firmware stops the exchange.
         [Fact]
         public void Identification_reads_the_unit_and_takes_the_length_of_its_driver()
@@ -348,7 +348,7 @@ namespace PeldeZaDevices.Tests
             };
         }
 
-        // Job 6: settings go to the unit in 128-byte blocks with the 4-byte flash checksum after
+        // Settings go to the unit in 128-byte blocks with the 4-byte flash checksum after
         // them, and come back whole when the checksum holds; a unit whose checksum does not
         // match gives no settings, a blank unit's marker passes.
         [Fact]
@@ -394,7 +394,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 6: through mode on, fixed on and off, modem and controller reset: each is sent after
+        // Through mode on, fixed on and off, modem and controller reset: each is sent after
         // identification under its own code with the unit's scrambled serial number.
         [Theory]
         [InlineData(nameof(EncmController.EnableThroughMode), 7)]
@@ -416,7 +416,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 6: a unit that refuses a command (error flag in its reply) ends the request with an
+        // A unit that refuses a command (error flag in its reply) ends the request with an
         // error in the log.
         [Fact]
         public void Refused_command_ends_the_request_with_an_error()
@@ -433,7 +433,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 6: the journal is asked for with 0 (init), then with 1 while the unit sends data,
+        // The journal is asked for with 0 (init), then with 1 while the unit sends data,
         // and is cut into 20-byte records once the unit says it is ready.
         [Fact]
         public void Journal_download_collects_the_data_replies_into_records()
@@ -459,7 +459,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 6: the diagnostic panel's read asks for the diagnostic data, then the test data,
+        // The diagnostic panel's read asks for the diagnostic data, then the test data,
         // and keeps each reply as received.
         [Fact]
         public void Diagnostic_read_takes_the_diagnostic_then_the_test_data()
@@ -477,7 +477,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 6: the raw terminal sends bytes as they are and hands on what comes back.
+        // The raw terminal sends bytes as they are and hands on what comes back.
         [Fact]
         public void Terminal_sends_raw_bytes_and_passes_on_the_reply()
         {

@@ -23,7 +23,7 @@ namespace PeldeZaDevices.Tests
             return hexFile.GetBytes();
         }
 
-        // Job 1: the full device id and the short code 8 both lead to the driver of the version;
+        // The full device id and the short code 8 both lead to the driver of the version;
         // InitDriver takes id 8 from microprogram 1 on.
         [Theory]
         [InlineData(EnmuVersion.V01, typeof(EnmuV01Driver))]
@@ -43,7 +43,7 @@ namespace PeldeZaDevices.Tests
             Assert.Null(EnmuDriver.GetDriver((EnmuVersion)7));
         }
 
-        // Job 2: the V01 default records read into the model the program starts from.
+        // The V01 default records read into the model the program starts from.
         [Fact]
         public void V01_default_settings_give_the_initial_model()
         {
@@ -62,7 +62,7 @@ namespace PeldeZaDevices.Tests
             return System.Text.Encoding.UTF8.GetString(stream.ToArray());
         }
 
-        // Job 3: the model saved as JSON (as the view model's GetJsonStream writes it) opens as
+        // The model saved as JSON (as the view model's GetJsonStream writes it) opens as
         // DevicesConfigPanel.AddDeviceJson opens it: the stored device info picks the driver.
         [Fact]
         public void Json_save_and_open_keep_the_model()
@@ -76,7 +76,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(Json(model), Json((EnmuModel)opener.GetDeviceModel(new MemoryStream(saved))));
         }
 
-        // Job 2: the V01 image keeps its 256-byte info field when the description is longer, so
+        // The V01 image keeps its 256-byte info field when the description is longer, so
         // the sections after it stay in place. The heap packers name WPF's MessageBox, which Mono
         // cannot load, so this image leaves them out.
         [Fact]
@@ -109,7 +109,7 @@ namespace PeldeZaDevices.Tests
             public override void PackIec61850() { }
         }
 
-        // Job 7: the per-version limits: LogicDO (type 28) from V05, 256 logical nodes of a type
+        // The per-version limits: LogicDO (type 28) from V05, 256 logical nodes of a type
         // from V02 (16 before), and the limits built on that count.
         [Theory]
         [InlineData(EnmuVersion.V01, 27, 16)]
@@ -124,7 +124,7 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(240, EnmuConstants.max_support_device(version));
         }
 
-        // Job 7: the IEC 61850 name rules that the model editors apply to what is typed.
+        // The IEC 61850 name rules that the model editors apply to what is typed.
         [Fact]
         public void Iec61850_names_keep_only_what_the_standard_allows()
         {
@@ -167,7 +167,7 @@ namespace PeldeZaDevices.Tests
             return controller;
         }
 
-        // Job 6: identify: the serial-number answer becomes the unit's information, whose
+        // Identify: the serial-number answer becomes the unit's information, whose
         // configuration length is that of its firmware's driver.
         [Fact]
         public void Identify_over_iec104_reports_the_unit_the_peer_describes()
@@ -191,7 +191,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 6: production: after identification and the password, the quartz frequency and
+        // Production: after identification and the password, the quartz frequency and
         // the MAC addresses go to the unit as their bytes, and a MAC read comes back as text.
         [Fact]
         public void Production_writes_quartz_frequency_and_mac_addresses_after_the_password()
@@ -239,7 +239,7 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // Job 6: reading settings: the unit's hex records come back as the image that the
+        // Reading settings: the unit's hex records come back as the image that the
         // driver of the unit's version reads into the model.
         [Fact]
         public void Read_settings_over_iec104_gives_the_image_the_driver_reads()

@@ -10,7 +10,7 @@ namespace PeldeZaDevices.Tests
 {
     public class HexTests
     {
-        // Job 2: settings bytes become Intel HEX records (64 KB pages, end record) and the text of
+        // Settings bytes become Intel HEX records (64 KB pages, end record) and the text of
         // those records reads back to the same bytes; a record with a wrong checksum is refused.
         [Fact]
         public void Intel_hex_text_reads_back_to_the_bytes_and_a_bad_checksum_is_refused()
@@ -31,7 +31,7 @@ namespace PeldeZaDevices.Tests
             Assert.NotEqual(string.Empty, bad.Error);
         }
 
-        // Job 3: a HEX configuration names its device in its head (version and date), which picks
+        // A HEX configuration names its device in its head (version and date), which picks
         // the driver that turns the bytes into the model, as opening a .hex file does.
         [Fact]
         public void Opening_a_hex_configuration_gives_the_model_of_its_driver()

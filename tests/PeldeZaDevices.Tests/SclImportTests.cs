@@ -28,7 +28,7 @@ namespace PeldeZaDevices.Tests
             "<DOType id=\"SPS_T\" cdc=\"SPS\"><DA name=\"stVal\" fc=\"ST\" bType=\"BOOLEAN\"/><DA name=\"q\" fc=\"ST\" bType=\"Quality\"/></DOType>" +
             "</DataTypeTemplates></SCL>";
 
-        // Job 8: importing a CID file for a GOOSE subscription gives each GOOSE control block with
+        // Importing a CID file for a GOOSE subscription gives each GOOSE control block with
         // its network address and the values of its data set.
         [Fact]
         public void Cid_import_gives_the_goose_blocks_with_address_and_data_set()
@@ -48,7 +48,7 @@ namespace PeldeZaDevices.Tests
             Assert.All(goose.DataUnits, u => Assert.Equal("SPS", u.DataObjectTypeCdc));
         }
 
-        // Job 8: a logical device with only LLN0 (no other logical nodes) whose data set names
+        // A logical device with only LLN0 (no other logical nodes) whose data set names
         // LLN0's own data gives the same data units.
         [Fact]
         public void Cid_import_of_a_device_with_only_lln0_gives_its_data_set()
@@ -63,7 +63,7 @@ namespace PeldeZaDevices.Tests
             Assert.All(goose.DataUnits, u => Assert.Equal("SPS", u.DataObjectTypeCdc));
         }
 
-        // Job 8: in the mapping step of the GOOSE wizard, "set new parameters" on a data object
+        // In the mapping step of the GOOSE wizard, "set new parameters" on a data object
         // that already holds the last free input keeps it bound to that input.
         [Fact]
         public void Mapping_new_parameter_with_no_free_input_keeps_the_bound_one()
