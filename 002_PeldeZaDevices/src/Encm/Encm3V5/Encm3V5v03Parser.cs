@@ -31,7 +31,6 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             // Parameters[j] must be a ParameterAddressTuDouble; any other type throws
             // InvalidCastException. tu_seq 0 selects the on command and 1 the off command.
             ParameterAddressTu parameter = ((ParameterAddressTuDouble)Parameters[j]).ListTu[tu_seq];
-            //#6843
             if (!device.CanSetTuAddress)
             {
                 // find first

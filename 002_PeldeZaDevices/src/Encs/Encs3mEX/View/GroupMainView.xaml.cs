@@ -172,7 +172,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
         }
 
         /// <summary>
-        /// (#65543) проверка выбрал ли пользователь тип кадра с помощью колесика мышки
+        /// проверка выбрал ли пользователь тип кадра с помощью колесика мышки
         /// </summary>
         private void KadrTypeComboBox_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {
@@ -186,14 +186,14 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
         }
 
         /// <summary>
-        /// (#65543) проверка выбрал ли пользователь тип кадра с помощью клавиатуры
+        /// проверка выбрал ли пользователь тип кадра с помощью клавиатуры
         /// </summary>
         private void KadrTypeComboBox_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             _kadrTypeChanged = true;
         }
 
-        private void KadrTypeComboBox_DropDownClosed(object sender, System.EventArgs e) // (#65737)
+        private void KadrTypeComboBox_DropDownClosed(object sender, System.EventArgs e)
         {
             // Dropdown selection by mouse sets no flag, so closing the dropdown applies the
             // current item itself. This also re-applies when the user closes without changing
@@ -202,7 +202,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
         }
 
         /// <summary>
-        /// (#65543) Сохраняем тип кадра, выбранный колесиком мышки или клавиатурой
+        /// Сохраняем тип кадра, выбранный колесиком мышки или клавиатурой
         /// </summary>
         private void KadrTypeComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -219,7 +219,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
         }
 
         /// <summary>
-        /// (#65543) Сброс признака выбора типа кадра при смене фокуса
+        /// Сброс признака выбора типа кадра при смене фокуса
         /// </summary>
         private void KadrTypeComboBox_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -229,7 +229,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
         }
 
         /// <summary>
-        /// (#65543) Сохраняем тип кадра выбранного списка у выделенных групп
+        /// Сохраняем тип кадра выбранного списка у выделенных групп
         /// </summary>
         private void KadrTypeChanged(ComboBox cmb)
         {
