@@ -156,7 +156,7 @@ namespace Connection.Protocols.EnkmProtocol
 			error = (pack[6] >> 7) == 1;
 			function = (byte)(pack[6] & 0x7F);
 			// Data is everything between the function byte and the two checksum bytes.
-			data = pack.Skip((byte)7).Take(pack.Length - 9).ToArray();
+			data = pack.Skip(7).Take(pack.Length - 9).ToArray();
 		}
 
 		/// <summary>

@@ -48,7 +48,7 @@ namespace Connection.Protocols.FT12
             {
                 // Any length other than 1 yields two bytes, little-endian. Example: address 5
                 // gives {5, 0}.
-                if (AddressChannelLevelLength == 1) return (new byte[] { (byte)AddressChannelLevel });
+                if (AddressChannelLevelLength == 1) return (new byte[] { AddressChannelLevel });
                 else return GetBytes((ushort)AddressChannelLevel);
             }
         }

@@ -81,7 +81,7 @@ namespace Connection.Protocols.FT12
         {
             ushort retVal = 0;
             for (int i = startIndex; i < startIndex + length; i++)
-                retVal += (byte)data[i];
+                retVal += data[i];
             return (byte)(retVal);
         }
     }

@@ -535,7 +535,7 @@ namespace Connection.Protocols.IEC101
             switch (asduSettings.AddressLength)
             {
                 case 1:
-                    BitConverter.GetBytes((short)(byte)(asduSettings.AddressASDU & 0xff)).CopyTo(data, i);
+                    BitConverter.GetBytes((byte)(asduSettings.AddressASDU & 0xff)).CopyTo(data, i);
                     break;
                 case 2:
                     BitConverter.GetBytes(asduSettings.AddressASDU).CopyTo(data, i);

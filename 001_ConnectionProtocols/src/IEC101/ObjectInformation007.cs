@@ -39,7 +39,7 @@ namespace Connection.Protocols.IEC101
         public override bool OV
         {
             // Overflow is bit 0 of the quality byte; the other flags come from the base class.
-            get { return Convert.ToBoolean(Valid & (byte)0x01); }
+            get { return Convert.ToBoolean(Valid & 0x01); }
         }
 
         public override string ValidString

@@ -98,7 +98,7 @@ namespace Connection.Protocols.MMS {
 
             // The modifier list is only checked by its identifier and then skipped.
             // listOfModifiers is not filled from the incoming bytes.
-            data = data.Skip((int)ber.Length).ToList();
+            data = data.Skip(ber.Length).ToList();
             return true;
         }
         public bool InvokeIdParse(ref string message, ref List<byte> data) {
@@ -124,7 +124,7 @@ namespace Connection.Protocols.MMS {
                 return false;
             }
             // Removes the INTEGER element, so ParseParameters can go on to the next one.
-            data = data.Skip((int)ber.Length).ToList();
+            data = data.Skip(ber.Length).ToList();
             return true;
         }
         public bool ParseParameters(ref string message, ref List<byte> data) {
@@ -564,7 +564,7 @@ namespace Connection.Protocols.MMS {
             // Hands the caller the bytes that follow this PDU. For example, 20 bytes with a
             // 12-byte PDU at the front leave 8 bytes. This runs only after every inner element has
             // parsed.
-            data = data.Skip((int)ber.Length).ToList();
+            data = data.Skip(ber.Length).ToList();
             return true;
         }
     }

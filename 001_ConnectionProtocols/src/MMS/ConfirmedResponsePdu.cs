@@ -80,7 +80,7 @@ namespace Connection.Protocols.MMS
 				(int)Asn1BerUniversalTag.Integer, BerElement.Identifier.Class, BerElement.Identifier.Type, BerElement.Identifier.TagNumber);
 
 			if (errorMes == string.Empty)
-				invokeID = (uint)BerElement.GetValueUInt();
+				invokeID = BerElement.GetValueUInt();
 			else
 			{
 				message = string.Format("{0}: {1}", message, errorMes);

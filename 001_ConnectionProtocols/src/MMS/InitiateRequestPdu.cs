@@ -65,7 +65,7 @@ namespace Connection.Protocols.MMS
         public List<byte> proposedDataStructureNestingLevelGetBytes()
         {
             // The byte is widened to short so it is sent as 2 bytes; 10 becomes 00 0A.
-            BER ber = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 3, BitConverter.GetBytes((short)proposedDataStructureNestingLevel).Reverse().ToList());
+            BER ber = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 3, BitConverter.GetBytes(proposedDataStructureNestingLevel).Reverse().ToList());
             return ber.GetBytes();
         }
         public List<byte> initRequestDetailGetBytes()

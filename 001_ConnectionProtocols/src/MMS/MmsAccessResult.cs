@@ -35,7 +35,7 @@ namespace Connection.Protocols.MMS
         {
             // The failure is encoded as a context tag 0 wrapping the error code. The final
             // argument appears to give the number of value bytes, here 1.
-            var berFailure = new ASN_1.BER(ASN_1.Asn1BerClassOfTag.ContextSpecific, ASN_1.Asn1BerType.Primitive, 0, (long)(int)failure, 1);
+            var berFailure = new ASN_1.BER(ASN_1.Asn1BerClassOfTag.ContextSpecific, ASN_1.Asn1BerType.Primitive, 0, (int)failure, 1);
             return berFailure.GetBytes();
         }
 

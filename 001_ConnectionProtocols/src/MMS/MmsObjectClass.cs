@@ -32,7 +32,7 @@ namespace Connection.Protocols.MMS
         {
             // The value is passed as an int, so this BER overload encodes an integer payload
             // rather than raw bytes.
-            BER ber = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (int)Type, (int)Value);
+            BER ber = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (int)Type, Value);
             return ber.GetBytes();
         }
 
@@ -65,7 +65,7 @@ namespace Connection.Protocols.MMS
                 Value = ber.Data[0];
                 // Basic classes accept values 0 to 13 and cs classes 0 to 1. The error text shows
                 // Type, not the rejected value.
-                if (((int)Type == 0) && (Value >= 14))
+                if ((Type == 0) && (Value >= 14))
                 {
                     message = string.Format("{0}->BasicObjectClass: такой тип не существует - {1}", message, Type);
                     return false;

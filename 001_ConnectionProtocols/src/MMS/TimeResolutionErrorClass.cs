@@ -35,7 +35,7 @@ namespace Connection.Protocols.MMS
         public override List<byte> GetBytes()
         {
             BER ber;
-            ber = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (int)Type, (List<byte>)new List<byte>()
+            ber = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (int)Type, new List<byte>()
             {
 					(byte)this.Error		
             });

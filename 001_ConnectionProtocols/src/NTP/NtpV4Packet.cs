@@ -391,12 +391,12 @@ namespace Connection.Protocols.NTP
         /// </summary>
         private void ParseLI(byte data)
         {
-            LI = (LeapIndicator)((byte)(((byte)data >> 6) & 0x03));
+            LI = (LeapIndicator)((byte)((data >> 6) & 0x03));
         }
 
         private void ParseMode(byte data)
         {
-            Mode = (NtpMode)((byte)(((byte)data >> 0) & 0x07));
+            Mode = (NtpMode)((byte)((data >> 0) & 0x07));
         }
 
         /// <summary>

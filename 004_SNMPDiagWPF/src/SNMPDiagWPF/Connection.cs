@@ -430,9 +430,9 @@ namespace SNMPDiagWPF
                     Enumerable.Concat(
                         Enumerable.Reverse(
                             Enumerable.Take(
-                                Enumerable.Skip(response as IEnumerable<byte>, datastart), 4)), signByteArray[sign ? Math.Sign(unchecked((sbyte)
+                                Enumerable.Skip(response, datastart), 4)), signByteArray[sign ? Math.Sign(unchecked((sbyte)
                                     Enumerable.ElementAtOrDefault(
-                                        response as IEnumerable<byte>, datastart))) + 1 : 1]), 4)
+                                        response, datastart))) + 1 : 1]), 4)
                                 .Select((b, i) => b << i * 8)
                                 .Aggregate((v, x) => v | x);
         }
@@ -475,7 +475,7 @@ namespace SNMPDiagWPF
             long uptime = ByteToInt(false);
             // TimeTicks count hundredths of a second, hence the factor of 10 for milliseconds.
             // 123456 gives "20м 34,560с", 8640000 gives "1д " and zero gives an empty string.
-            DateTime span_t = new DateTime((long)0).AddMilliseconds(uptime * 10);
+            DateTime span_t = new DateTime(0).AddMilliseconds(uptime * 10);
 
             int d = (int)(span_t.Ticks / TimeSpan.TicksPerDay);
             string dy = (d > 0) ? String.Format("{0}д ", d) : "";

@@ -59,8 +59,8 @@ namespace Connection.Protocols.OSI.ACSE
             var e = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific,
                 Asn1BerType.Constructed,
                 0,
-                (Asn1BerClassOfTag)beres.Identifier.Class,
-                (Asn1BerType)beres.Identifier.Type,
+                beres.Identifier.Class,
+                beres.Identifier.Type,
                 beres.Identifier.TagNumber);
 
             if (e == String.Empty)

@@ -505,7 +505,7 @@ namespace Connection.Protocols.OSI.Presentation
             string errmsg = BER.CompareIdentifier(Asn1BerClassOfTag.Universal, Asn1BerType.Primitive, 2, ber.Identifier.Class, ber.Identifier.Type, ber.Identifier.TagNumber);
             if (errmsg == string.Empty)
             {
-                presentationContextIdentifier = (int)ber.GetValueInt();
+                presentationContextIdentifier = ber.GetValueInt();
             }
             else
             {
@@ -834,7 +834,7 @@ namespace Connection.Protocols.OSI.Presentation
         {
             // The reason is written as context-specific primitive tag 2 with a one-octet integer
             // body.
-            BER ber = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 2, (long)(int)providerReason, 1);
+            BER ber = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 2, (int)providerReason, 1);
             return ber.GetBytes();
         }
         /// <summary>

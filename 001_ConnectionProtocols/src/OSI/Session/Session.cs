@@ -39,7 +39,7 @@ namespace Connection.Protocols.OSI.Session
                 {
                     return 0;
                 }
-                return (UInt16)((UInt16)(data[1] << 8) + (UInt16)(data[2]));
+                return (UInt16)((UInt16)(data[1] << 8) + data[2]);
             }
             else
             {

@@ -487,10 +487,10 @@ namespace Connection.Protocols.OSI.Session
             data = data.Skip(1 + count).ToList();
             // Everything past the declared length becomes user information, including any units
             // that follow this one in the buffer.
-            UserInformationField = data.Skip((UInt16)length).ToList();
+            UserInformationField = data.Skip(length).ToList();
             // If fewer bytes exist than length says, Take returns only what is there and no error
             // is raised.
-            List<byte> buffer = data.Take((UInt16)length).ToList();
+            List<byte> buffer = data.Take(length).ToList();
             if (!ParsePgiPi(ref message, ref buffer))
             {
                 return false;

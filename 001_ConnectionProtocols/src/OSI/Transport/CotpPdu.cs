@@ -55,7 +55,7 @@ namespace Connection.Protocols.OSI.Transport
             message = $"{message}->LengthIndicator";
             var len_ind = data[0];
             // Values above 254 are stored as 255 even though the parse then fails.
-            LengthIndicator = (byte)(len_ind > 254 ? 255 : (byte)len_ind);
+            LengthIndicator = (byte)(len_ind > 254 ? 255 : len_ind);
             if (len_ind > 254)
             {
                 message = $"{message}: не может быть больше 254...";
