@@ -7,9 +7,10 @@ using PeldeZa.Extensions;
 namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 {
     /// <summary>
-    /// IEC 61850 section, model to bytes: the mirror of UnPackIec61850 (pieces .3 and .4). The
-    /// section starts with the string heap, but the strings are only known once the other parts
-    /// are packed, so the heap is inserted at the section start last.
+    /// IEC 61850 section, model to bytes: the mirror of UnPackIec61850 (pieces .UnPackHeap and
+    /// .UnPackIec61850AndPackGlobal). The section starts with the string heap, but the strings are
+    /// only known once the other parts are packed, so the heap is inserted at the section start
+    /// last.
     /// </summary>
     public partial class Encs3mEXV01Serializer : Encs3mEXSerializer
     {
