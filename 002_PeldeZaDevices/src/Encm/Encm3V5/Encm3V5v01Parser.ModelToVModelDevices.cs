@@ -23,8 +23,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         {
             // If no port name has a matching index, Port is set to null rather than left as it
             // was.
-            var dsd = device.PortNames.Where(p => p.Index == heading_device.port.port).ToList();
-            device.Port = dsd.Count > 0 ? dsd.First() : null;
+            var matchingPorts = device.PortNames.Where(p => p.Index == heading_device.port.port).ToList();
+            device.Port = matchingPorts.Count > 0 ? matchingPorts.First() : null;
         }
 
         /// <summary>
@@ -357,10 +357,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             // The first four bytes of the destination MAC are fixed here, and the stored Addr
             // supplies the rest through BitConverter, so the byte order of the tail follows the
             // machine's endianness.
-            var A = new byte[] { 0x01, 0x0C, 205, 0x01 };
+            var macPrefix = new byte[] { 0x01, 0x0C, 205, 0x01 };
 
             device.DstAddressAddr.MACstring =
-                new MAC_adr(A.Concat(
+                new MAC_adr(macPrefix.Concat(
                         BitConverter.GetBytes(heading_device.GooseSubscriber.DstAddress.Addr))
                        .ToArray())
                    .MACstring;
@@ -795,27 +795,27 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             var parameter = Parameters[j];
             if (device.CanSetTuAddress == false)
             {
-                var dd1 = ListTu.Where(p => p.adress_TU == parameter.Address).ToList();
-                if (dd1.Count > 0)
+                var tusWithAddress = ListTu.Where(p => p.adress_TU == parameter.Address).ToList();
+                if (tusWithAddress.Count > 0)
                 {
-                    return dd1.First();
+                    return tusWithAddress.First();
                 }
             }
             else if (table_index > 0)
             {
-                var dd1 = ListTu.Where(t => t.adress_TU == parameter.Address)
+                var tusWithAddress = ListTu.Where(t => t.adress_TU == parameter.Address)
                                 .ToList();
-                if (dd1.Count > 0)
+                if (tusWithAddress.Count > 0)
                 {
-                    var dd2 = Parameters.Where(p => p.Address == parameter.Address)
+                    var parametersWithAddress = Parameters.Where(p => p.Address == parameter.Address)
                                         .ToList();
                     // i is this parameter's rank among parameters with the same address, so
                     // duplicates of an address pair up with duplicate TU entries in order. The
                     // guard on i < 0 falls back to the first match.
-                    var i = dd2.IndexOf(parameter);
-                    if (dd1.Count > i)
+                    var i = parametersWithAddress.IndexOf(parameter);
+                    if (tusWithAddress.Count > i)
                     {
-                        return dd1[i < 0 ? 0 : i];
+                        return tusWithAddress[i < 0 ? 0 : i];
                     }
                 }
                 else
