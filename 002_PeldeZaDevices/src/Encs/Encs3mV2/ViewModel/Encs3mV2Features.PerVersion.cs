@@ -8,7 +8,7 @@ using PeldeZa.Properties;
 namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 {
     /// <summary>
-    /// The rest of the feature rules: the lists of Encs3mV2Features.3 read out per version, the
+    /// The rest of the feature rules: the lists of Encs3mV2Features.Lists read out per version, the
     /// device factory, and the availability of settings. A setting is available from the settings
     /// version whose parser first carries it (V2 versions for every device, V3 versions only for
     /// the Encs3mV3 device ids).
