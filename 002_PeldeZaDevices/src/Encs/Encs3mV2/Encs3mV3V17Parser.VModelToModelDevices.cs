@@ -42,7 +42,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
             heading_device.port.server = (byte)device.TcpRole;
             heading_device.port.overwrite_default_port = 1;
-            heading_device.port.enableFastIP = (byte)Convert.ToByte(device.TcpFast);
+            heading_device.port.enableFastIP = Convert.ToByte(device.TcpFast);
             if (device.IsEthernetPort)
             {
                 heading_device.password[6] = BitConverter.GetBytes(device.TcpPort)[0];
