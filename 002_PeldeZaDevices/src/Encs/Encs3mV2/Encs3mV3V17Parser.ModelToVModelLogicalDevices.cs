@@ -253,8 +253,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
                         // The entry points at the deepest node reached and keeps the FC parsed
                         // from the path, even when that node's own TypeFC is None.
-                        DataSetParameter dataSetVM = new DataSetParameter(node, fc);
-                        return dataSetVM;
+                        return new DataSetParameter(node, fc);
                     }
                 }
             }
