@@ -20,10 +20,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             // with 1 and LLN0 with 2. A new class needs both its flag and its code to match before
             // it is built.
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_LPHD(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 1))
+                && (lnM.LN_Type == (byte)LogicalNodeType.LPHD))
             { return new LPHD(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_LLN0(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 2))
+                && (lnM.LN_Type == (byte)LogicalNodeType.LLN0))
             { return new LLN0(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_PDIF(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_PDIR(_viewModel.SettingsVersion)) { new Exception(); }
@@ -42,12 +42,12 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_PSDE(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_PTEF(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_PTOC(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 19))
+                && (lnM.LN_Type == (byte)LogicalNodeType.PTOC))
             { return new PTOC(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_PTOF(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_PTOV(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_PTRC(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 22))
+                && (lnM.LN_Type == (byte)LogicalNodeType.PTRC))
             { return new PTRC(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_PTTR(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_PTUC(_viewModel.SettingsVersion)) { new Exception(); }
@@ -62,7 +62,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_RBDR(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_RDRS(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_RBRF(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 35))
+                && (lnM.LN_Type == (byte)LogicalNodeType.RBRF))
             { return new RBRF(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_RDIR(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_RFLO(_viewModel.SettingsVersion)) { new Exception(); }
@@ -72,15 +72,15 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_CALH(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_CCGR(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_CILO(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 43))
+                && (lnM.LN_Type == (byte)LogicalNodeType.CILO))
             { return new CILO(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_CPOW(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_CSWI(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 45))
+                && (lnM.LN_Type == (byte)LogicalNodeType.CSWI))
             { return new CSWI(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_GAPC(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_GGIO(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 47))
+                && (lnM.LN_Type == (byte)LogicalNodeType.GGIO))
             { return new GGIO(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_GSAL(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_IARC(_viewModel.SettingsVersion)) { new Exception(); }
@@ -95,16 +95,16 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_MHAI(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_MHAN(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_MMTR(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 60))
+                && (lnM.LN_Type == (byte)LogicalNodeType.MMTR))
             { return new MMTR(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_MMXN(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 61))
+                && (lnM.LN_Type == (byte)LogicalNodeType.MMXN))
             { return new MMXN(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_MMXU(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 62))
+                && (lnM.LN_Type == (byte)LogicalNodeType.MMXU))
             { return new MMXU(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_MSQI(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 63))
+                && (lnM.LN_Type == (byte)LogicalNodeType.MSQI))
             { return new MSQI(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_MSTA(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_SARC(_viewModel.SettingsVersion)) { new Exception(); }
@@ -112,26 +112,26 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_SIML(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_SPDC(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_XCBR(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 69))
+                && (lnM.LN_Type == (byte)LogicalNodeType.XCBR))
             { return new XCBR(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_XSWI(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 70))
+                && (lnM.LN_Type == (byte)LogicalNodeType.XSWI))
             { return new XSWI(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_TCTR(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 71))
+                && (lnM.LN_Type == (byte)LogicalNodeType.TCTR))
             { return new TCTR(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_TVTR(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 72))
+                && (lnM.LN_Type == (byte)LogicalNodeType.TVTR))
             { return new TVTR(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_YEFN(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_YLTC(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_YPSH(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_YPTR(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_ZAXN(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 77))
+                && (lnM.LN_Type == (byte)LogicalNodeType.ZAXN))
             { return new ZAXN(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_ZBAT(_viewModel.SettingsVersion)
-                && (lnM.LN_Type == 78))
+                && (lnM.LN_Type == (byte)LogicalNodeType.ZBAT))
             { return new ZBAT(ldVM); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_ZBSH(_viewModel.SettingsVersion)) { new Exception(); }
             if (Encs3mV3Constants.IEC61850_MODEL_LN_SUPPORT_ZCAB(_viewModel.SettingsVersion)) { new Exception(); }
