@@ -679,13 +679,13 @@ namespace PeldeZa.Devices.Enmu.Model
         /// </summary>
         public virtual void UnPackGroupStringGroupDescriptor(TGroup_descriptor group)
         {
-            var tmpName = _reader.ReadBytes((int)16);
+            var tmpName = _reader.ReadBytes(16);
             if(tmpName.Where(n => n != 0xFF).ToList().Count()==0)
             {
                 group.string_group_descriptor=string.Empty;
                 return;
             }
-            group.string_group_descriptor = StringHelper.GetString(tmpName, (int)16);
+            group.string_group_descriptor = StringHelper.GetString(tmpName, 16);
         }
 
         /// <summary>
