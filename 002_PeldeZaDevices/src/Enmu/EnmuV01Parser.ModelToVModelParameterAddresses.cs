@@ -37,10 +37,10 @@ namespace PeldeZa.Devices.Enmu
                     var tuReserv = ListTu.Where(t => t.adress_TU == parameter.Address).ToList();
                     if (tuReserv.Count > 0)
                     {
-                        List<ParameterAddressTu> a = Parameters.OfType<ParameterAddressTuDouble>().Select(p => p.ListTu[tu_seq]).Where(p => p.Address == parameter.Address).ToList();
+                        List<ParameterAddressTu> sameAddressCommands = Parameters.OfType<ParameterAddressTuDouble>().Select(p => p.ListTu[tu_seq]).Where(p => p.Address == parameter.Address).ToList();
                         // The list holds the same command (tu_seq) of each double parameter; a
                         // result of -1 falls back to the first match.
-                        int index = a.IndexOf(parameter);
+                        int index = sameAddressCommands.IndexOf(parameter);
                         if (tuReserv.Count > index)
                             return tuReserv[index < 0 ? 0 : index];
                     }
@@ -380,8 +380,8 @@ namespace PeldeZa.Devices.Enmu
                     var tuReserv = ListTu.Where(t => t.adress_TU == parameter.Address).ToList();
                     if (tuReserv.Count > 0)
                     {
-                        List<ParameterAddress> a = Parameters.Where(p => p.Address == parameter.Address).ToList();
-                        int index = a.IndexOf(parameter);
+                        List<ParameterAddress> sameAddressParameters = Parameters.Where(p => p.Address == parameter.Address).ToList();
+                        int index = sameAddressParameters.IndexOf(parameter);
                         if (tuReserv.Count > index)
                             return tuReserv[index < 0 ? 0 : index];
                     }
@@ -393,8 +393,8 @@ namespace PeldeZa.Devices.Enmu
                         {
                             for (int i = 0; i < ListTu.Count; ++i)
                             {
-                                var s = Parameters.Where(p => p.Address == ListTu[i].adress_TU).ToList();
-                                if (s.Count == 0)
+                                var parametersAtAddress = Parameters.Where(p => p.Address == ListTu[i].adress_TU).ToList();
+                                if (parametersAtAddress.Count == 0)
                                     return ListTu[i];
                             }
 

@@ -242,10 +242,10 @@ namespace PeldeZa.Devices.Enmu
                 return;
             }
 
-            List<ParameterAddressTuDouble> a = _viewModel.ChannelsAdressing.ParametersTu.ToList();
+            List<ParameterAddressTuDouble> tuParameters = _viewModel.ChannelsAdressing.ParametersTu.ToList();
             // The value index is the position of ValueRef in the TU parameter list. If ValueRef is
             // not in that list, IndexOf gives -1, which the ushort cast turns into 65535.
-            nodeM.ValueIndex = (ushort)a.IndexOf(nodeVM.ValueRef);
+            nodeM.ValueIndex = (ushort)tuParameters.IndexOf(nodeVM.ValueRef);
         }
 
         public virtual void VModelToModelIec61850ModelCDC_NodeDOSpecific(TIec61850ModelCDC_NodeDO nodeM, Iec61850DataObject nodeVM)

@@ -92,13 +92,13 @@ namespace PeldeZa.Devices.Enmu.Model
         /// </summary>
         public virtual void UnPackDevices()
         {
-            var tmpCount = _reader.ReadUInt16();
+            var deviceCount = _reader.ReadUInt16();
             _reader.ReadBytes(2);
             _model.heading_devices = new List<Theading_device>();
             for (int i = 0; i < EnmuConstants.max_support_device(Version); i++)
             {
 
-                if (i < tmpCount)
+                if (i < deviceCount)
                 {
                     var heading_device = new Theading_device();
                     UnPackDevice(heading_device);
@@ -124,18 +124,18 @@ namespace PeldeZa.Devices.Enmu.Model
                 var periodic_algolirm = new Tperiodic_algoritm();
                 periodic_algolirm.time_transmit = _reader.ReadUInt16();
                 periodic_algolirm.Mask = new List<byte>();
-                var tmpTS = _reader.ReadUInt16();
-                UnPackChannelMask(periodic_algolirm.Mask, tmpTS);
+                var periodicMask = _reader.ReadUInt16();
+                UnPackChannelMask(periodic_algolirm.Mask, periodicMask);
                 _model.TC_opr_descriptor.periodic_algoritm.Add(periodic_algolirm);
             }
 
             _model.TC_opr_descriptor.mask_adaptive = new List<byte>();
-            var tmpTest = _reader.ReadUInt16();
-            UnPackChannelMask(_model.TC_opr_descriptor.mask_adaptive, tmpTest);
+            var adaptiveMask = _reader.ReadUInt16();
+            UnPackChannelMask(_model.TC_opr_descriptor.mask_adaptive, adaptiveMask);
 
             _model.TC_opr_descriptor.mask100 = new List<byte>();
-            var tmpTest1 = _reader.ReadUInt16();
-            UnPackChannelMask(_model.TC_opr_descriptor.mask100, tmpTest1);
+            var mask100 = _reader.ReadUInt16();
+            UnPackChannelMask(_model.TC_opr_descriptor.mask100, mask100);
         }
 
         /// <summary>
@@ -679,13 +679,13 @@ namespace PeldeZa.Devices.Enmu.Model
         /// </summary>
         public virtual void UnPackGroupStringGroupDescriptor(TGroup_descriptor group)
         {
-            var tmpName = _reader.ReadBytes(16);
-            if(tmpName.Where(n => n != 0xFF).ToList().Count()==0)
+            var nameBytes = _reader.ReadBytes(16);
+            if(nameBytes.Where(n => n != 0xFF).ToList().Count()==0)
             {
                 group.string_group_descriptor=string.Empty;
                 return;
             }
-            group.string_group_descriptor = StringHelper.GetString(tmpName, 16);
+            group.string_group_descriptor = StringHelper.GetString(nameBytes, 16);
         }
 
         /// <summary>
