@@ -1015,17 +1015,17 @@ namespace PeldeZa.Devices
         /// </summary>
         public bool IsSupportIdentify(DeviceVersion version)
         {
-            if (_devInfo.firmwareVersion.id_device == (uint)28)
+            if (_devInfo.firmwareVersion.id_device == 28)
             {
-                if (_devInfo.firmwareVersion.ver_microprogramms > (uint)1)
+                if (_devInfo.firmwareVersion.ver_microprogramms > 1)
                     return true;
-                else if (_devInfo.firmwareVersion.ver_microprogramms == (uint)1)
+                else if (_devInfo.firmwareVersion.ver_microprogramms == 1)
                 {
-                    if (_devInfo.firmwareVersion.subver_microprogramms > (uint)8)
+                    if (_devInfo.firmwareVersion.subver_microprogramms > 8)
                         return true;
-                    else if (_devInfo.firmwareVersion.subver_microprogramms == (uint)8)
+                    else if (_devInfo.firmwareVersion.subver_microprogramms == 8)
                     {
-                        if (_devInfo.firmwareVersion.ver_proshivka >= (uint)2)
+                        if (_devInfo.firmwareVersion.ver_proshivka >= 2)
                             return true;
                     }
                 }
@@ -1182,7 +1182,7 @@ namespace PeldeZa.Devices
                 startAddressHex = BitConverter.ToUInt16(temp, 0);
                 startAddressHex = startAddressHex * 0x10000;
             }
-            else if ((byte)line.Type == 0)
+            else if (line.Type == 0)
             {
                 RefreshProgressBarEvent?.Invoke(null, new ObjectEventArgs(startAddressHex + line.Address + line.Data.Length));
             }

@@ -58,12 +58,12 @@ namespace PeldeZa.Devices
                 // or past a list's size shows a placeholder instead of throwing.
                 hw.Init();
                 listProperties.Add(new DeviceProperty(Localization.Quartz,
-                    hw.Quarz < hw.QuarzList.Count ? hw.QuarzList[(int)hw.Quarz] : "-"));
+                    hw.Quarz < hw.QuarzList.Count ? hw.QuarzList[hw.Quarz] : "-"));
                 listProperties.Add(new DeviceProperty(Localization.Power,
-                    hw.PowerSupply < hw.PowerSupplyList.Count ? hw.PowerSupplyList[(int)hw.PowerSupply] : "-"));
+                    hw.PowerSupply < hw.PowerSupplyList.Count ? hw.PowerSupplyList[hw.PowerSupply] : "-"));
                 listProperties.Add(
                     new DeviceProperty(Localization.AntennaPowerGlonassGps,
-                        hw.AerialPower < hw.AerialPowerList.Count ? hw.AerialPowerList[(int)hw.AerialPower] : "?=-"));
+                        hw.AerialPower < hw.AerialPowerList.Count ? hw.AerialPowerList[hw.AerialPower] : "?=-"));
             }
 
             listProperties.AddRange(GetActivateOptions());
@@ -78,13 +78,13 @@ namespace PeldeZa.Devices
             if (hw == null)
                 return string.Empty;
 
-            string _quartz = hw.Quarz < hw.QuarzList.Count ? hw.QuarzList[(int)hw.Quarz] : "-";
+            string _quartz = hw.Quarz < hw.QuarzList.Count ? hw.QuarzList[hw.Quarz] : "-";
             string quartz = $"{Localization.Quartz} - {_quartz}";
 
-            string _power = hw.PowerSupply < hw.PowerSupplyList.Count ? hw.PowerSupplyList[(int)hw.PowerSupply] : "-";
+            string _power = hw.PowerSupply < hw.PowerSupplyList.Count ? hw.PowerSupplyList[hw.PowerSupply] : "-";
             string power = $"{Localization.Power} - {_power}";
 
-            string _antennaPower = hw.AerialPower < hw.AerialPowerList.Count ? hw.AerialPowerList[(int)hw.AerialPower] : "-";
+            string _antennaPower = hw.AerialPower < hw.AerialPowerList.Count ? hw.AerialPowerList[hw.AerialPower] : "-";
             string antennaPower = $"{Localization.AntennaPowerGlonassGps} - {_antennaPower}";
 
             return $"{quartz}, {power}, {antennaPower}";

@@ -33,8 +33,8 @@ namespace PeldeZa.Devices
         {
             // Valid only while the protocol object also derives from FT1_2; otherwise the cast
             // throws.
-            get { return ((FT1_2) _iec101).ft12Settings; }
-            set { ((FT1_2) _iec101).ft12Settings = value; }
+            get { return _iec101.ft12Settings; }
+            set { _iec101.ft12Settings = value; }
         }
 
         public override AsduSettings asduSettings

@@ -27,8 +27,8 @@ namespace PeldeZa.Devices
 
         public virtual FT12Settings ft12Settings
         {
-            get { return ((FT1_2)_iec101).ft12Settings; }
-            set { ((FT1_2)_iec101).ft12Settings = value; }
+            get { return _iec101.ft12Settings; }
+            set { _iec101.ft12Settings = value; }
         }
 
         public override AsduSettings asduSettings

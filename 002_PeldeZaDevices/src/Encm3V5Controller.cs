@@ -549,8 +549,8 @@ namespace PeldeZa.Devices
             // The reply's command byte is masked with 127 to drop the top bit. When the masked
             // value equals the command at the head of the stack, that value is used for
             // descriptions and branching.
-            if (((command.Command ) & (byte)127) == StackCommands[0])
-                evnt_command = (Encm3V5Command)((command.Command) & (byte)127);
+            if (((command.Command ) & 127) == StackCommands[0])
+                evnt_command = (Encm3V5Command)((command.Command) & 127);
             if (command.Data == null || command.Data.Length == 0)
             {
                 if (command.COT.COT == CaseOfTransmitionEnum._7)

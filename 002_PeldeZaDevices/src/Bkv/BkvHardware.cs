@@ -128,7 +128,7 @@ namespace PeldeZa.Devices.Bkv
             uint val = 0;
             // Each field is added unmasked, so a value above its bit width spills into the next
             // field rather than being clipped.
-            val += (uint)Quarz;
+            val += Quarz;
             val += (uint)(PowerSupply << 2);
             val += (uint)(AerialPower << 4);
             // Bits 6 and up: QuarzType occupies bit 6 only, so QuarzType 1 gives 0x40; Parse reads

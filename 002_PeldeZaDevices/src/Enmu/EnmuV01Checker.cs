@@ -513,7 +513,7 @@ namespace PeldeZa.Devices.Enmu
             int devicesCount = _viewModel.Devices.ListDevices.Count + _viewModel.Devices.ListReserveDevices.Count;
             // Reserve devices count against the firmware's device limit together with the main
             // devices.
-            int iedCount = (int)EnmuConstants.max_support_device((EnmuVersion)_viewModel.deviceInformation.firmwareVersion.ver_proshivka);
+            int iedCount = EnmuConstants.max_support_device((EnmuVersion)_viewModel.deviceInformation.firmwareVersion.ver_proshivka);
             if (devicesCount > iedCount)
             {
                 CheckResult = string.Format("{0} - {1} ({2} {3})", DevicesCountError, devicesCount.ToString(), Localization.ValueShouldNotBeMoreThan, iedCount.ToString());

@@ -298,7 +298,7 @@ namespace PeldeZa.Devices.Enmu
             {
                 Iec103AsduTi asduTi = new Iec103AsduTi(device, _viewModel);
                 var ASDU_103_3_9 = heading_device.asduTiSettings.ASDU103_3_9[i];
-                asduTi.AsduId = (byte)ASDU_103_3_9.ASDU;
+                asduTi.AsduId = ASDU_103_3_9.ASDU;
                 asduTi.Address = ASDU_103_3_9.Adr_element;
                 asduTi.NumTi = ASDU_103_3_9.num_TI;
 
@@ -524,7 +524,7 @@ namespace PeldeZa.Devices.Enmu
             {
                 // 0xffff in an RTU address table means "no TU assigned"; only table 0 also clears
                 // the displayed address.
-                parameter.AddressesRtu[table_index] = (ushort)0xffff;
+                parameter.AddressesRtu[table_index] = 0xffff;
                 if (table_index == 0)
                 {
 

@@ -97,7 +97,7 @@ namespace PeldeZa.Devices.Enmu
             List<ParameterAddressTuDouble> pCashedList = _viewModel.ChannelsAdressing.ParametersTu.ToList();
             // The stored index selects a control parameter by position; an index past the end
             // leaves the control unlinked instead of throwing.
-            ParameterAddressTuDouble param = nodeM.ValueIndex >= pCashedList.Count ? null : pCashedList[(int)nodeM.ValueIndex];
+            ParameterAddressTuDouble param = nodeM.ValueIndex >= pCashedList.Count ? null : pCashedList[nodeM.ValueIndex];
             if (param != null)
             {
                 nodeVM.DeviceRef = param.ParentDevice;

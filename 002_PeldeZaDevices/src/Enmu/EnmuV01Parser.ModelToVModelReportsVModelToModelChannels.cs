@@ -60,7 +60,7 @@ namespace PeldeZa.Devices.Enmu
         public virtual void ModelToVModelIec61850Report(Model.TIec61850SettingsReport reportM, ViewModel.Iec61850.Report reportVM)
         {
             // The stored Ld value is used directly as a position in ListLd, with no range check.
-            reportVM.Ld = reportVM.ListLd[(int)reportM.Ld];
+            reportVM.Ld = reportVM.ListLd[reportM.Ld];
             // Matches on both node type and instance number. If no node matches, Ln becomes null.
             reportVM.Ln = reportVM.ListLn.Select(l => (ViewModel.Iec61850.LogicalNode)l).Where(l => (byte)l.LnType == reportM.Ln && l.InstanceID == reportM.Ln_i).FirstOrDefault();
             reportVM.IsBuffered = reportM.IsBuffered;
@@ -70,7 +70,7 @@ namespace PeldeZa.Devices.Enmu
             // whatever the freshly built Report holds, and no exception is thrown.
             if (reportM.DataSet < _viewModel.Iec61850Model.DataSets.ListDataSets.Count)
             {
-                reportVM.DataSet = _viewModel.Iec61850Model.DataSets.ListDataSets[(int)reportM.DataSet];
+                reportVM.DataSet = _viewModel.Iec61850Model.DataSets.ListDataSets[reportM.DataSet];
             }
             if (reCreate)
             {
@@ -128,7 +128,7 @@ namespace PeldeZa.Devices.Enmu
             // The port is chosen by its Index property, not by its position in the list. A missing
             // index gives null.
             gooseVM.EthPort = gooseVM.ListEthPorts.Where(p => p.Index == gooseM.EthIndex).FirstOrDefault();
-            gooseVM.Ld = gooseVM.ListLd[(int)gooseM.Ld];
+            gooseVM.Ld = gooseVM.ListLd[gooseM.Ld];
             gooseVM.Enable = gooseM.Enable;
             gooseVM.Name = gooseM.Name;
             gooseVM.GoID = gooseM.GoID;
@@ -136,7 +136,7 @@ namespace PeldeZa.Devices.Enmu
             // is out of range.
             if (gooseM.DataSet < _viewModel.Iec61850Model.DataSets.ListDataSets.Count)
             {
-                gooseVM.DataSet = _viewModel.Iec61850Model.DataSets.ListDataSets[(int)gooseM.DataSet];
+                gooseVM.DataSet = _viewModel.Iec61850Model.DataSets.ListDataSets[gooseM.DataSet];
             }
             gooseVM.ConfRev = gooseM.ConfRev;
             // The destination address object is replaced only when reCreate is set. Otherwise its

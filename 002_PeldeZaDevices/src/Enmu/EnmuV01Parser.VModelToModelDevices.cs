@@ -69,13 +69,13 @@ namespace PeldeZa.Devices.Enmu
         public virtual void VModelToModelDeviceSumInternalTsSettingInternalParameter(SumInternalDeviceParameterAddressTs parameterVM, TSequence_internal_TC parameterM)
         {
             parameterM.init_TC = 0;
-            parameterM.invert_input_TC = (byte)System.Convert.ToByte(parameterVM.InversionParameters);
-            parameterM.invert_output_TC = (byte)System.Convert.ToByte(parameterVM.InversionResult);
-            parameterM.time_deistvie = (byte)System.Convert.ToByte(parameterVM.Type);
+            parameterM.invert_input_TC = System.Convert.ToByte(parameterVM.InversionParameters);
+            parameterM.invert_output_TC = System.Convert.ToByte(parameterVM.InversionResult);
+            parameterM.time_deistvie = System.Convert.ToByte(parameterVM.Type);
             parameterM.Adr_element = new System.Collections.Generic.List<ushort>();
             if (parameterM.time_deistvie == 0)
             {
-                parameterM.deistvie = (byte)System.Convert.ToByte(parameterVM.LogicalType);
+                parameterM.deistvie = System.Convert.ToByte(parameterVM.LogicalType);
                 parameterM.num_internal_TC = (byte)(parameterVM.ListInputParameters.Count & 0xFF);
                 // Only the first input decides whether the whole sequence reads poll signals, so
                 // inputs are assumed to be all of one type.
@@ -104,7 +104,7 @@ namespace PeldeZa.Devices.Enmu
                 // A delay element always has two entries: the input address, or 0xFFFF when there
                 // is none, followed by the delay time.
                 parameterM.num_internal_TC = 2;
-                parameterM.deistvie = (byte)System.Convert.ToByte(parameterVM.DelayType);
+                parameterM.deistvie = System.Convert.ToByte(parameterVM.DelayType);
                 parameterM.get_TC_from_TC_oprosa = 0;
                 if (parameterVM.ListInputParameters.Count > 0)
                 {

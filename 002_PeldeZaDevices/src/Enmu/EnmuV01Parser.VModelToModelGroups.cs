@@ -27,7 +27,7 @@ namespace PeldeZa.Devices.Enmu {
                 if (maskIndex < group.AdaptiveAlgoritmSet.Count)
                     adaptive_algoritm.Mask.Add(Convert.ToByte(group.AdaptiveAlgoritmSet[maskIndex].Index == index + 1));
                 else
-                    adaptive_algoritm.Mask.Add((Byte) 0);
+                    adaptive_algoritm.Mask.Add(0);
             }
         }
 
@@ -59,7 +59,7 @@ namespace PeldeZa.Devices.Enmu {
                         if (maskIndex < group.PeriodicAlgoritmSet.Count)
                             periodicAlgoritm.Mask.Add(Convert.ToByte(group.PeriodicAlgoritmSet[maskIndex].Index == algoritmIndex + 1));
                         else
-                            periodicAlgoritm.Mask.Add((Byte) 0);
+                            periodicAlgoritm.Mask.Add(0);
                     }
                 }
                 group_descriptor.periodic_algoritm.Add(periodicAlgoritm);
@@ -75,7 +75,7 @@ namespace PeldeZa.Devices.Enmu {
                 if (index < group.BackgroundAlgoritmSet.Count)
                     group_descriptor.mask_background.Add(group.BackgroundAlgoritmSet[index].Index);
                 else
-                    group_descriptor.mask_background.Add((Byte) 0);
+                    group_descriptor.mask_background.Add(0);
             }
         }
 
@@ -88,7 +88,7 @@ namespace PeldeZa.Devices.Enmu {
                 if (index < group.Command100AlgoritmSet.Count)
                     group_descriptor.mask100.Add(group.Command100AlgoritmSet[index].Index);
                 else
-                    group_descriptor.mask100.Add((Byte) 0);
+                    group_descriptor.mask100.Add(0);
             }
         }
 
@@ -99,7 +99,7 @@ namespace PeldeZa.Devices.Enmu {
                 if (index < group.Command101AlgoritmSet.Count)
                     group_descriptor.mask101.Add(group.Command101AlgoritmSet[index].Index);
                 else
-                    group_descriptor.mask101.Add((Byte) 0);
+                    group_descriptor.mask101.Add(0);
             }
         }
 
@@ -191,7 +191,7 @@ namespace PeldeZa.Devices.Enmu {
             // There is one slot per RTU address, 0 to 8191. A slot left at 255 marks an address
             // with no entry in Koeff.
             for (Int32 index = 0; index < 8192; index++)
-                this._model.indexKoeff_TI_parameters.Add((Byte) 255);
+                this._model.indexKoeff_TI_parameters.Add(255);
         }
 
         public virtual List<Device> VModelToModelCoeffGetListDevices()
@@ -275,7 +275,7 @@ namespace PeldeZa.Devices.Enmu {
             this._model.Iec61850.Common.IedName = _viewModel.Iec61850Model.Common.IedName;
             this._model.Iec61850.Common.ApName = _viewModel.Iec61850Model.Common.ApName;
             // When Mode is null, the boxed null reaches Convert.ToByte(object), which returns 0.
-            this._model.Iec61850.Common.Mode = Convert.ToByte((object) _viewModel.Iec61850Model.Common.Mode?.Index);
+            this._model.Iec61850.Common.Mode = Convert.ToByte(_viewModel.Iec61850Model.Common.Mode?.Index);
         }
 
         public virtual void VModelToModelIec61850Mms()

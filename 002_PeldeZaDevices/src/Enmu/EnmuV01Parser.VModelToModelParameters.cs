@@ -43,7 +43,7 @@ namespace PeldeZa.Devices.Enmu
                     return;
             var tu_convert_adress = convert_adress[parameter.AddressesRtu[0]];
             tu_convert_adress.lokal_adr = (ushort)device.DeviceIndex;
-            tu_convert_adress.adress_TU = (ushort)parameter.Address;
+            tu_convert_adress.adress_TU = parameter.Address;
         }
 
         public virtual void VModelToModelDeviceParametersTuParameterAddressSecond(SViewModel.Device device,
@@ -59,7 +59,7 @@ namespace PeldeZa.Devices.Enmu
                     return;
                 var tu_convert_adress = convert_adress[parameter.AddressesRtu[1]];
                 tu_convert_adress.lokal_adr = (ushort)device.DeviceIndex;
-                tu_convert_adress.adress_TU = (ushort)parameter.Address;
+                tu_convert_adress.adress_TU = parameter.Address;
             }
             
         }
@@ -93,7 +93,7 @@ namespace PeldeZa.Devices.Enmu
                 // lokal_adr and Time are bytes in this table, so a device index or time above 255
                 // is truncated; 255 is also the "unused" value set at init.
                 tu_convert_adress.lokal_adr = (byte)device.DeviceIndex;
-                tu_convert_adress.Time = (byte)parameter.Time;
+                tu_convert_adress.Time = parameter.Time;
                 // Inverse becomes 1 or 0.
                 tu_convert_adress.Invert = Convert.ToByte(parameter.Inverse);
                 tu_convert_adress.adress_TU = parameter.Address;
@@ -145,7 +145,7 @@ namespace PeldeZa.Devices.Enmu
                 return;
             var sp_convert_adress = convert_adress[parameter.AddressesRtu[0]];
             sp_convert_adress.lokal_adr = (ushort)device.DeviceIndex;
-            sp_convert_adress.adress_TU = (ushort)parameter.Address;
+            sp_convert_adress.adress_TU = parameter.Address;
         }
 
         public virtual void VModelToModelDeviceParametersSpParameterAddressSecond(SViewModel.Device device,
@@ -159,7 +159,7 @@ namespace PeldeZa.Devices.Enmu
                     return;
                 var sp_convert_adress = convert_adress[parameter.AddressesRtu[1]];
                 sp_convert_adress.lokal_adr = (ushort)device.DeviceIndex;
-                sp_convert_adress.adress_TU = (ushort)parameter.Address;
+                sp_convert_adress.adress_TU = parameter.Address;
             }
             
         }

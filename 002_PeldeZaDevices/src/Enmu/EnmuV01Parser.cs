@@ -166,7 +166,7 @@ namespace PeldeZa.Devices.Enmu
             // flag must already be set on the group, so ModelToVModelGroup calls this after
             // ConvertToFloat.
             if (group.IsFloat) adaptiveAlgoritm.DeltaAbsolut = adaptive_algoritm.delta_absolut_f;
-            else adaptiveAlgoritm.DeltaAbsolut = (Single)Convert.ToUInt32(adaptive_algoritm.delta_absolut_l);
+            else adaptiveAlgoritm.DeltaAbsolut = Convert.ToUInt32(adaptive_algoritm.delta_absolut_l);
         }
         public virtual void ModelToVModelGroupAlgoritmAdaptiveDeltaRelative(Group group, GroupAlgoritmAdaptiveSettings adaptiveAlgoritm, Tadaptive_algoritm adaptive_algoritm)
         {
@@ -174,7 +174,7 @@ namespace PeldeZa.Devices.Enmu
             // so 70000.0 becomes 4465. For an integer it is masked to the low 16 bits, so
             // 0x00012345 becomes 0x2345.
             if (group.IsFloat) adaptiveAlgoritm.DeltaRelative = Convert.ToUInt16(adaptive_algoritm.delta_relative_f % UInt16.MaxValue);
-            else adaptiveAlgoritm.DeltaRelative = Convert.ToUInt16((UInt32)adaptive_algoritm.delta_relative_l & 0xFFFF);
+            else adaptiveAlgoritm.DeltaRelative = Convert.ToUInt16(adaptive_algoritm.delta_relative_l & 0xFFFF);
         }
         public virtual void ModelToVModelGroupAlgoritmAdaptiveUpperBound(Group group, GroupAlgoritmAdaptiveSettings adaptiveAlgoritm, Tadaptive_algoritm adaptive_algoritm)
         {
@@ -349,7 +349,7 @@ namespace PeldeZa.Devices.Enmu
                 routingItem.Use = Convert.ToBoolean(_model.Routing_Table[i].use);
                 // The stored interface number is used as an index into InterfaceList. A value
                 // outside that list throws ArgumentOutOfRangeException.
-                routingItem.Interface = routingItem.InterfaceList[(Int32)_model.Routing_Table[i].interface_];
+                routingItem.Interface = routingItem.InterfaceList[_model.Routing_Table[i].interface_];
 				_viewModel.RoutingSettings.ListRoutingItems.Add(routingItem);
             }
         }

@@ -46,7 +46,7 @@ namespace PeldeZa.Devices.Enmu
 
             // BridgePriority is used as an index into its display list; a value outside that list
             // prints an empty value.
-            RSTPGR.Rows.Add(CreateRow(_viewModel.RstpSettings.BridgePriorityDescription, _viewModel.RstpSettings.BridgePriority < _viewModel.RstpSettings.BridgePriorityList.Count ? _viewModel.RstpSettings.BridgePriorityList[(int)_viewModel.RstpSettings.BridgePriority] : string.Empty));
+            RSTPGR.Rows.Add(CreateRow(_viewModel.RstpSettings.BridgePriorityDescription, _viewModel.RstpSettings.BridgePriority < _viewModel.RstpSettings.BridgePriorityList.Count ? _viewModel.RstpSettings.BridgePriorityList[_viewModel.RstpSettings.BridgePriority] : string.Empty));
             RSTPGR.Rows.Add(CreateRow(_viewModel.RstpSettings.HelloTimeDescription, _viewModel.RstpSettings.HelloTimeString));
             RSTPGR.Rows.Add(CreateRow(_viewModel.RstpSettings.ForwardingDelayDescription, _viewModel.RstpSettings.ForwardingDelayString));
             RSTPGR.Rows.Add(CreateRow(_viewModel.RstpSettings.MaxAgeDescription, _viewModel.RstpSettings.MaxAgeString));
@@ -111,7 +111,7 @@ namespace PeldeZa.Devices.Enmu
             {
                 // A priority index outside its list prints an empty cell instead of throwing; the
                 // PointToPoint and Edge rows do the same.
-                cell = port.PriorityList.Count > port.Priority ? CreateCell(port.PriorityList[(int)port.Priority].ToString()) : CreateCell(string.Empty);
+                cell = port.PriorityList.Count > port.Priority ? CreateCell(port.PriorityList[port.Priority].ToString()) : CreateCell(string.Empty);
                 cell.FontWeight = FontWeights.Bold;
                 row.Cells.Add(cell);
             }
@@ -123,7 +123,7 @@ namespace PeldeZa.Devices.Enmu
             row.Cells.Add(cell);
             foreach (var port in _viewModel.RstpSettings.RstpPorts)
             {
-                cell = port.PointToPointList.Count > port.PointToPoint ? CreateCell(port.PointToPointList[(int)port.PointToPoint].ToString()) : CreateCell(string.Empty);
+                cell = port.PointToPointList.Count > port.PointToPoint ? CreateCell(port.PointToPointList[port.PointToPoint].ToString()) : CreateCell(string.Empty);
                 cell.FontWeight = FontWeights.Bold;
                 row.Cells.Add(cell);
             }
@@ -134,7 +134,7 @@ namespace PeldeZa.Devices.Enmu
             row.Cells.Add(cell);
             foreach (var port in _viewModel.RstpSettings.RstpPorts)
             {
-                cell = port.EdgeList.Count > port.Edge ? CreateCell(port.EdgeList[(int)port.Edge].ToString()) : CreateCell(string.Empty);
+                cell = port.EdgeList.Count > port.Edge ? CreateCell(port.EdgeList[port.Edge].ToString()) : CreateCell(string.Empty);
                 cell.FontWeight = FontWeights.Bold;
                 row.Cells.Add(cell);
             }

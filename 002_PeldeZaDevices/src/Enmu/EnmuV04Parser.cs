@@ -271,15 +271,15 @@ namespace PeldeZa.Devices.Enmu
         public override void VModelToModelIec61850ModelCDC_Node_GGIO_SPCSO(TIec61850ModelCDC_SPC_Settings nodeM, SPC nodeVM)
         {
             // A missing on or off reference is stored as index 0.
-            nodeM.ValueIndex = (ushort)(nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0);
-            nodeM.Value2Index = (ushort)(nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0);
+            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0;
+            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0;
         }
 
 
         public override void VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, DPC nodeVM)
         {
-            nodeM.ValueIndex = (ushort)(nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0);
-            nodeM.Value2Index = (ushort)(nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0);
+            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0;
+            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0;
         }
 
 
@@ -288,8 +288,8 @@ namespace PeldeZa.Devices.Enmu
             // A missing interlocking or switching node stores a null name.
             nodeM.InterlockingLnName = nodeVM.InterlockingNode?.Path;
             nodeM.SwitchingLnName = nodeVM.SwitchingNode?.Path;
-            nodeM.ValueIndex = (ushort)(nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0);
-            nodeM.Value2Index = (ushort)(nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0);
+            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0;
+            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0;
         }
     }
 }

@@ -327,7 +327,7 @@ namespace PeldeZa.Devices.Bkv.Model
                 if (_model.MyIP.Count > i)
                     bytes.AddRange(_model.MyIP[i].GetBytes());
                 else
-                    bytes.AddRangeMask(4, (byte)0xff);
+                    bytes.AddRangeMask(4, 0xff);
             }
         }
         public virtual void PackGlobalEnableDisable(ref List<byte> bytes)
@@ -359,7 +359,7 @@ namespace PeldeZa.Devices.Bkv.Model
             // "admin" is 5 bytes plus 26 zero bytes, which fills 31.
             bytes.AddRange(System.Text.Encoding.GetEncoding(1251).GetBytes(_model.password).Take(31).ToArray());
             if (_model.password.Length < 31)
-                bytes.AddRangeMask(31 - _model.password.Length, (byte)0); //выравнивание размера - паддинг. Хотя в документации про него ничего написано не было!!!
+                bytes.AddRangeMask(31 - _model.password.Length, 0); //выравнивание размера - паддинг. Хотя в документации про него ничего написано не было!!!
 
             // The CRC covers everything already in the list after the first 8 bytes. That runs
             // from MyIP through the padded password, so any section moved before or after this
@@ -374,7 +374,7 @@ namespace PeldeZa.Devices.Bkv.Model
                 _model.info_string = "";
             bytes.AddRange(System.Text.Encoding.GetEncoding(1251).GetBytes(_model.info_string).Take(256).ToArray());
             if (_model.info_string.Length < 256)
-                bytes.AddRangeMask(256 - _model.info_string.Length, (byte)0); //выравнивание размера - паддинг. Хотя в документации про него ничего написано не было!!!
+                bytes.AddRangeMask(256 - _model.info_string.Length, 0); //выравнивание размера - паддинг. Хотя в документации про него ничего написано не было!!!
         }
         public virtual void PackNetBiosNames(ref List<byte> bytes)
         {
@@ -385,11 +385,11 @@ namespace PeldeZa.Devices.Bkv.Model
                 bytes.AddRange(System.Text.Encoding.GetEncoding(1251).GetBytes(_model.nb_name_lan[i])
                     .Take(16).ToArray());
                 if (_model.nb_name_lan[i].Length < 16)
-                    bytes.AddRangeMask(16 - _model.nb_name_lan[i].Length, (byte)0); //выравнивание размера - паддинг. Хотя в документации про него ничего написано не было!!!
+                    bytes.AddRangeMask(16 - _model.nb_name_lan[i].Length, 0); //выравнивание размера - паддинг. Хотя в документации про него ничего написано не было!!!
             }
 
             // 2 filler bytes, matching the 2 that UnPackNetBiosNames skips.
-            bytes.AddRangeMask(2, (byte)0xff);
+            bytes.AddRangeMask(2, 0xff);
         }
         public virtual void PackCpuSettings(ref List<byte> bytes)
         {
@@ -398,7 +398,7 @@ namespace PeldeZa.Devices.Bkv.Model
             bytes.AddRange(System.BitConverter.GetBytes(_model.length_of_CPU_GPS));
             bytes.Add(_model.CPU_PPS_inverse);
             // Filler byte that keeps the block at 14 bytes.
-            bytes.AddRangeMask(1, (byte)0xff);
+            bytes.AddRangeMask(1, 0xff);
         }
         public virtual void PackGlobal104(ref List<byte> bytes)
         {
@@ -408,7 +408,7 @@ namespace PeldeZa.Devices.Bkv.Model
             bytes.AddRange(System.BitConverter.GetBytes(_model.global_104eth.AckTimeout));
             bytes.AddRange(System.BitConverter.GetBytes(_model.global_104eth.TestFrameTimeout));
             // Filler that keeps the block at 10 bytes.
-            bytes.AddRangeMask(2, (byte)0xff);
+            bytes.AddRangeMask(2, 0xff);
         }
         public virtual void PackTimeZone(ref List<byte> bytes)
         {
@@ -442,7 +442,7 @@ namespace PeldeZa.Devices.Bkv.Model
                 if (_model.Ntp.Count > i)
                     PackNtpItem(ref bytes, _model.Ntp[i], i);
                 else
-                    bytes.AddRangeMask(28, (byte)0xff);
+                    bytes.AddRangeMask(28, 0xff);
             }
         }
         public virtual void PackEphemeralPort(ref List<byte> bytes)
@@ -479,7 +479,7 @@ namespace PeldeZa.Devices.Bkv.Model
                     bytes.AddRange(System.BitConverter.GetBytes(chanel_protocol_eth_port));
                 }
                 else
-                    bytes.AddRangeMask(12, (byte)0xff);
+                    bytes.AddRangeMask(12, 0xff);
             }
         }
         public virtual void PackUarts(ref List<byte> bytes)
@@ -498,10 +498,10 @@ namespace PeldeZa.Devices.Bkv.Model
                         parity += 2;
                     bytes.Add(parity);
                     // Filler that keeps the slot at 6 bytes.
-                    bytes.AddRangeMask(1, (byte)0xff);
+                    bytes.AddRangeMask(1, 0xff);
                 }
                 else
-                    bytes.AddRangeMask(6, (byte)0xff);
+                    bytes.AddRangeMask(6, 0xff);
             }
         }
         public virtual void PackDevices(ref List<byte> bytes)
@@ -527,10 +527,10 @@ namespace PeldeZa.Devices.Bkv.Model
                     bytes.AddRange(System.BitConverter.GetBytes(port_timeout));
                     bytes.AddRange(System.BitConverter.GetBytes(_model.heading_devices[i].address_device));
                     // 6 filler bytes complete the 10-byte slot.
-                    bytes.AddRangeMask(6, (byte)0xff);
+                    bytes.AddRangeMask(6, 0xff);
                 }
                 else
-                    bytes.AddRangeMask(10, (byte)0xff);
+                    bytes.AddRangeMask(10, 0xff);
             }
         }
     }

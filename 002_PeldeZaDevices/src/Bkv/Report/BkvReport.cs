@@ -253,7 +253,7 @@ namespace PeldeZa.Devices.Bkv.Report
             row =
                 CreateRow(
                     string.Format(Localization.SignalSource),
-                    _viewModel.Common.OutputPortSignalTypeItems[(int)_viewModel.Common.OutputPortSignalType].ShortDescription
+                    _viewModel.Common.OutputPortSignalTypeItems[_viewModel.Common.OutputPortSignalType].ShortDescription
                     );
             currentRowGroup.Rows.Add(row);
 
@@ -264,7 +264,7 @@ namespace PeldeZa.Devices.Bkv.Report
                 row =
                         CreateRow(
                             string.Format(Localization.IrigType),
-                            _viewModel.Common.OutputPortSignalIrigTypeItems[(int)_viewModel.Common.OutputPortSignalIrigType].ShortDescription
+                            _viewModel.Common.OutputPortSignalIrigTypeItems[_viewModel.Common.OutputPortSignalIrigType].ShortDescription
                             );
                 currentRowGroup.Rows.Add(row);
             }
@@ -505,7 +505,7 @@ namespace PeldeZa.Devices.Bkv.Report
                     GetBooleanSymbol(port.Synch.NmeaOptions.ZDA)));
                 // The TimeVer enum value indexes TimeVerItems, so their order must match.
                 currentRowGroup.Rows.Add(CreateRow(string.Format("   {0}", Localization.TimeFormat),
-                    port.Synch.NmeaOptions.TimeVerItems[(int) port.Synch.NmeaOptions.TimeVer]));
+                    port.Synch.NmeaOptions.TimeVerItems[port.Synch.NmeaOptions.TimeVer]));
             }
 
             if (!port.Synch.SynchNmea)

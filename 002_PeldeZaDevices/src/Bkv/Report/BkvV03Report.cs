@@ -32,7 +32,7 @@ namespace PeldeZa.Devices.Bkv.Report
         public override void CreateTableSynchSetting(TableRowGroup currentRowGroup)
         {
             // The clock-source enum value indexes ListClockSource, so their order must match.
-            TableRow row = CreateRow(Localization.TimeSource ?? "", _viewModel.Network.Ptp.ListClockSource[(int)_viewModel.Network.Ptp.ClockSource]);
+            TableRow row = CreateRow(Localization.TimeSource ?? "", _viewModel.Network.Ptp.ListClockSource[_viewModel.Network.Ptp.ClockSource]);
             currentRowGroup.Rows.Add(row);
 
             row = CreateRow(Localization.SynchTimeWithoutSatellitesPropertyDescription ?? "", GetBooleanSymbol(_viewModel.Common.SynhTimeWithoutSatellite));

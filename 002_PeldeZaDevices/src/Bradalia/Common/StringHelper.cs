@@ -18,7 +18,7 @@ namespace PeldeZa.Devices.Bradalia.Common
             if (str.Length < maxlength)
             {
                 var l = maxlength - str.Length;
-                r.AddRangeMask(l, (byte)0);
+                r.AddRangeMask(l, 0);
             }
             return r.ToArray();
         }

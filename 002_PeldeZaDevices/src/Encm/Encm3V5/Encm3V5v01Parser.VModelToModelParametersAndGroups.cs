@@ -490,7 +490,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             // The number of channels depends on the firmware version. For example, with a count of
             // 3, channel 0 goes into the descriptor's TI list, and channels 1 and 2 become two
             // entries in chanel_TI.
-            for (int i = 0; i < (int)Encm3V5Constants.group_channel_TI_count((Encm3V5Version)_viewModel.deviceInformation.firmwareVersion.ver_proshivka); i++)
+            for (int i = 0; i < Encm3V5Constants.group_channel_TI_count((Encm3V5Version)_viewModel.deviceInformation.firmwareVersion.ver_proshivka); i++)
             {
                 List<byte> kadr_types = new List<byte>();
                 // A group with fewer channel settings than the firmware expects gets a default

@@ -308,7 +308,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             {
                 // Integer groups keep their thresholds as unsigned 32-bit values; the float cast
                 // can lose precision above 16777216.
-                adaptiveAlgoritm.DeltaAbsolut = (float)Convert.ToUInt32(adaptive_algoritm.delta_absolut_l);
+                adaptiveAlgoritm.DeltaAbsolut = Convert.ToUInt32(adaptive_algoritm.delta_absolut_l);
             }
         }
 
@@ -337,7 +337,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             }
             else
             {
-                adaptiveAlgoritm.UpperBound = (float)Convert.ToUInt32(adaptive_algoritm.upper_bound_l);
+                adaptiveAlgoritm.UpperBound = Convert.ToUInt32(adaptive_algoritm.upper_bound_l);
             }
         }
 
@@ -349,7 +349,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             }
             else
             {
-                adaptiveAlgoritm.LowerBound = (float)Convert.ToUInt32(adaptive_algoritm.lower_bound_l);
+                adaptiveAlgoritm.LowerBound = Convert.ToUInt32(adaptive_algoritm.lower_bound_l);
             }
         }
 

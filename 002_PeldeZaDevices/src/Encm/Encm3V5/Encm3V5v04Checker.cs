@@ -55,7 +55,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                     }
                     else
                     {
-                        CheckResult = GetErrorMessage(device.Name, DevicePortError, (device.Port == null ? (byte)0 : device.Port.Index).ToString(),
+                        CheckResult = GetErrorMessage(device.Name, DevicePortError, (device.Port == null ? 0 : device.Port.Index).ToString(),
                            string.Format("{0} {1}", Localization.ValueShouldNotBeMoreThan, (byte)5));
                         return false;
                     }

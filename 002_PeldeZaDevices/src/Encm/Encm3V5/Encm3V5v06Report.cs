@@ -49,7 +49,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 {
                     // Both indices are used directly as list positions, so each must be within the
                     // range of its list; a null name prints as an empty caption.
-                    row = CreateRow(item.FullName ?? "", item.ListSmsGroup[(int)item.SmsGroupIndex] + "\t\t\t" + item.ListSmsCondition[(int)item.SmsConditionIndex]);
+                    row = CreateRow(item.FullName ?? "", item.ListSmsGroup[item.SmsGroupIndex] + "\t\t\t" + item.ListSmsCondition[item.SmsConditionIndex]);
                     currentRowGroup.Rows.Add(row);
                 }
             }

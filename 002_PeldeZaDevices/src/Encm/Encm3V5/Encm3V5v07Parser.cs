@@ -925,7 +925,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 return;
             }
             List<ParameterAddressTuDouble> ListParams = _viewModel.ChannelsAdressing.ParametersTu.ToList();
-            nodeM.ValueIndex = (ushort)ListParams.IndexOf((ParameterAddressTuDouble)nodeVM.ValueRef);
+            nodeM.ValueIndex = (ushort)ListParams.IndexOf(nodeVM.ValueRef);
         }
 
         public virtual void VModelToModelIec61850ModelCDC_NodeDOSpecific(TIec61850ModelCDC_NodeDO nodeM, Iec61850DataObject nodeVM)

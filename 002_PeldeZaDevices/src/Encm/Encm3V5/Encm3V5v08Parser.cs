@@ -103,7 +103,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 			heading_device.EthernetDevice.IP = new IpAddress2();
 			heading_device.EthernetDevice.IP.IPstring = device.IP.IPstring;
 
-			heading_device.port.server = (byte)device.TcpRole;
+			heading_device.port.server = device.TcpRole;
 			// Marks the stored port as overriding the default, so the port in password bytes 6 and
 			// 7 is the one used.
 			heading_device.port.overwrite_default_port = 1;

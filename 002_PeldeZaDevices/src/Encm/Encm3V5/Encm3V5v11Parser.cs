@@ -171,7 +171,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                     {
                         adrResult += 32768;
                     }
-                    parameterM.Adr_element.Add((ushort)adrResult);
+                    parameterM.Adr_element.Add(adrResult);
                 }
             }
             else if (parameterM.time_deistvie == 1)
@@ -198,7 +198,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                     {
                         adrResult += 32768;
                     }
-                    parameterM.Adr_element.Add((ushort)adrResult);
+                    parameterM.Adr_element.Add(adrResult);
                 }
                 else
                 {

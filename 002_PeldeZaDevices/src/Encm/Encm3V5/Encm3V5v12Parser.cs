@@ -456,7 +456,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5 {
 
             heading_device.TCP_Keep_alive_timer = Convert.ToUInt16(device.TcpKeepAliveInterval);
 
-            heading_device.port.server = (byte)device.TcpRole;
+            heading_device.port.server = device.TcpRole;
             // Always marked as overwriting the default port, so the stored port is used on the
             // device side.
             heading_device.port.overwrite_default_port = 1;

@@ -193,14 +193,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             // An unset reference is stored as 0. On reading, index 0 then matches any control
             // whose first RTU address is 0. The RTU address is cast to ushort, so values above
             // 65535 wrap.
-            nodeM.ValueIndex = nodeVM.ValueOnRef != null ? (ushort)nodeVM.ValueOnRef.AddressesRtu[0] : (ushort)0;
-            nodeM.Value2Index = nodeVM.ValueOffRef != null ? (ushort)nodeVM.ValueOffRef.AddressesRtu[0] : (ushort)0;
+            nodeM.ValueIndex = nodeVM.ValueOnRef != null ? nodeVM.ValueOnRef.AddressesRtu[0] : (ushort)0;
+            nodeM.Value2Index = nodeVM.ValueOffRef != null ? nodeVM.ValueOffRef.AddressesRtu[0] : (ushort)0;
         }
 
         public override void VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, ViewModel.Iec61850.DPC nodeVM)
         {
-            nodeM.ValueIndex = nodeVM.ValueOnRef != null ? (ushort)nodeVM.ValueOnRef.AddressesRtu[0] : (ushort)0;
-            nodeM.Value2Index = nodeVM.ValueOffRef != null ? (ushort)nodeVM.ValueOffRef.AddressesRtu[0] : (ushort)0;
+            nodeM.ValueIndex = nodeVM.ValueOnRef != null ? nodeVM.ValueOnRef.AddressesRtu[0] : (ushort)0;
+            nodeM.Value2Index = nodeVM.ValueOffRef != null ? nodeVM.ValueOffRef.AddressesRtu[0] : (ushort)0;
         }
 
         public override void VModelToModelIec61850ModelCDC_Node_CSWI_Pos(TIec61850ModelCDC_DPC_Settings nodeM, ViewModel.Iec61850.DPC nodeVM)
@@ -208,8 +208,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             // A missing node is stored as a null name.
             nodeM.InterlockingLnName = nodeVM.InterlockingNode?.Path;
             nodeM.SwitchingLnName = nodeVM.SwitchingNode?.Path;
-            nodeM.ValueIndex = nodeVM.ValueOnRef != null ? (ushort)nodeVM.ValueOnRef.AddressesRtu[0] : (ushort)0;
-            nodeM.Value2Index = nodeVM.ValueOffRef != null ? (ushort)nodeVM.ValueOffRef.AddressesRtu[0] : (ushort)0;
+            nodeM.ValueIndex = nodeVM.ValueOnRef != null ? nodeVM.ValueOnRef.AddressesRtu[0] : (ushort)0;
+            nodeM.Value2Index = nodeVM.ValueOffRef != null ? nodeVM.ValueOffRef.AddressesRtu[0] : (ushort)0;
         }
 
         #endregion iec61850Model

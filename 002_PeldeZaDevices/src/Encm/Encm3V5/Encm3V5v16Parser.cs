@@ -751,7 +751,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 // The count of 3 covers the index element plus two inputs. Only num_internal_TC -
                 // 1 = 2 input slots are filled, with padding if fewer inputs exist.
                 parameterM.num_internal_TC = 3;
-                parameterM.Adr_element.Add((ushort)(byte)lreserve.IndexOf(parameterVM));
+                parameterM.Adr_element.Add((byte)lreserve.IndexOf(parameterVM));
                 VModelToModelDevice_SumInternalTs_InputParameter(parameterVM, parameterM, parameterM.num_internal_TC -1);
             }
             else if (parameterM.deistvie == 5)

@@ -50,7 +50,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 // give 2. Both use +=, so the result is correct only if the property starts at 0.
                 // VModelToModelDeviceModbusNew_Request unpacks the same bits.
                 req.RegisterOrderTi += (byte) (zapros.sequence_of_register << 1);
-                req.RegisterOrderTi += (byte) (zapros.sequence_of_byte_in_reg);
+                req.RegisterOrderTi += zapros.sequence_of_byte_in_reg;
             }
             return req;
 

@@ -447,7 +447,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             nodeM.ValueIndex = (UInt16)(nodeVM.ValueOnRef != null ? nodeVM.ValueOnRef.AddressesRtu[0] : 0);
             nodeM.Value2Index = (UInt16)(nodeVM.ValueOffRef != null ? nodeVM.ValueOffRef.AddressesRtu[0] : 0);
             nodeM.TimeConfirmed = nodeVM.TimeConfirmed & 0x7FFFFFFFu;
-            nodeM.TimeConfirmed |= (UInt32)(nodeVM.Check_PositionReached ? 0x80000000 : 0);
+            nodeM.TimeConfirmed |= nodeVM.Check_PositionReached ? 0x80000000 : 0;
         }
 
         public override void VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, DPC nodeVM)
@@ -455,7 +455,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             nodeM.ValueIndex = (UInt16)(nodeVM.ValueOnRef != null ? nodeVM.ValueOnRef.AddressesRtu[0] : 0);
             nodeM.Value2Index = (UInt16)(nodeVM.ValueOffRef != null ? nodeVM.ValueOffRef.AddressesRtu[0] : 0);
             nodeM.TimeConfirmed = nodeVM.TimeConfirmed & 0x7FFFFFFFu;
-            nodeM.TimeConfirmed |= (UInt32)(nodeVM.Check_PositionReached ? 0x80000000 : 0);
+            nodeM.TimeConfirmed |= nodeVM.Check_PositionReached ? 0x80000000 : 0;
         }
 
         /// <summary>
@@ -469,7 +469,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             nodeM.ValueIndex = (UInt16)(nodeVM.ValueOnRef != null ? nodeVM.ValueOnRef.AddressesRtu[0] : 0);
             nodeM.Value2Index = (UInt16)(nodeVM.ValueOffRef != null ? nodeVM.ValueOffRef.AddressesRtu[0] : 0);
             nodeM.TimeConfirmed = nodeVM.TimeConfirmed & 0x7FFFFFFFu;
-            nodeM.TimeConfirmed |= (UInt32)(nodeVM.Check_PositionReached ? 0x80000000 : 0);
+            nodeM.TimeConfirmed |= nodeVM.Check_PositionReached ? 0x80000000 : 0;
         }
 
         #endregion

@@ -230,7 +230,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 
         public override void VModelToModelDeviceSirius(Model.Theading_device heading_device, ViewModel.SiriusDevice device)
         {
-            heading_device.port.ignorVLAN= (byte)device.RegisterOrder;
+            heading_device.port.ignorVLAN= device.RegisterOrder;
             heading_device.TI_start_adr= device.SynchAddress;
         }
 

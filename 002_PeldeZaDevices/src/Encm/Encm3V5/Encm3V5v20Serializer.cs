@@ -46,9 +46,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         /// </summary>
         public override void UnPackGprsSettingsAuthorization(TROM_gprs_settings gprs)
         {
-            gprs.user_name_string = GetStringFromArray(_reader.ReadBytes((int)Encm3V5Constants.maxlength_user_name_string(Version)).TakeWhile(x => x != 0).ToArray());
+            gprs.user_name_string = GetStringFromArray(_reader.ReadBytes(Encm3V5Constants.maxlength_user_name_string(Version)).TakeWhile(x => x != 0).ToArray());
             _reader.ReadBytes(95);
-            gprs.password_string = GetStringFromArray(_reader.ReadBytes((int)Encm3V5Constants.maxlength_password_string(Version)).TakeWhile(x => x != 0).ToArray());
+            gprs.password_string = GetStringFromArray(_reader.ReadBytes(Encm3V5Constants.maxlength_password_string(Version)).TakeWhile(x => x != 0).ToArray());
             _reader.ReadBytes(30);
         }
 
@@ -57,7 +57,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         /// </summary>
         public virtual void UnPackGprsSettingsAPN(TROM_gprs_settings gprs)
         {
-            gprs.APN = GetStringFromArray(_reader.ReadBytes((int)Encm3V5Constants.maxlength_APN_string(Version)).TakeWhile(x => x != 0).ToArray());
+            gprs.APN = GetStringFromArray(_reader.ReadBytes(Encm3V5Constants.maxlength_APN_string(Version)).TakeWhile(x => x != 0).ToArray());
         }
 
         /// <summary>

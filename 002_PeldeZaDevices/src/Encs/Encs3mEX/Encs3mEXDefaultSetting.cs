@@ -45,7 +45,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 // A type 04 record opens every 64K block with the upper half of the address.
                 if (offset % 0x10000 == 0)
                 {
-                    var segment = new HexLine((ushort)0, RecordType.ExtendedLinearAddress);
+                    var segment = new HexLine(0, RecordType.ExtendedLinearAddress);
                     segment.Data = new byte[] { (byte)(offset >> 24), (byte)(offset >> 16) };
                     lines.Add(segment.ToString());
                 }

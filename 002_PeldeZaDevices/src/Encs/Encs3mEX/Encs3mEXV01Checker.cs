@@ -898,7 +898,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 p => p.IsTsOprosa).ToList();
             // TS state parameters have their own limits: at most 1024 of them, with main-table
             // addresses below 1024.
-            if (!CheckViewModelDevicesParametersAny(ListParameters, (Int32)1024, DevicesTsOprosaCountError))
+            if (!CheckViewModelDevicesParametersAny(ListParameters, 1024, DevicesTsOprosaCountError))
                 return false;
             return true;
         }

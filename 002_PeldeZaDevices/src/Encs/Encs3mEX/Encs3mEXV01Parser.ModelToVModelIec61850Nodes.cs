@@ -152,7 +152,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             nodeVM.SwitchingNodeName = nodeM.SwitchingLnName;
             var listVcom = _viewModel.ChannelsAdressing.ParametersTu.ToList();
             // An out-of-range command index leaves the device and value references as they were.
-            var selectVcom = nodeM.ValueIndex < listVcom.Count ? listVcom[(int)nodeM.ValueIndex] : null;
+            var selectVcom = nodeM.ValueIndex < listVcom.Count ? listVcom[nodeM.ValueIndex] : null;
             if (selectVcom != null)
             {
                 nodeVM.DeviceRef = selectVcom.ParentDevice;
@@ -225,7 +225,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             }
             if (nodeM.Type == TIec61850ModelCDC_NodeTypeEnum.DO)
             {
-                ModelToVModelIec61850ModelCDC_NodeDO((TIec61850ModelCDC_NodeDO)nodeM, (ModelNode)nodeVM);
+                ModelToVModelIec61850ModelCDC_NodeDO((TIec61850ModelCDC_NodeDO)nodeM, nodeVM);
             }
         }
         public virtual void ModelToVModelIec61850ModelLogicalNodeParameters(uint Parameters, System.Collections.Generic.List<TIec61850ModelCDC_Node> NodesM, System.Collections.Generic.List<Iec61850DataObject> NodesVM)

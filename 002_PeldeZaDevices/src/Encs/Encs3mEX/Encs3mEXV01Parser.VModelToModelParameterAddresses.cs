@@ -91,7 +91,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 					_model.NTPs_adj[index].NTPEnableDisable.Receive_multicast_NTP_time = Convert.ToByte(_viewModel.NtpSettings[index].ReceiveMulticastNtpTime);
 					// A null EthPort gives a null Index, and Convert.ToByte(null) returns 0. The
 					// boxing cast is what lets the nullable value reach the object overload.
-					_model.NTPs_adj[index].NTPEnableDisable.Ethernet1Enabled = Convert.ToByte((object)_viewModel.NtpSettings[index].EthPort?.Index);
+					_model.NTPs_adj[index].NTPEnableDisable.Ethernet1Enabled = Convert.ToByte(_viewModel.NtpSettings[index].EthPort?.Index);
 					// The port override flag is always set, so Overwrite_NTP_port below is always
 					// taken from the settings.
 					_model.NTPs_adj[index].NTPEnableDisable.Overwrite_default_NTP_port = 1;
@@ -230,7 +230,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 			}
 
 			var convert_adress_TU = convert_adress[parameter.AddressesRtu[0]];
-			convert_adress_TU.lokal_adr = (ushort)device.DeviceIndex;
+			convert_adress_TU.lokal_adr = device.DeviceIndex;
 			convert_adress_TU.adress_TU = parameter.Address;
 		}
 		
@@ -250,7 +250,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 				}
 
 				var convert_adress_TU = convert_adress[parameter.AddressesRtu[1]];
-				convert_adress_TU.lokal_adr = (ushort)device.DeviceIndex;
+				convert_adress_TU.lokal_adr = device.DeviceIndex;
 				convert_adress_TU.adress_TU = parameter.Address;
 			}
 		}
@@ -311,7 +311,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 			}
 
 			var convert_adress_SP = convert_adress[parameter.AddressesRtu[0]];
-			convert_adress_SP.lokal_adr = (ushort)device.DeviceIndex;
+			convert_adress_SP.lokal_adr = device.DeviceIndex;
 			convert_adress_SP.adress_TU = parameter.Address;
 		}
 		
@@ -327,7 +327,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 				}
 
 				var convert_adress_SP = convert_adress[parameter.AddressesRtu[1]];
-				convert_adress_SP.lokal_adr = (ushort)device.DeviceIndex;
+				convert_adress_SP.lokal_adr = device.DeviceIndex;
 				convert_adress_SP.adress_TU = parameter.Address;
 			}
 		}

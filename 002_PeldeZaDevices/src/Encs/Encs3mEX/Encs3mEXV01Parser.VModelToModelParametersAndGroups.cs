@@ -717,7 +717,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // Zero is written when either the device or the TU is unset, or the TU is no longer
             // among its parent's parameters. Otherwise only the first RTU address is used, and it
             // is written as a ushort.
-            TU_avr.TU_out_adr = (ushort)((tuAvr.DeviceRef == null || tuAvr.Tu == null) ? 0 : ((tuAvr.Tu.ParentDevice.Parameters.IndexOf(tuAvr.Tu) < 0) ? 0 : (ushort)tuAvr.Tu.AddressesRtu[0]));
+            TU_avr.TU_out_adr = (ushort)((tuAvr.DeviceRef == null || tuAvr.Tu == null) ? 0 : ((tuAvr.Tu.ParentDevice.Parameters.IndexOf(tuAvr.Tu) < 0) ? 0 : tuAvr.Tu.AddressesRtu[0]));
             TU_avr.command = (byte)((tuAvr.TypeList.IndexOf(tuAvr.Type) < 0) ? 0 : tuAvr.TypeList.IndexOf(tuAvr.Type));
 
             // A state that is not found in StateList gives -1, which is handled by both branches

@@ -266,7 +266,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             heading_device.EthernetDevice.IP.IPstring = device.IP.IPstring;
 
             //TCP/UDP Клиент или сервер
-            heading_device.port.server = (byte)device.TcpRole;
+            heading_device.port.server = device.TcpRole;
             heading_device.port.overwrite_default_port = 1;
 
             //Быстрое соединение

@@ -82,7 +82,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             heading_device.TCP_Keep_alive_timer = Convert.ToUInt16(device.TcpKeepAliveInterval);
 
             //TCP/UDP Клиент или сервер
-            heading_device.port.server = (byte)device.TcpRole;
+            heading_device.port.server = device.TcpRole;
             // Always set to 1, so the port written to the password bytes overrides the default
             // one.
             heading_device.port.overwrite_default_port = 1;

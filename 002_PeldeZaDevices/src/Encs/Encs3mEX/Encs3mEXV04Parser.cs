@@ -1048,7 +1048,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
                     // A target that is not set is written as UInt16.MaxValue, which the reader
                     // treats as "not set".
-                    parameterM.out_adr = (ushort)(parameterVM.Ti == null ? UInt16.MaxValue : parameterVM.Ti.AddressesRtu[0]);
+                    parameterM.out_adr = parameterVM.Ti == null ? UInt16.MaxValue : parameterVM.Ti.AddressesRtu[0];
                     parameterM.module = Convert.ToByte(parameterVM.Module);
                     parameterM.float_group = (byte)parameterVM.ValueTypeIndex;
                     parameterM.sign = (byte)parameterVM.SignIndex;
@@ -1106,19 +1106,19 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                     TstarterTU parameterM = new TstarterTU();
                     var parameterVM = parametersVM[index];
 
-                    parameterM.out_adr_TCdevice = (ushort)(parameterVM.TsDevice == null ? UInt16.MaxValue : parameterVM.TsDevice.AddressesRtu[0]);
+                    parameterM.out_adr_TCdevice = parameterVM.TsDevice == null ? UInt16.MaxValue : parameterVM.TsDevice.AddressesRtu[0];
                     parameterM.invert_TCdevice = Convert.ToByte(parameterVM.InvertTsDevice);
-                    parameterM.out_adr_TCmust_be = (ushort)(parameterVM.TsMustBe == null ? UInt16.MaxValue : parameterVM.TsMustBe.AddressesRtu[0]);
+                    parameterM.out_adr_TCmust_be = parameterVM.TsMustBe == null ? UInt16.MaxValue : parameterVM.TsMustBe.AddressesRtu[0];
                     parameterM.invert_TCmust_be = Convert.ToByte(parameterVM.InvertTsMustBe);
                     // The address is taken from the RTU table, main or reserve, that this entry
                     // selects. The reader uses the same index.
-                    parameterM.adr_TU_on = (ushort)(parameterVM.TuOn == null ? UInt16.MaxValue : parameterVM.TuOn.AddressesRtu[parameterVM.TuOnAddressRtuTableIndex]);
+                    parameterM.adr_TU_on = parameterVM.TuOn == null ? UInt16.MaxValue : parameterVM.TuOn.AddressesRtu[parameterVM.TuOnAddressRtuTableIndex];
                     parameterM.ignore_TUon = Convert.ToByte(!parameterVM.UseTuOn);
                     parameterM.use_reserv_table_TUon = parameterVM.TuOnAddressRtuTableIndex;
                     parameterM.use_table_TUon_TABLEoff = parameterVM.TuOnTableIndex;
                     parameterM.invert_TUon = Convert.ToByte(parameterVM.InvertTuOn);
                     parameterM.use_ustavka_when_TUon = Convert.ToByte(parameterVM.TuOnOutTypeIndex);
-                    parameterM.adr_TU_off = (ushort)(parameterVM.TuOff == null ? UInt16.MaxValue : parameterVM.TuOff.AddressesRtu[parameterVM.TuOffAddressRtuTableIndex]);
+                    parameterM.adr_TU_off = parameterVM.TuOff == null ? UInt16.MaxValue : parameterVM.TuOff.AddressesRtu[parameterVM.TuOffAddressRtuTableIndex];
                     parameterM.ignore_TUoff = Convert.ToByte(!parameterVM.UseTuOff);
                     parameterM.use_reserv_table_TUoff = parameterVM.TuOffAddressRtuTableIndex;
                     // Inverted on write, as on read: table index 0 is stored as 1.

@@ -59,7 +59,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
             // BridgePriority is used as an index into BridgePriorityList; a value outside the
             // list prints an empty value.
-            rowGroup.Rows.Add(CreateRow(_viewModel.RstpSettings.BridgePriorityDescription,((int)_viewModel.RstpSettings.BridgePriority >= 0 && _viewModel.RstpSettings.BridgePriorityList.Count > (int)_viewModel.RstpSettings.BridgePriority) ? _viewModel.RstpSettings.BridgePriorityList[(int)_viewModel.RstpSettings.BridgePriority].ToString() : string.Empty,10));
+            rowGroup.Rows.Add(CreateRow(_viewModel.RstpSettings.BridgePriorityDescription,(_viewModel.RstpSettings.BridgePriority >= 0 && _viewModel.RstpSettings.BridgePriorityList.Count > _viewModel.RstpSettings.BridgePriority) ? _viewModel.RstpSettings.BridgePriorityList[_viewModel.RstpSettings.BridgePriority].ToString() : string.Empty,10));
             rowGroup.Rows.Add(CreateRow(_viewModel.RstpSettings.HelloTimeDescription,_viewModel.RstpSettings.HelloTimeString,10));
             rowGroup.Rows.Add(CreateRow(_viewModel.RstpSettings.ForwardingDelayDescription, _viewModel.RstpSettings.ForwardingDelayString,10));
             rowGroup.Rows.Add(CreateRow(_viewModel.RstpSettings.MaxAgeDescription,_viewModel.RstpSettings.MaxAgeString,10));
@@ -120,7 +120,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             {
                 // Out-of-range Priority, PointToPoint and Edge values print an empty cell instead
                 // of throwing. Path Cost and Auto are printed as boolean symbols.
-                cell = rstpPortVM.PriorityList.Count>rstpPortVM.Priority?CreateCell(rstpPortVM.PriorityList[(int)rstpPortVM.Priority].ToString()):CreateCell(string.Empty);
+                cell = rstpPortVM.PriorityList.Count>rstpPortVM.Priority?CreateCell(rstpPortVM.PriorityList[rstpPortVM.Priority].ToString()):CreateCell(string.Empty);
                 cell.FontWeight = FontWeights.Bold;
                 row.Cells.Add(cell);
             }
@@ -130,7 +130,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             row.Cells.Add(cell);
             foreach (var rstpPortVM in _viewModel.RstpSettings.RstpPorts)
             {
-                cell =(rstpPortVM.PointToPointList.Count>rstpPortVM.PointToPoint) ? CreateCell(rstpPortVM.PointToPointList[(int)rstpPortVM.PointToPoint].ToString()):CreateCell(string.Empty);
+                cell =(rstpPortVM.PointToPointList.Count>rstpPortVM.PointToPoint) ? CreateCell(rstpPortVM.PointToPointList[rstpPortVM.PointToPoint].ToString()):CreateCell(string.Empty);
                 cell.FontWeight = FontWeights.Bold;
                 row.Cells.Add(cell);
             }
@@ -140,7 +140,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             row.Cells.Add(cell);
             foreach (var rstpPortVM in _viewModel.RstpSettings.RstpPorts)
             {
-                cell =(rstpPortVM.EdgeList.Count>rstpPortVM.Edge) ?CreateCell(rstpPortVM.EdgeList[(int)rstpPortVM.Edge].ToString()):CreateCell(string.Empty);
+                cell =(rstpPortVM.EdgeList.Count>rstpPortVM.Edge) ?CreateCell(rstpPortVM.EdgeList[rstpPortVM.Edge].ToString()):CreateCell(string.Empty);
                 cell.FontWeight = FontWeights.Bold;
                 row.Cells.Add(cell);
             }

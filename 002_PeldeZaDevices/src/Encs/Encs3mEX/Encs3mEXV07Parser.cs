@@ -141,7 +141,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                                                 .Ld;         
             controlM.Name                    = controlVM                  
                                                 .Object;           
-            controlM.valueType               = (byte)controlVM     
+            controlM.valueType               = controlVM
                                                 .ControlValueType.EnumIndex;
             controlM.valuePadding            = controlVM         
                                                 .ControlValuePadding;
@@ -348,8 +348,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         public override void VModelToModelIec61850ModelCDC_Node_GGIO_SPCSO(TIec61850ModelCDC_SPC_Settings nodeM, SPC nodeVM)
         {
             // An unset reference is stored as index 0.
-            nodeM.ValueIndex = (ushort)(nodeVM.ValueOnRef != null ? nodeVM.ValueOnRef.AddressesRtu[0] : (ushort)0);
-            nodeM.Value2Index = (ushort)(nodeVM.ValueOffRef != null ? nodeVM.ValueOffRef.AddressesRtu[0] : (ushort)0);
+            nodeM.ValueIndex = nodeVM.ValueOnRef != null ? nodeVM.ValueOnRef.AddressesRtu[0] : (ushort)0;
+            nodeM.Value2Index = nodeVM.ValueOffRef != null ? nodeVM.ValueOffRef.AddressesRtu[0] : (ushort)0;
             nodeM.TimeConfirmed = nodeVM.TimeConfirmed;
         }
 
@@ -364,8 +364,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
         public override void VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, DoublePointControl nodeVM)
         {
-            nodeM.ValueIndex = (ushort)(nodeVM.ValueOnRef != null ? nodeVM.ValueOnRef.AddressesRtu[0] : (ushort)0);
-            nodeM.Value2Index = (ushort)(nodeVM.ValueOffRef != null ? nodeVM.ValueOffRef.AddressesRtu[0] : (ushort)0);
+            nodeM.ValueIndex = nodeVM.ValueOnRef != null ? nodeVM.ValueOnRef.AddressesRtu[0] : (ushort)0;
+            nodeM.Value2Index = nodeVM.ValueOffRef != null ? nodeVM.ValueOffRef.AddressesRtu[0] : (ushort)0;
             nodeM.TimeConfirmed = nodeVM.TimeConfirmed;
         }
 
@@ -385,8 +385,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // Stores node paths. A missing interlocking or switching node is stored as null.
             nodeM.InterlockingLnName = nodeVM.InterlockingNode?.Path;
             nodeM.SwitchingLnName = nodeVM.SwitchingNode?.Path;
-            nodeM.ValueIndex = (ushort)(nodeVM.ValueOnRef != null ? nodeVM.ValueOnRef.AddressesRtu[0] : (ushort)0);
-            nodeM.Value2Index = (ushort)(nodeVM.ValueOffRef != null ? nodeVM.ValueOffRef.AddressesRtu[0] : (ushort)0);
+            nodeM.ValueIndex = nodeVM.ValueOnRef != null ? nodeVM.ValueOnRef.AddressesRtu[0] : (ushort)0;
+            nodeM.Value2Index = nodeVM.ValueOffRef != null ? nodeVM.ValueOffRef.AddressesRtu[0] : (ushort)0;
             nodeM.TimeConfirmed = nodeVM.TimeConfirmed;
         }
 

@@ -214,7 +214,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 {
                     // The newer IEC 101 layout is read only when the first two password bytes hold
                     // this marker. Otherwise only the common IEC 101 fields are loaded.
-                    if (heading_device.password[0] == (byte)116 && heading_device.password[1] == (byte)178)
+                    if (heading_device.password[0] == 116 && heading_device.password[1] == 178)
                     {
                         ModelToVModelDevice_Iec101New((Iec101Device)device, heading_device);
                     }

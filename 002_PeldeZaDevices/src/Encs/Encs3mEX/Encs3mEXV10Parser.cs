@@ -203,8 +203,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         public override void VModelToModelIec61850ModelCDC_Node_GGIO_SPCSO(TIec61850ModelCDC_SPC_Settings nodeM, SPC nodeVM)
         {
             // An empty on or off reference is stored as address 0.
-            nodeM.ValueIndex = (UInt16)(nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0);
-            nodeM.Value2Index = (UInt16)(nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0);
+            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0;
+            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0;
             nodeM.TimeConfirmed = nodeVM.TimeConfirmed & ~(1u << 31); // SPC.ctlNumT = TIM
             // Bit 31 of TimeConfirmed carries the position-reached flag and the lower 31 bits
             // carry the confirmation time, so the time is masked before the flag is ORed in; a
@@ -214,8 +214,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
         public override void VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, DoublePointControl nodeVM)
         {
-            nodeM.ValueIndex = (UInt16)(nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0);
-            nodeM.Value2Index = (UInt16)(nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0);
+            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0;
+            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0;
             nodeM.TimeConfirmed = nodeVM.TimeConfirmed & ~(1u << 31); // SPC.ctlNumT = TIM
             nodeM.TimeConfirmed |= (UInt32)(nodeVM.Check_PositionReached ? (1 << 31) : 0); // SPC.ctlNumT
         }
@@ -225,8 +225,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // An empty interlocking or switching node is stored as a null name.
             nodeM.InterlockingLnName = nodeVM.InterlockingNode?.Path;
             nodeM.SwitchingLnName = nodeVM.SwitchingNode?.Path;
-            nodeM.ValueIndex = (UInt16)(nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0);
-            nodeM.Value2Index = (UInt16)(nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0);
+            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0;
+            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0;
             nodeM.TimeConfirmed = nodeVM.TimeConfirmed & ~(1u << 31); // SPC.ctlNumT = TIM
             nodeM.TimeConfirmed |= (UInt32)(nodeVM.Check_PositionReached ? (1 << 31) : 0); // SPC.ctlNumT
         }

@@ -38,9 +38,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 // the table leaves the flags unchanged. For example, with 2048 rows, address 2047
                 // is read and address 2048 is skipped.
                 if (param.ListTu[0].AddressesRtu[0] < _model.TU_ON_chanels_mask.Count)
-                    ModelToVModelDeviceParameterTuChannelsEnable(param.ListTu[0], _model.TU_ON_chanels_mask[(int)param.ListTu[0].AddressesRtu[0]]);
+                    ModelToVModelDeviceParameterTuChannelsEnable(param.ListTu[0], _model.TU_ON_chanels_mask[param.ListTu[0].AddressesRtu[0]]);
                 if (param.ListTu[1].AddressesRtu[0] < _model.TU_OFF_chanels_mask.Count)
-                    ModelToVModelDeviceParameterTuChannelsEnable(param.ListTu[1], _model.TU_OFF_chanels_mask[(int)param.ListTu[1].AddressesRtu[0]]);
+                    ModelToVModelDeviceParameterTuChannelsEnable(param.ListTu[1], _model.TU_OFF_chanels_mask[param.ListTu[1].AddressesRtu[0]]);
             }
             // Sorting comes after both tables and the masks are applied, so it sees the fully
             // populated parameters.
@@ -146,9 +146,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                     // initialised. The index must stay below the current length of
                     // TU_ON_chanels_mask and TU_OFF_chanels_mask.
                     if (_par.ListTu[0].AddressesRtu[0] < 2048)
-                        VModelToModelDeviceParameterTuChannelsEnable(_par.ListTu[0], _model.TU_ON_chanels_mask[(int)_par.ListTu[0].AddressesRtu[0]]);
+                        VModelToModelDeviceParameterTuChannelsEnable(_par.ListTu[0], _model.TU_ON_chanels_mask[_par.ListTu[0].AddressesRtu[0]]);
                     if (_par.ListTu[1].AddressesRtu[0] < 2048)
-                        VModelToModelDeviceParameterTuChannelsEnable(_par.ListTu[1], _model.TU_OFF_chanels_mask[(int)_par.ListTu[1].AddressesRtu[0]]);
+                        VModelToModelDeviceParameterTuChannelsEnable(_par.ListTu[1], _model.TU_OFF_chanels_mask[_par.ListTu[1].AddressesRtu[0]]);
                 }
                 else
                 {

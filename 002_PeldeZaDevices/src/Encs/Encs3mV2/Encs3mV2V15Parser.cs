@@ -130,7 +130,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             var TU_device = convert_adress.Where(p => p.lokal_adr == device.DeviceIndex).ToList();
             // Поиск ТУ из конфигурации по адресу ТУ и идентификатору блока и порядковому номеру ТУ в списке
             var tu = ModelToVModelDeviceParameterTuSpecificFindTU(device, Parameters, j, tu_seq, TU_device,
-                (byte) table_index);
+                table_index);
             // The index is taken in the whole table, not in the per-device subset, so it points
             // straight at the record that saving will overwrite. When tu is null and the table
             // holds no null item, IndexOf returns -1, and the cast turns it into 65535, the same
@@ -295,7 +295,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             ObservableCollection<Tconvert_adress_TU_V2> reserve_convert_adress)
         {
             VModelToModelDeviceParametersTuParameterAny(device, parameter, convert_adress, 0 );
-            VModelToModelDeviceParametersTuParameterAny(device, parameter, reserve_convert_adress as ObservableCollection<Tconvert_adress_TU_V2>, 1);
+            VModelToModelDeviceParametersTuParameterAny(device, parameter, reserve_convert_adress, 1);
         }
    
         /// <summary>

@@ -31,7 +31,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
            ModelToVModelDeviceSynch(device, heading_device);
            ModelToVModelDeviceFarDeviceMaskOr(device, heading_device);
            ModelToVModelDeviceDisableTsOprosa(device, heading_device);
-           ((Encs3mV2V2Parser) this).ModelToVModelDeviceIec101(device, heading_device);
+           this.ModelToVModelDeviceIec101(device, heading_device);
            ModelToVModelDeviceReserve(device, heading_device);
            ModelToVModelDeviceNumParameters(device, heading_device);
            ModelToVModelDeviceStartAdrParameters(device, heading_device);
@@ -67,7 +67,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             heading_device.EthernetDevice.IP = new IpAddress2();
             heading_device.EthernetDevice.IP.IPstring = device.IP.IPstring;
             heading_device.port.server =
-                (byte) device.TcpRole;
+                device.TcpRole;
             // Every device saved here is marked as overriding the default port.
             heading_device.port.overwrite_default_port = 1;
             heading_device.port.enableFastIP = Convert.ToByte(device.TcpFast);

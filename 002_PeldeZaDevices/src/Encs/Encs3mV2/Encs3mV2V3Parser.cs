@@ -136,7 +136,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                 };
                 // The stored interface byte is used directly as a position in InterfaceList. A
                 // value outside the list throws.
-                routingItem.Interface = routingItem.InterfaceList[(int)_model.Routing_Table[index].interface_];
+                routingItem.Interface = routingItem.InterfaceList[_model.Routing_Table[index].interface_];
                 _viewModel.RoutingSettings.ListRoutingItems.Add(routingItem);
             }
         }
@@ -324,7 +324,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                 Name = str,
                 Description = desc,
                 DeviceRef = (TC_avr.lokal_adr_device >= _viewModel.Devices.ListDevices.Count) ? null :
-                            _viewModel.Devices.ListDevices[(int)TC_avr.lokal_adr_device],
+                            _viewModel.Devices.ListDevices[TC_avr.lokal_adr_device],
             };
             if (Ts_avr.DeviceRef == null)
             {
@@ -336,7 +336,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                 // lokal_TC_of_device counts only the device's TS parameters. For example, 2 means
                 // the third TS parameter, not the third parameter overall. An index past the end
                 // gives null.
-                Ts_avr.Ts = (TC_avr.lokal_TC_of_device >= pars.Count) ? null : pars[(int)TC_avr.lokal_TC_of_device];
+                Ts_avr.Ts = (TC_avr.lokal_TC_of_device >= pars.Count) ? null : pars[TC_avr.lokal_TC_of_device];
             }
 
             Ts_avr.LogicXor = Convert.ToBoolean(TC_avr.xor); //XOR

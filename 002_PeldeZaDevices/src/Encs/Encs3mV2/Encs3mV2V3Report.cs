@@ -268,7 +268,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                     // The ModbusLongSend value, cast to int, indexes ModbusLongSendList. The list
                     // must have an entry for every value the property can take, or building this
                     // row throws.
-                    tableCell = this.CreateCell(channel.ModbusLongSendList[(int)channel.ModbusLongSend], 8);
+                    tableCell = this.CreateCell(channel.ModbusLongSendList[channel.ModbusLongSend], 8);
                 }
                 tableRow.Cells.Add(tableCell);
             }

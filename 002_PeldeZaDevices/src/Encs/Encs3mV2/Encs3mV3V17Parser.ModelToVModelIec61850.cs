@@ -44,7 +44,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             // type and instance.
             dataSetVM.Ld = dataSetVM.ListLd[dataSetM.Ld];
             dataSetVM.Ln = dataSetVM.ListLn
-                .Select(l => (LogicalNode)l)
+                .Select(l => l)
                 .Where(l => ((byte)l.LnType == dataSetM.Ln) && (l.InstanceID == dataSetM.Ln_i))
                 .FirstOrDefault<LogicalNode>();
             dataSetVM.Name = dataSetM.Name;
@@ -105,7 +105,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             // node leaves Ln null.
             reportVM.Ld = reportVM.ListLd[reportM.Ld];
             reportVM.Ln = reportVM.ListLn
-                .Select(l => (LogicalNode)l)
+                .Select(l => l)
                 .Where(l => ((byte)l.LnType == reportM.Ln) && (l.InstanceID == reportM.Ln_i))
                 .FirstOrDefault<LogicalNode>();
             reportVM.IsBuffered = reportM.IsBuffered;

@@ -214,7 +214,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             // index at or past Count returns null.
             if (parameterM.Ld < _viewModel.Iec61850Model.Model.ListLogicalDevices.Count)
             {
-                var ldVM = _viewModel.Iec61850Model.Model.ListLogicalDevices[(int)parameterM.Ld];
+                var ldVM = _viewModel.Iec61850Model.Model.ListLogicalDevices[parameterM.Ld];
                 if (ldVM != null)
                 {
                     // Path layout is LN$FC$name[$name...]. For example "MMXU1$MX$TotW$mag" splits

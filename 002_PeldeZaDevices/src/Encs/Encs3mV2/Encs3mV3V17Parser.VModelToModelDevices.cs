@@ -40,7 +40,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             heading_device.EthernetDevice.IP = new IpAddress2();
             heading_device.EthernetDevice.IP.IPstring = device.IP.IPstring;
 
-            heading_device.port.server = (byte)device.TcpRole;
+            heading_device.port.server = device.TcpRole;
             heading_device.port.overwrite_default_port = 1;
             heading_device.port.enableFastIP = Convert.ToByte(device.TcpFast);
             if (device.IsEthernetPort)
@@ -119,7 +119,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                 VModelToModelDeviceSirius(heading_device, (SiriusDevice)device);
             }
             else
-            if ((int)device.Type == (int)TypePollingDeviceEnum.Iec101)
+            if (device.Type == (int)TypePollingDeviceEnum.Iec101)
             {
                 VModelToModelDevice_Iec101(heading_device, (Iec101Device)device);
             }
@@ -153,7 +153,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                 VModelToModelDeviceIec61850(heading_device, (Iec61850Device)device);
             }
 
-            if ((int)device.Type != (int)TypePollingDeviceEnum.Iec101)
+            if (device.Type != (int)TypePollingDeviceEnum.Iec101)
             {
                 VModelToModelDeviceParameters(heading_device, device);//Это для прочего оборудования
             }

@@ -85,7 +85,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                 trgParameters.Rows.Add(CreateRow("Name", par.Name));
                 // OrCat is cast to int and used as an index into ListOrCats, so every enum value
                 // needs a matching list entry.
-                trgParameters.Rows.Add(CreateRow(par.OrCatDescription, par.ListOrCats[(int)par.OrCat]));
+                trgParameters.Rows.Add(CreateRow(par.OrCatDescription, par.ListOrCats[par.OrCat]));
                 // An empty OrIdent prints as an empty cell rather than as its ToString form.
                 trgParameters.Rows.Add(CreateRow(par.OrIdentDescription, par.OrIdent.Count() > 0 ? par.OrIdent.ToString() : ""));
                 trgParameters.Rows.Add(CreateRow(par.CtlNumDescription, par.CtlNum.ToString()));

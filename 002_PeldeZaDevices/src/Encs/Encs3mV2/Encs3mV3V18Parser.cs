@@ -86,11 +86,11 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 				}
 				Model.TSequence_internal_TC parameterM = heading_device.SumDevice.summ_TC.index_Sequence_internal_TC[index];
 				ViewModel.SumInternalDeviceParameterAddressTs parameterVM = (ViewModel.SumInternalDeviceParameterAddressTs)device.ParametersDI[index];
-				parameterVM.Type                    = (byte)parameterM.time_deistvie;
+				parameterVM.Type                    = parameterM.time_deistvie;
 				// Logical type and delay type share the single stored deistvie field; which one
 				// applies depends on time_deistvie.
-				parameterVM.LogicalType             = (byte)parameterM.deistvie;
-				parameterVM.DelayType               = (byte)parameterM.deistvie;
+				parameterVM.LogicalType             = parameterM.deistvie;
+				parameterVM.DelayType               = parameterM.deistvie;
 				parameterVM.InversionParameters     = Convert.ToBoolean(parameterM.invert_input_TC);
 				parameterVM.InversionResult         = Convert.ToBoolean(parameterM.invert_output_TC);
 				parameterVM.SourceParameters        = parameterM.get_TC_from_TC_oprosa;
@@ -440,7 +440,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 					// Writes this parameter's position among every type-4 sum parameter across
 					// devices. The byte cast keeps only 0..255, so a missing entry (-1) is stored
 					// as 255.
-					parameterM.Adr_element.Add((ushort)(byte)parametersids.IndexOf(parameterVM));
+					parameterM.Adr_element.Add((byte)parametersids.IndexOf(parameterVM));
 					for(int index_son                   = 0; index_son < 2; index_son++)
 					{
 						if (index_son                   < parameterVM.ListInputParameters.Count)

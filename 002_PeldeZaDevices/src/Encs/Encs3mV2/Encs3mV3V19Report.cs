@@ -156,7 +156,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                 ModbusDevice _device = (ModbusDevice)device;
                 // The enum value is used as a list index, so SendCommandTsList must hold an entry
                 // for every value SendCommandTs can take.
-                TableRow row = CreateRow(_device.SendCommandTsDescription, _device.SendCommandTsList[(int)_device.SendCommandTs]);
+                TableRow row = CreateRow(_device.SendCommandTsDescription, _device.SendCommandTsList[_device.SendCommandTs]);
                 currentRowGroup.Rows.Add(row);
             }
         }

@@ -74,7 +74,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
             //TCP Port и Timer
             heading_device.TCP_Keep_alive_timer = Convert.ToUInt16(device.TcpKeepAliveInterval);
-            heading_device.port.server = (byte)device.TcpRole;
+            heading_device.port.server = device.TcpRole;
 
             //Бит Флагов
             heading_device.port.overwrite_default_port = 1;

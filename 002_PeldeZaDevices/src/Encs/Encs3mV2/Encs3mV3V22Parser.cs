@@ -423,7 +423,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                     }
                     parameterM.num_internal_TC = 3;
                     // Casting through byte keeps only the low 8 bits of the position.
-                    parameterM.Adr_element.Add((ushort)(byte)listParameters.IndexOf(parameterVM));
+                    parameterM.Adr_element.Add((byte)listParameters.IndexOf(parameterVM));
                     for (int i = 0; i < 2; i++)
                     {
                         if (i < parameterVM.ListInputParameters.Count)

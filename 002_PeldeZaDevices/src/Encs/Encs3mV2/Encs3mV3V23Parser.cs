@@ -20,12 +20,12 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         {
             // Data bits are copied straight from the Seven_bit option field, with no mapping, so
             // the view model holds the raw option value.
-            AsyncPort.DataBits = (int)uart_rom.option.Seven_bit;
+            AsyncPort.DataBits = uart_rom.option.Seven_bit;
         }
 
         public override void ModelToVModelUartRs485Delay(AsyncPort AsyncPort, TXR16L788_config uart_rom)
         {
-            AsyncPort.Rs485Delay = (byte)uart_rom.option.RS485_delay;
+            AsyncPort.Rs485Delay = uart_rom.option.RS485_delay;
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
         public override void VModelToModelUartRs485Delay(TXR16L788_config uart_rom, AsyncPort AsyncPort)
         {
-            uart_rom.option.RS485_delay = (byte)AsyncPort.Rs485Delay;
+            uart_rom.option.RS485_delay = AsyncPort.Rs485Delay;
         }
 
         public override void VModelToModelUart(TXR16L788_config uart_rom, AsyncPort AsyncPort)

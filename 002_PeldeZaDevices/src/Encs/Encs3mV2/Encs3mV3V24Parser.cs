@@ -285,8 +285,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         {
             portCfg.pathCost = port.PathCost;
             portCfg.autoCost = Convert.ToByte(port.AutoCost);
-            portCfg.priority = (byte)port.Priority;
-            portCfg.P2P = (byte)port.PointToPoint;
+            portCfg.priority = port.Priority;
+            portCfg.P2P = port.PointToPoint;
             // Unpacks the bits that ModelToVModelRstpPort packed: bit 0 is adminEdge and bit 1 is
             // autoEdge. For example, Edge=2 gives adminEdge 0 and autoEdge 1.
             portCfg.adminEdge = Convert.ToByte(port.Edge & 0x01);

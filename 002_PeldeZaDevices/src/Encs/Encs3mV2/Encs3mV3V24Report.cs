@@ -156,7 +156,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             // BridgePriority is cast to int and used as an index into BridgePriorityList; a value
             // outside the list prints an empty value. The last argument, 10, is passed through to
             // CreateRow.
-            currentRowGroup.Rows.Add(CreateRow(_viewModel.NetWorkLans.Rstp.BridgePriorityDescription, _viewModel.NetWorkLans.Rstp.BridgePriority < _viewModel.NetWorkLans.Rstp.BridgePriorityList.Count ? _viewModel.NetWorkLans.Rstp.BridgePriorityList[(int)_viewModel.NetWorkLans.Rstp.BridgePriority] : string.Empty, 10));
+            currentRowGroup.Rows.Add(CreateRow(_viewModel.NetWorkLans.Rstp.BridgePriorityDescription, _viewModel.NetWorkLans.Rstp.BridgePriority < _viewModel.NetWorkLans.Rstp.BridgePriorityList.Count ? _viewModel.NetWorkLans.Rstp.BridgePriorityList[_viewModel.NetWorkLans.Rstp.BridgePriority] : string.Empty, 10));
             currentRowGroup.Rows.Add(CreateRow(_viewModel.NetWorkLans.Rstp.HelloTimeDescription, _viewModel.NetWorkLans.Rstp.HelloTimeString, 10));
             currentRowGroup.Rows.Add(CreateRow(_viewModel.NetWorkLans.Rstp.ForwardingDelayDescription, _viewModel.NetWorkLans.Rstp.ForwardingDelayString, 10));
             currentRowGroup.Rows.Add(CreateRow(_viewModel.NetWorkLans.Rstp.MaxAgeDescription, _viewModel.NetWorkLans.Rstp.MaxAgeString, 10));
@@ -238,7 +238,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                 // empty cell instead of throwing. For example, with 16 entries a Priority of 16
                 // prints blank. PointToPoint and Edge below follow the same rule.
                 cell = item.Rstp.PriorityList.Count > item.Rstp.Priority ?
-                    CreateCell(item.Rstp.PriorityList[(int)item.Rstp.Priority].ToString()) :
+                    CreateCell(item.Rstp.PriorityList[item.Rstp.Priority].ToString()) :
                     CreateCell(string.Empty);
                 cell.FontWeight = FontWeights.Bold;
                 row.Cells.Add(cell);
@@ -254,7 +254,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             foreach (NetWorkLan item in _viewModel.NetWorkLans.ListNetWorkLans)
             {
                 cell = item.Rstp.PointToPointList.Count > item.Rstp.PointToPoint ?
-                    CreateCell(item.Rstp.PointToPointList[(int)item.Rstp.PointToPoint].ToString()) :
+                    CreateCell(item.Rstp.PointToPointList[item.Rstp.PointToPoint].ToString()) :
                     CreateCell(string.Empty);
                 cell.FontWeight = FontWeights.Bold;
                 row.Cells.Add(cell);
@@ -270,7 +270,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             foreach (NetWorkLan item in _viewModel.NetWorkLans.ListNetWorkLans)
             {
                 cell = item.Rstp.EdgeList.Count>item.Rstp.Edge?
-                    CreateCell(item.Rstp.EdgeList[(int)item.Rstp.Edge].ToString()):
+                    CreateCell(item.Rstp.EdgeList[item.Rstp.Edge].ToString()):
                     CreateCell(string.Empty);
                 cell.FontWeight = FontWeights.Bold;
                 row.Cells.Add(cell);

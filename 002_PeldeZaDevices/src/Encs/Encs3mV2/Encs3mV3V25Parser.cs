@@ -294,14 +294,14 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         /// </summary>
         public override void VModelToModelIec61850ModelCDC_Node_GGIO_SPCSO(Model.TIec61850ModelCDC_SPC_Settings nodeM, ViewModel.Iec61850.SPC nodeVM)
         {
-            nodeM.ValueIndex = (ushort)(nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0);
-            nodeM.Value2Index = (ushort)(nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0);
+            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0;
+            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0;
         }
 
         public override void VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO(Model.TIec61850ModelCDC_DPC_Settings nodeM, ViewModel.Iec61850.DoublePointControl nodeVM)
         {
-            nodeM.ValueIndex = (ushort)(nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0);
-            nodeM.Value2Index = (ushort)(nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0);
+            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0;
+            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0;
         }
 
         /// <summary>
@@ -312,8 +312,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             nodeM.InterlockingLnName = nodeVM.InterlockingNode?.Path;
             nodeM.SwitchingLnName = nodeVM.SwitchingNode?.Path;
 
-            nodeM.ValueIndex = (ushort)(nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0);
-            nodeM.Value2Index = (ushort)(nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0);
+            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0;
+            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0;
         }
 
     }

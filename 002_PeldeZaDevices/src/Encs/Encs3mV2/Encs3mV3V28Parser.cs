@@ -747,7 +747,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         {
             // A missing input is written as 0xFFFF so that the load side skips it; this gives
             // 0xFFFF even if the inversion flag would add 0x8000.
-            ushort adr = parameterVM.ListInputParameters[index].InputParameter == null ? (ushort)0xffff : (ushort)parameterVM.ListInputParameters[index].InputParameter.AddressesRtu[0];
+            ushort adr = parameterVM.ListInputParameters[index].InputParameter == null ? (ushort)0xffff : parameterVM.ListInputParameters[index].InputParameter.AddressesRtu[0];
             if (parameterVM.ListInputParameters[index].IsInverse)
             {
                 // This sets bit 15, which the load side splits off again; for example address 5,

@@ -487,8 +487,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         {
             // A missing reference is stored as address 0. The cast keeps only the low 16 bits of
             // the address.
-            nodeM.ValueIndex = (ushort)(nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0);
-            nodeM.Value2Index = (ushort)(nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0);
+            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0;
+            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0;
 
             // The time is masked to 31 bits so it cannot clear or fake the flag in bit 31. For
             // example, time 5 with the flag set gives 0x80000005.
@@ -497,8 +497,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         }
         public override void VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO(TIec61850ModelCDC_DPC_Settings nodeM, PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850.DoublePointControl nodeVM)
         {
-            nodeM.ValueIndex = (ushort)(nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0);
-            nodeM.Value2Index = (ushort)(nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0);
+            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0;
+            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0;
 
 
             nodeM.TimeConfirmed = nodeVM.TimeConfirmed & 0x7F_FF_FF_FF;
@@ -510,8 +510,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             // An unset interlocking or switching node is stored as a null name.
             nodeM.InterlockingLnName = nodeVM.InterlockingNode?.Path;
             nodeM.SwitchingLnName = nodeVM.SwitchingNode?.Path;
-            nodeM.ValueIndex = (ushort)(nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0);
-            nodeM.Value2Index = (ushort)(nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0);
+            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0;
+            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0;
 
 
             nodeM.TimeConfirmed = nodeVM.TimeConfirmed & 0x7F_FF_FF_FF;

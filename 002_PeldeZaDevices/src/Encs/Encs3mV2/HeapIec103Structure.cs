@@ -19,7 +19,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         /// </summary>
         public HeapIec103Structure(byte _id, byte num) : base(_id)
         {
-            id = (byte) _id;
+            id = _id;
             _num = num;
             data = new List<byte>();
         }
@@ -34,7 +34,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             bytes.Add(0x05);
             bytes.Add(0x64);
             bytes.Add(_num);
-            bytes.Add((byte) id);
+            bytes.Add(id);
             bytes.AddRange(data);
             // Guarantees a trailing zero terminator, including for empty data, but never adds a
             // second one when data already ends in zero.

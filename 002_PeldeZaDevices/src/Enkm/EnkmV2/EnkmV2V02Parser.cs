@@ -1114,7 +1114,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2
 
             for (int i = 0; i < 2; i++)
             {
-                _model.BaudRate485.Add((uint)(_viewModel.Ports.ListPorts[i].Baudrate));
+                _model.BaudRate485.Add(_viewModel.Ports.ListPorts[i].Baudrate);
             }
         }
 

@@ -30,7 +30,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void PackChannelEmpty()
         {
             // 40 bytes is the size of one packed channel; keep in step with PackChannel.
-            _bytes.AddRangeMask(40, (byte)255);
+            _bytes.AddRangeMask(40, 255);
         }
 
         public virtual void PackChannels()
@@ -48,7 +48,7 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public virtual void PackUartAllignment()
         {
-            _bytes.AddRangeMask(1, (byte)0);
+            _bytes.AddRangeMask(1, 0);
         }
 
         public virtual void PackUartMain(TXR16L788_config_option config_option, ref byte option)
@@ -100,7 +100,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 if (_model.uart_roms.Count > index)
                     this.PackUart(_model.uart_roms[index]);
                 else
-                    _bytes.AddRangeMask(8, (byte)255);
+                    _bytes.AddRangeMask(8, 255);
             }
         }
         #region packing UDP
@@ -168,7 +168,7 @@ namespace PeldeZa.Devices.Enmu.Model
             this.PackUdpPortVlan(udp);
             this.PackUdpPortPortsOpros(udp);
             this.PackUdpPortEnable(udp);
-            _bytes.AddRangeMask(1, (byte)0);
+            _bytes.AddRangeMask(1, 0);
             this.PackUdpPortTuning(udp);
         }
 
@@ -181,7 +181,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 if (_model.Port_udp.Count > index)
                     this.PackUdpPort(_model.Port_udp[index]);
                 else
-                    _bytes.AddRangeMask(10, (byte)0xFF);
+                    _bytes.AddRangeMask(10, 0xFF);
 
             }
         }
@@ -487,7 +487,7 @@ namespace PeldeZa.Devices.Enmu.Model
                     }
                 default:
                     {
-                        result.AddRangeMask(3, (byte)255);
+                        result.AddRangeMask(3, 255);
                         break;
                     }
             }

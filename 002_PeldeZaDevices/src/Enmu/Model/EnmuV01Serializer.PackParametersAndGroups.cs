@@ -67,7 +67,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 if (heading_device.password.Count > i)
                     _bytes.Add(heading_device.password[i]);
                 else
-                    _bytes.AddRangeMask(1, (byte)0xFF);
+                    _bytes.AddRangeMask(1, 0xFF);
             }
         }
 
@@ -117,7 +117,7 @@ namespace PeldeZa.Devices.Enmu.Model
 
             // The two zero bytes keep the IP field and the rest of the record at fixed positions.
             // The 8-byte password and 16-byte mask blocks follow.
-            _bytes.AddRangeMask(2, (byte)0);
+            _bytes.AddRangeMask(2, 0);
             PackDeviceSpecificIp(heading_device);
             PackDeviceSpecificPassword(heading_device); // 8 byte
             PackDeviceSelectedParameters(heading_device); // 16 byte
@@ -131,7 +131,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 Convert.ToUInt16(_model.heading_devices.Count) : EnmuConstants.max_support_device(Version));
 
             _bytes.AddRange(BitConverter.GetBytes(devicesCount));
-            _bytes.AddRangeMask(2, (byte)0);
+            _bytes.AddRangeMask(2, 0);
 
             // The table always has max_support_device(Version) slots, so its size does not depend
             // on how many devices are configured.
@@ -145,7 +145,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 {
                     // An empty slot is 56 bytes of 0xFF. A packed device must take the same 56
                     // bytes, or every later offset in the image shifts.
-                    _bytes.AddRangeMask(56, (byte)0xFF);
+                    _bytes.AddRangeMask(56, 0xFF);
                 }
             }
         }
@@ -187,7 +187,7 @@ namespace PeldeZa.Devices.Enmu.Model
             block += (byte)(Convert.ToByte(tu.QuFlag) << 3);
             _bytes.Add(block);
             // The zero byte after the flag byte puts the timeout on an even offset.
-            _bytes.AddRangeMask(1, (byte)0);
+            _bytes.AddRangeMask(1, 0);
             _bytes.AddRange(BitConverter.GetBytes(tu.timeout));
         }
 
@@ -196,7 +196,7 @@ namespace PeldeZa.Devices.Enmu.Model
             // Only the low byte is kept. For a signed offset, -3 is stored as 0xFD. Three zero
             // bytes pad the field to 4 bytes.
             _bytes.Add((byte)_model.shift_from_UTC);
-            _bytes.AddRangeMask(3, (byte)0);
+            _bytes.AddRangeMask(3, 0);
         }
 
         public virtual void PackDI()
@@ -226,7 +226,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 }
                 else
                 {
-                    _bytes.AddRangeMask(20, (byte)0);
+                    _bytes.AddRangeMask(20, 0);
                 }
             }
         }
@@ -244,7 +244,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 }
                 else
                 {
-                    _bytes.AddRangeMask(4, (byte)0xFF);
+                    _bytes.AddRangeMask(4, 0xFF);
                 }
             }
         }
@@ -261,7 +261,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 }
                 else
                 {
-                    _bytes.AddRangeMask(4, (byte)0xFF);
+                    _bytes.AddRangeMask(4, 0xFF);
                 }
             }
         }
@@ -278,7 +278,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 }
                 else
                 {
-                    _bytes.AddRangeMask(4, (byte)0xFF);
+                    _bytes.AddRangeMask(4, 0xFF);
                 }
             }
         }
@@ -332,7 +332,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 if (convert_table_TU.convert_adress_TU.Count > i)
                     PackParameterTu(convert_table_TU.convert_adress_TU[i]);
                 else
-                    _bytes.AddRangeMask(4, (byte)0xFF);
+                    _bytes.AddRangeMask(4, 0xFF);
             }
         }
 
@@ -356,7 +356,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 if (convert_table.convert_adress_SP.Count > i)
                     PackParameterSp(convert_table.convert_adress_SP[i]);
                 else
-                    _bytes.AddRangeMask(4, (byte)0xFF);
+                    _bytes.AddRangeMask(4, 0xFF);
             }
         }
 
@@ -387,7 +387,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 if (_model.groupTI_parameters.Count > i)
                     _bytes.Add(_model.groupTI_parameters[i]);
                 else
-                    _bytes.AddRangeMask(1, (byte)0xFF);
+                    _bytes.AddRangeMask(1, 0xFF);
             }
         }
 
@@ -398,7 +398,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 if (_model.groupTC_parameters.Count > i)
                     _bytes.Add(_model.groupTC_parameters[i]);
                 else
-                    _bytes.AddRangeMask(1, (byte)0xFF);
+                    _bytes.AddRangeMask(1, 0xFF);
             }
         }
 
@@ -517,14 +517,14 @@ namespace PeldeZa.Devices.Enmu.Model
             PackGroupAdaptiveAlgoritmFirstByte(group_descriptor, adaptive);
             // The three zero bytes pad the flag byte to 4 bytes, and the two zero bytes at the end
             // close the block on a 4-byte boundary.
-            _bytes.AddRangeMask(3, (byte)0);
+            _bytes.AddRangeMask(3, 0);
 
             PackGroupAdaptiveAlgoritmDeltaAbsolute(group_descriptor, adaptive);
             PackGroupAdaptiveAlgoritmDeltaRelative(group_descriptor, adaptive);
             PackGroupAdaptiveAlgoritmUpperBound(group_descriptor, adaptive);
             PackGroupAdaptiveAlgoritmLowerBound(group_descriptor, adaptive);
             PackGroupMask(adaptive.Mask);
-            _bytes.AddRangeMask(2, (byte)0);
+            _bytes.AddRangeMask(2, 0);
         }
 
         public virtual void PackGroupAdaptiveAlgoritms(TGroup_descriptor group_descriptor)
@@ -566,7 +566,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 PackGroupTIArray(group, group.chanel_TI[i].TI);
                 // One zero byte pads the 5 TI bytes to 6 so the following mask stays 2-byte
                 // aligned.
-                _bytes.AddRangeMask(1, (byte)0);
+                _bytes.AddRangeMask(1, 0);
                 PackGroupMask(group.chanel_TI[i].mask);
             }
         }
@@ -590,14 +590,14 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void PackGroup(TGroup_descriptor group_descriptor)
         {
             PackGroupFirstUshort(group_descriptor);
-            _bytes.AddRangeMask(2, (byte)0);
+            _bytes.AddRangeMask(2, 0);
 
             PackGroupAdaptiveAlgoritms(group_descriptor);
             PackGroupPeriodicAlgoritms(group_descriptor);
             PackGroupChannelTI(group_descriptor);
             PackGroupTI(group_descriptor);
             // As above, this pads the 5-byte indication array before the masks.
-            _bytes.AddRangeMask(1, (byte)0);
+            _bytes.AddRangeMask(1, 0);
 
             PackGroupMask(group_descriptor.mask_background);
             PackGroupMask(group_descriptor.mask100);
@@ -617,7 +617,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 if (i < _model.Group_descriptor.Count)
                     PackGroup(_model.Group_descriptor[i]);
                 else
-                    _bytes.AddRangeMask(EnmuConstants.TGroup_descriptor_length(Version), (byte)0xFF);
+                    _bytes.AddRangeMask(EnmuConstants.TGroup_descriptor_length(Version), 0xFF);
             }
         }
 
@@ -630,7 +630,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 if (reserv_adress.Count > i)
                     _bytes.AddRange(BitConverter.GetBytes(reserv_adress[i]));
                 else
-                    _bytes.AddRangeMask(2, (byte)0xFF);
+                    _bytes.AddRangeMask(2, 0xFF);
             }
         }
 
@@ -649,9 +649,9 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             // The reserve tables use the same slot counts as the primary TI, TS and polled TS
             // tables, so reserve index i pairs with primary index i.
-            PackReserveParametersAdressing((short)8192, _model.convert_adress_table.reserv_adress_TI);
-            PackReserveParametersAdressing((short)4096, _model.convert_adress_table.reserv_adress_TC);
-            PackReserveParametersAdressing((short)1024, _model.convert_adress_table.reserv_adress_TC_opr);
+            PackReserveParametersAdressing(8192, _model.convert_adress_table.reserv_adress_TI);
+            PackReserveParametersAdressing(4096, _model.convert_adress_table.reserv_adress_TC);
+            PackReserveParametersAdressing(1024, _model.convert_adress_table.reserv_adress_TC_opr);
             PackReserveParametersAdressingTu();
             PackReserveParametersAdressingSp();
         }
@@ -665,7 +665,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 if (i < _model.indexKoeff_TI_parameters.Count)
                     _bytes.Add(_model.indexKoeff_TI_parameters[i]);
                 else
-                    _bytes.AddRangeMask(1, (byte)0xFF);
+                    _bytes.AddRangeMask(1, 0xFF);
             }
 
             for (int i = 0; i < 256; i++)
@@ -673,7 +673,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 if (i < _model.Koeff.Count)
                     _bytes.AddRange(BitConverter.GetBytes(_model.Koeff[i]));
                 else
-                    _bytes.AddRangeMask(4, (byte)0xFF);
+                    _bytes.AddRangeMask(4, 0xFF);
             }
         }
 
@@ -701,7 +701,7 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public virtual ushort PackHeapGooseSubscriber(TGooseSubscriber gooseSubscriber)
         {
-            var heap = new Devices.Common.HeapStructure((byte)1);
+            var heap = new Devices.Common.HeapStructure(1);
             PackGooseSubscriber(heap, gooseSubscriber);
             return _heapClass.AddHeap(heap);
         }
@@ -752,7 +752,7 @@ namespace PeldeZa.Devices.Enmu.Model
                     temp.AddRange(PackGooseSubscriberExternalDI_Sqt(extDI));
                     break;
                 default:
-                    temp.AddRangeMask(3, (byte)0xFF);
+                    temp.AddRangeMask(3, 0xFF);
                     break;
             }
             return temp;
@@ -760,7 +760,7 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public virtual ushort PackHeapGooseSubscriberExternalDI(TGooseSubscriber gooseSubscriber)
         {
-            var heap = new Devices.Common.HeapStructure((byte)3);
+            var heap = new Devices.Common.HeapStructure(3);
             foreach (var extDI in gooseSubscriber.ExternalDI)
             {
                 heap.data.AddRange(PackGooseSubscriberExternalDI(extDI));
@@ -800,7 +800,7 @@ namespace PeldeZa.Devices.Enmu.Model
             if (_model.heap.Count < 10240)
             {
                 _bytes.AddRange(_model.heap.ToArray());
-                _bytes.AddRangeMask(10240 - _model.heap.Count, (byte)0xFF);
+                _bytes.AddRangeMask(10240 - _model.heap.Count, 0xFF);
             }
             else
             {
@@ -833,7 +833,7 @@ namespace PeldeZa.Devices.Enmu.Model
             // terminator.
             var result = (ushort)_model.Iec61850.Heap.Count;
             _model.Iec61850.Heap.AddRange(Encoding.GetEncoding(1251).GetBytes(str));
-            _model.Iec61850.Heap.Add((byte)0);
+            _model.Iec61850.Heap.Add(0);
             return result;
         }
     }

@@ -765,8 +765,8 @@ namespace PeldeZa.Devices.Enmu.Model
             // The low nibble is the value source and the high nibble is the type, so 0x21 gives
             // source 1 and type 2.
             byte mask = _model.Iec61850.Model.ModelHeap[heapIndex++];
-            node.Settings.Source = Convert.ToByte((mask >> 0) & (byte)0x0F);
-            node.Settings.Type = Convert.ToByte((mask >> 4) & (byte)0x0F);
+            node.Settings.Source = Convert.ToByte((mask >> 0) & 0x0F);
+            node.Settings.Type = Convert.ToByte((mask >> 4) & 0x0F);
 
             switch ((MappingValueTypeEnum)(node.Settings.Source))
             {

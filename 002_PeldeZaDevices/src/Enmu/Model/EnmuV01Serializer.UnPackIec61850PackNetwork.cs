@@ -336,7 +336,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 {
                     // A missing address is written as 4 bytes of 0xFF, so the block always stays 3
                     // * 4 = 12 bytes.
-                    this._bytes.AddRangeMask(4, (byte)0xff);
+                    this._bytes.AddRangeMask(4, 0xff);
                 }
             }
         }
@@ -380,7 +380,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void PackPtp()
         {
             // PTP settings are written as 16 zero bytes.
-            this._bytes.AddRangeMask(16, (byte)0);
+            this._bytes.AddRangeMask(16, 0);
         }
 
 
@@ -403,7 +403,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void PackEthernetDefine()
         {
             // The block starts with two zero bytes.
-            this._bytes.AddRangeMask(2, (byte)0);
+            this._bytes.AddRangeMask(2, 0);
             for (int i = 0; i < 3; i++)
             {
                 if (this._model.ethernet_define.Count > i)
@@ -424,7 +424,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 {
                     // A missing interface is written as 24 zero bytes, the same size as a filled
                     // entry.
-                    this._bytes.AddRangeMask(24, (byte)0);
+                    this._bytes.AddRangeMask(24, 0);
                 }
             }
         }
@@ -445,12 +445,12 @@ namespace PeldeZa.Devices.Enmu.Model
                     housing += Convert.ToByte(routingTable.interface_ & 1);
                     housing += (byte)(Convert.ToByte(routingTable.use) << 1);
                     this._bytes.Add(housing);
-                    this._bytes.AddRangeMask(3, (byte)0);
+                    this._bytes.AddRangeMask(3, 0);
                 }
                 else
                 {
                     // Unused route slots are zero, so use is off for them.
-                    this._bytes.AddRangeMask(16, (byte)0);
+                    this._bytes.AddRangeMask(16, 0);
                 }
             }
 
@@ -506,7 +506,7 @@ namespace PeldeZa.Devices.Enmu.Model
             PackChannelTlinkTuningAddress(head_chanel);
             PackChannelTlinkTuningTuning(head_chanel);
             // Two zero bytes pad the tuning block.
-            this._bytes.AddRangeMask(2, (byte)0);
+            this._bytes.AddRangeMask(2, 0);
         }
         public virtual UInt32 PackChannelEnabledisableFirstByte(Thead_chanel head_chanel)
         {

@@ -211,11 +211,11 @@ namespace PeldeZa.Devices.Enmu.Model
                 TC_adj.Inrush_re_arm_Voltage = _reader.ReadSingle();
                 TC_adj.Inrush_current_Voltage = _reader.ReadSingle();
                 UInt32 tmp = _reader.ReadUInt32();
-                TC_adj.duty_cycle_inrush_current = Convert.ToByte((UInt32)(tmp & 0x03));
-                TC_adj.Inrush_current_time = Convert.ToByte((UInt32)(tmp >> 2) & 0x0F);
-                TC_adj.Inrush_current = Convert.ToByte((UInt32)(tmp >> 6) & 0x0F);
-                TC_adj.Bias_current = Convert.ToByte((UInt32)(tmp >> 10) & 0x0F);
-                TC_adj.enable_FAST_mode = Convert.ToByte((UInt32)(tmp >> 14) & 0x01);
+                TC_adj.duty_cycle_inrush_current = Convert.ToByte(tmp & 0x03);
+                TC_adj.Inrush_current_time = Convert.ToByte(tmp >> 2 & 0x0F);
+                TC_adj.Inrush_current = Convert.ToByte(tmp >> 6 & 0x0F);
+                TC_adj.Bias_current = Convert.ToByte(tmp >> 10 & 0x0F);
+                TC_adj.enable_FAST_mode = Convert.ToByte(tmp >> 14 & 0x01);
                 _model.TC_adj.Add(TC_adj);
             }
         }
@@ -920,7 +920,7 @@ namespace PeldeZa.Devices.Enmu.Model
             // The list is created before the checks, so a subscriber with a bad record ends with
             // an empty list, never a null one.
             gooseSubscriber.ExternalDI = new List<TExternalParameter>();
-            var tmpGooseByteReader = new ByteReader(_model.heap.Skip((int)gooseSubscriber.ExternalDI_HeapIndex * 4).ToArray());
+            var tmpGooseByteReader = new ByteReader(_model.heap.Skip(gooseSubscriber.ExternalDI_HeapIndex * 4).ToArray());
             UInt16 discrimitant = tmpGooseByteReader.ReadUInt16();
             if (discrimitant != 0x6405)
             {
@@ -974,7 +974,7 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             int offset = gooseSubscriber.ExternalAI_HeapIndex * 4;
             gooseSubscriber.ExternalAI = new List<TExternalParameter>();
-            var tmpGooseByteReader = new ByteReader(_model.heap.Skip((int)gooseSubscriber.ExternalAI_HeapIndex * 4).ToArray());
+            var tmpGooseByteReader = new ByteReader(_model.heap.Skip(gooseSubscriber.ExternalAI_HeapIndex * 4).ToArray());
             UInt16 discrimitant = tmpGooseByteReader.ReadUInt16();
             if (discrimitant != 0x6405)
             {

@@ -331,7 +331,7 @@ namespace PeldeZa.Devices.Enmu.Model
         /// Two-bit field at bits 27 and 28, values 0 to 3.
         /// </summary>
         public virtual void UnPackChannelEnabledisableSelectAdrOutTable(Thead_chanel head_chanel, uint enabledisable) =>
-            head_chanel.enable.select_adr_out_table = (enabledisable >> 27) & (uint)3;
+            head_chanel.enable.select_adr_out_table = (enabledisable >> 27) & 3;
         public virtual void UnPackChannelEnabledisableArchiveTi(Thead_chanel head_chanel, uint enabledisable) =>
             head_chanel.enable.archive_TI_chanel = (enabledisable >> 29) & 1;
         public virtual void UnPackChannelEnabledisableDisableFastIP(Thead_chanel head_chanel, uint enabledisable) =>

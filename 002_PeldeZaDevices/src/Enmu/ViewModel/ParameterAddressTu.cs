@@ -50,7 +50,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             get
             {
                 var list = ParentDevice?.Parameters.Where(p => p.ParameterType == ParameterType).ToList();
-                return list == null ? 0 : list.IndexOf(_parentParameter != null ? (ParameterAddress)_parentParameter : this);
+                return list == null ? 0 : list.IndexOf(_parentParameter != null ? _parentParameter : this);
             }
         }
 

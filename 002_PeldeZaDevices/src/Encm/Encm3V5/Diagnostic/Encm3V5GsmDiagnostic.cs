@@ -27,7 +27,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Diagnostic
         /// <summary>
         /// Уровень сигнала в дБм (CSQ 0..31 -> -113..-51, 99 - нет данных)
         /// </summary>
-        public int? SignalDbm => SignalLevel <= 31 ? -113 + 2 * SignalLevel : (int?)null;
+        public int? SignalDbm => SignalLevel <= 31 ? -113 + 2 * SignalLevel : null;
 
         public void Parse(byte[] data)
         {

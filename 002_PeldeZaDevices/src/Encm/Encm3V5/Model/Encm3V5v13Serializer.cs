@@ -169,14 +169,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
                 head_chanel.SmsLegendFirstGroupTs =
                     Encoding.GetEncoding(1251).GetString(_model.heap.Skip(heapAddress)
                         .Take(100)
-                        .TakeWhile(x => x != (byte)0).ToArray());
+                        .TakeWhile(x => x != 0).ToArray());
 
                 heapAddress = _reader.ReadUInt16() * 4;
 
                 head_chanel.SmsLegendSecondGroupTs =
                     Encoding.GetEncoding(1251).GetString(_model.heap.Skip(heapAddress)
                         .Take(100)
-                        .TakeWhile(x => x != (byte)0).ToArray());
+                        .TakeWhile(x => x != 0).ToArray());
 
             }
             else
@@ -211,7 +211,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             description.tx_on_resetTC = (byte)((parameter >> 3) & 1);
             // The description is a fixed 30-byte code page 1251 field that is cut at the first
             // zero byte.
-            description.str = Encoding.GetEncoding(1251).GetString(byteReader.ReadBytes(30).TakeWhile(x => x != (byte)0).ToArray()); //Description
+            description.str = Encoding.GetEncoding(1251).GetString(byteReader.ReadBytes(30).TakeWhile(x => x != 0).ToArray()); //Description
             
             RefreshHeapOffsetFour(heapAddress + (int)byteReader.BaseStream.Position);
         }
@@ -375,13 +375,13 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
                 HeapStructureLite heap = new HeapStructureLite();
 
                 heap.data.AddRange(Encoding.GetEncoding(1251).GetBytes(String.IsNullOrEmpty(head_chanel.SmsLegendFirstGroupTs) ? "" : head_chanel.SmsLegendFirstGroupTs));
-                heap.data.Add((byte)0);
+                heap.data.Add(0);
                 heapAddres += _heapClass.AddHeap(heap);
 
                 heap = new HeapStructureLite();
 
                 heap.data.AddRange(Encoding.GetEncoding(1251).GetBytes(String.IsNullOrEmpty(head_chanel.SmsLegendSecondGroupTs) ? "" : head_chanel.SmsLegendSecondGroupTs));
-                heap.data.Add((byte)0);
+                heap.data.Add(0);
                 // Both heap indices share one 32-bit field: the first group's index goes in the
                 // low 16 bits and the second in the high 16. The reader takes them as two
                 // consecutive UInt16 values, which matches the little-endian layout from

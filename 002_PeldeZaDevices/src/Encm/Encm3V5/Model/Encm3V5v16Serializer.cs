@@ -271,7 +271,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         {
             // The read length depends on the version, so the main stream stays aligned for the
             // sections that follow, whatever the heap contains.
-            var h = _reader.ReadBytes((int)Encm3V5Constants.max_heap_length(Version));
+            var h = _reader.ReadBytes(Encm3V5Constants.max_heap_length(Version));
 
             UnPackHeapGooseSubscribers();
             UnPackHeapIec61850Clients();
@@ -1008,7 +1008,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             heap.AddRange(BitConverter.GetBytes((UInt16)0x6405));
             // The count byte is the sum of the three kinds, cast to byte, so it wraps above 255.
             heap.Add((byte)(device.num_Zaprosov_TC + device.num_Zaprosov_2TC + device.num_Zaprosov_TI));
-            heap.Add((byte)0x13);
+            heap.Add(0x13);
             heap.AddRange(PackHeapDevice_SpaBusSettingsStructure(device));
             return heap;
         }

@@ -283,7 +283,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model {
             // This consumes the whole heap area of the stream, sized for version 17, before any
             // block is parsed. The device parsers below read from _model.heap by address, not from
             // _reader.
-            _reader.ReadBytes((int)Encm3V5Constants.max_heap_length(this.Version));
+            _reader.ReadBytes(Encm3V5Constants.max_heap_length(this.Version));
             this.UnPackHeapGooseSubscribers();
             this.UnPackHeapIec61850Clients();
             this.UnPackHeapIec103Devices();

@@ -312,7 +312,7 @@ public class Encm3V5v18Serializer : Encm3V5v17Serializer
     {
         // The heap was already loaded by UnPackHeap at the start of DeserializeList, so its raw
         // bytes are skipped here to keep the reader aligned with what follows it in the image.
-        _reader.ReadBytes((int)Encm3V5Constants.max_heap_length(Version)); //Скипаем типовой хип
+        _reader.ReadBytes(Encm3V5Constants.max_heap_length(Version)); //Скипаем типовой хип
         UnPackHeapGooseSubscribers();
         UnPackHeapIec61850Clients();
         UnPackHeapIec103Devices();

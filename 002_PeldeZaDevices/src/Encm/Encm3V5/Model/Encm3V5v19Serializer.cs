@@ -312,7 +312,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         {
             // This only moves _reader past the heap area, whose maximum length depends on Version.
             // The structures below are parsed from the heap copy.
-            _reader.ReadBytes((int)Encm3V5Constants.max_heap_length(Version));
+            _reader.ReadBytes(Encm3V5Constants.max_heap_length(Version));
             UnPackHeapGooseSubscribers();
             UnPackHeapIec61850Clients();
             UnPackHeapIec103Devices();

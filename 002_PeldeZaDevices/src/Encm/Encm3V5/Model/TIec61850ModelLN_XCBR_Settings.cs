@@ -77,7 +77,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             // A missing Standart counts as edition 1.0. The cast to int compares this model's
             // edition with the enum from the Encm.Model namespace by numeric value, so the two
             // enums must keep their values in step.
-            if (model.Iec61850.Standart == null || (int)model.Iec61850.Standart.Edition == (int)Iec61850EditionEnum.Edition_1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == (int)Iec61850EditionEnum.Edition_1)
             {
                 // Nodes order is the order the data objects appear in the published model, so
                 // appending here changes the layout of the logical node.

@@ -64,7 +64,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
             // A null Standart falls back to edition 1.0, and editions are compared through their
             // int values across two enum types.
-            if (model.Iec61850.Standart == null || (int)model.Iec61850.Standart.Edition == (int)Iec61850EditionEnum.Edition_1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == (int)Iec61850EditionEnum.Edition_1)
             {
                 // Order of Nodes determines the order of the published data objects.
                 Nodes.Add(Pos);

@@ -67,7 +67,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
             // Edition 1.0, whether set explicitly or because Standart is null, publishes only the
             // measurements Vol and Amp.
-            if (model.Iec61850.Standart == null || (int)model.Iec61850.Standart.Edition == (int)Iec61850EditionEnum.Edition_1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == (int)Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(Vol);
                 Nodes.Add(Amp);

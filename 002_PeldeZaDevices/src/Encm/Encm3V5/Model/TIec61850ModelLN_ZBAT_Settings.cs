@@ -67,7 +67,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
             // With a null Standart the edition 1.0 set is used, and the edition comparison relies
             // on matching int values of the two enum types.
-            if (model.Iec61850.Standart == null || (int)model.Iec61850.Standart.Edition == (int)Iec61850EditionEnum.Edition_1)
+            if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == (int)Iec61850EditionEnum.Edition_1)
             {
                 // Edition 1.0 order: measurements, then the test control and status, then the
                 // limits.

@@ -35,7 +35,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.View
     {
       this.InitializeComponent();
       this.thisViewModel = new EncsGroupMainViewModel();
-      this.DataContext = (object) this.thisViewModel;
+      this.DataContext = thisViewModel;
     }
 
     public void Init(GroupTypeEnum type, DataGrid GroupsDataGrid)
@@ -52,7 +52,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.View
     public void GroupsDataGrid_SelectedCellsChanged(List<Group> SelectedItems)
     {
       List<Group> list = SelectedItems.Where(g => g.GroupType.EnumIndex == (int) this._type).ToList();
-      this.thisViewModel.Group = list.Count > 0 ? list.First() : (Group) null;
+      this.thisViewModel.Group = list.Count > 0 ? list.First() : null;
       if (this.thisViewModel.Group == null)
         return;
       this.thisViewModel.Name = $"{this.thisViewModel.Group.GroupType.ShortDescription} {list.Count}";

@@ -960,7 +960,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             }
 
             // Protocol 0 offers only "-".
-            if ((int)device.Protocol == 0)
+            if (device.Protocol == 0)
             {
                 return list;
             }
@@ -3274,7 +3274,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 
         public static bool GroupTitTypeAvailability(Group group)
         {
-            if ((int)group.GroupType.EnumIndex == (int)GroupTypeEnum.ScalableSumm)
+            if (group.GroupType.EnumIndex == (int)GroupTypeEnum.ScalableSumm)
             {
                 return true;
             }
@@ -3386,7 +3386,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 return true;
             }
-            else if ((int)parameter.ParentDevice.Type == (int)TypePollingDeviceEnum.Iec101Ied)
+            else if (parameter.ParentDevice.Type == (int)TypePollingDeviceEnum.Iec101Ied)
             {
                 return true;
             }
@@ -4075,7 +4075,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         public static List<MappingValueTypeEnum> Iec61850_Mapping_Node_GetTypeList(Encm3V5ViewModel viewModel, MappingNode node)
         {
             var version = viewModel.deviceInfo.version;
-            if ((int)node.DataType == (int)MappingValueTypeEnum.Internal)
+            if (node.DataType == (int)MappingValueTypeEnum.Internal)
             {
                 return new List<MappingValueTypeEnum>() { MappingValueTypeEnum.Internal };
             }

@@ -272,7 +272,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         {
             get { return _confRev; }
             // For a uint only 0 is below 1, so 0 is stored as 1.
-            set { _confRev = (value < 1) ? (uint)1 : value; OnPropertyChanged("ConfRev"); OnPropertyChanged("ConfRevString"); }
+            set { _confRev = (value < 1) ? 1 : value; OnPropertyChanged("ConfRev"); OnPropertyChanged("ConfRevString"); }
         }
         public string ConfRevString
         {

@@ -51,7 +51,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             get
             {
                 // Only 255 marks the slot as unused. Slot 0 counts as a real slot.
-                return (int)byte.MaxValue != (int)this._structureParameterIndex;
+                return byte.MaxValue != _structureParameterIndex;
             }
         }
 
@@ -89,7 +89,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         {
             get
             {
-                return (int)byte.MaxValue != (int)this._valParameterIndex;
+                return byte.MaxValue != _valParameterIndex;
             }
         }
 
@@ -105,7 +105,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 // A null or empty stored name falls back to the structure name plus the default
                 // leaf. For example, structure "Pos" gives "Pos$stVal". The default follows later
                 // renames of the structure until a name of its own is set.
-                return string.IsNullOrEmpty(this._valParameterName) ? string.Format("{0}${1}", (object)this.StructureParameterName, (object)this.defaultValParameterName) : this._valParameterName;
+                return string.IsNullOrEmpty(this._valParameterName) ? string.Format("{0}${1}", StructureParameterName, defaultValParameterName) : this._valParameterName;
             }
             set
             {
@@ -136,7 +136,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         {
             get
             {
-                return (int)byte.MaxValue != (int)this._val2ParameterIndex;
+                return byte.MaxValue != _val2ParameterIndex;
             }
         }
 
@@ -149,7 +149,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         {
             get
             {
-                return string.IsNullOrEmpty(this._val2ParameterName) ? string.Format("{0}${1}", (object)this.StructureParameterName, (object)this.defaultVal2ParameterName) : this._val2ParameterName;
+                return string.IsNullOrEmpty(this._val2ParameterName) ? string.Format("{0}${1}", StructureParameterName, defaultVal2ParameterName) : this._val2ParameterName;
             }
             set
             {
@@ -176,7 +176,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         {
             get
             {
-                return (int)byte.MaxValue != (int)this._qParameterIndex;
+                return byte.MaxValue != _qParameterIndex;
             }
         }
 
@@ -185,7 +185,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             get
             {
                 // Defaults to the structure name plus "$q". For example, "Pos" gives "Pos$q".
-                return string.IsNullOrEmpty(this._qParameterName) ? string.Format("{0}$q", (object)this.StructureParameterName) : this._qParameterName;
+                return string.IsNullOrEmpty(this._qParameterName) ? string.Format("{0}$q", StructureParameterName) : this._qParameterName;
             }
             set
             {
@@ -211,7 +211,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         {
             get
             {
-                return (int)byte.MaxValue != (int)this._tParameterIndex;
+                return byte.MaxValue != _tParameterIndex;
             }
         }
 
@@ -220,7 +220,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             get
             {
                 // Defaults to the structure name plus "$t". For example, "Pos" gives "Pos$t".
-                return string.IsNullOrEmpty(this._tParameterName) ? string.Format("{0}$t", (object)this.StructureParameterName) : this._tParameterName;
+                return string.IsNullOrEmpty(this._tParameterName) ? string.Format("{0}$t", StructureParameterName) : this._tParameterName;
             }
             set
             {
@@ -246,11 +246,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         {
             // Every slot starts at 255, meaning unused, so a new mapping reports no parameter as
             // available until an index is assigned.
-            this.StructureParameterIndex = (byte)byte.MaxValue;
-            this.ValParameterIndex = (byte)byte.MaxValue;
-            this.Val2ParameterIndex = (byte)byte.MaxValue;
-            this.QParameterIndex = (byte)byte.MaxValue;
-            this.TParameterIndex = (byte)byte.MaxValue;
+            this.StructureParameterIndex = byte.MaxValue;
+            this.ValParameterIndex = byte.MaxValue;
+            this.Val2ParameterIndex = byte.MaxValue;
+            this.QParameterIndex = byte.MaxValue;
+            this.TParameterIndex = byte.MaxValue;
         }
     }
 }

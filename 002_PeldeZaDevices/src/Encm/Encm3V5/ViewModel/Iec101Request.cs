@@ -150,10 +150,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             int usedNum;
             switch (Type)
             {
-                case Iec101RequestTypeEnum.Ts: usedNum = (int)(4096); break;
-                case Iec101RequestTypeEnum.Ti: usedNum = (int)(8192); break;
-                case Iec101RequestTypeEnum.TsState: usedNum = (int)(1024); break;
-                default: usedNum = (int)(4096); break;
+                case Iec101RequestTypeEnum.Ts: usedNum = 4096; break;
+                case Iec101RequestTypeEnum.Ti: usedNum = 8192; break;
+                case Iec101RequestTypeEnum.TsState: usedNum = 1024; break;
+                default: usedNum = 4096; break;
             }
 
             ushort param = val > usedNum ? (ushort)(usedNum) : val;

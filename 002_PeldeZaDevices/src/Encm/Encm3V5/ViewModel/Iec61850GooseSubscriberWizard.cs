@@ -475,7 +475,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 
         private void ApplyParameter_Sqt(Iec61850InputParameterProxy input, GooseSubscriberParameterAddressBase di)
         {
-            di.Id = di.ListIdExternalParametes.FirstOrDefault(x => x.EnumIndex == (byte)0); // stVal
+            di.Id = di.ListIdExternalParametes.FirstOrDefault(x => x.EnumIndex == 0); // stVal
 
             di.StructureDataSetIndexEnable = false;
             di.StructureDataSetIndex = ParameterNotSet;
@@ -500,7 +500,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         /// </summary>
         private void ApplyParameter_Fqt(Iec61850InputParameterProxy input, GooseSubscriberParameterAddressBase di)
         {
-            di.Id = di.ListIdExternalParametes.FirstOrDefault(x => x.EnumIndex == (byte)3); // Float stVal
+            di.Id = di.ListIdExternalParametes.FirstOrDefault(x => x.EnumIndex == 3); // Float stVal
 
             di.StructureDataSetIndexEnable = false;
             di.StructureDataSetIndex = ParameterNotSet;
@@ -538,7 +538,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             // If no integer index was found, the parameter is left unchanged rather than cleared.
             if (id >= 0)
             {
-                di.Id = di.ListIdExternalParametes.FirstOrDefault(x => x.EnumIndex == (byte)4); // 32int64 stVal
+                di.Id = di.ListIdExternalParametes.FirstOrDefault(x => x.EnumIndex == 4); // 32int64 stVal
 
                 di.StructureDataSetIndexEnable = false;
                 di.StructureDataSetIndex = ParameterNotSet;

@@ -176,7 +176,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         /// </summary>
         public virtual void Copy(Iec61850ParameterAddressBase parameter)
         {
-            var par = (Iec61850ParameterAddressBase)parameter;
+            var par = parameter;
             this.ValueType = par.ValueType;
             this.ValuePath = par.ValuePath;
             this.ValueNestingLevel = par.ValueNestingLevel;

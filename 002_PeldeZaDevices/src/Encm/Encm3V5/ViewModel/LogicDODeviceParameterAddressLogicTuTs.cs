@@ -217,7 +217,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 // Clamps to the two command types: 0 is a command, 1 is a register write; any
                 // value of 2 or more becomes 1.
-                _tuOnoutTypeIndex = (byte)(value >= (byte)2 ? 1 : value);
+                _tuOnoutTypeIndex = (byte)(value >= 2 ? 1 : value);
                 // Changing the command type changes which devices and parameters are valid, so
                 // every dependent binding is refreshed.
                 UpdateTuOnOutTypeIndex();
@@ -254,7 +254,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 // Clamped to 0 or 1 because it indexes the two-entry ListTu of a
                 // ParameterAddressTuDouble in ListTuOn.
-                _tuOnTableIndex = (byte)(value >= (byte)2 ? 1 : value);
+                _tuOnTableIndex = (byte)(value >= 2 ? 1 : value);
                 OnPropertyChanged("TuOnTableIndex");
                 OnPropertyChanged("ListTuOn");
                 OnPropertyChanged("TuOn");
@@ -267,7 +267,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             get => _tuOnAddressRtuTableIndex;
             set
             {
-                _tuOnAddressRtuTableIndex = (byte)(value >= (byte)2 ? 1 : value);
+                _tuOnAddressRtuTableIndex = (byte)(value >= 2 ? 1 : value);
                 OnPropertyChanged("TuOnAddressRtuTableIndex");
             }
         }
@@ -372,7 +372,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             get => _tuOffoutTypeIndex;
             set
             {
-                _tuOffoutTypeIndex = (byte)(value >= (byte)2 ? 1 : value);
+                _tuOffoutTypeIndex = (byte)(value >= 2 ? 1 : value);
                 UpdateTuOffOutTypeIndex();
             }
         }
@@ -404,7 +404,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             get => _tuOffTableIndex;
             set
             {
-                _tuOffTableIndex = (byte)(value >= (byte)2 ? 1 : value);
+                _tuOffTableIndex = (byte)(value >= 2 ? 1 : value);
                 OnPropertyChanged("TuOffTableIndex");
                 OnPropertyChanged("ListTuOff");
                 OnPropertyChanged("TuOff");
@@ -417,7 +417,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             get => _tuOffAddressRtuTableIndex;
             set
             {
-                _tuOffAddressRtuTableIndex = (byte)(value >= (byte)2 ? 1 : value);
+                _tuOffAddressRtuTableIndex = (byte)(value >= 2 ? 1 : value);
                 OnPropertyChanged("TuOffAddressRtuTableIndex");
             }
         }

@@ -150,7 +150,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             set
             {
                 // Clamps to the four conditions in ListMode; values 4 and above become 3.
-                _modeIndex = (byte)(value >= (byte)4 ? 3 : value);
+                _modeIndex = (byte)(value >= 4 ? 3 : value);
                 UpdateModeIndex();
             }
         }

@@ -132,7 +132,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                     // DelayType is used directly as an index into TimerTypes. The order of the
                     // timerTypes list built above therefore decides which timer each stored delay
                     // type shows as. A DelayType at or past the list length throws here.
-                    LogicViewItem item = LogicViewItem.CreateTimerItem(240, (int)ts.DelayTime, _logicEditor.TimerTypes[ts.DelayType]);
+                    LogicViewItem item = LogicViewItem.CreateTimerItem(240, ts.DelayTime, _logicEditor.TimerTypes[ts.DelayType]);
 
                     item.Index = funcIndex + 1;
 

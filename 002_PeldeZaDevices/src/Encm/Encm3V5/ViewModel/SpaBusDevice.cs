@@ -116,7 +116,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         {
             // The command sender holds the UI selection; if it is not a list, the cast yields null
             // and nothing is removed.
-            var items = (IList)(object)RemoveRequestCommand.sender;
+            var items = (IList)RemoveRequestCommand.sender;
             if (items == null) return;
             _removeRequestList = SortSelectRequestList(items.Cast<SpaBusRequest>().ToList());
 

@@ -272,7 +272,7 @@ namespace PeldeZa.Devices.Encs.Diagnostic.WpfUserControls
                 // A digit pair that is not hex is logged and becomes byte 0, so decoding carries
                 // on.
                 byte a = byte.Parse(hex, System.Globalization.NumberStyles.HexNumber);
-                byte[] b = BitConverter.GetBytes((short)a);
+                byte[] b = BitConverter.GetBytes(a);
                 return b[0];
             }
             catch (Exception ex)

@@ -216,8 +216,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 				
 		// количество сущестующих LN в модели в основном тех, что не меняются
         // также максимальное количество RCB, количество который можно добавить регистрами
-        public static int IEC61850_MAX_LN_COUNT(Encs3mEXVersion version) => version >= Encs3mEXVersion.v72_190528_kl02_DCB ? (int)128 :
-            version >= Encs3mEXVersion.v36_180720 ? (int)koeffCount : (int)16;
+        public static int IEC61850_MAX_LN_COUNT(Encs3mEXVersion version) => version >= Encs3mEXVersion.v72_190528_kl02_DCB ? 128 :
+            version >= Encs3mEXVersion.v36_180720 ? koeffCount : 16;
 
         /// <summary>
         /// v72_190528_kl02_DCB is tested before v93_97_005_150623, so any version that meets the

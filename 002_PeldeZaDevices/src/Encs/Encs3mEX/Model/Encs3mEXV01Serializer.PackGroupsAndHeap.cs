@@ -33,7 +33,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 				{
 					// An all-0xFF entry marks an unused slot, the same filler the other fixed
 					// tables use.
-					_bytes.AddRangeMask(4, (byte)0xff);
+					_bytes.AddRangeMask(4, 0xff);
 				}
 			}
 		}
@@ -71,7 +71,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 				}
 				else
 				{
-					_bytes.AddRangeMask(4, (byte)0xff);
+					_bytes.AddRangeMask(4, 0xff);
 				}
 			}
 		}
@@ -107,7 +107,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 				}
 				else
 				{
-					_bytes.AddRangeMask(1, (byte)0xff);
+					_bytes.AddRangeMask(1, 0xff);
 				}
 			}
 		}
@@ -125,7 +125,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 				}
 				else
 				{
-					_bytes.AddRangeMask(1, (byte)0xff);
+					_bytes.AddRangeMask(1, 0xff);
 				}
 			}
 		}
@@ -261,13 +261,13 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		virtual public void PackGroupAdaptiveAlgoritm(TGroup_descriptor group_descriptor, Tadaptive_algoritm adaptive)
 		{
 			PackGroupAdaptiveAlgoritmFirstByte(group_descriptor, adaptive);
-			_bytes.AddRangeMask(3, (byte)0x00);
+			_bytes.AddRangeMask(3, 0x00);
 			PackGroupAdaptiveAlgoritmDeltaAbsolute(group_descriptor, adaptive);
 			PackGroupAdaptiveAlgoritmDeltaRelative(group_descriptor, adaptive);
 			PackGroupAdaptiveAlgoritmUpperBound(group_descriptor, adaptive);
 			PackGroupAdaptiveAlgoritmLowerBound(group_descriptor, adaptive);
 			PackGroupMask(adaptive.mask);
-			_bytes.AddRangeMask(2, (byte)0x00);
+			_bytes.AddRangeMask(2, 0x00);
 		}
 		/// <summary>
 		/// Exactly two adaptive algorithm records per group. adaptive_algoritm must hold at least
@@ -311,7 +311,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 			for (int i = 0; i < 2; i++)
 			{
 				PackGroupTIArray(group, group.chanel_TI[i].TelemetryInfo);
-				_bytes.AddRangeMask(1, (byte)0x00);
+				_bytes.AddRangeMask(1, 0x00);
 				PackGroupMask(group.chanel_TI[i].Mask);
 			}
 		}
@@ -336,14 +336,14 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		virtual public void PackGroup(TGroup_descriptor group_descriptor)
 		{
 			PackGroupFirstUshort(group_descriptor);
-			_bytes.AddRangeMask(2, (byte)0x00);
+			_bytes.AddRangeMask(2, 0x00);
 
 			PackGroupAdaptiveAlgoritms(group_descriptor);
 			PackGroupPeriodicAlgoritms(group_descriptor);
 			PackGroupChannelTI(group_descriptor);
 			PackGroupTI(group_descriptor);
 
-			_bytes.AddRangeMask(1, (byte)0x00);
+			_bytes.AddRangeMask(1, 0x00);
 
 			PackGroupMask(group_descriptor.mask_background);
 			PackGroupMask(group_descriptor.mask100);
@@ -367,7 +367,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 				}
 				else
 				{
-					_bytes.AddRangeMask(Encs3mEXConstants.TGroup_descriptor_length(Version), (byte)0xff);
+					_bytes.AddRangeMask(Encs3mEXConstants.TGroup_descriptor_length(Version), 0xff);
 				}
 			}
 		}
@@ -386,7 +386,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 				}
 				else
 				{
-					_bytes.AddRangeMask(2, (byte)0xff);
+					_bytes.AddRangeMask(2, 0xff);
 				}
 			}
 		}
@@ -427,7 +427,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 				}
 				else
 				{
-					_bytes.AddRangeMask(1, (byte)0xff);
+					_bytes.AddRangeMask(1, 0xff);
 				}
 			}
 			for (int i = 0; i < 256; i++)
@@ -438,7 +438,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 				}
 				else
 				{
-					_bytes.AddRangeMask(4, (byte)0xff);
+					_bytes.AddRangeMask(4, 0xff);
 				}
 			}
 		}
@@ -521,7 +521,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 					bytes.AddRange(PackGooseSubscriberExternalDI_Sqt(extDI));
 					break;
 				default:
-					bytes.AddRangeMask(3, (byte)0xff);
+					bytes.AddRangeMask(3, 0xff);
 					break;
 			}
 			return bytes;
@@ -574,15 +574,15 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 			PackHeapDeviceDescriptions();
 			// The heap is written at HeapOffset; the space up to it is reserved (0xFF).
 			if (_bytes.Count < HeapOffset)
-				_bytes.AddRangeMask(HeapOffset - _bytes.Count, (byte)0xff);
+				_bytes.AddRangeMask(HeapOffset - _bytes.Count, 0xff);
 			if (_model.heap.Count < Encs3mEXConstants.max_heap_length(Version))
 			{
 				_bytes.AddRange(_model.heap.ToArray());
-				_bytes.AddRangeMask((Encs3mEXConstants.max_heap_length(Version) - _model.heap.Count), (byte)0xff);
+				_bytes.AddRangeMask((Encs3mEXConstants.max_heap_length(Version) - _model.heap.Count), 0xff);
 			}
 			else
 			{
-				_bytes.AddRange(_model.heap.Take((int)Encs3mEXConstants.max_heap_length(Version)).ToArray());
+				_bytes.AddRange(_model.heap.Take(Encs3mEXConstants.max_heap_length(Version)).ToArray());
 				MessageBox.Show("Не все настройки влезают, часть из них будут утеряны.");
 			}
 		}
@@ -636,7 +636,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
 		virtual public void PackIec61850CommonMode()
 		{
-			_bytes.Add((byte)_model.Iec61850.Common.Mode);
+			_bytes.Add(_model.Iec61850.Common.Mode);
 		}
 
 		/// <summary>
@@ -649,7 +649,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 			PackIec61850CommonIedName();
 			PackIec61850CommonApName();
 			PackIec61850CommonMode();
-			_bytes.AddRangeMask(3, (byte)0x00); //Резерв
+			_bytes.AddRangeMask(3, 0x00); //Резерв
 		}
 
 		virtual public void PackIec61850MmsPSelector()
@@ -711,7 +711,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 			{
 				if (arbytes.Length == 0) arbytes = new byte[1] { 0x00 };
 				_model.Iec61850.Model.ModelHeap.AddRange(arbytes);
-				_model.Iec61850.Model.ModelHeap.AddRangeMask(6 - arbytes.Length, (byte)0x00);
+				_model.Iec61850.Model.ModelHeap.AddRangeMask(6 - arbytes.Length, 0x00);
 			}
 		}
 
@@ -741,7 +741,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		{
 			byte settings = node.Settings.Source;
 			settings +=
-						Convert.ToByte((byte)node.Settings.Type << 4);
+						Convert.ToByte(node.Settings.Type << 4);
 			_model.Iec61850.Model.ModelHeap.Add(settings);
 
 			switch ((MappingValueTypeEnum)node.Settings.Source)

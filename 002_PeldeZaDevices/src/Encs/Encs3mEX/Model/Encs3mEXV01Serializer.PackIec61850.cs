@@ -37,7 +37,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             var heap = _model.Iec61850.Heap ?? new List<byte>();
             var size = Encs3mEXConstants.IEC61850_MAX_HEAP(ImageVersion);
             var bytes = heap.Take(size).ToList();
-            bytes.AddRangeMask(size - bytes.Count, (byte)0x00);
+            bytes.AddRangeMask(size - bytes.Count, 0x00);
             _bytes.InsertRange((int)_iec61850heapStartOffset, bytes);
         }
 
@@ -156,7 +156,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             var heapSize = Encs3mEXConstants.IEC61850_MODEL_HEAP_COUNT(Version);
             var modelHeap = _model.Iec61850.Model.ModelHeap.Take(heapSize).ToList();
             _bytes.AddRange(modelHeap);
-            _bytes.AddRangeMask(heapSize - modelHeap.Count, (byte)0xFF);
+            _bytes.AddRangeMask(heapSize - modelHeap.Count, 0xFF);
         }
 
         #endregion
@@ -171,7 +171,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             _bytes.Add(dataSet?.LogicalNodeInstance ?? 0);
             _bytes.AddRange(BitConverter.GetBytes(HeapReference(dataSet?.Name)));
             // align
-            _bytes.AddRangeMask(2, (byte)0x00);
+            _bytes.AddRangeMask(2, 0x00);
 
             var parameters = dataSet?.Parameters ?? new List<TIec61850SettingsDataSetParameter>();
             for (int i = 0; i < Encs3mEXConstants.IEC61850_MAX_DATASET_PARAMETERS(Version); i++)
@@ -266,7 +266,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             _bytes.Add(dstAddress?.Addr?.Count > 0 ? dstAddress.Addr[0] : (byte)0);
             _bytes.Add(dstAddress?.Addr?.Count > 1 ? dstAddress.Addr[1] : (byte)0);
             // align
-            _bytes.AddRangeMask(2, (byte)0x00);
+            _bytes.AddRangeMask(2, 0x00);
             ushort tci = 0;
             if (dstAddress?.VLAN != null)
             {
@@ -289,7 +289,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             _bytes.Add(Convert.ToByte(goose?.Enable ?? false));
             _bytes.Add(goose?.DataSet ?? 0);
             // align
-            _bytes.AddRangeMask(2, (byte)0x00);
+            _bytes.AddRangeMask(2, 0x00);
             _bytes.AddRange(BitConverter.GetBytes(goose?.ConfRev ?? 0));
             PackIec61850GoosePublisherDstAddress(goose?.DstAddress);
         }
@@ -359,7 +359,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         public virtual List<byte> PackIec61850Client_ControlOrigin(TIec61850Settings_ClientControl control)
         {
             var origin = (control.orIdent ?? new List<byte>()).Take(ControlOriginLength).ToList();
-            origin.AddRangeMask(ControlOriginLength - origin.Count, (byte)0x00);
+            origin.AddRangeMask(ControlOriginLength - origin.Count, 0x00);
             return origin;
         }
 

@@ -279,7 +279,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // The heap starts at HeapOffset; the space between the fixed sections and it is
             // reserved fill. Its length depends on the firmware version.
             _reader.BaseStream.Position = HeapOffset;
-            _model.heap = new List<byte>(_reader.ReadBytes((int)Encs3mEXConstants.max_heap_length(Version)));
+            _model.heap = new List<byte>(_reader.ReadBytes(Encs3mEXConstants.max_heap_length(Version)));
             // These three steps must run in this order, because the descriptions start wherever
             // the first two left _heapOffset.
             UnPackHeapGooseSubscribers();
@@ -481,8 +481,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // nibble. For example, 0x21 gives source 1 and type 2.
             var node_settings = _model.Iec61850.Model.ModelHeap[heapIndex++];
             DebugByteReaderHeap(_iec61850heapModelStartOffset, heapIndex - 1, $"SettingsUnion - {node_settings}");
-            node.Settings.Source = Convert.ToByte(node_settings & (byte)0xF);
-            node.Settings.Type = Convert.ToByte((node_settings >> 4) & (byte)0xF);
+            node.Settings.Source = Convert.ToByte(node_settings & 0xF);
+            node.Settings.Type = Convert.ToByte((node_settings >> 4) & 0xF);
 
             // Each source consumes a different number of bytes: Value takes 4, ValueRef takes 2
             // (or 4 under DPC/DPS), and Internal takes none. Any other source consumes nothing.

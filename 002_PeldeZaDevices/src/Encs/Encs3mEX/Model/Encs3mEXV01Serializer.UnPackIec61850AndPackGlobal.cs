@@ -521,7 +521,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // The password field is 1 length byte followed by 31 data bytes; longer passwords are
             // cut to 31.
             byte pass_len = _model.password.Length < 31 ? Convert.ToByte(_model.password.Length) : (byte)31;
-            _bytes.Add((byte)pass_len);
+            _bytes.Add(pass_len);
             _bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.password).Take(31).ToArray());
             if (_model.password.Length < 31)
             {

@@ -788,9 +788,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         {
             DebugByteReader(_reader, "UnPackReserveParametersAdressing");
             _model.convert_adress_table = new Tconvert_adress_table();
-            UnPackReserveParametersAdressing((short)8192, _model.convert_adress_table.reserv_adress_TI);
-            UnPackReserveParametersAdressing((short)4096, _model.convert_adress_table.reserv_adress_TC);
-            UnPackReserveParametersAdressing((short)1024, _model.convert_adress_table.reserv_adress_TC_opr);
+            UnPackReserveParametersAdressing(8192, _model.convert_adress_table.reserv_adress_TI);
+            UnPackReserveParametersAdressing(4096, _model.convert_adress_table.reserv_adress_TC);
+            UnPackReserveParametersAdressing(1024, _model.convert_adress_table.reserv_adress_TC_opr);
             UnPackReserveParametersAdressingTu();
             UnPackReserveParametersAdressingSp();
         }

@@ -762,7 +762,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 			var heapSize = Encs3mEXConstants.IEC61850_MODEL_HEAP_COUNT(Version);
 			var modelHeap = _model.Iec61850.Model.ModelHeap.Take(heapSize).ToList();
 			_bytes.AddRange(modelHeap);
-			_bytes.AddRangeMask(heapSize - modelHeap.Count, (byte)0xFF);
+			_bytes.AddRangeMask(heapSize - modelHeap.Count, 0xFF);
 		}
 
 		/// <summary>

@@ -36,7 +36,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         {
             var position = _reader.BaseStream.Position;
             _reader.BaseStream.Position = HeapOffset;
-            _model.heap = _reader.ReadBytes((int)Encs3mEXConstants.max_heap_length(Version)).ToList();
+            _model.heap = _reader.ReadBytes(Encs3mEXConstants.max_heap_length(Version)).ToList();
             _reader.BaseStream.Position = position;
         }
 
@@ -139,7 +139,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             _bytes.Add(config.forwardingDelay);
             _bytes.Add(config.maxAge);
             _bytes.Add(config.txHoldCount);
-            _bytes.AddRangeMask(3, (byte)0x00);
+            _bytes.AddRangeMask(3, 0x00);
             var ports = config.portConfig ?? new List<TRSTPPortConfig>();
             for (int i = 0; i < Encs3mEXConstants.Num_Ethernet(Version); i++)
             {

@@ -127,7 +127,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             _bytes.AddRange(EncodingStringToArray(udp.Community, 16, true));
             ushort disable_standart_community = (byte)(udp.Disable_standart_community & 0x01);
             _bytes.AddRange(BitConverter.GetBytes(disable_standart_community));
-            _bytes.AddRangeMask(2, (byte)0);
+            _bytes.AddRangeMask(2, 0);
         }
 
         public virtual void PackUdpSnmp()
@@ -142,7 +142,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                 {
                     // If the model has fewer entries than ports, each missing port is written as
                     // 20 zero bytes so the image layout stays fixed.
-                    _bytes.AddRangeMask(20, (byte)0);
+                    _bytes.AddRangeMask(20, 0);
                 }
             }
         }

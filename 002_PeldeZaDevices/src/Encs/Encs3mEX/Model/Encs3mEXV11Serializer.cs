@@ -244,7 +244,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // The raw heap block is only skipped here. The structures below are parsed from
             // _model.heap, which UnPackHeap filled earlier. The heap starts at HeapOffset.
             _reader.BaseStream.Position = HeapOffset;
-            _reader.ReadBytes((int)Encs3mEXConstants.max_heap_length(Version));
+            _reader.ReadBytes(Encs3mEXConstants.max_heap_length(Version));
             UnPackHeapGooseSubscribers();
             UnPackHeapIec61850Clients();
             UnPackHeapIec103Devices();

@@ -376,7 +376,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // The skip length depends on Version, so it must match the heap size written for this
             // layout. The heap starts at HeapOffset.
             _reader.BaseStream.Position = HeapOffset;
-            _reader.ReadBytes((int)Encs3mEXConstants.max_heap_length(Version));
+            _reader.ReadBytes(Encs3mEXConstants.max_heap_length(Version));
 
             UnPackHeapStructuresDevices();
 

@@ -149,12 +149,12 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
             // timers always come from the first entry of Channels104Settings, whatever channel is
             // selected.
             _monitor104.tcpIPConnection.IPAddress = this.PollIpTextBox.Text.ToString();
-            _monitor104.tcpIPConnection.Port = (int)channel.Port;
-            _monitor104.iec104Settings.K = (int)_viewModel.Channels104Settings[0].KParameter;
-            _monitor104.iec104Settings.W = (int)_viewModel.Channels104Settings[0].WParameter;
-            _monitor104.iec104Settings.T1 = (int)_viewModel.Channels104Settings[0].T1;
-            _monitor104.iec104Settings.T2 = (int)_viewModel.Channels104Settings[0].T2;
-            _monitor104.iec104Settings.T3 = (int)_viewModel.Channels104Settings[0].T3;
+            _monitor104.tcpIPConnection.Port = channel.Port;
+            _monitor104.iec104Settings.K = _viewModel.Channels104Settings[0].KParameter;
+            _monitor104.iec104Settings.W = _viewModel.Channels104Settings[0].WParameter;
+            _monitor104.iec104Settings.T1 = _viewModel.Channels104Settings[0].T1;
+            _monitor104.iec104Settings.T2 = _viewModel.Channels104Settings[0].T2;
+            _monitor104.iec104Settings.T3 = _viewModel.Channels104Settings[0].T3;
             _monitor104.asduSettings.AddressASDU = channel.AsduAddress;
             // These lengths are fixed at 2, 2 and 3 bytes, matching the constructor defaults. They
             // are set again in case anything has changed them.

@@ -139,8 +139,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                 _parametersTu.Add((ParameterAddressTuDouble)parameter);
                 // The casts assume every Tu-typed parameter is a ParameterAddressTuDouble whose
                 // ListTu holds at least two entries that are ParameterAddress objects.
-                _parametersAdressing.Add((ParameterAddress)((ParameterAddressTuDouble)parameter).ListTu[0]);
-                _parametersAdressing.Add((ParameterAddress)((ParameterAddressTuDouble)parameter).ListTu[1]);
+                _parametersAdressing.Add(((ParameterAddressTuDouble)parameter).ListTu[0]);
+                _parametersAdressing.Add(((ParameterAddressTuDouble)parameter).ListTu[1]);
             }
 
             if (first)

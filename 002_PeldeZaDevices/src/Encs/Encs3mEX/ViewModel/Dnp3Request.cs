@@ -142,7 +142,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 
                 // Example: other requests already hold 60 Ts parameters and the user enters 10;
                 // the count is cut to 64 - 60 = 4.
-                if (countNoSelf + (ushort)newVal > 64)
+                if (countNoSelf + newVal > 64)
                 {
                     var newRequestCount = 64 - countNoSelf;
                     _parametersCount = (byte)newRequestCount;

@@ -73,8 +73,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         /// </summary>
         protected override EnumDescriptor GetDeviceParameterId(GooseSubscriberParameter gooseParameter) =>
             Encs3mEXFeatures.GetGooseSubscriberIdExternalParameter(
-                (byte)(gooseParameter.ValParameterUse || gooseParameter.QParameterUse || gooseParameter.TParameterUse
+                gooseParameter.ValParameterUse || gooseParameter.QParameterUse || gooseParameter.TParameterUse
                     ? (byte)0
-                    : (byte)((GooseSubscriberDioMapping)gooseParameter.ParameterMapping).Type));
+                    : (byte)((GooseSubscriberDioMapping)gooseParameter.ParameterMapping).Type);
     }
 }

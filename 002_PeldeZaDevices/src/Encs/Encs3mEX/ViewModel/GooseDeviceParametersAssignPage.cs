@@ -126,9 +126,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 
         protected virtual EnumDescriptor GetDeviceParameterId(GooseSubscriberParameter gooseParameter) =>
             Encs3mEXFeatures.GetGooseSubscriberIdExternalParameter(
-                (byte)(gooseParameter.ValParameterUse || gooseParameter.QParameterUse || gooseParameter.TParameterUse
+                gooseParameter.ValParameterUse || gooseParameter.QParameterUse || gooseParameter.TParameterUse
                     ? (byte)0
-                    : (byte)((GooseSubscriberDioMapping)gooseParameter.ParameterMapping).Type));
+                    : (byte)((GooseSubscriberDioMapping)gooseParameter.ParameterMapping).Type);
 
         /// <summary>
         /// Each index is copied whether or not its enable flag is set; the flag alone decides use.

@@ -129,7 +129,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         {
             // Each name shows the address in decimal and in hex, both padded to two digits. Start
             // 1 and index 9 give "10 (0x0A)".
-            string text = ((int)(StartAddress + index)).ToString().PadLeft(2, '0');
+            string text = (StartAddress + index).ToString().PadLeft(2, '0');
             string text2 = $"0x{Convert.ToString(StartAddress + index, 16).PadLeft(2, '0').ToUpper()}";
             return Name + " " + text + " (" + text2 +")";
         }

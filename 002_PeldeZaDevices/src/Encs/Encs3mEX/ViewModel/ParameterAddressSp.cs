@@ -171,7 +171,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             }
             // The value is written only to the slot of the address table that is currently
             // selected.
-            AddressesRtu[(int)_viewModel.ChannelsAdressing.CurrentAddressTable] = address;
+            AddressesRtu[_viewModel.ChannelsAdressing.CurrentAddressTable] = address;
             UpdateRtuAddress();
         }
 

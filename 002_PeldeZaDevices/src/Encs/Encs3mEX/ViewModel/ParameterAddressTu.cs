@@ -57,7 +57,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             get
             {
                 var list = ParentDevice == null ? null : ParentDevice.Parameters.Where(p => p.ParameterType == ParameterType).ToList();
-                return list == null ? 0 : list.IndexOf(_parentParameter != null ? (ParameterAddress)_parentParameter : this);
+                return list == null ? 0 : list.IndexOf(_parentParameter != null ? _parentParameter : this);
             }
         }
 

@@ -122,7 +122,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                 var countNoSelf = _device.Parameters.Count(x => x.ParameterType == BaseType) - _answerParametersCount;
                 _answerParametersCount = newVal;
 
-                if (countNoSelf + (ushort)newVal > 64)
+                if (countNoSelf + newVal > 64)
                 {
                     var newRequestCount = 64 - countNoSelf;
                     _answerParametersCount = (ushort)newRequestCount;

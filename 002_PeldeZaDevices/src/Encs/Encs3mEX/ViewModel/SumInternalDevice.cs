@@ -141,7 +141,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         /// </summary>
         public void UpdateNumDoubleTs()
         {
-            UpdateDynamicParametersDiWithoutUpdate(ParametersDoubleDI, _numDoubleTs, ((List<ParameterAddress>)ParametersDoubleDI).Count, isDoubleTS: true);
+            UpdateDynamicParametersDiWithoutUpdate(ParametersDoubleDI, _numDoubleTs, ParametersDoubleDI.Count, isDoubleTS: true);
 
             UpdateParameters();
 

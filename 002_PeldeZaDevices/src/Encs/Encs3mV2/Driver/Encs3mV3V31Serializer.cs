@@ -195,7 +195,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Driver
         public override void UnPackHeapStructures()
         {
             // Consumes the heap region so the stream sits after it for the following sections.
-            _reader.ReadBytes((Int32)Encs3mV3Constants.max_heap_length(Version));
+            _reader.ReadBytes(Encs3mV3Constants.max_heap_length(Version));
 
             UnPackHeapStructuresDevices();
             // The string descriptions are decoded again after the device pass, which also decodes

@@ -11,7 +11,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         /// </summary>
         public enum Encs3mSubType
         {
-            V5 = (byte)Encs3mV2Version.Encs3mV2_ver_5,
+            V5 = Encs3mV2Version.Encs3mV2_ver_5,
 
             Last = V5
         }

@@ -67,7 +67,7 @@ public class Encs3mV2V10Serializer : Encs3mV2V9Serializer
     {
         // Bit 29 of the channel word is the archive flag. Bits 25 to 28 are decoded by the V05 and
         // V07 methods called next to it.
-        head_chanel.enable.archive_TI_chanel = (uint)((enabledisable >> 29) & 1);
+        head_chanel.enable.archive_TI_chanel = (enabledisable >> 29) & 1;
     }
     public override void UnPackChannelEnabledisableFourthByte(Thead_chanel head_chanel, uint enabledisable)
     {

@@ -67,14 +67,14 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             var byteReader = new ByteReader(_model.heap.Skip(gooseSubscriber.ExternalAI_HeapIndex * 4).
                 ToArray());
 
-            var heapCode = (ushort)byteReader.ReadUInt16();
+            var heapCode = byteReader.ReadUInt16();
             if (heapCode != 0x6405)
             {
                 return;
             }
 
             var ExternalAI_sz = byteReader.ReadByte();
-            var structType = (byte)byteReader.ReadByte();
+            var structType = byteReader.ReadByte();
             if (structType != 0x3)
             {
                 return;

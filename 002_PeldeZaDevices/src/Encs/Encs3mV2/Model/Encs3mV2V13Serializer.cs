@@ -132,21 +132,21 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         {
             // Heap addresses count 4-byte words. For example, index 0x10 means byte 64 of the
             // heap.
-            var heapOffsetFour = (int)(heapAddress * 4);
+            var heapOffsetFour = heapAddress * 4;
             var byteReader = new ByteReader(_model.heap.Skip(heapOffsetFour).
                 ToArray());
 
             // Every heap structure begins with the 0x6405 marker, then a count byte and a type
             // byte. Type 5 is the TS list. If the header does not match, the settings are left
             // untouched.
-            var heapCode = (ushort)byteReader.ReadUInt16();
+            var heapCode = byteReader.ReadUInt16();
             if (heapCode != 0x6405)
             {
                 return;
             }
 
             var num_ASDU12 = byteReader.ReadByte();
-            var structType = (byte)byteReader.ReadByte();
+            var structType = byteReader.ReadByte();
             if (structType != 0x5)
             {
                 return;
@@ -193,11 +193,11 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public virtual void UnPackHeapIec103AsduTiSetting(TASDU_103TI ASDU_103TI, ushort heapAddress)
         {
-            var heapOffsetFour = (int)(heapAddress * 4);
+            var heapOffsetFour = heapAddress * 4;
             var byteReader = new ByteReader(_model.heap.Skip(heapOffsetFour).
                 ToArray());
 
-            var heapCode = (ushort)byteReader.ReadUInt16();
+            var heapCode = byteReader.ReadUInt16();
             if (heapCode != 0x6405)
             {
                 return;
@@ -205,7 +205,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
             // Same header as the TS list, but with type 4. Each entry is 8 bytes.
             var num_ASDU39 = byteReader.ReadByte();
-            var structType = (byte)byteReader.ReadByte();
+            var structType = byteReader.ReadByte();
             if (structType != 0x4)
             {
                 return;

@@ -459,9 +459,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
                     PackNtpEnableDisable(NTP_adj);
                     _bytes.AddRange(NTP_adj.NTP_multicast.GetBytes());
                     _bytes.AddRange(NTP_adj.MAC_multicast.GetBytes());
-                    _bytes.AddRange(BitConverter.GetBytes((UInt16)NTP_adj.time_to_send_time_request));
+                    _bytes.AddRange(BitConverter.GetBytes(NTP_adj.time_to_send_time_request));
                     _bytes.AddRange(NTP_adj.NTP_server.GetBytes());
-                    _bytes.AddRange(BitConverter.GetBytes((UInt16)NTP_adj.Overwrite_NTP_port));
+                    _bytes.AddRange(BitConverter.GetBytes(NTP_adj.Overwrite_NTP_port));
                     _bytes.AddRangeMask(2, 0);
                 }
                 else
@@ -480,8 +480,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         public override void PackChannelEthernet(Thead_chanel head_chanel)
         {
             _bytes.AddRange(head_chanel.IP.GetBytes());
-            _bytes.AddRange(BitConverter.GetBytes((UInt16)head_chanel.port));
-            _bytes.AddRange(BitConverter.GetBytes((UInt16)head_chanel.timeout_chanel));
+            _bytes.AddRange(BitConverter.GetBytes(head_chanel.port));
+            _bytes.AddRange(BitConverter.GetBytes(head_chanel.timeout_chanel));
         }
 
         public override void PackChannelTlinkTuning(Thead_chanel head_chanel)

@@ -673,9 +673,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         {
             ushort len = 0;
             if (Convert.ToBoolean(udp.tuning.Len_of_chanel_adress)) len++;
-            if (Convert.ToBoolean(udp.tuning.Len_of_ASDU_adress)) len = (ushort)(len + (ushort)2);
-            if (Convert.ToBoolean(udp.tuning.Len_of_COT)) len = (ushort)(len + (ushort)4);
-            if (Convert.ToBoolean(udp.tuning.Len_of_element_adress)) len = (ushort)(len + (ushort)8);
+            if (Convert.ToBoolean(udp.tuning.Len_of_ASDU_adress)) len = (ushort)(len + 2);
+            if (Convert.ToBoolean(udp.tuning.Len_of_COT)) len = (ushort)(len + 4);
+            if (Convert.ToBoolean(udp.tuning.Len_of_element_adress)) len = (ushort)(len + 8);
             _bytes.AddRange(BitConverter.GetBytes(len));
         }
 
@@ -769,11 +769,11 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             if (Convert.ToBoolean(heading_device.link_tuning.tuning.Len_of_chanel_adress))
                 len++;
             if (Convert.ToBoolean(heading_device.link_tuning.tuning.Len_of_ASDU_adress))
-                len = (ushort)(len + (ushort)2);
+                len = (ushort)(len + 2);
             if (Convert.ToBoolean(heading_device.link_tuning.tuning.Len_of_COT))
-                len = (ushort)(len + (ushort)4);
+                len = (ushort)(len + 4);
             if (Convert.ToBoolean(heading_device.link_tuning.tuning.Len_of_element_adress))
-                len = (ushort)(len + (ushort)8);
+                len = (ushort)(len + 8);
             _bytes.AddRange(BitConverter.GetBytes(len));
         }
 
@@ -896,7 +896,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         /// </summary>
         public virtual ushort PackHeapGooseString(string str)
         {
-            HeapStructure heapStr = new HeapStructure((byte)2);
+            HeapStructure heapStr = new HeapStructure(2);
             heapStr.data.AddRange(Encoding.GetEncoding(1251).GetBytes(string.IsNullOrEmpty(str) ? "" : str));
             heapStr.data.Add(0x00);
             return _heapClass.AddHeap(heapStr);
@@ -913,7 +913,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public virtual ushort PackHeapGooseSubscriber(TGooseSubscriber gooseSubscriber)
         {
-            HeapStructure heapGooseSubscriber = new HeapStructure((byte)1);
+            HeapStructure heapGooseSubscriber = new HeapStructure(1);
             PackGooseSubscriber(heapGooseSubscriber, gooseSubscriber);
             return _heapClass.AddHeap(heapGooseSubscriber);            
         }
@@ -975,7 +975,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         }
         public virtual ushort PackHeapGooseSubscriberExternalDI(TGooseSubscriber gooseSubscriber)
         {
-            HeapStructure heapExternalDI = new HeapStructure((byte)3);
+            HeapStructure heapExternalDI = new HeapStructure(3);
             foreach (TExternalParameter extDI in gooseSubscriber.ExternalDI)
             {
                 heapExternalDI.data.AddRange(PackGooseSubscriberExternalDI(extDI));
@@ -994,11 +994,11 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             foreach (var item in _model.heading_devices)
             {
                 if (string.IsNullOrEmpty(item.Description))
-                    _model.heap.Add((byte)0x00);
+                    _model.heap.Add(0x00);
                 else
                 {
                     _model.heap.AddRange(Encoding.GetEncoding(1251).GetBytes(item.Description).Take(16));
-                    if (item.Description.Length < 16) _model.heap.Add((byte)0x00);
+                    if (item.Description.Length < 16) _model.heap.Add(0x00);
                 }
             }
         }

@@ -53,12 +53,12 @@ public class Encs3mV2V5Serializer : Encs3mV2V4Serializer
     public virtual void UnPackChannelEnabledisableCutTimeFromTsTi(Thead_chanel head_chanel, uint enabledisable)
     {
         // Bit 25 is cut_time_from_TC_ti and bit 26 is cut_time_from_TII_ti.
-        head_chanel.enable.cut_time_from_TC_ti = (uint)((enabledisable >> 25) & 1);
+        head_chanel.enable.cut_time_from_TC_ti = (enabledisable >> 25) & 1;
     }
     
     public virtual void UnPackChannelEnabledisableCutTimeFromTiiTi(Thead_chanel head_chanel, uint enabledisable)
     {
-        head_chanel.enable.cut_time_from_TII_ti = (uint)((enabledisable >> 26) & 1);
+        head_chanel.enable.cut_time_from_TII_ti = (enabledisable >> 26) & 1;
     }
 
     public override void UnPackChannelEnabledisableFourthByte(Thead_chanel head_chanel, uint enabledisable)

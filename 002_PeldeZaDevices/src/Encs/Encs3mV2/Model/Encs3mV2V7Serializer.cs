@@ -76,7 +76,7 @@ public class Encs3mV2V7Serializer : Encs3mV2V6Serializer
     public virtual void UnPackChannelEnabledisableSelectAdrOutTable(Thead_chanel head_chanel, uint enabledisable)
     {
         // Bits 27 and 28 hold the table selector, a value from 0 to 3.
-        head_chanel.enable.select_adr_out_table = (uint)((enabledisable >> 27) & 0b11);
+        head_chanel.enable.select_adr_out_table = (enabledisable >> 27) & 0b11;
     }
     public override void UnPackChannelEnabledisableFourthByte(Thead_chanel head_chanel, uint enabledisable)
     {

@@ -211,7 +211,7 @@ public partial class Encs3mV3V29Serializer : Encs3mV3V28Serializer
     public override void UnPackHeapStructures()
     {
         //Пропускаем неинтересные данные
-        var headingDevices = _reader.ReadBytes((int)Encs3mV3Constants.max_heap_length(Version));
+        var headingDevices = _reader.ReadBytes(Encs3mV3Constants.max_heap_length(Version));
 
         // The order of these calls is the same as the order in which the heap areas are read.
         UnPackHeapGooseSubscribers();

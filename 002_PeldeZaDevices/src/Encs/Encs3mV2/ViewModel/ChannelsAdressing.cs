@@ -101,8 +101,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 if (Encs3mV2Features.DeviceParameterTuIsDouble(_viewModel))
                 {
                     _parametersTu.Add((ParameterAddressTuDouble)tu);
-                    _parametersAdressing.Add((ParameterAddress)((ParameterAddressTuDouble)tu).ListTu[0]);
-                    _parametersAdressing.Add((ParameterAddress)((ParameterAddressTuDouble)tu).ListTu[1]);
+                    _parametersAdressing.Add(((ParameterAddressTuDouble)tu).ListTu[0]);
+                    _parametersAdressing.Add(((ParameterAddressTuDouble)tu).ListTu[1]);
                 }
                 else
                     _parametersAdressing.Add(tu);

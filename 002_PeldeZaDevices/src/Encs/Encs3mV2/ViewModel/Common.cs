@@ -157,7 +157,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
         /// </summary>
         private uint GetHoldoverDuration(uint duration)
         {
-            var min = (uint)Math.Round(((double)duration) * 0.262144 / 60);
+            var min = (uint)Math.Round(duration * 0.262144 / 60);
             // Uses the same cap as SetHoldoverDuration, so the displayed value never exceeds
             // 18764998 + 5.
             if (min > 18764998)
@@ -193,7 +193,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 min = 18764998;
             }
 
-            var duration = Math.Round(((double)min) * 60.0 / 0.262144);
+            var duration = Math.Round(min * 60.0 / 0.262144);
 
             return (uint)duration;
         }

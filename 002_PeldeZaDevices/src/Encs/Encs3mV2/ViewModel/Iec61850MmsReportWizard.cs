@@ -589,7 +589,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 			mmsDevice.NumTs = (ushort)inputsDI.Count;
 			// Selected inputs are assigned by position to the device's Ts parameters in the order
 			// they appear, so the i-th selected input goes to the i-th Ts entry.
-			var listTs = (List<Iec61850ParameterAddress>)mmsDevice.Parameters.Where(x => x.ParameterType == ParameterTypeEnum.Ts).Select(x => (Iec61850ParameterAddress)x).ToList();
+			var listTs = mmsDevice.Parameters.Where(x => x.ParameterType == ParameterTypeEnum.Ts).Select(x => (Iec61850ParameterAddress)x).ToList();
 			for (int i = 0; i < mmsDevice.NumTs; i++)
 			{
 				Iec61850InputParameterProxy tsParameterProxy = inputsDI[i];
@@ -607,7 +607,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 			}
 
 			mmsDevice.NumTi = (ushort)inputsAI.Count;
-			var listTi = (List<Iec61850ParameterAddress>)mmsDevice.Parameters.Where(x => x.ParameterType == ParameterTypeEnum.Ti).Select(x => (Iec61850ParameterAddress)x).ToList();
+			var listTi = mmsDevice.Parameters.Where(x => x.ParameterType == ParameterTypeEnum.Ti).Select(x => (Iec61850ParameterAddress)x).ToList();
 			for (int i = 0; i < mmsDevice.NumTi; i++)
 			{
 				var tiParameterProxy = inputsAI[i];
@@ -623,7 +623,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 			}
 
 			mmsDevice.NumTu = (ushort)inputsDO.Count;
-			var listTu = (List<Iec61850ParameterAddressTuDouble>)mmsDevice.Parameters.Where(x => x.ParameterType == ParameterTypeEnum.Tu).Select(x => (Iec61850ParameterAddressTuDouble)x).ToList();
+			var listTu = mmsDevice.Parameters.Where(x => x.ParameterType == ParameterTypeEnum.Tu).Select(x => (Iec61850ParameterAddressTuDouble)x).ToList();
 			for (int i = 0; i < mmsDevice.NumTu; i++)
 			{
 				var tuParameterProxy = inputsDO[i];

@@ -44,7 +44,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 }
                 else
                 {
-                    timeOfSet = (ushort)((uint)(value / 32));
+                    timeOfSet = (ushort)(value / 32);
                 }
                 // The step count is capped at 0xF424 (62500 steps, 2,000,000 ms). A capped value
                 // skips the round-up, so it never goes past the cap.

@@ -133,7 +133,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             }
             // Writes only the RTU address of the table currently selected in the channel
             // addressing view.
-            AddressesRtu[(int)_viewModel.ChannelsAdressing.CurrentAddressTable] = address;
+            AddressesRtu[_viewModel.ChannelsAdressing.CurrentAddressTable] = address;
             UpdateRtuAddress();
         }
 

@@ -234,7 +234,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
         {
             // RTU addresses wrap modulo 2048, so 2050 becomes 2.
             address = (ushort)(address >= (1 << 11) ? address % (1 << 11) : address);
-            AddressesRtu[(int)_viewModel.ChannelsAdressing.CurrentAddressTable] = address;
+            AddressesRtu[_viewModel.ChannelsAdressing.CurrentAddressTable] = address;
             UpdateRtuAddress();
         }
 

@@ -49,7 +49,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             {
                 // The cost is kept between 1 and 200000000, so 0 becomes 1 and 300000000 becomes
                 // 200000000.
-                _pathCost = (uint)(value < 1 ? 1 : (value > 200000000 ? 200000000 : value));
+                _pathCost = value < 1 ? 1 : (value > 200000000 ? 200000000 : value);
                 OnPropertyChanged(nameof(PathCost));
                 OnPropertyChanged(nameof(PathCostString));
             }

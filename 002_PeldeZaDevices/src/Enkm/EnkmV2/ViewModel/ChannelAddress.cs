@@ -64,7 +64,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
 
                 // The group index goes in the high bits and the 1-based position in the low bits.
                 // With 8 address bits, group 2 and position 4 give (2<<8)+5 = 517.
-                return ((uint)_parentParameter.GroupIndex << (int)_channel.ParameterAddressBitsCount) +
+                return ((uint)_parentParameter.GroupIndex << _channel.ParameterAddressBitsCount) +
                        (uint)_parentParameter.ParameterIndexInGroup + 1 & 0xFFFFFF;
             }
         }

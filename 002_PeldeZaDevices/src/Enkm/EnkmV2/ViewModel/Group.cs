@@ -300,11 +300,11 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
                 // count of Command100SetsAlgoritm, which is 17 once a channel has been added and 0
                 // before that.
                 if (_viewModel.Groups.CurrentAlgoritm.Algoritm == GroupsTypeAlgoritmsEnum.Command100)
-                    return Command100SetsAlgoritm[(int)_viewModel.Groups.CurrentAlgoritm100Group.EnumIndex].ListSetAlgoritm;
+                    return Command100SetsAlgoritm[_viewModel.Groups.CurrentAlgoritm100Group.EnumIndex].ListSetAlgoritm;
                 // Here the index must be below the count of Command101SetsAlgoritm, which is 5
                 // once a channel has been added.
                 if (_viewModel.Groups.CurrentAlgoritm.Algoritm == GroupsTypeAlgoritmsEnum.Command101)
-                    return Command101SetsAlgoritm[(int)_viewModel.Groups.CurrentAlgoritm101Group.EnumIndex].ListSetAlgoritm;
+                    return Command101SetsAlgoritm[_viewModel.Groups.CurrentAlgoritm101Group.EnumIndex].ListSetAlgoritm;
                 // Any other algorithm value falls back to the absolute adaptive sets.
                 return AbsoluteAdaptiveAlgoritmSet;
             }

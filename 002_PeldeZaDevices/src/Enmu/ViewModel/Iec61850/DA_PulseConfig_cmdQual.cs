@@ -19,8 +19,8 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
         {
             ListValues = new List<EnumDescriptor>()
             {
-                                       new EnumDescriptor(0, 0, (int)0, "pulse", "pulse"),
-                        new EnumDescriptor(1, 1, (int)1, "persistent", "persistent"),
+                                       new EnumDescriptor(0, 0, 0, "pulse", "pulse"),
+                        new EnumDescriptor(1, 1, 1, "persistent", "persistent"),
             };
         }
 

@@ -18,17 +18,17 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
             // phase-to-phase voltages, 9 an other voltage and 10 an other current.
             ListValues = new List<EnumDescriptor>()
             {
-                        new EnumDescriptor(0, 0, (int)0, "Va", "Va") ,
-                new EnumDescriptor(1, 1, (int)1, "Vb", "Vb") ,
-                        new EnumDescriptor(2, 2, (int)2, "Vc", "Vc") ,
-                new EnumDescriptor(3, 3, (int)3, "Aa", "Aa") ,
-                        new EnumDescriptor(4, 4, (int)4, "Ab", "Ab") ,
-                new EnumDescriptor(5, 5, (int)5, "Ac", "Ac") ,
-                        new EnumDescriptor(6, 6, (int)6, "Vab", "Vab") ,
-                new EnumDescriptor(7, 7, (int)7, "Vbc", "Vbc") ,
-                        new EnumDescriptor(8, 8, (int)8, "Vca", "Vca") ,
-                 new EnumDescriptor(9, 9, (int)9, "Vother", "Vother") ,
-                         new EnumDescriptor(10, 10, (int)10, "Aother", "Aother") ,
+                        new EnumDescriptor(0, 0, 0, "Va", "Va") ,
+                new EnumDescriptor(1, 1, 1, "Vb", "Vb") ,
+                        new EnumDescriptor(2, 2, 2, "Vc", "Vc") ,
+                new EnumDescriptor(3, 3, 3, "Aa", "Aa") ,
+                        new EnumDescriptor(4, 4, 4, "Ab", "Ab") ,
+                new EnumDescriptor(5, 5, 5, "Ac", "Ac") ,
+                        new EnumDescriptor(6, 6, 6, "Vab", "Vab") ,
+                new EnumDescriptor(7, 7, 7, "Vbc", "Vbc") ,
+                        new EnumDescriptor(8, 8, 8, "Vca", "Vca") ,
+                 new EnumDescriptor(9, 9, 9, "Vother", "Vother") ,
+                         new EnumDescriptor(10, 10, 10, "Aother", "Aother") ,
             };
         }
 

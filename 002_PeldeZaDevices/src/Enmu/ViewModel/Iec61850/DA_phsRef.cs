@@ -20,9 +20,9 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
             // The list position and the numeric values all agree, running 0 to 2.
             ListValues = new List<EnumDescriptor>()
             {
-                        new EnumDescriptor(0, 0, (int)0, "A", "A") ,
-                new EnumDescriptor(1, 1, (int)1, "B", "B") ,
-                        new EnumDescriptor(2, 2, (int)2, "C", "C") ,
+                        new EnumDescriptor(0, 0, 0, "A", "A") ,
+                new EnumDescriptor(1, 1, 1, "B", "B") ,
+                        new EnumDescriptor(2, 2, 2, "C", "C") ,
             };
         }
 

@@ -18,11 +18,11 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
             // rise with severity.
             ListValues = new List<EnumDescriptor>()
             {
-                        new EnumDescriptor(0, 0, (int)0, "normal", "normal"),
-                new EnumDescriptor(1, 1, (int)1, "high", "high"),
-                        new EnumDescriptor(2, 2, (int)2, "low", "low"),
-                new EnumDescriptor(3, 3, (int)3, "high-high", "high-high"),
-                        new EnumDescriptor(4, 4, (int)4, "low-low", "low-low"),
+                        new EnumDescriptor(0, 0, 0, "normal", "normal"),
+                new EnumDescriptor(1, 1, 1, "high", "high"),
+                        new EnumDescriptor(2, 2, 2, "low", "low"),
+                new EnumDescriptor(3, 3, 3, "high-high", "high-high"),
+                        new EnumDescriptor(4, 4, 4, "low-low", "low-low"),
 
             };
         }

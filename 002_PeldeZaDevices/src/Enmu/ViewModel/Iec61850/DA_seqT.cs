@@ -17,8 +17,8 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
         {
             ListValues = new List<EnumDescriptor>()
             {
-                        new EnumDescriptor(0, 0, (int)0, "pos-neg-zero", "pos-neg-zero") ,
-                new EnumDescriptor(1, 1, (int)1, "dir-quad-zero", "dir-quad-zero") ,
+                        new EnumDescriptor(0, 0, 0, "pos-neg-zero", "pos-neg-zero") ,
+                new EnumDescriptor(1, 1, 1, "dir-quad-zero", "dir-quad-zero") ,
 
             };
         }

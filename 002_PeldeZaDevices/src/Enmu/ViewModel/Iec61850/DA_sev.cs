@@ -19,11 +19,11 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
             // level.
             ListValues = new List<EnumDescriptor>()
             {
-                        new EnumDescriptor(0, 0, (int)0, "unknown", "unknown") ,
-                new EnumDescriptor(1, 1, (int)1, "critical", "critical") ,
-                        new EnumDescriptor(2, 2, (int)2, "major", "major") ,
-                new EnumDescriptor(3, 3, (int)3, "minor", "minor") ,
-                        new EnumDescriptor(4, 4, (int)4, "warning", "warning") ,
+                        new EnumDescriptor(0, 0, 0, "unknown", "unknown") ,
+                new EnumDescriptor(1, 1, 1, "critical", "critical") ,
+                        new EnumDescriptor(2, 2, 2, "major", "major") ,
+                new EnumDescriptor(3, 3, 3, "minor", "minor") ,
+                        new EnumDescriptor(4, 4, 4, "warning", "warning") ,
 
             };
         }

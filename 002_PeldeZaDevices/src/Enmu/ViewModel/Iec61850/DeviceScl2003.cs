@@ -290,7 +290,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 
             foreach (var node in nodes)
             {
-                var ln = (LogicalNode)node;
+                var ln = node;
                 if (ln.LnType != LogicalNodeType.LLN0)
                 {
                     lns.Add(CreateLN2003(ld, ln));
@@ -340,7 +340,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 
             // Every child of a logical node is cast to CDC below, so the children are expected to
             // be common data classes.
-            var lns = ln.Nodes.Select(x => (ModelNode)x).Where(x => x.Enable).ToList();
+            var lns = ln.Nodes.Select(x => x).Where(x => x.Enable).ToList();
             foreach (var node in lns)
             {
                 var doi = CreateDOI2003(id, node);
@@ -458,7 +458,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
                 {
                     if (IsShowDAI((Iec61850DataAttribute)subNode))
                     {
-                        tDOIs.Add((tUnNaming)DAI2003(subNode.Name, GetValueDA((Iec61850DataAttribute)subNode)));
+                        tDOIs.Add(DAI2003(subNode.Name, GetValueDA((Iec61850DataAttribute)subNode)));
                     }
                 }
                 else
@@ -842,7 +842,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
         {
             List<tDO> tDOs = new List<tDO>() { };
 
-            var nodes = ln.Nodes.Select(x => (ModelNode)x).Where(x => x.Enable).ToList();
+            var nodes = ln.Nodes.Select(x => x).Where(x => x.Enable).ToList();
             foreach (var node in nodes)
             {
                 tDOs.Add(CreateDataTemplateDO2003(id, node));
@@ -899,7 +899,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 
             // If a sub-node named ctlModel is present, it must be a DA_ENUMERATED. Its entry's
             // SeqIndex is read as a control model value.
-            var subNodes = node.Nodes.Select(x => (ModelNode)x).Where(x => x.Enable).ToList();
+            var subNodes = node.Nodes.Select(x => x).Where(x => x.Enable).ToList();
             bool sudDoHasСtlModel = false;
             // With no ctlModel present, the default status_only adds no control attributes.
             DA_CtlModels_Value_Enum ctlModelValue = DA_CtlModels_Value_Enum.status_only;
@@ -1301,7 +1301,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
         {
             List<tBDA> tBDAs = new List<tBDA>() { };
 
-            var subNodes = node.Nodes.Select(x => (ModelNode)x).Where(x => x.Enable).ToList();
+            var subNodes = node.Nodes.Select(x => x).Where(x => x.Enable).ToList();
             foreach (var subNode in subNodes)
             {
                 tBDAs.Add(CreateDataTemplateDATypeItem2003(id, subNode));

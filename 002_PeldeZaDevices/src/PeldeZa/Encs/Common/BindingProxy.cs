@@ -23,7 +23,7 @@ namespace PeldeZa.Encs.Common
 
         public object Data
         {
-            get { return (object)GetValue(DataProperty); }
+            get { return GetValue(DataProperty); }
             set { SetValue(DataProperty, value); }
         }
 

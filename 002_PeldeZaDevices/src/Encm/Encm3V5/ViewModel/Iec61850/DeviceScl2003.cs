@@ -53,7 +53,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
 					version = "1.0.0",
 					revision = "",
 					toolID = _toolID,
-					nameStructure = (tHeaderNameStructure)tHeaderNameStructure.IEDName,
+					nameStructure = tHeaderNameStructure.IEDName,
 				},
 
 				Communication = new tCommunication

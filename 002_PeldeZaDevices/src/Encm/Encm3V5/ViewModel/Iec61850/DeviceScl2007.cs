@@ -198,11 +198,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
                 // sets land on the wrong node or the index runs past the end.
                 var ln = m.Nodes.Select(x => (LogicalNode)x).Where(x => x.LnType != LogicalNodeType.LLN0 && x.Enable).ToList();
 
-                ((tAnyLN)ld[i].LN0).DataSet = GetDatasets2007(m, lln0);
+                ld[i].LN0.DataSet = GetDatasets2007(m, lln0);
 
                 for (int j = 0; j < ld[i].LN.Length; j++)
                 {
-                    ((tAnyLN)ld[i].LN[j]).DataSet = GetDatasets2007(m, ln[j]);
+                    ld[i].LN[j].DataSet = GetDatasets2007(m, ln[j]);
                 }
             }
 
@@ -478,14 +478,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
                         unit = "s",
                         multiplier = tUnitMultiplierEnum.m,
                         multiplierSpecified = true,
-                        Value = (decimal)_cfg.Iec61850Model.GoosePublishers.TimingSlot1
+                        Value = _cfg.Iec61850Model.GoosePublishers.TimingSlot1
                     },
                     MaxTime = new tDurationInMilliSec
                     {
                         unit = "s",
                         multiplier = tUnitMultiplierEnum.m,
                         multiplierSpecified = true,
-                        Value = (decimal)_cfg.Iec61850Model.GoosePublishers.TimingSlot0
+                        Value = _cfg.Iec61850Model.GoosePublishers.TimingSlot0
                     }
                 }
             ).ToArray();

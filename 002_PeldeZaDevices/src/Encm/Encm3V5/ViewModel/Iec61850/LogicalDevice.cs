@@ -60,7 +60,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         /// exist before the menu is built, because the menu counts existing nodes against the
         /// per-type limits.
         /// </summary>
-        public LogicalDevice(Iec61850Model model) : base((ModelNode)null, "LogicalDevice", false)
+        public LogicalDevice(Iec61850Model model) : base(null, "LogicalDevice", false)
         {
             _model = model;
             Enable = true;

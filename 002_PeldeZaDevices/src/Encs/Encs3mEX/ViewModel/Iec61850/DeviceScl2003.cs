@@ -354,7 +354,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
                     // at runtime.
                     if (IsShowDAI((Iec61850DataAttribute)n))
                     {
-                        dais.Add((tUnNaming)DAI2003(n.Name, GetValueDA((Iec61850DataAttribute)n)));
+                        dais.Add(DAI2003(n.Name, GetValueDA((Iec61850DataAttribute)n)));
                     }
                 }
                 else
@@ -413,7 +413,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
             return _cfg.Iec61850Model.DataSets.ListDataSets.Where(ds => ds.Ld == ld && ds.Ln == ln).Select(ds => new tDataSet
             {
                 name = ds.Name,
-                FCDA = ds.Nodes.Select(fcda => FCDA2003((DataSetParameter)fcda)).ToArray()
+                FCDA = ds.Nodes.Select(fcda => FCDA2003(fcda)).ToArray()
             }).ToArray();
         }
 

@@ -218,11 +218,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
                 // datasets get attached to the wrong LN.
                 List<LogicalNode> nodes = ld.Nodes.Select(x => (LogicalNode)x).Where(x => x.LnType!=LogicalNodeType.LLN0 && x.Enable).ToList();
 
-                ((tAnyLN) lds[i].LN0).DataSet = GetDatasets2007(ld, lln0);
+                lds[i].LN0.DataSet = GetDatasets2007(ld, lln0);
 
                 for (int j = 0; j < lds[i].LN.Length; j++)
                 {
-                    ((tAnyLN) lds[i].LN[j]).DataSet = GetDatasets2007(ld, nodes[j]);
+                    lds[i].LN[j].DataSet = GetDatasets2007(ld, nodes[j]);
                 }
             }
 
@@ -479,14 +479,14 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
                             unit="s",
                             multiplier=tUnitMultiplierEnum.m,
                             multiplierSpecified=true,
-                            Value=(decimal)_cfg.Iec61850Model.GoosePublishers.MinRetransmitTime
+                            Value= _cfg.Iec61850Model.GoosePublishers.MinRetransmitTime
                         },
                     MaxTime=new tDurationInMilliSec
                         {
                             unit="s",
                             multiplier=tUnitMultiplierEnum.m,
                             multiplierSpecified=true,
-                            Value=(decimal)_cfg.Iec61850Model.GoosePublishers.HeartbeatTime
+                            Value= _cfg.Iec61850Model.GoosePublishers.HeartbeatTime
                         }
                 }).ToArray();
         }

@@ -96,7 +96,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 		{
 			// The command's sender is taken as the list of selected publishers; a null sender
 			// means nothing to remove.
-			System.Collections.IList publishers = (System.Collections.IList)(object)RemoveGoosePublisherCommand.sender;
+			System.Collections.IList publishers = (System.Collections.IList)RemoveGoosePublisherCommand.sender;
 			if (publishers == null)
 				return;
 

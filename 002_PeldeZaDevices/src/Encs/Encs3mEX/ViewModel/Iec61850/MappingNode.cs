@@ -225,11 +225,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
                         OnPropertyChanged(nameof(ValueString));
                         break;
                     case MappingDataTypeEnum.INT24:
-                        IntValue = InputValueValidator.ConvertToInt32Valid(value, (int)IntValue);
+                        IntValue = InputValueValidator.ConvertToInt32Valid(value, IntValue);
                         OnPropertyChanged(nameof(ValueString));
                         break;
                     case MappingDataTypeEnum.INT32:
-                        IntValue = InputValueValidator.ConvertToInt32Valid(value, (int)IntValue);
+                        IntValue = InputValueValidator.ConvertToInt32Valid(value, IntValue);
                         OnPropertyChanged(nameof(ValueString));
                         break;
                     case MappingDataTypeEnum.INT8U:

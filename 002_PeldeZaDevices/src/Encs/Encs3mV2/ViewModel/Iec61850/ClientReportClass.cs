@@ -27,7 +27,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             {
                 // ConfRev never drops below 1. Assigning 0 stores 1, and both the number and its
                 // text binding are refreshed.
-                _confRev = value < 1 ? (uint)1 : value;
+                _confRev = value < 1 ? 1 : value;
                 OnPropertyChanged("ConfRev");
                 OnPropertyChanged("ConfRevString");
             }

@@ -35,7 +35,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
         {
             var edition = (EditionEnum)cfg.Iec61850Model.Common.Edition.SeqIndex;
             DeviceScl scl = edition == EditionEnum.edition1
-                ? (DeviceScl)new DeviceScl2003(cfg, toolID)
+                ? new DeviceScl2003(cfg, toolID)
                 : new DeviceScl2007(cfg, toolID);
             ValidationResult result = scl.Validate();
             if (!result.IsValid)

@@ -460,7 +460,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                 {
                     if (IsShowDAI((Iec61850DataAttribute)item))
                     {
-                        list.Add((tUnNaming)DAI2003(item.Name, GetValueDA((Iec61850DataAttribute)item)));
+                        list.Add(DAI2003(item.Name, GetValueDA((Iec61850DataAttribute)item)));
                     }
                 }
                 else
@@ -533,7 +533,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
         tDataSet[] GetDatasets2003(LogicalDevice ld, LogicalNode ln)
         {
             return _cfg.Iec61850Model.DataSets.ListDataSets
-                .Where(ds => (object)ds.Ld == ld && (object)ds.Ln == ln)
+                .Where(ds => ds.Ld == ld && ds.Ln == ln)
                 .Select(ds =>
                 {
                     var _ds = new tDataSet()
@@ -570,7 +570,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 
         tGSEControl[] GetGseControl2003(LogicalDevice ld)
         {
-            return _cfg.Iec61850Model.GoosePublishers.ListGoosePublishers.Where(gp => (object)gp.Ld == ld).Select(gp =>
+            return _cfg.Iec61850Model.GoosePublishers.ListGoosePublishers.Where(gp => gp.Ld == ld).Select(gp =>
             {
                 var _gsec = new tGSEControl()
                 {
@@ -590,7 +590,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
 
         tReportControl[] GetReports2003(LogicalDevice ld, LogicalNode ln)
         {
-            return _cfg.Iec61850Model.Reports.ListReports.Where(r => (object)r.Ld == ld && (object)r.Ln == ln).Select(r =>
+            return _cfg.Iec61850Model.Reports.ListReports.Where(r => r.Ld == ld && r.Ln == ln).Select(r =>
             {
                 var _rpt = new tReportControl()
                 {

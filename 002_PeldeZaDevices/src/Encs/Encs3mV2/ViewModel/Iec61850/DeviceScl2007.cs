@@ -113,7 +113,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                                         new tP_MMSPort()
                                         {
                                             type = "MMS-Port",
-                                            Value = ((ushort)(_cfg.ChannelsSetting.Channels.FirstOrDefault(x => x.Protocol.EnumIndex == 3)?.Port ?? DefaultMmsPort)).ToString()
+                                            Value = (_cfg.ChannelsSetting.Channels.FirstOrDefault(x => x.Protocol.EnumIndex == 3)?.Port ?? DefaultMmsPort).ToString()
                                         }
                                     },
                                     GSE = GetGse2007()
@@ -198,7 +198,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                                     new tServer(){
                                         // The value 30 is written unitless; SCL reads the server
                                         // timeout attribute in seconds.
-                                        timeout = (uint)30,
+                                        timeout = 30,
                                         Authentication = new tServerAuthentication(),
                                         LDevice = CreateLDs2007()
                                     }
@@ -232,9 +232,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                 // CreateLNs2007, so that lns[j] is the node behind LN[j]. If the two differ,
                 // datasets land on the wrong LN or the index runs past the end.
                 List<LogicalNode> lns = ld.Nodes.Select(x => (LogicalNode)x).Where(x => x.LnType != LogicalNodeType.LLN0 && x.Enable).ToList();
-                ((tAnyLN)ldsProto[i].LN0).DataSet = this.GetDatasets2007(ld, lln0);
+                ldsProto[i].LN0.DataSet = this.GetDatasets2007(ld, lln0);
                 for (int j = 0; j < ldsProto[i].LN.Length; j++)
-                    ((tAnyLN)ldsProto[i].LN[j]).DataSet = this.GetDatasets2007(ld, lns[j]);
+                    ldsProto[i].LN[j].DataSet = this.GetDatasets2007(ld, lns[j]);
             }
 
             return scl;
@@ -510,14 +510,14 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                        unit = "s",
                        multiplier = tUnitMultiplierEnum.m,
                        multiplierSpecified = true,
-                       Value = (decimal)_cfg.Iec61850Model.GoosePublishers.T1
+                       Value = _cfg.Iec61850Model.GoosePublishers.T1
                    },
                    MaxTime = new tDurationInMilliSec()
                    {
                        unit = "s",
                        multiplier = tUnitMultiplierEnum.m,
                        multiplierSpecified = true,
-                       Value = (decimal)_cfg.Iec61850Model.GoosePublishers.T0
+                       Value = _cfg.Iec61850Model.GoosePublishers.T0
                    }
                };
                return tgse;
@@ -571,7 +571,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                         },
                         RptEnabled = new tRptEnabled()
                         {
-                            max = (uint)1
+                            max = 1
                         },
                         TrgOps = new tTrgOps()
                         {
@@ -921,7 +921,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             // A DAType is added per DO under its own id, so a duplicate is possible only if the
             // same DO id is built twice.
             string id_SBOw = id + "." + "SBOw";
-            ((List<tDAType>)_tDAType).Add(new tDAType()
+            _tDAType.Add(new tDAType()
             {
                 id = id_SBOw,
                 ProtNs = new tProtNs[]{
@@ -951,7 +951,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
         private tDA CreateDataTemplateDA_CO_Oper_2007(string id, ModelNode stVal)
         {
             string id_Oper = id + "." + "Oper";
-            ((List<tDAType>)_tDAType).Add(new tDAType()
+            _tDAType.Add(new tDAType()
             {
                 id = id_Oper,
                 ProtNs = new tProtNs[]{
@@ -981,7 +981,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
         private tDA CreateDataTemplateDA_CO_Cancel_2007(string id, ModelNode stVal)
         {
             string id_Cancel = id + "." + "Cancel";
-            ((List<tDAType>)_tDAType).Add(new tDAType()
+            _tDAType.Add(new tDAType()
             {
                 id = id_Cancel,
                 ProtNs = new tProtNs[]{
@@ -1052,9 +1052,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             string _id = id + ".Originator";
             // The Originator structure is keyed per DO id and added only once, so Oper, SBOw and
             // Cancel of one DO share it.
-            var _res = ((List<tDAType>)_tDAType).Where(x => x.id == _id).ToList();
+            var _res = _tDAType.Where(x => x.id == _id).ToList();
             if (_res.Count == 0)
-                ((List<tDAType>)_tDAType).Add(CreateDataTemplateDA_CO_Originator_Struct_2007(_id));
+                _tDAType.Add(CreateDataTemplateDA_CO_Originator_Struct_2007(_id));
 
             return new tBDA()
             {
@@ -1066,7 +1066,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
         private tDAType CreateDataTemplateDA_CO_Originator_Struct_2007(string id)
         {
             // The shared enum id is added at most once across all DOs.
-            var _res_EnumType = ((List<tEnumType>)_tEnumType).Where(x => x.id == "OriginatorCategoryKind").ToList();
+            var _res_EnumType = _tEnumType.Where(x => x.id == "OriginatorCategoryKind").ToList();
             if (_res_EnumType.Count == 0)
             {
                 _tEnumType.Add(new tEnumType()

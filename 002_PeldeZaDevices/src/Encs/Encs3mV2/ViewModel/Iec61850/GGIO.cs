@@ -226,7 +226,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             Iec61850DataObject newItemNode = new Iec61850DataObject(null, string.Empty);
 
             // Calculate the index of the new Data Object
-            byte newIndex = (byte)(listNode == null ? 1 : ((Iec61850DataObject)listNode).Index + 1);
+            byte newIndex = (byte)(listNode == null ? 1 : listNode.Index + 1);
 
             // Initialize the index of the new Data Object in the Nodes collection
             int indexNew = 0;
@@ -241,7 +241,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
                 // past that, right after the group's last member. Example: OpTmh at 10, 3 AnIn, 2
                 // SPCSO, 1 DPCSO, adding a DPCSO gives 10 + 5 + 1 = 16, so it is inserted at 17.
                 // First() throws if no OpTmh node exists.
-                var node = (ModelNode)Nodes.Where(n => n.Name == "OpTmh").First();
+                var node = Nodes.Where(n => n.Name == "OpTmh").First();
                 indexNew = Nodes.IndexOf(node);
 
                 // The new Index is the last group member's Index + 1, or 1 for an empty group. For
