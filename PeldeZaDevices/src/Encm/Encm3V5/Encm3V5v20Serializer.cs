@@ -27,17 +27,17 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         /// </summary>
         public override void UnPackGprsSettingsCsdGprs(TROM_gprs_settings gprs)
         {
-            ushort a = _reader.ReadUInt16();
+            ushort flags = _reader.ReadUInt16();
             gprs.csd_gprs = new Tcsd_gprs();
-            gprs.csd_gprs.default_USB_gsmU1 = System.Convert.ToBoolean(a >> 0 & 0x0001);
-            gprs.csd_gprs.use_default_GPRS_setting = System.Convert.ToBoolean(a >> 1 & 0x0001);
-            gprs.csd_gprs.GPRS_Preferred_mode = System.Convert.ToByte(a >> 2 & 0x0001);
-            gprs.csd_gprs.enable_directGSM_485 = System.Convert.ToBoolean(a >> 3 & 0x0001);
-            gprs.csd_gprs.enable_log_ppp_packets = System.Convert.ToBoolean(a >> 4 & 0x0001);
-            gprs.csd_gprs.enable_log_IPppp_packets = System.Convert.ToBoolean(a >> 5 & 0x0001);
-            gprs.csd_gprs.GPRS_authentication_type = System.Convert.ToByte(a >> 6 & 0x0003);
-            gprs.csd_gprs.num_Init_to_next_sim = System.Convert.ToByte(a >> 8 & 0x0007);
-            gprs.csd_gprs.default_GPRS_setting = System.Convert.ToBoolean(a >> 12 & 0x0001);
+            gprs.csd_gprs.default_USB_gsmU1 = System.Convert.ToBoolean(flags >> 0 & 0x0001);
+            gprs.csd_gprs.use_default_GPRS_setting = System.Convert.ToBoolean(flags >> 1 & 0x0001);
+            gprs.csd_gprs.GPRS_Preferred_mode = System.Convert.ToByte(flags >> 2 & 0x0001);
+            gprs.csd_gprs.enable_directGSM_485 = System.Convert.ToBoolean(flags >> 3 & 0x0001);
+            gprs.csd_gprs.enable_log_ppp_packets = System.Convert.ToBoolean(flags >> 4 & 0x0001);
+            gprs.csd_gprs.enable_log_IPppp_packets = System.Convert.ToBoolean(flags >> 5 & 0x0001);
+            gprs.csd_gprs.GPRS_authentication_type = System.Convert.ToByte(flags >> 6 & 0x0003);
+            gprs.csd_gprs.num_Init_to_next_sim = System.Convert.ToByte(flags >> 8 & 0x0007);
+            gprs.csd_gprs.default_GPRS_setting = System.Convert.ToBoolean(flags >> 12 & 0x0001);
         }
 
         /// <summary>
@@ -85,26 +85,26 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         /// </summary>
         public override void UnPackDeviceSumInternalTiSettings(Tsumm_parameters summ_parameters, ushort heapAddress)
         {
-            int a = heapAddress * 4;
-            ByteReader heapReader = new ByteReader(_model.heap.Skip(a).ToArray());
+            int recordOffset = heapAddress * 4;
+            ByteReader heapReader = new ByteReader(_model.heap.Skip(recordOffset).ToArray());
 
-            ushort b = heapReader.ReadUInt16();
-            if (b != 0x6405) { return; }
-            byte c = heapReader.ReadByte(); //число параметров в последовательности
-            byte d = heapReader.ReadByte();
+            ushort marker = heapReader.ReadUInt16();
+            if (marker != 0x6405) { return; }
+            byte parameterCount = heapReader.ReadByte(); //число параметров в последовательности
+            byte parametersType = heapReader.ReadByte();
             TSequence_internal_parameters parameter = new TSequence_internal_parameters();
-            parameter.num_internal_parameters = c;
+            parameter.num_internal_parameters = parameterCount;
             // The low 6 bits give the coefficient type. Only 0x10 means a second coefficient
             // follows.
-            byte e = (byte)(d & 0x003F); //тип коэффициента
-            parameter.float_group = (byte)(d >> 6 & 0x0001); // группа данных коэффициентов
-            parameter.delitel = (byte)(d >> 7 & 0x0001); // делитель или умножитель
+            byte coefficientType = (byte)(parametersType & 0x003F); //тип коэффициента
+            parameter.float_group = (byte)(parametersType >> 6 & 0x0001); // группа данных коэффициентов
+            parameter.delitel = (byte)(parametersType >> 7 & 0x0001); // делитель или умножитель
 
             // float_group decides whether each coefficient is a 4-byte int or a 4-byte float.
             if (parameter.float_group == 0) { parameter.long_koeff = heapReader.ReadInt32(); }
             else { parameter.float_koeff = heapReader.ReadSingle(); }
 
-            if (e == 0x0010)
+            if (coefficientType == 0x0010)
             {
                 //параметр с 2 коэффициентами
                 if (parameter.float_group == 0) { parameter.long_koeffB = heapReader.ReadInt32(); }
@@ -117,16 +117,16 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             {
                 //цикл подключеннии элементов
                 TSequence_internal_parameters_Adr_element A_element = new TSequence_internal_parameters_Adr_element();
-                ushort F = heapReader.ReadUInt16();
-                A_element.Adr_element = (ushort)((F) & 0x1FFF);
-                A_element.descriptor = (byte)((F >> 13) & 0x0007); // тип элемента (0 - ТС, 1 - ТИ, 2 - виртуальный ТС)
+                ushort elementWord = heapReader.ReadUInt16();
+                A_element.Adr_element = (ushort)((elementWord) & 0x1FFF);
+                A_element.descriptor = (byte)((elementWord >> 13) & 0x0007); // тип элемента (0 - ТС, 1 - ТИ, 2 - виртуальный ТС)
 
                 parameter.Adr_element2.Add(A_element);
             }
 
             summ_parameters.index_Sequence_internal_parameters.Add(parameter);
-            // Advances the heap offset to the end of this record, measured from byte a.
-            RefreshHeapOffsetFour((int)(a + heapReader.BaseStream.Position));
+            // Advances the heap offset to the end of this record, measured from byte recordOffset.
+            RefreshHeapOffsetFour((int)(recordOffset + heapReader.BaseStream.Position));
         }
 
         /// <summary>
@@ -135,18 +135,18 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         /// </summary>
         public override void PackGprsSettingsCsdGprs(TROM_gprs_settings gprs)
         {
-            ushort a = 0;
-            a += System.Convert.ToByte(gprs.csd_gprs.default_USB_gsmU1);
-            a += (ushort)(System.Convert.ToByte(gprs.csd_gprs.use_default_GPRS_setting) << 1);
-            a += (ushort)(System.Convert.ToByte(gprs.csd_gprs.GPRS_Preferred_mode) << 2);
-            a += (ushort)(System.Convert.ToByte(gprs.csd_gprs.enable_directGSM_485) << 3);
-            a += (ushort)(System.Convert.ToByte(gprs.csd_gprs.enable_log_ppp_packets) << 4);
-            a += (ushort)(System.Convert.ToByte(gprs.csd_gprs.enable_log_IPppp_packets) << 5);
-            a += (ushort)(System.Convert.ToByte(gprs.csd_gprs.GPRS_authentication_type & 0b00000011) << 6);
-            a += (ushort)(System.Convert.ToByte(gprs.csd_gprs.num_Init_to_next_sim & 0b00000111) << 8);
-            a += (ushort)(System.Convert.ToByte(gprs.csd_gprs.default_GPRS_setting) << 12);
+            ushort flags = 0;
+            flags += System.Convert.ToByte(gprs.csd_gprs.default_USB_gsmU1);
+            flags += (ushort)(System.Convert.ToByte(gprs.csd_gprs.use_default_GPRS_setting) << 1);
+            flags += (ushort)(System.Convert.ToByte(gprs.csd_gprs.GPRS_Preferred_mode) << 2);
+            flags += (ushort)(System.Convert.ToByte(gprs.csd_gprs.enable_directGSM_485) << 3);
+            flags += (ushort)(System.Convert.ToByte(gprs.csd_gprs.enable_log_ppp_packets) << 4);
+            flags += (ushort)(System.Convert.ToByte(gprs.csd_gprs.enable_log_IPppp_packets) << 5);
+            flags += (ushort)(System.Convert.ToByte(gprs.csd_gprs.GPRS_authentication_type & 0b00000011) << 6);
+            flags += (ushort)(System.Convert.ToByte(gprs.csd_gprs.num_Init_to_next_sim & 0b00000111) << 8);
+            flags += (ushort)(System.Convert.ToByte(gprs.csd_gprs.default_GPRS_setting) << 12);
 
-            _bytes.AddRange(System.BitConverter.GetBytes(a));
+            _bytes.AddRange(System.BitConverter.GetBytes(flags));
         }
 
         /// <summary>
@@ -156,20 +156,20 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         /// </summary>
         public override void PackGprsSettingsAuthorization(TROM_gprs_settings gprs)
         {
-            string a = gprs.user_name_string ?? "";
-            _bytes.AddRange(SetStringToArray(a));
-            if (a.Length < Encm3V5Constants.maxlength_user_name_string(Version))
+            string userName = gprs.user_name_string ?? "";
+            _bytes.AddRange(SetStringToArray(userName));
+            if (userName.Length < Encm3V5Constants.maxlength_user_name_string(Version))
             {
-                _bytes.AddRangeMask((uint)(Encm3V5Constants.maxlength_user_name_string(Version) - a.Length - 1), 0);
+                _bytes.AddRangeMask((uint)(Encm3V5Constants.maxlength_user_name_string(Version) - userName.Length - 1), 0);
             }
 
             _bytes.AddRangeMask(95, 255);
 
-            string b = gprs.password_string ?? "";
-            _bytes.AddRange(SetStringToArray(b ?? ""));
-            if (b.Length < Encm3V5Constants.maxlength_password_string(Version))
+            string password = gprs.password_string ?? "";
+            _bytes.AddRange(SetStringToArray(password ?? ""));
+            if (password.Length < Encm3V5Constants.maxlength_password_string(Version))
             {
-                _bytes.AddRangeMask((uint)(Encm3V5Constants.maxlength_password_string(Version) - b.Length - 1), 0);
+                _bytes.AddRangeMask((uint)(Encm3V5Constants.maxlength_password_string(Version) - password.Length - 1), 0);
             }
 
             _bytes.AddRangeMask(30, 255);
@@ -180,11 +180,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         /// </summary>
         public virtual void PackGprsSettingsAPN(TROM_gprs_settings gprs)
         {
-            string a = gprs.APN ?? "";
-            _bytes.AddRange(SetStringToArray(a));
-            if (a.Length < Encm3V5Constants.maxlength_APN_string(Version))
+            string apn = gprs.APN ?? "";
+            _bytes.AddRange(SetStringToArray(apn));
+            if (apn.Length < Encm3V5Constants.maxlength_APN_string(Version))
             {
-                _bytes.AddRangeMask((uint)(Encm3V5Constants.maxlength_APN_string(Version) - a.Length - 1), 0);
+                _bytes.AddRangeMask((uint)(Encm3V5Constants.maxlength_APN_string(Version) - apn.Length - 1), 0);
             }
         }
 
@@ -218,26 +218,26 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             bytes.AddRange(System.BitConverter.GetBytes((ushort)0x6405));
 
             bytes.Add(parameter.num_internal_parameters);
-            byte a;
+            byte coefficientType;
             // The type is written as 0x10 only when the second coefficient is nonzero, so a second
             // coefficient of zero is not stored. Any other case writes type 7.
             if (parameter.float_group == 0)
             {
-                if (parameter.long_koeffB == 0) { a = 0b00000111; } //только первый koeff
-                else { a = 0x0010; } //второй коэффициент
+                if (parameter.long_koeffB == 0) { coefficientType = 0b00000111; } //только первый koeff
+                else { coefficientType = 0x0010; } //второй коэффициент
             }
             else
             {
-                if (parameter.float_koeffB == 0) { a = 0b00000111; } //только первый koeff 
-                else { a = 0x0010; } //второй коэффициент
+                if (parameter.float_koeffB == 0) { coefficientType = 0b00000111; } //только первый koeff 
+                else { coefficientType = 0x0010; } //второй коэффициент
             }
 
             // The flags byte is type plus float_group in bit 6 plus delitel in bit 7. For example,
             // float with divisor and two coefficients gives 0x10+0x40+0x80=0xD0.
-            byte b = a;
-            b += System.Convert.ToByte((parameter.float_group & 0x0001) << 6);
-            b += System.Convert.ToByte((parameter.delitel & 0x0001) << 7);
-            bytes.Add(b);
+            byte parametersType = coefficientType;
+            parametersType += System.Convert.ToByte((parameter.float_group & 0x0001) << 6);
+            parametersType += System.Convert.ToByte((parameter.delitel & 0x0001) << 7);
+            bytes.Add(parametersType);
             if (parameter.float_group == 0)
             {
                 bytes.AddRange(System.BitConverter.GetBytes(parameter.long_koeff));
@@ -247,7 +247,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 bytes.AddRange(System.BitConverter.GetBytes(parameter.float_koeff));
             }
 
-            if (a == 0x0010)
+            if (coefficientType == 0x0010)
             {
                 //параметр с 2 коэффициентами
                 if (parameter.float_group == 0) { bytes.AddRange(System.BitConverter.GetBytes(parameter.long_koeffB)); }
@@ -260,9 +260,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             { //цикл подключеннии элементов
                 // The address is not masked. Values above 0x1FFF overflow into the descriptor
                 // bits.
-                ushort F = A_element.Adr_element;
-                F += (ushort)((A_element.descriptor & 0x0007) << 13);
-                bytes.AddRange(System.BitConverter.GetBytes(F));
+                ushort elementWord = A_element.Adr_element;
+                elementWord += (ushort)((A_element.descriptor & 0x0007) << 13);
+                bytes.AddRange(System.BitConverter.GetBytes(elementWord));
             }
 
             return bytes;

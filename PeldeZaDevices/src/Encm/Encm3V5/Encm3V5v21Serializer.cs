@@ -41,24 +41,24 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         /// </summary>
         public override void UnPackDeviceInternalPd_Res1_PosOff(TInternalPdDevice internalPdDevice)
         {
-            ushort a = _reader.ReadUInt16();
-            internalPdDevice.adr_internal_TC_Off = (ushort)(a & 0x007F);
-            internalPdDevice.invert_TCdevice_Off = (ushort)(a >> 15 & 0x0001);
+            ushort positionWord = _reader.ReadUInt16();
+            internalPdDevice.adr_internal_TC_Off = (ushort)(positionWord & 0x007F);
+            internalPdDevice.invert_TCdevice_Off = (ushort)(positionWord >> 15 & 0x0001);
         }
 
         public override void UnPackDeviceInternalPd_Res1_PosOn(TInternalPdDevice internalPdDevice)
         {
-            ushort a = _reader.ReadUInt16();
-            internalPdDevice.adr_internal_TC_On = (ushort)(a & 0x007F);
-            internalPdDevice.invert_TCdevice_On = (ushort)(a >> 15 & 0x0001);
+            ushort positionWord = _reader.ReadUInt16();
+            internalPdDevice.adr_internal_TC_On = (ushort)(positionWord & 0x007F);
+            internalPdDevice.invert_TCdevice_On = (ushort)(positionWord >> 15 & 0x0001);
         }
 
 
         public virtual void UnPackDeviceInternalPd_Res3_PosGnd(TInternalPdDevice internalPdDevice)
         {
-            ushort a = _reader.ReadUInt16();
-            internalPdDevice.adr_internal_TC_Gnd = (ushort)(a & 0x007F);
-            internalPdDevice.invert_TCdevice_Gnd = (ushort)(a >> 15 & 0x0001);
+            ushort positionWord = _reader.ReadUInt16();
+            internalPdDevice.adr_internal_TC_Gnd = (ushort)(positionWord & 0x007F);
+            internalPdDevice.invert_TCdevice_Gnd = (ushort)(positionWord >> 15 & 0x0001);
         }
 
         /// <summary>
@@ -75,9 +75,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 
         public override void UnPackDeviceInternalPd_Res4_PosBlk(TInternalPdDevice internalPdDevice)
         {
-            ushort a = _reader.ReadUInt16();
-            internalPdDevice.adr_internal_TC_Blk = (ushort)(a & 0x007F);
-            internalPdDevice.invert_TCdevice = (ushort)(a >> 15 & 0x0001);
+            ushort positionWord = _reader.ReadUInt16();
+            internalPdDevice.adr_internal_TC_Blk = (ushort)(positionWord & 0x007F);
+            internalPdDevice.invert_TCdevice = (ushort)(positionWord >> 15 & 0x0001);
         }
 
         /// <summary>
@@ -97,26 +97,26 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         /// </summary>
         public override void PackDeviceInternalPd_Res1_PosOff(TInternalPdDevice internalPdDevice)
         {
-            ushort a = 0;
-            a += (ushort)(internalPdDevice.adr_internal_TC_Off & 0x007F);
-            a += (ushort)((internalPdDevice.invert_TCdevice_Off & 0x0001) << 15);
-            _bytes.AddRange(System.BitConverter.GetBytes(a));
+            ushort positionWord = 0;
+            positionWord += (ushort)(internalPdDevice.adr_internal_TC_Off & 0x007F);
+            positionWord += (ushort)((internalPdDevice.invert_TCdevice_Off & 0x0001) << 15);
+            _bytes.AddRange(System.BitConverter.GetBytes(positionWord));
         }
 
         public override void PackDeviceInternalPd_Res1_PosOn(TInternalPdDevice internalPdDevice)
         {
-            ushort a = 0;
-            a += (ushort)(internalPdDevice.adr_internal_TC_On & 0x007F);
-            a += (ushort)((internalPdDevice.invert_TCdevice_On & 0x0001) << 15);
-            _bytes.AddRange(System.BitConverter.GetBytes(a));
+            ushort positionWord = 0;
+            positionWord += (ushort)(internalPdDevice.adr_internal_TC_On & 0x007F);
+            positionWord += (ushort)((internalPdDevice.invert_TCdevice_On & 0x0001) << 15);
+            _bytes.AddRange(System.BitConverter.GetBytes(positionWord));
         }
 
         public virtual void PackDeviceInternalPd_Res3_Gnd(TInternalPdDevice internalPdDevice)
         {
-            ushort a = 0;
-            a += (ushort)(internalPdDevice.adr_internal_TC_Gnd & 0x007F);
-            a += (ushort)((internalPdDevice.invert_TCdevice_Gnd & 0x0001) << 15);
-            _bytes.AddRange(System.BitConverter.GetBytes(a));
+            ushort positionWord = 0;
+            positionWord += (ushort)(internalPdDevice.adr_internal_TC_Gnd & 0x007F);
+            positionWord += (ushort)((internalPdDevice.invert_TCdevice_Gnd & 0x0001) << 15);
+            _bytes.AddRange(System.BitConverter.GetBytes(positionWord));
         }
 
         /// <summary>
@@ -137,10 +137,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         /// </summary>
         public override void PackDeviceInternalPd_Res4_Blk(TInternalPdDevice internalPdDevice)
         {
-            ushort a = 0;
-            a += (ushort)(internalPdDevice.adr_internal_TC_Blk & 0x007F);
-            a += (ushort)((internalPdDevice.invert_TCdevice & 0x0001) << 15);
-            _bytes.AddRange(System.BitConverter.GetBytes(a));
+            ushort positionWord = 0;
+            positionWord += (ushort)(internalPdDevice.adr_internal_TC_Blk & 0x007F);
+            positionWord += (ushort)((internalPdDevice.invert_TCdevice & 0x0001) << 15);
+            _bytes.AddRange(System.BitConverter.GetBytes(positionWord));
         }
     }
 }

@@ -68,28 +68,28 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         }
         public virtual void UnPackDeviceInternalPd_Res1_PosOff(TInternalPdDevice internalPdDevice)
         {
-            ushort temp = _reader.ReadUInt16();
+            ushort positionWord = _reader.ReadUInt16();
             // Bits 0-6 hold the output address and bit 15 the invert flag. Bits 7-14 are dropped
             // on read and written as zero. For example, 0x8005 gives address 5 with invert 1.
-            internalPdDevice.out_adr_TCdevice_Off = (ushort)((temp >> 0) & 0x7FU);
-            internalPdDevice.invert_TCdevice_Off = (ushort)((temp >> 15) & 0x1U);
+            internalPdDevice.out_adr_TCdevice_Off = (ushort)((positionWord >> 0) & 0x7FU);
+            internalPdDevice.invert_TCdevice_Off = (ushort)((positionWord >> 15) & 0x1U);
         }
 
         public virtual void UnPackDeviceInternalPd_Res1_PosOn(TInternalPdDevice internalPdDevice)
         {
-            ushort temp = _reader.ReadUInt16();
-            internalPdDevice.out_adr_TCdevice_On = (ushort)((temp >> 0) & 0x7FU);
-            internalPdDevice.invert_TCdevice_On = (ushort)((temp >> 15) & 0x1U);
+            ushort positionWord = _reader.ReadUInt16();
+            internalPdDevice.out_adr_TCdevice_On = (ushort)((positionWord >> 0) & 0x7FU);
+            internalPdDevice.invert_TCdevice_On = (ushort)((positionWord >> 15) & 0x1U);
         }
 
         public virtual void UnPackDeviceInternalPd_Res1_Other(TInternalPdDevice internalPdDevice)
         {
-            ushort temp = _reader.ReadUInt16();
+            ushort packedWord = _reader.ReadUInt16();
             // The word holds 6 bits, then 6, then 4. For example, 0x3041 gives ms500work 1,
             // sec_pause 1 and num 3.
-            internalPdDevice.ms500work = (ushort)((temp >> 0) & 0x3FU);
-            internalPdDevice.sec_pause = (ushort)((temp >> 6) & 0x3FU);
-            internalPdDevice.num = (ushort)((temp >> 12) & 0xFU);
+            internalPdDevice.ms500work = (ushort)((packedWord >> 0) & 0x3FU);
+            internalPdDevice.sec_pause = (ushort)((packedWord >> 6) & 0x3FU);
+            internalPdDevice.num = (ushort)((packedWord >> 12) & 0xFU);
         }
 
         public virtual void UnPackDeviceInternalPd_Res1(Theading_device heading_device)
@@ -152,15 +152,15 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void UnPackDeviceInternalPd_Res3_AdrTuSettings(TInternalPdDevice_adr_TU tu)
         {
-            ushort temp = _reader.ReadUInt16();
+            ushort tuWord = _reader.ReadUInt16();
             // The address takes 11 bits (0-2047), and bits 11-15 are single flags. For example,
             // 0x4801 gives adr_TU 1, ignore_TU 1 and invert_TU 1.
-            tu.adr_TU = (ushort)((temp >> 0) & 0x7FFU);
-            tu.ignore_TU = (ushort)((temp >> 11) & 0x1U);
-            tu.use_reserv_table_TU = (ushort)((temp >> 12) & 0x1U);
-            tu.use_table_TUon_off_TABLEoff_on = (ushort)((temp >> 13) & 0x1U);
-            tu.invert_TU = (ushort)((temp >> 14) & 0x1U);
-            tu.use_ustavka_when_TU = (ushort)((temp >> 15) & 0x1U);
+            tu.adr_TU = (ushort)((tuWord >> 0) & 0x7FFU);
+            tu.ignore_TU = (ushort)((tuWord >> 11) & 0x1U);
+            tu.use_reserv_table_TU = (ushort)((tuWord >> 12) & 0x1U);
+            tu.use_table_TUon_off_TABLEoff_on = (ushort)((tuWord >> 13) & 0x1U);
+            tu.invert_TU = (ushort)((tuWord >> 14) & 0x1U);
+            tu.use_ustavka_when_TU = (ushort)((tuWord >> 15) & 0x1U);
         }
 
         public virtual void UnPackDeviceInternalPd_Res3_AdrTu(TInternalPdDevice internalPdDevice)
@@ -205,9 +205,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void UnPackDeviceInternalPd_Res4_PosBlk(TInternalPdDevice internalPdDevice)
         {
-            ushort temp = _reader.ReadUInt16();
-            internalPdDevice.out_adr_TCdevice = (ushort)((temp >> 0) & 0x7FU);
-            internalPdDevice.invert_TCdevice = (ushort)((temp >> 15) & 0x1U);
+            ushort positionWord = _reader.ReadUInt16();
+            internalPdDevice.out_adr_TCdevice = (ushort)((positionWord >> 0) & 0x7FU);
+            internalPdDevice.invert_TCdevice = (ushort)((positionWord >> 15) & 0x1U);
         }
 
         public virtual void UnPackDeviceInternalPd_Res4(Theading_device heading_device)
@@ -269,11 +269,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             device.addressSN = byteReader.ReadUInt16();
             device.addressLN = byteReader.ReadUInt16();
             device.waitAnswerTime = byteReader.ReadUInt16();
-            byte temp = byteReader.ReadByte();
-            device.version = (byte)((temp >> 0) & 0x3U);
-            device.authType = (byte)((temp >> 2) & 0xFU);
-            device.priority = (byte)((temp >> 6) & 0x1U);
-            device.serviceClass = (byte)((temp >> 7) & 0x1U);
+            byte flagsByte = byteReader.ReadByte();
+            device.version = (byte)((flagsByte >> 0) & 0x3U);
+            device.authType = (byte)((flagsByte >> 2) & 0xFU);
+            device.priority = (byte)((flagsByte >> 6) & 0x1U);
+            device.serviceClass = (byte)((flagsByte >> 7) & 0x1U);
             byte passwordSize = byteReader.ReadByte();
             device.password = GetStingFromList(byteReader.ReadBytes(passwordSize).ToList(), 0, passwordSize);
         }
@@ -383,27 +383,27 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackDeviceInternalPd_Res1_PosOff(TInternalPdDevice internalPdDevice)
         {
-            ushort temp = 0;
-            temp += (ushort)((internalPdDevice.out_adr_TCdevice_Off & (ushort)0x7FU) << 0);
-            temp += (ushort)((internalPdDevice.invert_TCdevice_Off & (ushort)0x1U) << 15);
-            _bytes.AddRange(BitConverter.GetBytes(temp));
+            ushort positionWord = 0;
+            positionWord += (ushort)((internalPdDevice.out_adr_TCdevice_Off & (ushort)0x7FU) << 0);
+            positionWord += (ushort)((internalPdDevice.invert_TCdevice_Off & (ushort)0x1U) << 15);
+            _bytes.AddRange(BitConverter.GetBytes(positionWord));
         }
 
         public virtual void PackDeviceInternalPd_Res1_PosOn(TInternalPdDevice internalPdDevice)
         {
-            ushort temp = 0;
-            temp += (ushort)((internalPdDevice.out_adr_TCdevice_On & (ushort)0x7FU) << 0);
-            temp += (ushort)((internalPdDevice.invert_TCdevice_On & (ushort)0x1U) << 15);
-            _bytes.AddRange(BitConverter.GetBytes(temp));
+            ushort positionWord = 0;
+            positionWord += (ushort)((internalPdDevice.out_adr_TCdevice_On & (ushort)0x7FU) << 0);
+            positionWord += (ushort)((internalPdDevice.invert_TCdevice_On & (ushort)0x1U) << 15);
+            _bytes.AddRange(BitConverter.GetBytes(positionWord));
         }
 
         public virtual void PackDeviceInternalPd_Res1_Other(TInternalPdDevice internalPdDevice)
         {
-            ushort temp = 0;
-            temp += (ushort)((internalPdDevice.ms500work & (ushort)0x3FU) << 0);
-            temp += (ushort)((internalPdDevice.sec_pause & (ushort)0x3FU) << 6);
-            temp += (ushort)((internalPdDevice.num & (ushort)0xFU) << 12);
-            _bytes.AddRange(BitConverter.GetBytes(temp));
+            ushort packedWord = 0;
+            packedWord += (ushort)((internalPdDevice.ms500work & (ushort)0x3FU) << 0);
+            packedWord += (ushort)((internalPdDevice.sec_pause & (ushort)0x3FU) << 6);
+            packedWord += (ushort)((internalPdDevice.num & (ushort)0xFU) << 12);
+            _bytes.AddRange(BitConverter.GetBytes(packedWord));
         }
 
         public virtual void PackDeviceInternalPd_Res1(Theading_device heading_device)
@@ -458,14 +458,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackDeviceInternalPd_Res3_AdrTuSetting(TInternalPdDevice_adr_TU tu)
         {
-            ushort temp = 0;
-            temp += (ushort)((tu.adr_TU & (ushort)0x7FFU) << 0);
-            temp += (ushort)((tu.ignore_TU & (ushort)0x1U) << 11);
-            temp += (ushort)((tu.use_reserv_table_TU & (ushort)0x1U) << 12);
-            temp += (ushort)((tu.use_table_TUon_off_TABLEoff_on & (ushort)0x1U) << 13);
-            temp += (ushort)((tu.invert_TU & (ushort)0x1U) << 14);
-            temp += (ushort)((tu.use_ustavka_when_TU & (ushort)0x1U) << 15);
-            _bytes.AddRange(BitConverter.GetBytes(temp));
+            ushort tuWord = 0;
+            tuWord += (ushort)((tu.adr_TU & (ushort)0x7FFU) << 0);
+            tuWord += (ushort)((tu.ignore_TU & (ushort)0x1U) << 11);
+            tuWord += (ushort)((tu.use_reserv_table_TU & (ushort)0x1U) << 12);
+            tuWord += (ushort)((tu.use_table_TUon_off_TABLEoff_on & (ushort)0x1U) << 13);
+            tuWord += (ushort)((tu.invert_TU & (ushort)0x1U) << 14);
+            tuWord += (ushort)((tu.use_ustavka_when_TU & (ushort)0x1U) << 15);
+            _bytes.AddRange(BitConverter.GetBytes(tuWord));
         }
 
         public virtual void PackDeviceInternalPd_Res3_AdrTu(TInternalPdDevice internalPdDevice)
@@ -504,10 +504,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
 
         public virtual void PackDeviceInternalPd_Res4_Blk(TInternalPdDevice internalPdDevice)
         {
-            ushort temp = 0;
-            temp += (ushort)((internalPdDevice.out_adr_TCdevice & (ushort)0x7FU) << 0);
-            temp += (ushort)((internalPdDevice.invert_TCdevice & (ushort)0x1U) << 15);
-            _bytes.AddRange(BitConverter.GetBytes(temp));
+            ushort positionWord = 0;
+            positionWord += (ushort)((internalPdDevice.out_adr_TCdevice & (ushort)0x7FU) << 0);
+            positionWord += (ushort)((internalPdDevice.invert_TCdevice & (ushort)0x1U) << 15);
+            _bytes.AddRange(BitConverter.GetBytes(positionWord));
         }
 
         public virtual void PackDeviceInternalPd_Res4(Theading_device heading_device)
@@ -565,14 +565,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             bytes.AddRange(BitConverter.GetBytes(spodes.addressSN));
             bytes.AddRange(BitConverter.GetBytes(spodes.addressLN));
             bytes.AddRange(BitConverter.GetBytes(spodes.waitAnswerTime));
-            byte temp = 0;
+            byte flagsByte = 0;
             // The byte holds 2 bits for version, then 4 for authType and one each for priority and
             // serviceClass. This is the inverse of the split in UnPackHeapDevice_SpodesSettings.
-            temp += (byte)((spodes.version & (byte)0x3U) << 0);
-            temp += (byte)((spodes.authType & (byte)0xFU) << 2);
-            temp += (byte)((spodes.priority & (byte)0x1U) << 6);
-            temp += (byte)((spodes.serviceClass & (byte)0x1U) << 7);
-            bytes.Add(temp);
+            flagsByte += (byte)((spodes.version & (byte)0x3U) << 0);
+            flagsByte += (byte)((spodes.authType & (byte)0xFU) << 2);
+            flagsByte += (byte)((spodes.priority & (byte)0x1U) << 6);
+            flagsByte += (byte)((spodes.serviceClass & (byte)0x1U) << 7);
+            bytes.Add(flagsByte);
             // One byte holds the password length, and the reader reads exactly that many bytes
             // next, so the count and the encoded bytes must agree.
             bytes.Add((byte)spodes.password.Length);
