@@ -68,8 +68,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         {
             // Heap indices count 4-byte units, so an index of 10 points at byte 40 of the heap.
             int summ_paramHeapAddress = heapAddress * 4;
-            var temp = _model.heap.Skip(summ_paramHeapAddress).ToArray();
-            var byteReader = new ByteReader(temp);
+            var byteReader = new ByteReader(_model.heap.Skip(summ_paramHeapAddress).ToArray());
 
             UInt16 code = byteReader.ReadUInt16();
             // 25605 is the record marker. Without it nothing is added to summ_parameters.
@@ -203,8 +202,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             if (heapIndex == 0xFFFF) return;
 
             int heapAddress = heapIndex * 4;
-            var temp = _model.heap.Skip(heapAddress).ToArray();
-            var byteReader = new ByteReader(temp);
+            var byteReader = new ByteReader(_model.heap.Skip(heapAddress).ToArray());
             var parameter = byteReader.ReadByte();
             description.group = (byte)((parameter) & 3);
             description.tx_on_setTC = (byte)((parameter >> 2) & 1);
