@@ -19,14 +19,14 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.Model
         {
             device.port = new TDevice();
 
-            byte tmp = _reader.ReadByte();
-            device.port.port = Convert.ToByte(tmp & 0x03); // ( 0 - 3)
-            device.port.TUmodbAdr = Convert.ToByte((tmp >> 2) & 0x01);  // Адрес 2-го параметра ТУ, читать из Modbus регистров
-            device.port.TUmodbVklOtkl = Convert.ToByte((tmp >> 3) & 0x01);  // Адрес параметра ВКЛ/ОТКЛ ТУ,  читать из Modbus регистров
-            device.port.commercial_synh = Convert.ToByte((tmp >> 4) & 0x01);  // Использование порта для коммерческой синхронизации
-            device.port.TUmodbInverse = Convert.ToByte((tmp >> 5) & 0x01);
-            device.port.disable_opros = Convert.ToByte((tmp >> 6) & 0x01);  // запрет опроса по данному порту
-            device.port.disable_synh = Convert.ToByte((tmp >> 7) & 0x01);  // запрет синхронизации по этому порту
+            byte portByte = _reader.ReadByte();
+            device.port.port = Convert.ToByte(portByte & 0x03); // ( 0 - 3)
+            device.port.TUmodbAdr = Convert.ToByte((portByte >> 2) & 0x01);  // Адрес 2-го параметра ТУ, читать из Modbus регистров
+            device.port.TUmodbVklOtkl = Convert.ToByte((portByte >> 3) & 0x01);  // Адрес параметра ВКЛ/ОТКЛ ТУ,  читать из Modbus регистров
+            device.port.commercial_synh = Convert.ToByte((portByte >> 4) & 0x01);  // Использование порта для коммерческой синхронизации
+            device.port.TUmodbInverse = Convert.ToByte((portByte >> 5) & 0x01);
+            device.port.disable_opros = Convert.ToByte((portByte >> 6) & 0x01);  // запрет опроса по данному порту
+            device.port.disable_synh = Convert.ToByte((portByte >> 7) & 0x01);  // запрет синхронизации по этому порту
 
         }
         /// <summary>
@@ -35,19 +35,19 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.Model
         /// </summary>
         public override void PackDevicePort(Theading_device device)
         {
-            byte tmp = 0;
+            byte portByte = 0;
 
             // Adding only matches OR when each field stays inside its own bits; a port above 3 or
             // a flag above 1 spills into the next field, and a sum above 255 makes Convert.ToByte
             // throw OverflowException.
-            tmp += Convert.ToByte(device.port.port); // ( 0 - 3)
-            tmp += Convert.ToByte(device.port.TUmodbAdr << 2); // Адрес 2-го параметра ТУ, читать из Modbus регистров
-            tmp += Convert.ToByte(device.port.TUmodbVklOtkl << 3); // Адрес параметра ВКЛ/ОТКЛ ТУ,  читать из Modbus регистров
-            tmp += Convert.ToByte(device.port.commercial_synh << 4); // Использование порта для коммерческой синхронизации
-            tmp += Convert.ToByte(device.port.TUmodbInverse << 5);
-            tmp += Convert.ToByte(device.port.disable_opros << 6);  // запрет опроса по данному порту
-            tmp += Convert.ToByte(device.port.disable_synh << 7); // запрет синхронизации по этому порту
-            _bytes.Add(tmp);
+            portByte += Convert.ToByte(device.port.port); // ( 0 - 3)
+            portByte += Convert.ToByte(device.port.TUmodbAdr << 2); // Адрес 2-го параметра ТУ, читать из Modbus регистров
+            portByte += Convert.ToByte(device.port.TUmodbVklOtkl << 3); // Адрес параметра ВКЛ/ОТКЛ ТУ,  читать из Modbus регистров
+            portByte += Convert.ToByte(device.port.commercial_synh << 4); // Использование порта для коммерческой синхронизации
+            portByte += Convert.ToByte(device.port.TUmodbInverse << 5);
+            portByte += Convert.ToByte(device.port.disable_opros << 6);  // запрет опроса по данному порту
+            portByte += Convert.ToByte(device.port.disable_synh << 7); // запрет синхронизации по этому порту
+            _bytes.Add(portByte);
         }
     }
 }
