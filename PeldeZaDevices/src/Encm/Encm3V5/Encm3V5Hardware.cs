@@ -265,9 +265,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                     if (GsmHw > 6000) generation = "4G";
                     // Trailing zeros are dropped and each remaining digit becomes a dotted part,
                     // e.g. 5200 -> "52" -> "5.2 (3G)", 6100 -> "6.1 (4G)".
-                    var s = GsmHw.ToString().TrimEnd('0');
-                    for (var i = 0; i < s.Length; i++)
-                        boardVersion = i == 0 ? string.Format("{0}", s[i]) : string.Format("{0}.{1}", boardVersion, s[i]);
+                    var versionDigits = GsmHw.ToString().TrimEnd('0');
+                    for (var i = 0; i < versionDigits.Length; i++)
+                        boardVersion = i == 0 ? string.Format("{0}", versionDigits[i]) : string.Format("{0}.{1}", boardVersion, versionDigits[i]);
                 }
 
                 GsmBoardVersion = string.IsNullOrEmpty(generation) ? boardVersion : boardVersion + " (" + generation +")";
