@@ -500,18 +500,18 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             if (programChannelsIpNotEasy.Count == 0)
             {
                 var addedIpChannelsIp = programChannelsSocketServer.Select(c => c.IP.IPstring).Where(i => i != "255.255.255.255").Distinct().ToList();
-                string s = string.Empty;
+                string attentionMessage = string.Empty;
                 if (addedIpChannelsIp.Count > 0)
                 {
                     string ipStr = string.Empty;
                     addedIpChannelsIp.ForEach(c => { ipStr = string.Format("{0}{1}; ", ipStr, c); });
-                    s = string.Format(Localization.IedConfiguringByTcpIpAvailableOnlyNextIpAttention, ipStr);
+                    attentionMessage = string.Format(Localization.IedConfiguringByTcpIpAvailableOnlyNextIpAttention, ipStr);
                 }
                 else
                 {
-                    s = string.Format(Localization.TcpChannelNotAvailableWarning);
+                    attentionMessage = string.Format(Localization.TcpChannelNotAvailableWarning);
                 }
-                var result = MessageBox.Show(s, Localization.Attention, MessageBoxButtons.YesNo);
+                var result = MessageBox.Show(attentionMessage, Localization.Attention, MessageBoxButtons.YesNo);
                 if (result == DialogResult.No)
                 {
                     CheckResult = Localization.SettingsCheckCanceled;
