@@ -325,11 +325,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 
         public virtual bool CheckViewModelChannelInterface(Channel channel)
         {
-            string s;
             if (channel.Interface == null)
             {
-                s = string.Format("{0}:{1} ({2})", channel.Name, ChannelInterfaceError, Localization.shouldBeSelected);
-                CheckResult = s;
+                CheckResult = string.Format("{0}:{1} ({2})", channel.Name, ChannelInterfaceError, Localization.shouldBeSelected);
                 return false;
             }
             if (channel.InterfacePort == null)
