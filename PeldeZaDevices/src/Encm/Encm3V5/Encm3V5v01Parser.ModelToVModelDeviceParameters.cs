@@ -100,19 +100,19 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         /// </summary>
         public virtual void ModelToVModelDeviceParameterGroupAny(ViewModel.ParameterAddress parameter, List<byte> groups)
         {
-            // g is the group number stored for the point's main address. A value of 0, or an
+            // groupNumber is the group number stored for the point's main address. A value of 0, or an
             // address that is missing or out of range, means no group.
-            var g = parameter.AddressesRtu[0] != ushort.MaxValue
+            var groupNumber = parameter.AddressesRtu[0] != ushort.MaxValue
                 ? parameter.AddressesRtu[0] < groups.Count ? groups[parameter.AddressesRtu[0]] : 0
                 : 0;
-            // Group numbers are 1-based, so group g maps to Groups[g - 1]. The test g > Count - 1
-            // also rejects g == Count, so the last group is never picked here; it is the one given
-            // to TsOprosa points. Example: with 4 groups, g 1 to 3 map to Groups[0..2], and g 4
+            // Group numbers are 1-based, so groupNumber maps to Groups[groupNumber - 1]. The test groupNumber > Count - 1
+            // also rejects groupNumber == Count, so the last group is never picked here; it is the one given
+            // to TsOprosa points. Example: with 4 groups, groupNumber 1 to 3 map to Groups[0..2], and groupNumber 4
             // gives null.
             var group =
-                g == 0 || g > _viewModel.GroupsSettings.Groups.Count - 1
+                groupNumber == 0 || groupNumber > _viewModel.GroupsSettings.Groups.Count - 1
                     ? null
-                    : _viewModel.GroupsSettings.Groups[g - 1];
+                    : _viewModel.GroupsSettings.Groups[groupNumber - 1];
             parameter.SetGroupWithoutUpdate(group);
         }
 

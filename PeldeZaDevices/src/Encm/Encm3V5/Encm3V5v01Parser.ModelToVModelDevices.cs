@@ -827,9 +827,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                         var il = 0;
                         while (il < ListTu.Count)
                         {
-                            var c = Parameters.Where(p => p.Address == ListTu[il].adress_TU)
+                            var parametersAtAddress = Parameters.Where(p => p.Address == ListTu[il].adress_TU)
                                               .ToList();
-                            if (c.Count == 0)
+                            if (parametersAtAddress.Count == 0)
                             {
                                 return ListTu[il];
                             }
