@@ -33,14 +33,14 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 				parameterVM.SourceParameters = parameter.get_TC_from_TC_oprosa;
 				bool flagDone = false;
 
-				var q = -1;
+				var elementIndex = -1;
 				foreach (var element in parameter.Adr_element)
 				{
-					q++;
+					elementIndex++;
 					// In a delay rule (time_deistvie 1), element 0 is the input address and
 					// element 1 is the delay time, so the scan stops at the delay. The position is
-					// taken from the loop counter q.
-					if (parameter.time_deistvie == 1 && q == 1)
+					// taken from the loop counter elementIndex.
+					if (parameter.time_deistvie == 1 && elementIndex == 1)
 					{
 						parameterVM.DelayTime = element;
 						break;

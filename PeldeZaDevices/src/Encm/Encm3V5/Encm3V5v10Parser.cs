@@ -98,28 +98,28 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 				parameterVM.SourceParameters = parameterM.get_TC_from_TC_oprosa;
 
 				//Список входных сигналов
-				var b = false;
+				var inputFound = false;
 
-				var q = -1;
+				var elementIndex = -1;
 				foreach (var item in parameterM.Adr_element)
 				{
-					q++;
+					elementIndex++;
 					// For a logical rule of kind 4, element 0 is the rule's ordinal among all kind
 					// 4 rules (see the reverse conversion), not a signal address, so it is
 					// skipped.
-					if (parameterM.time_deistvie == 0 && parameterM.deistvie == 4 && q == 0)
+					if (parameterM.time_deistvie == 0 && parameterM.deistvie == 4 && elementIndex == 0)
 						continue;
 
 					// With a timed rule (time_deistvie 1), Adr_element holds the input at index 0
 					// and the delay at index 1, so the second element is read as DelayTime and the
-					// loop stops. The position is taken from the loop counter q.
-					if (parameterM.time_deistvie == 1 && q == 1)
+					// loop stops. The position is taken from the loop counter elementIndex.
+					if (parameterM.time_deistvie == 1 && elementIndex == 1)
 					{
 						parameterVM.DelayTime = item;
 						break;
 					}
 
-					b = false;
+					inputFound = false;
 					if (item != 65535)
 					{
 						// The low 15 bits are the RTU address and bit 15 is the inversion flag.
@@ -142,12 +142,12 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 										InputParameter = viewModelParameter,
 										IsInverse = isInverse
 									});
-									b = true;
+									inputFound = true;
 									break;
 								}
 							}
 
-							if (b)
+							if (inputFound)
 								break;
 						}
 					}
