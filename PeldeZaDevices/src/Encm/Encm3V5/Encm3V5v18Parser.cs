@@ -161,18 +161,18 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             // A device with no OSDP block keeps the UIDs it already had.
             if (heading_device.OsdpDevice == null)
                 return;
-            var vm_d = device.Parameters.Where(x => x is OsdpParameterAddressTs).Select(x => (OsdpParameterAddressTs)x).ToList();
-            var m_d = heading_device.OsdpDevice.key_pools.ToArray();
+            var osdpParameters = device.Parameters.Where(x => x is OsdpParameterAddressTs).Select(x => (OsdpParameterAddressTs)x).ToList();
+            var keyPool = heading_device.OsdpDevice.key_pools.ToArray();
             for (var i = 0; i < heading_device.num_TC; i++)
             {
-                if (i >= vm_d.Count) break;
+                if (i >= osdpParameters.Count) break;
                 if (i >= 255) break;
-                if (i * 3 >= m_d.Length) break;
-                var key_d = m_d.Skip(i * 3 + 1).Take(2).ToArray();
+                if (i * 3 >= keyPool.Length) break;
+                var addressBytes = keyPool.Skip(i * 3 + 1).Take(2).ToArray();
                 // BitConverter reads in machine order. Reversing the two bytes turns the stored
                 // high-byte-first value back into the number.
-                Array.Reverse(key_d);
-                vm_d[i].UID = string.Format("{0},{1}", m_d[i * 3], BitConverter.ToUInt16(key_d, 0));
+                Array.Reverse(addressBytes);
+                osdpParameters[i].UID = string.Format("{0},{1}", keyPool[i * 3], BitConverter.ToUInt16(addressBytes, 0));
             }
         }
         /// <summary>
@@ -336,21 +336,21 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         /// </summary>
         public virtual void VModelToModelDeviceOsdp(Theading_device heading_device, OsdpDevice device)
         {
-            var vm_d = device.Parameters.Where(x => x is OsdpParameterAddressTs).Select(x => (OsdpParameterAddressTs)x).ToList();
+            var osdpParameters = device.Parameters.Where(x => x is OsdpParameterAddressTs).Select(x => (OsdpParameterAddressTs)x).ToList();
             heading_device.OsdpDevice = new PeldeZa.Devices.Encm.Encm3V5.Model.TOSDP_adressing();
-            ushort s = 0;
+            ushort writtenCount = 0;
             heading_device.OsdpDevice.key_pools = new List<byte>();
-            foreach (var _d in vm_d)
+            foreach (var osdpParameter in osdpParameters)
             {
-                if (s >= 255) continue;
-                var key_d = _d.UID.Split(',');
-                var crlAdrByte = BitConverter.GetBytes(UInt16.Parse(key_d[1]));
+                if (writtenCount >= 255) continue;
+                var uidParts = osdpParameter.UID.Split(',');
+                var crlAdrByte = BitConverter.GetBytes(UInt16.Parse(uidParts[1]));
                 // GetBytes returns machine order. Reversing stores the high byte first, which is
                 // the order the reader expects.
                 Array.Reverse(crlAdrByte);
-                heading_device.OsdpDevice.key_pools.Add(byte.Parse(key_d[0]));
+                heading_device.OsdpDevice.key_pools.Add(byte.Parse(uidParts[0]));
                 heading_device.OsdpDevice.key_pools.AddRange(crlAdrByte);
-                s++;
+                writtenCount++;
             }
         }
 
