@@ -736,26 +736,26 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             // 16-bit word: bits 0-5 flags, 6-7 authentication type, 8-10 attempts before the next
             // SIM, 12 default GPRS settings
             var c = gprs.csd_gprs ?? new Tcsd_gprs();
-            ushort a = (ushort)((c.default_USB_gsmU1 ? 1 : 0) | (c.use_default_GPRS_setting ? 1 : 0) << 1 | (c.GPRS_Preferred_mode & 1) << 2
+            ushort flags = (ushort)((c.default_USB_gsmU1 ? 1 : 0) | (c.use_default_GPRS_setting ? 1 : 0) << 1 | (c.GPRS_Preferred_mode & 1) << 2
                 | (c.enable_directGSM_485 ? 1 : 0) << 3 | (c.enable_log_ppp_packets ? 1 : 0) << 4 | (c.enable_log_IPppp_packets ? 1 : 0) << 5
                 | (c.GPRS_authentication_type & 3) << 6 | (c.num_Init_to_next_sim & 7) << 8 | (c.default_GPRS_setting ? 1 : 0) << 12);
-            _bytes.AddRange(BitConverter.GetBytes(a));
+            _bytes.AddRange(BitConverter.GetBytes(flags));
         }
 
         public virtual void UnPackGprsSettingsCsdGprs(TROM_gprs_settings gprs)
         {
-            ushort a = _reader.ReadUInt16();
+            ushort flags = _reader.ReadUInt16();
             gprs.csd_gprs = new Tcsd_gprs
             {
-                default_USB_gsmU1 = (a & 1) != 0,
-                use_default_GPRS_setting = (a >> 1 & 1) != 0,
-                GPRS_Preferred_mode = (byte)(a >> 2 & 1),
-                enable_directGSM_485 = (a >> 3 & 1) != 0,
-                enable_log_ppp_packets = (a >> 4 & 1) != 0,
-                enable_log_IPppp_packets = (a >> 5 & 1) != 0,
-                GPRS_authentication_type = (byte)(a >> 6 & 3),
-                num_Init_to_next_sim = (byte)(a >> 8 & 7),
-                default_GPRS_setting = (a >> 12 & 1) != 0,
+                default_USB_gsmU1 = (flags & 1) != 0,
+                use_default_GPRS_setting = (flags >> 1 & 1) != 0,
+                GPRS_Preferred_mode = (byte)(flags >> 2 & 1),
+                enable_directGSM_485 = (flags >> 3 & 1) != 0,
+                enable_log_ppp_packets = (flags >> 4 & 1) != 0,
+                enable_log_IPppp_packets = (flags >> 5 & 1) != 0,
+                GPRS_authentication_type = (byte)(flags >> 6 & 3),
+                num_Init_to_next_sim = (byte)(flags >> 8 & 7),
+                default_GPRS_setting = (flags >> 12 & 1) != 0,
             };
         }
 
@@ -2801,9 +2801,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         {
             // Remainder 0 means the heap is already aligned. Adding 4 - 0 bytes here would insert
             // a needless 4-byte gap.
-            var x = (this._model.Iec61850.Heap.Count % 4);
-            if (x > 0)
-                this._model.Iec61850.Heap.AddRangeMask(4 - x, 0xFF);
+            var remainder = (this._model.Iec61850.Heap.Count % 4);
+            if (remainder > 0)
+                this._model.Iec61850.Heap.AddRangeMask(4 - remainder, 0xFF);
         }
 
         /// <summary>
