@@ -118,10 +118,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model {
             // получение общего количества запросов
             byte count = byteReader.ReadByte();
             // проверка 3 байта 0x14
-            byte num3 = byteReader.ReadByte();
+            byte sourceNumber = byteReader.ReadByte();
             // The fourth byte is the source number. For ModbusNew it is 0x14, which tells this
             // block apart from the IEC101New blocks (0x15 to 0x17) that share the same marker.
-            if (num3 != 0x14) {
+            if (sourceNumber != 0x14) {
                 return;
             }
             // распаковка структуры устройства типа ModbusNew
@@ -226,16 +226,16 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model {
             // получение общего количества запросов
             byte count = byteReader.ReadByte();
             // проверка 3 байта 0x15, 0x16 или 0x17
-            byte num3 = byteReader.ReadByte();
+            byte sourceNumber = byteReader.ReadByte();
             // Each type accepts only its own source byte: Ts 0x15, TsOprosa 0x16, Ti 0x17. A
             // mismatch leaves the addressing empty and does not advance the heap offset.
-            if (type == ParameterTypeEnum.Ts && num3 != 0x15) {
+            if (type == ParameterTypeEnum.Ts && sourceNumber != 0x15) {
                 return;
             }
-            if (type == ParameterTypeEnum.TsOprosa && num3 != 0x16) {
+            if (type == ParameterTypeEnum.TsOprosa && sourceNumber != 0x16) {
                 return;
             }
-            if (type == ParameterTypeEnum.Ti && num3 != 0x17) {
+            if (type == ParameterTypeEnum.Ti && sourceNumber != 0x17) {
                 return;
             }
             // распаковка структуры устройства типа IEC101New

@@ -144,9 +144,9 @@ public class Encm3V5v18Serializer : Encm3V5v17Serializer
         // The image holds exactly one SNMP block.
         for (var i = 0; i < 1; i++)
         {
-            var n = new Tudp_snmp();
-            UnPackUdpSnmpEth(n);
-            _model.udp_snmp.Add(n);
+            var udpSnmp = new Tudp_snmp();
+            UnPackUdpSnmpEth(udpSnmp);
+            _model.udp_snmp.Add(udpSnmp);
         }
     }
 

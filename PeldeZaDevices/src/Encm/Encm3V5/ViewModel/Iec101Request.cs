@@ -173,9 +173,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         {
             // Names come from StartAddress plus the position, in decimal and hex with at least two
             // digits: start 10, index 5 gives "15 (0x0F)".
-            var ind = (this.StartAddress + index).ToString().PadLeft(2, '0');
-            var ind2 = string.Format("0x{0}", Convert.ToString(this.StartAddress + index, 16).PadLeft(2, '0').ToUpper());
-            return Name + " " + ind + " (" + ind2 + ")";
+            var decimalAddress = (this.StartAddress + index).ToString().PadLeft(2, '0');
+            var hexAddress = string.Format("0x{0}", Convert.ToString(this.StartAddress + index, 16).PadLeft(2, '0').ToUpper());
+            return Name + " " + decimalAddress + " (" + hexAddress + ")";
         }
 
 

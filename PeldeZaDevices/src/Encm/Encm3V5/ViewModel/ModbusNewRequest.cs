@@ -147,9 +147,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 
         public string GetParameterName(int index)
         {
-            var ind = (this.StartAddress + index).ToString().PadLeft(2, '0');
-            var ind2 = string.Format("0x{0}", Convert.ToString(this.StartAddress + index, 16).PadLeft(2, '0').ToUpper());
-            var result = Name + " " + ind + " (" + ind2 + ")";
+            var decimalAddress = (this.StartAddress + index).ToString().PadLeft(2, '0');
+            var hexAddress = string.Format("0x{0}", Convert.ToString(this.StartAddress + index, 16).PadLeft(2, '0').ToUpper());
+            var result = Name + " " + decimalAddress + " (" + hexAddress + ")";
 
             // With commands 2 and 3, read holding or input registers, each Ts parameter is a bit
             // in a 16-bit register. Index 17 from start 1 names register 2 (0x02), bit 01.
@@ -157,10 +157,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             {
                 if (SendCommandTs == 2 || SendCommandTs == 3)
                 {
-                    ind = (this.StartAddress + index / 16).ToString().PadLeft(2, '0');
-                    ind2 = "0x" + Convert.ToString(this.StartAddress + index / 16, 16).PadLeft(2, '0').ToUpper();
-                    var ind3 = (index % 16).ToString().PadLeft(2, '0');
-                    result = Name + " " + ind + " (" + ind2 + ") " + ind3;
+                    decimalAddress = (this.StartAddress + index / 16).ToString().PadLeft(2, '0');
+                    hexAddress = "0x" + Convert.ToString(this.StartAddress + index / 16, 16).PadLeft(2, '0').ToUpper();
+                    var bitNumber = (index % 16).ToString().PadLeft(2, '0');
+                    result = Name + " " + decimalAddress + " (" + hexAddress + ") " + bitNumber;
                 }
             }
 
@@ -170,9 +170,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 // names address 7.
                 if (DoubleRegisterTi == 1)
                 {
-                    ind = (this.StartAddress + index * 2).ToString().PadLeft(2, '0');
-                    ind2 = "0x" + Convert.ToString(this.StartAddress + index * 2, 16).PadLeft(2, '0').ToUpper();
-                    result = Name + " " + ind + " (" + ind2 + ")";
+                    decimalAddress = (this.StartAddress + index * 2).ToString().PadLeft(2, '0');
+                    hexAddress = "0x" + Convert.ToString(this.StartAddress + index * 2, 16).PadLeft(2, '0').ToUpper();
+                    result = Name + " " + decimalAddress + " (" + hexAddress + ")";
                 }
             }
 
