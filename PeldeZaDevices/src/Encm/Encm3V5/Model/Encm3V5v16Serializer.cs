@@ -271,7 +271,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         {
             // The read length depends on the version, so the main stream stays aligned for the
             // sections that follow, whatever the heap contains.
-            var h = _reader.ReadBytes(Encm3V5Constants.max_heap_length(Version));
+            _reader.ReadBytes(Encm3V5Constants.max_heap_length(Version));
 
             UnPackHeapGooseSubscribers();
             UnPackHeapIec61850Clients();

@@ -153,9 +153,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel {
         }
 
         private void AddAsduTsFunction(Iec103AsduTs iec103AsduTs) {
-            var add = iec103AsduTs;
-
-            ListAsduTs.Add(add);
+            ListAsduTs.Add(iec103AsduTs);
             UpdateParameters();
             UpdateAsduTsContextMenu();
         }
@@ -173,9 +171,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel {
         }
 
         private void AddAsduTiFunction(Iec103AsduTi iec103AsduTi) {
-            var add = iec103AsduTi;
-
-            ListAsduTi.Add(add);
+            ListAsduTi.Add(iec103AsduTi);
             UpdateParameters();
             UpdateAsduTiContextMenu();
         }
