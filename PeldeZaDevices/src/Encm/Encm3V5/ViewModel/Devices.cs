@@ -141,8 +141,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         {
             // The command sender carries the selected items. Anything that is not an IList stops
             // the removal before the confirmation is shown.
-            var me = (RemoveDevicesCommand.sender as IList);
-            if (me == null)
+            var selectedItems = (RemoveDevicesCommand.sender as IList);
+            if (selectedItems == null)
                 return;
 
             // This is cleared before the dialog, so a cancelled removal leaves nothing for
@@ -160,7 +160,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 
             // The selection is reordered to follow ListDevices, and items not in that list are
             // dropped.
-            _removeDevices = SortSelectDevice(me.Cast<Device>().ToList());
+            _removeDevices = SortSelectDevice(selectedItems.Cast<Device>().ToList());
 
             foreach (var item in _removeDevices.ToList())
             {
@@ -213,8 +213,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         }
         void RemoveCurrentReserveDevice()
         {
-            var me = (RemoveReserveDevice.sender as IList);
-            if (me == null)
+            var selectedItems = (RemoveReserveDevice.sender as IList);
+            if (selectedItems == null)
                 return;
 
             _removeDevices = null;
@@ -228,7 +228,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 return;
             }
 
-            _removeDevices = SortSelectReserveDevice(me.Cast<Device>().ToList());
+            _removeDevices = SortSelectReserveDevice(selectedItems.Cast<Device>().ToList());
 
             foreach (var item in _removeDevices)
             {
@@ -330,13 +330,13 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
             name = String.Empty;
             index = 0;
             string checkedIndex = String.Empty;
-            var temp = device.Description.Split('(');
-            if (temp.Length > 1)  // Содержит индекс
+            var descriptionParts = device.Description.Split('(');
+            if (descriptionParts.Length > 1)  // Содержит индекс
             {
-                checkedIndex = temp.Last().Split(')')[0];
-                for (int i = 0; i < temp.Length - 1; i++)
+                checkedIndex = descriptionParts.Last().Split(')')[0];
+                for (int i = 0; i < descriptionParts.Length - 1; i++)
                 {
-                    name = name + temp[i];
+                    name = name + descriptionParts[i];
                 }
                 name = int.TryParse(checkedIndex, out index) ? name : device.Description;
             }
