@@ -2481,10 +2481,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         {
             if (Device_Modbus_IsTcpTimeout(device))
             {
-                int temp = (timeoutAfterReceive - 100) / 200;
-                temp = temp < 0 ? 0 : temp;
-                temp = temp > 15 ? 15 : temp;
-                return Convert.ToByte(temp);
+                int timeoutCode = (timeoutAfterReceive - 100) / 200;
+                timeoutCode = timeoutCode < 0 ? 0 : timeoutCode;
+                timeoutCode = timeoutCode > 15 ? 15 : timeoutCode;
+                return Convert.ToByte(timeoutCode);
             }
             return Convert.ToByte((timeoutAfterReceive & 0xff) / 2);
         }

@@ -30,16 +30,16 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
 
             set
             {
-                var s = value;
-                if (s != null)
+                var macText = value;
+                if (macText != null)
                 {
                     // Each set starts from the default address, so octets that are not parsed keep
                     // their default values.
                     MAC = new byte[] { 0x01, 0x0C, 0xCD, 0x01, 0x00, 0x00 };
 
                     // A dash-separated string is accepted only when it holds no colons.
-                    if (s.Split(':').Length == 1 && s.Split('-').Length > 1)
-                        s = s.Replace('-', ':');
+                    if (macText.Split(':').Length == 1 && macText.Split('-').Length > 1)
+                        macText = macText.Replace('-', ':');
 
                     for (int i = 0; i < 6; i++)
                     {
@@ -49,8 +49,8 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                         {
                             try
                             {
-                                if (i < s.Split(':').Length)
-                                    MAC[i] = Convert.ToByte(s.Split(':')[i], 16);
+                                if (i < macText.Split(':').Length)
+                                    MAC[i] = Convert.ToByte(macText.Split(':')[i], 16);
                                 else
                                     break;
                             }

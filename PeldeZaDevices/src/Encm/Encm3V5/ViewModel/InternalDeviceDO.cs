@@ -28,15 +28,15 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                     // With no explicit parameter, this DO maps by position onto the last DI
                     // parameters, taking as many as there are DO entries on the device. Example:
                     // with 10 DI and 3 DO, the second DO maps to DI 8, counting from 0.
-                    var tmp = ListParametesDI.Skip(ListParametesDI.Count - _device.ListParametersDO_DI.Count).ToList();
+                    var lastDiParameters = ListParametesDI.Skip(ListParametesDI.Count - _device.ListParametersDO_DI.Count).ToList();
                     int parameterDoDiIndex = _device.ListParametersDO_DI.IndexOf(this);
                     // With fewer DI than DO entries, the trailing DOs read null. This DO must be
                     // in ListParametersDO_DI, since an index of -1 would throw.
-                    if (parameterDoDiIndex >= tmp.Count)
+                    if (parameterDoDiIndex >= lastDiParameters.Count)
                     {
                         return null;
                     }
-                    return tmp[_device.ListParametersDO_DI.IndexOf(this)];
+                    return lastDiParameters[_device.ListParametersDO_DI.IndexOf(this)];
                 }
                 else
                 {

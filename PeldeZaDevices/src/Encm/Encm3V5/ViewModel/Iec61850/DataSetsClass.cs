@@ -241,24 +241,24 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
         /// </summary>
         public void UpdateDataSetParameters()
         {
-            List<DataSetParameter> temp = new List<DataSetParameter>();
+            List<DataSetParameter> matchedParameters = new List<DataSetParameter>();
             foreach (var ds in ListDataSets)
             {
                 // The buffer is shared between data sets and is emptied for each one.
-                temp.Clear();
+                matchedParameters.Clear();
                 foreach (var dsp in ds.Nodes)
                 {
                     foreach (var sel in ListDataSetParameters)
                     {
                         if (sel.Node == dsp.Node && sel.TypeFC == dsp.TypeFC)
                         {
-                            temp.Add(sel);
+                            matchedParameters.Add(sel);
                             break;
                         }
                     }
                 }
                 ds.Nodes.Clear();
-                foreach (var t in temp)
+                foreach (var t in matchedParameters)
                     ds.Nodes.Add(t);
             }
         }
