@@ -60,8 +60,7 @@ public class GprsCommand : NotifyPropertyChanged
                         // The character at index 9 is the first parameter. AT^SXRAT=1,0 means
                         // auto. The check only runs when the name contains no comma.
                         var tempString = tempArray[0].Substring(9, 1);
-                        bool temp = tempString.Equals("1") ? true : false;
-                        _gprs.common.isAuto = temp;
+                        _gprs.common.isAuto = tempString.Equals("1") ? true : false;
                     }
                 }
                 else if (_name.StartsWith("AT+CNMP"))
@@ -72,8 +71,7 @@ public class GprsCommand : NotifyPropertyChanged
                         // Index 8 is the character just after "AT+CNMP=". For AT+CNMP=13 that is
                         // '1', which gives not-auto.
                         var tempString = tempArray[0].Substring(8, 1);
-                        bool temp = tempString.Equals("2") ? true : false;
-                        _gprs.common.isAuto = temp;
+                        _gprs.common.isAuto = tempString.Equals("2") ? true : false;
                     }
                 }
 
@@ -165,8 +163,7 @@ public class GprsCommand : NotifyPropertyChanged
                     {
                         // The value after the comma being "0" means auto. Any other value means a
                         // fixed mode.
-                        bool temp = tempArray[1].Equals("0") ? true : false;
-                        _gprs.common.isAuto = temp;
+                        _gprs.common.isAuto = tempArray[1].Equals("0") ? true : false;
                     }
                 }
             }
