@@ -800,8 +800,8 @@ namespace PeldeZa.Devices
                 // file passes the check. Substring throws when the first line is shorter than 12
                 // characters.
                 string name = this.mhxFile.firstString.Substring(0, 12);
-                string str1 = Convert.ToString(this._devInfo.deviceId, 16).ToUpper();
-                if (name != "S00F" + str1 || this.mhxFile.lastString.Substring(0, 4) != "S008")
+                string deviceIdHex = Convert.ToString(this._devInfo.deviceId, 16).ToUpper();
+                if (name != "S00F" + deviceIdHex || this.mhxFile.lastString.Substring(0, 4) != "S008")
                     return false;
             }
             return true;
