@@ -246,19 +246,19 @@ public class GprsCommand : NotifyPropertyChanged
     {
         get
         {
-            string tempString = "[";
+            string description = "[";
             foreach (GprsSocketNextState item in SocketNextStates)
             {
-                tempString += item.Answer?.Name;
+                description += item.Answer?.Name;
                 if (SocketNextStates.IndexOf(item) == SocketNextStates.Count - 1)
                 {
-                    tempString += "]";
+                    description += "]";
                     continue;
                 }
                 else
-                    tempString += ",";
+                    description += ",";
             }
-            return string.Format("{0}", tempString);
+            return string.Format("{0}", description);
         }
     }
 

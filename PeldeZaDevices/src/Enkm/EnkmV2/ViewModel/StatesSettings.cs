@@ -176,21 +176,21 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
         {
             get
             {
-                string tempValue = "[";
+                string description = "[";
                 foreach (var values in SocketNextStates)
                 {
-                    tempValue += values.Answer?.Name;
+                    description += values.Answer?.Name;
                     if (SocketNextStates.IndexOf(values) == SocketNextStates.Count - 1)
                     {
-                        tempValue += "]";
+                        description += "]";
                     }
                     else
                     {
-                        tempValue += ",";
+                        description += ",";
                     }
 
                 }
-                return $"{tempValue}";
+                return $"{description}";
             }
         }
         public string TotalDescription => $"({Name}), {PropertyDescription}, {SocketNextStatesDescription}";
