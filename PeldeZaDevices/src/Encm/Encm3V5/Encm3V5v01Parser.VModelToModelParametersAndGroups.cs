@@ -175,7 +175,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             _model.groupTC_parameters = new List<byte>();
             // There are 4096 TS group slots, each set to 255, which means no group. Group numbers
             // written later start at 1.
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < Encm3V5Constants.max_TC_parameters; i++)
             {
                 _model.groupTC_parameters.Add(255);
             }
@@ -200,7 +200,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 
             _model.groupTI_parameters = new List<byte>();
             // There are 8192 TI group slots, each set to 255 until a parameter assigns a group.
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < Encm3V5Constants.max_TI_parameters; i++)
             {
                 _model.groupTI_parameters.Add(255);
             }
@@ -215,7 +215,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             _model.convert_table_TU.convert_adress_TU = new List<Tconvert_adress_TU>();
             // There are 2048 TU entries. Both fields are set to 65535 so that unused entries stay
             // marked as empty.
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Encm3V5Constants.max_TU_parameters; i++)
             {
                 Tconvert_adress_TU convert_adress = new Tconvert_adress_TU();
                 convert_adress.lokal_adr = 65535;
@@ -249,7 +249,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             }
 
             _model.convert_adress_table.reserv_adress_TC = new List<ushort>();
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < Encm3V5Constants.max_TC_parameters; i++)
             {
                 _model.convert_adress_table.reserv_adress_TC.Add(65535);
             }
@@ -267,7 +267,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 
             _model.convert_adress_table.reserv_adress_TC_opr = new List<ushort>();
             // The simultaneous-poll reserve table holds 1024 entries, each set to 65535.
-            for (int i = 0; i < 1024; i++)
+            for (int i = 0; i < Encm3V5Constants.max_TC_opr_parameters; i++)
             {
                 _model.convert_adress_table.reserv_adress_TC_opr.Add(65535);
             }
@@ -284,7 +284,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             }
 
             _model.convert_adress_table.reserv_adress_TI = new List<ushort>();
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < Encm3V5Constants.max_TI_parameters; i++)
             {
                 _model.convert_adress_table.reserv_adress_TI.Add(65535);
             }
@@ -304,7 +304,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             // 65535.
             _model.convert_adress_table.reserv_convert_adress_TU = new Tconvert_table_TU();
             _model.convert_adress_table.reserv_convert_adress_TU.convert_adress_TU = new List<Tconvert_adress_TU>();
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Encm3V5Constants.max_TU_parameters; i++)
             {
                 Tconvert_adress_TU convert_adress = new Tconvert_adress_TU();
                 convert_adress.lokal_adr = 65535;

@@ -188,7 +188,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             _model.convert_table_SP.convert_adress_SP = new ObservableCollection<Tconvert_adress_SP>();
             // 256 rows are filled with 0xFFFF in both fields to mark them unused. Rows no
             // parameter writes to keep this value.
-            for (int i = 0; i < 256; i++)
+            for (int i = 0; i < Encm3V5Constants.max_SP_parameters; i++)
             {
                 var head_adress_tu = new Tconvert_adress_SP();
                 head_adress_tu.lokal_adr = 0xFFFF;
@@ -215,7 +215,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             // The reserve SP table is always replaced with a fresh 256-row table.
             _model.convert_adress_table.reserv_convert_adress_SP = new Tconvert_table_SP();
             _model.convert_adress_table.reserv_convert_adress_SP.convert_adress_SP = new ObservableCollection<Tconvert_adress_SP>();
-            for (int i = 0; i < 256; i++)
+            for (int i = 0; i < Encm3V5Constants.max_SP_parameters; i++)
             {
                 var head_adress_tu = new Tconvert_adress_SP();
                 head_adress_tu.lokal_adr = 0xFFFF;

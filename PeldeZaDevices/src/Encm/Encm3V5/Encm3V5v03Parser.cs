@@ -233,7 +233,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 
             // Each table holds 2048 rows. The fields set to their maximum (255, 255, 65535) mark a
             // row as unused, and inv keeps its default.
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Encm3V5Constants.max_TU_parameters; i++)
             {
                 Tconvert_adress_TU_V2 convert_adress_TU = new Tconvert_adress_TU_V2();
 
@@ -248,7 +248,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 
                 _model.convert_table_TU_ON.convert_adress_TU.Add(convert_adress_TU);
             }
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Encm3V5Constants.max_TU_parameters; i++)
             {
                 Tconvert_adress_TU_V2 convert_adress_TU = new Tconvert_adress_TU_V2();
 
@@ -279,7 +279,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
             _model.convert_adress_table.reserv_convert_adress_TU_OFF = new Tconvert_table_TU_V2();
             _model.convert_adress_table.reserv_convert_adress_TU_OFF.convert_adress_TU = new List<Tconvert_adress_TU_V2>();
 
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Encm3V5Constants.max_TU_parameters; i++)
             {
                 Tconvert_adress_TU_V2 convert_adress_TU = new Tconvert_adress_TU_V2();
 
@@ -294,7 +294,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
 
                 _model.convert_adress_table.reserv_convert_adress_TU_ON.convert_adress_TU.Add(convert_adress_TU);
             }
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Encm3V5Constants.max_TU_parameters; i++)
             {
                 Tconvert_adress_TU_V2 convert_adress_TU = new Tconvert_adress_TU_V2();
 

@@ -179,7 +179,7 @@ public class Encm3V5v13Parser : Encm3V5v12Parser
         _model.groupTC_parameters = new List<byte>();
         // Every one of the 4096 group slots starts at 0xFF, so a slot that no parameter fills
         // keeps that value in the saved layout.
-        for (var i = 0; i < 4096; ++i) _model.groupTC_parameters.Add(0xFF);
+        for (var i = 0; i < Model.Encm3V5Constants.max_TC_parameters; ++i) _model.groupTC_parameters.Add(0xFF);
     }
 
     public virtual void VModelToModelDeviceParameterTsMain(ViewModel.ParameterAddressTs parameter, Model.Tconvert_table_TC convert_table)
