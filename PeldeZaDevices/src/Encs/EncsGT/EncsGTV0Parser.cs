@@ -224,7 +224,7 @@ namespace PeldeZa.Devices.Encs.EncsGT
                 _viewModel.commandsSettings.statesSettings.states.Clear();
             // The screen always lists 32 states; entries beyond the device table stay blank with
             // no index.
-            for (int i = 0; i < 32; i++)
+            for (int i = 0; i < EncsGTConstants.max_state_of_soket; i++)
             {
                 var cs = new StateSettings(_viewModel.commandsSettings);
                 if (i < _model.programming_Wismo.command_doing.Count)
@@ -326,7 +326,7 @@ namespace PeldeZa.Devices.Encs.EncsGT
             _model.programming_Wismo.timeout_min = _viewModel.commandsSettings.statesSettings.Timeout;
             _model.programming_Wismo.command_doing = new System.Collections.ObjectModel.ObservableCollection<byte>();
             // The table always has 32 slots; slots without a state row are filled with 0xFF.
-            for (int i = 0; i < 32; i++)
+            for (int i = 0; i < EncsGTConstants.max_state_of_soket; i++)
             {
                 if (i < _viewModel.commandsSettings.statesSettings.states.Count)
                 {

@@ -95,13 +95,13 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 		public virtual void UnPackInfoString()
 		{
 			// Fixed 128-byte field in code page 1251, cut at the first zero byte.
-			_model.string_of_location = Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(128).TakeWhile(x => x != 0x00).ToArray());
+			_model.string_of_location = Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(EncsGTConstants.maxlength_string_of_location).TakeWhile(x => x != 0x00).ToArray());
 		}
 
 		public virtual void UnPackAuthorization()
 		{
-			_model.user_name_string = Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(128).TakeWhile(x => x != 0x00).ToArray());
-			_model.password_string = Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(128).TakeWhile(x => x != 0x00).ToArray());
+			_model.user_name_string = Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(EncsGTConstants.maxlength_user_name_string).TakeWhile(x => x != 0x00).ToArray());
+			_model.password_string = Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(EncsGTConstants.maxlength_password_string).TakeWhile(x => x != 0x00).ToArray());
 			// Skips two padding bytes written as 0xFF.
 			_reader.ReadUInt16();
 		}
@@ -137,7 +137,7 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 			_model.programming_Wismo.wait_Ring_state = _reader.ReadByte();
 			_model.programming_Wismo.timeout_min = _reader.ReadUInt16();
 			// Always 32 bytes, regardless of any count.
-			for (int i = 0; i < 32; i++)
+			for (int i = 0; i < EncsGTConstants.max_state_of_soket; i++)
 			{
 				_model.programming_Wismo.command_doing.Add(_reader.ReadByte());
 			}
@@ -146,7 +146,7 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 		public virtual void UnPackAnswers()
 		{
 			_model.Answers = new ObservableCollection<TAnswer>();
-			for (int i = 0; i < 32; i++)
+			for (int i = 0; i < EncsGTConstants.max_answer; i++)
 			{
 				// Slots beyond numb_of_answer are skipped whole: 1 length byte plus 50 text bytes
 				// = 51.
@@ -156,7 +156,7 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 					var count = _reader.ReadByte();
 					// Text is limited by the length byte first, then by the first zero byte within
 					// it.
-					answer.answer_rec = Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(50).Take(count).TakeWhile(x => x != 0x00).ToArray());
+					answer.answer_rec = Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(EncsGTConstants.max_len_of_answer).Take(count).TakeWhile(x => x != 0x00).ToArray());
 					_model.Answers.Add(answer);
 				}
 				else
@@ -169,20 +169,20 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 			_model.Commands = new ObservableCollection<TCommand>();
 			// Each command slot is 122 bytes: 1 length + 57 text + 1 count_to_reset + 1 pad + 2
 			// timeout + 10 × 6 state bytes.
-			for (int i = 0; i < 20; i++)
+			for (int i = 0; i < EncsGTConstants.max_command; i++)
 			{
 				if (i < _model.numb_of_command)
 				{
 					TCommand command = new TCommand();
 					var count = _reader.ReadByte();
-					command.command_send = Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(57).Take(count).TakeWhile(x => x != 0x00).ToArray());
+					command.command_send = Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(EncsGTConstants.max_len_of_command).Take(count).TakeWhile(x => x != 0x00).ToArray());
 					command.count_to_reset = _reader.ReadByte();
 					_reader.ReadByte();
 					command.command_timeout = _reader.ReadUInt16();
 					command.select_next_state = new ObservableCollection<Tselect_state_sokets>();
 					bool isEnd = false;
 
-					for (int sokets = 0; sokets < 10; sokets++)
+					for (int sokets = 0; sokets < EncsGTConstants.max_number_of_responses; sokets++)
 					{
 						if (isEnd)
 							_reader.ReadBytes(6);
@@ -210,14 +210,14 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 		public virtual void UnPackMessages()
 		{
 			_model.Messages = new ObservableCollection<TMessage>();
-			for (int i = 0; i < 16; i++)
+			for (int i = 0; i < EncsGTConstants.max_message; i++)
 			{
 				// Message slot is 54 bytes: 1 length + 50 text + 1 status + 2 timeout.
 				if (i < _model.numb_of_message)
 				{
 					TMessage mess = new TMessage();
 					byte count = _reader.ReadByte();
-					mess.Mess.answer_rec = Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(50).Take(count).TakeWhile(x => x != 0x00).ToArray());
+					mess.Mess.answer_rec = Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(EncsGTConstants.max_len_of_answer).Take(count).TakeWhile(x => x != 0x00).ToArray());
 					mess.new_status = _reader.ReadByte();
 					mess.message_timeout = _reader.ReadUInt16();
 					_model.Messages.Add(mess);
@@ -252,20 +252,20 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 		{
 			// Null is stored back into the model as an empty string.
 			if (_model.string_of_location == null) _model.string_of_location = "";
-			_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.string_of_location).Take(128));
+			_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.string_of_location).Take(EncsGTConstants.maxlength_string_of_location));
 			// Padding uses the character count, which equals the byte count in code page 1251. A
 			// string of 128 characters or more gets no padding and a longer one is cut to 128 bytes.
-			if (_model.string_of_location.Length < 128) _bytes.AddRangeMask(128 - _model.string_of_location.Length, 0x00);
+			if (_model.string_of_location.Length < EncsGTConstants.maxlength_string_of_location) _bytes.AddRangeMask(EncsGTConstants.maxlength_string_of_location - _model.string_of_location.Length, 0x00);
 		}
 
 		public virtual void PackAuthorization()
 		{
 			if (_model.user_name_string == null) _model.user_name_string = "";
 			_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.user_name_string));
-			if (_model.user_name_string.Length < 128) _bytes.AddRangeMask(128 - _model.user_name_string.Length, 0x00);
+			if (_model.user_name_string.Length < EncsGTConstants.maxlength_user_name_string) _bytes.AddRangeMask(EncsGTConstants.maxlength_user_name_string - _model.user_name_string.Length, 0x00);
 			if (_model.password_string == null) _model.password_string = "";
 			_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.password_string));
-			if (_model.password_string.Length < 128) _bytes.AddRangeMask(128 - _model.password_string.Length, 0x00);
+			if (_model.password_string.Length < EncsGTConstants.maxlength_password_string) _bytes.AddRangeMask(EncsGTConstants.maxlength_password_string - _model.password_string.Length, 0x00);
 			_bytes.AddRangeMask(2, 0xff);
 		}
 
@@ -298,7 +298,7 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 			_bytes.Add(_model.programming_Wismo.close_soket);
 			_bytes.Add(_model.programming_Wismo.wait_Ring_state);
 			_bytes.AddRange(BitConverter.GetBytes(_model.programming_Wismo.timeout_min));
-			for (int i = 0; i < 32; i++)
+			for (int i = 0; i < EncsGTConstants.max_state_of_soket; i++)
 			{
 				// Throws if command_doing holds fewer than 32 bytes; extra entries are not
 				// written.
@@ -308,7 +308,7 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 
 		public virtual void PackAnswers()
 		{
-			for (int i = 0; i < 32; i++)
+			for (int i = 0; i < EncsGTConstants.max_answer; i++)
 			{
 				if (i < _model.Answers.Count)
 				{
@@ -316,7 +316,7 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 					// Cast to byte wraps lengths of 256 or more, e.g. 300 becomes 44.
 					_bytes.Add((byte)_model.Answers[i].answer_rec.Length);
 					_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.Answers[i].answer_rec));
-					if (_model.Answers[i].answer_rec.Length < 50) _bytes.AddRangeMask(50 - _model.Answers[i].answer_rec.Length, 0x00);
+					if (_model.Answers[i].answer_rec.Length < EncsGTConstants.max_len_of_answer) _bytes.AddRangeMask(EncsGTConstants.max_len_of_answer - _model.Answers[i].answer_rec.Length, 0x00);
 				}
 				else _bytes.AddRangeMask(51, 0xff);
 			}
@@ -324,18 +324,18 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 
 		public virtual void PackCommands()
 		{
-			for (int i = 0; i < 20; i++)
+			for (int i = 0; i < EncsGTConstants.max_command; i++)
 			{
 				if (i < _model.Commands.Count)
 				{
 					if (_model.Commands[i].command_send == null) _model.Commands[i].command_send = "";
 					_bytes.Add((byte)_model.Commands[i].command_send.Length);
 					_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.Commands[i].command_send));
-					if (_model.Commands[i].command_send.Length < 57) _bytes.AddRangeMask(57 - _model.Commands[i].command_send.Length, 0x00);
+					if (_model.Commands[i].command_send.Length < EncsGTConstants.max_len_of_command) _bytes.AddRangeMask(EncsGTConstants.max_len_of_command - _model.Commands[i].command_send.Length, 0x00);
 					_bytes.Add(_model.Commands[i].count_to_reset);
 					_bytes.AddRangeMask(1, 0xff);
 					_bytes.AddRange(BitConverter.GetBytes(_model.Commands[i].command_timeout));
-					for (int i2 = 0; i2 < 10; i2++)
+					for (int i2 = 0; i2 < EncsGTConstants.max_number_of_responses; i2++)
 					{
 						if (i2 < _model.Commands[i].select_next_state.Count)
 						{
@@ -354,14 +354,14 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 
 		public virtual void PackMessages()
 		{
-			for (int i = 0; i < 16; i++)
+			for (int i = 0; i < EncsGTConstants.max_message; i++)
 			{
 				if (i < _model.Messages.Count)
 				{
 					if (_model.Messages[i].Mess.answer_rec == null) _model.Messages[i].Mess.answer_rec = "";
 					_bytes.Add((byte)_model.Messages[i].Mess.answer_rec.Length);
 					_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.Messages[i].Mess.answer_rec));
-					if (_model.Messages[i].Mess.answer_rec.Length < 50) _bytes.AddRangeMask(50 - _model.Messages[i].Mess.answer_rec.Length, 0x00);
+					if (_model.Messages[i].Mess.answer_rec.Length < EncsGTConstants.max_len_of_answer) _bytes.AddRangeMask(EncsGTConstants.max_len_of_answer - _model.Messages[i].Mess.answer_rec.Length, 0x00);
 					_bytes.Add(_model.Messages[i].new_status);
 					_bytes.AddRange(BitConverter.GetBytes(_model.Messages[i].message_timeout));
 				}
