@@ -226,15 +226,15 @@ namespace PeldeZa.Devices.Encs.EncsGT
             // no index.
             for (int i = 0; i < EncsGTConstants.max_state_of_soket; i++)
             {
-                var cs = new StateSettings(_viewModel.commandsSettings);
+                var state = new StateSettings(_viewModel.commandsSettings);
                 if (i < _model.programming_Wismo.command_doing.Count)
                 {
-                    cs.Index = i + 1;
+                    state.Index = i + 1;
                     // A slot value is a 1-based command number; 0 or a value past the command
                     // count gives no command.
-                    cs.Command = (_model.programming_Wismo.command_doing[i] == 0) || (_model.programming_Wismo.command_doing[i] > _viewModel.commandsSettings.Commands.Count) ? null : _viewModel.commandsSettings.Commands[_model.programming_Wismo.command_doing[i] - 1];
+                    state.Command = (_model.programming_Wismo.command_doing[i] == 0) || (_model.programming_Wismo.command_doing[i] > _viewModel.commandsSettings.Commands.Count) ? null : _viewModel.commandsSettings.Commands[_model.programming_Wismo.command_doing[i] - 1];
                 }
-                _viewModel.commandsSettings.statesSettings.states.Add(cs);
+                _viewModel.commandsSettings.statesSettings.states.Add(state);
             }
         }
 
@@ -246,17 +246,17 @@ namespace PeldeZa.Devices.Encs.EncsGT
         {
             for (int i = 0; i < _model.programming_Wismo.command_doing.Count; i++)
             {
-                var cs = new StateSettings(_viewModel.commandsSettings);
+                var state = new StateSettings(_viewModel.commandsSettings);
 
                 if(!reCreate)
                 {
-                    cs = _viewModel.commandsSettings.statesSettings.states[i];
+                    state = _viewModel.commandsSettings.statesSettings.states[i];
                 }
 
-                cs.Index = i + 1;
-                cs.Command = (_model.programming_Wismo.command_doing[i] == 0) || (_model.programming_Wismo.command_doing[i] > _viewModel.commandsSettings.Commands.Count) ? null : _viewModel.commandsSettings.Commands[_model.programming_Wismo.command_doing[i] - 1];
+                state.Index = i + 1;
+                state.Command = (_model.programming_Wismo.command_doing[i] == 0) || (_model.programming_Wismo.command_doing[i] > _viewModel.commandsSettings.Commands.Count) ? null : _viewModel.commandsSettings.Commands[_model.programming_Wismo.command_doing[i] - 1];
                 if(reCreate)
-                    _viewModel.commandsSettings.statesSettings.states.Add(cs);
+                    _viewModel.commandsSettings.statesSettings.states.Add(state);
             }
         }
 
@@ -375,8 +375,7 @@ namespace PeldeZa.Devices.Encs.EncsGT
                 }
                 // An empty entry closes each command's next-state list so the reader knows where
                 // to stop.
-                var s = new Tselect_state_sokets();
-                command.select_next_state.Add(s);
+                command.select_next_state.Add(new Tselect_state_sokets());
                 _model.Commands.Add(command);
             }
         }

@@ -335,14 +335,14 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 					_bytes.Add(_model.Commands[i].count_to_reset);
 					_bytes.AddRangeMask(1, 0xff);
 					_bytes.AddRange(BitConverter.GetBytes(_model.Commands[i].command_timeout));
-					for (int i2 = 0; i2 < EncsGTConstants.max_number_of_responses; i2++)
+					for (int j = 0; j < EncsGTConstants.max_number_of_responses; j++)
 					{
-						if (i2 < _model.Commands[i].select_next_state.Count)
+						if (j < _model.Commands[i].select_next_state.Count)
 						{
-							_bytes.Add(_model.Commands[i].select_next_state[i2].num_answer);
+							_bytes.Add(_model.Commands[i].select_next_state[j].num_answer);
 							_bytes.AddRangeMask(1, 0xff);
-							_bytes.AddRange(BitConverter.GetBytes(_model.Commands[i].select_next_state[i2].time_to_next_command));
-							_bytes.Add(_model.Commands[i].select_next_state[i2].new_status);
+							_bytes.AddRange(BitConverter.GetBytes(_model.Commands[i].select_next_state[j].time_to_next_command));
+							_bytes.Add(_model.Commands[i].select_next_state[j].new_status);
 							_bytes.AddRangeMask(1, 0xff);
 						}
 						else _bytes.AddRangeMask(6, 0xff);
