@@ -177,28 +177,28 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
                 // socket, NT and IV, 8-10 are the protocol (3 bits), 11 disables the socket, 12-13
                 // select the Ethernet port, and 16-19 are further flags. PackChannels must use the
                 // same positions.
-                var ui32 = _reader.ReadUInt32();
+                var flagWord = _reader.ReadUInt32();
 
-                options.overwrite_default_port = Convert.ToBoolean(ui32 >> 4 & 1);
-                options.active_socket = Convert.ToByte(ui32 >> 5 & 1);
-                options.NT = Convert.ToBoolean(ui32 >> 6 & 1);
-                options.IV = Convert.ToBoolean(ui32 >> 7 & 1);
+                options.overwrite_default_port = Convert.ToBoolean(flagWord >> 4 & 1);
+                options.active_socket = Convert.ToByte(flagWord >> 5 & 1);
+                options.NT = Convert.ToBoolean(flagWord >> 6 & 1);
+                options.IV = Convert.ToBoolean(flagWord >> 7 & 1);
 
-                options.select_protocol = Convert.ToByte(ui32 >> 8 & 7);
+                options.select_protocol = Convert.ToByte(flagWord >> 8 & 7);
 
-                options.disable_socket = Convert.ToBoolean(ui32 >> 11 & 1);
+                options.disable_socket = Convert.ToBoolean(flagWord >> 11 & 1);
 
-                options.Select_eth_port = Convert.ToByte(ui32 >> 12 & 3);
+                options.Select_eth_port = Convert.ToByte(flagWord >> 12 & 3);
 
-                options.enable_TU = Convert.ToBoolean(ui32 >> 0 & 1);
-                options.enable_programming = Convert.ToBoolean(ui32 >> 1 & 1);
-                options.enable_synh_time = Convert.ToBoolean(ui32 >> 2 & 1);
-                options.enable_sverhadaptive = Convert.ToBoolean(ui32 >> 3 & 1);
+                options.enable_TU = Convert.ToBoolean(flagWord >> 0 & 1);
+                options.enable_programming = Convert.ToBoolean(flagWord >> 1 & 1);
+                options.enable_synh_time = Convert.ToBoolean(flagWord >> 2 & 1);
+                options.enable_sverhadaptive = Convert.ToBoolean(flagWord >> 3 & 1);
 
-                options.Disable_background_TI = Convert.ToBoolean(ui32 >> 16 & 1);
-                options.Disable_background_TC = Convert.ToBoolean(ui32 >> 17 & 1);
-                options.Enable_compress_tx_algoritm = Convert.ToBoolean(ui32 >> 18 & 1);
-                options.select121 = Convert.ToBoolean(ui32 >> 19 & 1);
+                options.Disable_background_TI = Convert.ToBoolean(flagWord >> 16 & 1);
+                options.Disable_background_TC = Convert.ToBoolean(flagWord >> 17 & 1);
+                options.Enable_compress_tx_algoritm = Convert.ToBoolean(flagWord >> 18 & 1);
+                options.select121 = Convert.ToBoolean(flagWord >> 19 & 1);
 
                 chan.start_adress_TI = _reader.ReadUInt32();
                 chan.start_adress_TC = _reader.ReadUInt32();
