@@ -187,7 +187,7 @@ namespace PeldeZa.Devices.Encs.Encs3m
             // RS-232-1. Saving writes the same layout of 6 + 4 entries.
             for (var i = 0; i < _model.uart_roms.Count; i++)
             {
-                var del = i < 6;
+                var isRs485 = i < 6;
                 var modelUart = _model.uart_roms[i];
 
                 var port = new AsyncPort();
@@ -196,7 +196,7 @@ namespace PeldeZa.Devices.Encs.Encs3m
                 // ports than the model, a fresh object is filled but never added.
                 if (!reCreate)
                 {
-                    if (del)
+                    if (isRs485)
                     {
                         if (i < _viewModel.AsyncPorts.Count)
                             port = _viewModel.AsyncPorts[i];
@@ -232,7 +232,7 @@ namespace PeldeZa.Devices.Encs.Encs3m
                 port.Rs485Delay = modelUart.RS485_delay;
                 port.RxTrg = modelUart.RxTRG;
 
-                if (del)
+                if (isRs485)
                 {
                     port.SynchVisibly = Visibility.Visible;
                     port.Name = string.Format("RS-485-{0}", (i + 1));
@@ -244,7 +244,7 @@ namespace PeldeZa.Devices.Encs.Encs3m
 
                 if (reCreate)
                 {
-                    if (del)
+                    if (isRs485)
                         _viewModel.AsyncPorts.Add(port);
                     else
                         _viewModel.AsyncChannels.Add(port);
