@@ -560,33 +560,33 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
             if (num > count)
             {
 
-                int d = num - count;
+                int rowsToAdd = num - count;
 
-                int i0 = 0;
+                int groupEnd = 0;
 
                 // Starts from the count of rows that are not Ts, Ti or Tu, so Ts rows begin right
                 // after them.
-                i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType != ParameterTypeEnum.Ts && c.ParameterType != ParameterTypeEnum.Ti && c.ParameterType != ParameterTypeEnum.Tu).ToList().Count;
+                groupEnd += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType != ParameterTypeEnum.Ts && c.ParameterType != ParameterTypeEnum.Ti && c.ParameterType != ParameterTypeEnum.Tu).ToList().Count;
 
 
                 if (type == ParameterTypeEnum.Ti)
                 {
-                    i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType == ParameterTypeEnum.Ts).ToList().Count;
+                    groupEnd += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType == ParameterTypeEnum.Ts).ToList().Count;
                 }
                 if (type == ParameterTypeEnum.Tu)
                 {
-                    i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType == ParameterTypeEnum.Ts || c.ParameterType == ParameterTypeEnum.Ti).ToList().Count;
+                    groupEnd += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType == ParameterTypeEnum.Ts || c.ParameterType == ParameterTypeEnum.Ti).ToList().Count;
                 }
 
                 // Adds the rows of this type belonging to each device up to and including this
-                // one, so i0 ends up just past this device's last row.
+                // one, so groupEnd ends up just past this device's last row.
                 foreach (Device device in _viewModel.Devices.ListDevices)
                 {
-                    i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParentDevice == device).Where(c => c.ParameterType == type).ToList().Count;
+                    groupEnd += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParentDevice == device).Where(c => c.ParameterType == type).ToList().Count;
                     if (device == this)
                         break;
                 }
-                for (int i = 0; i < d; i++)
+                for (int i = 0; i < rowsToAdd; i++)
                 {
                     ParameterAddress parameterAddress = new ParameterAddress(_viewModel, this, type);
                     for (int j = 0; j < _viewModel.Channels.Count; j++)
@@ -596,9 +596,9 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
                     }
                     // Inserts at the end of this device's group; if that index is past the end,
                     // the row is appended instead.
-                    if (i0 + i < _viewModel.ChannelsAdressing.ParametersAdressing.Count)
+                    if (groupEnd + i < _viewModel.ChannelsAdressing.ParametersAdressing.Count)
                     {
-                        _viewModel.ChannelsAdressing.ParametersAdressing.Insert(i0 + i, parameterAddress);
+                        _viewModel.ChannelsAdressing.ParametersAdressing.Insert(groupEnd + i, parameterAddress);
                         continue;
                     }
                     _viewModel.ChannelsAdressing.ParametersAdressing.Add(parameterAddress);
@@ -606,34 +606,34 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
             }
             else if (num < count)
             {
-                int d = count - num;
-                int i0 = 0;
-                i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType != ParameterTypeEnum.Ts && c.ParameterType != ParameterTypeEnum.Ti && c.ParameterType != ParameterTypeEnum.Tu).ToList().Count;
+                int rowsToRemove = count - num;
+                int groupEnd = 0;
+                groupEnd += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType != ParameterTypeEnum.Ts && c.ParameterType != ParameterTypeEnum.Ti && c.ParameterType != ParameterTypeEnum.Tu).ToList().Count;
 
 
                 if (type == ParameterTypeEnum.Ti)
                 {
-                    i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType == ParameterTypeEnum.Ts).ToList().Count;
+                    groupEnd += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType == ParameterTypeEnum.Ts).ToList().Count;
                 }
                 if (type == ParameterTypeEnum.Tu)
                 {
-                    i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType == ParameterTypeEnum.Ts || c.ParameterType == ParameterTypeEnum.Ti).ToList().Count;
+                    groupEnd += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParameterType == ParameterTypeEnum.Ts || c.ParameterType == ParameterTypeEnum.Ti).ToList().Count;
                 }
 
                 foreach (Device device in _viewModel.Devices.ListDevices)
                 {
-                    i0 += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParentDevice == device).Where(c => c.ParameterType == type).ToList().Count;
+                    groupEnd += _viewModel.ChannelsAdressing.ParametersAdressing.Where(c => c.ParentDevice == device).Where(c => c.ParameterType == type).ToList().Count;
                     if (device == this)
                         break;
                 }
 
-                for (int i = 0; i < d; i++)
+                for (int i = 0; i < rowsToRemove; i++)
                 {
-                    // Removes a row before i0 on each pass, repeating d times, to cut the excess
+                    // Removes a row before groupEnd on each pass, repeating rowsToRemove times, to cut the excess
                     // from this device's rows; an index past the end removes the last row instead.
-                    if (i0 - d < _viewModel.ChannelsAdressing.ParametersAdressing.Count)
+                    if (groupEnd - rowsToRemove < _viewModel.ChannelsAdressing.ParametersAdressing.Count)
                     {
-                        _viewModel.ChannelsAdressing.ParametersAdressing.RemoveAt(i0 - d);
+                        _viewModel.ChannelsAdressing.ParametersAdressing.RemoveAt(groupEnd - rowsToRemove);
                         continue;
                     }
                     _viewModel.ChannelsAdressing.ParametersAdressing.RemoveAt(_viewModel.ChannelsAdressing.ParametersAdressing.Count - 1);
