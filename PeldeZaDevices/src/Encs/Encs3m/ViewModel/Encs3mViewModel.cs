@@ -72,8 +72,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.ViewModel
             var driver = Encs3mDriver.GetDriver((Encs3mVersion)(int)deviceInformation.firmwareVersion.ver_proshivka);
             var model = (Encs3mModel)GetModel();
             var serializer = driver.CreateSettingsSerializer();
-            var p = serializer.Serialize(model);
-            return p;
+            return serializer.Serialize(model);
         }
         public override string CheckModel()
         {
