@@ -105,7 +105,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
         {
             // The text is a fixed 256-byte field in code page 1251, ending at the first zero byte
             // or at the end of the field.
-            _model.info_string = Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(256).TakeWhile(x => x != 0).ToArray());
+            _model.info_string = Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(Encs3mConstants.length_of_info).TakeWhile(x => x != 0).ToArray());
         }
 
         public virtual void UnPackNetBiosNames()
@@ -113,8 +113,8 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
             // Each of the two names is a fixed 16-byte field ending at the first zero byte.
             var names = new[]
                 {
-                    Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(16).TakeWhile(x => x != 0).ToArray()),
-                    Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(16).TakeWhile(x => x != 0).ToArray())
+                    Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(Encs3mConstants.nb_name_lan_maxLength).TakeWhile(x => x != 0).ToArray()),
+                    Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(Encs3mConstants.nb_name_lan_maxLength).TakeWhile(x => x != 0).ToArray())
                 };
             _model.nb_name_lan = new List<string>(names);
         }
@@ -165,7 +165,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
         public virtual void UnPackChannels()
         {
             _model.head_chanels = new List<Thead_chanel>();
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Encs3mConstants.channel_number; i++)
             {
                 var chan = new Thead_chanel();
                 chan.IP = new IpAddress2(_reader.ReadBytes(4));
@@ -214,7 +214,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
         public virtual void UnPackUarts()
         {
             _model.uart_roms = new List<TXR16L788_config>();
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < Encs3mConstants.uart_rom_count; i++)
             {
                 var uart = new TXR16L788_config
                 {
@@ -314,7 +314,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
             {
                 convert_adress_mask = new System.Collections.ObjectModel.ObservableCollection<Tconvert_adress_mask>()
             };
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < Encs3mConstants.max_TI_parameters; i++)
             {
                 var addresMask = new Tconvert_adress_mask();
 
@@ -335,7 +335,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
             {
                 convert_adress_mask = new System.Collections.ObjectModel.ObservableCollection<Tconvert_adress_mask>()
             };
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < Encs3mConstants.max_TC_parameters; i++)
             {
                 var addresMask = new Tconvert_adress_mask();
 
@@ -389,7 +389,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
         /// </summary>
         public virtual void PackMyIp()
         {
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < Encs3mConstants.MyIP_count; i++)
             {
                 if (_model.MyIP.Count > i)
                 {
@@ -451,10 +451,10 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
                 _model.info_string = "";
             }
 
-            _bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.info_string).Take(256));
-            if (_model.info_string.Length < 256)
+            _bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.info_string).Take(Encs3mConstants.length_of_info));
+            if (_model.info_string.Length < Encs3mConstants.length_of_info)
             {
-                _bytes.AddRangeMask<byte>(256 - _model.info_string.Length, 0);
+                _bytes.AddRangeMask<byte>(Encs3mConstants.length_of_info - _model.info_string.Length, 0);
             }
         }
 
@@ -464,10 +464,10 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
             {
                 // There must be at least two names in the list. Each name is cut or padded with
                 // zeros to 16 bytes.
-                _bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.nb_name_lan[i]).Take(16).ToArray());
-                if (_model.nb_name_lan[i].Length < 16)
+                _bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.nb_name_lan[i]).Take(Encs3mConstants.nb_name_lan_maxLength).ToArray());
+                if (_model.nb_name_lan[i].Length < Encs3mConstants.nb_name_lan_maxLength)
                 {
-                    _bytes.AddRangeMask<byte>(16 - _model.nb_name_lan[i].Length, 0);
+                    _bytes.AddRangeMask<byte>(Encs3mConstants.nb_name_lan_maxLength - _model.nb_name_lan[i].Length, 0);
                 }
             }
         }
@@ -510,7 +510,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
 
         public virtual void PackChannels()
         {
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Encs3mConstants.channel_number; i++)
             {
                 // A channel with disable_socket set is written as an empty 0xFF record, so its
                 // settings are not kept in the image. For that reason bit 11 is always 0 in the
@@ -553,7 +553,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
 
         public virtual void PackUarts()
         {
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < Encs3mConstants.uart_rom_count; i++)
             {
                 if (_model.uart_roms.Count > i)
                 {
@@ -642,7 +642,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
         /// </summary>
         public virtual void PackAddressingTI()
         {
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < Encs3mConstants.max_TI_parameters; i++)
             {
                 if (_model.convert_table_TI.convert_adress_mask.Count > i)
                 {
@@ -658,7 +658,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
 
         public virtual void PackAddressingTS()
         {
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < Encs3mConstants.max_TC_parameters; i++)
             {
                 if (_model.convert_table_TC.convert_adress_mask.Count > i)
                 {

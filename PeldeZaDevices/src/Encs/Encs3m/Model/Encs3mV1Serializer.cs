@@ -54,7 +54,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
         public override void UnPackUarts()
         {
             _model.uart_roms = new List<TXR16L788_config>();
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < Encs3mConstants.uart_rom_count; i++)
             {
                 var uart = new TXR16L788_config
                     {
@@ -101,7 +101,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
 
         public override void PackUarts()
         {
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < Encs3mConstants.uart_rom_count; i++)
             {
                 if (_model.uart_roms.Count > i)
                 {
@@ -131,7 +131,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
         public virtual void UnPackUdp()
         {
             _model.Port_udp = new List<TPORT_udp>();
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < Encs3mConstants.port_udp_number; i++)
             {
                 var row = new TPORT_udp
                     {
@@ -157,7 +157,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
 
         public virtual void PackUdp()
         {
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < Encs3mConstants.port_udp_number; i++)
             {
                 if (_model.Port_udp.Count > i)
                 {
