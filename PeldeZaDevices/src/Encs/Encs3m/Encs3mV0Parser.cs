@@ -337,7 +337,7 @@ namespace PeldeZa.Devices.Encs.Encs3m
             // There are always 16 channels, so head_chanels must hold at least 16 entries. The
             // first four are RS-232 channels that take their settings from AsyncChannels 0 to 3.
             // The rest are sockets, numbered from 1.
-            for (var i = 0; i < 16; i++)
+            for (var i = 0; i < Encs3mConstants.channel_number; i++)
             {
                 var channel = new Channel(_viewModel);
 
@@ -347,7 +347,7 @@ namespace PeldeZa.Devices.Encs.Encs3m
 
                 channel.Name = string.Format("{0}-{1}", Localization.Channel, i + 1);
 
-                if (i < 4)
+                if (i < Encs3mConstants.channelRS232_number)
                 {
                     channel.InterfaceName = string.Format("RS-232-{0}", i + 1);
                     channel.PortSettings = _viewModel.AsyncChannels[i];
@@ -611,7 +611,7 @@ namespace PeldeZa.Devices.Encs.Encs3m
 
             // Two addresses are always written. A LAN missing from the view gives a default
             // IpAddress2.
-            for (var i = 0; i < 2; i++)
+            for (var i = 0; i < Encs3mConstants.MyIP_count; i++)
             {
                 var adress = new IpAddress2();
 
@@ -833,7 +833,7 @@ namespace PeldeZa.Devices.Encs.Encs3m
         {
             _model.head_chanels = new System.Collections.Generic.List<Thead_chanel>();
 
-            for (var i = 0; i < 16; i++)
+            for (var i = 0; i < Encs3mConstants.channel_number; i++)
             {
                 // head_chanels gets one entry per view channel, up to 16.
                 if (i < _viewModel.Channels.Count)
@@ -879,7 +879,7 @@ namespace PeldeZa.Devices.Encs.Encs3m
                 }
             }
 
-            for (var i = 0; i < 4; i++)
+            for (var i = 0; i < Encs3mConstants.channelRS232_number; i++)
             {
                 _model.uart_roms.Add(new TXR16L788_config());
 
@@ -1057,7 +1057,7 @@ namespace PeldeZa.Devices.Encs.Encs3m
 
             // The TC table is always 4096 entries long, and TC parameters beyond that count are
             // not written. Unused slots get 0xFFFF in both address and mask.
-            for (var i = 0; i < 4096; i++)
+            for (var i = 0; i < Encs3mConstants.max_TC_parameters; i++)
             {
                 var mask = new Tconvert_adress_mask();
 
@@ -1093,7 +1093,7 @@ namespace PeldeZa.Devices.Encs.Encs3m
                                         c => c.ParameterType == ParameterTypeEnum.Ti).ToList();
 
             // The TI table is always 8192 entries long and is filled the same way as the TC table.
-            for (var i = 0; i < 8192; i++)
+            for (var i = 0; i < Encs3mConstants.max_TI_parameters; i++)
             {
                 var mask = new Tconvert_adress_mask();
 

@@ -117,7 +117,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
         public virtual void InitChannels()
         {
             _model.head_chanels = new List<Thead_chanel>();
-            for (var i = 0; i < 16; i ++)
+            for (var i = 0; i < Encs3mConstants.channel_number; i ++)
             {
                 var head_chanel = new Thead_chanel();
                 head_chanel.IP = new IpAddress2(new byte[] {172, 17, 0, (byte) (166 + i)});
@@ -155,7 +155,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
         public virtual void InitUarts()
         {
             _model.uart_roms = new List<TXR16L788_config>();
-            for (var i = 0; i < 10; i ++)
+            for (var i = 0; i < Encs3mConstants.uart_rom_count; i ++)
             {
                 var config = new TXR16L788_config();
                 // V0 stores the baud rate as 192, while V1 stores 19200, so the two versions use

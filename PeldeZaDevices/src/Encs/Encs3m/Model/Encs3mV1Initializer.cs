@@ -53,7 +53,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
         public override void InitUarts()
         {
             _model.uart_roms = new List<TXR16L788_config>();
-            for (var i = 0; i < 10; i ++)
+            for (var i = 0; i < Encs3mConstants.uart_rom_count; i ++)
             {
                 var config = new TXR16L788_config();
                 config.baudrate = 19200;
@@ -72,7 +72,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
             // Two UDP port entries with broadcast MAC set to all ones and VLAN 2, with VLAN use
             // switched off.
             _model.Port_udp = new List<TPORT_udp>();
-            for (var i = 0; i < 2; i ++)
+            for (var i = 0; i < Encs3mConstants.port_udp_number; i ++)
             {
                 var config = new TPORT_udp();
                 config.MAC_broadcast = new MAC_adr(new byte[] { 255, 255, 255, 255, 255, 255 });
