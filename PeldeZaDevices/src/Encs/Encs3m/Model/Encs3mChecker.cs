@@ -169,7 +169,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
                 {
                     return false;
                 }
-                if (rs485Uart.RxTRG > 64)
+                if (rs485Uart.RxTRG > Encs3mConstants.RxTRG_max)
                 {
                     CheckResult = GetUartErrorMessage(
                         $"{UartRxTRGError} (0-64)",
@@ -190,7 +190,7 @@ namespace PeldeZa.Devices.Encs.Encs3m.Model
             }
             // Entries 8 and 9 of uart_roms (uart_rom_count is 10) get only the RS-232 baudrate
             // check. The list must hold at least 10 entries, or the indexing throws.
-            for (int i = 8; i < 10; i++)
+            for (int i = Encs3mConstants.XR_uart_number; i < Encs3mConstants.uart_rom_count; i++)
             {
                 TXR16L788_config rs232Uart = model.uart_roms[i];
                 if (!CheckModelRs232Baudrate(rs232Uart, i))
