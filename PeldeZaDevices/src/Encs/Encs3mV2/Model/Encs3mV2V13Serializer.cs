@@ -169,11 +169,11 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             ASDU103_3_9.num_TI = byteReader.ReadByte();
             ASDU103_3_9.Adr_element = byteReader.ReadUInt16();
             // Each 32-bit mask becomes 32 entries of 0 or 1, with bit 0 first.
-            uint temp = byteReader.ReadUInt32();
+            uint maskBits = byteReader.ReadUInt32();
             ASDU103_3_9.mask = new List<byte>();
             for (var i = 0; i < 32; i++)
             {
-                ASDU103_3_9.mask.Add((byte)(((temp >> i) & 1) != 0 ? 1 : 0));
+                ASDU103_3_9.mask.Add((byte)(((maskBits >> i) & 1) != 0 ? 1 : 0));
             }
 
 
@@ -326,15 +326,15 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             Bytes.Add(ASDU103_3_9.ASDU);
             Bytes.Add(ASDU103_3_9.num_TI);
             Bytes.AddRange(BitConverter.GetBytes(ASDU103_3_9.Adr_element));
-            uint temp = 0;
+            uint maskBits = 0;
             for (var i = 0; i < ASDU103_3_9.mask.Count; i++)
             {
                 // The list is packed from bit 0 upward. Only entries 0 to 31 fit in the 32-bit
                 // value.
-                temp += (uint)((ASDU103_3_9.mask[i] << i) & 0xffffffff);
+                maskBits += (uint)((ASDU103_3_9.mask[i] << i) & 0xffffffff);
             }
 
-            Bytes.AddRange(BitConverter.GetBytes(temp));
+            Bytes.AddRange(BitConverter.GetBytes(maskBits));
 
         }
 
