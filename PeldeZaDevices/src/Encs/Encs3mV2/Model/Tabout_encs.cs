@@ -37,11 +37,11 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         /// </summary>
         public Tabout_encs(byte[] data)
         {
-            int s = 0;
+            int offset = 0;
             this.version = new DeviceVersion(data.Take(4).ToArray());
-            s = s + 4;
-            this.Date = new DeviceDate(data.Skip(s).Take(4).ToArray());
-            s = s + 4;
+            offset = offset + 4;
+            this.Date = new DeviceDate(data.Skip(offset).Take(4).ToArray());
+            offset = offset + 4;
         }
 
         /// <summary>
