@@ -125,20 +125,20 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 			set
 			{
 				//обрезка ввода поля > 16
-				var x = value > 16 ? (byte)16 : value;
+				var clampedCount = value > 16 ? (byte)16 : value;
 
 				#region Если превышен лимит параметров заменить на вввод
 
 				//Расчет сколько занято кроме этого устройства
 				var taked = _device.Parameters.Where(p => p.ParameterType == BaseType).Count() - ParametersList.Count;
 				//Присвоение нового значения параметрам устройства
-				_parametersCount = x;
+				_parametersCount = clampedCount;
 
 				//Если ввод превышен позволеленый, меняем на разницу между вводом и занятыми
-				if (taked + x > 64)
+				if (taked + clampedCount > 64)
 				{
 					// Clamps so this device's parameters of this base type total at most 64.
-					// Example: 60 taken elsewhere and x = 16 gives 4. Taken subtracts the entries
+					// Example: 60 taken elsewhere and clampedCount = 16 gives 4. Taken subtracts the entries
 					// this request holds from the device total, so it counts the other requests only.
 					_parametersCount = (byte)Math.Max(0, 64 - taked);
 				}
@@ -195,14 +195,14 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 					break;
 			}
 			//обрезка ввода поля
-			var x = val > num ? (byte)num : val;
+			var clampedCount = val > num ? (byte)num : val;
 
 			#region Если превышен лимит параметров заменить на вввод
 
 			//Расчет сколько занято кроме этого устройства
 			var taked = _viewModel.ChannelsAdressing.ParametersAdressing.Where(p => p.ParentDevice != _device).Where(p => p.ParameterType == BaseType).Count();
 			//Присвоение нового значения параметрам устройства
-			if (taked + x > num)
+			if (taked + clampedCount > num)
 			{
 				// Casting num - taked to byte keeps only the low eight bits. Example: 4096 - 10 =
 				// 4086 becomes 246.
@@ -210,7 +210,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 			}
 			else
 			{
-				_parametersCount = x;
+				_parametersCount = clampedCount;
 			}
 
 			//Если ввод превышен позволеленый, меняем на разницу между вводом и занятыми

@@ -132,7 +132,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                     break;
             }
 
-            ushort val2 = (val > maxCount) ? (ushort)maxCount : val;
+            ushort clampedCount = (val > maxCount) ? (ushort)maxCount : val;
 
             int usedTypeOfParameterList =
                 (from x in _viewModel.ChannelsAdressing.ParametersAdressing
@@ -140,9 +140,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                  where x.ParameterType == BaseType
                  select x).Count();
 
-            _parametersCount = val2;
+            _parametersCount = clampedCount;
             // If other devices already hold more than the limit, the count is kept at 0.
-            if (usedTypeOfParameterList + val2 > maxCount)
+            if (usedTypeOfParameterList + clampedCount > maxCount)
                 _parametersCount = (ushort)Math.Max(0, maxCount - usedTypeOfParameterList);
         }
 
@@ -150,9 +150,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
         {
             // An address is shown in decimal and in hex, both padded to at least two digits: start
             // 1 with offset 9 gives "10 (0x0A)".
-            string s1 = ((StartAddress + index)).ToString().PadLeft(2, '0');
-            string s2 = string.Format("0x{0}", Convert.ToString((StartAddress + index), 16).PadLeft(2, '0').ToUpper());
-            return Name + " " + s1 + " (" + s2 + ")";
+            string decimalAddress = ((StartAddress + index)).ToString().PadLeft(2, '0');
+            string hexAddress = string.Format("0x{0}", Convert.ToString((StartAddress + index), 16).PadLeft(2, '0').ToUpper());
+            return Name + " " + decimalAddress + " (" + hexAddress + ")";
         }
 
         /// <summary>
