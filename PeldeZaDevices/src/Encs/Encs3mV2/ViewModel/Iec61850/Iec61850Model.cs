@@ -210,7 +210,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
     }
     private void CreateCID()
     {
-      var g = ViewModel;
+      var viewModel = ViewModel;
       bool created = false;
       try
       {
@@ -220,7 +220,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
         {
           created = true;
           // The main window title is passed to the export, with an empty string when it is null.
-          DeviceScl.Export(sclWriter, g, Application.Current.MainWindow.Title ?? "");
+          DeviceScl.Export(sclWriter, viewModel, Application.Current.MainWindow.Title ?? "");
         }
       }
       catch (Exception ex)
