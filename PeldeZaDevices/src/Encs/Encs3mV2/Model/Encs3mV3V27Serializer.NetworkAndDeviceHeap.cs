@@ -751,9 +751,9 @@ public partial class Encs3mV3V27Serializer
             data.Add(starter.identifikator);
             for (int i = 0; i < starter.num_summ_TC; i++)
             {
-                var s = i < starter.starterTU?.Count ? starter.starterTU[i] : new TstarterTU();
-                foreach (var value in new[] { s.out_adr_TCdevice, s.invert_TCdevice, s.out_adr_TCmust_be, s.invert_TCmust_be, s.adr_TU_on, s.ignore_TUon, s.use_reserv_table_TUon, s.use_table_TUon_TABLEoff,
-                    s.invert_TUon, s.use_ustavka_when_TUon, s.adr_TU_off, s.ignore_TUoff, s.use_reserv_table_TUoff, s.use_table_TUoff_TABLEon, s.invert_TUoff, s.use_ustavka_when_TUoff })
+                var starterTu = i < starter.starterTU?.Count ? starter.starterTU[i] : new TstarterTU();
+                foreach (var value in new[] { starterTu.out_adr_TCdevice, starterTu.invert_TCdevice, starterTu.out_adr_TCmust_be, starterTu.invert_TCmust_be, starterTu.adr_TU_on, starterTu.ignore_TUon, starterTu.use_reserv_table_TUon, starterTu.use_table_TUon_TABLEoff,
+                    starterTu.invert_TUon, starterTu.use_ustavka_when_TUon, starterTu.adr_TU_off, starterTu.ignore_TUoff, starterTu.use_reserv_table_TUoff, starterTu.use_table_TUoff_TABLEon, starterTu.invert_TUoff, starterTu.use_ustavka_when_TUoff })
                 {
                     data.AddRange(BitConverter.GetBytes(value));
                 }
@@ -1143,11 +1143,11 @@ public partial class Encs3mV3V27Serializer
             {
                 data.AddRange(BitConverter.GetBytes(PackHeapGooseString(text)));
             }
-            var o = report.OptFlds ?? new TIec61850SettingsReport_OptFlds();
-            var optFlds = new[] { o.segmentation, o.conf_revision, o.entryID, o.buffer_overflow, o.data_reference, o.data_set_name, o.reason_for_inclusion, o.report_time_stamp, o.sequence_number };
+            var reportOptFlds = report.OptFlds ?? new TIec61850SettingsReport_OptFlds();
+            var optFlds = new[] { reportOptFlds.segmentation, reportOptFlds.conf_revision, reportOptFlds.entryID, reportOptFlds.buffer_overflow, reportOptFlds.data_reference, reportOptFlds.data_set_name, reportOptFlds.reason_for_inclusion, reportOptFlds.report_time_stamp, reportOptFlds.sequence_number };
             data.AddRange(BitConverter.GetBytes((ushort)optFlds.Select((bit, i) => bit ? 1 << i : 0).Sum()));
-            var t = report.TrgOps ?? new TIec61850SettingsReport_TrgOps();
-            var trgOps = new[] { t.general_interrogation, t.integrity, t.data_update, t.quality_change, t.data_change };
+            var reportTrgOps = report.TrgOps ?? new TIec61850SettingsReport_TrgOps();
+            var trgOps = new[] { reportTrgOps.general_interrogation, reportTrgOps.integrity, reportTrgOps.data_update, reportTrgOps.quality_change, reportTrgOps.data_change };
             data.Add((byte)trgOps.Select((bit, i) => bit ? 1 << i : 0).Sum());
             data.Add(0);
             data.AddRange(BitConverter.GetBytes(report.ConfRev));
