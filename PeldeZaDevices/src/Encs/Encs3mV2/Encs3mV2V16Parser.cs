@@ -331,10 +331,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
         public virtual void VModelToModelDeviceSumInternalTsSetting(SumInternalDevice device, Theading_device heading_device)
         {
-            var smd = heading_device;
             // The summation block is created here if missing. The analog step relies on it
             // existing, so the discrete step must run first.
-            smd.SumDevice = smd.SumDevice ?? new TSumInternalDevice();
+            heading_device.SumDevice = heading_device.SumDevice ?? new TSumInternalDevice();
             heading_device.SumDevice.summ_TC = new Tsumm_TC();
             // The header count holds only parameters in use, and the entry list below holds only
             // those, up to 64, in order, so the reader reaches every used parameter.
