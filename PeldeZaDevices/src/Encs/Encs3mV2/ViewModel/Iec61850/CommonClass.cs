@@ -39,8 +39,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             // Code that must set the edition without a dialog calls SetEdition.
             set
             {
-                MessageBoxResult a = MessageBox.Show(Localization.Iec61850EditionChangeAttention, Localization.Attention, MessageBoxButton.YesNoCancel, MessageBoxImage.Exclamation, MessageBoxResult.Yes);
-                if (a == MessageBoxResult.Yes) SetEdition(value);
+                MessageBoxResult answer = MessageBox.Show(Localization.Iec61850EditionChangeAttention, Localization.Attention, MessageBoxButton.YesNoCancel, MessageBoxImage.Exclamation, MessageBoxResult.Yes);
+                if (answer == MessageBoxResult.Yes) SetEdition(value);
                 else OnPropertyChanged("Edition");
             }
             get { return _edition; }

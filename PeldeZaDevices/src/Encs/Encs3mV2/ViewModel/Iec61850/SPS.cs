@@ -651,13 +651,13 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
             // appending. Because the collection is observable, listeners see a reset followed by
             // one add per report.
             Reports.Clear();
-            foreach (ClientReportClass c in client.Reports)
+            foreach (ClientReportClass sourceReport in client.Reports)
             {
                 // New reports are created with this client's view model, not the source's, so
                 // copies belong to the destination model.
-                ClientReportClass d = new ClientReportClass(_viewModel);
-                d.Copy(c);
-                Reports.Add(d);
+                ClientReportClass reportCopy = new ClientReportClass(_viewModel);
+                reportCopy.Copy(sourceReport);
+                Reports.Add(reportCopy);
             }
         }
     }
