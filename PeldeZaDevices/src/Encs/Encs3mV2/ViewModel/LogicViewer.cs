@@ -56,7 +56,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             _viewModel = v;
             device = d;
             // The position of each timer type in this list is the stored DelayType, because
-            // loading reads TimerTypes[p.DelayType]; TimerRelease is added last so that it lands
+            // loading reads TimerTypes[logicParameter.DelayType]; TimerRelease is added last so that it lands
             // at index 4.
             var timerTypes = new List<LogicViewTimerType>() { LogicViewTimerType.OnDelay, LogicViewTimerType.OffDelay, LogicViewTimerType.Impulse, LogicViewTimerType.Followup };
             if (Encs3mV2Features.Device_SumInternal_DI_IsSupportTimeReleaseInput(v))
@@ -111,13 +111,13 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 // IndexOf returns the first equal element, so the positions are only right while
                 // no parameter appears twice in the list.
                 int num = d.ParametersLogicDI.IndexOf(par);
-                SumInternalDeviceParameterAddressTs p = (SumInternalDeviceParameterAddressTs)par;
-                if (p.Type == (byte)SumInternalDeviceParameterAddressTypes.Logical)
+                SumInternalDeviceParameterAddressTs logicParameter = (SumInternalDeviceParameterAddressTs)par;
+                if (logicParameter.Type == (byte)SumInternalDeviceParameterAddressTypes.Logical)
                 {
                     // The OR block is the fallback when LogicalType matches none of the cases
                     // below.
                     LogicViewItem lvItem = LogicViewItem.CreateOrItem(240, 240);
-                    switch ((SumInternalDeviceParameterAddressLogicalType)p.LogicalType)
+                    switch ((SumInternalDeviceParameterAddressLogicalType)logicParameter.LogicalType)
                     {
                         case SumInternalDeviceParameterAddressLogicalType.OR:
                             lvItem = LogicViewItem.CreateOrItem(240, 240);
@@ -138,17 +138,17 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                             break;
                     }
                     lvItem.Index = num + 1;
-                    funItems.Add(new LogicViewItemMapping(lvItem, p));
+                    funItems.Add(new LogicViewItemMapping(lvItem, logicParameter));
                     allItems.Add(funItems.Last());
                 }
-                else if (p.Type == (byte)SumInternalDeviceParameterAddressTypes.Timer)
+                else if (logicParameter.Type == (byte)SumInternalDeviceParameterAddressTypes.Timer)
                 {
                     // DelayType is used directly as an index into TimerTypes; a stored value of 4
                     // needs the TimerRelease entry, otherwise this throws.
                     LogicViewItem lvItem = LogicViewItem.CreateTimerItem(240,
-                        p.DelayTime, _logicEditor.TimerTypes[p.DelayType]);
+                        logicParameter.DelayTime, _logicEditor.TimerTypes[logicParameter.DelayType]);
                     lvItem.Index = num + 1;
-                    funItems.Add(new LogicViewItemMapping(lvItem, p));
+                    funItems.Add(new LogicViewItemMapping(lvItem, logicParameter));
                     allItems.Add(funItems.Last());
                 }
             }
@@ -156,10 +156,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             foreach (var par in ParameterTS)
             {
                 int args = 0;
-                SumInternalDeviceParameterAddressTs o = (SumInternalDeviceParameterAddressTs)par;
-                var inputParameters = o.ListInputParameters;
-                if ((o.Type == (byte)SumInternalDeviceParameterAddressTypes.Logical) &&
-                    (o.LogicalType == (byte)SumInternalDeviceParameterAddressLogicalType.XOR))
+                SumInternalDeviceParameterAddressTs logicParameter = (SumInternalDeviceParameterAddressTs)par;
+                var inputParameters = logicParameter.ListInputParameters;
+                if ((logicParameter.Type == (byte)SumInternalDeviceParameterAddressTypes.Logical) &&
+                    (logicParameter.LogicalType == (byte)SumInternalDeviceParameterAddressLogicalType.XOR))
                 {
                     // XOR
                     // чтобы нумерация аргументов в логических элементах шла снизу вверх
@@ -167,7 +167,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 }
                 // args counts the arguments of the destination block in input order, so the first
                 // input wired goes to argument 0.
-                foreach (var input in o.ListInputParameters)
+                foreach (var input in logicParameter.ListInputParameters)
                 {
                     // A source is found by reference among both inputs and functions; an input
                     // with no matching block is skipped without error.
@@ -175,7 +175,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                     if (inItem != null)
                     {
                         LogicViewItem fromItem = inItem.Item;
-                        LogicViewItemMapping outMapping = funItems.Where(x => x.Parameter == o).LastOrDefault();
+                        LogicViewItemMapping outMapping = funItems.Where(x => x.Parameter == logicParameter).LastOrDefault();
                         if (outMapping != null)
                         {
                             LogicViewItem toItem = outMapping.Item;
@@ -202,7 +202,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                             fromItem.ResultCount++;
                             // Logical blocks gain one argument per connection. Timers and blocks
                             // with fixed arguments keep the count they were created with.
-                            if ((o.Type == (byte)SumInternalDeviceParameterAddressTypes.Logical) && !toItem.FixedArguments)
+                            if ((logicParameter.Type == (byte)SumInternalDeviceParameterAddressTypes.Logical) && !toItem.FixedArguments)
                             {
                                 // все логич, кроме таймеров
                                 toItem.ArgumentCount++;
@@ -309,8 +309,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             for (int i = 0; i < funList.Count; i++)
             {
                 var func = funList[i].Function;
-                SumInternalDeviceParameterAddressTs p = (SumInternalDeviceParameterAddressTs)device.ParametersLogicDI[i];
-                p.InversionResult = false; // KL_ENCS_32 (ПС_ЭНЦС_33): НЕ узла НЕТ
+                SumInternalDeviceParameterAddressTs logicParameter = (SumInternalDeviceParameterAddressTs)device.ParametersLogicDI[i];
+                logicParameter.InversionResult = false; // KL_ENCS_32 (ПС_ЭНЦС_33): НЕ узла НЕТ
                 // -----
                 var connections = _logicEditor.Connections.Where(c => c.Destination?.Function == func &&
                     c.Destination == funList[i]);
@@ -330,7 +330,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                     if (con.IsSourceInput)
                     {
 
-                        p.ListInputParameters.Add(new SumInternalDeviceInputParameter()
+                        logicParameter.ListInputParameters.Add(new SumInternalDeviceInputParameter()
                         {
                             // .FullName == con.Source.Text - нужвно, чтоб только все внутр. выбирались по FullName, а не принимали 1 значение в листе, которое тоже было с таким FullName. Если не добавить, то тогда выбирается из листа device.ParametersLogicDI 1 объект, который равен условию выборки (условие выборки равно -> UserName)
                             InputParameter = device.ListInternalParametesDI.Where(x => x.FullName == con.Source.Text).FirstOrDefault(),
@@ -339,7 +339,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                     }
                     else
                     {
-                        p.ListInputParameters.Add(new SumInternalDeviceInputParameter()
+                        logicParameter.ListInputParameters.Add(new SumInternalDeviceInputParameter()
                         {
                             InputParameter = device.ParametersLogicDI[funList.IndexOf(con.Source)],
                             IsInverse = con.Inverted
@@ -403,8 +403,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 {
                     if (connection.IsSourceInput)
                     {
-                        ParameterAddress p = device.ListInternalParametesDI.Where(x => x.FullName == connection.Source.Text).FirstOrDefault();
-                        if (sourceParameterEx.ParameterType != p.ParameterType)
+                        ParameterAddress inputParameter = device.ListInternalParametesDI.Where(x => x.FullName == connection.Source.Text).FirstOrDefault();
+                        if (sourceParameterEx.ParameterType != inputParameter.ParameterType)
                             return false;
                     }
                     else
@@ -423,8 +423,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 {
                     if (connection.IsSourceInput)
                     {
-                        ParameterAddress p = device.ListInternalParametesDI.Where(x => x.FullName == connection.Source.Text).FirstOrDefault();
-                        if (p.ParameterType == ParameterTypeEnum.TsOprosa)
+                        ParameterAddress inputParameter = device.ListInternalParametesDI.Where(x => x.FullName == connection.Source.Text).FirstOrDefault();
+                        if (inputParameter.ParameterType == ParameterTypeEnum.TsOprosa)
                         {
                             return false;
                         }
