@@ -70,7 +70,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             _logicEditor.DebugModeAllowed = true;
             // The function count is capped at 64; ClosedViewer writes function i into
             // ParametersLogicDI[i], so that list needs at least this many entries.
-            _logicEditor.MaximumFunctionCount = 64; // KL_ENCS_32 (ПС_ЭНЦС_33) => MaximumFunctionCount = 64
+            _logicEditor.MaximumFunctionCount = 64;
             _logicEditor.HasFinalItem = false;
             _logicEditor.ShowFunctionIndices = true;
             _logicEditor.IsValidityButtonVisible = false;
@@ -92,7 +92,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             // the block text, which later serves to find the parameter again.
             foreach (var item in d.ListInternalParametesDI)
             {
-                // KL_ENCS_32 (ПС_ЭНЦС_33) Internal parameters
+                // Internal parameters
                 LogicViewItem defItem = LogicViewItem.CreateInputItem(index++, 240);
                 defItem.Text = item.FullName;
                 defItem.Size = new System.Drawing.Size(300, 30);
@@ -188,7 +188,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                                 ArgumentIndex = args++,
                                 Inverted = input.IsInverse,
                             };
-                            // KL_ENCS_32 (ПС_ЭНЦС_33): логической схемы не было НЕ
+                            // логической схемы не было НЕ
                             if ((input.InputParameter is SumInternalDeviceParameterAddressTs input_TS))
                             {
                                 // A stored inversion on the source's own result is folded into the
@@ -310,7 +310,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
             {
                 var func = funList[i].Function;
                 SumInternalDeviceParameterAddressTs logicParameter = (SumInternalDeviceParameterAddressTs)device.ParametersLogicDI[i];
-                logicParameter.InversionResult = false; // KL_ENCS_32 (ПС_ЭНЦС_33): НЕ узла НЕТ
+                logicParameter.InversionResult = false; // НЕ узла НЕТ
                 // -----
                 var connections = _logicEditor.Connections.Where(c => c.Destination?.Function == func &&
                     c.Destination == funList[i]);
