@@ -173,7 +173,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         public virtual void UnPackInfoString()
         {
             _model.info_string = Encoding.GetEncoding(1251)
-                .GetString(_reader.ReadBytes(256)
+                .GetString(_reader.ReadBytes(Encs3mV2Constants.length_of_info)
                     .TakeWhile(x => x != 0).ToArray());
         }
 
@@ -183,7 +183,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             for (int i = 0; i < 2; i++)
             {
                 netBiosNames[i] = Encoding.GetEncoding(1251)
-                    .GetString(_reader.ReadBytes(16)
+                    .GetString(_reader.ReadBytes(Encs3mV2Constants.nb_name_lan_maxLength)
                     .TakeWhile(x => x != 0).ToArray());
             }
 
@@ -316,7 +316,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             _model.head_chanels = new List<Thead_chanel>();
             // Sixteen channel records are read unconditionally. Disabled ones stay in the list,
             // flagged through enable.disable_chanel.
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Encs3mV2Constants.channel_number; i++)
             {
                 var item = new Thead_chanel();
                 UnPackChannel(item);
@@ -356,7 +356,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         public virtual void UnPackUarts()
         {
             _model.uart_roms = new List<TXR16L788_config>();
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < Encs3mV2Constants.uart_number; i++)
             {
                 var item = new TXR16L788_config();
                 UnPackUart(item);
@@ -703,7 +703,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
             // Fixed-size tables: TI has 8192 entries, TC has 4096 and TC polling has 1024. Each
             // entry is a 2-byte address plus a 16-bit channel mask, 4 bytes in total.
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TI_parameters; i++)
             {
                 var item = new Tconvert_adress_mask();
                 item.adress = _reader.ReadUInt16();
@@ -720,7 +720,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             _model.convert_table_TC = new Tconvert_table();
             _model.convert_table_TC.convert_adress_mask = new List<Tconvert_adress_mask>();
 
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TC_parameters; i++)
             {
                 var item = new Tconvert_adress_mask();
                 item.adress = _reader.ReadUInt16();
@@ -737,7 +737,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         {
             _model.convert_table_TC_opr = new Tconvert_table();
             _model.convert_table_TC_opr.convert_adress_mask = new List<Tconvert_adress_mask>();
-            for (int i = 0; i < 1024; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TC_opr_parameters; i++)
             {
                 var item = new Tconvert_adress_mask();
                 item.adress = _reader.ReadUInt16();
@@ -796,7 +796,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
                     System.Collections.ObjectModel.ObservableCollection<Tconvert_adress_TU>();
             // The TU table always has 2048 four-byte entries: a local address followed by a TU
             // address.
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TU_parameters; i++)
             {
                 var item = new Tconvert_adress_TU();
                 UnPackParameterTu(item);
@@ -816,7 +816,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         /// </summary>
         public virtual void UnPackChannelMask(List<byte> groupMask, ushort mask)
         {
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Encs3mV2Constants.channel_number; i++)
             {
                 groupMask.Add(Convert.ToByte((mask >> i) & 0x01));
             }
@@ -826,7 +826,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         {
             _model.groupTI_parameters = new List<byte>();
 
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TI_parameters; i++)
             {
                 _model.groupTI_parameters.Add(_reader.ReadByte());
             }
@@ -836,7 +836,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         {
             _model.groupTC_parameters = new List<byte>();
 
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TC_parameters; i++)
             {
                 _model.groupTC_parameters.Add(_reader.ReadByte());
             }
@@ -1018,7 +1018,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public virtual void UnPackGroupStringGroupDescriptor(TGroup_descriptor group)
         {
-            var item = _reader.ReadBytes(16);
+            var item = _reader.ReadBytes(Encs3mV2Constants.string_group_descriptor_max_length);
             // A name field made entirely of 0xFF bytes is an erased slot and yields an empty name.
             if (item.Where(n => n != 0xFF).ToList().Count == 0)
             {
@@ -1049,7 +1049,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         public virtual void UnPackGroups()
         {
             _model.Group_descriptor = new List<TGroup_descriptor>();
-            for (int i = 0; i < 128; i++)
+            for (int i = 0; i < Encs3mV2Constants.maximum_group; i++)
             {
                 TGroup_descriptor group = new TGroup_descriptor();
                 UnPackGroup(group);
@@ -1139,10 +1139,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             
             // Text longer than 256 bytes is truncated. Shorter text is zero-padded to a fixed 256
             // bytes, and on read decoding stops at the first zero.
-            _bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.info_string).Take(256));
-            if (_model.info_string.Length < 256)
+            _bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.info_string).Take(Encs3mV2Constants.length_of_info));
+            if (_model.info_string.Length < Encs3mV2Constants.length_of_info)
             {
-                _bytes.AddRangeMask(256 - _model.info_string.Length, 0);
+                _bytes.AddRangeMask(Encs3mV2Constants.length_of_info - _model.info_string.Length, 0);
             }
         }
 
@@ -1153,10 +1153,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
                 // Each NetBIOS name takes a fixed 16-byte slot: longer names are cut and shorter
                 // ones are zero-padded. The list must hold at least two entries.
                 _bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.nb_name_lan[i])
-                          .Take(16).ToArray());
-                if (_model.nb_name_lan[i].Length < 16)
+                          .Take(Encs3mV2Constants.nb_name_lan_maxLength).ToArray());
+                if (_model.nb_name_lan[i].Length < Encs3mV2Constants.nb_name_lan_maxLength)
                 {
-                    _bytes.AddRangeMask(16 - _model.nb_name_lan[i].Length, 0);
+                    _bytes.AddRangeMask(Encs3mV2Constants.nb_name_lan_maxLength - _model.nb_name_lan[i].Length, 0);
                 }
             }
         }
@@ -1377,7 +1377,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         /// </summary>
         public virtual void PackChannels()
         {
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Encs3mV2Constants.channel_number; i++)
             {
                 if (i < _model.head_chanels.Count)
                 {
@@ -1449,7 +1449,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         /// </summary>
         public virtual void PackUarts()
         {
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < Encs3mV2Constants.uart_number; i++)
             {
                 if (_model.uart_roms.Count > i)
                 {
@@ -1871,7 +1871,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public virtual void PackParametersTi()
         {
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TI_parameters; i++)
             {
                 if (_model.convert_table_TI.convert_adress_mask.Count > i)
                 {
@@ -1889,7 +1889,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public virtual void PackParametersTs()
         {
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TC_parameters; i++)
             {
                 if (_model.convert_table_TC.convert_adress_mask.Count > i)
                 {
@@ -1904,7 +1904,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public virtual void PackParametersTsOprosa()
         {
-            for (int i = 0; i < 1024; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TC_opr_parameters; i++)
             {
                 if (_model.convert_table_TC_opr.convert_adress_mask.Count > i)
                 {
@@ -1945,7 +1945,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public virtual void PackParametersTu(Tconvert_table_TU convert_table_TU)
         {
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TU_parameters; i++)
             {
                 if (convert_table_TU.convert_adress_TU.Count > i)
                 {
@@ -1972,7 +1972,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         public virtual void PackChannelMask(List<byte> Mask)
         {
             ushort mask = 0;
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Encs3mV2Constants.channel_number; i++)
             {
                 mask += (Convert.ToUInt16((Mask[i] << i)));
             }
@@ -1984,7 +1984,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         {
             // The group parameter tables are one byte per signal: 8192 for TI and 4096 for TC.
             // Bytes past the model's list are 0xFF.
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TI_parameters; i++)
             {
                 if (_model.groupTI_parameters.Count > i)
                 {
@@ -1998,7 +1998,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public virtual void PackGroupTsParameters()
         {
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TC_parameters; i++)
             {
                 if (_model.groupTC_parameters.Count > i)
                 {
@@ -2173,7 +2173,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         public virtual void PackGroupStringGroupDescriptor(TGroup_descriptor group_descriptor)
         {
             // The name is written as a fixed 16-byte field.
-            _bytes.AddRange(StringHelper.GetBytes(group_descriptor.string_group_descriptor, 16));
+            _bytes.AddRange(StringHelper.GetBytes(group_descriptor.string_group_descriptor, Encs3mV2Constants.string_group_descriptor_max_length));
         }
 
         /// <summary>
@@ -2204,7 +2204,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             // Named groups are written into the first slots in list order, and the rest of the 128
             // slots are filled with 0xFF. An unnamed group saved this way is dropped when the
             // image is read back.
-            for (int i = 0; i < 128; i++)
+            for (int i = 0; i < Encs3mV2Constants.maximum_group; i++)
             {
                 if (i < _model.Group_descriptor.Count)
                 {
