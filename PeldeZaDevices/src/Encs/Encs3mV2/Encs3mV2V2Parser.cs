@@ -790,7 +790,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             {
                 _viewModel.ChannelsSetting.Channels.Clear();
             }
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Model.Encs3mV2Constants.channel_number; i++)
             {
                 if (i < _model.head_chanels.Count)
                 {
@@ -1674,7 +1674,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         public virtual void VModelToModelChannels()
         {
             _model.head_chanels = new System.Collections.Generic.List<Thead_chanel>();
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Model.Encs3mV2Constants.channel_number; i++)
             {
                 if (i < _viewModel.ChannelsSetting.Channels.Count)
                 {
@@ -1732,7 +1732,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             _model.uart_roms = new System.Collections.Generic.List<PeldeZa.Devices.Encs.Encs3mV2.Model.TXR16L788_config>();
             // Ten UART records are always written. Records beyond the view's port count stay at
             // their defaults.
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < Model.Encs3mV2Constants.uart_number; i++)
             {
                 _model.uart_roms.Add(new PeldeZa.Devices.Encs.Encs3mV2.Model.TXR16L788_config());
                 if (i < _viewModel.AsyncPorts.ListAsyncPorts.Count)
@@ -2149,7 +2149,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             var convertAddressMask = new PeldeZa.Devices.Encs.Encs3mV2.Model.Tconvert_adress_mask();
             convertAddressMask.adress = parameter.AddressesRtu[0];
             convertAddressMask.mask.Clear();
-            for (int j = 0; j < 16; j++)
+            for (int j = 0; j < Model.Encs3mV2Constants.channel_number; j++)
             {
                 if (j < parameter.ChannelAddresses.Count)
                 {
@@ -2247,7 +2247,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             _model.groupTC_parameters = new System.Collections.Generic.List<byte>();
             // The TC group table is preset to 0xFF for all 4096 addresses, and the TI table to
             // 0xFF for all 8192. Only addresses that are in use are overwritten.
-            for (int j = 0; j < 4096; j++)
+            for (int j = 0; j < Model.Encs3mV2Constants.max_TC_parameters; j++)
             {
                 _model.groupTC_parameters.Add(0xFF);
             }
@@ -2262,7 +2262,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             _model.convert_table_TI = new PeldeZa.Devices.Encs.Encs3mV2.Model.Tconvert_table();
             _model.convert_table_TI.convert_adress_mask = new System.Collections.Generic.List<PeldeZa.Devices.Encs.Encs3mV2.Model.Tconvert_adress_mask>();
             _model.groupTI_parameters = new System.Collections.Generic.List<byte>();
-            for (int j = 0; j < 8192; j++)
+            for (int j = 0; j < Model.Encs3mV2Constants.max_TI_parameters; j++)
             {
                 _model.groupTI_parameters.Add(0xFF);
             }
@@ -2272,7 +2272,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             _model.convert_table_TU = new Tconvert_table_TU();
             _model.convert_table_TU.convert_adress_TU = new ObservableCollection<PeldeZa.Devices.Encs.Encs3mV2.Model.Tconvert_adress_TU>();
             // All 2048 TU entries start as 0xFFFF/0xFFFF, so unused slots stay marked empty.
-            for (int j = 0; j < 2048; j++)
+            for (int j = 0; j < Model.Encs3mV2Constants.max_TU_parameters; j++)
             {
                 var convertTu = new Tconvert_adress_TU();
                 convertTu.lokal_adr = 0xFFFF;
