@@ -56,7 +56,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         public override void InitChannels()
         {
             _model.head_chanels = new List<Thead_chanel>();
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Encs3mV2Constants.channel_number; i++)
             {
                 //16 каналов
                 var head_chanel = new Thead_chanel();

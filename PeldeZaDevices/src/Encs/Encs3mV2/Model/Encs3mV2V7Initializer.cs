@@ -90,15 +90,15 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             _model.convert_adress_table.reserv_adress_TC_opr = new List<ushort>();
             // Reserve TC uses 4096 entries and reserve TI 8192, both zeroed; the 1024 reserve
             // TC_opr entries start at 0xffff.
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TC_parameters; i++)
             {
                 _model.convert_adress_table.reserv_adress_TC.Add(0);
             }
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TI_parameters; i++)
             {
                 _model.convert_adress_table.reserv_adress_TI.Add(0);
             }
-            for (int i = 0; i < 1024; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TC_opr_parameters; i++)
             {
                 _model.convert_adress_table.reserv_adress_TC_opr.Add(0xffff);
             }

@@ -62,7 +62,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         {
             _model.indexKoeff_TI_parameters = new List<byte>();
             _model.Koeff = new List<float>();
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TI_parameters; i++)
             {
                 // 255 is the byte maximum and stands for an unassigned coefficient index.
                 _model.indexKoeff_TI_parameters.Add(255);
