@@ -154,7 +154,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
             convert_table.convert_adress_SP = new System.Collections.ObjectModel.ObservableCollection<Tconvert_adress_SP>();
 
             // The table has a fixed 256 entries, so 1024 bytes, whatever its content.
-            for (var i = 0; i < 256; i++)
+            for (var i = 0; i < Encs3mV2Constants.max_SP_parameters; i++)
             {
                 var convert_adress = new Tconvert_adress_SP();
                 UnPackParameterSp(convert_adress);
@@ -208,7 +208,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
 
         public virtual void PackParametersSp(Tconvert_table_SP convert_table)
         {
-            for (var i = 0; i < 256; i++)
+            for (var i = 0; i < Encs3mV2Constants.max_SP_parameters; i++)
             {
                 // Missing entries are padded with 4 bytes of 0xFF, which reads back as unused
                 // entries. This keeps the table at 256 entries.

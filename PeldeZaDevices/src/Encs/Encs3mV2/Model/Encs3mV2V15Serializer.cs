@@ -56,7 +56,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         public virtual void UnPackParametersTu(Tconvert_table_TU_V2 convert_table_TU)
         {
             convert_table_TU.convert_adress_TU = new System.Collections.ObjectModel.ObservableCollection<Tconvert_adress_TU_V2>();
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TU_parameters; i++)
             {
                 var item = new Tconvert_adress_TU_V2();
                 UnPackParameterTu(item);
@@ -92,7 +92,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         /// </summary>
         public virtual void PackParametersTu(Tconvert_table_TU_V2 convert_table_TU)
         {
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Encs3mV2Constants.max_TU_parameters; i++)
             {
                 if (convert_table_TU?.convert_adress_TU != null && convert_table_TU.convert_adress_TU.Count > i)
                     PackParameterTu(convert_table_TU.convert_adress_TU[i]);

@@ -80,7 +80,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
                 // zero byte onward is treated as padding and dropped.
                 ethernetDefine.nb_name_lan = Encoding
                     .GetEncoding(1251)
-                    .GetString(_reader.ReadBytes(16).TakeWhile(x => x != 0).ToArray());
+                    .GetString(_reader.ReadBytes(Encs3mV2Constants.nb_name_lan_maxLength).TakeWhile(x => x != 0).ToArray());
                 ethernetDefine.SubnetMask = new IpAddress2(_reader.ReadBytes(4));
                 ethernetDefine.GatewayIP = new IpAddress2(_reader.ReadBytes(4));
                 _model.ethernet_define.Add(ethernetDefine);

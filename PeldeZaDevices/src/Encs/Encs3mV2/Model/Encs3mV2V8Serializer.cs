@@ -109,12 +109,12 @@ public class Encs3mV2V8Serializer : Encs3mV2V7Serializer
     public virtual void UnPackCoeff()
     {
         _model.indexKoeff_TI_parameters = new List<byte>();
-        for (int i = 0; i < 0x2000; i += 1)
+        for (int i = 0; i < Encs3mV2Constants.max_TI_parameters; i += 1)
         {
             _model.indexKoeff_TI_parameters.Add(_reader.ReadByte());
         }
         _model.Koeff = new List<float>();
-        for (int i = 0; i < 256; i++)
+        for (int i = 0; i < Encs3mV2Constants.koeffCount; i++)
         {
             _model.Koeff.Add(_reader.ReadSingle());
         }
@@ -146,7 +146,7 @@ public class Encs3mV2V8Serializer : Encs3mV2V7Serializer
     /// </summary>
     public virtual void PackCoeff()
     {
-        for (int i = 0; i < 0x2000; i++)
+        for (int i = 0; i < Encs3mV2Constants.max_TI_parameters; i++)
         {
             if (i < _model.indexKoeff_TI_parameters.Count)
             {
@@ -157,7 +157,7 @@ public class Encs3mV2V8Serializer : Encs3mV2V7Serializer
                 _bytes.AddRangeMask(1, 0xFF);
             }
         }
-        for (int i = 0; i < 256; i++)
+        for (int i = 0; i < Encs3mV2Constants.koeffCount; i++)
         {
             if (i < _model.Koeff.Count)
             {
