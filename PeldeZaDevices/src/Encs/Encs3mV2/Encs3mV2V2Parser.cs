@@ -2376,7 +2376,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                 (Encs3mV2Version)_viewModel.deviceInformation.firmwareVersion.ver_proshivka
                 ); k++)
             {
-                var mod = new System.Collections.Generic.List<byte>();
+                var kadrTypeCodes = new System.Collections.Generic.List<byte>();
                 var kadrTypes = new GroupChannelKadrType(group);
                 if (k < group.ChannelsKadrTypesList.Count)
                 {
@@ -2385,13 +2385,13 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                 if (k == 0)
                 {
                     group_descriptor.TI = new System.Collections.Generic.List<byte>();
-                    mod = group_descriptor.TI;
+                    kadrTypeCodes = group_descriptor.TI;
                 }
                 else if (k > 0)
                 {
                     var chanelTI = new Tchanel_TI();
                     chanelTI.TiList = new System.Collections.Generic.List<byte>();
-                    mod = chanelTI.TiList;
+                    kadrTypeCodes = chanelTI.TiList;
                     chanelTI.mask = new System.Collections.Generic.List<byte>();
                     for (int j = 0; j < 16; j++)
                     {
@@ -2410,11 +2410,11 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                     }
                     group_descriptor.chanel_TI.Add(chanelTI);
                 }
-                mod.Add(kadrTypes.PeriodicKadrType != null ? kadrTypes.PeriodicKadrType.ShortDescription : (byte)0);
-                mod.Add(kadrTypes.BackgroundKadrType != null ? kadrTypes.BackgroundKadrType.ShortDescription : (byte)0);
-                mod.Add(kadrTypes.AdaptiveKadrType != null ? kadrTypes.AdaptiveKadrType.ShortDescription : (byte)0);
-                mod.Add(kadrTypes.Command100KadrType != null ? kadrTypes.Command100KadrType.ShortDescription : (byte)0);
-                mod.Add(kadrTypes.Command101KadrType != null ? kadrTypes.Command101KadrType.ShortDescription : (byte)0);
+                kadrTypeCodes.Add(kadrTypes.PeriodicKadrType != null ? kadrTypes.PeriodicKadrType.ShortDescription : (byte)0);
+                kadrTypeCodes.Add(kadrTypes.BackgroundKadrType != null ? kadrTypes.BackgroundKadrType.ShortDescription : (byte)0);
+                kadrTypeCodes.Add(kadrTypes.AdaptiveKadrType != null ? kadrTypes.AdaptiveKadrType.ShortDescription : (byte)0);
+                kadrTypeCodes.Add(kadrTypes.Command100KadrType != null ? kadrTypes.Command100KadrType.ShortDescription : (byte)0);
+                kadrTypeCodes.Add(kadrTypes.Command101KadrType != null ? kadrTypes.Command101KadrType.ShortDescription : (byte)0);
             }
         }
         /*********VModelToModelGroupAlgoritms*********/
