@@ -109,10 +109,10 @@ namespace PeldeZa.Devices.Bkv.Model
         {
             // MyIP_count(Version) slots of 4 bytes each. Serialize fills the slots it has no
             // address for with 0xFF.
-            var a = new IpAddress2[BkvConstants.MyIP_count(Version)];
+            var addresses = new IpAddress2[BkvConstants.MyIP_count(Version)];
             for (var i = 0; i < BkvConstants.MyIP_count(Version); i++)
-                a[i] = new IpAddress2(_reader.ReadBytes(4));
-            _model.MyIP = new List<IpAddress2>(a);
+                addresses[i] = new IpAddress2(_reader.ReadBytes(4));
+            _model.MyIP = new List<IpAddress2>(addresses);
         }
         public virtual void UnPackGlobalEnableDisable()
         {
@@ -160,12 +160,12 @@ namespace PeldeZa.Devices.Bkv.Model
         public virtual void UnPackNetBiosNames()
         {
             // One 16-byte name per MyIP slot, then 2 filler bytes.
-            var a = new string[BkvConstants.MyIP_count(Version)];
+            var names = new string[BkvConstants.MyIP_count(Version)];
             for (var i = 0; i < BkvConstants.MyIP_count(Version); i++)
-                a[i] = System.Text.Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(16)
+                names[i] = System.Text.Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(16)
                     .TakeWhile(x => x != 0)
                     .ToArray());
-            _model.nb_name_lan = new List<string>(a);
+            _model.nb_name_lan = new List<string>(names);
             _reader.ReadBytes(2);
         }
         public virtual void UnPackCpuSettings()

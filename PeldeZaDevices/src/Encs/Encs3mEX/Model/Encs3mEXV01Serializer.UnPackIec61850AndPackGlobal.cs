@@ -95,12 +95,12 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                 DebugByteReader(_reader, $"UnPackIec61850ModelHeapLn {j}");
                 if (j < count_ln)
                 {
-                    var tmp_ln = UnPackIec61850ModelHeapLn(_reader.ReadInt32());
+                    var ln = UnPackIec61850ModelHeapLn(_reader.ReadInt32());
                     // Out-of-range heap indexes come back as null and are dropped, so ListLn can
                     // hold fewer entries than count_ln.
-                    if (tmp_ln != null)
+                    if (ln != null)
                     {
-                        ld.ListLn.Add(tmp_ln);
+                        ld.ListLn.Add(ln);
                     };
                 }
                 else

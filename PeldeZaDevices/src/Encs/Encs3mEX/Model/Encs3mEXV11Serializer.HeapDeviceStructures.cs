@@ -258,13 +258,13 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                     var starter = new Tintrnl_starterTU { zagolovok = DeviceHeapSignature, num_summ_TC = count, identifikator = (byte)EncsHeapStructHeaderType.LogicDO_StarterTu, starterTU = new List<TstarterTU>() };
                     for (int i = 0; i < count; i++)
                     {
-                        var v = Enumerable.Range(0, 16).Select(x => reader.ReadUInt16()).ToArray();
+                        var words = Enumerable.Range(0, 16).Select(x => reader.ReadUInt16()).ToArray();
                         starter.starterTU.Add(new TstarterTU
                         {
-                            out_adr_TCdevice = v[0], invert_TCdevice = v[1], out_adr_TCmust_be = v[2], invert_TCmust_be = v[3],
-                            adr_TU_on = v[4], ignore_TUon = v[5], use_reserv_table_TUon = v[6], use_table_TUon_TABLEoff = v[7],
-                            invert_TUon = v[8], use_ustavka_when_TUon = v[9], adr_TU_off = v[10], ignore_TUoff = v[11],
-                            use_reserv_table_TUoff = v[12], use_table_TUoff_TABLEon = v[13], invert_TUoff = v[14], use_ustavka_when_TUoff = v[15]
+                            out_adr_TCdevice = words[0], invert_TCdevice = words[1], out_adr_TCmust_be = words[2], invert_TCmust_be = words[3],
+                            adr_TU_on = words[4], ignore_TUon = words[5], use_reserv_table_TUon = words[6], use_table_TUon_TABLEoff = words[7],
+                            invert_TUon = words[8], use_ustavka_when_TUon = words[9], adr_TU_off = words[10], ignore_TUoff = words[11],
+                            use_reserv_table_TUoff = words[12], use_table_TUoff_TABLEon = words[13], invert_TUoff = words[14], use_ustavka_when_TUoff = words[15]
                         });
                     }
                     EndHeapStructure(reader, start);
@@ -604,18 +604,18 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         {
             var data = new List<byte>();
             data.Add((byte)((report.IsEnabled ? 1 : 0) + (report.IsBuffered ? 2 : 0)));
-            var w = report.Parameters ?? new TIec61850SettingsReport_WriteParameters();
-            var write = new[] { w.ReportId, w.DatSet, w.OptFlds, w.BufTm, w.TrgOps, w.IntgPd };
+            var writeParameters = report.Parameters ?? new TIec61850SettingsReport_WriteParameters();
+            var write = new[] { writeParameters.ReportId, writeParameters.DatSet, writeParameters.OptFlds, writeParameters.BufTm, writeParameters.TrgOps, writeParameters.IntgPd };
             data.Add((byte)write.Select((bit, i) => bit ? 1 << i : 0).Sum());
             foreach (var text in new[] { report.LogicalDeviceName, report.Name, report.ReportId, report.DataSet })
             {
                 data.AddRange(BitConverter.GetBytes(PackHeapGooseString(text)));
             }
-            var o = report.OptFlds ?? new TIec61850SettingsReport_OptFlds();
-            var optFlds = new[] { o.segmentation, o.conf_revision, o.entryID, o.buffer_overflow, o.data_reference, o.data_set_name, o.reason_for_inclusion, o.report_time_stamp, o.sequence_number };
+            var optFldsSettings = report.OptFlds ?? new TIec61850SettingsReport_OptFlds();
+            var optFlds = new[] { optFldsSettings.segmentation, optFldsSettings.conf_revision, optFldsSettings.entryID, optFldsSettings.buffer_overflow, optFldsSettings.data_reference, optFldsSettings.data_set_name, optFldsSettings.reason_for_inclusion, optFldsSettings.report_time_stamp, optFldsSettings.sequence_number };
             data.AddRange(BitConverter.GetBytes((ushort)optFlds.Select((bit, i) => bit ? 1 << i : 0).Sum()));
-            var t = report.TrgOps ?? new TIec61850SettingsReport_TrgOps();
-            var trgOps = new[] { t.general_interrogation, t.integrity, t.data_update, t.quality_change, t.data_change };
+            var trgOpsSettings = report.TrgOps ?? new TIec61850SettingsReport_TrgOps();
+            var trgOps = new[] { trgOpsSettings.general_interrogation, trgOpsSettings.integrity, trgOpsSettings.data_update, trgOpsSettings.quality_change, trgOpsSettings.data_change };
             data.Add((byte)trgOps.Select((bit, i) => bit ? 1 << i : 0).Sum());
             data.Add(0);
             data.AddRange(BitConverter.GetBytes(report.ConfRev));

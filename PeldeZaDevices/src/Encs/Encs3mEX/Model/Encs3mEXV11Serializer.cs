@@ -101,14 +101,14 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             device.addressSN = byteReader.ReadUInt16();
             device.addressLN = byteReader.ReadUInt16();
             device.waitAnswerTime = byteReader.ReadUInt16();
-            var b0 = byteReader.ReadByte();
+            var flagByte = byteReader.ReadByte();
             // The flag byte packs four fields: bits 0-1 version, bits 2-5 authType, bit 6
             // priority, bit 7 serviceClass. For example, 0xC9 gives version 1, authType 2,
             // priority 1 and serviceClass 1.
-            device.version = (byte)(b0 & 3);
-            device.authType = (byte)((b0 >> 2) & 15);
-            device.priority = (byte)((b0 >> 6) & 1);
-            device.serviceClass = (byte)((b0 >> 7) & 1);
+            device.version = (byte)(flagByte & 3);
+            device.authType = (byte)((flagByte >> 2) & 15);
+            device.priority = (byte)((flagByte >> 6) & 1);
+            device.serviceClass = (byte)((flagByte >> 7) & 1);
             // The password is stored length-prefixed with a single byte, so it can be at most 255
             // bytes and has no terminator.
             var passLength = byteReader.ReadByte();
@@ -264,11 +264,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             data.AddRange(BitConverter.GetBytes(spodes.addressSN));
             data.AddRange(BitConverter.GetBytes(spodes.addressLN));
             data.AddRange(BitConverter.GetBytes(spodes.waitAnswerTime));
-            var b0 = (byte)(spodes.version & 3);
-            b0 += (byte)((spodes.authType & 15) << 2);
-            b0 += (byte)((spodes.priority & 1) << 6);
-            b0 += (byte)((spodes.serviceClass & 1) << 7);
-            data.Add(b0);
+            var flagByte = (byte)(spodes.version & 3);
+            flagByte += (byte)((spodes.authType & 15) << 2);
+            flagByte += (byte)((spodes.priority & 1) << 6);
+            flagByte += (byte)((spodes.serviceClass & 1) << 7);
+            data.Add(flagByte);
             // Only the character count is written as the length. The unpacker reads exactly that
             // many bytes, so the two agree only while each character encodes to one byte.
             data.Add((byte)spodes.password.Length);

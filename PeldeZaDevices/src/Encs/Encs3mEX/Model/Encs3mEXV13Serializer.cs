@@ -104,13 +104,13 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // 2 the COT length, bit 3 the element address length, and bits 4 to 7 the TU priority
             // (0 to 15). For example, 0x0035 gives channel 1, ASDU 0, COT 1, element 0 and
             // priority 3.
-            var temp = _reader.ReadUInt16();
+            var tuningFlags = _reader.ReadUInt16();
             head_chanel.chanel_tuning.tuning = new Ttuning();
-            head_chanel.chanel_tuning.tuning.Len_of_chanel_adress = (byte)(temp & 0b_1);
-            head_chanel.chanel_tuning.tuning.Len_of_ASDU_adress = (byte)((temp >> 1) & 0b_1);
-            head_chanel.chanel_tuning.tuning.Len_of_COT = (byte)((temp >> 2) & 0b_1);
-            head_chanel.chanel_tuning.tuning.Len_of_element_adress = (byte)((temp >> 3) & 0b_1);
-            head_chanel.chanel_tuning.tuning.TU_chanel_Priority = (ushort)((temp >> 4) & 0b_1111);
+            head_chanel.chanel_tuning.tuning.Len_of_chanel_adress = (byte)(tuningFlags & 0b_1);
+            head_chanel.chanel_tuning.tuning.Len_of_ASDU_adress = (byte)((tuningFlags >> 1) & 0b_1);
+            head_chanel.chanel_tuning.tuning.Len_of_COT = (byte)((tuningFlags >> 2) & 0b_1);
+            head_chanel.chanel_tuning.tuning.Len_of_element_adress = (byte)((tuningFlags >> 3) & 0b_1);
+            head_chanel.chanel_tuning.tuning.TU_chanel_Priority = (ushort)((tuningFlags >> 4) & 0b_1111);
         }
 
         /// <summary>
@@ -141,25 +141,25 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
         public override void PackChannelTlinkTuningTuning(Thead_chanel head_chanel)
         {
-            ushort res = 0;
+            ushort tuningFlags = 0;
 
             if (Convert.ToBoolean(head_chanel.chanel_tuning.tuning.Len_of_chanel_adress))
-                res += 0b_1;
+                tuningFlags += 0b_1;
 
             if (Convert.ToBoolean(head_chanel.chanel_tuning.tuning.Len_of_ASDU_adress)) 
-                res += 0b_10;
+                tuningFlags += 0b_10;
 
             if (Convert.ToBoolean(head_chanel.chanel_tuning.tuning.Len_of_COT))
-                res += 0b_100;
+                tuningFlags += 0b_100;
 
             if (Convert.ToBoolean(head_chanel.chanel_tuning.tuning.Len_of_element_adress))
-                res += 0b_1000;
+                tuningFlags += 0b_1000;
 
             // The priority is not masked to four bits. A value above 15 would spill into the upper
             // bits and would not come back the same on the next read.
-            res += (ushort)(head_chanel.chanel_tuning.tuning.TU_chanel_Priority << 4);
+            tuningFlags += (ushort)(head_chanel.chanel_tuning.tuning.TU_chanel_Priority << 4);
 
-            _bytes.AddRange(BitConverter.GetBytes(res));
+            _bytes.AddRange(BitConverter.GetBytes(tuningFlags));
         }
 
 

@@ -135,14 +135,14 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             // disableFastIP, bits 4-7 frame gap, bits 8-9 port select, bits 10-15 keep-alive
             // timeout. For example, 0x0C25 gives enable 1, keep-alive 1, gap 2, port 0 and timeout
             // 3.
-            var tmp = _reader.ReadUInt16();
-            config.enable_uart = (byte)(tmp & 1);
-            config.active_socket = (byte)((tmp >> 1) & 1);
-            config.enable_keep_alive = (byte)((tmp >> 2) & 1);
-            config.disableFastIP = (byte)((tmp >> 3) & 1);
-            config.time_between_rx_tcp_frame = (byte)((tmp >> 4) & 0x0f);
-            config.Select_port = (byte)((tmp >> 8) & 0x03);
-            config.keep_alive_timeout = (byte)((tmp >> 10) & 0x3f);
+            var uartFlags = _reader.ReadUInt16();
+            config.enable_uart = (byte)(uartFlags & 1);
+            config.active_socket = (byte)((uartFlags >> 1) & 1);
+            config.enable_keep_alive = (byte)((uartFlags >> 2) & 1);
+            config.disableFastIP = (byte)((uartFlags >> 3) & 1);
+            config.time_between_rx_tcp_frame = (byte)((uartFlags >> 4) & 0x0f);
+            config.Select_port = (byte)((uartFlags >> 8) & 0x03);
+            config.keep_alive_timeout = (byte)((uartFlags >> 10) & 0x3f);
         }
 
         public virtual void UnPackVirtualUarts()
@@ -219,22 +219,22 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         {
             _bytes.AddRange(config.IP.GetBytes());
             _bytes.AddRange(System.BitConverter.GetBytes(config.tcp_port));
-            ushort tmp = 0;
+            ushort uartFlags = 0;
             if(System.Convert.ToBoolean(config.enable_uart)) 
-                tmp ++;
+                uartFlags ++;
             if(System.Convert.ToBoolean(config.active_socket)) 
-                tmp += 2;
+                uartFlags += 2;
             if(System.Convert.ToBoolean(config.enable_keep_alive)) 
-                tmp += 4;
+                uartFlags += 4;
             if(System.Convert.ToBoolean(config.disableFastIP)) 
-                tmp += 8;
+                uartFlags += 8;
             // Fields are added without masking. A gap above 15, a port above 3 or a timeout above
             // 63 would spill into the neighbouring bits or be cut off, and would not read back as
             // written.
-            tmp += (ushort)(config.time_between_rx_tcp_frame << 4);
-            tmp += (ushort)(config.Select_port << 8);
-            tmp += (ushort)(config.keep_alive_timeout << 10);
-            _bytes.AddRange(BitConverter.GetBytes(tmp));
+            uartFlags += (ushort)(config.time_between_rx_tcp_frame << 4);
+            uartFlags += (ushort)(config.Select_port << 8);
+            uartFlags += (ushort)(config.keep_alive_timeout << 10);
+            _bytes.AddRange(BitConverter.GetBytes(uartFlags));
         }
 
         public virtual void PackVirtualUarts()
