@@ -1176,10 +1176,10 @@ namespace PeldeZa.Devices
             // record at 0x0020 with 16 bytes reports 0x10030.
             if (line.Type == RecordType.ExtendedLinearAddress)
             {
-                byte[] temp = line.Data;
+                byte[] addressBytes = line.Data;
                 if (BitConverter.IsLittleEndian)
-                    Array.Reverse(temp);
-                startAddressHex = BitConverter.ToUInt16(temp, 0);
+                    Array.Reverse(addressBytes);
+                startAddressHex = BitConverter.ToUInt16(addressBytes, 0);
                 startAddressHex = startAddressHex * 0x10000;
             }
             else if (line.Type == 0)

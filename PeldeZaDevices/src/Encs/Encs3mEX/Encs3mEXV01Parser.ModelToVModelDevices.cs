@@ -290,27 +290,27 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 item.AsduId = i39.ASDU;
                 item.Address = i39.Adr_element;
                 item.NumTi = i39.num_TI;
-                byte tempbitnum = 0;
+                byte foundBitnum = 0;
                 // Each ListTi entry ii takes the position of the (ii+1)-th set bit in Mask, stored
                 // one-based. For a Mask of 0,1,0,1 the entries get bits 2 and 4. If Mask has fewer
                 // set bits than ListTi has entries, the later entries keep the last bit found, or
                 // 1 if no bit was ever found.
                 for (int ii = 0; ii < item.ListTi.Count; ii++)
                 {
-                    byte fcntr = 0;
+                    byte setBitsSeen = 0;
                     for (byte bitnum = 0; bitnum < i39.Mask.Count; bitnum++)
                     {
                         if (i39.Mask[bitnum] == 1)
                         {
-                            if (fcntr == ii)
+                            if (setBitsSeen == ii)
                             {
-                                tempbitnum = bitnum;
+                                foundBitnum = bitnum;
                                 break;
                             }
-                            fcntr++;
+                            setBitsSeen++;
                         }
                     }
-                    item.ListTi[ii].Bit = (byte)(tempbitnum + 1);
+                    item.ListTi[ii].Bit = (byte)(foundBitnum + 1);
                 }
                 device.ListAsduTi.Add(item);
             }

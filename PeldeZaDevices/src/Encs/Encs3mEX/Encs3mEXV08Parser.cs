@@ -404,10 +404,10 @@ public class Encs3mEXV08Parser : Encs3mEXV07Parser
                 break;
 
             var parameterM = heading_device.SumDevice?.summ_TC.index_Sequence_internal_TC[i];
-            var tmpDevice = device.ParametersDI[i];
+            var diParameter = device.ParametersDI[i];
             // If the DI parameter is not of this type, parameterVM is null and the next calls
             // fail.
-            var parameterVM = tmpDevice as SumInternalDeviceParameterAddressTs;
+            var parameterVM = diParameter as SumInternalDeviceParameterAddressTs;
 
             ModelToVModelDevice_SumInternalTs_Base(parameterVM, parameterM);
 

@@ -338,12 +338,12 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 leadArray[i] = (ushort)(((leadArray.Length + oidsarray.Count()) * 2) + 1);
                 if (snmpParameters[i].Oid != null)
                 {
-                    string tmpOid = snmpParameters[i].Oid;
+                    string oid = snmpParameters[i].Oid;
                     // Dropping a trailing dot avoids an empty last element, which would parse as
                     // an extra 0 component.
-                    if (tmpOid.EndsWith("."))
-                        tmpOid = tmpOid.Remove(tmpOid.Length - 1);
-                    string[] oidAsStringArray = tmpOid.Split('.');
+                    if (oid.EndsWith("."))
+                        oid = oid.Remove(oid.Length - 1);
+                    string[] oidAsStringArray = oid.Split('.');
                     // A component that is not a valid ushort, including one above 65535, becomes 0
                     // rather than failing.
                     var oidAsUShortArray = oidAsStringArray.Select(x => { ushort.TryParse(x, out ushort a); return a; }).ToArray();
