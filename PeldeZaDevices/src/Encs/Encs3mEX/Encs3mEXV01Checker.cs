@@ -366,33 +366,33 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             }
 
             // Есть хоть один канал для программирования
-            List<Channel> ch = _viewModel.ChannelsSetting.Channels.Where(
+            List<Channel> programmingChannels = _viewModel.ChannelsSetting.Channels.Where(
                 c => c.EnableProgramming && c.Protocol.SeqIndex == 0).ToList();
-            if (ch.Count == 0)
+            if (programmingChannels.Count == 0)
             {
                 CheckResult = ChannelsProgrammingError;
                 return false;
             }
 
             // попытка подключения по TCP
-            List<Channel> clist = ch.Where(c => c.Interface.EnumIndex == 0)
+            List<Channel> tcpChannels = programmingChannels.Where(c => c.Interface.EnumIndex == 0)
                 .ToList();
-            List<Channel> csrv = clist.Where(c => c.SocketState == SocketStateEnum.Server).ToList();
-            List<Channel> cany = csrv.Where(c => c.IP.IPstring == "255.255.255.255")
+            List<Channel> tcpServerChannels = tcpChannels.Where(c => c.SocketState == SocketStateEnum.Server).ToList();
+            List<Channel> anyIpServerChannels = tcpServerChannels.Where(c => c.IP.IPstring == "255.255.255.255")
                 .ToList();
-            if (cany.Count == 0)
+            if (anyIpServerChannels.Count == 0)
             {
                 string message = string.Empty;
-                List<string> i = csrv
+                List<string> serverIps = tcpServerChannels
                     .Select(c => c.IP.IPstring)
                     .Where(
                     ip => ip != "255.255.255.255").Distinct()
                     .ToList();
                 // есть адреса
-                if (i.Count > 0)
+                if (serverIps.Count > 0)
                 {
                     string ipStr = string.Empty;
-                    i.ForEach(c => ipStr = String.Format("{0}{1}; ", ipStr, c));
+                    serverIps.ForEach(c => ipStr = String.Format("{0}{1}; ", ipStr, c));
                     message = string.Format(Localization.IedConfiguringByTcpIpAvailableOnlyNextIpAttention, ipStr);
                 }
                 else
@@ -480,8 +480,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // проверка нет ли повторяющихся имён у параметров ИУ
             if (device.Type == TypePollingDeviceEnum.Iec101Ied)
             {
-                var g = device.Parameters.GroupBy(x => x.AddressName).Where(x => x.Count() > 1);
-                foreach (var e in g)
+                var duplicateNames = device.Parameters.GroupBy(x => x.AddressName).Where(x => x.Count() > 1);
+                foreach (var e in duplicateNames)
                 {
                     CheckResult = device.Name + " - " + Localization.IedParameterDoubleError + " (" + e.Key + ")";
                     return false;
@@ -1004,15 +1004,15 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
             for (int channelIndex = 0; channelIndex < _viewModel.ChannelsSetting.Channels.Count; channelIndex++)
             {
-                var g = CheckViewModelDevicesParametersGetListDoubleChannelsAdresses(ListDoubleParameters, channelIndex);
-                foreach (var e in g)
+                var duplicateGroups = CheckViewModelDevicesParametersGetListDoubleChannelsAdresses(ListDoubleParameters, channelIndex);
+                foreach (var e in duplicateGroups)
                 {
-                    var l = e.ToList();
-                    if (l.Count > 1)
+                    var sameAddresses = e.ToList();
+                    if (sameAddresses.Count > 1)
                     {
                         CheckResult = string.Format(Localization.AddressEqualToTheAddress, 
-                            l[0].ChannelName, l[0].ParentParameter.ParentDevice.Name, l[0].ParentParameter.AddressName,
-                            l[1].ParentParameter.ParentDevice.Name, l[1].ParentParameter.AddressName);
+                            sameAddresses[0].ChannelName, sameAddresses[0].ParentParameter.ParentDevice.Name, sameAddresses[0].ParentParameter.AddressName,
+                            sameAddresses[1].ParentParameter.ParentDevice.Name, sameAddresses[1].ParentParameter.AddressName);
                         return false;
                     }
                 }
@@ -1031,17 +1031,17 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
             for (int channelIndex = 0; channelIndex < _viewModel.ChannelsSetting.Channels.Count; channelIndex++)
             {
-                var g = CheckViewModelDevicesParametersGetListDoubleChannelsAdressesTu(ListDoubleParameters, channelIndex);
+                var duplicateGroups = CheckViewModelDevicesParametersGetListDoubleChannelsAdressesTu(ListDoubleParameters, channelIndex);
 
                 // обработка всех найденных совпадений
-                foreach (var e in g)
+                foreach (var e in duplicateGroups)
                 {
-                    var l = e.ToList();
-                    if (l.Count > 1)
+                    var sameAddresses = e.ToList();
+                    if (sameAddresses.Count > 1)
                     {
                         CheckResult = string.Format(Localization.AddressEqualToTheAddress,
-                            l[0].ChannelName, l[0].ParentParameter.ParentDevice.Name, l[0].ParentParameter.AddressName,
-                            l[1].ParentParameter.ParentDevice.Name, l[1].ParentParameter.AddressName);
+                            sameAddresses[0].ChannelName, sameAddresses[0].ParentParameter.ParentDevice.Name, sameAddresses[0].ParentParameter.AddressName,
+                            sameAddresses[1].ParentParameter.ParentDevice.Name, sameAddresses[1].ParentParameter.AddressName);
                         return false;
                     }
                 }
@@ -1052,17 +1052,17 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 .Where(p => p.AddressesRtu[0] != 65535).ToList();
             for (int channelIndex = 0; channelIndex < _viewModel.ChannelsSetting.Channels.Count; channelIndex++)
             {
-                var g = CheckViewModelDevicesParametersGetListDoubleChannelsAdressesTu(ListDoubleParameters, channelIndex);
+                var duplicateGroups = CheckViewModelDevicesParametersGetListDoubleChannelsAdressesTu(ListDoubleParameters, channelIndex);
 
                 // обработка всех найденных совпадений
-                foreach (var e in g)
+                foreach (var e in duplicateGroups)
                 {
-                    var l = e.ToList();
-                    if (l.Count > 1)
+                    var sameAddresses = e.ToList();
+                    if (sameAddresses.Count > 1)
                     {
                         CheckResult = string.Format(Localization.AddressEqualToTheAddress,
-                            l[0].ChannelName, l[0].ParentParameter.ParentDevice.Name, l[0].ParentParameter.AddressName,
-                            l[1].ParentParameter.ParentDevice.Name, l[1].ParentParameter.AddressName);
+                            sameAddresses[0].ChannelName, sameAddresses[0].ParentParameter.ParentDevice.Name, sameAddresses[0].ParentParameter.AddressName,
+                            sameAddresses[1].ParentParameter.ParentDevice.Name, sameAddresses[1].ParentParameter.AddressName);
                         return false;
                     }
                 }
@@ -1077,17 +1077,17 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 .Where(p => p.AddressesRtu[0] != 65535).ToList();
             for (int channelIndex = 0; channelIndex < _viewModel.ChannelsSetting.Channels.Count; channelIndex++)
             {
-                var g = CheckViewModelDevicesParametersGetListDoubleChannelsAdressesTu(ListDoubleParameters, channelIndex);
+                var duplicateGroups = CheckViewModelDevicesParametersGetListDoubleChannelsAdressesTu(ListDoubleParameters, channelIndex);
 
                 // обработка всех найденных совпадений
-                foreach (var e in g)
+                foreach (var e in duplicateGroups)
                 {
-                    var l = e.ToList();
-                    if (l.Count > 1)
+                    var sameAddresses = e.ToList();
+                    if (sameAddresses.Count > 1)
                     {
                         CheckResult = string.Format(Localization.AddressEqualToTheAddress,
-                            l[0].ChannelName, l[0].ParentParameter.ParentDevice.Name, l[0].ParentParameter.AddressName,
-                            l[1].ParentParameter.ParentDevice.Name, l[1].ParentParameter.AddressName);
+                            sameAddresses[0].ChannelName, sameAddresses[0].ParentParameter.ParentDevice.Name, sameAddresses[0].ParentParameter.AddressName,
+                            sameAddresses[1].ParentParameter.ParentDevice.Name, sameAddresses[1].ParentParameter.AddressName);
                         return false;
                     }
                 }
@@ -1250,8 +1250,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         public virtual bool CheckViewModel_Iec61850Model()
         {
             // Logical device names must be unique. The first repeated name is reported.
-            var g = _viewModel.Iec61850Model.Model.ListLogicalDevices.GroupBy(x => x.Name).Where(x => x.Count() > 1).ToList();
-            foreach (var ld in g)
+            var duplicateLdNames = _viewModel.Iec61850Model.Model.ListLogicalDevices.GroupBy(x => x.Name).Where(x => x.Count() > 1).ToList();
+            foreach (var ld in duplicateLdNames)
             {
                 CheckResult = "IEC61850 Model - duplicate LD Name (" + ld.FirstOrDefault().Name + ")";
                 return false;
