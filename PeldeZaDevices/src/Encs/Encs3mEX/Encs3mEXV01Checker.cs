@@ -973,12 +973,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // Duplicates are counted per channel, among addresses that are both enabled and not
             // disabled. Parameters whose main-table address is 65535 were already removed by the
             // caller.
-            var g = ListDoubleParameters.Select(p => p.ChannelAddresses[channelIndex])
+            return ListDoubleParameters.Select(p => p.ChannelAddresses[channelIndex])
                 .Where(p => p.Enable)
                 .Where(p => !p.IsAddressDisable)
                 .GroupBy(p => p.BaseAddress)
                 .Where(x => x.Count() > 1);
-            return g;
         }
 
         public virtual IEnumerable<IGrouping<UInt32, ChannelAddress>> CheckViewModelDevicesParametersGetListDoubleChannelsAdressesTu(
@@ -986,11 +985,10 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         {
             // Unlike the TS/TI variant, this one does not look at Enable. TU and SP addresses
             // clash even when they are switched off for the channel.
-            var g = ListDoubleParameters.Select(p => p.ChannelAddresses[channelIndex])
+            return ListDoubleParameters.Select(p => p.ChannelAddresses[channelIndex])
                 .Where(p => !p.IsAddressDisable)
                 .GroupBy(p => p.BaseAddress)
                 .Where(x => x.Count() > 1);
-            return g;
         }
 
         public virtual bool CheckViewModelDevicesParametersDoubleAny()
