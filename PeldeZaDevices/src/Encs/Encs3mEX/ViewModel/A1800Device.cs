@@ -95,14 +95,14 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             {
                 // Encoded with Windows-1251 so that Cyrillic letters take one byte each. Only the
                 // first 8 bytes are kept, and longer input is cut off without an error.
-                var tempPass = Encoding.GetEncoding(1251).GetBytes(value).ToList();
+                var passwordBytes = Encoding.GetEncoding(1251).GetBytes(value).ToList();
                 // All 8 bytes are written on every set, so anything left from a longer earlier
                 // password is cleared to zero. "12" gives 0x31 0x32 and then six zero bytes.
                 for (var i = 0; i < 8; i++)
                 {
-                    if (i < tempPass.Count)
+                    if (i < passwordBytes.Count)
                     {
-                        Password[i] = tempPass[i];
+                        Password[i] = passwordBytes[i];
                     }
                     else
                     {

@@ -377,7 +377,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             // Rebuilds Parameters in a fixed order: every Ts request's parameters, then every Ti
             // request's, then all other kinds (control outputs, polling status). The non-request
             // parameters are saved before Clear so they are not lost.
-            var temp = Parameters.Where(x => x.ParameterType != ParameterTypeEnum.Ts && x.ParameterType != ParameterTypeEnum.Ti).ToList();
+            var otherParameters = Parameters.Where(x => x.ParameterType != ParameterTypeEnum.Ts && x.ParameterType != ParameterTypeEnum.Ti).ToList();
             Parameters.Clear();
             var tsList = RequestList.Where(x=>x.Type==Dnp3RequestTypeEnum.Ts).SelectMany(x=>x.ParametersList).ToList();
             var tiList = RequestList.Where(x => x.Type == Dnp3RequestTypeEnum.Ti).SelectMany(x => x.ParametersList).ToList();
@@ -391,9 +391,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                 Parameters.Add(ti);
             }
 
-            foreach (var buf in temp)
+            foreach (var parameter in otherParameters)
             {
-                Parameters.Add(buf);
+                Parameters.Add(parameter);
             }
 
             // Init is called on the rebuilt list before NumTs/NumTi are updated.

@@ -223,11 +223,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
 		public override MemoryStream GetJsonStream()
 		{
 			MemoryStream ms = new MemoryStream();
-			var s = (Encs3mEXModel)GetModel();
+			var model = (Encs3mEXModel)GetModel();
 			DataContractJsonSerializer jsonFormatter = new DataContractJsonSerializer(typeof(Encs3mEXModel));
 			// WriteObject leaves the stream positioned at its end, so the caller must rewind it
 			// before reading. The caller owns and disposes the stream.
-			jsonFormatter.WriteObject(ms, s);
+			jsonFormatter.WriteObject(ms, model);
 			return ms;
 		}
 

@@ -106,22 +106,22 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         {
             // Per-type limit on the total number of points across all devices: 4096 Ts, 8192 Ti,
             // 1024 TsState.
-            int num = Type switch {
+            int maxPoints = Type switch {
                 Iec101RequestTypeEnum.Ts => 4096,
                 Iec101RequestTypeEnum.Ti => 8192,
                 Iec101RequestTypeEnum.TsState => 1024,
                 _ => 4096,
             };
-            ushort val2 = (val <= num) ? val : ((ushort)num);
+            ushort clampedCount = (val <= maxPoints) ? val : ((ushort)maxPoints);
             // Counts points of the same base type that belong to other devices; this device's own
             // points are left out, so re-entering the same count does not count them twice.
-            int num2 = _viewModel.ChannelsAdressing.ParametersAdressing.Where((ParameterAddress x) => x.ParentDevice != _device).Count((ParameterAddress x) => x.ParameterType == BaseType);
-            if (num2 + val2 > num) {
+            int usedByOtherDevices = _viewModel.ChannelsAdressing.ParametersAdressing.Where((ParameterAddress x) => x.ParentDevice != _device).Count((ParameterAddress x) => x.ParameterType == BaseType);
+            if (usedByOtherDevices + clampedCount > maxPoints) {
                 // Cut down to the room that remains. For example, with a Ti limit of 8192, 8000
                 // points used elsewhere and 500 asked for, the count becomes 192.
-                _parametersCount = (ushort)Math.Max(0, num - num2);
+                _parametersCount = (ushort)Math.Max(0, maxPoints - usedByOtherDevices);
             }else{
-                _parametersCount = val2;
+                _parametersCount = clampedCount;
             }
         }
 
@@ -129,9 +129,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         {
             // Each name shows the address in decimal and in hex, both padded to two digits. Start
             // 1 and index 9 give "10 (0x0A)".
-            string text = (StartAddress + index).ToString().PadLeft(2, '0');
-            string text2 = $"0x{Convert.ToString(StartAddress + index, 16).PadLeft(2, '0').ToUpper()}";
-            return Name + " " + text + " (" + text2 +")";
+            string decimalText = (StartAddress + index).ToString().PadLeft(2, '0');
+            string hexText = $"0x{Convert.ToString(StartAddress + index, 16).PadLeft(2, '0').ToUpper()}";
+            return Name + " " + decimalText + " (" + hexText +")";
         }
 
         /// <summary>
@@ -143,19 +143,19 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         {
             int count = List.Count;
             if (num > count) {
-                int num2 = num - count;
-                for (int i = 0; i < num2; i++) {
+                int addCount = num - count;
+                for (int i = 0; i < addCount; i++) {
                     ParameterAddress item = new ParameterAddress(GetParameterName(count + i), baseType, _device, _viewModel);
                     _device.ParameterInit(item);
                     List.Add(item);
                 }
             }else if (num < count) {
-                int num3 = count - num;
-                for (int j = 0; j < num3; j++) {
+                int removeCount = count - num;
+                for (int j = 0; j < removeCount; j++) {
                     // The removal position stays fixed at the first surplus entry, so each
                     // RemoveAt takes whatever has moved into that slot.
-                    if (count - num3 < List.Count) {
-                        List.RemoveAt(count - num3);
+                    if (count - removeCount < List.Count) {
+                        List.RemoveAt(count - removeCount);
                     }else {
                         List.RemoveAt(List.Count - 1);
                     }

@@ -330,19 +330,19 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             
             foreach (var itemAsduTs in iec103Device.ListAsduTs)
             {
-                var tempAsduTs = new Iec103AsduTs(this, _viewModel);
-                tempAsduTs.Copy(itemAsduTs);
-                ListAsduTs.Add(tempAsduTs);
+                var asduTsCopy = new Iec103AsduTs(this, _viewModel);
+                asduTsCopy.Copy(itemAsduTs);
+                ListAsduTs.Add(asduTsCopy);
             }
 
             foreach (var itemAsduTi in iec103Device.ListAsduTi)
             {
-                var tempAsduTi = new Iec103AsduTi(this, _viewModel);
-                tempAsduTi.Copy(itemAsduTi);
-                ListAsduTi.Add(tempAsduTi);
+                var asduTiCopy = new Iec103AsduTi(this, _viewModel);
+                asduTiCopy.Copy(itemAsduTi);
+                ListAsduTi.Add(asduTiCopy);
                 // The TI list of the copy is rebuilt from its NumTi without triggering a device
                 // refresh. One UpdateParameters call at the end does the refresh.
-                tempAsduTi.UpdateDynamicParametersWithoutUpdate(tempAsduTi.ListTi, tempAsduTi.NumTi, ParameterTypeEnum.Ti);
+                asduTiCopy.UpdateDynamicParametersWithoutUpdate(asduTiCopy.ListTi, asduTiCopy.NumTi, ParameterTypeEnum.Ti);
             }
 
             // The TU count is set without rebuilding the TU parameters here. The copied count is
@@ -363,8 +363,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         {
             // The polling state entry and the TU entries are captured before Clear so they survive
             // the rebuild. First() throws if the polling state entry is absent.
-            var tempTsOprosaAddress = Parameters.Where(p => p.ParameterType == ParameterTypeEnum.TsOprosa).First();
-            var tempTu = Parameters.Where(p => p.ParameterType == ParameterTypeEnum.Tu).ToList();
+            var tsOprosaParameter = Parameters.Where(p => p.ParameterType == ParameterTypeEnum.TsOprosa).First();
+            var tuParameters = Parameters.Where(p => p.ParameterType == ParameterTypeEnum.Tu).ToList();
             // Общий список параметров
             Parameters.Clear();
             // Final order: TS of each block, then TI of each block, then TU, with polling state
@@ -391,13 +391,13 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             }
             
             // Добавляем все Ту
-            foreach (var tempParameterAddress in tempTu)
+            foreach (var tuParameter in tuParameters)
             {
-                Parameters.Add(tempParameterAddress);
+                Parameters.Add(tuParameter);
             }
             
             // Добавляем в конец
-            Parameters.Add(tempTsOprosaAddress);
+            Parameters.Add(tsOprosaParameter);
             // Обновляем параметры для задач
             Init();
             // TiVisibility depends on the rebuilt list, so it is raised here.

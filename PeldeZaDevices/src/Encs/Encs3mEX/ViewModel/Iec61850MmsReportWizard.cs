@@ -568,29 +568,29 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         /// </summary>
         private BasicValue FindDependValue(BasicValue state, BasicValue[] dependStates)
         {
-            BasicValue obj = null;
+            BasicValue match = null;
             foreach (var value in dependStates)
             {
                 if (state.PathIndices.Length >= value.PathIndices.Length)
                 {
-                    obj = value;
+                    match = value;
                     // The last index is left out of the comparison, so siblings under the same
                     // parent match.
-                    for (int i = 0; i < obj.PathIndices.Length - 1; ++i)
+                    for (int i = 0; i < match.PathIndices.Length - 1; ++i)
                     {
                         if (state.PathIndices[i] != value.PathIndices[i])
                         {
-                            obj = null;
+                            match = null;
                             break;
                         }
                     }
-                    if (obj != null)
+                    if (match != null)
                     {
                         break;
                     }
                 }
             }
-            return obj;
+            return match;
         }
 
         private void AddMappingParameters(Iec61850FileImporterReportSelected reportSelected, Iec61850MappingParameterTypeEnum type, FcdaGroup dataObject, BasicValue[] values)

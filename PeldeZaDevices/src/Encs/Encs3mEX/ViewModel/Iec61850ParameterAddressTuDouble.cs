@@ -281,9 +281,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                         this._orIdentPart = true;
                     }
 
-                    String b = part.Substring(i, this._orIdentPart ? 1 : 2);
+                    String digits = part.Substring(i, this._orIdentPart ? 1 : 2);
 
-                    OrIdent.Add(Convert.ToByte(b, 16));
+                    OrIdent.Add(Convert.ToByte(digits, 16));
                 }
 
                 OnPropertyChanged(nameof(OrIdentString));

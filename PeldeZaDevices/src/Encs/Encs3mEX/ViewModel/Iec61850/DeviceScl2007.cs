@@ -1148,16 +1148,16 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
         }
         private tEnumVal[] CreateDataTemplateEnumTypeVal2007(DA_ENUMERATED node)
         {
-            var l = new List<tEnumVal>();
+            var values = new List<tEnumVal>();
             // Iterating a null ListValues throws even with the "?.", because foreach dereferences
             // the result.
-            foreach (var i in node?.ListValues)
+            foreach (var enumDescriptor in node?.ListValues)
             {
                 // Each enum ord comes from the model's Index rather than from its position in the
                 // list.
-                l.Add(new tEnumVal { ord = i.Index, Value = i.ShortDescription });
+                values.Add(new tEnumVal { ord = enumDescriptor.Index, Value = enumDescriptor.ShortDescription });
             }
-            return l.ToArray();
+            return values.ToArray();
         }
 
         private static tEnumVal[] Enum2007(int offset, params string[] ss)
