@@ -110,10 +110,10 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
         public override DeviceViewModel GetDeviceViewModel(DeviceModel model)
         {
-            var a = this.CreateSettingsParser().Parse((Encs3mEXModel)model);
-            a.RefreshName();
+            var parsedViewModel = this.CreateSettingsParser().Parse((Encs3mEXModel)model);
+            parsedViewModel.RefreshName();
 
-            return a;
+            return parsedViewModel;
         }
 
         /// <summary>
@@ -123,9 +123,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         {
             try
             {
-                var a = this.CreateSettingsParser().Parse((Encs3mEXViewModel)viewModel, (Encs3mEXModel)model);
-                a.RefreshName();
-                return a;
+                var parsedViewModel = this.CreateSettingsParser().Parse((Encs3mEXViewModel)viewModel, (Encs3mEXModel)model);
+                parsedViewModel.RefreshName();
+                return parsedViewModel;
             }
             catch (Exception e)
             {

@@ -86,21 +86,21 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             }
             else if (table_index > 0)
             {
-                var list1 = ListTu.Where(p => p.adress_TU == parameter.Address).ToList();  // выборка соответствия TУ с заданным адресом
+                var matchingTu = ListTu.Where(p => p.adress_TU == parameter.Address).ToList();  // выборка соответствия TУ с заданным адресом
 
-                if (list1.Count > 0)
+                if (matchingTu.Count > 0)
                 {
 
                     var parameterList = Parameters.Where(p => p.Address == parameter.Address).ToList();
                     int ListParameterIndex = parameterList.IndexOf(parameter);
 
-                    if (list1.Count > ListParameterIndex)
+                    if (matchingTu.Count > ListParameterIndex)
                     {
                         // The same address can repeat among a device's parameters. The n-th
                         // parameter with that address takes the n-th command entry with that
                         // address. For example, the second of two parameters at address 5 gets the
                         // second entry whose adress_TU is 5.
-                        return list1[ListParameterIndex < 0 ? 0 : ListParameterIndex];
+                        return matchingTu[ListParameterIndex < 0 ? 0 : ListParameterIndex];
                     }
                 }
                 else if (parameter.Address == 0)

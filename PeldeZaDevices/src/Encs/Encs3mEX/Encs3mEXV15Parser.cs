@@ -153,10 +153,10 @@ public class Encs3mEXV15Parser : Encs3mEXV14Parser
         SumInternalDeviceParameterAddressTi parameterVM,
         TSequence_internal_parameters parameterM)
     {
-        bool flag = false;
+        bool found = false;
         foreach (var t in parameterM.Adr_element2)
         {
-            flag = false;
+            found = false;
             foreach (Device device in _viewModel.Devices.ListDevices)
             {
                 var parameters = device.Parameters
@@ -169,11 +169,11 @@ public class Encs3mEXV15Parser : Encs3mEXV14Parser
                             new(_viewModel, parameter);
                         addressTiElement.SetOperationType(t.descriptor);
                         parameterVM.ListSumParameters.Add(addressTiElement);
-                        flag = true;
+                        found = true;
                         break;
                     }
 
-                if (flag) break;
+                if (found) break;
             }
         }
     }
