@@ -462,9 +462,7 @@ namespace PeldeZa.Devices.Bkv
             {
                 if ((_viewModel.Network.NetWorkLans.Count > i))
                 {
-                    string str = "";
-                    str = _viewModel.Network.NetWorkLans[i].NetBiosName;
-                    _model.nb_name_lan.Add(str);
+                    _model.nb_name_lan.Add(_viewModel.Network.NetWorkLans[i].NetBiosName);
                 }
                 else
                 {

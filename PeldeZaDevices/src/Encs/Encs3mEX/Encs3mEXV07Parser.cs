@@ -330,8 +330,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         public ParameterAddressTu ModelToVModelIec61850ModelCDC_Node_GetControl(int type, ushort valueIndex)
         {
             var addrs = _viewModel.ChannelsAdressing.ParametersTu.ToList();
-            var res = addrs.Select(x => x.ListTu[type]).Where(x => x.AddressesRtu[0] == valueIndex).FirstOrDefault();
-            return res;
+            return addrs.Select(x => x.ListTu[type]).Where(x => x.AddressesRtu[0] == valueIndex).FirstOrDefault();
         }
 
         public override void ModelToVModelIec61850ModelCDC_Node_GGIO_SPCSO(TIec61850ModelCDC_SPC_Settings nodeM, SPC nodeVM)

@@ -244,8 +244,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             {
                 // Any value other than 0 shows the input-register text, so the list index maps to
                 // function 03 or 04.
-                var res = (SendCommandTi == 0) ? Properties.Localization.ModbusCommandReadHoldingRegisters : Properties.Localization.ModbusCommandReadInputRegisters;
-                return res;
+                return (SendCommandTi == 0) ? Properties.Localization.ModbusCommandReadHoldingRegisters : Properties.Localization.ModbusCommandReadInputRegisters;
             }
         }
         public List<string> SendCommandTiList { get; set; }
@@ -323,8 +322,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         {
             get
             {
-                var res = (DoubleRegisterTi == 0) ? Properties.Localization.ModbusRegisterSingleType : Properties.Localization.ModbusRegisterDoubleType;
-                return res;
+                return (DoubleRegisterTi == 0) ? Properties.Localization.ModbusRegisterSingleType : Properties.Localization.ModbusRegisterDoubleType;
             }
         }
         public List<string> DoubleRegisterTiList { get; set; }

@@ -596,7 +596,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                 descriptor.AddRange(GetSupportUart(viewModel));
             }
 
-            var res = descriptor.Where(u =>
+            return descriptor.Where(u =>
             {
                 if (viewModel.AsyncPorts == null)
                     return false;
@@ -605,7 +605,6 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
                 // object every port is filtered out.
                 return viewModel.AsyncPorts.ListAsyncPorts.Where(x => x.Index == u.Index - 1 && (x.PortAvailability || x.IsVirtual)).Count() > 0;
             }).ToList();
-            return res;
         }
 
         public static List<EnumDescriptor> GetDeviceSupportUdpInterfacePort(Encs3mEXViewModel viewModel, TypePollingProtocolEnum protocol)
