@@ -842,7 +842,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         public virtual void PackParametersTi()
         {
             DebugByteWriter(_bytes.Count, nameof(PackParametersTi));
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_TI_parameters; i++)
             {
                 if (_model.convert_table_TI.convert_adress_mask.Count > i)
                 {
@@ -862,7 +862,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         public virtual void PackParametersTs()
         {
             DebugByteWriter(_bytes.Count, nameof(PackParametersTs));
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_TC_parameters; i++)
             {
                 if (_model.convert_table_TC.convert_adress_mask.Count > i)
                 {
@@ -882,7 +882,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         public virtual void PackParametersTsOprosa()
         {
             DebugByteWriter(_bytes.Count, nameof(PackParametersTsOprosa));
-            for (int i = 0; i < 1024; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_TC_opr_parameters; i++)
             {
                 if (_model.convert_table_TC_opr.convert_adress_mask.Count > i)
                 {

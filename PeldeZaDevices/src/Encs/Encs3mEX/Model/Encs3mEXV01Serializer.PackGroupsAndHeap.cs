@@ -23,7 +23,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		/// </summary>
 		virtual public void PackParametersTu(Tconvert_table_TU_V2 convert_table_TU)
 		{
-			for (int i = 0; i < 2048; i++)
+			for (int i = 0; i < Encs3mEXConstants.max_TU_parameters; i++)
 			{
 				if (convert_table_TU.convert_adress_TU.Count > i)
 				{
@@ -63,7 +63,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		/// </summary>
 		virtual public void PackParametersSp(Tconvert_table_SP convert_table)
 		{
-			for (int i = 0; i < 256; i++)
+			for (int i = 0; i < Encs3mEXConstants.max_SP_parameters; i++)
 			{
 				if (convert_table.convert_adress_SP.Count > i)
 				{
@@ -99,7 +99,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		virtual public void PackGroupTiParameters()
 		{
 			DebugByteWriter(_bytes.Count, "PackGroupTiParameters");
-			for (int i = 0; i < 8192; i++)
+			for (int i = 0; i < Encs3mEXConstants.max_TI_parameters; i++)
 			{
 				if (_model.groupTI_parameters.Count > i)
 				{
@@ -117,7 +117,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		virtual public void PackGroupTsParameters()
 		{
 			DebugByteWriter(_bytes.Count, "PackGroupTsParameters");
-			for (int i = 0; i < 4096; i++)
+			for (int i = 0; i < Encs3mEXConstants.max_TC_parameters; i++)
 			{
 				if (_model.groupTC_parameters.Count > i)
 				{
@@ -419,7 +419,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 		virtual public void PackCoeff()
 		{
 			DebugByteWriter(_bytes.Count, "PackCoeff");
-			for (int i = 0; i < 8192; i++)
+			for (int i = 0; i < Encs3mEXConstants.max_TI_parameters; i++)
 			{
 				if (i < _model.indexKoeff_TI_parameters.Count)
 				{
@@ -430,7 +430,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 					_bytes.AddRangeMask(1, 0xff);
 				}
 			}
-			for (int i = 0; i < 256; i++)
+			for (int i = 0; i < Encs3mEXConstants.koeffCount; i++)
 			{
 				if (i < _model.Koeff.Count)
 				{

@@ -259,7 +259,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             DebugByteReader(_reader, "UnPackParametersTi");
             _model.convert_table_TI= new Tconvert_table();
             _model.convert_table_TI.convert_adress_mask = new List<Tconvert_adress_mask>();
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_TI_parameters; i++)
             {
                 Tconvert_adress_mask convert_adress_mask = new Tconvert_adress_mask();
                 convert_adress_mask.adress = _reader.ReadUInt16();
@@ -275,7 +275,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             DebugByteReader(_reader, "UnPackParametersTs");
             _model.convert_table_TC = new Tconvert_table();
             _model.convert_table_TC.convert_adress_mask = new List<Tconvert_adress_mask>();
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_TC_parameters; i++)
             {
                 Tconvert_adress_mask convert_adress_mask = new Tconvert_adress_mask();
                 convert_adress_mask.adress = _reader.ReadUInt16();
@@ -291,7 +291,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             DebugByteReader(_reader, "UnPackParametersTsOprosa");
             _model.convert_table_TC_opr = new Tconvert_table();
             _model.convert_table_TC_opr.convert_adress_mask = new List<Tconvert_adress_mask>();
-            for (int i = 0; i < 1024; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_TC_opr_parameters; i++)
             {
                 Tconvert_adress_mask convert_adress_mask = new Tconvert_adress_mask();
                 convert_adress_mask.adress = _reader.ReadUInt16();
@@ -338,7 +338,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         public virtual void UnPackParametersTu(Tconvert_table_TU convert_table_TU)
         {
             convert_table_TU.convert_adress_TU = new ObservableCollection<Tconvert_adress_TU>();
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_TU_parameters; i++)
             {
                 Tconvert_adress_TU convert_adress_TU = new Tconvert_adress_TU();
                 UnPackParameterTu(convert_adress_TU);
@@ -386,7 +386,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         public virtual void UnPackParametersTu(Tconvert_table_TU_V2 convert_table_TU)
         {
             convert_table_TU.convert_adress_TU = new ObservableCollection<Tconvert_adress_TU_V2>();
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_TU_parameters; i++)
             {
                 Tconvert_adress_TU_V2 convert_adress_TU = new Tconvert_adress_TU_V2();
                 UnPackParameterTu(convert_adress_TU);
@@ -435,7 +435,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         public virtual void UnPackParametersSp(Tconvert_table_SP convert_table)
         {
             convert_table.convert_adress_SP = new ObservableCollection<Tconvert_adress_SP>();
-            for (int i = 0; i < 256; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_SP_parameters; i++)
             {
                 Tconvert_adress_SP convert_adress_SP = new Tconvert_adress_SP();
                 UnPackParameterSp(convert_adress_SP);
@@ -466,7 +466,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         {
             DebugByteReader(_reader, "UnPackGroupTiParameters");
             _model.groupTI_parameters= new List<byte>();
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_TI_parameters; i++)
             {
                 _model.groupTI_parameters.Add(_reader.ReadByte());
             }
@@ -477,7 +477,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             DebugByteReader(_reader, "UnPackGroupTsParameters");
             
             _model.groupTC_parameters= new List<byte>();
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_TC_parameters; i++)
             {
                 _model.groupTC_parameters.Add(_reader.ReadByte());
             }
@@ -803,12 +803,12 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         {
             DebugByteReader(_reader, "UnPackCoeff");
             _model.indexKoeff_TI_parameters = new List<byte>();
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_TI_parameters; i++)
             {
                 _model.indexKoeff_TI_parameters.Add(_reader.ReadByte());
             }
             _model.Koeff = new List<float>();
-            for (int i = 0; i < 256; i++)
+            for (int i = 0; i < Encs3mEXConstants.koeffCount; i++)
             {
                 _model.Koeff.Add(_reader.ReadSingle());
             }

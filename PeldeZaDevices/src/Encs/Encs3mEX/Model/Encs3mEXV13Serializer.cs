@@ -122,7 +122,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             _model.TU_ON_chanels_mask = new List<List<byte>>();
             _model.TU_OFF_chanels_mask = new List<List<byte>>();
 
-            for (var i = 0; i < 2048; i++)
+            for (var i = 0; i < Encs3mEXConstants.max_TU_parameters; i++)
             {
                 var TuOnChanel = _reader.ReadUInt16();
                 var TuOnChanlesMask = new List<byte>();
@@ -130,7 +130,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                 _model.TU_ON_chanels_mask.Add(TuOnChanlesMask);
             }
 
-            for (var i = 0; i < 2048; i++)
+            for (var i = 0; i < Encs3mEXConstants.max_TU_parameters; i++)
             {
                 var TuOffChanel = _reader.ReadUInt16();
                 var TuOffChanlesMask = new List<byte>();
@@ -169,7 +169,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
         /// </summary>
         public virtual void PackTuChannels()
         {
-            for (var i = 0; i < 2048; i++)
+            for (var i = 0; i < Encs3mEXConstants.max_TU_parameters; i++)
             {
                 if (_model.TU_ON_chanels_mask.Count > i)
                 {
@@ -179,7 +179,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
                     _bytes.AddRangeMask<byte>(2, 255);
             }
 
-            for (var i = 0; i < 2048; i++)
+            for (var i = 0; i < Encs3mEXConstants.max_TU_parameters; i++)
             {
                 if (_model.TU_OFF_chanels_mask.Count > i)
                 {
