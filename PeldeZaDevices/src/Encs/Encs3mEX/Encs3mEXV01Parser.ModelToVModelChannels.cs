@@ -500,7 +500,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
             // The device has at most 16 channel slots; slots beyond head_chanels.Count are
             // skipped.
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Encs3mEXConstants.channel_number; i++)
             {
                 if (i < this._model.head_chanels.Count)
                 {

@@ -99,7 +99,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // At most 16 channels are stored. Channels in the view model past the 16th are
             // ignored, and with fewer channels the list is simply shorter. The new header is
             // always at index i, so head_chanels[i] is the header just added.
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Encs3mEXConstants.channel_number; i++)
             {
                 if (i < _viewModel.ChannelsSetting.Channels.Count)
                 {

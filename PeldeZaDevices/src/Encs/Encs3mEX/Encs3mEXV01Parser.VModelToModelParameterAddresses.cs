@@ -125,7 +125,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 			//Индексы адресов у PeldeZa начинаются с 1, но у прибора 0. Т. е. адрес 0001 попадет в качестве 0 адреса в Encs
 			convert_adress_mask.adress = parameter.AddressesRtu[0];
 			convert_adress_mask.Mask.Clear();
-			for (int index = 0; index < 16; index++) {
+			for (int index = 0; index < Encs3mEXConstants.channel_number; index++) {
 				if (index < parameter.ChannelAddresses.Count) {
 					convert_adress_mask.Mask.Add(Convert.ToByte(parameter.ChannelAddresses[index].Enable));
 				}
@@ -370,7 +370,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 			_model.convert_table_TC = new Tconvert_table();
 			_model.convert_table_TC.convert_adress_mask = new List<Tconvert_adress_mask>();
 			_model.groupTC_parameters = new List<byte>();
-			for (int index = 0; index < 4096; index++) {
+			for (int index = 0; index < Encs3mEXConstants.max_TC_parameters; index++) {
 				// 255 - признак отключенного параметра
 				_model.groupTC_parameters.Add(255);
 			}
@@ -386,7 +386,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 			_model.convert_table_TI.convert_adress_mask = new List<Tconvert_adress_mask>();
 			_model.groupTI_parameters = new List<byte>();
 			// The Ti group list has 8192 slots, twice as many as the Ts list.
-			for (int index = 0; index < 8192; index++) {
+			for (int index = 0; index < Encs3mEXConstants.max_TI_parameters; index++) {
 				// 255 - признак отключенного параметра
 				_model.groupTI_parameters.Add(255);
 			}
@@ -401,7 +401,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 			_model.convert_table_TU_OFF.convert_adress_TU = new ObservableCollection<Tconvert_adress_TU_V2>();
 			// The ON and OFF tables each get their own entry objects. Writing an entry in one
 			// table must not change the other.
-			for (int index = 0; index < 2048; index++) {
+			for (int index = 0; index < Encs3mEXConstants.max_TU_parameters; index++) {
 				var convert_adress_TU = new Tconvert_adress_TU_V2();
 				// 255 - признак отключенного параметра
 				convert_adress_TU.lokal_adr = 255;
@@ -409,7 +409,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 				convert_adress_TU.adress_TU = 65535;
 				_model.convert_table_TU_ON.convert_adress_TU.Add(convert_adress_TU);
 			}
-			for (int index = 0; index < 2048; index++) {
+			for (int index = 0; index < Encs3mEXConstants.max_TU_parameters; index++) {
 				var convert_adress_TU = new Tconvert_adress_TU_V2();
 				// 255 - признак отключенного параметра
 				convert_adress_TU.lokal_adr = 255;
@@ -424,7 +424,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 			// Таблица должна быть заполнена несуществующими адресами (65535)
 			_model.convert_table_SP = new Tconvert_table_SP();
 			_model.convert_table_SP.convert_adress_SP = new ObservableCollection<Tconvert_adress_SP>();
-			for (int index = 0; index < 256; index++) {
+			for (int index = 0; index < Encs3mEXConstants.max_SP_parameters; index++) {
 				var convert_adress_SP = new Tconvert_adress_SP();
 				convert_adress_SP.lokal_adr = 65535;
 				convert_adress_SP.adress_TU = 65535;
@@ -453,7 +453,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 			
 			// Таблица должна быть заполнена несуществующими адресами (65535)
 			_model.convert_adress_table.reserv_adress_TC = new List<ushort>();
-			for (int index = 0; index < 4096; index++) {
+			for (int index = 0; index < Encs3mEXConstants.max_TC_parameters; index++) {
 				_model.convert_adress_table.reserv_adress_TC.Add(65535);
 			}
 		}

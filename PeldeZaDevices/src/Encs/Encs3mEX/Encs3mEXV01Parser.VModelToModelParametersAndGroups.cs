@@ -42,7 +42,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // The reserve TS-poll table always has 1024 entries, each 0xFFFF, which marks an
             // unused address. It is rebuilt on every call, so earlier contents are discarded.
             _model.convert_adress_table.reserv_adress_TC_opr = new List<ushort>();
-            for (int i = 0; i < 1024; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_TC_opr_parameters; i++)
             {
                 _model.convert_adress_table.reserv_adress_TC_opr.Add(0xFFFF);
             }
@@ -61,7 +61,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // The reserve TI table always has 8192 entries, each 0xFFFF, which marks an unused
             // address.
             _model.convert_adress_table.reserv_adress_TI = new List<ushort>();
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_TI_parameters; i++)
             {
                 _model.convert_adress_table.reserv_adress_TI.Add(0xFFFF);
             }
@@ -86,7 +86,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
             // The ON and OFF tables each get 2048 separate entries, with all fields set to their
             // all-ones "unused" value.
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_TU_parameters; i++)
             {
                 Tconvert_adress_TU_V2 newON = new Tconvert_adress_TU_V2();
                 newON.lokal_adr = 0xFF;
@@ -98,7 +98,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
             }
 
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_TU_parameters; i++)
             {
                 Tconvert_adress_TU_V2 newOFF = new Tconvert_adress_TU_V2();
 
@@ -127,7 +127,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             _model.convert_adress_table.reserv_convert_adress_SP.convert_adress_SP = new ObservableCollection<Tconvert_adress_SP>();
 
             // The reserve SP table has 256 entries, with both addresses set to 0xFFFF.
-            for (int i = 0; i < 256; i++)
+            for (int i = 0; i < Encs3mEXConstants.max_SP_parameters; i++)
             {
                 Tconvert_adress_SP newSP = new Tconvert_adress_SP();
                 newSP.lokal_adr = 0xFFFF;
@@ -776,7 +776,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
                 // One byte per channel for 16 channels: 1 when AVR is enabled on that channel, and
                 // 0 for channels that do not exist.
-                for (int i = 0; i < 16; i++)
+                for (int i = 0; i < Encs3mEXConstants.channel_number; i++)
                 {
                     if (i < _viewModel.ChannelsSetting.Channels.Count)
                     {
@@ -801,7 +801,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
             // There are 8192 TI coefficient indices, matching the reserve TI table size; 0xFF
             // marks a TI with no coefficient. The coefficient list itself starts empty.
-            for (Int32 i = 0; i < 8192; i++)
+            for (Int32 i = 0; i < Encs3mEXConstants.max_TI_parameters; i++)
             {
                 _model.indexKoeff_TI_parameters.Add(0xFF);
             }

@@ -84,7 +84,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // Both command tables start with 2048 entries in the unused form, which has every
             // field at its maximum (0xFF, 0xFF, 0xFFFF). Any entry the editor does not assign
             // keeps this form.
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Model.Encs3mEXConstants.max_TU_parameters; i++)
             {
                 var convert_adress_TU = new Model.Tconvert_adress_TU_V2();
                 convert_adress_TU.lokal_adr = 0xFF;
@@ -92,7 +92,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 convert_adress_TU.adress_TU = 0xFFFF;
                 _model.convert_table_TU_ON.convert_adress_TU.Add(convert_adress_TU);
             }
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Model.Encs3mEXConstants.max_TU_parameters; i++)
             {
                 var convert_adress_TU = new Model.Tconvert_adress_TU_V2();
                 convert_adress_TU.lokal_adr = 0xFF;
@@ -105,11 +105,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             _model.TU_OFF_chanels_mask = new List<List<byte>>();
             // Each of the 2048 command addresses gets a 16-byte mask with every byte set to 1, so
             // a command is enabled on every channel until the screens change it.
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < Model.Encs3mEXConstants.max_TU_parameters; i++)
             {
                 _model.TU_ON_chanels_mask.Add(new List<byte>());
                 _model.TU_OFF_chanels_mask.Add(new List<byte>());
-                for (int j = 0; j < 16; j++)
+                for (int j = 0; j < Model.Encs3mEXConstants.channel_number; j++)
                 {
                     _model.TU_ON_chanels_mask[i].Add(1);
                     _model.TU_OFF_chanels_mask[i].Add(1);
@@ -122,7 +122,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // The mask is rebuilt in place, so the list object stored in the model stays the same.
             // It always ends up exactly 16 bytes long.
             mask.Clear();
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Model.Encs3mEXConstants.channel_number; i++)
             {
                 // Channels beyond what the parameter lists are written as 0, which disables them.
                 // For example, 3 channel flags produce 3 values followed by 13 zeros.
