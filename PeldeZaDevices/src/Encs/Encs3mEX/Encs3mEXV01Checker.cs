@@ -689,16 +689,16 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
         public virtual bool CheckViewModelDeviceParametersCountIec101(Device device)
         {
-            if (device.NumTs > 4096)
+            if (device.NumTs > Encs3mEXConstants.max_TC_parameters)
             {
                 CheckResult = GetErrorMessage(device.Name, DevicesTsCountError, device.NumTs.ToString(),
-                    string.Format("{0} {1}", Localization.ValueShouldNotBeMoreThan, (Int16)4096));
+                    string.Format("{0} {1}", Localization.ValueShouldNotBeMoreThan, Encs3mEXConstants.max_TC_parameters));
                 return false;
             }
-            if (device.NumTi > 8192)
+            if (device.NumTi > Encs3mEXConstants.max_TI_parameters)
             {
                 CheckResult = GetErrorMessage(device.Name, DevicesTiCountError, device.NumTi.ToString(),
-                    string.Format("{0} {1}", Localization.ValueShouldNotBeMoreThan, (Int16)8192));
+                    string.Format("{0} {1}", Localization.ValueShouldNotBeMoreThan, Encs3mEXConstants.max_TI_parameters));
                 return false;
             }
             return true;
@@ -706,10 +706,10 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
         public virtual bool CheckViewModelDeviceParametersCount(Device device)
         {
-            if (device.NumTu > 2048)
+            if (device.NumTu > Encs3mEXConstants.max_TU_parameters)
             {
                 CheckResult = GetErrorMessage(device.Name, DevicesTuCountError, device.NumTu.ToString(),
-                    string.Format("{0} {1}", Localization.ValueShouldNotBeMoreThan, (Int16)2048));
+                    string.Format("{0} {1}", Localization.ValueShouldNotBeMoreThan, Encs3mEXConstants.max_TU_parameters));
                 return false;
             }
 
@@ -797,7 +797,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // those are required to belong to a listed TS group.
             List<ParameterAddress> ListParametersIec101 = ListParameters.Where(
                 p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101Ied).ToList();
-            if (!CheckViewModelDevicesParametersAny(ListParameters, 4096, DevicesTsCountError))
+            if (!CheckViewModelDevicesParametersAny(ListParameters, Encs3mEXConstants.max_TC_parameters, DevicesTsCountError))
                 return false;
 
             // проверка соответствия ТС группам
@@ -849,7 +849,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 p => p.ParameterType == ParameterTypeEnum.Ti).ToList();
             List<ParameterAddress> ListParametersIec101 = ListParameters.Where(
                 p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101Ied).ToList();
-            if (!CheckViewModelDevicesParametersAny(ListParameters, 8192, DevicesTiCountError))
+            if (!CheckViewModelDevicesParametersAny(ListParameters, Encs3mEXConstants.max_TI_parameters, DevicesTiCountError))
                 return false;
             foreach (var p in ListParametersIec101)
             {
@@ -898,7 +898,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 p => p.IsTsOprosa).ToList();
             // TS state parameters have their own limits: at most 1024 of them, with main-table
             // addresses below 1024.
-            if (!CheckViewModelDevicesParametersAny(ListParameters, 1024, DevicesTsOprosaCountError))
+            if (!CheckViewModelDevicesParametersAny(ListParameters, Encs3mEXConstants.max_TC_opr_parameters, DevicesTsOprosaCountError))
                 return false;
             return true;
         }
@@ -923,11 +923,11 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // therefore have an entry for each address table that GetListAddressTable returns.
             List<ParameterAddress> ListParametersUncorrect = ListParameters.Where(
                 p => p.AddressesRtu[tableIndex] != 65535).Where(
-                p => p.AddressesRtu[tableIndex] >= 2048).ToList();
-            if (ListParameters.Count > 2048)
+                p => p.AddressesRtu[tableIndex] >= Encs3mEXConstants.max_TU_parameters).ToList();
+            if (ListParameters.Count > Encs3mEXConstants.max_TU_parameters)
             {
                 CheckResult = string.Format("{0} - {1} ({2} {3})",
-                    DevicesTuCountError, ListParameters.Count, Localization.mustNotExceed, (Int16)2048);
+                    DevicesTuCountError, ListParameters.Count, Localization.mustNotExceed, Encs3mEXConstants.max_TU_parameters);
                 return false;
             }
             if (ListParametersUncorrect.Count > 0)
@@ -936,7 +936,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                     ListParametersUncorrect[0].ParentDevice.Name,
                     ListParametersUncorrect[0].AddressName,
                     DeviceTuAddressError, tableIndex,
-                    ListParametersUncorrect[0].AddressesRtu[tableIndex], Localization.MustBeLess, (Int16)2048);
+                    ListParametersUncorrect[0].AddressesRtu[tableIndex], Localization.MustBeLess, Encs3mEXConstants.max_TU_parameters);
                 return false;
             }
             return true;
