@@ -531,7 +531,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 // The counter is shared across devices through ref. Once it passes the limit, no
                 // further Ts parameters of any later device are read, and the counter stops
                 // advancing.
-                if (indexTC > 4096)
+                if (indexTC > Encs3mEXConstants.max_TC_parameters)
                 {
                     break;
                 }
@@ -568,7 +568,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // counter stops at its limit.
             for (int i = 0; i < device.NumTi; i++)
             {
-                if (indexTI > 8192)
+                if (indexTI > Encs3mEXConstants.max_TI_parameters)
                 {
                     break;
                 }
@@ -596,7 +596,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             // and address, not by this counter.
             for (int i = 0; i < device.NumTu; i++)
             {
-                if (indexTU > 2048)
+                if (indexTU > Encs3mEXConstants.max_TU_parameters)
                 {
                     break;
                 }
