@@ -153,7 +153,7 @@ namespace PeldeZa.Devices.Bkv.Model
         public virtual void UnPackInfoString()
         {
             // Fixed 256-byte field, cut at the first zero byte.
-            _model.info_string = System.Text.Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(256)
+            _model.info_string = System.Text.Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(BkvConstants.length_of_info)
                 .TakeWhile(x => x != 0)
                 .ToArray());
         }
@@ -241,7 +241,7 @@ namespace PeldeZa.Devices.Bkv.Model
         {
             _model.head_chanels = new List<Thead_chanel>();
             // Always four 12-byte slots: 4 IP, 2 port, 2 address, 4 flag bytes.
-            for (int i = 0; i < 4; ++i)
+            for (int i = 0; i < BkvConstants.channels_number; ++i)
             {
                 var head_chanel = new Thead_chanel();
                 head_chanel.IP = new IpAddress2(_reader.ReadBytes(4));
@@ -289,7 +289,7 @@ namespace PeldeZa.Devices.Bkv.Model
             var devices_count = _reader.ReadUInt16();
             _model.heading_devices = new List<Theading_device>();
 
-            for (int i = 0; i < 32; ++i)
+            for (int i = 0; i < BkvConstants.max_support_device; ++i)
             {
                 if (i < devices_count)
                 {
@@ -372,9 +372,9 @@ namespace PeldeZa.Devices.Bkv.Model
             // A null string becomes empty on the model itself and is written as 256 zero bytes.
             if (_model.info_string == null)
                 _model.info_string = "";
-            bytes.AddRange(System.Text.Encoding.GetEncoding(1251).GetBytes(_model.info_string).Take(256).ToArray());
-            if (_model.info_string.Length < 256)
-                bytes.AddRangeMask(256 - _model.info_string.Length, 0); //выравнивание размера - паддинг. Хотя в документации про него ничего написано не было!!!
+            bytes.AddRange(System.Text.Encoding.GetEncoding(1251).GetBytes(_model.info_string).Take(BkvConstants.length_of_info).ToArray());
+            if (_model.info_string.Length < BkvConstants.length_of_info)
+                bytes.AddRangeMask(BkvConstants.length_of_info - _model.info_string.Length, 0); //выравнивание размера - паддинг. Хотя в документации про него ничего написано не было!!!
         }
         public virtual void PackNetBiosNames(ref List<byte> bytes)
         {
@@ -461,7 +461,7 @@ namespace PeldeZa.Devices.Bkv.Model
         }
         public virtual void PackChannels(ref List<byte> bytes)
         {
-            for (int i = 0; i < 4; ++i)
+            for (int i = 0; i < BkvConstants.channels_number; ++i)
             {
                 if (_model.head_chanels.Count > i)
                 {
@@ -509,7 +509,7 @@ namespace PeldeZa.Devices.Bkv.Model
             // The count is capped at 32 slots. Entries past 32 are not written.
             ushort devices_count = _model.heading_devices.Count < 32 ? System.Convert.ToUInt16(_model.heading_devices.Count) : (ushort)32;
             bytes.AddRange(System.BitConverter.GetBytes(devices_count));
-            for (int i = 0; i < 32; ++i)
+            for (int i = 0; i < BkvConstants.max_support_device; ++i)
             {
                 if (_model.heading_devices.Count > i)
                 {
