@@ -52,19 +52,19 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void UnPackDeviceSelectedParameters(Theading_device heading_device)
         {
             heading_device.select_TC = new ObservableCollection<Byte>();
-            UInt64 tmp = _reader.ReadUInt64();
+            UInt64 selectedBits = _reader.ReadUInt64();
             for (int bit = 0; bit < 64; bit++)
             {
                 var mask = (UInt64)1 << bit;
-                heading_device.select_TC.Add((Byte)((tmp & mask) >> bit)); 
+                heading_device.select_TC.Add((Byte)((selectedBits & mask) >> bit)); 
             }
 
             heading_device.select_TI = new ObservableCollection<Byte>();
-            tmp = _reader.ReadUInt64();
+            selectedBits = _reader.ReadUInt64();
             for (int bit = 0; bit < 64; bit++)
             {
                 var mask = (UInt64)1 << bit;
-                heading_device.select_TI.Add((Byte)((tmp & mask) >> bit));
+                heading_device.select_TI.Add((Byte)((selectedBits & mask) >> bit));
             }
         }
 
@@ -162,13 +162,13 @@ namespace PeldeZa.Devices.Enmu.Model
                 }
             }
             TC_avr.lokal_TC_of_device = _reader.ReadByte();
-            var tmpTc_avr = _reader.ReadUInt16();
+            var maskFlags = _reader.ReadUInt16();
             // The low 4 bits of the word hold, in order from bit 0: the XOR, AND, OR and use-mask
             // flags.
-            TC_avr.XorMask = (Byte)(tmpTc_avr & 0x01);
-            TC_avr.AndMask = (Byte)((tmpTc_avr >> 1) & 0x01);
-            TC_avr.OrMask = (Byte)((tmpTc_avr >> 2) & 0x01);
-            TC_avr.UseMask = (Byte)((tmpTc_avr >> 3) & 0x01);
+            TC_avr.XorMask = (Byte)(maskFlags & 0x01);
+            TC_avr.AndMask = (Byte)((maskFlags >> 1) & 0x01);
+            TC_avr.OrMask = (Byte)((maskFlags >> 2) & 0x01);
+            TC_avr.UseMask = (Byte)((maskFlags >> 3) & 0x01);
             return TC_avr;
         }
 
@@ -176,12 +176,12 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             var TU_avr = new AvrTelecontrolOutput();
             TU_avr.TU_out_adr = _reader.ReadUInt16();
-            var tmpTU = _reader.ReadByte();
+            var commandFlags = _reader.ReadByte();
             // Bit 0 is the command, bits 1 and 2 are DscFlag, and bits 3 to 7 are QuFlag. One
             // padding byte follows before the timeout.
-            TU_avr.command = (Byte)(tmpTU & 0x01);
-            TU_avr.DscFlag = (Byte)((tmpTU >> 1) & 0x03);
-            TU_avr.QuFlag = (Byte)((tmpTU >> 3) & 0x1F);
+            TU_avr.command = (Byte)(commandFlags & 0x01);
+            TU_avr.DscFlag = (Byte)((commandFlags >> 1) & 0x03);
+            TU_avr.QuFlag = (Byte)((commandFlags >> 3) & 0x1F);
             _reader.ReadBytes(1);
             TU_avr.timeout = _reader.ReadUInt16();
             return TU_avr;
@@ -210,12 +210,12 @@ namespace PeldeZa.Devices.Enmu.Model
                 TC_adj.TC_ON_Voltage = _reader.ReadSingle();
                 TC_adj.Inrush_re_arm_Voltage = _reader.ReadSingle();
                 TC_adj.Inrush_current_Voltage = _reader.ReadSingle();
-                UInt32 tmp = _reader.ReadUInt32();
-                TC_adj.duty_cycle_inrush_current = Convert.ToByte(tmp & 0x03);
-                TC_adj.Inrush_current_time = Convert.ToByte(tmp >> 2 & 0x0F);
-                TC_adj.Inrush_current = Convert.ToByte(tmp >> 6 & 0x0F);
-                TC_adj.Bias_current = Convert.ToByte(tmp >> 10 & 0x0F);
-                TC_adj.enable_FAST_mode = Convert.ToByte(tmp >> 14 & 0x01);
+                UInt32 packedWord = _reader.ReadUInt32();
+                TC_adj.duty_cycle_inrush_current = Convert.ToByte(packedWord & 0x03);
+                TC_adj.Inrush_current_time = Convert.ToByte(packedWord >> 2 & 0x0F);
+                TC_adj.Inrush_current = Convert.ToByte(packedWord >> 6 & 0x0F);
+                TC_adj.Bias_current = Convert.ToByte(packedWord >> 10 & 0x0F);
+                TC_adj.enable_FAST_mode = Convert.ToByte(packedWord >> 14 & 0x01);
                 _model.TC_adj.Add(TC_adj);
             }
         }
@@ -309,9 +309,9 @@ namespace PeldeZa.Devices.Enmu.Model
         /// </summary>
         public virtual void UnPackParameterTuOptions(Tconvert_adress_TU_V2 convert_adress_TU)
         {
-            var tmp = _reader.ReadByte();
-            convert_adress_TU.Time = Convert.ToByte(tmp & 0x07);
-            convert_adress_TU.Invert = Convert.ToByte((tmp >> 3) & 0x01);
+            var options = _reader.ReadByte();
+            convert_adress_TU.Time = Convert.ToByte(options & 0x07);
+            convert_adress_TU.Invert = Convert.ToByte((options >> 3) & 0x01);
         }
 
         /// <summary>
@@ -793,14 +793,14 @@ namespace PeldeZa.Devices.Enmu.Model
             int offset = heap_index;
             // Skip yields an empty sequence when the offset is past the end of the heap, so the
             // ByteReader then starts with no data.
-            var tmpGooseByteReader = new ByteReader(_model.heap.Skip(offset).ToArray());
-            UInt16 discrimitant = tmpGooseByteReader.ReadUInt16();
+            var heapReader = new ByteReader(_model.heap.Skip(offset).ToArray());
+            UInt16 discrimitant = heapReader.ReadUInt16();
             if (discrimitant != 0x6405)
             {
                 return string.Empty;
             }
-            byte length = tmpGooseByteReader.ReadByte();
-            UInt32 heap_type = tmpGooseByteReader.ReadByte();
+            byte length = heapReader.ReadByte();
+            UInt32 heap_type = heapReader.ReadByte();
             if (heap_type != 0x2)
             {
                 return string.Empty;
@@ -809,9 +809,9 @@ namespace PeldeZa.Devices.Enmu.Model
             // The payload is cut at the first zero byte, so a string shorter than its slot keeps
             // no trailing padding. For example, length 8 with the bytes 'A','B',0,0,... gives
             // "AB".
-            var tmpByteArrayOfGooseString = tmpGooseByteReader.ReadBytes(length).TakeWhile(x => x != 0x00);
+            var stringBytes = heapReader.ReadBytes(length).TakeWhile(x => x != 0x00);
             // The name text is decoded with Windows code page 1251.
-            string stringOfGoose = Encoding.GetEncoding(1251).GetString(tmpByteArrayOfGooseString.ToArray());
+            string stringOfGoose = Encoding.GetEncoding(1251).GetString(stringBytes.ToArray());
             // Four header bytes plus the payload length give the end of the record. For example,
             // offset 40 with length 12 passes 56.
             RefreshHeapOffsetFour(offset + length + 4);
@@ -844,19 +844,19 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void UnPackHeapGooseSubscriber(TGooseSubscriber gooseSubscriber)
         {
             int offset = gooseSubscriber.GooseSubscriberSetting_HeapIndex * 4;
-            var tmpGooseByteReader = new ByteReader(_model.heap.Skip(offset).ToArray());
-            UInt16 discrimitant = tmpGooseByteReader.ReadUInt16();
+            var heapReader = new ByteReader(_model.heap.Skip(offset).ToArray());
+            UInt16 discrimitant = heapReader.ReadUInt16();
             if (discrimitant != 0x6405)
             {
                 return;
             }
-            byte length = tmpGooseByteReader.ReadByte();
-            UInt32 heap_type = tmpGooseByteReader.ReadByte();
+            byte length = heapReader.ReadByte();
+            UInt32 heap_type = heapReader.ReadByte();
             if (heap_type != 0x1)
             {
                 return;
             }
-            UnPackGooseSubscriber(gooseSubscriber, tmpGooseByteReader, length);
+            UnPackGooseSubscriber(gooseSubscriber, heapReader, length);
             // The end of the record is passed only after the string records it points to have been
             // read. Each of those reads has already passed its own end.
             RefreshHeapOffsetFour(offset + length + 4);
@@ -920,21 +920,21 @@ namespace PeldeZa.Devices.Enmu.Model
             // The list is created before the checks, so a subscriber with a bad record ends with
             // an empty list, never a null one.
             gooseSubscriber.ExternalDI = new List<TExternalParameter>();
-            var tmpGooseByteReader = new ByteReader(_model.heap.Skip(gooseSubscriber.ExternalDI_HeapIndex * 4).ToArray());
-            UInt16 discrimitant = tmpGooseByteReader.ReadUInt16();
+            var heapReader = new ByteReader(_model.heap.Skip(gooseSubscriber.ExternalDI_HeapIndex * 4).ToArray());
+            UInt16 discrimitant = heapReader.ReadUInt16();
             if (discrimitant != 0x6405)
             {
                 return;
             }
-            byte length = tmpGooseByteReader.ReadByte();
-            UInt32 heap_type = tmpGooseByteReader.ReadByte();
+            byte length = heapReader.ReadByte();
+            UInt32 heap_type = heapReader.ReadByte();
             if (heap_type != 0x3)
             {
                 return;
             }
             for (int i = 0; i < length / 4; i++)
             {
-                UnPackGooseSubscriberExternalDI(gooseSubscriber, tmpGooseByteReader);
+                UnPackGooseSubscriberExternalDI(gooseSubscriber, heapReader);
             }
             RefreshHeapOffsetFour(offset + length + 4);
         }
@@ -974,21 +974,21 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             int offset = gooseSubscriber.ExternalAI_HeapIndex * 4;
             gooseSubscriber.ExternalAI = new List<TExternalParameter>();
-            var tmpGooseByteReader = new ByteReader(_model.heap.Skip(gooseSubscriber.ExternalAI_HeapIndex * 4).ToArray());
-            UInt16 discrimitant = tmpGooseByteReader.ReadUInt16();
+            var heapReader = new ByteReader(_model.heap.Skip(gooseSubscriber.ExternalAI_HeapIndex * 4).ToArray());
+            UInt16 discrimitant = heapReader.ReadUInt16();
             if (discrimitant != 0x6405)
             {
                 return;
             }
-            byte length = tmpGooseByteReader.ReadByte();
-            UInt32 heap_type = tmpGooseByteReader.ReadByte();
+            byte length = heapReader.ReadByte();
+            UInt32 heap_type = heapReader.ReadByte();
             if (heap_type != 0x3)
             {
                 return;
             }
             for (int i = 0; i < length / 4; i++)
             {
-                UnPackGooseSubscriberExternalAI(gooseSubscriber, tmpGooseByteReader);
+                UnPackGooseSubscriberExternalAI(gooseSubscriber, heapReader);
             }
             RefreshHeapOffsetFour(offset + length + 4);
         }
