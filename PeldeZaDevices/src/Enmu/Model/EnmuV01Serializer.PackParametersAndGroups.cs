@@ -372,12 +372,12 @@ namespace PeldeZa.Devices.Enmu.Model
         /// </summary>
         public virtual void PackChannelMask(List<byte> Mask)
         {
-            ushort tmp = 0;
+            ushort maskBits = 0;
             for (int i = 0; i < 16; i++)
             {
-                tmp += Convert.ToUInt16(Mask[i] << i);
+                maskBits += Convert.ToUInt16(Mask[i] << i);
             }
-            _bytes.AddRange(BitConverter.GetBytes(tmp));
+            _bytes.AddRange(BitConverter.GetBytes(maskBits));
         }
 
         public virtual void PackGroupTiParameters()
@@ -462,12 +462,12 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public virtual void PackGroupMask(List<byte> Mask)
         {
-            ushort tmp = 0;
+            ushort maskBits = 0;
             for (int i = 0; i < 16; i++)
             {
-                tmp += Convert.ToUInt16(Mask[i] << i);
+                maskBits += Convert.ToUInt16(Mask[i] << i);
             }
-            _bytes.AddRange(BitConverter.GetBytes(tmp));
+            _bytes.AddRange(BitConverter.GetBytes(maskBits));
         }
 
         public virtual void PackGroupAdaptiveAlgoritmFirstByte(TGroup_descriptor group_descriptor, Tadaptive_algoritm adaptive)
@@ -708,54 +708,54 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public virtual List<byte> PackGooseSubscriberExternalDI_SPS(TExternalParameter extDI)
         {
-            var temp = new List<byte>();
-            temp.Add(extDI.Structure_DataSetParameterIndex);
-            temp.Add(0);
-            temp.Add(0);
-            return temp;
+            var entryBytes = new List<byte>();
+            entryBytes.Add(extDI.Structure_DataSetParameterIndex);
+            entryBytes.Add(0);
+            entryBytes.Add(0);
+            return entryBytes;
         }
 
         public virtual List<byte> PackGooseSubscriberExternalDI_DPC(TExternalParameter extDI)
         {
-            var temp = new List<byte>();
-            temp.Add(extDI.Structure_DataSetParameterIndex);
-            temp.Add(0);
-            temp.Add(0);
-            return temp;
+            var entryBytes = new List<byte>();
+            entryBytes.Add(extDI.Structure_DataSetParameterIndex);
+            entryBytes.Add(0);
+            entryBytes.Add(0);
+            return entryBytes;
         }
 
         public virtual List<byte> PackGooseSubscriberExternalDI_Sqt(TExternalParameter extDI)
         {
-            var temp = new List<byte>();
-            temp.Add(extDI.StVal_DataSetParameterIndex);
-            temp.Add(extDI.q_DataSetParameterIndex);
-            temp.Add(extDI.t_DataSetParameterIndex);
-            return temp;
+            var entryBytes = new List<byte>();
+            entryBytes.Add(extDI.StVal_DataSetParameterIndex);
+            entryBytes.Add(extDI.q_DataSetParameterIndex);
+            entryBytes.Add(extDI.t_DataSetParameterIndex);
+            return entryBytes;
         }
 
         public virtual List<byte> PackGooseSubscriberExternalDI(TExternalParameter extDI)
         {
-            var temp = new List<byte>();
+            var entryBytes = new List<byte>();
             // Each external DI is 4 bytes: its Id and then three data set indices. An unknown Id
             // gets 0xFF in all three.
-            temp.Add(extDI.Id);
+            entryBytes.Add(extDI.Id);
 
             switch ((IdExternalParameter)extDI.Id)
             {
                 case IdExternalParameter.idExtDi_SPS:
-                    temp.AddRange(PackGooseSubscriberExternalDI_SPS(extDI));
+                    entryBytes.AddRange(PackGooseSubscriberExternalDI_SPS(extDI));
                     break;
                 case IdExternalParameter.idExtDi_DPC:
-                    temp.AddRange(PackGooseSubscriberExternalDI_DPC(extDI));
+                    entryBytes.AddRange(PackGooseSubscriberExternalDI_DPC(extDI));
                     break;
                 case IdExternalParameter.idExtDi_Sqt:
-                    temp.AddRange(PackGooseSubscriberExternalDI_Sqt(extDI));
+                    entryBytes.AddRange(PackGooseSubscriberExternalDI_Sqt(extDI));
                     break;
                 default:
-                    temp.AddRangeMask(3, 0xFF);
+                    entryBytes.AddRangeMask(3, 0xFF);
                     break;
             }
-            return temp;
+            return entryBytes;
         }
 
         public virtual ushort PackHeapGooseSubscriberExternalDI(TGooseSubscriber gooseSubscriber)
