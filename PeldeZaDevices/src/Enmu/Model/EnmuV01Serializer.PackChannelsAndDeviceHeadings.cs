@@ -497,7 +497,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual ushort PackHeapGooseSubscriberExternalAI(TGooseSubscriber gooseSubscriber)
         {
             // Heap tag 3 for the external AI list; an empty list still produces a heap.
-            var heapStructure = new HeapStructure(3);
+            var heapStructure = new HeapStructure((byte)GooseSubscriberId.ExternalParameter);
 
             foreach (var extAiItem in gooseSubscriber.ExternalAI)
             {

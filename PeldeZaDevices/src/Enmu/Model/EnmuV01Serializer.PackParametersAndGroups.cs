@@ -679,7 +679,7 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public virtual ushort PackHeapGooseString(string str)
         {
-            var heap_ = new Devices.Common.HeapStructure(0x02);
+            var heap_ = new Devices.Common.HeapStructure((byte)GooseSubscriberId.GooseString);
             // Strings use code page 1251 and end with one zero byte. A null or empty string
             // becomes the single byte 0.
             heap_.data.AddRange(Encoding.GetEncoding(1251).GetBytes(string.IsNullOrEmpty(str) ? "" : str));
@@ -701,7 +701,7 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public virtual ushort PackHeapGooseSubscriber(TGooseSubscriber gooseSubscriber)
         {
-            var heap = new Devices.Common.HeapStructure(1);
+            var heap = new Devices.Common.HeapStructure((byte)GooseSubscriberId.GooseSubscriber);
             PackGooseSubscriber(heap, gooseSubscriber);
             return _heapClass.AddHeap(heap);
         }
@@ -760,7 +760,7 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public virtual ushort PackHeapGooseSubscriberExternalDI(TGooseSubscriber gooseSubscriber)
         {
-            var heap = new Devices.Common.HeapStructure(3);
+            var heap = new Devices.Common.HeapStructure((byte)GooseSubscriberId.ExternalParameter);
             foreach (var extDI in gooseSubscriber.ExternalDI)
             {
                 heap.data.AddRange(PackGooseSubscriberExternalDI(extDI));

@@ -801,7 +801,7 @@ namespace PeldeZa.Devices.Enmu.Model
             }
             byte length = heapReader.ReadByte();
             UInt32 heap_type = heapReader.ReadByte();
-            if (heap_type != 0x2)
+            if (heap_type != (byte)GooseSubscriberId.GooseString)
             {
                 return string.Empty;
             }
@@ -852,7 +852,7 @@ namespace PeldeZa.Devices.Enmu.Model
             }
             byte length = heapReader.ReadByte();
             UInt32 heap_type = heapReader.ReadByte();
-            if (heap_type != 0x1)
+            if (heap_type != (byte)GooseSubscriberId.GooseSubscriber)
             {
                 return;
             }
@@ -928,7 +928,7 @@ namespace PeldeZa.Devices.Enmu.Model
             }
             byte length = heapReader.ReadByte();
             UInt32 heap_type = heapReader.ReadByte();
-            if (heap_type != 0x3)
+            if (heap_type != (byte)GooseSubscriberId.ExternalParameter)
             {
                 return;
             }
@@ -982,7 +982,7 @@ namespace PeldeZa.Devices.Enmu.Model
             }
             byte length = heapReader.ReadByte();
             UInt32 heap_type = heapReader.ReadByte();
-            if (heap_type != 0x3)
+            if (heap_type != (byte)GooseSubscriberId.ExternalParameter)
             {
                 return;
             }
