@@ -237,24 +237,24 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             }
             else if (num < number)
             {
-                var temp = new List<ParameterAddress>();
+                var parametersOfType = new List<ParameterAddress>();
                 if (type == typeof(LogicDODeviceParameterAddressTiTs))
                 {
-                    temp = Parameters.Where(p => p is LogicDODeviceParameterAddressTiTs).ToList();
+                    parametersOfType = Parameters.Where(p => p is LogicDODeviceParameterAddressTiTs).ToList();
                 }
                 if (type == typeof(LogicDODeviceParameterAddressTuTs))
                 {
-                   temp = Parameters.Where(p => p is LogicDODeviceParameterAddressTuTs).ToList();
+                   parametersOfType = Parameters.Where(p => p is LogicDODeviceParameterAddressTuTs).ToList();
                 }
                 if (type == typeof(LogicDODeviceParameterAddressLogicTuTs))
                 {
-                    temp = Parameters.Where(p => p is LogicDODeviceParameterAddressLogicTuTs).ToList();
+                    parametersOfType = Parameters.Where(p => p is LogicDODeviceParameterAddressLogicTuTs).ToList();
                 }
                 // Entries are removed from the tail of the group, so the ones with the lowest
                 // numbers stay.
                 for (int i = num; i < number; i++)
                 {
-                    Parameters.Remove(temp[i]);
+                    Parameters.Remove(parametersOfType[i]);
                     if (type == typeof(LogicDODeviceParameterAddressTuTs))// 2-й параметр с тревожным сообщением является тоже типа ТУ
                     {
                         // This drops the last element of the list and relies on the paired

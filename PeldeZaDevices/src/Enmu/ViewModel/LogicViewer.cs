@@ -276,8 +276,8 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             if (source.IsInput)
             {
                 ParameterAddress parameteradd1 = device.ListInternalParametesDI.Where(p => p.FullName == source.Text).FirstOrDefault();
-                List<LogicViewItemConnection> ex1 = _logicEditor.Connections.Where(c => c.Destination == destination).ToList();
-                foreach (LogicViewItemConnection item in ex1)
+                List<LogicViewItemConnection> destinationConnections = _logicEditor.Connections.Where(c => c.Destination == destination).ToList();
+                foreach (LogicViewItemConnection item in destinationConnections)
                 {
                     if (item.IsSourceInput)
                     {
@@ -292,8 +292,8 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             }
             else
             {
-                List<LogicViewItemConnection> ex1 = _logicEditor.Connections.Where(c => c.Destination == destination).ToList();
-                foreach (LogicViewItemConnection item in ex1)
+                List<LogicViewItemConnection> destinationConnections = _logicEditor.Connections.Where(c => c.Destination == destination).ToList();
+                foreach (LogicViewItemConnection item in destinationConnections)
                 {
                     if (item.IsSourceInput)
                     {

@@ -231,22 +231,22 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
         /// </summary>
         public void UpdateDataSetParameters()
         {
-            var tmplist = new List<DataSetParameter>();
+            var matchedParameters = new List<DataSetParameter>();
 
             foreach (var ds in ListDataSets)
             {
-                tmplist.Clear();
+                matchedParameters.Clear();
                 foreach (var dsp in ds.Nodes)
                 {
                     foreach (var dsp2 in ListDataSetParameters)
                         if (dsp.Node == dsp2.Node && dsp.TypeFC == dsp2.TypeFC)
                         {
-                            tmplist.Add(dsp2);
+                            matchedParameters.Add(dsp2);
                             break;
                         }
                 }
                 ds.Nodes.Clear();
-                foreach (var dsp in tmplist)
+                foreach (var dsp in matchedParameters)
                     ds.Nodes.Add(dsp);
             }
         }
