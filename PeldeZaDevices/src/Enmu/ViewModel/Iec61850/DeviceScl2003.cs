@@ -1003,8 +1003,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
                 tDAs.Add(CreateDataTemplateDA_CO_Oper_2003(id, stVal));
                 tDAs.Add(CreateDataTemplateDA_CO_Cancel_2003(id, stVal));
             }
-            var td2 = tDAs.ToArray();
-            return td2;
+            return tDAs.ToArray();
         }
 
         /// <summary>
