@@ -381,8 +381,7 @@ namespace PeldeZa.Devices
             // told and null is returned.
             try
             {
-                var viewModel = deviceDriver.GetDeviceViewModel(deviceModel);
-                return viewModel;
+                return deviceDriver.GetDeviceViewModel(deviceModel);
             }
             catch (Exception ex)
             {

@@ -66,8 +66,7 @@ namespace PeldeZa.Devices.Enmu.Model
                 return null;
             }
 
-            var model = this.UnPackIec61850ModelHeapLnNode(heapIndex);
-            return model;
+            return this.UnPackIec61850ModelHeapLnNode(heapIndex);
         }
 
         public virtual void UnPackIec61850ModelLd(TIec61850Model_LogicalDevice ld)

@@ -453,8 +453,7 @@ namespace PeldeZa.Devices.Enmu.Model
             heap.data.AddRange(PackDeviceLogicDOLogicTuTsSettings(intrnl_starterTU));
             // AddHeap places the block and returns its heap address, which is written into the
             // device header.
-            var res = _heapClass.AddHeap(heap);
-            return res;
+            return _heapClass.AddHeap(heap);
         }
 
         public virtual void PackDeviceLogicDOLogicTuTs(Theading_device device)
@@ -507,8 +506,7 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             var heap = new Devices.Common.HeapStructureLite();
             heap.data.AddRange(PackDeviceLogicDOTiTsSettings(intrnl_TI_fromTU));
-            var res = _heapClass.AddHeap(heap);
-            return res;
+            return _heapClass.AddHeap(heap);
         }
 
         public virtual void PackDeviceLogicDOTiTs(Theading_device device)
@@ -549,8 +547,7 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             var heap = new Devices.Common.HeapStructureLite();
             heap.data.AddRange(PackDeviceLogicDOTuTsSettings(intrnl_TC_fromTU));
-            var res = _heapClass.AddHeap(heap);
-            return res;
+            return _heapClass.AddHeap(heap);
         }
 
         public virtual void PackDeviceLogicDOTuTs(Theading_device device)

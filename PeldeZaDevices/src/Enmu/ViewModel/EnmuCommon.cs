@@ -227,8 +227,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel {
 			var driver = PeldeZa.Devices.Enmu.Model.EnmuDriver.GetDriver( ( PeldeZa.Devices.Enmu.Model.EnmuVersion ) deviceInformation.firmwareVersion.ver_proshivka );
 			var parser = driver.CreateSettingsParser();
 			var initializer = driver.CreateSettingsInitializer();
-			var model = parser.Parse( this, initializer );
-			return model;
+			return parser.Parse( this, initializer );
 		}
 
 		public override PeldeZa.Devices.Common.DeviceReport GetReport()
