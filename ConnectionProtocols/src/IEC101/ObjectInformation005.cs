@@ -19,8 +19,7 @@ namespace Connection.Protocols.IEC101
             {
                 // Bits 0 to 6 hold a two's-complement value, so 0x7F shows "-1" and the
                 // range is -64 to 63; bit 7 is ignored here.
-                string res = string.Format("{0}", ((Value & 0x3f) - (Value & 0x40)));
-                return res;
+                return string.Format("{0}", ((Value & 0x3f) - (Value & 0x40)));
             }
         }
         public override bool OV

@@ -103,8 +103,7 @@ namespace Connection.Protocols.MMS
                                                                 ServiceSupportOptions.fileDelete, ServiceSupportOptions.fileDirectory, 
                                                                 ServiceSupportOptions.unsolicitedStatus, ServiceSupportOptions.informationReport, 
                                                                 ServiceSupportOptions.conclude, ServiceSupportOptions.cancel};
-            var isr = PackInitiateRequest(32000, 1, 1, 6, 1, pcm, sso);
-            return isr;
+            return PackInitiateRequest(32000, 1, 1, 6, 1, pcm, sso);
         }
 
         public ConfirmedRequestPdu PackGetNameListRequest(BasicObjectClassType objectClassType, ObjectScopeType objectScopeType)
