@@ -57,14 +57,14 @@ namespace Connection.Protocols.MMS
 
 			// A non-empty result describes how the identifier differs from the expected class,
 			// form and tag number.
-			var temp = BER.CompareIdentifier(
+			var mismatch = BER.CompareIdentifier(
 					Asn1BerClassOfTag.ContextSpecific,
 					Asn1BerType.Primitive,
 					(int)this.Type,
 					ber.Identifier.Class,
 					ber.Identifier.Type,
 					ber.Identifier.TagNumber);
-			if (temp == string.Empty)
+			if (mismatch == string.Empty)
 			{
 				// Empty content is rejected before First() is called, since First() throws on an
 				// empty list.
@@ -84,7 +84,7 @@ namespace Connection.Protocols.MMS
 			}
 			else
 			{
-				message = string.Format("{0}: {1}", message, temp);
+				message = string.Format("{0}: {1}", message, mismatch);
 				return false;
 			}
 

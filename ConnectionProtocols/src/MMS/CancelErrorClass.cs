@@ -56,14 +56,14 @@ namespace Connection.Protocols.MMS
 
 			// An empty string means the identifier matches; otherwise it holds the reason for the
 			// mismatch.
-			var temp = BER.CompareIdentifier(
+			var mismatch = BER.CompareIdentifier(
 					Asn1BerClassOfTag.ContextSpecific,
 					Asn1BerType.Primitive,
 					(int)this.Type,
 					ber.Identifier.Class,
 					ber.Identifier.Type,
 					ber.Identifier.TagNumber);
-			if (temp == string.Empty)
+			if (mismatch == string.Empty)
 			{
 				// Empty content would make First() throw, so it is reported as an error here
 				// instead.
@@ -82,7 +82,7 @@ namespace Connection.Protocols.MMS
 			}
 			else
 			{
-				message = string.Format("{0}: {1}", message, temp);
+				message = string.Format("{0}: {1}", message, mismatch);
 				return false;
 			}
 

@@ -57,14 +57,14 @@ namespace Connection.Protocols.MMS
 
 			// Only an exact identifier match, signalled by an empty string, goes on to value
 			// checking.
-			var temp = BER.CompareIdentifier(
+			var mismatch = BER.CompareIdentifier(
 					Asn1BerClassOfTag.ContextSpecific,
 					Asn1BerType.Primitive,
 					(int)this.Type,
 					ber.Identifier.Class,
 					ber.Identifier.Type,
 					ber.Identifier.TagNumber);
-			if (temp == string.Empty)
+			if (mismatch == string.Empty)
 			{
 				// Empty content is rejected here so that First() below cannot throw.
 				if (ber.Data.Count < 1)
@@ -82,7 +82,7 @@ namespace Connection.Protocols.MMS
 			}
 			else
 			{
-				message = string.Format("{0}: {1}", message, temp);
+				message = string.Format("{0}: {1}", message, mismatch);
 				return false;
 			}
 

@@ -58,14 +58,14 @@ namespace Connection.Protocols.MMS
 			}
 
 			// Rejects an element carrying another category's tag before its value is interpreted.
-			var temp = BER.CompareIdentifier(
+			var mismatch = BER.CompareIdentifier(
 					Asn1BerClassOfTag.ContextSpecific,
 					Asn1BerType.Primitive,
 					(int)this.Type,
 					ber.Identifier.Class,
 					ber.Identifier.Type,
 					ber.Identifier.TagNumber);
-			if (temp == string.Empty)
+			if (mismatch == string.Empty)
 			{
 				// Guards First() below against empty content, on which it would throw.
 				if (ber.Data.Count < 1)
@@ -83,7 +83,7 @@ namespace Connection.Protocols.MMS
 			}
 			else
 			{
-				message = string.Format("{0}: {1}", message, temp);
+				message = string.Format("{0}: {1}", message, mismatch);
 				return false;
 			}
 

@@ -41,26 +41,26 @@ namespace Connection.Protocols.MMS
 
             // The class, the primitive form and the tag number from Type must all match, or the
             // mismatch text from CompareIdentifier is appended.
-            var res = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (int)Type,
+            var mismatch = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (int)Type,
                 berObj.Identifier.Class, berObj.Identifier.Type, berObj.Identifier.TagNumber);
-            if (res == string.Empty)
+            if (mismatch == string.Empty)
             {
-                var tmp = berObj.Data;
+                var content = berObj.Data;
                 // Empty content is rejected here, before it reaches MmsInteger.Parse, so the trail
                 // shows this check instead of an integer error.
-                if (tmp.Count < 1)
+                if (content.Count < 1)
                 {
                     message = String.Format("{0}: {1}", message, "Значение не может быть меньше 1 байта");
                     return false;
                 }
 
                 Error = new MmsInteger();
-                if (!Error.Parse(ref message, ref tmp))
+                if (!Error.Parse(ref message, ref content))
                     return false;
             }
             else
             {
-                message = String.Format("{0}: {1}", message, res);
+                message = String.Format("{0}: {1}", message, mismatch);
                 return false;
             }
 
@@ -104,9 +104,9 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            var res = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (int)Type,
+            var mismatch = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (int)Type,
                 berObj.Identifier.Class, berObj.Identifier.Type, berObj.Identifier.TagNumber);
-            if (res == string.Empty)
+            if (mismatch == string.Empty)
             {
                 // Same guard: the First() calls below need at least one byte.
                 if (berObj.Data.Count < 1)
@@ -128,7 +128,7 @@ namespace Connection.Protocols.MMS
             }
             else
             {
-                message = String.Format("{0}: {1}", message, res);
+                message = String.Format("{0}: {1}", message, mismatch);
                 return false;
             }
 
@@ -214,28 +214,28 @@ namespace Connection.Protocols.MMS
 
             // The tag number is left out of this check on purpose, because the switch below uses
             // it to pick the concrete error class.
-            var res = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive,
+            var mismatch = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive,
                 berObj.Identifier.Class, berObj.Identifier.Type);
-            if (res == string.Empty)
+            if (mismatch == string.Empty)
             {
                 // The chosen class parses the same element again, so each class sees a tag equal
                 // to its own Type.
-                var tmp = data;
+                var elementBytes = data;
                 switch ((ErrorClassType)berObj.Identifier.TagNumber)
                 {
-                    case ErrorClassType.vmdState: errorClass = new VmdStateErrorClass(); if (!errorClass.Parse(ref message, ref tmp)) return false; break;
-                    case ErrorClassType.applicationReference: errorClass = new ApplicationReferenceErrorClass(); if (!errorClass.Parse(ref message, ref tmp)) return false; break;
-                    case ErrorClassType.definition: errorClass = new DefinitionErrorClass(); if (!errorClass.Parse(ref message, ref tmp)) return false; break;
-                    case ErrorClassType.resource: errorClass = new ResourceErrorClass(); if (!errorClass.Parse(ref message, ref tmp)) return false; break;
-                    case ErrorClassType.service: errorClass = new ServiceErrorClass(); if (!errorClass.Parse(ref message, ref tmp)) return false; break;
-                    case ErrorClassType.servicePreempt: errorClass = new ServicePreemptErrorClass(); if (!errorClass.Parse(ref message, ref tmp)) return false; break;
-                    case ErrorClassType.timeResolution: errorClass = new TimeResolutionErrorClass(); if (!errorClass.Parse(ref message, ref tmp)) return false; break;
-                    case ErrorClassType.access: errorClass = new AccessErrorClass(); if (!errorClass.Parse(ref message, ref tmp)) return false; break;
-                    case ErrorClassType.initiate: errorClass = new InitiateErrorClass(); if (!errorClass.Parse(ref message, ref tmp)) return false; break;
-                    case ErrorClassType.conclude: errorClass = new ConcludeErrorClass(); if (!errorClass.Parse(ref message, ref tmp)) return false; break;
-                    case ErrorClassType.cancel: errorClass = new CancelErrorClass(); if (!errorClass.Parse(ref message, ref tmp)) return false; break;
-                    case ErrorClassType.file: errorClass = new FileErrorClass(); if (!errorClass.Parse(ref message, ref tmp)) return false; break;
-                    case ErrorClassType.others: errorClass = new OthersErrorClass(); if (!errorClass.Parse(ref message, ref tmp)) return false; break;
+                    case ErrorClassType.vmdState: errorClass = new VmdStateErrorClass(); if (!errorClass.Parse(ref message, ref elementBytes)) return false; break;
+                    case ErrorClassType.applicationReference: errorClass = new ApplicationReferenceErrorClass(); if (!errorClass.Parse(ref message, ref elementBytes)) return false; break;
+                    case ErrorClassType.definition: errorClass = new DefinitionErrorClass(); if (!errorClass.Parse(ref message, ref elementBytes)) return false; break;
+                    case ErrorClassType.resource: errorClass = new ResourceErrorClass(); if (!errorClass.Parse(ref message, ref elementBytes)) return false; break;
+                    case ErrorClassType.service: errorClass = new ServiceErrorClass(); if (!errorClass.Parse(ref message, ref elementBytes)) return false; break;
+                    case ErrorClassType.servicePreempt: errorClass = new ServicePreemptErrorClass(); if (!errorClass.Parse(ref message, ref elementBytes)) return false; break;
+                    case ErrorClassType.timeResolution: errorClass = new TimeResolutionErrorClass(); if (!errorClass.Parse(ref message, ref elementBytes)) return false; break;
+                    case ErrorClassType.access: errorClass = new AccessErrorClass(); if (!errorClass.Parse(ref message, ref elementBytes)) return false; break;
+                    case ErrorClassType.initiate: errorClass = new InitiateErrorClass(); if (!errorClass.Parse(ref message, ref elementBytes)) return false; break;
+                    case ErrorClassType.conclude: errorClass = new ConcludeErrorClass(); if (!errorClass.Parse(ref message, ref elementBytes)) return false; break;
+                    case ErrorClassType.cancel: errorClass = new CancelErrorClass(); if (!errorClass.Parse(ref message, ref elementBytes)) return false; break;
+                    case ErrorClassType.file: errorClass = new FileErrorClass(); if (!errorClass.Parse(ref message, ref elementBytes)) return false; break;
+                    case ErrorClassType.others: errorClass = new OthersErrorClass(); if (!errorClass.Parse(ref message, ref elementBytes)) return false; break;
                     // A tag number outside the listed classes fails here instead of being skipped,
                     // so new classes must be added to this switch.
                     default:
@@ -245,7 +245,7 @@ namespace Connection.Protocols.MMS
             }
             else
             {
-                message = String.Format("{0}: {1}", message, res);
+                message = String.Format("{0}: {1}", message, mismatch);
                 return false;
             }
 
@@ -268,19 +268,19 @@ namespace Connection.Protocols.MMS
 
             // Inside the outer tag 1 a second element with tag 1 is expected, and its content
             // holds the integer.
-            var res = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 1,
+            var mismatch = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 1,
                 berObj.Identifier.Class, berObj.Identifier.Type, berObj.Identifier.TagNumber);
-            if (res == string.Empty)
+            if (mismatch == string.Empty)
             {
-                var tmp = berObj.Data;
+                var content = berObj.Data;
 
                 additionalCode = new MmsInteger();
-                if (!additionalCode.Parse(ref message, ref tmp))
+                if (!additionalCode.Parse(ref message, ref content))
                     return false;
             }
             else
             {
-                message = String.Format("{0}: {1}", message, res);
+                message = String.Format("{0}: {1}", message, mismatch);
                 return false;
             }
 
@@ -300,19 +300,19 @@ namespace Connection.Protocols.MMS
             }
 
             // The nested element must carry tag 2. Its content is parsed as a visible string.
-            var res = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 2,
+            var mismatch = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 2,
                 berObj.Identifier.Class, berObj.Identifier.Type, berObj.Identifier.TagNumber);
-            if (res == string.Empty)
+            if (mismatch == string.Empty)
             {
-                var tmp = berObj.Data;
+                var content = berObj.Data;
 
                 additionalDescription = new MmsVisibleString();
-                if (!additionalDescription.Parse(ref message, ref tmp))
+                if (!additionalDescription.Parse(ref message, ref content))
                     return false;
             }
             else
             {
-                message = String.Format("{0}: {1}", message, res);
+                message = String.Format("{0}: {1}", message, mismatch);
                 return false;
             }
 
@@ -334,19 +334,19 @@ namespace Connection.Protocols.MMS
 
             // The nested element must carry tag 3. The base ServiceSpecificInfo accepts any
             // content.
-            var res = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 3,
+            var mismatch = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, 3,
                 berObj.Identifier.Class, berObj.Identifier.Type, berObj.Identifier.TagNumber);
-            if (res == string.Empty)
+            if (mismatch == string.Empty)
             {
-                var tmp = berObj.Data;
+                var content = berObj.Data;
 
                 serviceSpecificInfo = new ServiceSpecificInfo();
-                if (!serviceSpecificInfo.Parse(ref message, ref tmp))
+                if (!serviceSpecificInfo.Parse(ref message, ref content))
                     return false;
             }
             else
             {
-                message = String.Format("{0}: {1}", message, res);
+                message = String.Format("{0}: {1}", message, mismatch);
                 return false;
             }
 
@@ -373,13 +373,13 @@ namespace Connection.Protocols.MMS
             switch (itemType)
             {
                 case Asn1BerClassOfTag.ContextSpecific:
-                    var tmp = berObj.Data;
+                    var content = berObj.Data;
                     switch ((ServiceErrorParameters)berObj.Identifier.TagNumber)
                     {
-                        case ServiceErrorParameters.errorClass: if (!ParseErrorClass(ref message, ref tmp)) return false; break;
-                        case ServiceErrorParameters.additionalCode: if (!ParseAdditionalCode(ref message, ref tmp)) return false; break;
-                        case ServiceErrorParameters.additionalDescription: if (!ParseAdditionalDescription(ref message, ref tmp)) return false; break;
-                        case ServiceErrorParameters.serviceSpecificInfo: if (!ParseServiceSpecificInfo(ref message, ref tmp)) return false; break;
+                        case ServiceErrorParameters.errorClass: if (!ParseErrorClass(ref message, ref content)) return false; break;
+                        case ServiceErrorParameters.additionalCode: if (!ParseAdditionalCode(ref message, ref content)) return false; break;
+                        case ServiceErrorParameters.additionalDescription: if (!ParseAdditionalDescription(ref message, ref content)) return false; break;
+                        case ServiceErrorParameters.serviceSpecificInfo: if (!ParseServiceSpecificInfo(ref message, ref content)) return false; break;
                         default:
                             message = String.Format("{0}: ASN.1 ({1} - {2})", message, "Недопустимый TagNumber", berObj.Identifier.TagNumber);
                             return false;
@@ -519,9 +519,9 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            var res = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed,
+            var mismatch = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed,
                 berObj.Identifier.Class, berObj.Identifier.Type);
-            if (res == string.Empty)
+            if (mismatch == string.Empty)
             {
                 // The sub-error is taken from the tag number and not from the content, so only
                 // tags 0 and 1 are valid. Any other number is rejected before the cast.
@@ -534,15 +534,15 @@ namespace Connection.Protocols.MMS
                 // outside that range after parsing.
                 SubError = (DeleteUnitControlErrorType)berObj.Identifier.TagNumber;
 
-                var tmp = berObj.Data;
+                var content = berObj.Data;
 
                 identifier = new MmsIdentifier();
-                if (!identifier.Parse(ref message, ref tmp))
+                if (!identifier.Parse(ref message, ref content))
                     return false;
             }
             else
             {
-                message = String.Format("{0}: {1}", message, res);
+                message = String.Format("{0}: {1}", message, mismatch);
                 return false;
             }
 
@@ -584,31 +584,31 @@ namespace Connection.Protocols.MMS
             }
 
             // The full identifier, including the tag number from SubError, must match exactly.
-            var res = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, (int)SubError,
+            var mismatch = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, (int)SubError,
                 berObj.Identifier.Class, berObj.Identifier.Type, berObj.Identifier.TagNumber);
-            if (res == string.Empty)
+            if (mismatch == string.Empty)
             {
-                var tmp = berObj.Data;
+                var content = berObj.Data;
                 // An empty element is rejected before First() is called, because First() on an
                 // empty list would throw.
-                if (tmp.Count < 1)
+                if (content.Count < 1)
                 {
                     message = String.Format("{0}: {1}", message, "Значение не может быть меньше 1 байта");
                     return false;
                 }
                 // Only the first content byte is read, and values 0 to 8 are accepted. The cast on
                 // the next line depends on this check.
-                if (tmp.First() > 8)
+                if (content.First() > 8)
                 {
                     message = String.Format("{0}: {1} {2}", message, "Значение не может быть больше", (byte)8);
                     return false;
                 }
 
-                state = (ProgramInvocationState)tmp.First();
+                state = (ProgramInvocationState)content.First();
             }
             else
             {
-                message = String.Format("{0}: {1}", message, res);
+                message = String.Format("{0}: {1}", message, mismatch);
                 return false;
             }
 
@@ -649,19 +649,19 @@ namespace Connection.Protocols.MMS
 
             // The tag number must equal this sub-error, and the content is parsed as an
             // identifier.
-            var res = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, (int)SubError,
+            var mismatch = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, (int)SubError,
                 berObj.Identifier.Class, berObj.Identifier.Type, berObj.Identifier.TagNumber);
-            if (res == string.Empty)
+            if (mismatch == string.Empty)
             {
-                var tmp = berObj.Data;
+                var content = berObj.Data;
 
                 identifier = new MmsIdentifier();
-                if (!identifier.Parse(ref message, ref tmp))
+                if (!identifier.Parse(ref message, ref content))
                     return false;
             }
             else
             {
-                message = String.Format("{0}: {1}", message, res);
+                message = String.Format("{0}: {1}", message, mismatch);
                 return false;
             }
 
@@ -728,9 +728,9 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            var res = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed,
+            var mismatch = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed,
                 berObj.Identifier.Class, berObj.Identifier.Type);
-            if (res == string.Empty)
+            if (mismatch == string.Empty)
             {
                 // The tag number is the sub-error. The class and constructed form are checked
                 // above, and the range is checked here.
@@ -741,15 +741,15 @@ namespace Connection.Protocols.MMS
                 }
                 SubError = (InitiateUnitControlErrorType)berObj.Identifier.TagNumber;
 
-                var tmp = berObj.Data;
+                var content = berObj.Data;
 
                 identifier = new MmsIdentifier();
-                if (!identifier.Parse(ref message, ref tmp))
+                if (!identifier.Parse(ref message, ref content))
                     return false;
             }
             else
             {
-                message = String.Format("{0}: {1}", message, res);
+                message = String.Format("{0}: {1}", message, mismatch);
                 return false;
             }
 
@@ -792,9 +792,9 @@ namespace Connection.Protocols.MMS
                 return false;
             }
 
-            var res = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed,
+            var mismatch = BER.CompareIdentifier(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed,
                 berObj.Identifier.Class, berObj.Identifier.Type);
-            if (res == string.Empty)
+            if (mismatch == string.Empty)
             {
                 // As in the other unit-control errors, the tag number carries the sub-error and
                 // must be 0 or 1.
@@ -805,15 +805,15 @@ namespace Connection.Protocols.MMS
                 }
                 SubError = (RemoveEventConditionListReferenceErrorType)berObj.Identifier.TagNumber;
 
-                var tmp = berObj.Data;
+                var content = berObj.Data;
 
                 objectName = new MmsObjectName();
-                if (!objectName.Parse(ref message, ref tmp))
+                if (!objectName.Parse(ref message, ref content))
                     return false;
             }
             else
             {
-                message = String.Format("{0}: {1}", message, res);
+                message = String.Format("{0}: {1}", message, mismatch);
                 return false;
             }
 

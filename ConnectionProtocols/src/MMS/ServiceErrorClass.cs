@@ -59,14 +59,14 @@ namespace Connection.Protocols.MMS
 
             // An empty string means class, form and tag number all match; any other text is the
             // mismatch reason and is reported as is.
-            var temp = BER.CompareIdentifier(
+            var mismatch = BER.CompareIdentifier(
 					Asn1BerClassOfTag.ContextSpecific,
 					Asn1BerType.Primitive,
 					(int)this.Type,
 					ber.Identifier.Class,
 					ber.Identifier.Type,
 					ber.Identifier.TagNumber);
-            if (temp == string.Empty)
+            if (mismatch == string.Empty)
             {
                 // A zero-length content field is rejected before First() is called, since First()
                 // would throw on an empty list.
@@ -86,7 +86,7 @@ namespace Connection.Protocols.MMS
             }
             else
             {
-                message = string.Format("{0}: {1}", message, temp);
+                message = string.Format("{0}: {1}", message, mismatch);
                 return false;
             }
 

@@ -59,14 +59,14 @@ namespace Connection.Protocols.MMS
 
             // Checks that the element really is this category before its value is interpreted; an
             // empty result means a match.
-            var temp = BER.CompareIdentifier(
+            var mismatch = BER.CompareIdentifier(
 					Asn1BerClassOfTag.ContextSpecific,
 					Asn1BerType.Primitive,
 					(int)this.Type,
 					ber.Identifier.Class,
 					ber.Identifier.Type,
 					ber.Identifier.TagNumber);
-            if (temp == string.Empty)
+            if (mismatch == string.Empty)
             {
                 // The content byte count is checked first, so First() below never sees an empty
                 // list.
@@ -88,7 +88,7 @@ namespace Connection.Protocols.MMS
             }
             else
             {
-                message = string.Format("{0}: {1}", message, temp);
+                message = string.Format("{0}: {1}", message, mismatch);
                 return false;
             }
 

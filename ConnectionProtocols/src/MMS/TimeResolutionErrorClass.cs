@@ -58,14 +58,14 @@ namespace Connection.Protocols.MMS
 
 			// An empty string from the comparison means the identifier matches; anything else is
 			// passed on as the error text.
-			var temp = BER.CompareIdentifier(
+			var mismatch = BER.CompareIdentifier(
 					Asn1BerClassOfTag.ContextSpecific,
 					Asn1BerType.Primitive,
 					(int)this.Type,
 					ber.Identifier.Class,
 					ber.Identifier.Type,
 					ber.Identifier.TagNumber);
-			if (temp == string.Empty)
+			if (mismatch == string.Empty)
 			{
 				// Rejects empty content before First() is reached, since First() throws on an
 				// empty list.
@@ -85,7 +85,7 @@ namespace Connection.Protocols.MMS
 			}
 			else
 			{
-				message = string.Format("{0}: {1}", message, temp);
+				message = string.Format("{0}: {1}", message, mismatch);
 				return false;
 			}
 
