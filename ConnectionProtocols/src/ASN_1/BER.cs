@@ -28,8 +28,8 @@ namespace Connection.Protocols.ASN_1
                 return;
             }
             Identifier = new IdentifierType(data);
-            var tmpData = data.Skip(Identifier.Length).ToList();
-            if (tmpData?.Count == 0)
+            var afterIdentifier = data.Skip(Identifier.Length).ToList();
+            if (afterIdentifier?.Count == 0)
             {
                 InvalidStructure = true;
                 return;
@@ -38,17 +38,17 @@ namespace Connection.Protocols.ASN_1
             int dataLength = 0;
             // Short form: high bit clear, the byte itself is the content length. Example: 0x05
             // gives 5 content bytes after one length byte.
-            if ((tmpData.First() & 128) == 0)
+            if ((afterIdentifier.First() & 128) == 0)
             {
                 length = 1;
-                dataLength = tmpData.First();
+                dataLength = afterIdentifier.First();
             }
             else
             {
                 // Long form: low 7 bits give how many following bytes hold the length, big-endian.
                 // Example: 0x82 0x01 0x2C gives length 300 over three length bytes.
-                length = tmpData.First() & 127;
-                if (length >= tmpData.Count)
+                length = afterIdentifier.First() & 127;
+                if (length >= afterIdentifier.Count)
                 {
                     InvalidStructure = true;
                     return;
@@ -56,7 +56,7 @@ namespace Connection.Protocols.ASN_1
 
                 for (int i = 0; i < length; i++)
                 {
-                    dataLength = (dataLength << 8) + tmpData[i + 1];
+                    dataLength = (dataLength << 8) + afterIdentifier[i + 1];
                 }
 
                 // Counts the leading 0x81..0x84 byte itself so length is the full size of the
@@ -66,12 +66,12 @@ namespace Connection.Protocols.ASN_1
 
             // Rejects content that claims more bytes than remain; trailing bytes beyond dataLength
             // are allowed and left for the next element.
-            if (tmpData.Count - length < dataLength)
+            if (afterIdentifier.Count - length < dataLength)
             {
                 InvalidStructure = true;
                 return;
             }
-            Data = tmpData.Skip(length).Take(dataLength).ToList();
+            Data = afterIdentifier.Skip(length).Take(dataLength).ToList();
             Length = Identifier.Length + length + dataLength;
         }
 
@@ -117,13 +117,13 @@ namespace Connection.Protocols.ASN_1
         {
             if (Data.Count < 4)
             {
-                List<byte> tmpData = new List<byte>();
+                List<byte> paddedData = new List<byte>();
                 for (int i = 0; i < 4 - Data.Count; i++)
                 {
-                    tmpData.Add(0);
+                    paddedData.Add(0);
                 }
-                tmpData.AddRange(Data);
-                return BitConverter.ToInt32(tmpData.ToArray().Reverse().ToArray(), 0);
+                paddedData.AddRange(Data);
+                return BitConverter.ToInt32(paddedData.ToArray().Reverse().ToArray(), 0);
             }
             return BitConverter.ToInt32(Data.ToArray().Reverse().ToArray(), 0);
         }
@@ -132,13 +132,13 @@ namespace Connection.Protocols.ASN_1
         {
             if (Data.Count < 4)
             {
-                List<byte> tmpData = new List<byte>();
+                List<byte> paddedData = new List<byte>();
                 for (int i = 0; i < 4 - Data.Count; i++)
                 {
-                    tmpData.Add(0);
+                    paddedData.Add(0);
                 }
-                tmpData.AddRange(Data);
-                return BitConverter.ToUInt32(tmpData.ToArray().Reverse().ToArray(), 0);
+                paddedData.AddRange(Data);
+                return BitConverter.ToUInt32(paddedData.ToArray().Reverse().ToArray(), 0);
             }
             return BitConverter.ToUInt32(Data.ToArray().Reverse().ToArray(), 0);
         }

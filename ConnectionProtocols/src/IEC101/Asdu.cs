@@ -555,10 +555,10 @@ namespace Connection.Protocols.IEC101
                     break;
                 case 3:
                     {
-                        var tmpByteArr = BitConverter.GetBytes(ObjectAddress & 0xffffff);
+                        var addressBytes = BitConverter.GetBytes(ObjectAddress & 0xffffff);
                         for (int j = 0; j < 3; j++)
                         {
-                            data[i + j] = tmpByteArr[j];
+                            data[i + j] = addressBytes[j];
                         }
                     }
                     break;

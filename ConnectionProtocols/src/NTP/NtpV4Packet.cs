@@ -120,19 +120,19 @@ namespace Connection.Protocols.NTP
                 {
                     // BitConverter uses machine byte order, so on a little-endian host the four
                     // wire bytes come back in the order they arrived.
-                    var temp = BitConverter.GetBytes(ReferenceIdentifier).ToList();
+                    var identifierBytes = BitConverter.GetBytes(ReferenceIdentifier).ToList();
                     if (Stratum == 0 || Stratum == 1)
                     {
                         // Trailing zero bytes are cut off so that three-letter codes such as "GPS"
                         // match their plain strings.
                         var length = 0;
-                        length = temp.Count;
+                        length = identifierBytes.Count;
                         for (; length > 0; length--)
                         {
-                            if (temp[length - 1] != 0) break;
+                            if (identifierBytes[length - 1] != 0) break;
                         }
-                        temp = temp.Take(length).ToList();
-                        var idChar = Encoding.ASCII.GetString(temp.ToArray());
+                        identifierBytes = identifierBytes.Take(length).ToList();
+                        var idChar = Encoding.ASCII.GetString(identifierBytes.ToArray());
                         if (idChar == "LOCL") return "Uncalibrated local clock";
                         else if (idChar == "CESM") return "Calibrated Cesium clock";
                         else if (idChar == "RBDM") return "Calibrated Rubidium clock";
@@ -152,7 +152,7 @@ namespace Connection.Protocols.NTP
                         else if (idChar == "OMEG") return "OMEGA radionavigation system";
                         else if (idChar == "GPS") return "Global Positioning Service";
                     }
-                    else return string.Format("{0}.{1}.{2}.{3}", temp[0], temp[1], temp[2], temp[3]);
+                    else return string.Format("{0}.{1}.{2}.{3}", identifierBytes[0], identifierBytes[1], identifierBytes[2], identifierBytes[3]);
                     // A stratum 0 or 1 code that is not in the list ends up here with the same
                     // fallback text.
                     return string.Format("Significant only in SNTP server messages");
@@ -302,11 +302,11 @@ namespace Connection.Protocols.NTP
 
         private List<byte> GetBytesFlags()
         {
-            var temp = GetByteLI();
-            temp = temp += GetByteVN();
-            temp = temp += GetByteMode();
+            var flags = GetByteLI();
+            flags = flags += GetByteVN();
+            flags = flags += GetByteMode();
 
-            return new List<byte>() { temp };
+            return new List<byte>() { flags };
         }
 
         private List<byte> GetBytesStratum()
