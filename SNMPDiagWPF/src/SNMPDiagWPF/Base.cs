@@ -1254,7 +1254,7 @@ namespace SNMPDiagWPF
             ObservableCollection<PtpStasticTable> ptpStasticTable = new ObservableCollection<PtpStasticTable>();
             int i = 1;
             int iD = 1;
-            string temp1 = OidEnmuA.ptpStasticTable;
+            string tableOid = OidEnmuA.ptpStasticTable;
             while (i != 0)
             {
                 int indexRow = 1;
@@ -1262,7 +1262,7 @@ namespace SNMPDiagWPF
                 // index, and a null or 0 there ends the table. The loop condition never becomes
                 // false by itself, because i only grows. The return inside the loop is the only
                 // way out, so the dispatcher call after the loop is not reached in practice.
-                object id = conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), 1000, "get");
+                object id = conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), 1000, "get");
                 if (id == null || id.Equals(0))
                 {
                     dispatcher.Invoke(
@@ -1278,33 +1278,33 @@ namespace SNMPDiagWPF
                 // Each line takes the next column in order, so this table uses columns 2 to 25 of
                 // row i. Inserting, removing or reordering a line shifts every later field onto
                 // the wrong column.
-                ptpSt.ethPTPreceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.ethPTPreceive);
-                ptpSt.ethPeerDelayReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.ethPeerDelayReceive);
-                ptpSt.pdelReqSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.pdelReqSend);
-                ptpSt.pdelReqReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.pdelReqReceive);
-                ptpSt.pdelRespSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.pdelRespSend);
-                ptpSt.pdelRespReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.pdelRespReceive);
-                ptpSt.pDelayRespNotReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.pDelayRespNotReceive);
-                ptpSt.pdelRespFollowUpSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.pdelRespFollowUpSend);
-                ptpSt.pdelRespFollowUpReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.pdelRespFollowUpReceive);
-                ptpSt.pdelTimeStampProcess = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.pdelTimeStampProcess);
-                ptpSt.syncSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.syncSend);
-                ptpSt.syncReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.syncReceive);
-                ptpSt.syncProcess = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.syncProcess);
-                ptpSt.followUpSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.followUpSend);
-                ptpSt.followUpReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.followUpReceive);
-                ptpSt.followUpProcess = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.followUpProcess);
-                ptpSt.delReqSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.delReqSend);
-                ptpSt.delReqReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.delReqReceive);
-                ptpSt.delRespSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.delRespSend);
-                ptpSt.delRespReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.delRespReceive);
-                ptpSt.delRespProcess = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.delRespProcess);
-                ptpSt.delRespNotReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.delRespNotReceive);
-                ptpSt.annonceSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpSt.annonceSend);
+                ptpSt.ethPTPreceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.ethPTPreceive);
+                ptpSt.ethPeerDelayReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.ethPeerDelayReceive);
+                ptpSt.pdelReqSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.pdelReqSend);
+                ptpSt.pdelReqReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.pdelReqReceive);
+                ptpSt.pdelRespSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.pdelRespSend);
+                ptpSt.pdelRespReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.pdelRespReceive);
+                ptpSt.pDelayRespNotReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.pDelayRespNotReceive);
+                ptpSt.pdelRespFollowUpSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.pdelRespFollowUpSend);
+                ptpSt.pdelRespFollowUpReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.pdelRespFollowUpReceive);
+                ptpSt.pdelTimeStampProcess = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.pdelTimeStampProcess);
+                ptpSt.syncSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.syncSend);
+                ptpSt.syncReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.syncReceive);
+                ptpSt.syncProcess = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.syncProcess);
+                ptpSt.followUpSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.followUpSend);
+                ptpSt.followUpReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.followUpReceive);
+                ptpSt.followUpProcess = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.followUpProcess);
+                ptpSt.delReqSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.delReqSend);
+                ptpSt.delReqReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.delReqReceive);
+                ptpSt.delRespSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.delRespSend);
+                ptpSt.delRespReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.delRespReceive);
+                ptpSt.delRespProcess = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.delRespProcess);
+                ptpSt.delRespNotReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.delRespNotReceive);
+                ptpSt.annonceSend = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpSt.annonceSend);
                 // i++ sits inside the last column's request, so all 25 reads of a row share one
                 // row number before it advances. Moving the increment earlier would split one row
                 // across two.
-                ptpSt.annonceReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i++), this.Timeout, "get"), ptpSt.annonceReceive);
+                ptpSt.annonceReceive = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i++), this.Timeout, "get"), ptpSt.annonceReceive);
                 ptpStasticTable.Add(ptpSt);
             }
             dispatcher.Invoke(
@@ -1327,11 +1327,11 @@ namespace SNMPDiagWPF
             ObservableCollection<PtpPdelReqTable> ptpPdelReqTable = new ObservableCollection<PtpPdelReqTable>();
             int i = 1;
             int iD = 1;
-            string temp1 = OidEnmuA.ptpPdelReqTable;
+            string tableOid = OidEnmuA.ptpPdelReqTable;
             while (i != 0)
             {
                 int indexRow = 1;
-                object id = conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), 1000, "get");
+                object id = conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), 1000, "get");
                 if (id == null || id.Equals(0))
                 {
                     dispatcher.Invoke(
@@ -1347,8 +1347,8 @@ namespace SNMPDiagWPF
                 // Columns 2 and 3 are read with the other SNMPRequest overload, which takes a bool
                 // and a timeout instead of the "get" string. The last read also moves the row
                 // forward.
-                ptpPt.ptpReceivePdelReq = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), true, this.Timeout), ptpPt.ptpReceivePdelReq);
-                ptpPt.ptpSendPdelReq = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i++), true, this.Timeout), ptpPt.ptpSendPdelReq);
+                ptpPt.ptpReceivePdelReq = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), true, this.Timeout), ptpPt.ptpReceivePdelReq);
+                ptpPt.ptpSendPdelReq = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i++), true, this.Timeout), ptpPt.ptpSendPdelReq);
                 ptpPdelReqTable.Add(ptpPt);
             }
             dispatcher.Invoke(
@@ -1372,11 +1372,11 @@ namespace SNMPDiagWPF
             ObservableCollection<PtpProfileTable> ptpProfileTable = new ObservableCollection<PtpProfileTable>();
             int i = 1;
             int iD = 1;
-            string temp1 = OidEnmuA.ptpProfileTable;
+            string tableOid = OidEnmuA.ptpProfileTable;
             while (i != 0)
             {
                 int indexRow = 1;
-                object id = conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), 1000, "get");
+                object id = conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), 1000, "get");
                 if (id == null || id.Equals(0))
                 {
                     dispatcher.Invoke(
@@ -1393,15 +1393,15 @@ namespace SNMPDiagWPF
                 // MAC (column 10) use the bool overload of SNMPRequest. As in the other PTP
                 // tables, leaving is possible only through the return above, so
                 // FillPtpProfileTable runs only from there.
-                ptpPt.ptpProfileEnable = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpProfileEnable);
-                ptpPt.ptpProfileVid = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpProfileVid);
-                ptpPt.ptpProfileVlanCos = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpProfileVlanCos);
-                ptpPt.ptpProfileClockIdent = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), true, this.Timeout), ptpPt.ptpProfileClockIdent);
-                ptpPt.ptpProfileDomein = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpProfileDomein);
-                ptpPt.ptpProfileAnnonceInterv = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpProfileAnnonceInterv);
-                ptpPt.ptpProfileDelayInterval = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpProfileDelayInterval);
-                ptpPt.ptpProfileLogDelayReqInterval = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpProfileLogDelayReqInterval);
-                ptpPt.ptpProfileMac = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i++), true, this.Timeout), ptpPt.ptpProfileMac);
+                ptpPt.ptpProfileEnable = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpProfileEnable);
+                ptpPt.ptpProfileVid = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpProfileVid);
+                ptpPt.ptpProfileVlanCos = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpProfileVlanCos);
+                ptpPt.ptpProfileClockIdent = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), true, this.Timeout), ptpPt.ptpProfileClockIdent);
+                ptpPt.ptpProfileDomein = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpProfileDomein);
+                ptpPt.ptpProfileAnnonceInterv = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpProfileAnnonceInterv);
+                ptpPt.ptpProfileDelayInterval = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpProfileDelayInterval);
+                ptpPt.ptpProfileLogDelayReqInterval = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpProfileLogDelayReqInterval);
+                ptpPt.ptpProfileMac = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i++), true, this.Timeout), ptpPt.ptpProfileMac);
                 ptpProfileTable.Add(ptpPt);
             }
         }
@@ -1421,11 +1421,11 @@ namespace SNMPDiagWPF
             ObservableCollection<PtpMastersTable> ptpMastersTable = new ObservableCollection<PtpMastersTable>();
             int i = 1;
             int iD = 1;
-            string temp1 = OidEnmuA.ptpMastersTable;
+            string tableOid = OidEnmuA.ptpMastersTable;
             while (i != 0)
             {
                 int indexRow = 1;
-                object id = conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), 1000, "get");
+                object id = conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), 1000, "get");
                 if (id == null || id.Equals(0))
                 {
                     dispatcher.Invoke(
@@ -1441,21 +1441,21 @@ namespace SNMPDiagWPF
                 // The masters table covers columns 1 to 16. The MAC, port identity, clock quality
                 // and grandmaster identity use the bool overload. The increment in column 16 moves
                 // to the next row.
-                ptpPt.ptpMastersPredIndex = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersPredIndex);
-                ptpPt.ptpMastersNextIndex = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersNextIndex);
-                ptpPt.ptpMastersAnnonceCounter = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersAnnonceCounter);
-                ptpPt.ptpMastersRxTime = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersRxTime);
-                ptpPt.ptpMastersRxPort = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersRxPort);
-                ptpPt.ptpMastersMAC = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), true, this.Timeout), ptpPt.ptpMastersMAC);
-                ptpPt.ptpMastersMask = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersMask);
-                ptpPt.ptpMastersUTCoffset = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersUTCoffset);
-                ptpPt.ptpMastersPortIdent = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), true, this.Timeout), ptpPt.ptpMastersPortIdent);
-                ptpPt.ptpMastersPriority1 = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersPriority1);
-                ptpPt.ptpMastersClockQuality = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), true, this.Timeout), ptpPt.ptpMastersClockQuality);
-                ptpPt.ptpMastersPriority2 = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersPriority2);
-                ptpPt.ptpMastersGrandmasterIdentity = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), true, this.Timeout), ptpPt.ptpMastersGrandmasterIdentity);
-                ptpPt.ptpMastersStepsRemoved = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersStepsRemoved);
-                ptpPt.ptpMastersFlagField = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i++), this.Timeout, "get"), ptpPt.ptpMastersFlagField);
+                ptpPt.ptpMastersPredIndex = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersPredIndex);
+                ptpPt.ptpMastersNextIndex = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersNextIndex);
+                ptpPt.ptpMastersAnnonceCounter = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersAnnonceCounter);
+                ptpPt.ptpMastersRxTime = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersRxTime);
+                ptpPt.ptpMastersRxPort = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersRxPort);
+                ptpPt.ptpMastersMAC = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), true, this.Timeout), ptpPt.ptpMastersMAC);
+                ptpPt.ptpMastersMask = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersMask);
+                ptpPt.ptpMastersUTCoffset = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersUTCoffset);
+                ptpPt.ptpMastersPortIdent = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), true, this.Timeout), ptpPt.ptpMastersPortIdent);
+                ptpPt.ptpMastersPriority1 = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersPriority1);
+                ptpPt.ptpMastersClockQuality = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), true, this.Timeout), ptpPt.ptpMastersClockQuality);
+                ptpPt.ptpMastersPriority2 = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersPriority2);
+                ptpPt.ptpMastersGrandmasterIdentity = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), true, this.Timeout), ptpPt.ptpMastersGrandmasterIdentity);
+                ptpPt.ptpMastersStepsRemoved = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpMastersStepsRemoved);
+                ptpPt.ptpMastersFlagField = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i++), this.Timeout, "get"), ptpPt.ptpMastersFlagField);
                 ptpMastersTable.Add(ptpPt);
             }
         }
@@ -1475,11 +1475,11 @@ namespace SNMPDiagWPF
             ObservableCollection<PtpNonQualifiedTable> ptpNonQualifiedTable = new ObservableCollection<PtpNonQualifiedTable>();
             int i = 1;
             int iD = 1;
-            string temp1 = OidEnmuA.ptpNonQualifiedTable;
+            string tableOid = OidEnmuA.ptpNonQualifiedTable;
             while (i != 0)
             {
                 int indexRow = 1;
-                object id = conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), 1000, "get");
+                object id = conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), 1000, "get");
                 if (id == null || id.Equals(0))
                 {
                     dispatcher.Invoke(
@@ -1494,21 +1494,21 @@ namespace SNMPDiagWPF
                 ptpPt.ptpNonQualifiedIndex = iD;
                 // This table has the same 16-column layout as the masters table, with the same
                 // columns read through the bool overload.
-                ptpPt.ptpNonQualifiedPredIndex = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedPredIndex);
-                ptpPt.ptpNonQualifiedNextIndex = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedNextIndex);
-                ptpPt.ptpNonQualifiedAnnonceCounter = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedAnnonceCounter);
-                ptpPt.ptpNonQualifiedRxTime = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedRxTime);
-                ptpPt.ptpNonQualifiedRxPort = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedRxPort);
-                ptpPt.ptpNonQualifiedMAC = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), true, this.Timeout), ptpPt.ptpNonQualifiedMAC);
-                ptpPt.ptpNonQualifiedMask = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedMask);
-                ptpPt.ptpNonQualifiedUTCoffset = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedUTCoffset);
-                ptpPt.ptpNonQualifiedPortIdent = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), true, this.Timeout), ptpPt.ptpNonQualifiedPortIdent);
-                ptpPt.ptpNonQualifiedPriority1 = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedPriority1);
-                ptpPt.ptpNonQualifiedClockQuality = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), true, this.Timeout), ptpPt.ptpNonQualifiedClockQuality);
-                ptpPt.ptpNonQualifiedPriority2 = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedPriority2);
-                ptpPt.ptpNonQualifiedGrandmasterIdentity = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), true, this.Timeout), ptpPt.ptpNonQualifiedGrandmasterIdentity);
-                ptpPt.ptpNonQualifiedStepsRemoved = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedStepsRemoved);
-                ptpPt.ptpNonQualifiedFlagField = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", temp1, indexRow++, i++), this.Timeout, "get"), ptpPt.ptpNonQualifiedFlagField);
+                ptpPt.ptpNonQualifiedPredIndex = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedPredIndex);
+                ptpPt.ptpNonQualifiedNextIndex = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedNextIndex);
+                ptpPt.ptpNonQualifiedAnnonceCounter = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedAnnonceCounter);
+                ptpPt.ptpNonQualifiedRxTime = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedRxTime);
+                ptpPt.ptpNonQualifiedRxPort = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedRxPort);
+                ptpPt.ptpNonQualifiedMAC = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), true, this.Timeout), ptpPt.ptpNonQualifiedMAC);
+                ptpPt.ptpNonQualifiedMask = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedMask);
+                ptpPt.ptpNonQualifiedUTCoffset = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedUTCoffset);
+                ptpPt.ptpNonQualifiedPortIdent = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), true, this.Timeout), ptpPt.ptpNonQualifiedPortIdent);
+                ptpPt.ptpNonQualifiedPriority1 = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedPriority1);
+                ptpPt.ptpNonQualifiedClockQuality = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), true, this.Timeout), ptpPt.ptpNonQualifiedClockQuality);
+                ptpPt.ptpNonQualifiedPriority2 = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedPriority2);
+                ptpPt.ptpNonQualifiedGrandmasterIdentity = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), true, this.Timeout), ptpPt.ptpNonQualifiedGrandmasterIdentity);
+                ptpPt.ptpNonQualifiedStepsRemoved = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i), this.Timeout, "get"), ptpPt.ptpNonQualifiedStepsRemoved);
+                ptpPt.ptpNonQualifiedFlagField = Validater.ValidateObject(conn.SNMPRequest(string.Format("{0}{1}.{2}", tableOid, indexRow++, i++), this.Timeout, "get"), ptpPt.ptpNonQualifiedFlagField);
                 ptpNonQualifiedTable.Add(ptpPt);
             }
         }

@@ -363,24 +363,24 @@ namespace SNMPDiagWPF
         public object SNMPRequest(string mibstring, bool raw, int timeoutRecieve = 3000)
         {
             //Если хотим получить сырые данные ответа
-            var ret = SNMPRequest(mibstring, timeoutRecieve);
+            var value = SNMPRequest(mibstring, timeoutRecieve);
             // Relies on response, datastart and datalength left by the call above, and requests on
             // one instance share these fields. A null value or the value "0" gives "n/a".
-            if (ret == null || ret.ToString().Equals("0")) return "n/a";
+            if (value == null || value.ToString().Equals("0")) return "n/a";
             if (response == null || datastart < 0 || datastart + datalength > response.Length) return "n/a";
 
             byte[] sd = new byte[datalength];
             Array.Copy(response, datastart, sd, 0, datalength);
-            string s = String.Empty;
+            string hex = String.Empty;
 
             for (var i = 0; i < sd.Length; i++)
             {
                 // Hex bytes are joined by colons, so 0x00 0x1A gives "00:1A".
-                s += sd[i].ToString("X2") + ":";
+                hex += sd[i].ToString("X2") + ":";
             }
-            s = (s.Length > 0) ? s.Remove(s.Length - 1, 1) : "n/a";
+            hex = (hex.Length > 0) ? hex.Remove(hex.Length - 1, 1) : "n/a";
 
-            return s;
+            return hex;
         }
 
         /// <summary>
