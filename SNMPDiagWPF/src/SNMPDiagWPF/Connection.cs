@@ -453,8 +453,7 @@ namespace SNMPDiagWPF
         /// <returns></returns>
         public int ParseIntegerRequest()
         {
-            var result = ByteToInt(true);
-            return result;
+            return ByteToInt(true);
         }
 
         /// <summary>

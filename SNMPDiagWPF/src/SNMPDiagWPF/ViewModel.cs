@@ -1330,8 +1330,7 @@ namespace SNMPDiagWPF
         {
             get
             {
-                var temp = GetDevices.IPAddr;
-                return temp?.ToList();
+                return GetDevices.IPAddr?.ToList();
             }
         }
 
