@@ -203,7 +203,7 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             // Always 16 channels of 20 bytes each. A null or short TC_adj gives zero-filled
             // channels, not 0xFF.
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < EnmuConstants.TC_adj_count; i++)
             {
                 if (_model.TC_adj?.Count > i)
                 {
@@ -235,7 +235,7 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             // 8192 entries of a 2-byte address and a 2-byte channel mask. Unused entries are 4
             // bytes of 0xFF.
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < EnmuConstants.max_TI_parameters; i++)
             {
                 if (_model.convert_table_TI.convert_adress_mask.Count > i)
                 {
@@ -252,7 +252,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void PackParametersTs()
         {
             // 4096 entries with the same 4-byte layout as the TI table.
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < EnmuConstants.max_TC_parameters; i++)
             {
                 if (_model.convert_table_TC.convert_adress_mask.Count > i)
                 {
@@ -269,7 +269,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void PackParametersTsOprosa()
         {
             // 1024 entries with the same 4-byte layout.
-            for (int i = 0; i < 1024; i++)
+            for (int i = 0; i < EnmuConstants.max_TC_opr_parameters; i++)
             {
                 if (_model.convert_table_TC_opr.convert_adress_mask.Count > i)
                 {
@@ -327,7 +327,7 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             // 2048 four-byte records per table, so the ON and OFF tables together take 16384 bytes
             // in a fixed order.
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < EnmuConstants.max_TU_parameters; i++)
             {
                 if (convert_table_TU.convert_adress_TU.Count > i)
                     PackParameterTu(convert_table_TU.convert_adress_TU[i]);
@@ -351,7 +351,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void PackParametersSp(Tconvert_table_SP convert_table)
         {
             // 256 four-byte records. The same routine packs the reserve SP table.
-            for (int i = 0; i < 256; i++)
+            for (int i = 0; i < EnmuConstants.max_SP_parameters; i++)
             {
                 if (convert_table.convert_adress_SP.Count > i)
                     PackParameterSp(convert_table.convert_adress_SP[i]);
@@ -382,7 +382,7 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public virtual void PackGroupTiParameters()
         {
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < EnmuConstants.max_TI_parameters; i++)
             {
                 if (_model.groupTI_parameters.Count > i)
                     _bytes.Add(_model.groupTI_parameters[i]);
@@ -393,7 +393,7 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public virtual void PackGroupTsParameters()
         {
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < EnmuConstants.max_TC_parameters; i++)
             {
                 if (_model.groupTC_parameters.Count > i)
                     _bytes.Add(_model.groupTC_parameters[i]);
@@ -612,7 +612,7 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             // 128 slots. An empty slot is TGroup_descriptor_length(Version) bytes of 0xFF, so
             // PackGroup must write exactly that many bytes.
-            for (int i = 0; i < 128; i++)
+            for (int i = 0; i < EnmuConstants.maximum_group; i++)
             {
                 if (i < _model.Group_descriptor.Count)
                     PackGroup(_model.Group_descriptor[i]);
@@ -660,7 +660,7 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             // 8192 one-byte coefficient indices, one per TI entry, followed by a table of 256
             // coefficients.
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < EnmuConstants.max_TI_parameters; i++)
             {
                 if (i < _model.indexKoeff_TI_parameters.Count)
                     _bytes.Add(_model.indexKoeff_TI_parameters[i]);
@@ -668,7 +668,7 @@ namespace PeldeZa.Devices.Enmu.Model
                     _bytes.AddRangeMask(1, 0xFF);
             }
 
-            for (int i = 0; i < 256; i++)
+            for (int i = 0; i < EnmuConstants.koeffCount; i++)
             {
                 if (i < _model.Koeff.Count)
                     _bytes.AddRange(BitConverter.GetBytes(_model.Koeff[i]));

@@ -203,7 +203,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void UnPackDI()
         {
             _model.TC_adj = new List<TcParameters>();
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < EnmuConstants.TC_adj_count; i++)
             {
                 var TC_adj = new TcParameters();
                 TC_adj.TC_OFF_Voltage = _reader.ReadSingle();
@@ -226,7 +226,7 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             _model.convert_table_TI = new Tconvert_table();
             _model.convert_table_TI.convert_adress_mask = new List<Tconvert_adress_mask>();
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < EnmuConstants.max_TI_parameters; i++)
             {
                 var chanel = new Tconvert_adress_mask();
                 chanel.adress = _reader.ReadUInt16();
@@ -240,7 +240,7 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             _model.convert_table_TC = new Tconvert_table();
             _model.convert_table_TC.convert_adress_mask = new List<Tconvert_adress_mask>();
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < EnmuConstants.max_TC_parameters; i++)
             {
                 var chanel = new Tconvert_adress_mask();
                 chanel.adress = _reader.ReadUInt16();
@@ -254,7 +254,7 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             _model.convert_table_TC_opr = new Tconvert_table();
             _model.convert_table_TC_opr.convert_adress_mask = new List<Tconvert_adress_mask>();
-            for (int i = 0; i < 1024; i++)
+            for (int i = 0; i < EnmuConstants.max_TC_opr_parameters; i++)
             {
                 var chanel = new Tconvert_adress_mask();
                 chanel.adress = _reader.ReadUInt16();
@@ -296,7 +296,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void UnPackParametersTu(Tconvert_table_TU convert_table_TU)
         {
             convert_table_TU.convert_adress_TU = new ObservableCollection<Tconvert_adress_TU>();
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < EnmuConstants.max_TU_parameters; i++)
             {
                 var convert_adress_TU = new Tconvert_adress_TU();
                 UnPackParameterTu(convert_adress_TU);
@@ -348,7 +348,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void UnPackParametersTu(Tconvert_table_TU_V2 convert_table_TU)
         {
             convert_table_TU.convert_adress_TU = new ObservableCollection<Tconvert_adress_TU_V2>();
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < EnmuConstants.max_TU_parameters; i++)
             {
                 var convert_adress_TU = new Tconvert_adress_TU_V2();
                 UnPackParameterTu(convert_adress_TU);
@@ -395,7 +395,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void UnPackParametersSp(Tconvert_table_SP convert_table)
         {
             convert_table.convert_adress_SP = new ObservableCollection<Tconvert_adress_SP>();
-            for (int i = 0; i < 256; i++)
+            for (int i = 0; i < EnmuConstants.max_SP_parameters; i++)
             {
                 var convert_adress_SP = new Tconvert_adress_SP();
                 UnPackParameterSp(convert_adress_SP);
@@ -422,7 +422,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void UnPackGroupTiParameters()
         {
             _model.groupTI_parameters = new List<Byte>();
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < EnmuConstants.max_TI_parameters; i++)
             {
                 var convert_adress = _reader.ReadByte();
                 _model.groupTI_parameters.Add(convert_adress);
@@ -431,7 +431,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void UnPackGroupTsParameters()
         {
             _model.groupTC_parameters = new List<Byte>();
-            for (int i = 0; i < 4096; i++)
+            for (int i = 0; i < EnmuConstants.max_TC_parameters; i++)
             {
                 var convert_adress = _reader.ReadByte();
                 _model.groupTC_parameters.Add(convert_adress);
@@ -714,7 +714,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void UnPackGroups()
         {
             _model.Group_descriptor = new List<TGroup_descriptor>();
-            for (int i = 0; i < 128; i++)
+            for (int i = 0; i < EnmuConstants.maximum_group; i++)
             {
                 var group = new TGroup_descriptor();
                 UnPackGroup(group);
@@ -770,13 +770,13 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             _model.indexKoeff_TI_parameters = new List<byte>();
 
-            for (int i = 0; i < 8192; i++)
+            for (int i = 0; i < EnmuConstants.max_TI_parameters; i++)
             {
                 var groupInUse = _reader.ReadByte();
                 _model.indexKoeff_TI_parameters.Add(groupInUse);
             }
             _model.Koeff = new List<float>();
-            for (int i = 0; i < 256; i++)
+            for (int i = 0; i < EnmuConstants.koeffCount; i++)
             {
                 var koef = _reader.ReadSingle();
                 _model.Koeff.Add(koef);
