@@ -779,11 +779,11 @@ namespace PeldeZa.Devices.Enmu.Model
                     _model.heap.Add(0);
                     continue;
                 }
-                _model.heap.AddRange(Encoding.GetEncoding(1251).GetBytes(device.Description).Take(16));
+                _model.heap.AddRange(Encoding.GetEncoding(1251).GetBytes(device.Description).Take(EnmuConstants.string_device_descriptor_max_length));
                 // The terminator is added only below 16 characters. A description of 16 or more
                 // characters is written with no terminating zero. Code page 1251 is one byte per
                 // character, so characters and bytes match.
-                if (device.Description.Length < 16)
+                if (device.Description.Length < EnmuConstants.string_device_descriptor_max_length)
                     _model.heap.Add(0);
             }
         }
@@ -797,16 +797,16 @@ namespace PeldeZa.Devices.Enmu.Model
             PackHeapDeviceDescriptions();
             // The heap area is always 10240 bytes and unused space is filled with 0xFF. Example: a
             // heap of 240 bytes gets 10000 bytes of padding.
-            if (_model.heap.Count < 10240)
+            if (_model.heap.Count < EnmuConstants.max_heap_length)
             {
                 _bytes.AddRange(_model.heap.ToArray());
-                _bytes.AddRangeMask(10240 - _model.heap.Count, 0xFF);
+                _bytes.AddRangeMask(EnmuConstants.max_heap_length - _model.heap.Count, 0xFF);
             }
             else
             {
                 // Anything past 10240 bytes is dropped. A message box is shown, so this path needs
                 // the WPF UI thread.
-                _bytes.AddRange(_model.heap.Take(10240).ToArray());
+                _bytes.AddRange(_model.heap.Take(EnmuConstants.max_heap_length).ToArray());
                 System.Windows.MessageBox.Show("Не все настройки влезают, часть из них будут утеряны.");
             }
         }

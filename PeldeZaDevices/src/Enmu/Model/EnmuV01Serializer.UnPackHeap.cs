@@ -428,13 +428,13 @@ namespace PeldeZa.Devices.Enmu.Model
                 List<byte> stringArray = array.TakeWhile(x => x != 0).ToList();
 
                 //Строка не должна превышать 16 символов
-                if (stringArray.Count < 16)
+                if (stringArray.Count < EnmuConstants.string_device_descriptor_max_length)
                 {
                     RefreshHeapOffset(_heapOffset + stringArray.Count + 1);
                 }
                 else
                 {
-                    stringArray = stringArray.Take(16).ToList();
+                    stringArray = stringArray.Take(EnmuConstants.string_device_descriptor_max_length).ToList();
 
                     RefreshHeapOffset(_heapOffset + stringArray.Count);
                 }
@@ -484,7 +484,7 @@ namespace PeldeZa.Devices.Enmu.Model
         {
             // The structure heap is a fixed 10240-byte block in the stream. Every heap address
             // above is relative to its start.
-            _model.heap = new List<byte>(_reader.ReadBytes(10240));
+            _model.heap = new List<byte>(_reader.ReadBytes(EnmuConstants.max_heap_length));
 
             // Order matters: the addressed structures set the heap end before the descriptions are
             // read sequentially from it.

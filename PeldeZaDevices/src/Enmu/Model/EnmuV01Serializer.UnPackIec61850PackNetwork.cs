@@ -391,12 +391,12 @@ namespace PeldeZa.Devices.Enmu.Model
             {
                 this._model.info_string = "";
             }
-            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(this._model.info_string).Take(256));
+            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(this._model.info_string).Take(EnmuConstants.length_of_info));
             // Pads the info field to 256 bytes, counted in characters. This matches bytes because
             // 1251 encodes one byte per character.
-            if (this._model.info_string.Length < 256)
+            if (this._model.info_string.Length < EnmuConstants.length_of_info)
             {
-                this._bytes.AddRangeMask(256 - this._model.info_string.Length, 0);
+                this._bytes.AddRangeMask(EnmuConstants.length_of_info - this._model.info_string.Length, 0);
             }
         }
         public virtual void PackEthernetDefine()
@@ -410,10 +410,10 @@ namespace PeldeZa.Devices.Enmu.Model
                     // The NetBIOS name is cut to 16 bytes and zero-padded to 16. With the mask and
                     // gateway that follow, each entry is 16+4+4 = 24 bytes.
                     this._bytes.AddRange(
-                        Encoding.GetEncoding(1251).GetBytes(this._model.ethernet_define[i].nb_name_lan).Take(16).ToArray());
-                    if (this._model.ethernet_define[i].nb_name_lan.Length < 16)
+                        Encoding.GetEncoding(1251).GetBytes(this._model.ethernet_define[i].nb_name_lan).Take(EnmuConstants.nb_name_lan_maxLength).ToArray());
+                    if (this._model.ethernet_define[i].nb_name_lan.Length < EnmuConstants.nb_name_lan_maxLength)
                     {
-                        this._bytes.AddRangeMask(16 - this._model.ethernet_define[i].nb_name_lan.Length, 0);
+                        this._bytes.AddRangeMask(EnmuConstants.nb_name_lan_maxLength - this._model.ethernet_define[i].nb_name_lan.Length, 0);
                     }
                     this._bytes.AddRange(this._model.ethernet_define[i].SubnetMask.GetBytes());
                     this._bytes.AddRange(this._model.ethernet_define[i].GatewayIP.GetBytes());

@@ -189,7 +189,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void UnPackInfoString()
         {
             // Fixed 256-byte field; text stops at the first zero byte.
-            _model.info_string = System.Text.Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(256).TakeWhile(x => x != 0).ToArray());
+            _model.info_string = System.Text.Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(EnmuConstants.length_of_info).TakeWhile(x => x != 0).ToArray());
         }
         public virtual void UnPackEthernetDefine()
         {
@@ -202,7 +202,7 @@ namespace PeldeZa.Devices.Enmu.Model
             for (int i = 0; i < 3; i++)
             {
                 var headEtherDefine = new Tethernet_define();
-                headEtherDefine.nb_name_lan = System.Text.Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(16).TakeWhile(x => x != 0).ToArray());
+                headEtherDefine.nb_name_lan = System.Text.Encoding.GetEncoding(1251).GetString(_reader.ReadBytes(EnmuConstants.nb_name_lan_maxLength).TakeWhile(x => x != 0).ToArray());
                 headEtherDefine.SubnetMask = new IpAddress2(_reader.ReadBytes(4));
                 headEtherDefine.GatewayIP = new IpAddress2(_reader.ReadBytes(4));
                 _model.ethernet_define.Add(headEtherDefine);

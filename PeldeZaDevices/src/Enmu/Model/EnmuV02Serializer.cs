@@ -98,7 +98,7 @@ namespace PeldeZa.Devices.Enmu.Model
         /// </summary>
         public virtual void UnPackHeap()
         {
-            _model.heap = new List<byte>(DeserializeBytes.Skip(HeapOffset).Take(10240));
+            _model.heap = new List<byte>(DeserializeBytes.Skip(HeapOffset).Take(EnmuConstants.max_heap_length));
 
             _heapStringOffset = BitConverter.ToInt32(_model.heap.ToArray(), 10232);
             _heapDeviceDescriptionOffset = BitConverter.ToInt32(_model.heap.ToArray(), 10236);
@@ -164,9 +164,9 @@ namespace PeldeZa.Devices.Enmu.Model
 
                 // A 16-byte or longer run is cut to 16 bytes and has no terminator to skip. A
                 // shorter run also skips its 0x00, so an empty description uses exactly one byte.
-                if (neededBytes.Count >= 16)
+                if (neededBytes.Count >= EnmuConstants.string_device_descriptor_max_length)
                 {
-                    neededBytes = neededBytes.Take(16).ToList();
+                    neededBytes = neededBytes.Take(EnmuConstants.string_device_descriptor_max_length).ToList();
                     heapIndex += neededBytes.Count;
                 }
                 else
@@ -184,7 +184,7 @@ namespace PeldeZa.Devices.Enmu.Model
         /// </summary>
         public override void UnPackHeapStructures()
         {
-            _model.heap = new List<byte>(_reader.ReadBytes(10240));
+            _model.heap = new List<byte>(_reader.ReadBytes(EnmuConstants.max_heap_length));
 
             UnPackHeapGooseSubscribers();
             UnPackHeapIec103Devices();
@@ -370,7 +370,7 @@ namespace PeldeZa.Devices.Enmu.Model
 
                 bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(device.Description));
 
-                if (device.Description.Length < 16)
+                if (device.Description.Length < EnmuConstants.string_device_descriptor_max_length)
                 {
                     bytes.Add(0x00);
                 }
