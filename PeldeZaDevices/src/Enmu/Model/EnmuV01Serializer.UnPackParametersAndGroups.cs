@@ -424,8 +424,8 @@ namespace PeldeZa.Devices.Enmu.Model
             _model.groupTI_parameters = new List<Byte>();
             for (int i = 0; i < EnmuConstants.max_TI_parameters; i++)
             {
-                var convert_adress = _reader.ReadByte();
-                _model.groupTI_parameters.Add(convert_adress);
+                var groupNumber = _reader.ReadByte();
+                _model.groupTI_parameters.Add(groupNumber);
             }
         }
         public virtual void UnPackGroupTsParameters()
@@ -433,8 +433,8 @@ namespace PeldeZa.Devices.Enmu.Model
             _model.groupTC_parameters = new List<Byte>();
             for (int i = 0; i < EnmuConstants.max_TC_parameters; i++)
             {
-                var convert_adress = _reader.ReadByte();
-                _model.groupTC_parameters.Add(convert_adress);
+                var groupNumber = _reader.ReadByte();
+                _model.groupTC_parameters.Add(groupNumber);
             }
         }
 
@@ -772,8 +772,8 @@ namespace PeldeZa.Devices.Enmu.Model
 
             for (int i = 0; i < EnmuConstants.max_TI_parameters; i++)
             {
-                var groupInUse = _reader.ReadByte();
-                _model.indexKoeff_TI_parameters.Add(groupInUse);
+                var koeffIndex = _reader.ReadByte();
+                _model.indexKoeff_TI_parameters.Add(koeffIndex);
             }
             _model.Koeff = new List<float>();
             for (int i = 0; i < EnmuConstants.koeffCount; i++)
