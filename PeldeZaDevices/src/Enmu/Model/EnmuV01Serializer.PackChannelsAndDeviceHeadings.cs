@@ -35,7 +35,7 @@ namespace PeldeZa.Devices.Enmu.Model
 
         public virtual void PackChannels()
         {
-            for (var index = 0; index < 16; index++)
+            for (var index = 0; index < EnmuConstants.channel_number; index++)
             {
                 // Always writes 16 channel slots; missing or disabled channels become a 40-byte
                 // block of 0xFF, so later sections keep fixed offsets.

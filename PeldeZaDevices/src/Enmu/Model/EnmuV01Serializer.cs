@@ -393,7 +393,7 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void UnPackChannels()
         {
             _model.head_chanels = new List<Thead_chanel>();
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < EnmuConstants.channel_number; i++)
             {
                 var headChanel = new Thead_chanel();
                 UnPackChannel(headChanel);
