@@ -715,14 +715,14 @@ namespace PeldeZa.Devices.Enmu
 
         public virtual bool CheckViewModelDeviceParametersCountIec101(Device device)
         {
-            if (device.NumTs > 4096)
+            if (device.NumTs > EnmuConstants.max_TC_parameters)
             {
-                CheckResult = GetErrorMessage(device.Name, DevicesTsCountError, device.NumTs.ToString(), string.Format("{0} {1}", Localization.ValueShouldNotBeMoreThan, 4096));
+                CheckResult = GetErrorMessage(device.Name, DevicesTsCountError, device.NumTs.ToString(), string.Format("{0} {1}", Localization.ValueShouldNotBeMoreThan, EnmuConstants.max_TC_parameters));
                 return false;
             }
-            if (device.NumTi > 8192)
+            if (device.NumTi > EnmuConstants.max_TI_parameters)
             {
-                CheckResult = GetErrorMessage(device.Name, DevicesTiCountError, device.NumTi.ToString(), string.Format("{0} {1}", Localization.ValueShouldNotBeMoreThan, 8192));
+                CheckResult = GetErrorMessage(device.Name, DevicesTiCountError, device.NumTi.ToString(), string.Format("{0} {1}", Localization.ValueShouldNotBeMoreThan, EnmuConstants.max_TI_parameters));
                 return false;
             }
             return true;
@@ -730,9 +730,9 @@ namespace PeldeZa.Devices.Enmu
 
         public virtual bool CheckViewModelDeviceParametersCount(Device device)
         {
-            if (device.NumTu > 2048)
+            if (device.NumTu > EnmuConstants.max_TU_parameters)
             {
-                CheckResult = GetErrorMessage(device.Name, DevicesTuCountError, device.NumTu.ToString(), string.Format("{0} {1}", Localization.ValueShouldNotBeMoreThan, 2048));
+                CheckResult = GetErrorMessage(device.Name, DevicesTuCountError, device.NumTu.ToString(), string.Format("{0} {1}", Localization.ValueShouldNotBeMoreThan, EnmuConstants.max_TU_parameters));
                 return false;
             }
             return true;
@@ -813,7 +813,7 @@ namespace PeldeZa.Devices.Enmu
             // group must be a Ts group.
             var listParTs = _viewModel.ChannelsAdressing.ParametersAdressing.Where(p => p.ParameterType == ParameterTypeEnum.Ts).ToList();
             var listParametersTsFromNumericDevices = listParTs.Where(p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101Ied).ToList();
-            if (!CheckViewModelDevicesParametersAny(listParTs, 4096, DevicesTsCountError))
+            if (!CheckViewModelDevicesParametersAny(listParTs, EnmuConstants.max_TC_parameters, DevicesTsCountError))
             {
                 return false;
             }
@@ -865,7 +865,7 @@ namespace PeldeZa.Devices.Enmu
             // Ts group.
             var listParTi = _viewModel.ChannelsAdressing.ParametersAdressing.Where(p => p.ParameterType == ParameterTypeEnum.Ti).ToList();
             var listParametersTiFromNumericDevices = listParTi.Where(p => p.ParentDevice.Type != TypePollingDeviceEnum.Iec101Ied).ToList();
-            if (!CheckViewModelDevicesParametersAny(listParTi, 8192, DevicesTiCountError))
+            if (!CheckViewModelDevicesParametersAny(listParTi, EnmuConstants.max_TI_parameters, DevicesTiCountError))
             {
                 return false;
             }
@@ -916,7 +916,7 @@ namespace PeldeZa.Devices.Enmu
         {
             // Parameters of the TsOprosa kind are limited to 1024.
             var listTsOprosa = _viewModel.ChannelsAdressing.ParametersAdressing.Where(p => p.IsTsOprosa).ToList();
-            if (!CheckViewModelDevicesParametersAny(listTsOprosa, 1024, DevicesTsOprosaCountError))
+            if (!CheckViewModelDevicesParametersAny(listTsOprosa, EnmuConstants.max_TC_opr_parameters, DevicesTsOprosaCountError))
             {
                 return false;
             }
@@ -938,17 +938,17 @@ namespace PeldeZa.Devices.Enmu
                 return false;
             }
             listParametersNotTsOsprosa = viewModel.ChannelsAdressing.ParametersAdressing.Where(p => p.ParameterType == ParameterTypeEnum.Tu).ToList();
-            List<ParameterAddress> ListParametersUncorrectAddress = listParametersNotTsOsprosa.Where(p => p.AddressesRtu[tableIndex] != 0xFFFF).Where(p => p.AddressesRtu[tableIndex] >= 2048).ToList();
-            if (listParametersNotTsOsprosa.Count > 2048)
+            List<ParameterAddress> ListParametersUncorrectAddress = listParametersNotTsOsprosa.Where(p => p.AddressesRtu[tableIndex] != 0xFFFF).Where(p => p.AddressesRtu[tableIndex] >= EnmuConstants.max_TU_parameters).ToList();
+            if (listParametersNotTsOsprosa.Count > EnmuConstants.max_TU_parameters)
             {
-                CheckResult = string.Format("{0} - {1} ({2} {3})", DevicesTuCountError, listParametersNotTsOsprosa.Count, Localization.mustNotExceed, 2048);
+                CheckResult = string.Format("{0} - {1} ({2} {3})", DevicesTuCountError, listParametersNotTsOsprosa.Count, Localization.mustNotExceed, EnmuConstants.max_TU_parameters);
                 return false;
             }
             if (ListParametersUncorrectAddress.Count > 0)
             {
                 CheckResult = string.Format("{0} {1}:{2} - {3}:{4} ({5} {6})", ListParametersUncorrectAddress[0].ParentDevice.Name, ListParametersUncorrectAddress[0].AddressName,
                                                                                 DeviceTuAddressError, tableIndex, ListParametersUncorrectAddress[0].AddressesRtu[tableIndex],
-                                                                                Localization.MustBeLess, 2048);
+                                                                                Localization.MustBeLess, EnmuConstants.max_TU_parameters);
                 return false;
             }
 
