@@ -303,10 +303,10 @@ namespace PeldeZa.Devices.Enmu
             heading_device.num_TC = (UInt16)mainDevice.Parameters.Where(c => c.ParameterType == ParameterTypeEnum.Ts).Where(p => p.IsUse).ToList().Count;
 
             // Количество параметров от Ts опроса
-            var t = (UInt16)mainDevice.Parameters.Where(c => c.ParameterType == ParameterTypeEnum.TsOprosa).Where(p => p.IsUse).ToList().Count;
+            var tsOprosaCount = (UInt16)mainDevice.Parameters.Where(c => c.ParameterType == ParameterTypeEnum.TsOprosa).Where(p => p.IsUse).ToList().Count;
             // The used TsOprosa count is stored one lower, so 5 such parameters give 4. An empty
             // list stays 0 instead of wrapping to 65535.
-            heading_device.num_TCoprosa = (UInt16)(t == 0 ? 0 : t - 1);
+            heading_device.num_TCoprosa = (UInt16)(tsOprosaCount == 0 ? 0 : tsOprosaCount - 1);
 
 
             // Количество параметров от Ti

@@ -27,7 +27,7 @@ namespace PeldeZa.Devices.Enmu.View
 		    {
 			    // Builds a title such as "Channels 1,3,5". The plural form is used when more than
 			    // one row is selected.
-			    var h = ChannelsDataGrid.SelectedItems.Count > 1
+			    var title = ChannelsDataGrid.SelectedItems.Count > 1
 				    ? $"{Localization.Channels} "
 				    : $"{Localization.Channel} ";
 
@@ -36,13 +36,13 @@ namespace PeldeZa.Devices.Enmu.View
 				    // A comma goes before every item except the first, so a single channel gives
 				    // no separator.
 				    if (ChannelsDataGrid.SelectedItems.IndexOf(selectedItem) != 0)
-					    h += ",";
+					    title += ",";
 
 				    var ch = (Channel)selectedItem;
-				    h += $"{ch.SeqNum}" ;
+				    title += $"{ch.SeqNum}" ;
 			    }
 			    
-			    return h;
+			    return title;
 
 		    }
 	    } 

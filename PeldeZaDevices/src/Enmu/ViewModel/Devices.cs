@@ -305,12 +305,12 @@ namespace PeldeZa.Devices.Enmu.ViewModel
                 GetDescriptionAndIndexDevice(device, out name, out idx);
                 foreach (var d in ListDevices)
                 {
-                    string n;
-                    int i;
-                    GetDescriptionAndIndexDevice(d, out n, out i);
-                    if (n == name)
+                    string otherName;
+                    int otherIndex;
+                    GetDescriptionAndIndexDevice(d, out otherName, out otherIndex);
+                    if (otherName == name)
                     {
-                        idx = idx > i ? idx : i;
+                        idx = idx > otherIndex ? idx : otherIndex;
                     }
                 }
                 newDevice.Description = String.Format("{0}({1})", name, idx > 0 ? idx + 1 : 2);

@@ -27,8 +27,8 @@ namespace PeldeZa.Devices.Enmu.ViewModel
                 if (_parameter == null)
                 {
                     var listParametesDI = ListParametesDI.Skip(ListParametesDI.Count - _device.ListParametersDO_DI.Count).ToList();
-                    var n = _device.ListParametersDO_DI.IndexOf(this);
-                    if(n < listParametesDI.Count)
+                    var position = _device.ListParametersDO_DI.IndexOf(this);
+                    if(position < listParametesDI.Count)
                         return listParametesDI[_device.ListParametersDO_DI.IndexOf(this)];
                 }
                 return _parameter;
