@@ -416,8 +416,8 @@ namespace PeldeZa.Devices
             {
                 HexFile hexFile = new HexFile();
                 HexParser.Parse(ref hexFile.hexLines, data, true);
-                List<string> st = hexFile.hexLines.Select(x=>x.ToString()).ToList();
-                System.IO.File.WriteAllLines(string.Format("{0}.hex", name), st);
+                List<string> lines = hexFile.hexLines.Select(x=>x.ToString()).ToList();
+                System.IO.File.WriteAllLines(string.Format("{0}.hex", name), lines);
             }
             catch(Exception e)
             {

@@ -147,8 +147,8 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 
 			foreach (LogicalDevice ld in ListLogicalDevices)
 			{
-				List<MappingNode> l = GetDataAttributeEnablesNodes(ld);
-				foreach (MappingNode node in l)
+				List<MappingNode> attributeNodes = GetDataAttributeEnablesNodes(ld);
+				foreach (MappingNode node in attributeNodes)
 				{
 					if (string.IsNullOrEmpty(AttributeFilter) || node.FullPath.Contains(AttributeFilter))
 						ListModelAttributes.Add(node);
@@ -160,8 +160,8 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 		{
 			foreach (LogicalDevice ld in ListLogicalDevices)
 			{
-				List<MappingNode> l = GetDataAttributeNodes(ld);
-				foreach (MappingNode node in l)
+				List<MappingNode> attributeNodes = GetDataAttributeNodes(ld);
+				foreach (MappingNode node in attributeNodes)
 				{
 					// Source is dereferenced without a check, so every attribute reached here must
 					// have a Source set.
@@ -173,9 +173,9 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 
 		public void UpdateModelAttributesNode(ModelNode node)
 		{
-			List<MappingNode> l = GetDataAttributeNodes(node);
+			List<MappingNode> attributeNodes = GetDataAttributeNodes(node);
 
-			foreach (MappingNode n in l)
+			foreach (MappingNode n in attributeNodes)
 			{
 				n.Update();
 			}
@@ -193,10 +193,10 @@ namespace PeldeZa.Devices.Enmu.ViewModel.Iec61850
 		{
 			ListParameters.Clear();
 
-			List<ParameterAddress> ll = new List<ParameterAddress>();
+			List<ParameterAddress> mappableParameters = new List<ParameterAddress>();
 			// Parameters marked IsTsOprosa are never offered for mapping.
-			ll.AddRange(_model.ViewModel.ChannelsAdressing.ParametersAdressing.Where(x => x.IsTsOprosa == false));
-			foreach (ParameterAddress par in ll)
+			mappableParameters.AddRange(_model.ViewModel.ChannelsAdressing.ParametersAdressing.Where(x => x.IsTsOprosa == false));
+			foreach (ParameterAddress par in mappableParameters)
 			{
 				if (string.IsNullOrEmpty(_parameterFilter) || par.FullName.Contains(_parameterFilter))
 					ListParameters.Add(par);
