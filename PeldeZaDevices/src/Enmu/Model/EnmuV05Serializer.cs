@@ -261,29 +261,29 @@ namespace PeldeZa.Devices.Enmu.Model
         public virtual void UnPackDeviceLogicalDOLogicTuTsSettings(ByteReader byteReader,
             TstarterTU parameter)
         {
-            var buf = byteReader.ReadUInt16();
-            parameter.out_adr_TCdevice = (ushort)((buf >> 0) & 0x7FFF);
-            parameter.invert_TCdevice = (ushort)((buf >> 15) & 0x01);
+            var word = byteReader.ReadUInt16();
+            parameter.out_adr_TCdevice = (ushort)((word >> 0) & 0x7FFF);
+            parameter.invert_TCdevice = (ushort)((word >> 15) & 0x01);
 
-            buf = byteReader.ReadUInt16();
-            parameter.out_adr_TCmust_be = (ushort)((buf >> 0) & 0x7FFF);
-            parameter.invert_TCmust_be = (ushort)((buf >> 15) & 0x01);
+            word = byteReader.ReadUInt16();
+            parameter.out_adr_TCmust_be = (ushort)((word >> 0) & 0x7FFF);
+            parameter.invert_TCmust_be = (ushort)((word >> 15) & 0x01);
 
-            buf = byteReader.ReadUInt16();
-            parameter.adr_TU_on = (ushort)((buf >> 0) & 0x7FF);
-            parameter.ignore_TUon = (ushort)((buf >> 11) & 0x01);
-            parameter.use_reserv_table_TUon = (ushort)((buf >> 12) & 0x01);
-            parameter.use_table_TUon_TABLEoff = (ushort)((buf >> 13) & 0x01);
-            parameter.invert_TUon = (ushort)((buf >> 14) & 0x01);
-            parameter.use_ustavka_when_TUon = (ushort)((buf >> 15) & 0x01);
+            word = byteReader.ReadUInt16();
+            parameter.adr_TU_on = (ushort)((word >> 0) & 0x7FF);
+            parameter.ignore_TUon = (ushort)((word >> 11) & 0x01);
+            parameter.use_reserv_table_TUon = (ushort)((word >> 12) & 0x01);
+            parameter.use_table_TUon_TABLEoff = (ushort)((word >> 13) & 0x01);
+            parameter.invert_TUon = (ushort)((word >> 14) & 0x01);
+            parameter.use_ustavka_when_TUon = (ushort)((word >> 15) & 0x01);
 
-            buf = byteReader.ReadUInt16();
-            parameter.adr_TU_off = (ushort)((buf >> 0) & 0x7FF);
-            parameter.ignore_TUoff = (ushort)((buf >> 11) & 0x01);
-            parameter.use_reserv_table_TUoff = (ushort)((buf >> 12) & 0x01);
-            parameter.use_table_TUoff_TABLEon = (ushort)((buf >> 13) & 0x01);
-            parameter.invert_TUoff = (ushort)((buf >> 14) & 0x01);
-            parameter.use_ustavka_when_TUoff = (ushort)((buf >> 15) & 0x01);
+            word = byteReader.ReadUInt16();
+            parameter.adr_TU_off = (ushort)((word >> 0) & 0x7FF);
+            parameter.ignore_TUoff = (ushort)((word >> 11) & 0x01);
+            parameter.use_reserv_table_TUoff = (ushort)((word >> 12) & 0x01);
+            parameter.use_table_TUoff_TABLEon = (ushort)((word >> 13) & 0x01);
+            parameter.invert_TUoff = (ushort)((word >> 14) & 0x01);
+            parameter.use_ustavka_when_TUoff = (ushort)((word >> 15) & 0x01);
         }
 
         /// <summary>
@@ -410,33 +410,33 @@ namespace PeldeZa.Devices.Enmu.Model
             {
                 if(i < intrnl_starterTU.starterTU.Count)
                 {
-                    ushort buf = 0;
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].out_adr_TCdevice & 0x7FFF) << 0);
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].invert_TCdevice & 0x01) << 15);
-                    result.AddRange(BitConverter.GetBytes(buf));
+                    ushort word = 0;
+                    word += (ushort)((intrnl_starterTU.starterTU[i].out_adr_TCdevice & 0x7FFF) << 0);
+                    word += (ushort)((intrnl_starterTU.starterTU[i].invert_TCdevice & 0x01) << 15);
+                    result.AddRange(BitConverter.GetBytes(word));
 
-                    buf = 0;
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].out_adr_TCmust_be & 0x7FFF) << 0);
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].invert_TCmust_be & 0x01) << 15);
-                    result.AddRange(BitConverter.GetBytes(buf));
+                    word = 0;
+                    word += (ushort)((intrnl_starterTU.starterTU[i].out_adr_TCmust_be & 0x7FFF) << 0);
+                    word += (ushort)((intrnl_starterTU.starterTU[i].invert_TCmust_be & 0x01) << 15);
+                    result.AddRange(BitConverter.GetBytes(word));
 
-                    buf = 0;
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].adr_TU_on & 0x7FF) << 0);
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].ignore_TUon & 0x01) << 11);
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].use_reserv_table_TUon & 0x01) << 12);
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].use_table_TUon_TABLEoff & 0x01) << 13);
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].invert_TUon & 0x01) << 14);
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].use_ustavka_when_TUon & 0x01) << 15);
-                    result.AddRange(BitConverter.GetBytes(buf));
+                    word = 0;
+                    word += (ushort)((intrnl_starterTU.starterTU[i].adr_TU_on & 0x7FF) << 0);
+                    word += (ushort)((intrnl_starterTU.starterTU[i].ignore_TUon & 0x01) << 11);
+                    word += (ushort)((intrnl_starterTU.starterTU[i].use_reserv_table_TUon & 0x01) << 12);
+                    word += (ushort)((intrnl_starterTU.starterTU[i].use_table_TUon_TABLEoff & 0x01) << 13);
+                    word += (ushort)((intrnl_starterTU.starterTU[i].invert_TUon & 0x01) << 14);
+                    word += (ushort)((intrnl_starterTU.starterTU[i].use_ustavka_when_TUon & 0x01) << 15);
+                    result.AddRange(BitConverter.GetBytes(word));
 
-                    buf = 0;
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].adr_TU_off & 0x7FF) << 0);
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].ignore_TUoff & 0x01) << 11);
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].use_reserv_table_TUoff & 0x01) << 12);
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].use_table_TUoff_TABLEon & 0x01) << 13);
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].invert_TUoff & 0x01) << 14);
-                    buf += (ushort)((intrnl_starterTU.starterTU[i].use_ustavka_when_TUoff & 0x01) << 15);
-                    result.AddRange(BitConverter.GetBytes(buf));
+                    word = 0;
+                    word += (ushort)((intrnl_starterTU.starterTU[i].adr_TU_off & 0x7FF) << 0);
+                    word += (ushort)((intrnl_starterTU.starterTU[i].ignore_TUoff & 0x01) << 11);
+                    word += (ushort)((intrnl_starterTU.starterTU[i].use_reserv_table_TUoff & 0x01) << 12);
+                    word += (ushort)((intrnl_starterTU.starterTU[i].use_table_TUoff_TABLEon & 0x01) << 13);
+                    word += (ushort)((intrnl_starterTU.starterTU[i].invert_TUoff & 0x01) << 14);
+                    word += (ushort)((intrnl_starterTU.starterTU[i].use_ustavka_when_TUoff & 0x01) << 15);
+                    result.AddRange(BitConverter.GetBytes(word));
                 }
                 else
                 {
