@@ -57,8 +57,8 @@ namespace PeldeZa.Devices.Enmu.Model
                 return;
 
             byte num_ASDU12 = byteReader.ReadByte();
-            byte mask = byteReader.ReadByte();
-            if (mask != 5)
+            byte heapType = byteReader.ReadByte();
+            if (heapType != 5)
                 return;
 
             // The count comes from the heap header, not from the device, so it decides how many
@@ -108,9 +108,9 @@ namespace PeldeZa.Devices.Enmu.Model
                 return;
 
             byte num_ASDU39 = byteReader.ReadByte();
-            byte mask = byteReader.ReadByte();
+            byte heapType = byteReader.ReadByte();
             // Tag 4 marks this layout; the sequence read by the other IEC 103 method uses tag 5.
-            if (mask != 4)
+            if (heapType != 4)
                 return;
 
             ASDU_103TI.num_ASDU39 = num_ASDU39;
@@ -189,8 +189,8 @@ namespace PeldeZa.Devices.Enmu.Model
                 return;
 
             byte num_internal_TC = byteReader.ReadByte();
-            byte mask = byteReader.ReadByte();
-            if (mask != 9)
+            byte heapType = byteReader.ReadByte();
+            if (heapType != 9)
                 return;
 
             TSequence_internal_TC parameter = new TSequence_internal_TC();
@@ -215,8 +215,8 @@ namespace PeldeZa.Devices.Enmu.Model
             // This outer structure (tag 8) holds only a list of 16-bit heap addresses. Each one
             // points to a nested structure with tag 9.
             byte num_summ_TC = byteReader.ReadByte();
-            byte mask = byteReader.ReadByte();
-            if (mask != 8)
+            byte heapType = byteReader.ReadByte();
+            if (heapType != 8)
                 return;
 
             summ_TC.num_summ_TC = num_summ_TC;
@@ -298,8 +298,8 @@ namespace PeldeZa.Devices.Enmu.Model
             // Tag 6 marks the outer list of addresses for measured-value groups. Each address
             // leads to a structure with tag 7.
             byte num_summ_parameters = byteReader.ReadByte();
-            byte mask = byteReader.ReadByte();
-            if (mask != 6)
+            byte heapType = byteReader.ReadByte();
+            if (heapType != 6)
                 return;
 
             summ_parameters.num_summ_parameters = num_summ_parameters;
@@ -380,10 +380,10 @@ namespace PeldeZa.Devices.Enmu.Model
                 return;
 
             byte num_internal_TC = byteReader.ReadByte();
-            byte mask = byteReader.ReadByte();
+            byte heapType = byteReader.ReadByte();
             // Tag 10 marks this list, even though the device fields used for it are the TC count
             // and start address.
-            if (mask != 10)
+            if (heapType != 10)
                 return;
 
             device.sequence_internal_TU = new TSequence_internal_TU();
