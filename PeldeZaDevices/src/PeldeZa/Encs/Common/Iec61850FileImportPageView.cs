@@ -26,8 +26,8 @@ namespace PeldeZa.Encs.Common
         {
             // Import runs only when the dialog returns OK; cancelling leaves the previous file
             // name and any imported devices unchanged.
-            var res = openFileDialog.ShowDialog();
-            if (res == System.Windows.Forms.DialogResult.OK)
+            var dialogResult = openFileDialog.ShowDialog();
+            if (dialogResult == System.Windows.Forms.DialogResult.OK)
             {
                 fileNameTextBox.Text = openFileDialog.FileName;
                 // fileImportPage must be set before the button is used, since the import reads the
