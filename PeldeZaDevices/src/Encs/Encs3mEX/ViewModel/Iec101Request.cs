@@ -129,9 +129,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         {
             // Each name shows the address in decimal and in hex, both padded to two digits. Start
             // 1 and index 9 give "10 (0x0A)".
-            string decimalText = (StartAddress + index).ToString().PadLeft(2, '0');
-            string hexText = $"0x{Convert.ToString(StartAddress + index, 16).PadLeft(2, '0').ToUpper()}";
-            return Name + " " + decimalText + " (" + hexText +")";
+            string decimalAddress = (StartAddress + index).ToString().PadLeft(2, '0');
+            string hexAddress = $"0x{Convert.ToString(StartAddress + index, 16).PadLeft(2, '0').ToUpper()}";
+            return Name + " " + decimalAddress + " (" + hexAddress +")";
         }
 
         /// <summary>
