@@ -43,6 +43,17 @@ namespace ConnectionProtocols.Tests
             Assert.False(master.GetNextControlByte(second, 9).FCV);   // only 3, 10 and 11 count frames
         }
 
+        // A variable frame with a length field of 250 or more is longer than 255 bytes.
+        [Fact]
+        public void Ft12_counts_a_variable_frame_longer_than_255_bytes()
+        {
+            var frame = new IEC101(new AsduSettings()).GetPacket(3, Link, new byte[248]).GetBytes();
+            Assert.Equal(256, frame.Length);
+            var over = FT12Packet.AnalyzePacket(1, frame.Concat(new byte[] { 0x10 }).ToArray());
+            Assert.Equal(Connection.Protocols.AnalyzePacketResult.Over, over.result);
+            Assert.Equal(256, over.count);
+        }
+
         // The IEC 101 ASDU codec with CP56Time2a and information objects.
         [Fact]
         public void Asdu_encodes_a_time_sync_and_decodes_information_objects()

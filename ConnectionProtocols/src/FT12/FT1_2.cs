@@ -385,8 +385,8 @@ namespace Connection.Protocols.FT12
                 if (data[1] != data[2]) { return new PacketResult(AnalyzePacketResult.Fail, 0); }
                 // Байт длины пакета (Количество байт пакета = Длина указанная в 1-ом байте + 6 байт заголовочной части)
                 if ((data[1] + ftLength) > data.Length) { return new PacketResult(AnalyzePacketResult.Part, (byte)data.Length); }
-                else if ((data[1] + 6) < data.Length) { return new PacketResult(AnalyzePacketResult.Over, (byte)(data[1] + ftLength)); }
-                else if ((data[1] + 6) == data.Length) { return new PacketResult(AnalyzePacketResult.Full, (byte)(data[1] + 6)); }
+                else if ((data[1] + 6) < data.Length) { return new PacketResult(AnalyzePacketResult.Over, data[1] + ftLength); }
+                else if ((data[1] + 6) == data.Length) { return new PacketResult(AnalyzePacketResult.Full, data[1] + 6); }
                 else return new PacketResult(AnalyzePacketResult.Fail, 0);
             }
 
