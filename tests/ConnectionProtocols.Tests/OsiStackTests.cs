@@ -132,6 +132,19 @@ namespace ConnectionProtocols.Tests
             Assert.Equal(3, ((OthersErrorClass)error.errorClass).Error.Value);
         }
 
+        // MMS PDUs written without a body still carry their own tag.
+        [Fact]
+        public void Mms_bodiless_pdus_encode_their_own_tag()
+        {
+            Assert.Equal(Hex("AD 00"), new ConcludeErrorPdu().GetBytes());
+            Assert.Equal(Hex("AA 00"), new InitiateErrorPdu().GetBytes());
+            Assert.Equal(Hex("A3 00"), new UnconfirmedPdu().GetBytes());
+            Assert.Equal(Hex("A4 00"), new RejectPdu().GetBytes());
+            Assert.Equal(Hex("85 00"), new CancelRequestPdu().GetBytes());
+            Assert.Equal(Hex("86 00"), new CancelResponsePdu().GetBytes());
+            Assert.Equal(Hex("A7 00"), new CancelErrorPdu().GetBytes());
+        }
+
         // TPKT, COTP, session, presentation and ACSE encode and parse.
         [Fact]
         public void Osi_layers_encode_and_parse()

@@ -191,7 +191,7 @@ namespace Connection.Protocols.IEC61850
     }
     
     /// <summary>
-    /// The held ConcludeErrorPdu encodes the concludeRequestPDU tag when its GetBytes is called.
+    /// The held ConcludeErrorPdu encodes the concludeErrorPDU tag when its GetBytes is called.
     /// </summary>
     public class ConcludeErrorEventArgs : EventArgs
     {

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace Connection.Protocols.MMS
 {
     /// <summary>
-    /// The Type getter reports concludeErrorPDU, while GetBytes and the field below encode the
-    /// concludeRequestPDU tag.
+    /// GetBytes encodes the concludeErrorPDU tag; the field below holds the concludeRequestPDU
+    /// tag.
     /// </summary>
     public class ConcludeErrorPdu:MmsPdu
     {
@@ -18,12 +18,12 @@ namespace Connection.Protocols.MMS
         }
 
         /// <summary>
-        /// Produces a context-specific primitive record with an empty body, that is, only a tag and
-        /// a zero length.
+        /// Produces a context-specific constructed record with an empty body, that is, only a tag
+        /// and a zero length.
         /// </summary>
         public List<byte> GetBytes()
         {
-            BER ber = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (int)MmsPduType.concludeRequestPDU, new List<byte>());
+            BER ber = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed, (int)MmsPduType.concludeErrorPDU, new List<byte>());
             return ber.GetBytes();
         }
 

@@ -18,9 +18,9 @@ namespace Connection.Protocols.MMS
 
 		public List<byte> GetBytes()
 		{
-			// Same fixed empty element with tag 11 as the other stub PDUs, independent of Type.
-			BER BerConcludeRequestPdu = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive,
-				11, new List<byte>());
+			// An empty constructed element with the tag of Type.
+			BER BerConcludeRequestPdu = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed,
+				(int)Type, new List<byte>());
 			return BerConcludeRequestPdu.GetBytes();
 		}
 	}

@@ -4,8 +4,8 @@ using Connection.Protocols.ASN_1;
 namespace Connection.Protocols.MMS
 {
 	/// <summary>
-	/// These PDU types encode only an empty context-specific primitive element with tag 11, the
-	/// same bytes for every class here, whatever their Type property says.
+	/// These PDU types encode only an empty context-specific element with the tag of their Type:
+	/// constructed, but primitive for the Unsigned32 cancel request and response.
 	/// </summary>
 	public class UnconfirmedPdu : MmsPdu
 	{
@@ -13,10 +13,8 @@ namespace Connection.Protocols.MMS
 
 		public List<byte> GetBytes()
 		{
-			// The tag is the fixed value 11 and not (int)Type, so the encoded bytes do not depend
-			// on this class.
-			BER BerConcludeRequestPdu = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive,
-				11, new List<byte>());
+			BER BerConcludeRequestPdu = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed,
+				(int)Type, new List<byte>());
 			return BerConcludeRequestPdu.GetBytes();
 		}
 	}
@@ -26,8 +24,8 @@ namespace Connection.Protocols.MMS
 
 		public List<byte> GetBytes()
 		{
-			BER BerConcludeRequestPdu = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive,
-				11, new List<byte>());
+			BER BerConcludeRequestPdu = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed,
+				(int)Type, new List<byte>());
 			return BerConcludeRequestPdu.GetBytes();
 		}
 	}
@@ -38,7 +36,7 @@ namespace Connection.Protocols.MMS
 		public List<byte> GetBytes()
 		{
 			BER BerConcludeRequestPdu = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive,
-				11, new List<byte>());
+				(int)Type, new List<byte>());
 			return BerConcludeRequestPdu.GetBytes();
 		}
 	}
@@ -49,7 +47,7 @@ namespace Connection.Protocols.MMS
 		public List<byte> GetBytes()
 		{
 			BER BerConcludeRequestPdu = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive,
-				11, new List<byte>());
+				(int)Type, new List<byte>());
 			return BerConcludeRequestPdu.GetBytes();
 		}
 	}
@@ -59,8 +57,8 @@ namespace Connection.Protocols.MMS
 
 		public List<byte> GetBytes()
 		{
-			BER BerConcludeRequestPdu = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive,
-				11, new List<byte>());
+			BER BerConcludeRequestPdu = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Constructed,
+				(int)Type, new List<byte>());
 			return BerConcludeRequestPdu.GetBytes();
 		}
 	}
