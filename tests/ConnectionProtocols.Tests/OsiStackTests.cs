@@ -172,6 +172,7 @@ namespace ConnectionProtocols.Tests
             Assert.Equal(Hex("0D"), connect.Take(1).ToArray());
             Assert.Equal(SpduType.CONNECT, Spdu.GetType(ref message, connect));
             Assert.Equal(SpduType.invalid, Spdu.GetType(ref message, new List<byte>()));
+            Assert.Equal(Hex("31 02 01 02"), new ReflectParameterValues(new List<byte> { 1, 2 }).GetBytes());
 
             var cpc = Presentation.PackPpduCpcType(PresentationContextIdentifierType.mms, new List<byte> { 0xA0, 0x00 }).GetBytes();
             Assert.Equal(0x61, cpc[0]);

@@ -150,7 +150,7 @@ namespace Connection.Protocols.OSI.Session
 
     public class ReflectParameterValues : PI
     {
-        public override SpduPiPgi identificator => SpduPiPgi.PI_CalledRespondingSessionSelector;
+        public override SpduPiPgi identificator => SpduPiPgi.PI_ReflectParameterValues;
         public List<byte> reflectParameterValues { get; set; }
 
         public ReflectParameterValues() { }
