@@ -399,7 +399,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 new Exception();
             }
 
-            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_XCBR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_TCTR(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.TCTR)
                 {
@@ -407,7 +407,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 }
             }
 
-            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_XSWI(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_TVTR(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.TVTR)
                 {
@@ -415,7 +415,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 }
             }
 
-            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_TCTR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_XCBR(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.XCBR)
                 {
@@ -423,7 +423,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 }
             }
 
-            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_TVTR(this._viewModel.SettingsVersion))
+            if (Encs3mEXConstants.IEC61850_MODEL_LN_SUPPORT_XSWI(this._viewModel.SettingsVersion))
             {
                 if (lnVM.LnType == LogicalNodeType.XSWI)
                 {
