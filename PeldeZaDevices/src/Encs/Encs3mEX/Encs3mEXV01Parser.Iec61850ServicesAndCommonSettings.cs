@@ -115,9 +115,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             _viewModel.Iec61850Model.DataSets.ListDataSets.Clear();
             foreach (TIec61850SettingsDataSet dataSetM in _model.Iec61850.DataSets)
             {
-                // Datasets with no parameters are left out. Any index that refers to the stored
-                // dataset list is then shifted for every later dataset.
-                if (dataSetM.Parameters.Count > 0)
+                // Trailing datasets with no parameters are left out. An empty dataset before a
+                // filled one keeps its place, so report and GOOSE indices into the stored list hold.
+                if (dataSetM.Parameters.Count > 0 || _model.Iec61850.DataSets.SkipWhile(d => d != dataSetM).Skip(1).Any(d => d.Parameters.Count > 0))
                 {
                     Iec61850.DataSet dataSetVM = new Iec61850.DataSet(dataSetM.Name, _viewModel.Iec61850Model);
                     ModelToVModelIec61850DataSet(dataSetM, dataSetVM);
@@ -156,9 +156,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             reportVM.Name = reportM.Name;
             reportVM.RptID = reportM.ReportId;
             // Reports refer to datasets by position in ListDataSets, so this must run after
-            // ModelToVModelIec61850DataSets. Because empty datasets are skipped there, the index
-            // lands on the intended dataset only if no earlier empty dataset was dropped. An index
-            // past the end leaves DataSet unchanged.
+            // ModelToVModelIec61850DataSets. Only trailing empty datasets are skipped there, so
+            // the positions match the stored list. An index past the end leaves DataSet unchanged.
             if (reportM.DataSet < _viewModel.Iec61850Model.DataSets.ListDataSets.Count)
             {
                 reportVM.DataSet = _viewModel.Iec61850Model.DataSets.ListDataSets[reportM.DataSet];
