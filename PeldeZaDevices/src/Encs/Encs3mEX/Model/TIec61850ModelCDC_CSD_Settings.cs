@@ -65,7 +65,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             ZDescription= new TIec61850ModelCDC_NodeDA(){Name="zD", DataType = TIec61850ModelCDC_DataTypeEnum.VISIBLE_STRING}; 
             ZDescriptionUnicode= new TIec61850ModelCDC_NodeDA(){Name="zDU", DataType = TIec61850ModelCDC_DataTypeEnum.UNICODE_STRING}; 
 
-            // A missing standard selection falls back to the 2012 edition list. That list has no
+            // A missing standard selection falls back to the Edition 1 list. That list has no
             // Unicode axis descriptions and no z axis, although those objects are still built
             // below.
             if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)

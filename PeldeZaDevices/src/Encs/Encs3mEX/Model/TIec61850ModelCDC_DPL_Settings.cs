@@ -72,13 +72,13 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
             longitude=new TIec61850ModelCDC_NodeDA(){Name="longitude", DataType = TIec61850ModelCDC_DataTypeEnum.FLOAT32}; //  O    FLOAT32    GPS
             altitude=new TIec61850ModelCDC_NodeDA(){Name="altitude", DataType = TIec61850ModelCDC_DataTypeEnum.FLOAT32}; //  O    FLOAT32    GPS
             Mrid=new TIec61850ModelCDC_NodeDA(){Name="mRID", DataType = TIec61850ModelCDC_DataTypeEnum.VISIBLE_STRING}; //  O    VISIBLE STRING255    Resource identification used for the communication interfaces see Annex A for details
-            // d and dU are built for every edition but listed only in the non-2012 branch. In the
-            // 2012 list they exist only on the properties.
+            // d and dU are built for every edition but listed only in the later-edition branch. In
+            // the Edition 1 list they exist only on the properties.
             Description=new TIec61850ModelCDC_NodeDA(){Name="d", DataType = TIec61850ModelCDC_DataTypeEnum.VISIBLE_STRING}; 
             DescriptionUnicode=new TIec61850ModelCDC_NodeDA(){Name="dU", DataType = TIec61850ModelCDC_DataTypeEnum.UNICODE_STRING}; 
 
-            // A null Standart selects the same 2012 list, which holds only the six mandatory plate
-            // fields plus the three namespace attributes, 9 entries.
+            // A null Standart selects the same Edition 1 list, which holds only the six mandatory
+            // plate fields plus the three namespace attributes, 9 entries.
             if (model.Iec61850.Standart == null || model.Iec61850.Standart.Edition == Iec61850EditionEnum.Edition_1)
             {
                 Nodes.Add(vendor);

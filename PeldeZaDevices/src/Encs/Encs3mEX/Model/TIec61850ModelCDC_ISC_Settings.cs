@@ -93,7 +93,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model
 
             operTimeout =new TIec61850ModelCDC_NodeDA(){Name = "operTimeout", DataType = TIec61850ModelCDC_DataTypeEnum.INT32U};
 
-            // A missing standard selection is treated like the 2012 edition, so both branches must
+            // A missing standard selection is treated like Edition 1, so both branches must
             // stay in step with that default. Every attribute is always created above; only this
             // branch decides which ones join Nodes, and the order of the Add calls is the order
             // the attributes take in the data object.
