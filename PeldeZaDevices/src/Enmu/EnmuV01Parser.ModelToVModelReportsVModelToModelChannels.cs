@@ -23,9 +23,9 @@ namespace PeldeZa.Devices.Enmu
             _viewModel.Iec61850Model.DataSets.ListDataSets.Clear();
             foreach (Model.TIec61850SettingsDataSet dsModel in _model.Iec61850.DataSets)
             {
-                // Data sets with no parameters are left out of ListDataSets, so positions in that
-                // list count only the non-empty sets.
-                if (dsModel.Parameters.Count == 0) continue;
+                // Trailing data sets with no parameters are left out of ListDataSets; an empty set
+                // before a filled one keeps its place, so positions in that list match the stored list.
+                if (dsModel.Parameters.Count == 0 && _model.Iec61850.DataSets.SkipWhile(d => d != dsModel).Skip(1).All(d => d.Parameters.Count == 0)) continue;
                 ViewModel.Iec61850.DataSet ds = new ViewModel.Iec61850.DataSet(dsModel.Name, _viewModel.Iec61850Model);
                 ModelToVModelIec61850DataSet(dsModel, ds);
                 _viewModel.Iec61850Model.DataSets.ListDataSets.Add(ds);

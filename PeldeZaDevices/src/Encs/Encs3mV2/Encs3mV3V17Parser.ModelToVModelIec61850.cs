@@ -64,10 +64,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
             foreach (TIec61850SettingsDataSet dataSetM in _model.Iec61850.DataSets)
             {
-                // Data sets with no parameters are never shown. This shifts the positions of the
-                // remaining ones, and the report and GOOSE data set indexes are read against those
-                // shifted positions.
-                if (dataSetM.Parameters.Count != 0)
+                // Trailing data sets with no parameters are never shown. An empty data set before a
+                // filled one keeps its place, so the report and GOOSE data set indexes hold.
+                if (dataSetM.Parameters.Count != 0 || _model.Iec61850.DataSets.SkipWhile(d => d != dataSetM).Skip(1).Any(d => d.Parameters.Count != 0))
                 {
                     DataSet dataSetVM = new DataSet(dataSetM.Name, _viewModel.Iec61850Model);
                     ModelToVModelIec61850DataSet(dataSetM, dataSetVM);
@@ -114,7 +113,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
             // Reports refer to data sets by position in the list built just before. The data sets
             // must therefore be converted first, and the index must follow the same filtering that
-            // skips empty data sets. An index past the end leaves the report's data set unassigned
+            // skips only trailing empty data sets. An index past the end leaves the report's data set unassigned
             // instead of throwing.
             if (reportM.DataSet < _viewModel.Iec61850Model.DataSets.ListDataSets.Count)
             {
