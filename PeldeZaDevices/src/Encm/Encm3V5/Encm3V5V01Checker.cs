@@ -155,9 +155,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         }
 
         /// <summary>
-        /// The loop reads each channel frame type but validates nothing, so this check always
-        /// returns true; the list must still hold at least as many entries as the firmware's TI
-        /// channel count or the indexer throws.
+        /// Each frame-type set of a group converted to float must use frame type 13 or 36 for every
+        /// algorithm; the first other type found fails the check. The list must hold at least as
+        /// many entries as the firmware's TI channel count or the indexer throws.
         /// </summary>
         public virtual bool CheckViewModelGroupConvertToFloat(Group group)
         {
@@ -166,6 +166,13 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                 for (var i = 0; i < Encm3V5Constants.group_channel_TI_count((Encm3V5Version)_viewModel.deviceInformation.firmwareVersion.ver_proshivka); i++)
                 {
                     var channelKadrType = group.ChannelsKadrTypesList[i];
+                    foreach (var kadrType in new[] { channelKadrType.PeriodicKadrType, channelKadrType.BackgroundKadrType, channelKadrType.AdaptiveKadrType, channelKadrType.Command100KadrType, channelKadrType.Command101KadrType })
+                    {
+                        if (!CheckViewModelGroupConvertToFloatKadrType(group, i + 1, kadrType))
+                        {
+                            return false;
+                        }
+                    }
                 }
             }
             return true;
