@@ -482,13 +482,16 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         /// <param name="device"></param>
         public override void Copy(Device device)
         {
-            // The counts are set without rebuilding Parameters, so the loop runs over the entries
-            // that already exist. The source device must have at least as many Parameters as this
-            // one, or the indexer throws ArgumentOutOfRangeException.
+            // The double TS, logic TS and TI counts are set through their properties, which
+            // rebuild Parameters to the source's layout before the entries are copied; the source
+            // must be a SumInternalDevice.
+            var source = (SumInternalDevice)device;
             SetNumTsWithoutUpdate(device.NumTs);
-            SetNumTiWithoutUpdate(device.NumTi);
+            NumDoubleTs = source.NumDoubleTs;
+            NumLogicTs = source.NumLogicTs;
+            NumTi = device.NumTi;
 
-            for (int i = 0; i < Parameters.Count; i++)
+            for (int i = 0; i < Parameters.Count && i < device.Parameters.Count; i++)
             {
                 // Entries are paired by position, so both devices must list their parameters in
                 // the same order.
