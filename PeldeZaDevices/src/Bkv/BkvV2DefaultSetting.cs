@@ -9,7 +9,7 @@ namespace PeldeZa.Devices.Bkv
     {
         /// <summary>
         /// The record set covers the V02 configuration image. The driver declares a
-        /// ConfigurationLength of 684 bytes for this generation, so edits must keep the addressed
+        /// ConfigurationLength of 756 bytes for this generation, so edits must keep the addressed
         /// range matching that length.
         /// </summary>
         public override List<string> GetDefaultSetting()

@@ -15,7 +15,7 @@ namespace PeldeZa.Devices.Bkv
         /// <summary>
         /// Expected configuration size in bytes for this generation.
         /// </summary>
-        public override int ConfigurationLength => 684;
+        public override int ConfigurationLength => 756;
         
         public override BkvInitializer CreateSettingsInitializer()
         {

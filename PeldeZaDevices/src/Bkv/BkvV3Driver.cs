@@ -16,7 +16,7 @@ namespace PeldeZa.Devices.Bkv
         /// V03 uses the same image size as V02. Change this only together with the serializer and
         /// the default records.
         /// </summary>
-        public override int ConfigurationLength => 684;
+        public override int ConfigurationLength => 756;
 
         public override BkvBinarySerializer CreateSettingsSerializer()
         {
