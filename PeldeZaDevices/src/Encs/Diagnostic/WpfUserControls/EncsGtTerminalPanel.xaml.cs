@@ -164,16 +164,14 @@ namespace PeldeZa.Devices.Encs.Diagnostic.WpfUserControls
                                       paragraph.Inlines.Add(RecieveDataString);
                                   }
                               }
-
-                              ReceiveRichTextBox.Document.Blocks.Add(paragraph);
                           }
                           catch (Exception ex)
                           {
                               AppServices.Log.Write(ex);
                               paragraph.Inlines.Add(RecieveDataString);
                           }
-                            // On success the same paragraph is added again here, after the add at
-                            // the end of the try block.
+                            // The paragraph is added once here, whether it was built in the try
+                            // block or holds the raw text after an error.
                             ReceiveRichTextBox.Document.Blocks.Add(paragraph);
                       }));
         }
