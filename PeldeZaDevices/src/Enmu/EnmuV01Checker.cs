@@ -145,6 +145,13 @@ namespace PeldeZa.Devices.Enmu
                 for (int i = 0; i < EnmuConstants.group_channel_TI_count((EnmuVersion)_viewModel.deviceInformation.firmwareVersion.ver_proshivka); i++)
                 {
                     var set = group.ChannelsKadrTypesList[i];
+                    foreach (var kadrType in new[] { set.PeriodicKadrType, set.BackgroundKadrType, set.AdaptiveKadrType, set.Command100KadrType, set.Command101KadrType })
+                    {
+                        if (!CheckViewModelGroupConvertToFloatKadrType(group, i + 1, kadrType))
+                        {
+                            return false;
+                        }
+                    }
                 }
             }
             return true;

@@ -132,6 +132,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
                 for (int i = 0; i < Encs3mEXConstants.group_channel_TI_count((Encs3mEXVersion)_viewModel.deviceInformation.firmwareVersion.ver_proshivka); i++)
                 {
                     var kadrType = group.ChannelsKadrTypesList[i];
+                    foreach (var type in new[] { kadrType.PeriodicKadrType, kadrType.BackgroundKadrType, kadrType.AdaptiveKadrType, kadrType.Command100KadrType, kadrType.Command101KadrType })
+                        if (!CheckViewModelGroupConvertToFloatKadrType(group, i + 1, type))
+                            return false;
                 }
             return true;
         }

@@ -216,6 +216,13 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
                     c++)
                 {
                     GroupChannelKadrType gChannelKadr = group.ChannelsKadrTypesList[c];
+                    // A set added by a version change has no frame types yet; only the types
+                    // that are set are checked.
+                    foreach (KadrTypeDescriptor kadrType in new[] { gChannelKadr.PeriodicKadrType, gChannelKadr.BackgroundKadrType, gChannelKadr.AdaptiveKadrType, gChannelKadr.Command100KadrType, gChannelKadr.Command101KadrType })
+                    {
+                        if (kadrType != null && !CheckViewModelGroupConvertToFloatKadrType(group, c + 1, kadrType))
+                            return false;
+                    }
                 }
             }
             return true;
