@@ -122,16 +122,16 @@ namespace PeldeZa.Devices.Enmu.ViewModel
         }
 
         /// <summary>
-        /// The device must be a SumInternalDevice, or the cast throws InvalidCastException. Counts
-        /// are copied without a rebuild, then parameters are copied pairwise by index. The source
-        /// must therefore have at least as many parameters as this device.
+        /// The device must be a SumInternalDevice, or the cast throws InvalidCastException. The TS
+        /// and TI counts are set through their properties, which rebuild Parameters to the
+        /// source's counts, then parameters are copied pairwise by index.
         /// </summary>
         public override void Copy(Device device)
         {
             var sumInternalDevice = (SumInternalDevice)device;
-            SetNumTsWithoutUpdate(device.NumTs);
-            SetNumTiWithoutUpdate(device.NumTi);
-            for (int i = 0; i < Parameters.Count; i++)
+            NumTs = device.NumTs;
+            NumTi = device.NumTi;
+            for (int i = 0; i < Parameters.Count && i < device.Parameters.Count; i++)
             {
                 Parameters[i].Copy(device.Parameters[i]);
             }

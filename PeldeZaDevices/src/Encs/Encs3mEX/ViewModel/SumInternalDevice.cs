@@ -364,15 +364,19 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         }
 
         /// <summary>
-        /// Parameters are copied by position. The source must have at least as many entries as this
-        /// device, in the same order.
+        /// The double TS, logic TS and TI counts are set through their properties, which rebuild
+        /// Parameters to the source's layout; the entries are then copied by position. The source
+        /// must be a SumInternalDevice.
         /// </summary>
         public override void Copy(Device device)
         {
+            var source = (SumInternalDevice)device;
             SetNumTsWithoutUpdate(device.NumTs);
-            SetNumTiWithoutUpdate(device.NumTi);
+            NumDoubleTs = source.NumDoubleTs;
+            NumLogicTs = source.NumLogicTs;
+            NumTi = device.NumTi;
 
-            for (int i = 0; i < this.Parameters.Count; i++)
+            for (int i = 0; i < this.Parameters.Count && i < device.Parameters.Count; i++)
             {
                 Parameters[i].Copy(device.Parameters[i]);
             }

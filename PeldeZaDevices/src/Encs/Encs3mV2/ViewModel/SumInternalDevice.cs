@@ -335,12 +335,15 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
 
         public override void Copy(Device device)
         {
-            // The counts are set without rebuilding Parameters, and then entries are copied by
-            // position. `device` must have at least as many parameters as this one, otherwise the
-            // index is out of range.
+            // The double TS, logic TS and TI counts are set through their properties, which
+            // rebuild Parameters to the source's layout, and then entries are copied by position.
+            // `device` must be a SumInternalDevice.
+            var source = (SumInternalDevice)device;
             SetNumTsWithoutUpdate(device.NumTs);
-            SetNumTiWithoutUpdate(device.NumTi);
-            for (int i = 0; i < Parameters.Count; i++)
+            NumDoubleTs = source.NumDoubleTs;
+            NumLogicTs = source.NumLogicTs;
+            NumTi = device.NumTi;
+            for (int i = 0; i < Parameters.Count && i < device.Parameters.Count; i++)
             {
                 Parameters[i].Copy(device.Parameters[i]);
             }
