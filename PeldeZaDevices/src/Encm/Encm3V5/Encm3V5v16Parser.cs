@@ -984,7 +984,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5
         }
         public override void VModelToModelIec61850Client_Control(TIec61850Settings_ClientControl controlM, Iec61850ParameterAddressTuDouble controlVM)
         {
-            controlM.CtlModel = (byte)controlVM.CtlModel?.Index;
+            controlM.CtlModel = (byte)(controlVM.CtlModel?.Index ?? 0);
             controlM.Ld = controlVM.Ld;
             controlM.Name = controlVM.Object;
             controlM.valueType = controlVM.ControlValueType.EnumIndex;

@@ -1449,9 +1449,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 
         public virtual void VModelToModelIec61850Client_Control(TIec61850Settings_ClientControl controlM, Iec61850ParameterAddressTuDouble controlVM)
         {
-            // If CtlModel is null, the cast of the null Nullable<byte> throws
-            // InvalidOperationException.
-            controlM.CtlModel = (Byte)controlVM.CtlModel?.Index;
+            // A null selection is written as model index 0.
+            controlM.CtlModel = (Byte)(controlVM.CtlModel?.Index ?? 0);
             controlM.Ld = controlVM.Ld;
             controlM.Name = controlVM.Object;
             controlM.orCat = controlVM.OrCat;

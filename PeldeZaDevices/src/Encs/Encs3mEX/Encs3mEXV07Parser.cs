@@ -136,7 +136,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             TIec61850Settings_ClientControl controlM,
             Iec61850ParameterAddressTuDouble controlVM)
         {
-            controlM.CtlModel                = (byte)controlVM.CtlModel?.Index;
+            controlM.CtlModel                = (byte)(controlVM.CtlModel?.Index ?? 0);
             controlM.Ld                      = controlVM         
                                                 .Ld;         
             controlM.Name                    = controlVM                  

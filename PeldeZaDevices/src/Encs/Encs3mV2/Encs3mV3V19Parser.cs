@@ -186,9 +186,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
         public override void VModelToModelIec61850Client_Control(TIec61850Settings_ClientControl controlM, Iec61850ParameterAddressTuDouble controlVM)
         {
-            // A null CtlModel makes the nullable cast throw InvalidOperationException, so a
-            // control must have a model chosen before saving.
-            controlM.CtlModel = (byte)controlVM.CtlModel?.Index;
+            // A null selection is written as model index 0.
+            controlM.CtlModel = (byte)(controlVM.CtlModel?.Index ?? 0);
             controlM.Ld = controlVM.Ld;
             controlM.Name = controlVM.Object;
             controlM.orCat = controlVM.OrCat;
