@@ -205,12 +205,16 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         }
         void CancelRemoveDevicesCommandFunction()
         {
-            // Restored devices are appended at the end, not put back in place. Restoring stops
-            // once the main list alone reaches the per-version limit.
+            // Restored devices are appended at the end of their list, not put back in place.
+            // Reserve devices go back to the reserve list. Restoring stops once the main list
+            // alone reaches the per-version limit.
             foreach (EncsDevice d in _removeDevices)
             {
                 if (ListDevices.Count >= Encs3mEXConstants.max_support_device(_encsViewModel.Version)) break;
-                ListDevices.Add(d);
+                if (d.IsReserving)
+                    ListReserveDevices.Add(d);
+                else
+                    ListDevices.Add(d);
                 d.UpdateName();
 
             }
