@@ -167,6 +167,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
             _tiAddressOffset = _parentChannel.StartAdressTi;
             _tsOprosaAddressOffset = _parentChannel.StartAdressTsOprosa;
             _tuAddressOffset = _parentChannel.StartAdressTu;
+            _spAddressOffset = _parentChannel.StartAdressSp;
 
             SelectAdrOutTable = _parentChannel.SelectAdrOutTable;
             AddressType = _parentChannel.SelectAdrType;
@@ -195,6 +196,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.View
                 channel.StartAdressTi = TiAddressOffset;
                 channel.StartAdressTsOprosa = TsOprosaAddressOffset;
                 channel.StartAdressTu = TuAddressOffset;
+                channel.StartAdressSp = SpAddressOffset;
             }
 
             MessageBox.Show("Настройки успешно применены!");
