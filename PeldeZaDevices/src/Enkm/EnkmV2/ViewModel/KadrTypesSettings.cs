@@ -126,7 +126,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.ViewModel
         /// <summary>
         /// Тип кадра периодического алгоритма
         /// </summary>
-        public string PeriodicKadrTypeDescription => Localization.SporadicAlgorithmFrameType;
+        public string PeriodicKadrTypeDescription => Localization.PeriodicAlgorithm;
 
         public string PeriodicKadrTypeToolTip => PeriodicKadrTypeDescription;
 
