@@ -6,9 +6,9 @@ using Xunit;
 
 public class ConnectionTests
 {
-    private static Connection Connect(SnmpPeer peer, List<Exception> errors)
+    private static Connection Connect(SnmpPeer peer, List<Exception> errors, string community = "public")
     {
-        var conn = new Connection(IPAddress.Loopback) { iep = peer.EndPoint };
+        var conn = new Connection(IPAddress.Loopback, community) { iep = peer.EndPoint };
         conn.OnError += (sender, e) => errors.Add((Exception)sender);
         conn.OnGetData += (sender, e) => { };
         return conn;
@@ -50,6 +50,23 @@ public class ConnectionTests
         {
             var conn = Connect(peer, new List<Exception>());
             Assert.Equal(5, conn.SNMPRequest("1.3.6.1.4.1.45031.300.1.0", 1000, "get"));
+        }
+    }
+
+    [Fact]
+    public void LongRepliesAndOtherCommunitiesAreRead()
+    {
+        // A 200-character text makes every length but the OID's take the long form.
+        var text = new string('x', 200);
+        using (var peer = new SnmpPeer().Text("1.3.6.1.2.1.1.1.0", text).Int("1.3.6.1.2.1.2.1.0", 300))
+        {
+            var errors = new List<Exception>();
+            var conn = Connect(peer, errors);
+            var other = Connect(peer, errors, "private");
+
+            Assert.Equal(text, conn.SNMPRequest("1.3.6.1.2.1.1.1.0", 1000, "get"));
+            Assert.Equal(300, other.SNMPRequest("1.3.6.1.2.1.2.1.0", 1000, "get"));
+            Assert.Empty(errors);
         }
     }
 

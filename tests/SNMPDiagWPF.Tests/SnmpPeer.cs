@@ -54,7 +54,7 @@ internal sealed class SnmpPeer : IDisposable
                 Tuple<byte, byte[]> value;
                 lock (_values)
                     if (!_values.TryGetValue(Decode(oid), out value)) continue;
-                var reply = Reply(oid, value.Item1, value.Item2);
+                var reply = Reply(request.Skip(7).Take(request[6]).ToArray(), oid, value.Item1, value.Item2);
                 _udp.Send(reply, reply.Length, from);
             }
         }
@@ -77,14 +77,15 @@ internal sealed class SnmpPeer : IDisposable
     private static byte[] Tlv(byte tag, params byte[][] parts)
     {
         var content = parts.SelectMany(x => x).ToArray();
-        return new[] { tag, (byte)content.Length }.Concat(content).ToArray();
+        var length = content.Length < 128 ? new[] { (byte)content.Length } : new byte[] { 0x82, (byte)(content.Length >> 8), (byte)content.Length };
+        return new[] { tag }.Concat(length).Concat(content).ToArray();
     }
 
-    private static byte[] Reply(byte[] oid, byte tag, byte[] value)
+    private static byte[] Reply(byte[] community, byte[] oid, byte tag, byte[] value)
     {
         var varbind = Tlv(0x30, Tlv(0x06, oid), Tlv(tag, value));
         var pdu = Tlv(0xA2, Tlv(0x02, new byte[] { 0 }), Tlv(0x02, new byte[] { 0 }), Tlv(0x02, new byte[] { 0 }), Tlv(0x30, varbind));
-        return Tlv(0x30, Tlv(0x02, new byte[] { 0 }), Tlv(0x04, Encoding.ASCII.GetBytes("public")), pdu);
+        return Tlv(0x30, Tlv(0x02, new byte[] { 0 }), Tlv(0x04, community), pdu);
     }
 
     public void Dispose()

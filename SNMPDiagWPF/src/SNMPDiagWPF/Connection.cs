@@ -251,10 +251,11 @@ namespace SNMPDiagWPF
             //Если ответ не 0, то есть Код Ошибки пакета равен 0 (OK) и ответ существует, и OID ответа = OID запроса, то достаем данные из различ. мест, иначе null
             if ((IsOidEquals(mibstring, response) && response[0] != 0xFF) && response != null && response[0] != 0x00)
             {
-                // Assumes a short-form outer length, so the total is that byte plus the 2 header
-                // bytes.
-                responseLength = response[1] + 2;
-                var snmpverlength = response[16];
+                // The total is the outer length plus the tag and the length bytes (more than one
+                // in the long form that a reply over 127 bytes takes).
+                int lengthEnd = 1;
+                responseLength = BerLength(response, ref lengthEnd);
+                responseLength += lengthEnd;
                 //Длина общего пакета
                 int a = response[14];
                 System.Array.Resize(ref response, responseLength);
@@ -264,7 +265,9 @@ namespace SNMPDiagWPF
                     return null;
                 }
                 //Длина Community
-                commlength = Convert.ToInt16(response[6]) + snmpverlength - 1;//Номер байт для размера пакета
+                // The shift of the OID length byte from its index 23 under an empty community,
+                // found by walking the fields, whose lengths may differ in size.
+                commlength = OidTagIndex(response) - 22;//Номер байт для размера пакета
                 if (response.Length < 24 + commlength)
                 {
                     OnError(new IndexOutOfRangeException(), null);
@@ -281,8 +284,8 @@ namespace SNMPDiagWPF
                 //Код характерный для типа данных, iso.org.dod.internet.private.enterprises - все что может предоставить устройство; где-то OID предоставляет тип данных, где-то на код-символ типа надо смотреть в прописанную для этого мибу data_packet - документация
                 tcode = Convert.ToInt16(response[24 + commlength + miblength]);
                 //Длина данных запроса (в байтах)
-                datalength = Convert.ToInt16(response[25 + commlength + miblength]);
-                datastart = Convert.ToInt16(26 + commlength + miblength);
+                datastart = 25 + commlength + miblength;
+                datalength = BerLength(response, ref datastart);
                 if (datastart + datalength > response.Length)
                 {
                     OnError(new IndexOutOfRangeException(), null);
@@ -343,14 +346,45 @@ namespace SNMPDiagWPF
             ParseOID(oid, ref mib);
 
             var oldmib = new byte[mib.Length];
-            // 0x1F (31) is where the OID bytes after the leading 43 begin in a reply whose
-            // community has 6 characters and whose request id is one byte long, for example
-            // "public" with id 0. Other layouts shift this offset.
-            Array.Copy(response, 0x1F, oldmib, 0, oldmib.Length);
+            // The OID bytes after the leading 43 follow the OID tag and its length byte.
+            Array.Copy(response, OidTagIndex(response) + 3, oldmib, 0, oldmib.Length);
             for (var i = 0; i < mib.Length; i++)
                 if (mib[i] != oldmib[i]) return false;
 
             return true;
+        }
+
+        /// <summary>
+        /// Reads the BER length at pos and moves pos past it: one byte below 128, else 0x80 plus
+        /// the count of the big-endian bytes that follow.
+        /// </summary>
+        static int BerLength(byte[] data, ref int pos)
+        {
+            int length = data[pos++];
+            if (length < 0x80) return length;
+            int count = length & 0x7F;
+            length = 0;
+            while (count-- > 0) length = (length << 8) | data[pos++];
+            return length;
+        }
+
+        /// <summary>
+        /// Index of the OID tag (6) of the first varbind in a reply: message, version, community,
+        /// PDU, request id, error status and index, varbind list and varbind come before it.
+        /// </summary>
+        static int OidTagIndex(byte[] data)
+        {
+            int pos = 1;
+            BerLength(data, ref pos);
+            for (int i = 0; i < 8; i++)
+            {
+                pos++;
+                int length = BerLength(data, ref pos);
+                // The PDU (2), the varbind list (6) and the varbind (7) are entered, the others
+                // skipped.
+                if (i != 2 && i < 6) pos += length;
+            }
+            return pos;
         }
 
         /// <summary>
