@@ -39,9 +39,6 @@ namespace PeldeZa.Encs.Common
         public Iec61850FileImportPageView()
         {
             InitializeComponent();
-            // Binding to itself lets the "..." button's Command="{Binding OpenScl}" find the
-            // OpenScl property on this view.
-            DataContext = this;
 
             openFileDialog = new OpenFileDialog();
             openFileDialog.DefaultExt = "cid";
@@ -49,12 +46,15 @@ namespace PeldeZa.Encs.Common
                 Localization.ConfigurationFileIec61850, 
                 "(*.cid, *.icd, *.scd, *.iid)|*.cid;*.icd;*.scd;*.iid");
 
-            // The command is created after DataContext is set but before layout binds it; it is
-            // always enabled because CanOpenScl returns true.
+            // The command is always enabled because CanOpenScl returns true.
             OpenScl = new DelegateCommand(
                 (_) => OpenSclAction(),
                 (_) => CanOpenScl()
                 );
+            // Binding to itself lets the "..." button's Command="{Binding OpenScl}" find the
+            // OpenScl property on this view. It is set after OpenScl exists: the binding reads the
+            // property when DataContext is set, and OpenScl raises no change notice.
+            DataContext = this;
         }
     }
 }
