@@ -2502,8 +2502,8 @@ namespace PeldeZa.Devices.Enmu.ViewModel
             DeviceVersion version = viewModel.deviceInfo.version;
 
             List<EnumDescriptor> ModbusDeviceRegisterOrderTiList = new List<EnumDescriptor>();
-            // The display order is built by EnumIndex 0, 2, 1, 3. This follows the Index/eCode
-            // values rather than the declaration order.
+            // The display order is built by EnumIndex 0, 2, 1, 3, which is the declaration order:
+            // the list declares its eCode (EnumIndex) values as 0, 2, 1, 3.
             ModbusDeviceRegisterOrderTiList.AddRange(EnmuFeatures.ModbusDeviceDoubleRegisterOrderTiList.Where(p => p.EnumIndex == 0));
             ModbusDeviceRegisterOrderTiList.AddRange(EnmuFeatures.ModbusDeviceDoubleRegisterOrderTiList.Where(p => p.EnumIndex == 2));
             ModbusDeviceRegisterOrderTiList.AddRange(EnmuFeatures.ModbusDeviceDoubleRegisterOrderTiList.Where(p => p.EnumIndex == 1));
@@ -2515,7 +2515,7 @@ namespace PeldeZa.Devices.Enmu.ViewModel
         {
             DeviceVersion version = viewModel.deviceInfo.version;
             // Bit 4 and bit 5 together pick one of four word orders. Both set gives "1-2-3-4",
-            // only bit 4 gives "3-4-1-2", only bit 5 gives "2-1-4-3", and neither gives "4-3-2-1".
+            // only bit 4 gives "2-1-4-3", only bit 5 gives "3-4-1-2", and neither gives "4-3-2-1".
             if (Convert.ToBoolean((source >> 4) & 0x1))
             {
                 if (Convert.ToBoolean((source >> 5) & 0x1))
@@ -2544,17 +2544,17 @@ namespace PeldeZa.Devices.Enmu.ViewModel
         {
             DeviceVersion version = viewModel.deviceInfo.version;
             byte val = 0;
-            // Bit 4 is set for "1-2-3-4" and "3-4-1-2". This must mirror the getter exactly, or a
+            // Bit 4 is set for "1-2-3-4" and "2-1-4-3". This must mirror the getter exactly, or a
             // saved value reads back as a different order.
             if (valueDescriptor.EnumIndex == 3 || valueDescriptor.EnumIndex == 1)
             {
                 val = 1;
             }
             // Addition acts as OR here, because mask 0xEF has already cleared bit 4. For example,
-            // source 0x00 with "3-4-1-2" becomes 0x10.
+            // source 0x00 with "2-1-4-3" becomes 0x10.
             source = (byte)((source & 0xEF) + ((val & 1) << 4));
             val = 0;
-            // Bit 5 is set for "1-2-3-4" and "2-1-4-3".
+            // Bit 5 is set for "1-2-3-4" and "3-4-1-2".
             if (valueDescriptor.EnumIndex == 3 || valueDescriptor.EnumIndex == 2)
             {
                 val = 1;
