@@ -131,12 +131,13 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
         public Iec61850MmsReportSubscriberFileImportPageView()
         {
             InitializeComponent();
-            this.DataContext = this;
             openFileDialog = new FormsOpenFileDialog();
             openFileDialog.DefaultExt = "cid";
             // The filter accepts the SCL file types cid, icd, scd and iid.
             openFileDialog.Filter = string.Format("{0} {1}", Localization.ConfigurationFileIec61850, "(*.cid, *.icd, *.scd, *.iid)|*.cid;*.icd;*.scd;*.iid");
             OpenScl = new DelegateCommand(a => OpenSclAction(), p => CanOpenScl());
+            // Set after OpenScl exists: the button's Command binding reads it when DataContext is set.
+            this.DataContext = this;
         }
     }
 }

@@ -33,7 +33,6 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         public GooseSubscriberFileImportPageView()
         {
             InitializeComponent();
-            DataContext = this;
             // Offers the .cid, .icd, .scd and .iid file types, with .cid as the default extension.
             openFileDialog = new OpenFileDialog
             {
@@ -42,6 +41,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             };
             // The command is always enabled.
             OpenScl = new DelegateCommand(a => OpenSclAction(), p => CanOpenScl());
+            // Set after OpenScl exists: the button's Command binding reads it when DataContext is set.
+            DataContext = this;
         }
     }
 }

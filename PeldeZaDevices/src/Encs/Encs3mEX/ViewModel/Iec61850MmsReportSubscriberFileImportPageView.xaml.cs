@@ -33,7 +33,6 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
         public Iec61850MmsReportSubscriberFileImportPageView()
         {
             InitializeComponent();
-            this.DataContext = this;
             this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
             openFileDialog.DefaultExt = "cid";
             // The Windows Forms filter string is "label|patterns"; the patterns accept .cid, .icd,
@@ -41,6 +40,8 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             openFileDialog.Filter = String.Format("{0} {1}", PeldeZa.Properties.Localization.ConfigurationFileIec61850, "(*.cid, *.icd, *.scd, *.iid)|*.cid;*.icd;*.scd;*.iid");
             // The command can always run; choosing a file loads it at once.
             OpenScl = new EnsCommon.DelegateCommand(a => OpenSclAction(), p => CanOpenScl());
+            // Set after OpenScl exists: the button's Command binding reads it when DataContext is set.
+            this.DataContext = this;
         }
     }
 }

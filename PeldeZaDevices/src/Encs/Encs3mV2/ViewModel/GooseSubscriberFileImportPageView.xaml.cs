@@ -37,12 +37,13 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
         public GooseSubscriberFileImportPageView()
         {
             InitializeComponent();
-            DataContext = this;
             openFileDialog = new OpenFileDialog();
             openFileDialog.DefaultExt = "cid";
             // Offers the SCL file kinds: cid, icd, scd and iid.
             openFileDialog.Filter = $"{Localization.ConfigurationFileIec61850} (*.cid, *.icd, *.scd, *.iid)|*.cid;*.icd;*.scd;*.iid";
             OpenScl = new DelegateCommand(a => OpenSclAction(), p => CanOpenScl());
+            // Set after OpenScl exists: the button's Command binding reads it when DataContext is set.
+            DataContext = this;
         }
     }
 }

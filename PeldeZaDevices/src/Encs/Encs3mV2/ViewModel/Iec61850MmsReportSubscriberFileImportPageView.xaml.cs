@@ -30,11 +30,12 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
         public Iec61850MmsReportSubscriberFileImportPageView()
         {
             InitializeComponent();
-            DataContext = this;
             openFileDialog = new OpenFileDialog();
             openFileDialog.DefaultExt = "cid";
             openFileDialog.Filter = $"{Localization.ConfigurationFileIec61850} (*.cid, *.icd, *.scd, *.iid)|*.cid;*.icd;*.scd;*.iid";
             OpenScl = new DelegateCommand(a => OpenSclAction(), p => true);
+            // Set after OpenScl exists: the button's Command binding reads it when DataContext is set.
+            DataContext = this;
         }
     }
 }
