@@ -281,7 +281,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
         {
             // The node holding the histogram values is a nested data object rather than a single
             // attribute. Its indexed elements are its own children.
-            hstVal = new TIec61850ModelCDC_NodeDO() { Name = "stVal" };
+            hstVal = new TIec61850ModelCDC_NodeDO() { Name = "hstVal" };
             // The loop bound of 1 yields a single INT32 element named "[0]". Raising the bound to
             // n adds elements "[0]" to "[n-1]" in index order.
             for (int i = 0; i < 1; i++)
