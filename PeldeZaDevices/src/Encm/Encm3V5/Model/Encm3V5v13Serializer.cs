@@ -81,11 +81,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.Model
             parameter.num_internal_parameters = num_internal_parameters;
             parameter.float_group = (byte)((parametersType >> 6) & 0x1);
             parameter.delitel = (byte)((parametersType >> 7) & 0x1);
-            // Only types 7 and 16 have a body. Any other type is still added, but without
-            // coefficients or addresses.
+            // Type 16 has a second coefficient; any other type is read as type 7, one
+            // coefficient and the addresses, the only other form the packer writes.
             switch (parametersType & 0x3f)
             {
-                case 7:
+                default:
                     UnPackDeviceSumInternalTiSetting(byteReader, parameter);
                     break;
                 case 16:
