@@ -118,10 +118,11 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
             base.InitNodes();
             if (Edition == EditionEnum.edition1)
             {
-                foreach (ModelNode modelNode in list)
-                    Nodes.Add(modelNode);
-                foreach (ModelNode modelNode in nodeList)
-                    Nodes.Add(modelNode);
+                // Edition 1 keeps AddDO's group order after OpTmh: AnIn, SPCSO, DPCSO, ISCSO,
+                // IntIn, Alm, Ind; Wrn, AnOut and CntRs left from edition 2 follow.
+                foreach (string name in new[] { "AnIn", "SPCSO", "DPCSO", "ISCSO", "IntIn", "Alm", "Ind", "Wrn", "AnOut", "CntRs" })
+                    foreach (ModelNode modelNode in list.Concat(nodeList).Where(x => (x as Iec61850DataObject).BaseName == name))
+                        Nodes.Add(modelNode);
             }
             else
             {
@@ -131,8 +132,9 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel.Iec61850
                 Nodes.Add(EEHealth_ed2_0);
                 Nodes.Add(LocKey);
                 Nodes.Add(Loc);
-                foreach (ModelNode modelNode in list)
-                    Nodes.Add(modelNode);
+                foreach (string name in new[] { "IntIn", "Alm", "Wrn", "Ind", "AnIn", "AnOut", "CntRs" })
+                    foreach (ModelNode modelNode in list.Where(x => (x as Iec61850DataObject).BaseName == name))
+                        Nodes.Add(modelNode);
                 Nodes.Add(OpCntRs_ed2_0);
                 Nodes.Add(LocSta);
                 foreach (ModelNode modelNode in nodeList)
