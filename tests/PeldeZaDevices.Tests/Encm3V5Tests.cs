@@ -253,6 +253,34 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(Enumerable.Range(0, 255), pools.Select(p => (int)p.starting_address));
         }
 
+        // The histogram's value array is published under its attribute name, hstVal.
+        [Fact]
+        public void Hst_value_array_is_named_hstVal()
+        {
+            var hst = new TIec61850ModelCDC_HST_Settings(new Encm3V5Model());
+            Assert.Same(hst.hstVal, hst.Nodes.Single(n => n.Name == "hstVal"));
+        }
+
+        private class V13SumTi : Encm3V5v13Serializer
+        {
+            public List<byte> Repack(params byte[] heap)
+            {
+                _model = new Encm3V5Model { heap = heap.ToList() };
+                var sum = new Tsumm_parameters();
+                UnPackDeviceSumInternalTiSettings(sum, 0);
+                return PackDeviceSumInternalTiSetting(sum.index_Sequence_internal_parameters.Single());
+            }
+        }
+
+        // A V13 summed TI record of a type other than 7 or 16 (here 5) is read as type 7, its
+        // coefficient and two addresses, and written back with them.
+        [Fact]
+        public void V13_sum_ti_of_another_type_repacks_its_coefficient_and_addresses()
+        {
+            var bytes = new V13SumTi().Repack(0x05, 0x64, 2, 5, 3, 0, 0, 0, 10, 0, 11, 0);
+            Assert.Equal(new byte[] { 0x05, 0x64, 2, 7, 3, 0, 0, 0, 10, 0, 11, 0 }, bytes);
+        }
+
         // GPRS start-up commands. With new settings (no answers) adding a socket rule adds
         // nothing; removing an answer moves the rules of every command, also of one that no state
         // uses, to the replacement answer, so the answer number written stays valid.
