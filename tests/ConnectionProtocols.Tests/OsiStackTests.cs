@@ -106,6 +106,18 @@ namespace ConnectionProtocols.Tests
             Assert.Equal("LLN0$ST$Mod", name.domainSpecific.itemID.Value);
         }
 
+        // A read request naming two variables parses back with both.
+        [Fact]
+        public void Mms_read_request_with_two_variables_decodes_both()
+        {
+            string message = "";
+            var read = new MMS().PackRead(new MmsIdentifier("LD0"), new List<MmsIdentifier> { new MmsIdentifier("LLN0$ST$Mod"), new MmsIdentifier("LLN0$ST$Beh") }).GetBytes();
+            var request = new ConfirmedRequestPdu();
+            Assert.True(request.Parse(ref message, ref read), message);
+            var names = ((ReadRequest)request.service).variableAccessSpecification.listOfVariable.Select(v => v.variableSpecification.name.domainSpecific.itemID.Value);
+            Assert.Equal(new[] { "LLN0$ST$Mod", "LLN0$ST$Beh" }, names);
+        }
+
         // Type descriptions and service errors.
         [Fact]
         public void Mms_type_description_and_service_error_decode()

@@ -699,7 +699,8 @@ namespace Connection.Protocols.MMS
 		#endregion
 		#region Parse
 		/// <summary>
-		/// This checks for the tag-16 wrapper, then hands the same buffer to the variable's parser.
+		/// This checks for the tag-16 wrapper, then hands the buffer to the variable's parser through
+		/// a local reference, so the entry is skipped once, here.
 		/// </summary>
 		private bool ParseVariable(ref string message, ref List<byte> data)
 		{
@@ -714,7 +715,8 @@ namespace Connection.Protocols.MMS
 			if (err == string.Empty)
 			{
 				MmsVariableAccessSpecificationVariable vasv = new MmsVariableAccessSpecificationVariable();
-				if (!vasv.Parse(ref message, ref data))
+				List<byte> entry = data;
+				if (!vasv.Parse(ref message, ref entry))
 				{
 					return false;
 				}
