@@ -342,5 +342,19 @@ namespace ConnectionProtocols.Tests
             Assert.True(device.AddData("PDIF1$ST$Op"));
             Assert.Equal("PDIF1", Assert.IsType<LogicalNodePDIF>(device.LogicalNodes[3]).Name);
         }
+
+        // A logical node type description (FC components holding the data objects) gives typed data objects.
+        [Fact]
+        public void Logical_node_builds_its_tree_from_a_type_description()
+        {
+            Func<string, MmsTypeDescription, MmsTypeDescriptionStructureComponent> part = (name, t) => new MmsTypeDescriptionStructureComponent(new MmsIdentifier(name),
+                new MmsTypeSpecification { Type = MmsTypeSpecificationType.typeDescription, typeDescription = t });
+            Func<MmsTypeDescriptionStructureComponent[], MmsTypeDescription> structure = c => new MmsTypeDescription(new MmsTypeDescriptionStructure(new MmsBoolean(false), c.ToList()));
+            var mmxu = new LogicalNodeMMXU("MMXU1");
+            Assert.True(mmxu.AddData(structure(new[] { part("MX", structure(new[] { part("A", structure(new[] { part("phsA", structure(new MmsTypeDescriptionStructureComponent[0])) })) })) })));
+            var a = Assert.IsType<DataObjectWYE>(mmxu.FunctionalConstraintObjects.Single().DataObjects.Single());
+            Assert.Equal("A", a.Name);
+            Assert.Equal("phsA", a.SubDataObjects.Single().Name);
+        }
     }
 }

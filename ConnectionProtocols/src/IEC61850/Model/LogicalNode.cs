@@ -317,10 +317,11 @@ namespace Connection.Protocols.IEC61850.Model
         {
             if (typeDescription.Type == MmsTypeDescriptionType.structure)
             {
-                // Each component name must be a functional constraint code.
-                foreach (var component in typeDescription.structure.components)
+                // Each component name must be a functional constraint code; its own components are
+                // the data objects under that constraint.
+                foreach (var fcComponent in typeDescription.structure.components)
                 {
-                    var lfc = ListLogicalNodeFunctionalConstraint.Where(f => f.Name == component.componentName.Value).ToList();
+                    var lfc = ListLogicalNodeFunctionalConstraint.Where(f => f.Name == fcComponent.componentName.Value).ToList();
                     // Stops at the first unknown component. Components handled before it stay in
                     // the model, so a false result can leave a partly built node.
                     if (lfc.Count == 0) return false;
@@ -340,40 +341,43 @@ namespace Connection.Protocols.IEC61850.Model
                         FunctionalConstraintObjects.Add(fco);
                     }
 
-                    var ldo = fco.DataObjects.Where(d => d.Name == component.componentName.Value).ToList();
-                    if (ldo.Count > 0)
+                    foreach (var component in fcComponent.componentType.typeDescription.structure.components)
                     {
-                        ldo.First().AddData(fc, component);
-                    }
-                    else
-                    {
-                        if (ListWYE.Contains(component.componentName.Value))
+                        var ldo = fco.DataObjects.Where(d => d.Name == component.componentName.Value).ToList();
+                        if (ldo.Count > 0)
                         {
-                            fco.DataObjects.Add(new DataObjectWYE(fco, fc, component));
-                        }
-                        else if (ListDEL.Contains(component.componentName.Value))
-                        {
-                            fco.DataObjects.Add(new DataObjectDEL(fco, fc, component));
-                        }
-                        else if (ListSEQ.Contains(component.componentName.Value))
-                        {
-                            fco.DataObjects.Add(new DataObjectSEQ(fco, fc, component));
-                        }
-                        else if (ListHMV.Contains(component.componentName.Value))
-                        {
-                            fco.DataObjects.Add(new DataObjectHMV(fco, fc, component));
-                        }
-                        else if (ListHWYE.Contains(component.componentName.Value))
-                        {
-                            fco.DataObjects.Add(new DataObjectHWYE(fco, fc, component));
-                        }
-                        else if (ListHDEL.Contains(component.componentName.Value))
-                        {
-                            fco.DataObjects.Add(new DataObjectHDEL(fco, fc, component));
+                            ldo.First().AddData(fc, component);
                         }
                         else
                         {
-                            fco.DataObjects.Add(new DataObject(fco, fc, component));
+                            if (ListWYE.Contains(component.componentName.Value))
+                            {
+                                fco.DataObjects.Add(new DataObjectWYE(fco, fc, component));
+                            }
+                            else if (ListDEL.Contains(component.componentName.Value))
+                            {
+                                fco.DataObjects.Add(new DataObjectDEL(fco, fc, component));
+                            }
+                            else if (ListSEQ.Contains(component.componentName.Value))
+                            {
+                                fco.DataObjects.Add(new DataObjectSEQ(fco, fc, component));
+                            }
+                            else if (ListHMV.Contains(component.componentName.Value))
+                            {
+                                fco.DataObjects.Add(new DataObjectHMV(fco, fc, component));
+                            }
+                            else if (ListHWYE.Contains(component.componentName.Value))
+                            {
+                                fco.DataObjects.Add(new DataObjectHWYE(fco, fc, component));
+                            }
+                            else if (ListHDEL.Contains(component.componentName.Value))
+                            {
+                                fco.DataObjects.Add(new DataObjectHDEL(fco, fc, component));
+                            }
+                            else
+                            {
+                                fco.DataObjects.Add(new DataObject(fco, fc, component));
+                            }
                         }
                     }
                 }
