@@ -92,6 +92,20 @@ namespace ConnectionProtocols.Tests
             }
         }
 
+        // A connect that cannot start (port out of range) is reported as a failed connection.
+        [Fact]
+        public void Tcp_and_udp_links_report_a_connect_that_cannot_start()
+        {
+            foreach (var service in new ConnectionService[] { new TcpIPClientConnectionService(), new UdpIPClientConnectionService() })
+            {
+                var failed = new BlockingCollection<MessageEventArgs>();
+                service.EventConnectionFailed += (o, e) => failed.Add(e);
+                service.SetConnectionSettings(new TcpIPClientConnection { IPAddress = "127.0.0.1", Port = 70000 });
+                service.Open();
+                Assert.NotNull(Wait.For(failed));
+            }
+        }
+
         // Closing the USB link (here on /dev/null) raises one disconnect, with its message.
         [Fact]
         public void Usb_link_close_raises_one_disconnect()

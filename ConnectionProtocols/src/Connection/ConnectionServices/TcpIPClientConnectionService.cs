@@ -117,10 +117,14 @@ namespace Connection.ConnectionServices
             try
             {
                 // Connection errors surface in ConnectCallback; errors from starting the connect
-                // are swallowed here and raise no event.
+                // are logged and reported here the same way.
                 var result = _socket.BeginConnect(_connection.IPAddress, _connection.Port, new AsyncCallback(ConnectCallback), state);
             }
-            catch { }
+            catch (Exception e)
+            {
+                LogEvent(LogMessageStatus.BothLogAndStatus, LogMessageType.Error, string.Format("{0}", e.Message.ToString()));
+                EventConnectionFailed?.Invoke(null, new MessageEventArgs(string.Format("{0}", e.Message.ToString())));
+            }
         }
 
         private void ConnectCallback(IAsyncResult ar)

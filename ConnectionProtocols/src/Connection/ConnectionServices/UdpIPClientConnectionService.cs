@@ -117,7 +117,11 @@ namespace Connection.ConnectionServices
                 // does, so the end of the connect is also awaited here; the first to come handles it.
                 System.Threading.ThreadPool.RegisterWaitForSingleObject(result.AsyncWaitHandle, (o, timedOut) => ConnectCallback(result), null, -1, true);
             }
-            catch { }
+            catch (Exception e)
+            {
+                LogEvent(LogMessageStatus.BothLogAndStatus, LogMessageType.Error, string.Format("{0}", e.Message.ToString()));
+                EventConnectionFailed?.Invoke(null, new MessageEventArgs(string.Format("{0}", e.Message.ToString())));
+            }
         }
 
         private void ConnectCallback(IAsyncResult ar)
