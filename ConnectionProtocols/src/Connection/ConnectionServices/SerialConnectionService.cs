@@ -21,6 +21,9 @@ namespace Connection.ConnectionServices
         }
 
         protected SerialPort _port;
+        // Held by a counted read and by the DataReceived handler, so the handler does not take the
+        // bytes that a counted read is waiting for.
+        private readonly object _readLock = new object();
 
         public SerialConnectionService(SerialPort serialPort)
         {
@@ -146,6 +149,7 @@ namespace Connection.ConnectionServices
             int offset = 0;
             // Loop stops when a read returns 0 (or fails) or the buffer is full; i starts at 1
             // only so the first read runs.
+            lock (_readLock)
             for (int i = 1; i > 0 && offset < count; offset += i)
             {
                 try
@@ -198,10 +202,13 @@ namespace Connection.ConnectionServices
             try
             {
                 // Reads only what is already buffered, so one device message may arrive split over
-                // several events.
-                int bytes = _port.BytesToRead;
-                buffer = new byte[bytes];
-                _port.Read(buffer, 0, bytes);
+                // several events; while a counted read runs, it waits and then takes what is left.
+                lock (_readLock)
+                {
+                    int bytes = _port.BytesToRead;
+                    buffer = new byte[bytes];
+                    _port.Read(buffer, 0, bytes);
+                }
             }
             catch (Exception exp)
             {
