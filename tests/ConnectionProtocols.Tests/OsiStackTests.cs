@@ -334,6 +334,7 @@ namespace ConnectionProtocols.Tests
             var mx = mmxu.FunctionalConstraintObjects.Single();
             Assert.Equal("MX", mx.Name);
             Assert.Equal("A", mx.DataObjects.Single().Name);
+            Assert.Equal(new[] { "phsA", "phsB" }, mx.DataObjects.Single().SubDataObjects.Select(d => d.Name));
             var xcbr = device.LogicalNodes[1];
             Assert.Equal("Q0", xcbr.Prefix);
             Assert.Equal("XCBR", xcbr.ClassName.Name);

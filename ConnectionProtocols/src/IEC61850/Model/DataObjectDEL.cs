@@ -19,11 +19,12 @@ namespace Connection.Protocols.IEC61850.Model
 
         #region Constructors
         /// <summary>
-        /// Only the name is set here. The data string is not parsed.
+        /// The rest of the path (after the data object's name) is added as for DataObject.
         /// </summary>
         public DataObjectDEL(DataModelNode parent, LogicalNodeFunctionalConstraint fc, string name, string data)
             : base(parent, fc, name)
         {
+            AddData(fc, data);
         }
 
         public DataObjectDEL(DataModelNode parent, LogicalNodeFunctionalConstraint fc, MmsTypeDescriptionStructureComponent component)

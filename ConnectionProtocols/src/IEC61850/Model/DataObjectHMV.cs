@@ -18,11 +18,12 @@ namespace Connection.Protocols.IEC61850.Model
 
         #region Constructors
         /// <summary>
-        /// Only the name is set here. The data string is not parsed.
+        /// The rest of the path (after the data object's name) is added as for DataObject.
         /// </summary>
         public DataObjectHMV(DataModelNode parent, LogicalNodeFunctionalConstraint fc, string name, string data)
             : base(parent, fc, name)
         {
+            AddData(fc, data);
         }
 
         public DataObjectHMV(DataModelNode parent, LogicalNodeFunctionalConstraint fc, MmsTypeDescriptionStructureComponent component)

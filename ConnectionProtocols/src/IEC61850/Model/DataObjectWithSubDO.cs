@@ -109,11 +109,12 @@ namespace Connection.Protocols.IEC61850.Model
         };
 
         /// <summary>
-        /// Only the name is set here. The data string is not parsed.
+        /// The rest of the path (after the data object's name) is added as for DataObject.
         /// </summary>
         public DataObjectHWYE(DataModelNode parent, LogicalNodeFunctionalConstraint fc, string name, string data)
             : base(parent, fc, name)
         {
+            AddData(fc, data);
         }
 
         public DataObjectHWYE(DataModelNode parent, LogicalNodeFunctionalConstraint fc, MmsTypeDescriptionStructureComponent component)
@@ -143,6 +144,7 @@ namespace Connection.Protocols.IEC61850.Model
         public DataObjectWYE(DataModelNode parent, LogicalNodeFunctionalConstraint fc, string name, string data)
             : base(parent, fc, name)
         {
+            AddData(fc, data);
         }
 
         public DataObjectWYE(DataModelNode parent, LogicalNodeFunctionalConstraint fc, MmsTypeDescriptionStructureComponent component)
