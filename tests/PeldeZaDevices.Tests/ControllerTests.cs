@@ -5,6 +5,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using Connection.Connection;
+using Connection.ConnectionServices;
+using Connection.Protocols.EnkmProtocol;
 using Connection.Protocols.IEC101;
 using Connection.Protocols.IEC104;
 using Connection.Protocols.ProtocolEventArgs;
@@ -183,6 +186,27 @@ namespace PeldeZaDevices.Tests
                 Assert.Empty(controller.StackCommands);
                 Assert.Equal(new uint[] { 7, 17, 11 }, unit.Commands.ToArray());
                 controller.Disconnect();
+            }
+        }
+
+        // A unit whose settings fill whole 128-byte blocks (here 256 bytes): the checksum comes in
+        // the block after them, and the read ends with it.
+        [Fact]
+        public void Settings_of_whole_blocks_are_read_with_the_checksum_after_them()
+        {
+            var image = Enumerable.Range(0, 256).Select(i => (byte)i).ToArray();
+            var flash = image.Concat(BitConverter.GetBytes(EnkmStatic.flash_CRC(image.ToList()))).Concat(new byte[128]).ToArray();
+            using (var peer = new EnkmV2Tests.EnkmPeer(EnkmV2Tests.FlashUnit(flash, new DeviceVersion(25, 2, 0, 2).GetVersion())))
+            {
+                var controller = new EnkmEthernetController(new EnkmProtocol(new TcpIPClientConnectionService()));
+                controller.tcpIPConnection = new TcpIPConnection { IPAddress = "127.0.0.1", Port = peer.Port };
+                controller.ReadSerialNumberEvent += (o, e) => { controller.deviceLength = 256; controller.NextCommand(); };
+                byte[] read = null;
+                controller.ReadSettingsEvent += (o, e) => read = (byte[])e.Object;
+                controller.ReadSettings();
+
+                Assert.True(SpinWait.SpinUntil(() => read != null, TimeSpan.FromSeconds(10)));
+                Assert.Equal(flash.Take(260), read);
             }
         }
 

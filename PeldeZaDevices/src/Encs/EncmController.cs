@@ -455,10 +455,9 @@ namespace PeldeZa.Devices.Encs
                                 break;
                             SettingsBytes.Add(pack.data[8 + i]);
                         }
-                        // The last block is the one starting within 128 bytes of the end. Note
-                        // that deviceLength - 128 wraps around as unsigned if deviceLength is
-                        // below 128.
-                        if (answeredAddress >= deviceLength - 128)
+                        // The read ends once the configuration bytes and the 4-byte checksum after
+                        // them have all been stored.
+                        if (SettingsBytes.Count >= deviceLength + 4)
                         {
                             // The stored checksum sits right after the configuration bytes, at
                             // offset deviceLength, and is compared with flash_CRC over the first
