@@ -257,8 +257,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             VModelToModelGroupCoefTransformation(group, group_descriptor);
             VModelToModelGroupConvertToFloat(group, group_descriptor);
             VModelToModelGroupNotMergeAlgoritm(group, group_descriptor);
-            // Saving writes DoublePosTs but loading never reads it. Saving also has no subtype
-            // step of its own, because VModelToModelGroupType already covers the subtype.
+            // DoublePosTs is read back on load as part of the group type (GetGroupType). Saving has
+            // no subtype step of its own, because VModelToModelGroupType already covers the subtype.
             VModelToModelGroupDoublePosTs(group, group_descriptor);
             VModelToModelGroupKadrTypes(group, group_descriptor);
             VModelToModelGroupAlgoritms(group, group_descriptor);

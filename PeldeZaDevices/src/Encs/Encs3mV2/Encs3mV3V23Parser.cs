@@ -106,7 +106,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
         /// <summary>
         /// The TIT type is read here but has no write step in VModelToModelGroup, while DoublePosTs
-        /// is written but not read here.
+        /// is written here and read back as part of the group type.
         /// </summary>
         public override void ModelToVModelGroup(Group group, TGroup_descriptor group_descriptor)
         {
