@@ -1269,8 +1269,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         {
             if (nodeVM.ValueRef == null)
             {
-                // A node that is not bound is written as index 0.
-                nodeM.ValueIndex = 0;
+                // A node that is not bound is written as index 0xFFFF, which loading (below 2048
+                // only) leaves unbound.
+                nodeM.ValueIndex = 0xFFFF;
                 return;
             }
             var addresses = _viewModel.ChannelsAdressing.ParametersTu.ToList();
@@ -1280,7 +1281,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
         {
             if (nodeVM.ValueRef == null)
             {
-                nodeM.ValueIndex = 0;
+                nodeM.ValueIndex = 0xFFFF;
                 return;
             }
             var addresses = _viewModel.ChannelsAdressing.ParametersTu.ToList();

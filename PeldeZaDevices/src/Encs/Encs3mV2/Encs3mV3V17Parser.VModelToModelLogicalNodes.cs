@@ -39,9 +39,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             nodeM.SwitchingLnName = nodeVM.SwitchingNode?.Path;
             if (nodeVM.ValueRef == null)
             {
-                // With no value reference, index 0 is stored, and both path references are still
-                // written above.
-                nodeM.ValueIndex = 0;
+                // With no value reference, index 0xFFFF is stored (loading looks up only indexes
+                // below 0x800), and both path references are still written above.
+                nodeM.ValueIndex = 0xFFFF;
                 return;
             }
             // Only the first entry of ListTu gives the command index. An empty ListTu throws.

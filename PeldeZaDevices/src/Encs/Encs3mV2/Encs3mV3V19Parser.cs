@@ -111,14 +111,14 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         #region vmodel->model iec61850 server
 
         /// <summary>
-        /// An unbound view node is stored as index 0. On reading back, index 0 binds to a parameter
-        /// whose first TU address is 0, if one exists.
+        /// An unbound view node is stored as index 0xFFFF, which reading back (below 2048 only)
+        /// leaves unbound; index 0 is the parameter whose first TU address is 0.
         /// </summary>
         public virtual void VModelToModelIec61850ModelCDC_Node_GGIO_SPCSO(TIec61850ModelCDC_SPC_Settings nodeM, SPC nodeVM)
         {
             if (nodeVM.ValueRef == null)
             {
-                nodeM.ValueIndex = 0;
+                nodeM.ValueIndex = 0xFFFF;
                 return;
             }
             // This list is built but never read, and the call is left in place as it stands.
@@ -133,7 +133,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         {
             if (nodeVM.ValueRef == null)
             {
-                nodeM.ValueIndex = 0;
+                nodeM.ValueIndex = 0xFFFF;
                 return;
             }
             List<ParameterAddressTuDouble> hackDoNotTouch = _viewModel.ChannelsAdressing.ParametersTu.ToList();

@@ -136,15 +136,16 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
         /// <summary>
         /// Finds the remote-control parameter whose first RTU address equals valueIndex, looking in
         /// slot `type` of each ListTu (0 for "on", 1 for "off"). It returns null when nothing
-        /// matches, so callers use ?. to read ParentDevice. Every entry must have at least type+1
-        /// items in ListTu and a non-empty AddressesRtu, or the lookup throws.
+        /// matches or valueIndex is 2048 or above (0xFFFF for an unset reference), so callers use ?.
+        /// to read ParentDevice. Every entry must have at least type+1 items in ListTu and a
+        /// non-empty AddressesRtu, or the lookup throws.
         /// </summary>
         public virtual ViewModel.ParameterAddressTu ModelToVModelIec61850ModelCDC_Node_GetControl(int type, ushort valueIndex)
         {
             var parameterAddressTuDouble = _viewModel.ChannelsAdressing.ParametersTu.ToList();
 
             var paramAdrTu = parameterAddressTuDouble.Select(x => x.ListTu[type])
-                .Where(x => x.AddressesRtu[0] == valueIndex)
+                .Where(x => valueIndex < 2048 && x.AddressesRtu[0] == valueIndex)
                 .FirstOrDefault();
 
             return paramAdrTu;
@@ -290,18 +291,18 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 
         /// <summary>
         /// Stores only the first RTU address of each chosen parameter. An unset reference is
-        /// written as 0, and reading back 0 binds to any parameter whose first address is 0.
+        /// written as 0xFFFF, which reading back leaves unset.
         /// </summary>
         public override void VModelToModelIec61850ModelCDC_Node_GGIO_SPCSO(Model.TIec61850ModelCDC_SPC_Settings nodeM, ViewModel.Iec61850.SPC nodeVM)
         {
-            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0;
-            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0;
+            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0xFFFF;
+            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0xFFFF;
         }
 
         public override void VModelToModelIec61850ModelCDC_Node_GGIO_DPCSO(Model.TIec61850ModelCDC_DPC_Settings nodeM, ViewModel.Iec61850.DoublePointControl nodeVM)
         {
-            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0;
-            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0;
+            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0xFFFF;
+            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0xFFFF;
         }
 
         /// <summary>
@@ -312,8 +313,8 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             nodeM.InterlockingLnName = nodeVM.InterlockingNode?.Path;
             nodeM.SwitchingLnName = nodeVM.SwitchingNode?.Path;
 
-            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0;
-            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0;
+            nodeM.ValueIndex = nodeVM.ValueOnRef?.AddressesRtu[0] ?? 0xFFFF;
+            nodeM.Value2Index = nodeVM.ValueOffRef?.AddressesRtu[0] ?? 0xFFFF;
         }
 
     }
