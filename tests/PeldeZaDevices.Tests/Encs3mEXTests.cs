@@ -77,6 +77,14 @@ namespace PeldeZaDevices.Tests
             Assert.Single(hst.hstVal.Nodes);
         }
 
+        // An HST data object names its value child hstVal, as the view model's HST does.
+        [Fact]
+        public void Hst_model_names_its_value_hstVal()
+        {
+            var hst = new TIec61850ModelCDC_HST_Settings(new Encs3mEXModel());
+            Assert.Equal(new[] { "hstVal", "hstRangeC" }, hst.Nodes.Select(n => n.Name).Where(n => n.StartsWith("hst")));
+        }
+
         // A unit's image of the driver's ConfigurationLength is read by the driver into a
         // model of its version, to the image's end. Left out: V01-V06 (their serializers read
         // 696664, 712024 and 752984 bytes, 4220 to 19580 past it), V07 (ends 4 bytes before it).

@@ -300,6 +300,14 @@ namespace PeldeZaDevices.Tests
             Assert.Equal("9", common.HoldoverDurationSntpString);
         }
 
+        // An HST data object names its value child hstVal, as the view model's HST does.
+        [Fact]
+        public void Hst_model_names_its_value_hstVal()
+        {
+            var hst = new TIec61850ModelCDC_HST_Settings(new Encs3mV2Model());
+            Assert.Equal(new[] { "hstVal", "hstRangeC" }, hst.Nodes.Select(n => n.Name).Where(n => n.StartsWith("hst")));
+        }
+
         private static Asdu Reply(AsduSettings settings, Asdu request, byte[] data,
             Asdu.CaseOfTransmitionEnum cot = Asdu.CaseOfTransmitionEnum.ActivationTerminate)
         {

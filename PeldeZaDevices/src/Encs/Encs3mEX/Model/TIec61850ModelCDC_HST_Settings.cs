@@ -37,7 +37,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.Model {
     public TIec61850ModelCDC_HST_Settings(Encs3mEXModel model)
     {
       //Создаем
-      hstVal = new TIec61850ModelCDC_NodeDO { Name = "stVal" };
+      hstVal = new TIec61850ModelCDC_NodeDO { Name = "hstVal" };
       // The bound of 1 means exactly one element, named "[0]", is created. Raising the bound adds
       // "[1]", "[2]" and so on, each typed INT32.
       for (int i = 0; i < 1; i++)

@@ -38,9 +38,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.Model
         /// </summary>
         public TIec61850ModelCDC_HST_Settings(Encs3mV2Model model) : base()
         {
-            // This node carries the name "stVal" while the property is hstVal. Anything that looks
-            // children up by Name sees "stVal".
-            hstVal = new TIec61850ModelCDC_NodeDO { Name = "stVal" };
+            hstVal = new TIec61850ModelCDC_NodeDO { Name = "hstVal" };
 
             // The loop runs exactly once, so it adds a single element named "[0]". To change the
             // count, change the bound.
