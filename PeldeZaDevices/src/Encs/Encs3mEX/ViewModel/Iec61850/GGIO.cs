@@ -134,20 +134,28 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel.Iec61850
 
         public override void InitNodes()
         {
-            // Both groups are captured before base.InitNodes() and appended again after it. Where
-            // keeps the current order of Nodes, so items keep their order within a group. Every
-            // node must be an Iec61850DataObject, or the cast throws.
-            var intIn_Alm_Wrn_Ind_AnIn_AnOut_CntRs_Nodes = Nodes.Where(x => ((Iec61850DataObject)x).BaseName == "IntIn" || ((Iec61850DataObject)x).BaseName == "Alm" || ((Iec61850DataObject)x).BaseName == "Wrn" || ((Iec61850DataObject)x).BaseName == "Ind" || ((Iec61850DataObject)x).BaseName == "AnIn" || ((Iec61850DataObject)x).BaseName == "AnOut" || ((Iec61850DataObject)x).BaseName == "CntRs").ToList();
+            // Both groups are captured before base.InitNodes() and appended again after it, the
+            // first group by group in the edition 2 order AddDO assumes (IntIn, Alm, Wrn, Ind, AnIn,
+            // AnOut, CntRs). Items keep their order within a group. Every node must be an
+            // Iec61850DataObject, or the cast throws.
+            var intIn_Alm_Wrn_Ind_AnIn_AnOut_CntRs_Nodes = Nodes.Where(x => ((Iec61850DataObject)x).BaseName == "IntIn" || ((Iec61850DataObject)x).BaseName == "Alm" || ((Iec61850DataObject)x).BaseName == "Wrn" || ((Iec61850DataObject)x).BaseName == "Ind" || ((Iec61850DataObject)x).BaseName == "AnIn" || ((Iec61850DataObject)x).BaseName == "AnOut" || ((Iec61850DataObject)x).BaseName == "CntRs")
+                .OrderBy(x => System.Array.IndexOf(new[] { "IntIn", "Alm", "Wrn", "Ind", "AnIn", "AnOut", "CntRs" }, ((Iec61850DataObject)x).BaseName)).ToList();
             var spcsO_dpcsO_iscsO_Nodes = Nodes.Where(x => ((Iec61850DataObject)x).BaseName == "SPCSO" || ((Iec61850DataObject)x).BaseName == "DPCSO" || ((Iec61850DataObject)x).BaseName == "ISCSO").ToList();
             base.InitNodes();
             if (Edition == EditionEnum.edition1)
             {
-                foreach (var item in intIn_Alm_Wrn_Ind_AnIn_AnOut_CntRs_Nodes)
+                // AddDO places the controls after AnIn and before IntIn in edition 1.
+                foreach (var item in intIn_Alm_Wrn_Ind_AnIn_AnOut_CntRs_Nodes.Where(x => ((Iec61850DataObject)x).BaseName == "AnIn"))
                 {
                     this.Nodes.Add(item);
                 }
 
                 foreach (var item in spcsO_dpcsO_iscsO_Nodes)
+                {
+                    this.Nodes.Add(item);
+                }
+
+                foreach (var item in intIn_Alm_Wrn_Ind_AnIn_AnOut_CntRs_Nodes.Where(x => ((Iec61850DataObject)x).BaseName != "AnIn"))
                 {
                     this.Nodes.Add(item);
                 }

@@ -148,22 +148,29 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel.Iec61850
         public override void InitNodes()
         {
             // This is taken before base.InitNodes(), so the indexed data objects present now,
-            // including ones the user added, are appended again after the base entries. Every node
-            // is cast to Iec61850DataObject, so Nodes must hold only that type.
-            var nodes = Nodes.Where(x => ((Iec61850DataObject)x).BaseName == "IntIn" || ((Iec61850DataObject)x).BaseName == "Alm" || ((Iec61850DataObject)x).BaseName == "Wrn" || ((Iec61850DataObject)x).BaseName == "Ind" || ((Iec61850DataObject)x).BaseName == "AnIn" || ((Iec61850DataObject)x).BaseName == "AnOut" || ((Iec61850DataObject)x).BaseName == "CntRs").ToList();
-            // The command groups are kept separate so that they are always appended after the
-            // status and measured groups.
+            // including ones the user added, are appended again after the base entries, group by
+            // group in the edition 2 order AddDO assumes (IntIn, Alm, Wrn, Ind, AnIn, AnOut, CntRs).
+            // Every node is cast to Iec61850DataObject, so Nodes must hold only that type.
+            var nodes = Nodes.Where(x => ((Iec61850DataObject)x).BaseName == "IntIn" || ((Iec61850DataObject)x).BaseName == "Alm" || ((Iec61850DataObject)x).BaseName == "Wrn" || ((Iec61850DataObject)x).BaseName == "Ind" || ((Iec61850DataObject)x).BaseName == "AnIn" || ((Iec61850DataObject)x).BaseName == "AnOut" || ((Iec61850DataObject)x).BaseName == "CntRs")
+                .OrderBy(x => System.Array.IndexOf(new[] { "IntIn", "Alm", "Wrn", "Ind", "AnIn", "AnOut", "CntRs" }, ((Iec61850DataObject)x).BaseName)).ToList();
+            // The command groups are kept separate: edition 1 places them after AnIn and before
+            // IntIn, edition 2 after LocSta, as AddDO assumes.
             var cmd = Nodes.Where(x => ((Iec61850DataObject)x).BaseName == "SPCSO" || ((Iec61850DataObject)x).BaseName == "DPCSO" || ((Iec61850DataObject)x).BaseName == "ISCSO").ToList();
             base.InitNodes();
             // For Ed_1_0, none of EEName, EEHealth, LocKey, Loc, OpCntRs or LocSta is added here.
             if (Edition == Iec61850EditionModel.Ed_1_0)
             {
-                foreach (var node in nodes)
+                foreach (var node in nodes.Where(x => ((Iec61850DataObject)x).BaseName == "AnIn"))
                 {
                     Nodes.Add(node);
                 }
 
                 foreach (var node in cmd)
+                {
+                    Nodes.Add(node);
+                }
+
+                foreach (var node in nodes.Where(x => ((Iec61850DataObject)x).BaseName != "AnIn"))
                 {
                     Nodes.Add(node);
                 }
