@@ -187,6 +187,7 @@ namespace PeldeZa.Devices.Encs.Encs3mEX.ViewModel
             device.NumTi = 0;
             device.NumTu = 0;
             ListReserveDevices.RemoveAt(_reserveDeviceIndex);
+            UpdateParametersAdressing();
             UpdateDeviceContextMenu();
             }
         }

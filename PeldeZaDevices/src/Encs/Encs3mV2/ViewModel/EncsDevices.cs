@@ -369,6 +369,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2.ViewModel
                 device.NumTu = 0;
 
                 this.ListReserveDevices.RemoveAt(currentIndex);
+                this.UpdateParametersAdressing();
                 this.UpdateDeviceContextMenu();
             }            
         }
