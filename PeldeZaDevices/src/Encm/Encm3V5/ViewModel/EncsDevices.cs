@@ -211,6 +211,7 @@ namespace PeldeZa.Devices.Encm.Encm3V5.ViewModel
                 device.NumTu = 0;
 
                 ListReserveDevices.RemoveAt(index);
+                UpdateParametersAdressing();
 
                 UpdateDeviceContextMenu();
             }
