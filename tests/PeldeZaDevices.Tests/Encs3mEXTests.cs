@@ -67,7 +67,8 @@ namespace PeldeZaDevices.Tests
             }
         }
 
-        // An HST data object keeps its cell under hstRangeC, and hstVal only its value.
+        // An HST data object keeps its cell under hstRangeC, and hstVal only its value; it names
+        // its value child hstVal, as the view model's HST does.
         [Fact]
         public void Hst_model_keeps_the_cell_under_hstRangeC()
         {
@@ -75,13 +76,6 @@ namespace PeldeZaDevices.Tests
             Assert.Equal("hstRangeC", hst.hstRangeC.Name);
             Assert.IsType<TIec61850ModelCDC_Cell_Settings>(Assert.Single(hst.hstRangeC.Nodes));
             Assert.Single(hst.hstVal.Nodes);
-        }
-
-        // An HST data object names its value child hstVal, as the view model's HST does.
-        [Fact]
-        public void Hst_model_names_its_value_hstVal()
-        {
-            var hst = new TIec61850ModelCDC_HST_Settings(new Encs3mEXModel());
             Assert.Equal(new[] { "hstVal", "hstRangeC" }, hst.Nodes.Select(n => n.Name).Where(n => n.StartsWith("hst")));
         }
 
