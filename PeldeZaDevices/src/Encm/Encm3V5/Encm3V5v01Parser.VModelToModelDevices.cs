@@ -375,10 +375,10 @@ namespace PeldeZa.Devices.Encm.Encm3V5
                     _model.NTPs_adj[j].NTP_multicast.IPstring = _viewModel.NtpSettings[j].IpMulticast.IPstring;
                     _model.NTPs_adj[j].MAC_multicast = new MAC_adr();
                     _model.NTPs_adj[j].MAC_multicast.MACstring = _viewModel.NtpSettings[j].MacMulticast.MACstring;
-                    _model.NTPs_adj[j].time_to_send_time_request = Convert.ToByte(_viewModel.NtpSettings[j].IntervalToSendTimeRequest);
+                    _model.NTPs_adj[j].time_to_send_time_request = _viewModel.NtpSettings[j].IntervalToSendTimeRequest;
                     _model.NTPs_adj[j].NTP_server = new IpAddress2();
                     _model.NTPs_adj[j].NTP_server.IPstring = _viewModel.NtpSettings[j].IpNtpServer.IPstring;
-                    _model.NTPs_adj[j].Overwrite_NTP_port = Convert.ToByte(_viewModel.NtpSettings[j].NtpPort);
+                    _model.NTPs_adj[j].Overwrite_NTP_port = _viewModel.NtpSettings[j].NtpPort;
                 }
             }
         }

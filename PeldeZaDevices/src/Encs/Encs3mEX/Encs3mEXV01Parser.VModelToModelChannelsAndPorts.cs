@@ -377,12 +377,12 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             VModelToModelDeviceIec101LengthTuning(heading_device, device);
         }
 
-        public virtual void VModelToModelDeviceReserve(Theading_device heading_device, Device device, Device mainDevice)
+        public virtual void VModelToModelDeviceReserve(Theading_device heading_device, Device device, ref Device mainDevice)
         {
             if (device.ReserveDevice != null && _viewModel.Devices.ListDevices.IndexOf(device.ReserveDevice) >= 0)
             {
-                // Reassigning the parameter only changes the local copy; the caller's mainDevice
-                // is not affected.
+                // A reserve device is written with the start addresses and counts of the device
+                // it backs.
                 mainDevice = device.ReserveDevice;
             }
         }

@@ -388,13 +388,13 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             VModelToModelDeviceIec101(heading_device, device);
 
             // резерв
-            VModelToModelDeviceReserve(heading_device, device, device);
+            Device mainDevice = device;
+            VModelToModelDeviceReserve(heading_device, device, ref mainDevice);
 
             // параметры устройства
-            VModelToModelDeviceStartAdrParameters(heading_device, device, device);
-            // The same device is passed as both the device and the main device, so parameter
-            // counts come from the device itself.
-            VModelToModelDeviceNumParameters(heading_device, device, device);
+            VModelToModelDeviceStartAdrParameters(heading_device, device, mainDevice);
+            // A reserve device takes its parameter counts from the device it backs.
+            VModelToModelDeviceNumParameters(heading_device, device, mainDevice);
 
             // IP
             VModelToModelDeviceIP(heading_device, device);

@@ -103,14 +103,12 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
 					_model.NTPs_adj[index].MAC_multicast = new MAC_adr();
 					_model.NTPs_adj[index].MAC_multicast.MACstring = _viewModel.NtpSettings[index].MacMulticast.MACstring;
 
-					// Convert.ToByte throws OverflowException for values above 255, so the
-					// interval and the NTP port must fit in a byte.
-					_model.NTPs_adj[index].time_to_send_time_request = Convert.ToByte(_viewModel.NtpSettings[index].IntervalToSendTimeRequest);
+					_model.NTPs_adj[index].time_to_send_time_request = _viewModel.NtpSettings[index].IntervalToSendTimeRequest;
 
 					_model.NTPs_adj[index].NTP_server = new IpAddress2();
 					_model.NTPs_adj[index].NTP_server.IPstring = _viewModel.NtpSettings[index].IpNtpServer.IPstring;
 
-					_model.NTPs_adj[index].Overwrite_NTP_port = Convert.ToByte(_viewModel.NtpSettings[index].NtpPort);
+					_model.NTPs_adj[index].Overwrite_NTP_port = _viewModel.NtpSettings[index].NtpPort;
 				}
 			}
 		}

@@ -298,9 +298,9 @@ namespace PeldeZa.Devices.Encs.Encs3mEX
             VModelToModelDeviceType(heading_device, device);
             VModelToModelDeviceIec101(heading_device, device);
 
-            // The same device is passed for both parameters of the next three calls.
+            // A reserve device reads its start addresses and counts from the device it backs.
             var devIec101 = device;
-            VModelToModelDeviceReserve(heading_device, device, devIec101);
+            VModelToModelDeviceReserve(heading_device, device, ref devIec101);
             VModelToModelDeviceStartAdrParameters(heading_device, device, devIec101);
             VModelToModelDeviceNumParameters(heading_device, device, devIec101);
             VModelToModelDevicePassword(heading_device, device);

@@ -585,9 +585,10 @@ public class Encs3mEXV08Parser : Encs3mEXV07Parser
         // The type is written before the type-specific steps that follow.
         VModelToModelDeviceType(heading_device, device);
         VModelToModelDeviceIec101(heading_device, device);
-        VModelToModelDeviceReserve(heading_device, device, device);
-        VModelToModelDeviceStartAdrParameters(heading_device, device, device);
-        VModelToModelDeviceNumParameters(heading_device, device, device);
+        Device mainDevice = device;
+        VModelToModelDeviceReserve(heading_device, device, ref mainDevice);
+        VModelToModelDeviceStartAdrParameters(heading_device, device, mainDevice);
+        VModelToModelDeviceNumParameters(heading_device, device, mainDevice);
         VModelToModelDevicePassword(heading_device, device);
         VModelToModelDeviceTimeBeforePoll(heading_device, device);
         VModelToModelDeviceEthernet(heading_device, device);

@@ -98,9 +98,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             VModelToModelDeviceDisableTsOprosa(heading_device, device);
             VModelToModelDeviceType(heading_device, device);
             VModelToModelDeviceIec101(heading_device, device);
-            VModelToModelDeviceReserve(heading_device, device, device);
-            VModelToModelDeviceStartAdrParameters(heading_device, device, device);
-            VModelToModelDeviceNumParameters(heading_device, device, device);
+            Device mainDevice = device;
+            VModelToModelDeviceReserve(heading_device, device, ref mainDevice);
+            VModelToModelDeviceStartAdrParameters(heading_device, device, mainDevice);
+            VModelToModelDeviceNumParameters(heading_device, device, mainDevice);
             VModelToModelDevicePassword(heading_device, device);
             VModelToModelDeviceTimeBeforePool(heading_device, device);
             VModelToModelDeviceEthernet(heading_device, device);

@@ -1861,9 +1861,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
            VModelToModelDeviceIec101Address(heading_device, device);
         }
         /// <summary>
-        /// mainDevice is passed by value, so the reassignment here is not visible to the caller.
+        /// A reserve device is written with the start addresses and counts of the device it backs.
         /// </summary>
-        public virtual void VModelToModelDeviceReserve(PeldeZa.Devices.Encs.Encs3mV2.Model.Theading_device heading_device, Device device, Device mainDevice)
+        public virtual void VModelToModelDeviceReserve(PeldeZa.Devices.Encs.Encs3mV2.Model.Theading_device heading_device, Device device, ref Device mainDevice)
         {
             if ((device.ReserveDevice != null) && _viewModel.Devices.ListDevices.IndexOf(device.ReserveDevice) >= 0)
             {
@@ -1987,7 +1987,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             VModelToModelDeviceType(heading_device, device);
             VModelToModelDeviceIec101(heading_device, device);
             var mainDevice = device;
-            VModelToModelDeviceReserve(heading_device, device, mainDevice);
+            VModelToModelDeviceReserve(heading_device, device, ref mainDevice);
             VModelToModelDeviceStartAdrParameters(heading_device, device, mainDevice);
             VModelToModelDeviceNumParameters(heading_device, device, mainDevice);
             VModelToModelDeviceIP(heading_device, device);
@@ -2131,12 +2131,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             _model.NTP_adj.NTP_multicast.IPstring = _viewModel.NtpSettings[0].IpMulticast.IPstring;
             _model.NTP_adj.MAC_multicast = new MAC_adr();
             _model.NTP_adj.MAC_multicast.MACstring = _viewModel.NtpSettings[0].MacMulticast.MACstring;
-            // Both the interval and the NTP port are narrowed to one byte. Convert.ToByte throws
-            // for values above 255, so the default port 123 fits but larger ports would throw.
-            _model.NTP_adj.time_to_send_time_request = Convert.ToByte(_viewModel.NtpSettings[0].IntervalToSendTimeRequest);
+            _model.NTP_adj.time_to_send_time_request = _viewModel.NtpSettings[0].IntervalToSendTimeRequest;
             _model.NTP_adj.NTP_server = new IpAddress2();
             _model.NTP_adj.NTP_server.IPstring = _viewModel.NtpSettings[0].IpNtpServer.IPstring;
-            _model.NTP_adj.Overwrite_NTP_port = Convert.ToByte(_viewModel.NtpSettings[0].NtpPort);
+            _model.NTP_adj.Overwrite_NTP_port = _viewModel.NtpSettings[0].NtpPort;
 
         }
 

@@ -570,9 +570,10 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             VModelToModelDeviceDisableTsOprosa(heading_device, device);
             VModelToModelDeviceType(heading_device, device);
             VModelToModelDeviceIec101(heading_device, device);
-            VModelToModelDeviceReserve(heading_device, device, device);
-            VModelToModelDeviceStartAdrParameters(heading_device, device, device);
-            VModelToModelDeviceNumParameters(heading_device, device, device);
+            Device mainDevice = device;
+            VModelToModelDeviceReserve(heading_device, device, ref mainDevice);
+            VModelToModelDeviceStartAdrParameters(heading_device, device, mainDevice);
+            VModelToModelDeviceNumParameters(heading_device, device, mainDevice);
             VModelToModelDeviceIP(heading_device, device);
             VModelToModelDevicePassword(heading_device, device);
             VModelToModelDeviceSpecific(heading_device, device);

@@ -551,10 +551,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             VModelToModelDeviceDisableTsOprosa(heading_device,device);
             VModelToModelDeviceType(heading_device,device);
             VModelToModelDeviceIec101(heading_device,device);
-            // The same device is passed as both arguments, so these calls read their values from
-            // the device being saved.
+            // A reserve device reads its start addresses and counts from the device it backs.
             ViewModel.Device intDevice = device;
-            VModelToModelDeviceReserve(heading_device,device, intDevice);
+            VModelToModelDeviceReserve(heading_device,device, ref intDevice);
             VModelToModelDeviceStartAdrParameters(heading_device,device, intDevice);
             VModelToModelDeviceNumParameters(heading_device,device, intDevice);
             VModelToModelDeviceIP(heading_device,device);

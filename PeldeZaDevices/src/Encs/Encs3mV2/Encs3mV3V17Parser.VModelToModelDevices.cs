@@ -183,7 +183,7 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
             VModelToModelDeviceType(heading_device, device);
             VModelToModelDeviceIec101(heading_device, device);
             Device static_IED = device;
-            VModelToModelDeviceReserve(heading_device, device, static_IED);
+            VModelToModelDeviceReserve(heading_device, device, ref static_IED);
             VModelToModelDeviceStartAdrParameters(heading_device, device, static_IED);
             VModelToModelDeviceNumParameters(heading_device, device, static_IED);
             //Пароль

@@ -384,9 +384,9 @@ namespace PeldeZa.Devices.Encs.Encs3mV2
 			VModelToModelDeviceDisableTsOprosa              (heading_device, device);
 			VModelToModelDeviceType                         (heading_device, device);
 			VModelToModelDeviceIec101                       (heading_device, device);
-			// The same object is passed as both device and virtual device here.
+			// A reserve device reads its start addresses and counts from the device it backs.
 			ViewModel.Device virtualDevice = device;
-			VModelToModelDeviceReserve                      (heading_device, device, virtualDevice);
+			VModelToModelDeviceReserve                      (heading_device, device, ref virtualDevice);
 			VModelToModelDeviceStartAdrParameters           (heading_device, device, virtualDevice);
 			VModelToModelDeviceNumParameters                (heading_device, device, virtualDevice);
 			VModelToModelDevicePassword                     (heading_device, device);
