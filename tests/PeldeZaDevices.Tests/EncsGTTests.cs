@@ -53,20 +53,23 @@ namespace PeldeZaDevices.Tests
             Assert.Equal(image, serializer.Serialize((EncsGTModel)driver.GetDeviceModel(image)));
         }
 
-        // A location description longer than its 128-byte field is cut to the field, so
-        // the image keeps the version's length and the sections after it stay in place.
+        // A location description, password or answer longer than its field is cut to the field,
+        // so the image keeps the version's length and the sections after it stay in place.
         [Fact]
         public void Long_location_description_is_cut_to_its_field()
         {
             var driver = EncsGTDriver.GetDriver(EncsGTVersion.V1);
             var model = driver.CreateSettingsInitializer().Init();
             model.string_of_location = new string('a', 200);
+            model.password_string = new string('p', 130);
+            model.Answers[0].answer_rec = new string('r', 60);
 
             var image = driver.CreateSettingsSerializer().Serialize(model);
 
             Assert.Equal(driver.ConfigurationLength, image.Length);
             var read = (EncsGTModel)driver.GetDeviceModel(image);
             Assert.Equal(new string('a', 128), read.string_of_location);
+            Assert.Equal(new string('r', 50), read.Answers[0].answer_rec);
             Assert.Equal(model.Commands.Select(c => c.command_send), read.Commands.Select(c => c.command_send));
         }
 

@@ -155,6 +155,28 @@ namespace PeldeZaDevices.Tests
             Assert.Single(model.transmit_elements[0].group_100);
         }
 
+        // An answer, command or group name longer than its field is cut to the field, and the
+        // fields after it keep their places.
+        [Fact]
+        public void Long_texts_are_cut_to_their_fields()
+        {
+            var driver = EnkmV2Driver.GetDriver(EnkmV2Version.V02);
+            var model = FilledModel(driver);
+            model.Answers[0].answer_rec = new string('r', 60);
+            model.Commands[0].command_send = new string('c', 70);
+            model.group_descriptors[0].GroupName = new string('g', 40);
+
+            var image = driver.CreateSettingsSerializer().Serialize(model);
+
+            Assert.Equal(driver.ConfigurationLength, image.Length);
+            var read = (EnkmV2Model)driver.GetDeviceModel(image);
+            Assert.Equal(new string('r', 50), read.Answers.Single().answer_rec);
+            Assert.Equal(new string('c', 57), read.Commands.Single().command_send);
+            Assert.Equal(3, read.Commands.Single().count_to_reset);
+            Assert.Equal("RING", read.Messages.Single().Mess.answer_rec);
+            Assert.Equal(new string('g', 32), read.group_descriptors.Single().GroupName);
+        }
+
         // JSON as the device is saved (EnkmV2ViewModel.GetJsonStream) and opened again
         // (DevicesConfigPanel.AddDeviceJson: device info first, then the driver it names).
         [Theory]

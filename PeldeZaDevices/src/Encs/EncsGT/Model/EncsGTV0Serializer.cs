@@ -261,10 +261,10 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 		public virtual void PackAuthorization()
 		{
 			if (_model.user_name_string == null) _model.user_name_string = "";
-			_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.user_name_string));
+			_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.user_name_string).Take(EncsGTConstants.maxlength_user_name_string));
 			if (_model.user_name_string.Length < EncsGTConstants.maxlength_user_name_string) _bytes.AddRangeMask(EncsGTConstants.maxlength_user_name_string - _model.user_name_string.Length, 0x00);
 			if (_model.password_string == null) _model.password_string = "";
-			_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.password_string));
+			_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.password_string).Take(EncsGTConstants.maxlength_password_string));
 			if (_model.password_string.Length < EncsGTConstants.maxlength_password_string) _bytes.AddRangeMask(EncsGTConstants.maxlength_password_string - _model.password_string.Length, 0x00);
 			_bytes.AddRangeMask(2, 0xff);
 		}
@@ -313,9 +313,8 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 				if (i < _model.Answers.Count)
 				{
 					if (_model.Answers[i].answer_rec == null) _model.Answers[i].answer_rec = "";
-					// Cast to byte wraps lengths of 256 or more, e.g. 300 becomes 44.
-					_bytes.Add((byte)_model.Answers[i].answer_rec.Length);
-					_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.Answers[i].answer_rec));
+					_bytes.Add((byte)Math.Min(_model.Answers[i].answer_rec.Length, EncsGTConstants.max_len_of_answer));
+					_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.Answers[i].answer_rec).Take(EncsGTConstants.max_len_of_answer));
 					if (_model.Answers[i].answer_rec.Length < EncsGTConstants.max_len_of_answer) _bytes.AddRangeMask(EncsGTConstants.max_len_of_answer - _model.Answers[i].answer_rec.Length, 0x00);
 				}
 				else _bytes.AddRangeMask(51, 0xff);
@@ -329,8 +328,8 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 				if (i < _model.Commands.Count)
 				{
 					if (_model.Commands[i].command_send == null) _model.Commands[i].command_send = "";
-					_bytes.Add((byte)_model.Commands[i].command_send.Length);
-					_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.Commands[i].command_send));
+					_bytes.Add((byte)Math.Min(_model.Commands[i].command_send.Length, EncsGTConstants.max_len_of_command));
+					_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.Commands[i].command_send).Take(EncsGTConstants.max_len_of_command));
 					if (_model.Commands[i].command_send.Length < EncsGTConstants.max_len_of_command) _bytes.AddRangeMask(EncsGTConstants.max_len_of_command - _model.Commands[i].command_send.Length, 0x00);
 					_bytes.Add(_model.Commands[i].count_to_reset);
 					_bytes.AddRangeMask(1, 0xff);
@@ -359,8 +358,8 @@ namespace PeldeZa.Devices.Encs.EncsGT.Model
 				if (i < _model.Messages.Count)
 				{
 					if (_model.Messages[i].Mess.answer_rec == null) _model.Messages[i].Mess.answer_rec = "";
-					_bytes.Add((byte)_model.Messages[i].Mess.answer_rec.Length);
-					_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.Messages[i].Mess.answer_rec));
+					_bytes.Add((byte)Math.Min(_model.Messages[i].Mess.answer_rec.Length, EncsGTConstants.max_len_of_answer));
+					_bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(_model.Messages[i].Mess.answer_rec).Take(EncsGTConstants.max_len_of_answer));
 					if (_model.Messages[i].Mess.answer_rec.Length < EncsGTConstants.max_len_of_answer) _bytes.AddRangeMask(EncsGTConstants.max_len_of_answer - _model.Messages[i].Mess.answer_rec.Length, 0x00);
 					_bytes.Add(_model.Messages[i].new_status);
 					_bytes.AddRange(BitConverter.GetBytes(_model.Messages[i].message_timeout));

@@ -864,14 +864,14 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.Model
         public virtual void PackAuthorization()
         {
             if (this._model.user_name_string == null) this._model.user_name_string = string.Empty;
-            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(this._model.user_name_string));
+            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(this._model.user_name_string).Take(128));
             if (this._model.user_name_string.Length < 128)
             {
                 this._bytes.AddRangeMask(128 - this._model.user_name_string.Length, 0);
             }
 
             if (this._model.password_string == null) this._model.password_string = string.Empty;
-            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(this._model.password_string));
+            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(this._model.password_string).Take(128));
             if (this._model.password_string.Length < 128)
             {
                 this._bytes.AddRangeMask(128 - this._model.password_string.Length, 0);
@@ -952,10 +952,10 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.Model
         {
             if (answer.answer_rec == null) answer.answer_rec = string.Empty;
 
-            // The length byte is the character count cast to byte. In code page 1251 this equals
-            // the encoded byte count.
-            this._bytes.Add((byte)answer.answer_rec.Length);
-            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(answer.answer_rec));
+            // The length byte is the character count, cut like the text to the 50-byte field. In
+            // code page 1251 this equals the encoded byte count.
+            this._bytes.Add((byte)Math.Min(answer.answer_rec.Length, 50));
+            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(answer.answer_rec).Take(50));
             if (answer.answer_rec.Length < 50)
             {
                 this._bytes.AddRangeMask(50 - answer.answer_rec.Length, 0);
@@ -984,9 +984,9 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.Model
             if (command.command_send == null) command.command_send = string.Empty;
 
             // The count byte is followed by the text, zero padding up to 57, the reset count, a
-            // reserved byte and the timeout, giving 62 bytes for text up to 57 characters.
-            this._bytes.Add((byte)command.command_send.Length);
-            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(command.command_send));
+            // reserved byte and the timeout, giving 62 bytes; longer text is cut to 57.
+            this._bytes.Add((byte)Math.Min(command.command_send.Length, 57));
+            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(command.command_send).Take(57));
             if (command.command_send.Length < 57)
             {
                 this._bytes.AddRangeMask(57 - command.command_send.Length, 0);
@@ -1224,7 +1224,7 @@ namespace PeldeZa.Devices.Enkm.EnkmV2.Model
         public virtual void PackGroupDescriptorName(Tgroup_descriptor group)
         {
             if (group.GroupName == null) group.GroupName = string.Empty;
-            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(group.GroupName));
+            this._bytes.AddRange(Encoding.GetEncoding(1251).GetBytes(group.GroupName).Take(32));
             if (group.GroupName.Length < 32)
             {
                 this._bytes.AddRangeMask(32 - group.GroupName.Length, 0);
