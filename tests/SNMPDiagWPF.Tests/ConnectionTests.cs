@@ -45,11 +45,14 @@ public class ConnectionTests
     [Fact]
     public void OidWithTwoLargeArcsIsMatched()
     {
-        // 45031 and 300 take three and two bytes: more bytes than the OID has arcs.
-        using (var peer = new SnmpPeer().Int("1.3.6.1.4.1.45031.300.1.0", 5))
+        // 45031 and 300 take three and two bytes: more bytes than the OID has arcs. 200 and
+        // 51200 take two and three bytes too, with bit 7 set in a group that fits a byte.
+        using (var peer = new SnmpPeer().Int("1.3.6.1.4.1.45031.300.1.0", 5).Int("1.3.6.1.2.1.2.2.1.10.200", 7).Int("1.3.6.1.4.1.51200.1.0", 9))
         {
             var conn = Connect(peer, new List<Exception>());
             Assert.Equal(5, conn.SNMPRequest("1.3.6.1.4.1.45031.300.1.0", 1000, "get"));
+            Assert.Equal(7, conn.SNMPRequest("1.3.6.1.2.1.2.2.1.10.200", 1000, "get"));
+            Assert.Equal(9, conn.SNMPRequest("1.3.6.1.4.1.51200.1.0", 1000, "get"));
         }
     }
 

@@ -885,7 +885,7 @@ namespace SNMPDiagWPF
         {
 
             string oidName = enip ? Monitor.enipDIO : Monitor.enmvDIO;
-            for (int i = 1; i < Enip.DIOList.Length; ++i)
+            for (int i = 1; i <= Enip.DIOList.Length; ++i)
             {
                 // Entry i-1 comes from the OID prefix + i + ".0", and it is true only when the
                 // reply equals 1. The reply must be a boxed int for the cast. Reads use a fixed

@@ -75,18 +75,18 @@ namespace SNMPDiagWPF
             for (int i, j = 2; j < charpos; j++)
             {
                 i = Convert.ToInt32(oid[j]);
-                // Values above 255 go out in base 128, high groups first, with bit 7 set on all
+                // Values above 127 go out in base 128, high groups first, with bit 7 set on all
                 // but the last. For 300, the low group is 300&127 = 44 and the next is 2|128 =
                 // 130, written as 130, 44.
-                if (i > 255)
+                if (i > 127)
                 {
                     var quo = new List<byte>();
                     var q = i >> 7;
                     quo.Add(Convert.ToByte(i & 255 & 127));
                     while (q > 0)
                     {
-                        int num = (q & 255) + 128;
-                        quo.Add(Convert.ToByte((num > 255) ? q : num));
+                        int num = (q & 127) + 128;
+                        quo.Add(Convert.ToByte(num));
                         q >>= 7;
                     }
 
