@@ -91,13 +91,15 @@ namespace ConnectionProtocols.Tests
 
             var encoded = new ConfirmedResponsePdu(5, new ReadResponse(new List<MmsAccessResult> {
                 new MmsAccessResult(MmsDataAccessError.objectNonExistent), new MmsAccessResult(new MmsData(new MmsInteger(200))),
-                new MmsAccessResult(new MmsData(new MmsFloatingPoint(1.5))) })).GetBytes();
-            Assert.Equal(Hex("80 01 0A 85 02 00 C8 87 05 08 3F C0 00 00"), encoded.Skip(9).ToArray());
+                new MmsAccessResult(new MmsData(new MmsFloatingPoint(1.5))),
+                new MmsAccessResult(new MmsData(MmsDataType.structure, new List<MmsData> { new MmsData(new MmsInteger(7)) })) })).GetBytes();
+            Assert.Equal(Hex("80 01 0A 85 02 00 C8 87 05 08 3F C0 00 00 A2 03 85 01 07"), encoded.Skip(9).ToArray());
             Assert.True(pdu.Parse(ref message, ref encoded), message);
             results = ((ReadResponse)pdu.service).listOfAccessResult;
             Assert.Equal(MmsDataAccessError.objectNonExistent, results[0].failure);
             Assert.Equal(200, results[1].success.integer.Value);
             Assert.Equal(1.5, results[2].success.floatingPoint.Value);
+            Assert.Equal(7, results[3].success.structure.Single().integer.Value);
 
             var read = new MMS().PackRead(new MmsIdentifier("LD0"), new List<MmsIdentifier> { new MmsIdentifier("LLN0$ST$Mod") }).GetBytes();
             var request = new ConfirmedRequestPdu();

@@ -306,11 +306,12 @@ namespace Connection.Protocols.MMS
 		}
 		/// <summary>
 		/// The context-specific tag number is the numeric MmsDataType value. The enum values must
-		/// stay equal to the wire tag numbers, or encode and parse stop agreeing.
+		/// stay equal to the wire tag numbers, or encode and parse stop agreeing. Arrays and
+		/// structures are constructed, as Parse reads them.
 		/// </summary>
 		public List<byte> GetBytes()
 		{
-			BER res = new BER(Asn1BerClassOfTag.ContextSpecific, Asn1BerType.Primitive, (int)Type, GetBytesParameter());
+			BER res = new BER(Asn1BerClassOfTag.ContextSpecific, (Type == MmsDataType.array || Type == MmsDataType.structure) ? Asn1BerType.Constructed : Asn1BerType.Primitive, (int)Type, GetBytesParameter());
 			return res.GetBytes();
 		}
 		#endregion
